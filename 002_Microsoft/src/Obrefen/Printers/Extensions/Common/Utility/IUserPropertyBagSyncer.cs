@@ -1,0 +1,24 @@
+namespace Obrefen.Printers.Extensions.Common.Utility
+{
+    using System.Runtime.InteropServices.WindowsRuntime;
+
+    public interface IUserPropertyBagSyncer
+    {
+        void SyncBool(string propertyName, bool value);
+
+        /// <summary>
+        /// WriteOnlyArray: the callee fills the caller's buffer, so its contents on entry aren't
+        /// passed in.
+        /// </summary>
+        void SyncBytes(string propertyName, [WriteOnlyArray] byte[] value);
+
+        void SyncInt(string propertyName, int value);
+
+        void SyncString(string propertyName, string value);
+
+        /// <summary>
+        /// ReadOnlyArray: content is passed in only; changes are not copied back.
+        /// </summary>
+        void SyncBytesToStream(string propertyName, [ReadOnlyArray] byte[] content);
+    }
+}

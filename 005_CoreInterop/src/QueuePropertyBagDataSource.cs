@@ -1,0 +1,13 @@
+using System.Runtime.CompilerServices;
+
+/// <summary>
+/// Opaque 272-byte block; the Size value, not the single field, sets the managed footprint.
+/// </summary>
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size=272)]
+[NativeCppClass()]
+[UnsafeValueType()]
+internal struct QueuePropertyBagDataSource
+{
+    // Size=272
+    private long storage;
+}

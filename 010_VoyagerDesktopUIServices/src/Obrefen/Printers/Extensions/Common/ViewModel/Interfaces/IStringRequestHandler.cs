@@ -1,0 +1,23 @@
+using Obrefen.Printers.Extensions.Common.Data;
+using ObbeNo.DataModelIdsClr;
+using CoreInterop = global::CoreInterop;
+
+namespace Obrefen.Printers.Extensions.Common.ViewModel.Interfaces
+{
+    /// <summary>
+    /// Fills in the display string for a string request.
+    /// </summary>
+    public interface IStringRequestHandler
+    {
+        /// <summary>
+        /// Returns true when the display string was updated.
+        /// </summary>
+        bool UpdateDisplayString(StringRequestManager stringRequestManager, StringData stringData);
+
+        /// <summary>
+        /// Overload for the text of one option value of one feature, in the given display context.
+        /// </summary>
+        bool UpdateDisplayString(StringRequestManager stringRequestManager, StringData stringData,
+            CoreInterop.FeatureIdentifierClr feature, ValueEnum value, DisplayContext context);
+    }
+}

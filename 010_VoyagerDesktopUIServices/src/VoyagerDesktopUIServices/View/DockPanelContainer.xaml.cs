@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using Obrefen.Printers.Extensions.Common.Data;
+using Obrefen.Printers.Extensions.Common.Utility;
+using Obrefen.Printers.Extensions.Common.View;
+
+using System.Windows.Media.Animation;
+
+namespace VoyagerDesktopUIServices.View
+{
+    /// <summary>
+    /// Interaction logic for DockPanelContainer.xaml
+    /// </summary>
+    public partial class DockPanelContainer : TileContainerBase
+    {
+        #region Constructors
+
+        /// <summary>
+        /// Single panel container whose one DockPanel takes all tiles.
+        /// </summary>
+        public DockPanelContainer()
+        {
+            // Named parts exist only after this call.
+            InitializeComponent();
+
+            // assume this is the top grid
+            _topElement = TopGrid;
+        }
+
+        #endregion
+
+        #region TileContainerBase base class implementations
+
+        // The getter for column containers
+        public override List<Panel> GetColumnContainers()
+        {
+            // Built once and cached. It holds just the one dock panel, so callers see a single
+            // column.
+            if (_columnContainers == null)
+            {
+                _columnContainers = new List<Panel>();
+                _columnContainers.Add(ContentPanel);
+            }
+            return _columnContainers;
+        }
+
+        #endregion
+
+        #region Private Data Members
+
+        private List<Panel> _columnContainers;
+        #endregion
+    }
+}

@@ -1,0 +1,13 @@
+using Obrefen.Printers.Extensions.Common.Interfaces;
+using ObbeNo.DataModelIdsClr;
+
+namespace VoyagerDesktopUIServices.ViewModel.Interfaces
+{
+    public interface IPaperTile : ITile
+    {
+        /// <summary>
+        /// The only state the owner sets through this interface.
+        /// </summary>
+        bool IsEnabled { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+using Obrefen.Printers.Extensions.Common.Interfaces;
+using ObbeNo.DataModelIdsClr;
+
+namespace VoyagerDesktopUIServices.ViewModel.Interfaces
+{
+    public interface ISummaryWithMenuTile : ITile
+    {
+        bool IsEnabled { get; set; }
+        /// <summary>
+        /// Refreshes what the tile shows when the owner asks.
+        /// </summary>
+        void UpdateDisplay();
+    }
+}
