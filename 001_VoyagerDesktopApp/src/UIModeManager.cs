@@ -8,7 +8,7 @@ using Obrefen.Printers.Extensions.Common.Molecules;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using VoyagerDesktopUIServices.ViewModel.Data;
 using CoreInterop;
 using Obrefen.Printers.Extensions.Common;

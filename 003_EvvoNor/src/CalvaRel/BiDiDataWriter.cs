@@ -19,7 +19,7 @@ using TerminalServices;
 using UserTokenServices;
 using Obrefen.Printers.Extensions.Common.Utility;
 using VoyagerDesktopUtilities;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using EvvoNor;
 
 #pragma warning disable CA1416 // Validate platform compatibility

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace EvvoNor
 {

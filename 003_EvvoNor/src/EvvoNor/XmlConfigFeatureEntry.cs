@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace EvvoNor
 {

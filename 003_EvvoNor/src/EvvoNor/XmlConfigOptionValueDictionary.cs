@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml.Schema;
 using System.Xml.XPath;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using ObbeNo.JobTicket;
 
 namespace EvvoNor

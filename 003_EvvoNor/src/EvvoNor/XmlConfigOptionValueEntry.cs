@@ -1,6 +1,6 @@
 using System;
 using ObbeNo;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using ObrefenPrinters;
 using CoreInterop;
 using ObrefenPrintTicket;

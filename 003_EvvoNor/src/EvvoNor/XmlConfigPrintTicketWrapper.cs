@@ -11,7 +11,7 @@ using Microsoft.Samples.Printing.PrinterExtension;
 
 using ObbeNo;
 using CoreInterop;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using VersionAndDate;
 
 using VoyagerDesktopUtilities.PrintTicketUtilities;

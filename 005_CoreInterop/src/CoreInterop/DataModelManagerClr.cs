@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using VoyagerDesktopUtilitiesClr;
 using PrintTicketServicesClr;
 using ObbeNo;
-using ObbeNo.FeatureServicesEnumsClr;
-using ObbeNo.DataModelIdsClr;
-using ObbeNo.ObserverEnumsClr;
+using static ObbeNo.FeatureServicesEnumsClr;
+using static ObbeNo.DataModelIdsClr;
+using static ObbeNo.ObserverEnumsClr;
 using System.Runtime.InteropServices;
 using VoyagerDesktopUtilities.PrintTicketUtilities;
 

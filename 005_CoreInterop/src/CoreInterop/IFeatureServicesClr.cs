@@ -3,7 +3,7 @@ namespace CoreInterop
     using System.Collections.Generic;
     using System.Runtime.InteropServices;
     using ObbeNo;
-    using ObbeNo.DataModelIdsClr;
+    using static ObbeNo.DataModelIdsClr;
 
     public interface IFeatureServicesClr
     {

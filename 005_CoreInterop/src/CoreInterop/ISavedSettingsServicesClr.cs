@@ -2,7 +2,7 @@ namespace CoreInterop
 {
     using System.Collections.Generic;
     using System.Runtime.InteropServices;
-    using ObbeNo.DataModelIdsClr;
+    using static ObbeNo.DataModelIdsClr;
 
     public interface ISavedSettingsServicesClr
     {

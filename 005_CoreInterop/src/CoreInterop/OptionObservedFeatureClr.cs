@@ -4,7 +4,7 @@ using System.Runtime.ExceptionServices;
 using PrintTicketServicesClr;
 using VoyagerDesktopUtilitiesClr;
 using ObbeNo;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using System.Runtime.InteropServices;
 
 namespace CoreInterop

@@ -20,8 +20,8 @@ using Microsoft.Samples.Printing.PrinterExtension.Types;
 
 using CoreInterop;
 using ObbeNo;
-using ObbeNo.ObserverEnumsClr;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.ObserverEnumsClr;
+using static ObbeNo.DataModelIdsClr;
 
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;

@@ -5,7 +5,7 @@ namespace ObbeNo
     /// exchange the numbers, not the names, so an existing value must never change or be given a
     /// new meaning. Every new member needs a number that no member uses yet.
     /// </summary>
-    public class DataModelIdsClr
+    public partial class DataModelIdsClr
     {
         /// <summary>
         /// Data Model Constant ID values for CLR <br />

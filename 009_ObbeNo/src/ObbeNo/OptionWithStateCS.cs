@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace ObbeNo
 {

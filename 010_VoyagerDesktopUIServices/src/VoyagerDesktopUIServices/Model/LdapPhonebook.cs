@@ -7,7 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using CoreInterop;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace VoyagerDesktopUIServices.Model
 {

@@ -7,7 +7,7 @@ using Microsoft.Samples.Printing.PrinterExtension;
 using System.Xml;
 using System.Xml.Linq;
 using System.IO;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using CoreInterop;
 
 namespace VoyagerDesktopUIServices.Model

@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Text.RegularExpressions;
 
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Molecules;

@@ -5,7 +5,7 @@ using System.ComponentModel;
 
 using System.Windows.Controls;
 
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Data.Defs;

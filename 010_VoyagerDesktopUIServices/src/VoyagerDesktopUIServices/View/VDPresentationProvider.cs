@@ -10,7 +10,7 @@ namespace VoyagerDesktopUIServices.View
     using Obrefen.Printers.Extensions.Common.Utility;
     using Obrefen.Printers.Extensions.Common.View;
     using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
-    using ObbeNo.DataModelIdsClr;
+    using static ObbeNo.DataModelIdsClr;
     using VoyagerDesktopUIServices.View.Templates;
     using VoyagerDesktopUIServices.View.Tiles;
     using VoyagerDesktopUIServices.ViewModel.Data;

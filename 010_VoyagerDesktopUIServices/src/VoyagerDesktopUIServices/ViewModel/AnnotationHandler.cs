@@ -17,7 +17,7 @@ using CoreInterop;
 using VoyagerDesktopUIServices.ViewModel.Data;
 using Font = System.Drawing.Font;
 using VoyagerDesktopUIServices.TextResources;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
 using Obrefen.Printers.Extensions.Common.Data.Model;
 using Obrefen.Printers.Extensions.Common.ViewModel;

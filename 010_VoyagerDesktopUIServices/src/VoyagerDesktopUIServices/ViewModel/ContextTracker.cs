@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using CoreInterop;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace VoyagerDesktopUIServices.ViewModel
 {

@@ -1,5 +1,5 @@
 using CoreInterop;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using System.Collections.Generic;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 

@@ -5,7 +5,7 @@ using System.Windows.Input;
 using System.Windows.Controls;
 
 using Obrefen.Printers.Extensions.Common.Utility;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 
 namespace VoyagerDesktopUIServices.View.Templates

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 using VoyagerIPCUtil;
 using Obrefen.Printers.Extensions.Common.Interfaces;

@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
 
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using VoyagerDesktopUIServices.ViewModel.Data;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
 

@@ -8,7 +8,7 @@ using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.View;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace VoyagerDesktopUIServices.View.Tiles
 {

@@ -12,7 +12,7 @@ using System.ComponentModel;
 using Obrefen.Printers.Core;
 using Obrefen.Printers.Extensions.Common.Cores.Description.UiModelImpl;
 using ObbeNo;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace VoyagerDesktopUIServices.View.Tiles
 {

@@ -10,7 +10,7 @@ using Obrefen.Printers.Extensions.Common.View.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using ObbeNo;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.Analytics.View;
 using Obrefen.Printers.Extensions.Common.Analytics;

@@ -10,7 +10,7 @@ using System.Windows.Controls;
 using Obrefen.Printers.Extensions.Common.Utility;
 using System.Windows;
 using Obrefen.Printers.Extensions.Common.Interfaces;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using Obrefen.Printers.Extensions.Common.Analytics.View;
 using Obrefen.Printers.Extensions.Common.Functional;
 using Obrefen.Printers.Extensions.Common.View;

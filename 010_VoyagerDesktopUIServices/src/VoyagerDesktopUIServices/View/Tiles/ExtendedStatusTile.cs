@@ -15,7 +15,7 @@ using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.Utility.ProductCapabilitiesUtility;
 using Obrefen.Printers.Extensions.Common.ViewModel;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using Obrefen.Printers.Extensions.Common.Data.FeaturelessMoleculeData;
 using VoyagerDesktopUIServices.View.Templates;
 

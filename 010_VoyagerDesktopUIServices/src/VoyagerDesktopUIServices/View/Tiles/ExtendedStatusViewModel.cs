@@ -7,7 +7,7 @@ using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Presentation;
 using Obrefen.Printers.Extensions.Common.Presenters;
 using Obrefen.Printers.Extensions.Common.Utility;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace VoyagerDesktopUIServices.View.Tiles
 {

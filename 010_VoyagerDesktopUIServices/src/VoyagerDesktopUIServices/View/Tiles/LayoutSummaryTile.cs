@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Obrefen.Printers.Extensions.Common.Utility;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using Obrefen.Printers.Extensions.Common.View;
 using VoyagerDesktopUIServices.ViewModel.Data;
 using Obrefen.Printers.Extensions.Common.Molecules;

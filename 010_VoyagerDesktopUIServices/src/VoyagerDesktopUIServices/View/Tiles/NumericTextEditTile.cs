@@ -8,7 +8,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using VoyagerDesktopUIServices.TextResources;
 using VoyagerDesktopUIServices.View.Templates;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;

@@ -10,7 +10,7 @@ using System.Windows.Media;
 using VoyagerDesktopUIServices.View.Templates;
 using VoyagerDesktopUIServices.TextResources;
 
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;

@@ -9,7 +9,7 @@ using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.View;
 using VoyagerDesktopUIServices.View.Templates;
 using VoyagerDesktopUIServices.TextResources;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 /// <summary>
 /// This tile is used to display either n-up layout or booklet layout image. It observes

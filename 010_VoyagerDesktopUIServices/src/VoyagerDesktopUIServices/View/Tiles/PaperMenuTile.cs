@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using System.Windows.Automation;
 
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using ObbeNo.FrameworkClr;
 
 using Obrefen.Printers.Extensions.Common.View;

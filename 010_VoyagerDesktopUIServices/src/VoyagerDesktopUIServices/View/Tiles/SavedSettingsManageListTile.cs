@@ -7,7 +7,7 @@ using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.View;
 using Obrefen.Printers.Extensions.Common.View.Utility;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace VoyagerDesktopUIServices.View.Tiles
 {

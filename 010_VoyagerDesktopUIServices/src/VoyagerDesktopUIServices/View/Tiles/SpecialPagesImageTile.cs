@@ -11,7 +11,7 @@ using Obrefen.Printers.Extensions.Common.Data;
 
 using VoyagerDesktopUIServices.View.Templates;
 using VoyagerDesktopUIServices.TextResources;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace VoyagerDesktopUIServices.View.Tiles
 {

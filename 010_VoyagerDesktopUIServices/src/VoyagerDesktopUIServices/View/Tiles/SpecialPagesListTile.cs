@@ -9,7 +9,7 @@ using VoyagerDesktopUIServices.View.Templates;
 
 using CoreInterop;
 
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;

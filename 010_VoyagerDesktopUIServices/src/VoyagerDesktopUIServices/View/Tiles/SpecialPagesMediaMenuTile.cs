@@ -1,6 +1,6 @@
 using System.Windows;
 
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using CoreInterop;
 
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;

@@ -16,7 +16,7 @@ using Obrefen.Printers.Extensions.Common.View;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 using VoyagerDesktopUIServices.TextResources;
 using VoyagerDesktopUIServices.View.Templates;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace VoyagerDesktopUIServices.View.Tiles
 {

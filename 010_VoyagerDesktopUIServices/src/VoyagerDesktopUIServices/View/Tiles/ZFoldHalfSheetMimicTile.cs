@@ -11,7 +11,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Collections.Generic;
 using Obrefen.Printers.Extensions.Common.ViewModel.Utility;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace VoyagerDesktopUIServices.View.Tiles
 {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Xml.Linq;
 
 using CoreInterop;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 using Obrefen.Printers.Extensions.Common.Data;
 

@@ -4,7 +4,7 @@ using System.Xml.Linq;
 using System.Collections.Generic;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using VoyagerDesktopUIServices.Interfaces;
 using Obrefen.Printers.Extensions.Definitions;
 using Obrefen.Printers.Extensions.Common.Utility;

@@ -19,7 +19,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 
     using PrinterExtensionLibrary;
 
-    using ObbeNo.DataModelIdsClr;
+    using static ObbeNo.DataModelIdsClr;
 
     /// <summary>
     /// Watches the print settings, offers to save a preset when a job is repeated or has many

@@ -13,7 +13,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 
     using PrinterExtensionLibrary;
 
-    using ObbeNo.DataModelIdsClr;
+    using static ObbeNo.DataModelIdsClr;
 
     /// <summary>
     /// Keeps the two "al…setting" toggles in the manage-suggestions dialog in step with the

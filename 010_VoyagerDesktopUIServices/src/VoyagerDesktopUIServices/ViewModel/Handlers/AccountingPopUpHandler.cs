@@ -11,7 +11,7 @@ using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace VoyagerDesktopUIServices.ViewModel.Handlers
 {

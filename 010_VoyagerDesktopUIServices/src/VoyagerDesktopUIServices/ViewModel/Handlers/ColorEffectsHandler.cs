@@ -4,8 +4,8 @@ using CoreInterop;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.ViewModel.Utility;
-using ObbeNo.DataModelIdsClr;
-using ObbeNo.ObserverEnumsClr;
+using static ObbeNo.DataModelIdsClr;
+using static ObbeNo.ObserverEnumsClr;
 using VoyagerDesktopUIServices.ViewModel.Data;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
 

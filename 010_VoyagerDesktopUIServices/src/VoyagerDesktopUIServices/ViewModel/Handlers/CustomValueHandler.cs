@@ -5,7 +5,7 @@ using VoyagerDesktopUIServices.ViewModel.Interfaces;
 using VoyagerDesktopUIServices.ViewModel.Data;
 using CoreInterop;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using Obrefen.Printers.Extensions.Common.Utility;
 
 namespace VoyagerDesktopUIServices.ViewModel.Handlers

@@ -6,7 +6,7 @@ using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
 
 using CoreInterop;

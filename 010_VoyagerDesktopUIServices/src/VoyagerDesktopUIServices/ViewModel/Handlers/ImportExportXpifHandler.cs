@@ -7,7 +7,7 @@ using Obrefen.Printers.Extensions.Common;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Data;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using CoreInterop;
 
 namespace VoyagerDesktopUIServices.ViewModel.Handlers

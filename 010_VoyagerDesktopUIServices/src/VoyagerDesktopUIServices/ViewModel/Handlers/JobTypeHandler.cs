@@ -4,7 +4,7 @@ using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Data;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
 using CoreInterop;
 using VoyagerDesktopUIServices.ViewModel.Data;

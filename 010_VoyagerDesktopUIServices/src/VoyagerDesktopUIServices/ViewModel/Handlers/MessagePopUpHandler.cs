@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace VoyagerDesktopUIServices.ViewModel.Handlers
 {

@@ -3,7 +3,7 @@ using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Data;
 using CoreInterop;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 using Obrefen.Printers.Extensions.Common.Utility;
 using VoyagerDesktopUIServices.ViewModel.Utility;

@@ -2,7 +2,7 @@ using CoreInterop;
 using System;
 using System.Collections.Generic;
 using Obrefen.Printers.Extensions.Common.Data;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using VoyagerDesktopUIServices.TextResources;
 using VoyagerDesktopUIServices.ViewModel.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;

@@ -4,7 +4,7 @@ using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.ViewModel;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using System.Collections.Generic;
 using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
 using Obrefen.Printers.Extensions.Common.Data;

@@ -3,7 +3,7 @@ using System.Windows;
 using CoreInterop;
 using VoyagerDesktopUIServices.ViewModel.Data;
 using VoyagerDesktopUIServices.TextResources;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Model.Features;

@@ -6,7 +6,7 @@ using Obrefen.Printers.Extensions.Common.Model.Features;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
 using VoyagerDesktopUIServices.ViewModel.Data;
 using Obrefen.Printers.Extensions.Common.Data;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
 
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;

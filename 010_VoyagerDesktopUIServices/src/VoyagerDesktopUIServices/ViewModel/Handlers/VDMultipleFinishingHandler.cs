@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ObbeNo;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using CoreInterop;

@@ -1,5 +1,5 @@
 using Obrefen.Printers.Extensions.Common.Interfaces;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace VoyagerDesktopUIServices.ViewModel.Interfaces
 {

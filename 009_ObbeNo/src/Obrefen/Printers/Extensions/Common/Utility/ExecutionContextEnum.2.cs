@@ -13,23 +13,23 @@ namespace Obrefen.Printers.Extensions.Common.Utility
         /// Converts the exact name of an execution context into its enum value.
         /// Unknown or missing names yield ECIE_NOT_SPECIFIED.
         /// </summary>
-        public static ExecutionContextEnum ConvertExecutionContextEnumString(string sEnum)
+        public static global::Obrefen.Printers.Extensions.Common.Utility.ExecutionContextEnum ConvertExecutionContextEnumString(string sEnum)
         {
             // The null check must come first because Enum.IsDefined throws on a null value.
             // IsDefined with a string matches names exactly and case-sensitively, so
             // "ecie_import_xcap", " ECIE_IMPORT_XCAP" with a leading space, and an empty string
             // all fall through to ECIE_NOT_SPECIFIED.
-            if (sEnum != null && Enum.IsDefined(typeof(ExecutionContextEnum), sEnum))
+            if (sEnum != null && Enum.IsDefined(typeof(global::Obrefen.Printers.Extensions.Common.Utility.ExecutionContextEnum), sEnum))
             {
                 // Enum.Parse on its own would also accept numeric text such as "31569" and
                 // comma-joined names. Because IsDefined has already admitted only a single
                 // declared name, this call never sees those forms. It is therefore expected not to
                 // throw, and numeric text never maps to a stage here.
-                return (ExecutionContextEnum)Enum.Parse(typeof(ExecutionContextEnum), sEnum);
+                return (global::Obrefen.Printers.Extensions.Common.Utility.ExecutionContextEnum)Enum.Parse(typeof(global::Obrefen.Printers.Extensions.Common.Utility.ExecutionContextEnum), sEnum);
             }
             // This return is used both for unknown names and for null. Callers cannot tell a
             // missing name from an explicit "ECIE_NOT_SPECIFIED".
-            return ExecutionContextEnum.ECIE_NOT_SPECIFIED;
+            return global::Obrefen.Printers.Extensions.Common.Utility.ExecutionContextEnum.ECIE_NOT_SPECIFIED;
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
 using System.Xml.Serialization;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 
 namespace Obrefen.Printers.Extensions.Common.Data

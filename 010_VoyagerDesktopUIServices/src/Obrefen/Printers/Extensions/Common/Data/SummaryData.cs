@@ -6,7 +6,7 @@ namespace Obrefen.Printers.Extensions.Common.Data
     using CoreInterop;
     using Obrefen.Printers.Extensions.Common.DeviceAccess;
     using Obrefen.Printers.Extensions.Common.Utility;
-    using ObbeNo.DataModelIdsClr;
+    using static ObbeNo.DataModelIdsClr;
 
     /// <summary>
     /// Contains the summary data for a mode/feature. 

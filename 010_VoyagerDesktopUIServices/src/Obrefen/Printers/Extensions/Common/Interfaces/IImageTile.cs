@@ -2,7 +2,7 @@ using System.Linq;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace Obrefen.Printers.Extensions.Common.Interfaces
 {

@@ -1,6 +1,6 @@
 using System;
 using Obrefen.Printers.Extensions.Common.Molecules;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace Obrefen.Printers.Extensions.Common.Interfaces
 {

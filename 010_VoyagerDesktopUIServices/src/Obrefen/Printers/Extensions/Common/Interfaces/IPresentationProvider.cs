@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Molecules;
 using CoreInterop;

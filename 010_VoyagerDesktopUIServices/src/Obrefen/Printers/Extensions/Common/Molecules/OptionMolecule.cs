@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 
 using ObbeNo;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 
 using Obrefen.Printers.Extensions.Common.Utility;

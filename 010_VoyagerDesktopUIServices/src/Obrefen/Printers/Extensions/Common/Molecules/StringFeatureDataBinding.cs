@@ -1,4 +1,4 @@
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using CoreInterop;  
 using Obrefen.Printers.Extensions.Common.Utility;
 

@@ -4,7 +4,7 @@ using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.Interfaces;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using IFeatureRefClr = CoreInterop.FeatureRefClr;
 using CoreInterop;
 

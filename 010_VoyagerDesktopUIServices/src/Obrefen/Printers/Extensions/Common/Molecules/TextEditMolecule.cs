@@ -3,7 +3,7 @@ using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using CoreInterop;
 
 namespace Obrefen.Printers.Extensions.Common.Molecules

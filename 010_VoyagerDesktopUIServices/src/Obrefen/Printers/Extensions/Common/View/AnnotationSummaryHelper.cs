@@ -8,7 +8,7 @@ using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.View.Interfaces;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace Obrefen.Printers.Extensions.Common.View
 {

@@ -5,7 +5,7 @@ namespace Obrefen.Printers.Extensions.Common.View
     using CoreInterop;
     using Common.Data;
     using Common.Interfaces;
-    using ObbeNo.DataModelIdsClr;
+    using static ObbeNo.DataModelIdsClr;
     using System.Windows.Media.Imaging;
     using System;
     using VoyagerDesktopUIServices.View;

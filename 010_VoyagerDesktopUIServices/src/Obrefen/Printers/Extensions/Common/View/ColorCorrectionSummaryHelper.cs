@@ -2,7 +2,7 @@ namespace Obrefen.Printers.Extensions.Common.View
 {
     using System.Windows;
     using System.Collections.Generic;
-    using ObbeNo.DataModelIdsClr;
+    using static ObbeNo.DataModelIdsClr;
     using CoreInterop;
     using Common.Data;
     using Common.Interfaces;

@@ -5,7 +5,7 @@ namespace Obrefen.Printers.Extensions.Common.View
     using System.Windows.Media.Imaging;
     using System;
     using System.Collections.Generic;
-    using ObbeNo.DataModelIdsClr;
+    using static ObbeNo.DataModelIdsClr;
     using CoreInterop;
     using Common.Data;
     using Common.Interfaces;

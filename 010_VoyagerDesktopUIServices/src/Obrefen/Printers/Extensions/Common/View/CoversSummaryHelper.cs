@@ -1,7 +1,7 @@
 namespace Obrefen.Printers.Extensions.Common.View
 {
     using System.Collections.Generic;
-    using ObbeNo.DataModelIdsClr;
+    using static ObbeNo.DataModelIdsClr;
     using Common.Data;
     using Common.Interfaces;
     using VoyagerDesktopUIServices.View;

@@ -6,7 +6,7 @@ namespace Obrefen.Printers.Extensions.Common.View
     using VoyagerDesktopUIServices.View;
     using Common.Data;
     using Common.Interfaces;
-    using ObbeNo.DataModelIdsClr;
+    using static ObbeNo.DataModelIdsClr;
     using CoreInterop;
     using Common.View.Interfaces;
 

@@ -3,7 +3,7 @@ using CoreInterop;
 using Obrefen.Printers.Extensions.Common.FrameContent;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace Obrefen.Printers.Extensions.Common.ViewModel
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using CoreInterop;
 using Obrefen.Printers.Extensions.Common.Resources.en_US;
 using Obrefen.Printers.Extensions.Common.Utility;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace Obrefen.Printers.Extensions.Common.ViewModel
 {

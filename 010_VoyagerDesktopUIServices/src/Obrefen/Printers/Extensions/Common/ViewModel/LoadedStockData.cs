@@ -7,7 +7,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel
 {
     using System;
     using CoreInterop;
-    using ObbeNo.DataModelIdsClr;
+    using static ObbeNo.DataModelIdsClr;
 
     /// <summary>
     /// Class to hold loaded stock data.

@@ -9,7 +9,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel
     using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
     using CoreInterop;
 
-    using ObbeNo.DataModelIdsClr;
+    using static ObbeNo.DataModelIdsClr;
 
     /// <summary>
     /// Class to handle string requests.

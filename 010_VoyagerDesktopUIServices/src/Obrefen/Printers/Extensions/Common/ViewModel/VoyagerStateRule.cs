@@ -5,7 +5,7 @@ using Obrefen.Printers.Extensions.Common.Utility;
 namespace Obrefen.Printers.Extensions.Common.ViewModel
 {
     using System.Collections.Generic;
-    using ObbeNo.DataModelIdsClr;
+    using static ObbeNo.DataModelIdsClr;
 
     /// <summary>
     /// A rule made of restricted features. It reports its action state while every trigger feature

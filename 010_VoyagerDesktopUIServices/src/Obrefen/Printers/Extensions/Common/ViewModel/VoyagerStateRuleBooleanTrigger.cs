@@ -5,7 +5,7 @@ using Obrefen.Printers.Extensions.Common.Utility;
 
 namespace Obrefen.Printers.Extensions.Common.ViewModel
 {
-    using ObbeNo.DataModelIdsClr;
+    using static ObbeNo.DataModelIdsClr;
 
     /// <summary>
     /// A trigger that compares a boolean feature's current value with a fixed value.

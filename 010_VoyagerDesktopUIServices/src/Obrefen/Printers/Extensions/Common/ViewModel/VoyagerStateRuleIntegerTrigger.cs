@@ -6,7 +6,7 @@ using Obrefen.Printers.Extensions.Common.Utility;
 namespace Obrefen.Printers.Extensions.Common.ViewModel
 {
     using System;
-    using ObbeNo.DataModelIdsClr;
+    using static ObbeNo.DataModelIdsClr;
 
     /// <summary>
     /// A trigger on an integer feature. Equality means the value lies in the inclusive range

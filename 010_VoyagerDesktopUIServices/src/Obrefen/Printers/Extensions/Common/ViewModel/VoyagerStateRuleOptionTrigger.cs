@@ -7,7 +7,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel
 {
     using System;
     using System.Collections.Generic;
-    using ObbeNo.DataModelIdsClr;
+    using static ObbeNo.DataModelIdsClr;
 
     /// <summary>
     /// A trigger on an option feature. EQUAL_TO matches when the current value is any entry in the

@@ -2,7 +2,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel
 {
     using CoreInterop;
     using Obrefen.Printers.Extensions.Common.Model.Interfaces;
-    using ObbeNo.DataModelIdsClr;
+    using static ObbeNo.DataModelIdsClr;
 
     /// <summary>
     /// Base class for triggers that compare one feature's value. A null manager marks an

@@ -1,4 +1,3 @@
-using CoreInterop = global::CoreInterop;
 
 namespace Obrefen.Printers.Extensions.Common.Model.Interfaces
 {

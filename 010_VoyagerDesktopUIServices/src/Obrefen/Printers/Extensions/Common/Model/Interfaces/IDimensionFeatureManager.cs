@@ -1,5 +1,4 @@
 using System;
-using CoreInterop = global::CoreInterop;
 
 namespace Obrefen.Printers.Extensions.Common.Model.Interfaces
 {

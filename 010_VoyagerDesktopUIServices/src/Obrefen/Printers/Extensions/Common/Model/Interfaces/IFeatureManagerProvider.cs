@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CoreInterop = global::CoreInterop;
 
 namespace Obrefen.Printers.Extensions.Common.Model.Interfaces
 {

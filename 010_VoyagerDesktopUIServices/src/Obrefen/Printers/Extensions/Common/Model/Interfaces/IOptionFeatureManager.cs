@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ObbeNo;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace Obrefen.Printers.Extensions.Common.Model.Interfaces
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ObbeNo.DataModelIdsClr;
-using CoreInterop = global::CoreInterop;
+using static ObbeNo.DataModelIdsClr;
 
 namespace Obrefen.Printers.Extensions.Common.Model.Interfaces
 { 

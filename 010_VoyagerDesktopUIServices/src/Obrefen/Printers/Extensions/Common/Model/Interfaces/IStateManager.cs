@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Obrefen.Printers.Extensions.Common.Interfaces;
-using CoreInterop = global::CoreInterop;
 
 namespace Obrefen.Printers.Extensions.Common.Model.Interfaces
 {

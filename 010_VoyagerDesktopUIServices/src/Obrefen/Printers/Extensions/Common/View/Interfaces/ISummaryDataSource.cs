@@ -1,7 +1,6 @@
 using System.Collections.Generic;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using Obrefen.Printers.Extensions.Common.Data;
-using CoreInterop = global::CoreInterop;
 
 namespace Obrefen.Printers.Extensions.Common.View.Interfaces
 {

@@ -6,7 +6,7 @@ using Obrefen.Printers.Extensions.Common.Model;
 using ObrefenResources;
 using ObrefenDebug = Obrefen.Printers.Extensions.Common.Utility.ObrefenDebug;
 using Obrefen.Printers.Extensions.Common.Interfaces;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
 {

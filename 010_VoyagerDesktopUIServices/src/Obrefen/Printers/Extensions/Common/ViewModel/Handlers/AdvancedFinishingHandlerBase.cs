@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CoreInterop;
 using ObbeNo;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using Obrefen.Printers.Extensions.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.Model;

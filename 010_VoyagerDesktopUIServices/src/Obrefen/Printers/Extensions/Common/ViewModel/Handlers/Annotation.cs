@@ -6,7 +6,7 @@ using CoreInterop;
 using System;
 using System.Windows.Media;
 using System.Collections.Generic;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
 {
     /// <summary>

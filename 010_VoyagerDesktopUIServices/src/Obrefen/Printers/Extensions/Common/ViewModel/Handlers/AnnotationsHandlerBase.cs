@@ -5,11 +5,11 @@ using System.IO;
 using System.Linq;
 using Windows.Globalization;
 using Windows.Globalization.Fonts;
-using ObbeNo.ObserverEnumsClr;
+using static ObbeNo.ObserverEnumsClr;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
 {

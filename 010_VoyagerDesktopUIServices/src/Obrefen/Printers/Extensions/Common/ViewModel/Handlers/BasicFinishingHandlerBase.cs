@@ -8,7 +8,7 @@ using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
 using System;
 using System.Collections.Generic;
 using ObbeNo;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
 {
     /// <summary>

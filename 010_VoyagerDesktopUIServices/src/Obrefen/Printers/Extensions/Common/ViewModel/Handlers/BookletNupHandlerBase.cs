@@ -8,7 +8,7 @@ using Obrefen.Printers.Extensions.Common.Data;
 using ObbeNo;
 using CoreInterop;
 
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
 {

@@ -1,5 +1,5 @@
 using System;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;

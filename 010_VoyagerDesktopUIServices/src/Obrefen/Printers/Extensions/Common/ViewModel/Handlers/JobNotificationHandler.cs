@@ -7,7 +7,7 @@ using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.Data;
 
 using ObbeNo;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using CoreInterop;
 
 namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
 using Obrefen.Printers.Extensions.Common.Cj;
 using Obrefen.Printers.Extensions.Common.Data;

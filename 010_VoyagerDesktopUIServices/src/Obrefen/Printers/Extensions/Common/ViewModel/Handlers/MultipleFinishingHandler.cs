@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using ObbeNo;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using ObbeNo.Logger;
 
 using CoreInterop;

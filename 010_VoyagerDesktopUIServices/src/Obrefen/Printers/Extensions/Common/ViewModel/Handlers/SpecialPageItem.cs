@@ -10,7 +10,7 @@ using Obrefen.Printers.Extensions.Common.ViewModel.Features.CommandManagers;
 using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
 using Obrefen.Printers.Extensions.Common.ViewModel.Validators;
 using Obrefen.Printers.Extensions.Common.ViewModel.Validators.Generic;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
 {

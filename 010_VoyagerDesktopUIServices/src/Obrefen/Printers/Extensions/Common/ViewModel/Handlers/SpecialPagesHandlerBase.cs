@@ -4,8 +4,8 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
    using System.Collections.Generic;
    using System.Linq;
    using CoreInterop;
-   using ObbeNo.DataModelIdsClr;
-   using ObbeNo.ObserverEnumsClr;
+   using static ObbeNo.DataModelIdsClr;
+   using static ObbeNo.ObserverEnumsClr;
    using Obrefen.Printers.Extensions.Common.Interfaces;
    using Obrefen.Printers.Extensions.Common.Model;
    using Obrefen.Printers.Extensions.Common.Model.Interfaces;

@@ -1,5 +1,5 @@
 using Obrefen.Printers.Extensions.Common.Data;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace Obrefen.Printers.Extensions.Common.ViewModel.Interfaces
 {

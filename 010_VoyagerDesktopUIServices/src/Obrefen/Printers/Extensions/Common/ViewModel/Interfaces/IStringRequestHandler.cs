@@ -1,6 +1,5 @@
 using Obrefen.Printers.Extensions.Common.Data;
-using ObbeNo.DataModelIdsClr;
-using CoreInterop = global::CoreInterop;
+using static ObbeNo.DataModelIdsClr;
 
 namespace Obrefen.Printers.Extensions.Common.ViewModel.Interfaces
 {

@@ -1,8 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using Obrefen.Printers.Extensions.Common.Interfaces;
-using ObbeNo.DataModelIdsClr;
-using CoreInterop = global::CoreInterop;
+using static ObbeNo.DataModelIdsClr;
 
 namespace Obrefen.Printers.Extensions.Common.ViewModel.Interfaces
 {

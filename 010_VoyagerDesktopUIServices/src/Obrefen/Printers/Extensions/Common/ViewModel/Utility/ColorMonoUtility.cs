@@ -4,7 +4,7 @@ using Obrefen.Printers.Extensions.Common.Model;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using CoreInterop;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 
 namespace Obrefen.Printers.Extensions.Common.ViewModel.Utility

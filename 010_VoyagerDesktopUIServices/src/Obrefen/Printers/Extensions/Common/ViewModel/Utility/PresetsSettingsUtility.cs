@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Obrefen.Printers.Extensions.Common.Model;
 using CoreInterop;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.View.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;

@@ -5,7 +5,7 @@ using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
 using ObbeNo;
-using ObbeNo.DataModelIdsClr;
+using static ObbeNo.DataModelIdsClr;
 
 namespace Obrefen.Printers.Extensions.Common.ViewModel.Utility
 {
