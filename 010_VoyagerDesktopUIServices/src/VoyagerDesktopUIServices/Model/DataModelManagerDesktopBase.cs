@@ -4,8 +4,6 @@ using System.IO;
 using System.Windows;
 using System.Windows.Resources;
 using CoreInterop;
-using VoyagerDesktopUIUtilities.Model;
-using VoyagerDesktopUtilities.Model;
 using ObbeNo;
 using static ObbeNo.DataModelIdsClr;
 using static ObbeNo.FeatureServicesEnumsClr;

@@ -19,7 +19,6 @@ using Font = System.Drawing.Font;
 using VoyagerDesktopUIServices.TextResources;
 using static ObbeNo.DataModelIdsClr;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
-using Obrefen.Printers.Extensions.Common.Data.Model;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 using Obrefen.Printers.Extensions.Common.Model;
 

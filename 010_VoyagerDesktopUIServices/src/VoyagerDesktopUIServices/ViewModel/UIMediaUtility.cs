@@ -1,7 +1,6 @@
 using System;
 using CoreInterop;
 using Obrefen.Printers.Extensions.Common.Data;
-using Obrefen.Printers.Extensions.Common.IdInterface;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
 using Obrefen.Printers.Extensions.Common.ViewModel;

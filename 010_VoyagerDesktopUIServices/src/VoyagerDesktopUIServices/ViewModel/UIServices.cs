@@ -7,20 +7,14 @@ using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
-using Obrefen.Printers.Extensions.Common.ViewModel.Resources;
 using Obrefen.Printers.Extensions.Common.ViewModel.Utility;
 using Obrefen.Printers.Extensions.Common.Model;
-using Obrefen.Printers.Extensions.Common.Model.Enums;
-using Obrefen.Printers.Extensions.Common.Model.Resources;
-using Obrefen.Printers.Extensions.Common.Model.Utility;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.Utility;
 
 using VoyagerDesktopUIServices.ViewModel.Handlers;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
-using VoyagerDesktopUIServices.Native.Resources;
-using VoyagerDesktopUIServices.ViewModel.Resource;
 
 using VoyagerDesktopUtilities;
 

@@ -4,15 +4,9 @@ using static ObbeNo.DataModelIdsClr;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
-using Obrefen.Printers.Extensions.Common.ViewModel.Resources;
 using Obrefen.Printers.Extensions.Common.Model;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
-using Obrefen.Printers.Extensions.Common.Model.Resources;
-using Obrefen.Printers.Extensions.Common.Model.Enums;
 using Obrefen.Printers.Extensions.Common.Utility;
-using GlobalResourceId = VoyagerDesktopUIServices.Native.Resources.GlobalResourceId;
-using VoyagerDesktopUIServices.Native.Resources;
-using VoyagerDesktopUIServices.ViewModel.Resource;
 
 namespace VoyagerDesktopUIServices.ViewModel
 {

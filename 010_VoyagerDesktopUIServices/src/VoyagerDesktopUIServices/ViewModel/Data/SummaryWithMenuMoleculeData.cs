@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using static ObbeNo.DataModelIdsClr;
-using VoyagerDesktopUIServices.Interfaces;
-using Obrefen.Printers.Extensions.Definitions;
 using Obrefen.Printers.Extensions.Common.Utility;
 
 namespace VoyagerDesktopUIServices.ViewModel.Data

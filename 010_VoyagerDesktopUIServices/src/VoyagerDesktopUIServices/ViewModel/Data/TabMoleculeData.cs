@@ -5,8 +5,6 @@ using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.Utility;
 using System.Windows;
-using Obrefen.Printers.Extensions.Common.Common;
-using Obrefen.Printers.Extensions.FrameworkInterfaces.Common;
 
 namespace VoyagerDesktopUIServices.ViewModel.Data
 {

@@ -9,7 +9,6 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 
     using VoyagerDesktopUIServices.ViewModel.Interfaces;
 
-    using Obrefen.Printers.Extensions.Common.Areas;
     using Obrefen.Printers.Extensions.Common.Data;
     using Obrefen.Printers.Extensions.Common.Interfaces;
     using Obrefen.Printers.Extensions.Common.Model.Interfaces;
@@ -17,7 +16,6 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
     using Obrefen.Printers.Extensions.Common.ViewModel;
     using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
 
-    using PrinterExtensionLibrary;
 
     using static ObbeNo.DataModelIdsClr;
 

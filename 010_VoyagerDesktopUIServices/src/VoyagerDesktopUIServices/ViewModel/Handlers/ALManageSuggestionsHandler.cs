@@ -11,7 +11,6 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
     using Obrefen.Printers.Extensions.Common.Utility;
     using Obrefen.Printers.Extensions.Common.ViewModel;
 
-    using PrinterExtensionLibrary;
 
     using static ObbeNo.DataModelIdsClr;
 

@@ -2,7 +2,6 @@ using Microsoft.Samples.Printing.PrinterExtension.Types;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using VoyagerDesktopUIServices.Utilities;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
 using CoreInterop;
 using Obrefen.Printers.Extensions.Common.Data;

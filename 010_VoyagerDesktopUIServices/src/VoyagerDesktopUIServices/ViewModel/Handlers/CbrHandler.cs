@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 
 using CoreInterop;
-using Obrefen.Printers.Common.Utilities;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
-using Obrefen.Printers.Extensions.Common.Utilities;
 using ObbeNo;
 using static ObbeNo.DataModelIdsClr;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Obrefen.Printers.Extensions.Common.Handlers;
 
 namespace VoyagerDesktopUIServices.ViewModel.Handlers
 {

@@ -6,8 +6,6 @@ using VoyagerDesktopUIServices.ViewModel.Interfaces;
 using static ObbeNo.DataModelIdsClr;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 using Obrefen.Printers.Extensions.Common.Utility;
-using VoyagerDesktopUIServices.ViewModel.Utility;
-using Obrefen.Printers.Extensions.Common.Impl;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 
 namespace VoyagerDesktopUIServices.ViewModel.Handlers

@@ -6,7 +6,6 @@ using VoyagerDesktopUIServices.TextResources;
 using static ObbeNo.DataModelIdsClr;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Data;
-using Obrefen.Printers.Extensions.Common.Model.Features;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using CoreInterop;
 using Obrefen.Printers.Extensions.Common.Interfaces;
-using Obrefen.Printers.Extensions.Common.Model.CoreTypesHelper;
-using Obrefen.Printers.Extensions.Common.Model.Features;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;

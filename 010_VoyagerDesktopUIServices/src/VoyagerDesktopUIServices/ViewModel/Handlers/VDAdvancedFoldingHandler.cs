@@ -1,12 +1,10 @@
 using CoreInterop;
 using System;
 using System.Collections.Generic;
-using VoyagerDesktopUIServices.Properties;
 using VoyagerDesktopUIServices.ViewModel.Data;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
-using Obrefen.Printers.Extensions.Common.Panels.Finishing;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;

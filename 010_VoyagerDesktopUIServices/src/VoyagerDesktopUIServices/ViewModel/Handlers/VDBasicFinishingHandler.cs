@@ -1,21 +1,14 @@
 using System;
 using System.Collections.Generic;
 using Obrefen.Printers.Extensions.Common.Data;
-using Obrefen.Printers.Extensions.Common.Exceptions;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
-using Obrefen.Printers.Extensions.Model.BookletFinishing;
-using Obrefen.Printers.Extensions.Model.CsHandleManager;
 using Obrefen.Printers.Extensions.Model.Slot.@interface;
-using Obrefen.Printers.Extensions.Common.ViewModel.Launcher;
-using Obrefen.Printers.Extensions.Model.LayoutTileUe;
-using uitemplates;
 using VoyagerDesktopUIServices.ViewModel.Data;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
-using VoyagerDesktopUIServices.Model.BookletFinishing;
 
 using CoreInterop;
 using ObbeNo;

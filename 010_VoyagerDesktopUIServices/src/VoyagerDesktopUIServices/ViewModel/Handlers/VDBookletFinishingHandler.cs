@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using Obrefen.Printers.Extensions.Common.Exceptions;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.ViewModel;
-using Obrefen.Printers.Extensions.Model.BookletFinishing;
 
 using CoreInterop;
 using ObbeNo;

@@ -1,9 +1,7 @@
 using CoreInterop;
 using System;
-using VoyagerDesktopUIServices.View.Utility;
 using VoyagerDesktopUIServices.ViewModel.Data;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
-using VoyagerDesktopUIServices.ViewModel.Panels;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;

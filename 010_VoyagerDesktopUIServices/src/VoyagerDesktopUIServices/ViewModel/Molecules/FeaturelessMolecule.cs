@@ -1,6 +1,7 @@
 using VoyagerDesktopUIServices.ViewModel.Data;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
 using System.Collections.Generic;
+using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;

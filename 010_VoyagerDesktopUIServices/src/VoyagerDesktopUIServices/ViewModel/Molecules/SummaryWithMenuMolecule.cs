@@ -1,6 +1,5 @@
 using Obrefen.Printers.Extensions.Common;
 using Obrefen.Printers.Extensions.Common.Data;
-using Obrefen.Printers.Extensions.Common.FeatureRelationship.Rules;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using static Obrefen.Printers.Extensions.Common.Molecules.MoleculeBase;

@@ -1,14 +1,12 @@
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;
-using Obrefen.Printers.Extensions.Common.WidgetCmd;
 
 using System;
 using System.Collections.Generic;
 
 using VoyagerDesktopUIServices.ViewModel.Data;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
-using VoyagerDesktopUIServices.ViewModel.WidgetCmd;
 
 namespace VoyagerDesktopUIServices.ViewModel.Molecules
 {

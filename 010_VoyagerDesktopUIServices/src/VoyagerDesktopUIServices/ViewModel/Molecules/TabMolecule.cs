@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using CoreInterop;
 using Obrefen.Printers.Extensions.Common.Data;
-using Obrefen.Printers.Extensions.Common.Executions;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;

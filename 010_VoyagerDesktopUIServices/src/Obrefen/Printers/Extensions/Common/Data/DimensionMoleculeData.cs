@@ -2,7 +2,6 @@ using System;
 using System.Xml.Linq;
 using CoreInterop;
 using Obrefen.Printers.Extensions.Common.Utility;
-using V3Utilities;
 
 namespace Obrefen.Printers.Extensions.Common.Data
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Linq;
 using Obrefen.Printers.Extensions.Common.Utility;
-using V3Utilities;
 
 namespace Obrefen.Printers.Extensions.Common.Data
 {

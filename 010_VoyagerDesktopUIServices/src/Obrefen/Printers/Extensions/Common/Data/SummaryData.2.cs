@@ -5,7 +5,6 @@ using System.Xml.Linq;
 
 using CoreInterop;
 
-using ObrefenInterop;
 
 using Obrefen.Printers.Extensions.Common;
 using Obrefen.Printers.Extensions.Common.Utility;

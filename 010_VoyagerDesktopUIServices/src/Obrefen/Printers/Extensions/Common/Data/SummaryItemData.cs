@@ -3,7 +3,6 @@ namespace Obrefen.Printers.Extensions.Common.Data
     using System.Linq;
     using System.Xml.Linq;
     using CoreInterop;
-    using Obrefen.Printers.Extensions.Common.DeviceAccess;
     using Obrefen.Printers.Extensions.Common.Utility;
 
     /// <summary>

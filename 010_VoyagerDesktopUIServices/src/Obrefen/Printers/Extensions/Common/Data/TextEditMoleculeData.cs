@@ -5,7 +5,6 @@ using IntType = System.Int32;
 using String = System.String;
 using Type = System.String;
 
-using ObrefenInterop;
 using CoreInterop;
 
 using Obrefen.Printers.Extensions.Common;

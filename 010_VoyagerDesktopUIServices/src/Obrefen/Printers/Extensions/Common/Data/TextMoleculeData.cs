@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Linq;
 using CoreInterop;
-using ObrefenInterop;
 
 using Obrefen.Printers.Extensions.Common;
 using Obrefen.Printers.Extensions.Common.Utility;

@@ -8,7 +8,6 @@ using System.Windows;
 using VoyagerDesktopUIServices.ViewModel.Data;
 using Obrefen.Printers.Extensions.Common.Utility;
 using ObbeNo;
-using ObbeNo.Utility;
 
 namespace Obrefen.Printers.Extensions.Common.Data
 {

@@ -7,7 +7,6 @@ using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
 
-using VoyagerDesktopUIServices.Tiles;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
 
 namespace Obrefen.Printers.Extensions.Common.Molecules

@@ -4,7 +4,6 @@ using CoreInterop;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
-using Obrefen.Printers.Extensions.Common.Model.Utilities;
 using FeatureEnum = ObbeNo.DataModelIdsClr.FeatureEnum;
 using ValueEnum = ObbeNo.DataModelIdsClr.ValueEnum;
 

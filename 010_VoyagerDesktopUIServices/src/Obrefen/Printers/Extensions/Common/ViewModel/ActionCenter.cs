@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
-using V3Utilities;
 
 namespace Obrefen.Printers.Extensions.Common.ViewModel
 {

@@ -346,10 +346,10 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel
                     // gettingPrinted is never reset inside the loop. The first job that sets it
                     // becomes jobGettingPrinted and is kept out of the list, while every later job
                     // goes through the owner check.
-                    if (gettingPrinted && gettingPrintedAssigned == false)
+                    if (gettingPrinted && jobGettingPrintedAssigned == false)
                     {
                         jobGettingPrinted = job;
-                        gettingPrintedAssigned = true;
+                        jobGettingPrintedAssigned = true;
                     }
                     else if (currentusername == job.Owner || currentUserNameWithDomain == job.Owner || ipp_currentUserNameWithDomain == job.Owner)
                     {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using CoreInterop;
-using Obrefen.Printers.Extensions.Common.FrameContent;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
 using static ObbeNo.DataModelIdsClr;

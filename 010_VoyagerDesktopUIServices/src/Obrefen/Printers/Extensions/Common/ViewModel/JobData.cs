@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CoreInterop;
-using Obrefen.Printers.Extensions.Common.Resources.en_US;
 using Obrefen.Printers.Extensions.Common.Utility;
 using static ObbeNo.DataModelIdsClr;
 

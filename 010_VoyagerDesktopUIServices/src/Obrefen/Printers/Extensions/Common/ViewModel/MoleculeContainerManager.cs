@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using Obrefen.Printers.Extensions.Common.Data;
-using Obrefen.Printers.Extensions.Common.Exceptions;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;
-using Obrefen.Printers.Extensions.Common.Resources.en_US;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 

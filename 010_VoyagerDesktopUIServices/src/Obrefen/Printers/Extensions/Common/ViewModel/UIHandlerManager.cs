@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
-using Obrefen.Printers.Extensions.Common.Resources.en_US;
 using Obrefen.Printers.Extensions.Common.Utility;
 
 namespace Obrefen.Printers.Extensions.Common.ViewModel

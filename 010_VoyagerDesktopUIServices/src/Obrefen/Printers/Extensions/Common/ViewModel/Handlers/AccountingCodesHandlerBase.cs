@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model;
-using ObrefenResources;
 using ObrefenDebug = Obrefen.Printers.Extensions.Common.Utility.ObrefenDebug;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using static ObbeNo.DataModelIdsClr;

@@ -6,7 +6,6 @@ using System.Linq;
 using CoreInterop;
 using ObbeNo;
 using static ObbeNo.DataModelIdsClr;
-using Obrefen.Printers.Extensions.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.Model;
 using Obrefen.Printers.Extensions.Common.Data;
@@ -406,7 +405,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
                             break;
 
                         default:
-                            Utility.ObrefenDebug.Assert(false, "Unhandled value for FEAT_UI_BASIC_FINISHING: " + eFeatureValue.ToString());
+                            Common.Utility.ObrefenDebug.Assert(false, "Unhandled value for FEAT_UI_BASIC_FINISHING: " + eFeatureValue.ToString());
                             break;
                     }
                 }
@@ -489,7 +488,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
                 // Unknown features assert and map to not-specified. InitializeFeatureManager
                 // treats that value as "add no UI value".
                 default:
-                    Utility.ObrefenDebug.Assert(false, "Unexpected feature: " + eFeature.ToString());
+                    Common.Utility.ObrefenDebug.Assert(false, "Unexpected feature: " + eFeature.ToString());
                     return ValueEnum.VAL_BOOLEAN_NOT_SPECIFIED;
             }
         }

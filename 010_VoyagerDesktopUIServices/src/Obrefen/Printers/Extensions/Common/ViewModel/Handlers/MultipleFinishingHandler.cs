@@ -4,12 +4,10 @@ using System.Linq;
 
 using ObbeNo;
 using static ObbeNo.DataModelIdsClr;
-using ObbeNo.Logger;
 
 using CoreInterop;
 
 using Obrefen.Printers.Extensions.Common.Data;
-using Obrefen.Printers.Extensions.Common.Model.Features;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;

@@ -1,7 +1,6 @@
 using CoreInterop;
 using System;
 using System.Collections.Generic;
-using Obrefen.Printers.Extensions.Common.Imaging;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;

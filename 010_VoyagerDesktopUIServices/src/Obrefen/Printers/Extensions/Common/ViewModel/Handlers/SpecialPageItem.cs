@@ -1,15 +1,9 @@
 using CoreInterop;
 using System.Windows;
-using Obrefen.Printers.Extensions.Common.FeatureManagers;
-using Obrefen.Printers.Extensions.Common.FeatureManagers.Model.ViewModels.Features;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
-using Obrefen.Printers.Extensions.Common.ViewModel.Commands;
-using Obrefen.Printers.Extensions.Common.ViewModel.Features.CommandManagers;
 using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
-using Obrefen.Printers.Extensions.Common.ViewModel.Validators;
-using Obrefen.Printers.Extensions.Common.ViewModel.Validators.Generic;
 using static ObbeNo.DataModelIdsClr;
 
 namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
