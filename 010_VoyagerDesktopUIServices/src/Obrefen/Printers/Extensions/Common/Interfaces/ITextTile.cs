@@ -1,0 +1,7 @@
+namespace Obrefen.Printers.Extensions.Common.Interfaces
+{
+    public interface ITextTile : ITile
+    {
+        bool IsEnabled { get; set; }
+    }
+}

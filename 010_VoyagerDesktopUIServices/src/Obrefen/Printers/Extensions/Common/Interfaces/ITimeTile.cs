@@ -1,0 +1,7 @@
+namespace Obrefen.Printers.Extensions.Common.Interfaces
+{
+    public interface ITimeTile : ITile
+    {
+        bool IsEnabled { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Obrefen.Printers.Extensions.Common.Model.Interfaces
+{
+    public interface IDataModel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Obrefen.Printers.Extensions.Common.View
+{
+    public class SummaryLineItem
+    {
+    }
+}
