@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;
+using Obrefen.Printers.Extensions.Common.Interfaces;
 
 namespace VoyagerDesktopUIServices.ViewModel.Interfaces
 {

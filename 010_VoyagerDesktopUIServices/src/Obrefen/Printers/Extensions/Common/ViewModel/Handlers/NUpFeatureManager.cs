@@ -1,0 +1,6 @@
+namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
+{
+    public class NUpFeatureManager
+    {
+    }
+}

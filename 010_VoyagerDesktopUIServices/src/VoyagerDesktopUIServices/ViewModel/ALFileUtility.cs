@@ -1,0 +1,6 @@
+namespace VoyagerDesktopUIServices.ViewModel
+{
+    public class ALFileUtility
+    {
+    }
+}

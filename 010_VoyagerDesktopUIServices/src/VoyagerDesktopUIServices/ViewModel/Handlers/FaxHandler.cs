@@ -1,0 +1,6 @@
+namespace VoyagerDesktopUIServices.ViewModel.Handlers
+{
+    public class FaxHandler
+    {
+    }
+}
