@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Windows.Globalization;
 using Windows.Globalization.Fonts;
 using static ObbeNo.ObserverEnumsClr;
 using Obrefen.Printers.Extensions.Common.Interfaces;
