@@ -1,6 +1,0 @@
-namespace VoyagerDesktopUIServices.ViewModel
-{
-    public class ALFileUtility
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace VoyagerDesktopUIServices.ViewModel.Handlers
-{
-    public class FaxHandler
-    {
-    }
-}
