@@ -1,6 +1,0 @@
-namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
-{
-    public class NUpFeatureManager
-    {
-    }
-}
