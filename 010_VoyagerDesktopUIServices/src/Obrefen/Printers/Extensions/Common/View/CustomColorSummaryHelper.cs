@@ -9,6 +9,7 @@ namespace Obrefen.Printers.Extensions.Common.View
     using Common.Interfaces;
     using VoyagerDesktopUIServices.View;
     using Utility;
+    using Common.Utility;
     using Common.View.Interfaces;
 
     /// <summary>
