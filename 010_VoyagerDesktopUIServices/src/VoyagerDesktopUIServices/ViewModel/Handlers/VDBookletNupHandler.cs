@@ -11,7 +11,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
     /// Adds dialog listening for the booklet creation dialog on top of the shared booklet and N-up
     /// handling in the base class.
     /// </summary>
-    public class VDBookletNupHandler : BookletNupHandlerBase, IVDDialogListener
+    public class VDBookletNupHandler : BookletNupHandlerBase, IVDDialogListener, IStateChangeListener
     {
         private IVDUIServices _vdUiServices;
 

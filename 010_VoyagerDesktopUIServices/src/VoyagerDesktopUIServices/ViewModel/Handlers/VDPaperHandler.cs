@@ -5,6 +5,7 @@ using VoyagerDesktopUIServices.ViewModel.Interfaces;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
+using Obrefen.Printers.Extensions.Common.ViewModel;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
 using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
 using ObbeNo;

@@ -31,7 +31,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Molecules
             if (_tile == null)
             {
                 IVDPresentationProvider presentationProvider = _uiServices.GetPresentationProvider() as IVDPresentationProvider;
-                _tile = presentationProvider.CreateChildContainer(_data, _uiServices);
+                _tile = presentationProvider.CreateChildContainer(_data.ContainerId + presentationProvider.GetSpecialPageSuffix(_data.Context), _uiServices);
             }
             // This runs on every BuildUI call, and GetTiles calls BuildUI each time.
             if (_data.StateId != null)

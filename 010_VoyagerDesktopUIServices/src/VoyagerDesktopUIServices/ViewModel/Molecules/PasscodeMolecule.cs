@@ -28,7 +28,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Molecules
             // Job-context-only passcodes keep a null context and an unchanged state id.
             if (!_data.IsJobContextOnly)
             {
-                jobContext = (uiServices as IVDUIServices).GetContextTracker().GetSpecialPageContext();
+                jobContext = (uiServices as IVDUIServices).GetContextTracker().GetNonJobContext();
                 if (jobContext != null && _data.StateId != null)
                 {
                     // A suffix per special page gives, for example, front and back cover passcodes

@@ -17,6 +17,7 @@ namespace Obrefen.Printers.Extensions.Common.Data
         public enum PresentationType
         {
             COMBO_BOX,
+            NORMAL = COMBO_BOX,
             COMBO_BOX_WITH_DESCRIPTION,
             RADIO_BUTTON,
             BOOLEAN_RADIO_BUTTON,
@@ -405,7 +406,7 @@ namespace Obrefen.Printers.Extensions.Common.Data
                         var xa_width = xradioparams.Attribute("radioButtonWidth");
                         if (xa_width == null)
                         {
-                            this.RadioButtonWidth = Obrefen.Printers.Extensions.VoyagerDesktopUIServices.View.VDConstants.RADIOLISTBOX_TEXT_WIDTH;
+                            this.RadioButtonWidth = global::VoyagerDesktopUIServices.View.VDConstants.RADIOLISTBOX_TEXT_WIDTH;
                         }
                         else
                         {
@@ -415,7 +416,7 @@ namespace Obrefen.Printers.Extensions.Common.Data
                             // leniently.
                             if (Double.TryParse(xa_width.Value, out xa_width_value) == false)
                             {
-                                this.RadioButtonWidth = Obrefen.Printers.Extensions.VoyagerDesktopUIServices.View.VDConstants.RADIOLISTBOX_TEXT_WIDTH;
+                                this.RadioButtonWidth = global::VoyagerDesktopUIServices.View.VDConstants.RADIOLISTBOX_TEXT_WIDTH;
                             }
                             else
                             {
@@ -436,7 +437,7 @@ namespace Obrefen.Printers.Extensions.Common.Data
                         this.RadioButtonMargin = new Thickness(1.0, 8.0, 4.0, 0.0);
                         this.RadioButtonImageMargin = new Thickness(7.0, 5.0, 5.0, 2.0);
                         this.RadioButtonTextMargin = new Thickness(5.0, 2.0, 2.0, 2.0);
-                        this.RadioButtonWidth = Obrefen.Printers.Extensions.VoyagerDesktopUIServices.View.VDConstants.RADIOLISTBOX_TEXT_WIDTH;
+                        this.RadioButtonWidth = global::VoyagerDesktopUIServices.View.VDConstants.RADIOLISTBOX_TEXT_WIDTH;
                         this.UseTransparentBackground = false;
                         this.RadioButtonDoNotRequireAllValuesSupported = false;
                         this.UseBoldFont = true;

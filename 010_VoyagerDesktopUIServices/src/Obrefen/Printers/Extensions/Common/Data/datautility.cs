@@ -164,7 +164,7 @@ namespace Obrefen.Printers.Extensions.Common.Data
         /// an assert) if it is missing. Passing a null definitions element is acceptable unless the
         /// option has a menu-item.
         /// </summary>
-        public static OptionData ReadOptionFromParentElement(XElement xParentElement, XElement xOptionDefinitionsElement)
+        public static OptionData ReadOptionFromParentElement(XElement xParentElement, XElement xOptionDefinitionsElement = null)
         {
             try
             {

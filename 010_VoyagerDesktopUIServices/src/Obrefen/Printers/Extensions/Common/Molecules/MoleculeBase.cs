@@ -118,19 +118,19 @@ namespace Obrefen.Printers.Extensions.Common.Molecules
             {
                 return null;
             }
-            if (eContextFeature == FeatureEnum.VOYAGER_FEATURE_FRONT_COVER)
+            if (eContextFeature == FeatureEnum.VOYAGER_FEATURE_FRONT_COVER || eContextFeature == FeatureEnum.FR_COVERS_FULL_FRONT)
             {
                 return stateId + "-cover-front";
             }
-            if (eContextFeature == FeatureEnum.VOYAGER_FEATURE_BACK_COVER)
+            if (eContextFeature == FeatureEnum.VOYAGER_FEATURE_BACK_COVER || eContextFeature == FeatureEnum.FR_COVERS_FULL_BACK)
             {
                 return stateId + "-cover-back";
             }
-            if (eContextFeature == FeatureEnum.VOYAGER_FEATURE_INSERT_SHEET)
+            if (eContextFeature == FeatureEnum.VOYAGER_FEATURE_INSERT_SHEET || eContextFeature == FeatureEnum.FR_INSERT_SHEET)
             {
                 return stateId + "-insert-sheet-" + index;
             }
-            if (eContextFeature == FeatureEnum.VOYAGER_FEATURE_SP)
+            if (eContextFeature == FeatureEnum.VOYAGER_FEATURE_SP || eContextFeature == FeatureEnum.FR_PAGE_OVERRIDES)
             {
                 return stateId + "-page-overrides-" + index;
             }

@@ -316,7 +316,7 @@ namespace Obrefen.Printers.Extensions.Common.Molecules
 
             // Before the tile exists there is nothing to validate, so the molecule counts as
             // valid.
-            return (_tile == null || _data.Validation == EditBoxValidation.None || _tile.IsContentValid);
+            return (_tile == null || _data.Validation == TextEditMoleculeData.ValidationType.NONE || _tile.IsContentValid);
         }
 
         public override List<ITile> GetTiles()

@@ -43,18 +43,25 @@ namespace Obrefen.Printers.Extensions.Common.Utility
         public ObrefenExecutionContext(ExecutionContextEnum eContext, string sFormat, params object[] args)
         {
             _eContext = eContext;
-            string description = sFormat;
+            Logging.LogFlow3("Enter " + eContext + " " + FormatDescription(sFormat, args));
+        }
+
+        public ObrefenExecutionContext(ExecutionContextEnum eContext, ExecutionContextLocation eLocation, string sFormat, params object[] args)
+        {
+            _eContext = eContext;
+            Logging.LogFlow3("Enter " + eContext + " at " + eLocation + " " + FormatDescription(sFormat, args));
+        }
+
+        private static string FormatDescription(string sFormat, object[] args)
+        {
             try
             {
-                if (args != null && args.Length > 0)
-                {
-                    description = string.Format(sFormat, args);
-                }
+                return (args == null || args.Length == 0) ? sFormat : string.Format(sFormat, args);
             }
             catch (FormatException)
             {
+                return sFormat;
             }
-            Logging.LogFlow3("Enter " + eContext + " " + description);
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel
     public enum Operator
     {
         EQUALS,
+        EQUAL_TO = EQUALS,
         NOT_EQUAL_TO,
         ABSENT,
         PRESENT,

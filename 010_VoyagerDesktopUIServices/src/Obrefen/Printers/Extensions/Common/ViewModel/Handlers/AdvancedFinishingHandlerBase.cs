@@ -305,9 +305,9 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
                     eFeatureValue = bIsPadPrintingOptionEnabled ? _uiPadFinishingFeatureManager.GetCurrentValue() : bIsTwosidedTrimmerOptionEnabled ? _uiTwoSidedTrimmerFeatureManager.GetCurrentValue() : _uiFeatureManager.GetCurrentValue();
                 }
 
-                using (new Utility.ObrefenExecutionContext(Utility.ExecutionContextEnum.ADVANCEDFINISHINGHANDLERBASE_UIFEATURE_CURRENTVALUECHANGED,
+                using (new Common.Utility.ObrefenExecutionContext(Common.Utility.ExecutionContextEnum.ADVANCEDFINISHINGHANDLERBASE_UIFEATURE_CURRENTVALUECHANGED,
                         "{0} for {1}", eFeatureValue.ToString(), _uiFeatureManager != null ? _uiFeatureManager.GetFeature().DisplayString : "",
-                        Utility.ObrefenExecutionContext.ExecutionContextLocation.E_ADD_LOCATION))
+                        Common.Utility.ObrefenExecutionContext.ExecutionContextLocation.E_ADD_LOCATION))
                 {
                     switch (eFeatureValue)
                     {
@@ -422,9 +422,9 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
                                                                    bool bPadPrintingOpen = false,
                                                                    bool bIsTwosidedTrimmerOpen = false)
         {
-            using (new Utility.ObrefenExecutionContext(Utility.ExecutionContextEnum.ADVANCEDFINISHINGHANDLERBASE_CLEARALLFINISHINGFEATURESEXCEPTFOR,
+            using (new Common.Utility.ObrefenExecutionContext(Common.Utility.ExecutionContextEnum.ADVANCEDFINISHINGHANDLERBASE_CLEARALLFINISHINGFEATURESEXCEPTFOR,
                     "{0}", featureManager != null ? featureManager.GetFeature().DisplayString : "",
-                    Utility.ObrefenExecutionContext.ExecutionContextLocation.E_ADD_LOCATION))
+                    Common.Utility.ObrefenExecutionContext.ExecutionContextLocation.E_ADD_LOCATION))
             {
                 // The tab finishing option is turned off for every choice except perfect binding.
                 if (featureManager == null || featureManager.GetFeature().GetLeafFeatureEnumClr() != FeatureEnum.FEAT_PERFECTBIND)
@@ -550,9 +550,9 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
         /// </summary>
         protected override void ProcessMultiFinishingSelection()
         {
-            using (new Utility.ObrefenExecutionContext(Utility.ExecutionContextEnum.ADVANCEDFINISHINGHANDLERBASE_PROCESSMULTIFINISHINGSELECTION,
+            using (new Common.Utility.ObrefenExecutionContext(Common.Utility.ExecutionContextEnum.ADVANCEDFINISHINGHANDLERBASE_PROCESSMULTIFINISHINGSELECTION,
                     "{0}", _perfectBindingFeatureManager != null ? _perfectBindingFeatureManager.GetFeature().DisplayString : "",
-                    Utility.ObrefenExecutionContext.ExecutionContextLocation.E_ADD_LOCATION))
+                    Common.Utility.ObrefenExecutionContext.ExecutionContextLocation.E_ADD_LOCATION))
             {
                 base.ProcessMultiFinishingSelection();
                 if (_perfectBindingFeatureManager != null && _perfectBindingFeatureManager.GetCurrentValue() != GetUnspecifiedValueForFeature(_perfectBindingFeatureManager))
@@ -598,8 +598,8 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
         /// </summary>
         protected override void UpdateUiStates()
         {
-            using (new Utility.ObrefenExecutionContext(Utility.ExecutionContextEnum.ADVANCEDFINISHINGHANDLERBASE_UPDATEUISTATES,
-                    Utility.ObrefenExecutionContext.ExecutionContextLocation.E_ADD_LOCATION))
+            using (new Common.Utility.ObrefenExecutionContext(Common.Utility.ExecutionContextEnum.ADVANCEDFINISHINGHANDLERBASE_UPDATEUISTATES,
+                    Common.Utility.ObrefenExecutionContext.ExecutionContextLocation.E_ADD_LOCATION))
             {
                 // The list is rebuilt on every call and then pushed as overrides. numValues counts
                 // the finishing groups that have some unrestricted option: staples, punches and

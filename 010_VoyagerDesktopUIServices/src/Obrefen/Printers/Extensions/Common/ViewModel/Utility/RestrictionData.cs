@@ -18,7 +18,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Utility
         /// <summary>
         /// A UI restriction has three possible types.
         /// </summary>
-        public enum Type { RESTRICTED_VALUES, PRINTING_RESTRICTION, ENFORCED_VALUE };
+        public enum Type { RESTRICTED_VALUES, PRINTING_RESTRICTION, ENFORCED_VALUE, ULPG_RESTRICTION, RUAL_PERMISSION_RESTRICTION };
 
         /// <summary>
         /// Feature name under which this restriction is listed in UI Data.
