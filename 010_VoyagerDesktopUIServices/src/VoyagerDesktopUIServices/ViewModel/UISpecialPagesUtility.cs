@@ -66,6 +66,14 @@ namespace VoyagerDesktopUIServices.ViewModel
         /// </summary>
         /// <param name="stringRequestManager"></param>
         /// <param name="stringData"></param>
+        /// <summary>
+        /// The strings this handler makes do not depend on the feature or value.
+        /// </summary>
+        public bool UpdateDisplayString(StringRequestManager stringRequestManager, StringData stringData, CoreInterop.FeatureIdentifierClr feature, ObbeNo.DataModelIdsClr.ValueEnum value, DisplayContext context)
+        {
+            return UpdateDisplayString(stringRequestManager, stringData);
+        }
+
         public bool UpdateDisplayString(StringRequestManager stringRequestManager, StringData stringData)
         {
             ObrefenDebug.Assert(stringData.Request == StringRequest.COVER_SETTINGS);

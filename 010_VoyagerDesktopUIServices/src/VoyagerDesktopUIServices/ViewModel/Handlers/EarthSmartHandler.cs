@@ -116,6 +116,14 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
             _stringRequestManager.RegisterStringRequestHandler(StringRequest.SECURE_SAMPLE_ALERT, this);
         }
 
+        /// <summary>
+        /// The strings this handler makes do not depend on the feature or value.
+        /// </summary>
+        public bool UpdateDisplayString(StringRequestManager stringRequestManager, StringData stringData, CoreInterop.FeatureIdentifierClr feature, ObbeNo.DataModelIdsClr.ValueEnum value, DisplayContext context)
+        {
+            return UpdateDisplayString(stringRequestManager, stringData);
+        }
+
         public bool UpdateDisplayString(StringRequestManager stringRequestManager, StringData stringData)
         {
             // Only SECURE_SAMPLE_ALERT is registered for this handler. Any other request is

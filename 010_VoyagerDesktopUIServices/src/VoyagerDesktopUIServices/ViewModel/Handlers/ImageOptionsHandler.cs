@@ -667,6 +667,14 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 
             #region IStringRequestHandler
 
+            /// <summary>
+            /// The strings this handler makes do not depend on the feature or value.
+            /// </summary>
+            public bool UpdateDisplayString(StringRequestManager stringRequestManager, StringData stringData, CoreInterop.FeatureIdentifierClr feature, ObbeNo.DataModelIdsClr.ValueEnum value, DisplayContext context)
+            {
+                return UpdateDisplayString(stringRequestManager, stringData);
+            }
+
             public bool UpdateDisplayString(StringRequestManager stringRequestManager, StringData stringData)
             {
                 // Outside a job context, the job-or-page label reads as page settings. Otherwise

@@ -814,6 +814,14 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
         /// requests replace the text for fold values. The method returns false only for request
         /// kinds it does not handle.
         /// </summary>
+        /// <summary>
+        /// A request without a feature and value is answered as one for no particular value.
+        /// </summary>
+        public bool UpdateDisplayString(StringRequestManager stringRequestManager, StringData stringData)
+        {
+            return UpdateDisplayString(stringRequestManager, stringData, null, default(ValueEnum), DisplayContext.UNSPECIFIED);
+        }
+
         public bool UpdateDisplayString(StringRequestManager stringRequestManager, StringData stringData, FeatureIdentifierClr feature, ValueEnum value, DisplayContext context)
         {
             ObrefenDebug.Assert(stringData.Request == StringRequest.FINISHING, "", "stringData.Request == StringRequest.FINISHING");

@@ -453,6 +453,14 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
         /// Returns true: if the given string request is expected by the handler and display string is updated
         /// Returns false: if the given string request is not supported by the handler
         /// </returns>
+        /// <summary>
+        /// A request without a feature and value is answered as one for no particular value.
+        /// </summary>
+        public bool UpdateDisplayString(StringRequestManager stringRequestManager, StringData stringData)
+        {
+            return UpdateDisplayString(stringRequestManager, stringData, null, default(ValueEnum), DisplayContext.UNSPECIFIED);
+        }
+
         public bool UpdateDisplayString(StringRequestManager stringRequestManager, StringData stringData, FeatureIdentifierClr feature, ValueEnum value, DisplayContext context)
         {
             ObrefenDebug.Assert(stringData.Request == StringRequest.BOOKLET_FOLD, "unexpected StringRequest: " + stringData.Request.ToString(), "stringData.Request == StringRequest.BOOKLET_FOLD");
