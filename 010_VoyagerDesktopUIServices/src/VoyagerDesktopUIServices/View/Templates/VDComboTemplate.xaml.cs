@@ -1,20 +1,22 @@
 using System.Windows;
 using System.Windows.Controls;
+using VoyagerDesktopUIServices.TextResources;
+using VoyagerDesktopUIServices.ViewModel.Data;
+using Obrefen.Printers.Extensions.Common.Data;
+using Obrefen.Printers.Extensions.Common.Interfaces;
+using Obrefen.Printers.Extensions.Common.Model.Interfaces;
+using Obrefen.Printers.Extensions.Common.Utility;
 
 namespace VoyagerDesktopUIServices.View.Templates
 {
-    /// <summary>
-    /// Interaction logic for VDPopupComboTemplate.xaml
-    /// </summary>
-    public partial class VDPopupComboTemplate : ComboTemplateBase
+    public partial class VDComboTemplate : ComboTemplateBase
     {
-        /// <summary>
-        /// Gives the base class the named combo box to work with.
-        /// </summary>
-        public VDPopupComboTemplate()
+        public VDComboTemplate()
         {
             InitializeComponent();
 
+            // Hands the XAML-named combo to the base class. This must follow InitializeComponent,
+            // since the named field is null until then.
             TheComboBox = ComboBox;
         }
     }

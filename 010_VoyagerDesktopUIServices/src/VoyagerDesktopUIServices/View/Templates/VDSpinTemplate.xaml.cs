@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 
 using Obrefen.Printers.Extensions.Common.View;
+using VoyagerDesktopUIServices.View.Controls;
 using VoyagerDesktopUIServices.View.Tiles;
 using VoyagerDesktopUIServices.TextResources;
 using Obrefen.Printers.Extensions.Common.Utility;

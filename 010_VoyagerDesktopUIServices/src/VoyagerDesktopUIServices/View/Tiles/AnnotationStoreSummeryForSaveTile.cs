@@ -9,7 +9,7 @@ using VoyagerDesktopUIServices.View.Templates;
 
 namespace VoyagerDesktopUIServices.View.Tiles
 {
-    public partial class AnnotationStoreSummeryForSaveTile : Obrefen.Printers.Extensions.Common.View.TileBase, Obrefen.Printers.Extensions.Common.Interfaces.IMultiFeatureObserverTile, Obrefen.Printers.Extensions.Common.Interfaces.ITile
+    public partial class AnnotationStoreSummeryForSaveTile : TileBase, Obrefen.Printers.Extensions.Common.Interfaces.IMultiFeatureObserverTile, Obrefen.Printers.Extensions.Common.Interfaces.ITile
     {
         protected Obrefen.Printers.Extensions.Common.Data.ObserverMoleculeData _data;
         private VDAnnotationStoreSummeryForSaveDialog _annotationStoreSummeryTemplateForSave;

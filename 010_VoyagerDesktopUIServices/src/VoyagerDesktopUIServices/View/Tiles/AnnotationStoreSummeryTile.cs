@@ -11,7 +11,7 @@ using System.Windows.Input;
 
 namespace VoyagerDesktopUIServices.View.Tiles
 {
-    public partial class AnnotationStoreSummeryTile : Obrefen.Printers.Extensions.Common.View.TileBase, Obrefen.Printers.Extensions.Common.Interfaces.IMultiFeatureObserverTile, Obrefen.Printers.Extensions.Common.Interfaces.ITile
+    public partial class AnnotationStoreSummeryTile : TileBase, Obrefen.Printers.Extensions.Common.Interfaces.IMultiFeatureObserverTile, Obrefen.Printers.Extensions.Common.Interfaces.ITile
     {
         protected Obrefen.Printers.Extensions.Common.Data.ObserverMoleculeData _data;
         private VDAnnotationStoreSummeryTemplate _annotationStoreSummeryTemplate;

@@ -16,7 +16,7 @@ using System.Windows.Media;
 
 namespace VoyagerDesktopUIServices.View.Tiles
 {
-    public partial class AnnotationSummeryTile : Obrefen.Printers.Extensions.Common.View.TileBase, Obrefen.Printers.Extensions.Common.Interfaces.IMultiFeatureObserverTile, Obrefen.Printers.Extensions.Common.Interfaces.ITile, Obrefen.Printers.Extensions.Common.Interfaces.IStateChangeListener
+    public partial class AnnotationSummeryTile : TileBase, Obrefen.Printers.Extensions.Common.Interfaces.IMultiFeatureObserverTile, Obrefen.Printers.Extensions.Common.Interfaces.ITile, Obrefen.Printers.Extensions.Common.Interfaces.IStateChangeListener
     {
         protected Obrefen.Printers.Extensions.Common.Data.ObserverMoleculeData _data;
         private VDAnnotationSummeryTemplate _annotationSummeryTemplate;

@@ -14,7 +14,7 @@ using VoyagerDesktopUIServices.View.Templates;
 
 namespace VoyagerDesktopUIServices.View.Tiles
 {
-    internal partial class BooleanRadioButtonTile : Obrefen.Printers.Extensions.Common.View.TileBase, Obrefen.Printers.Extensions.Common.Interfaces.IOptionTile, Obrefen.Printers.Extensions.Common.Interfaces.ITile
+    internal partial class BooleanRadioButtonTile : TileBase, Obrefen.Printers.Extensions.Common.Interfaces.IOptionTile, Obrefen.Printers.Extensions.Common.Interfaces.ITile
     {
         private ObservableCollection<OptionItem> _supportedOptions = new ObservableCollection<OptionItem>();
         private Style _buttonStyle;

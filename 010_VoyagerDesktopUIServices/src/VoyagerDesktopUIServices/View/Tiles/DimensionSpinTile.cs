@@ -10,7 +10,7 @@ using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.View;
 using static ObbeNo.DataModelIdsClr;
-using NumericUpDownTextBox = VoyagerDesktopUIServices.View.NumericUpDownTextBox;
+using NumericUpDownTextBox = VoyagerDesktopUIServices.View.Controls.NumericUpDownTextBox;
 using VoyagerDesktopUIServices.View.Templates;
 using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
 

@@ -23,7 +23,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
     /// Tile that shows the printer picture with tray and output-bin overlays, an address tooltip
     /// and a restriction marker with its explanation.
     /// </summary>
-    class ProductMimicTile : Obrefen.Printers.Extensions.Common.View.ProductMimicTileBase
+    class ProductMimicTile : ProductMimicTileBase
     {
         private VDPrinterMimicTemplate _imageControl = null;
 

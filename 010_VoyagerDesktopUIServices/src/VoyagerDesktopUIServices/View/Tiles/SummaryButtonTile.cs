@@ -28,7 +28,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
     ///
     /// Port from 3.8.2 class of the same name.
     /// </summary>
-    class SummaryButtonTile : Obrefen.Printers.Extensions.Common.View.TileBase, Obrefen.Printers.Extensions.Common.ViewModel.Interfaces.ISummaryButtonTile, ISummaryDataSource
+    class SummaryButtonTile : TileBase, Obrefen.Printers.Extensions.Common.ViewModel.Interfaces.ISummaryButtonTile, ISummaryDataSource
     {
         protected SummaryButtonMoleculeData     _data;
         /// <summary>
