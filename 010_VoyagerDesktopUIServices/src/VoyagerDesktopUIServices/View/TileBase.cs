@@ -68,7 +68,27 @@ namespace VoyagerDesktopUIServices.View
         public string HorizontalIndent { get; protected set; }
         public string VerticalSpacing { get; protected set; }
 
+        public virtual void Activate()
+        {
+        }
+
         public virtual void Deactivate()
+        {
+        }
+
+        /// <summary>
+        /// A tile whose content can be incomplete (no option chosen, a value out of range)
+        /// overrides this; the molecule asks it before OK is allowed.
+        /// </summary>
+        public virtual bool IsValid()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Called when the supported values of the tile's feature change.
+        /// </summary>
+        protected virtual void ProcessCapabilitiesChange()
         {
         }
 
