@@ -10,15 +10,9 @@ using Obrefen.Printers.Extensions.Common.View;
 
 namespace VoyagerDesktopUIServices.View
 {
-    public class ScrollingDoubleColumnContainer : TileContainerBase, IComponentConnector
+    public partial class ScrollingDoubleColumnContainer : TileContainerBase
     {
         private List<Panel> _columnContainers;
-        
-        internal ScrollViewer Column1ScrollViewer;
-        internal StackPanel ContentPanel1;
-        internal StackPanel ContentPanel2;
-
-        private bool _contentLoaded;
 
         /// <summary>
         /// The container's constructor.
@@ -26,6 +20,7 @@ namespace VoyagerDesktopUIServices.View
         public ScrollingDoubleColumnContainer()
         {
             InitializeComponent();
+            _topElement = Column1ScrollViewer;
         }
 
         /// <summary>
@@ -43,47 +38,6 @@ namespace VoyagerDesktopUIServices.View
                 };
             }
             return _columnContainers;
-        }
-
-        /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (_contentLoaded)
-            {
-                return;
-            }
-            _contentLoaded = true;
-            Uri resourceLocater = new Uri("/belvinor-UIServices;component/view/containers/scrollingdoublecolumncontainer.xaml", UriKind.Relative);
-			Application.LoadComponent(this, resourceLocater);
-        }
-
-        /// <summary>
-        /// Connect
-        /// </summary>
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
-            {
-            case 1:
-                this.Column1ScrollViewer = (ScrollViewer)target;
-                return;
-            case 2:
-                this.ContentPanel1 = (StackPanel)target;
-                return;
-            case 3:
-                this.ContentPanel2 = (StackPanel)target;
-                return;
-            default:
-                this._contentLoaded = true;
-                return;
-            }
         }
     }
 }

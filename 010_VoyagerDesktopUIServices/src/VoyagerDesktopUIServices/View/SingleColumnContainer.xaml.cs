@@ -11,14 +11,9 @@ using Obrefen.Printers.Extensions.Common.View;
 
 namespace VoyagerDesktopUIServices.View
 {
-    public class SingleColumnContainer : TileContainerBase, IComponentConnector
+    public partial class SingleColumnContainer : TileContainerBase
     {
         private List<Panel> _columnContainers;
-        
-        internal Grid TopGrid;
-        internal StackPanel ContentPanel;
-
-        private bool _contentLoaded;
 
         /// <summary>
         /// The container's constructor.
@@ -47,44 +42,6 @@ namespace VoyagerDesktopUIServices.View
                 };
             }
             return _columnContainers;
-        }
-
-        /// <summary>
-        /// InitializeComponent
-        /// </summary>
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (_contentLoaded)
-            {
-                return;
-            }
-            _contentLoaded = true;
-            Uri resourceLocater = new Uri("/belvinor-UIServices;component/view/containers/singlecolumncontainer.xaml", UriKind.Relative);
-			Application.LoadComponent(this, resourceLocater);
-        }
-
-        /// <summary>
-        /// Connect
-        /// </summary>
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
-            {
-            case 1:
-                this.TopGrid = (Grid)target;
-                return;
-            case 2:
-                this.ContentPanel = (StackPanel)target;
-                return;
-            default:
-                this._contentLoaded = true;
-                return;
-            }
         }
     }
 }
