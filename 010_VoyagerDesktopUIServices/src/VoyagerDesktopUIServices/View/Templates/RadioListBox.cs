@@ -66,6 +66,11 @@ namespace VoyagerDesktopUIServices.View.Templates
             }
         }
 
+        public void SetSelectedItem(object item)
+        {
+            SelectedItem = item;
+        }
+
         /// <summary>
         /// The command of the button beside an option that carries an action.
         /// </summary>
