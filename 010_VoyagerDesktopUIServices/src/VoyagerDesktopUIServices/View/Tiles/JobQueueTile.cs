@@ -101,11 +101,6 @@ namespace VoyagerDesktopUIServices.View.Tiles
             }
         }
 
-        public override void Deactivate()
-        {
-            _viewModelServices.GetBidiUtility().JobQueueDataChanged -= JobQueueDataChanged;
-        }
-
         public override void BuildPresentation(Panel panel)
         {
             _panel = panel;
