@@ -8,8 +8,6 @@ using System.Windows.Controls;
 using static ObbeNo.DataModelIdsClr;
 
 using Obrefen.Printers.Extensions.Common.Data;
-using Obrefen.Printers.Extensions.Common.Data.Defs;
-using Obrefen.Printers.Extensions.Common.Data.JobSettingOptions;
 using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;

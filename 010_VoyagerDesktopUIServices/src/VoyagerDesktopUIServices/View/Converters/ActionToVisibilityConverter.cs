@@ -6,7 +6,6 @@ using System.Windows.Data;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.View;
-using Obrefen.Printers.Extensions.Common.ViewModel.Interactions;
 using VoyagerDesktopUIServices.View.Tiles;
 
 namespace VoyagerDesktopUIServices.View.Converters

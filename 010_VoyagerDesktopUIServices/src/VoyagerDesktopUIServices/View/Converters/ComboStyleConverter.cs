@@ -9,8 +9,6 @@ using VoyagerDesktopUIServices.View.Tiles;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.View;
-using Obrefen.Printers.Extensions.Common.ViewModel.Interactions;
-using Obrefen.Printers.Extensions.Common.Interactions;
 
 
 namespace VoyagerDesktopUIServices.View.Converters

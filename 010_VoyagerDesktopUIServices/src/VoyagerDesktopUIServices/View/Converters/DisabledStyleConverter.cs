@@ -7,7 +7,6 @@ using System.Windows.Data;
 
 using VoyagerDesktopUIServices.TextResources;
 using Obrefen.Printers.Extensions.Common.Utility;
-using Obrefen.Printers.Extensions.Common.ViewModel.Interactions;
 using Obrefen.Printers.Extensions.Common.View;
 using VoyagerDesktopUIServices.View.Tiles;
 

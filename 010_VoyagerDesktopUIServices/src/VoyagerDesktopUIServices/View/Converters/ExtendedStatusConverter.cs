@@ -5,10 +5,8 @@ using System.Windows.Data;
 
 using VoyagerDesktopUIServices.View.Tiles;
 using Obrefen.Printers.Extensions.Common.Utility;
-using Obrefen.Printers.Extensions.Common.ViewModel.Interactions;
 using Obrefen.Printers.Extensions.Common.View;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
-using Obrefen.Printers.Extensions.Common.Interactions;
 
 namespace VoyagerDesktopUIServices.View.Converters
 {

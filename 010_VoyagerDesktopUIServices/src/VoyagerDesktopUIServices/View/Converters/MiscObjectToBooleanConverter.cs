@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Windows.Data;
 
 using Obrefen.Printers.Extensions.Common.Utility;
-using Obrefen.Printers.Extensions.Common.ViewModel.Interactions;
 using Obrefen.Printers.Extensions.Common.View;
 
 namespace VoyagerDesktopUIServices.View.Converters

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using VoyagerDesktopUIServices.View.Tiles;
-using Obrefen.Printers.Extensions.Common.Controller;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Utility;
 

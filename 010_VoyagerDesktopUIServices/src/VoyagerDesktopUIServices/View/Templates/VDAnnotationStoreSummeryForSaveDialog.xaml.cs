@@ -4,9 +4,7 @@ using System.Windows.Media.Animation;
 
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using static ObbeNo.DataModelIdsClr;
-using ObbeNo.ResourceAccessClr;
 
-using VoyagerIPCProxy;
 using VoyagerDesktopUIServices.ViewModel.Data;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
 

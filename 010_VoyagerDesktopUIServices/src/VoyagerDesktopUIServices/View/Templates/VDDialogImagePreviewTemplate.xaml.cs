@@ -3,7 +3,6 @@ using System.Windows.Controls;
 
 using static ObbeNo.DataModelIdsClr;
 
-using VoyagerIPCUtil;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 
 namespace VoyagerDesktopUIServices.View.Templates

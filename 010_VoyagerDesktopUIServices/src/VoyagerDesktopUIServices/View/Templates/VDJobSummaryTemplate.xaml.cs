@@ -1,5 +1,4 @@
 using Obrefen.Printers.Extensions.Common.Interfaces;
-using VoyagerIPCProxy;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;

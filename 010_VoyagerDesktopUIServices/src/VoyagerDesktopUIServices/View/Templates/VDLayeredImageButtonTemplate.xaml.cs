@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using Obrefen.Printers.Extensions.Common.Controller;
 using Obrefen.Printers.Extensions.Common.Data;
 
 namespace VoyagerDesktopUIServices.View.Templates

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Obrefen.Printers.Extensions.Common.Data;
-using Obrefen.Printers.Extensions.Common.Data.Formatters;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;

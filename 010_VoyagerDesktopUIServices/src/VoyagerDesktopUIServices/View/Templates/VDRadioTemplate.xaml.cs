@@ -4,8 +4,6 @@ using System.Windows.Controls;
 using Obrefen.Printers.Extensions.Common;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.View;
-using Obrefen.Printers.Extensions.Common.ViewModel.Interactions;
-using Obrefen.Printers.Extensions.Common.Interactions;
 
 namespace VoyagerDesktopUIServices.View.Templates
 {

@@ -7,8 +7,6 @@ using VoyagerDesktopUIServices.View.Tiles;
 using VoyagerDesktopUIServices.TextResources;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
-using Obrefen.Printers.Extensions.Common.ViewModel.Interactions;
-using Obrefen.Printers.Extensions.Common.Interactions;
 namespace VoyagerDesktopUIServices.View.Templates
 {
     /// <summary>

@@ -9,8 +9,6 @@ using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.Data;
 using VoyagerDesktopUIServices.View.Templates;
 using System.ComponentModel;
-using Obrefen.Printers.Core;
-using Obrefen.Printers.Extensions.Common.Cores.Description.UiModelImpl;
 using ObbeNo;
 using static ObbeNo.DataModelIdsClr;
 

@@ -86,6 +86,10 @@ namespace VoyagerDesktopUIServices.View.Tiles
             this._panel = panel;
             this.BuildUI();
         }
+        protected override void ProcessIsHiddenChanged()
+        {
+            this._annotationStoreSummeryTemplateForSave.Visibility = this.IsHidden ? Visibility.Collapsed : Visibility.Visible;
+        }
         protected override void ProcessIsEnabledChanged()
         {
 

@@ -9,7 +9,6 @@ using System.ComponentModel;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
 using System.Windows.Controls;
 using System.Windows;
-using Obrefen.Printers.Extensions.Common.View.Controls;
 using VoyagerDesktopUIServices.View.Templates;
 using System.Windows.Input;
 using System.Windows.Media;
@@ -226,6 +225,10 @@ namespace VoyagerDesktopUIServices.View.Tiles
         private void UpdateUiState()
         {
 
+        }
+        protected override void ProcessIsHiddenChanged()
+        {
+            this._annotationSummeryTemplate.Visibility = this.IsHidden ? Visibility.Collapsed : Visibility.Visible;
         }
         protected override void ProcessIsEnabledChanged()
         {

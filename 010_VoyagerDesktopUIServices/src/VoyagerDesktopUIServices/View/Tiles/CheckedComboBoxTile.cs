@@ -5,16 +5,12 @@ using ObbeNo;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Molecules;
 using System.Windows.Media.Imaging;
-using Obrefen.Printers.Extensions.Common.Data.FeatureTileData;
 using System.Windows.Controls;
 using Obrefen.Printers.Extensions.Common.Utility;
 using System.Windows;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using static ObbeNo.DataModelIdsClr;
-using Obrefen.Printers.Extensions.Common.Analytics.View;
-using Obrefen.Printers.Extensions.Common.Functional;
 using Obrefen.Printers.Extensions.Common.View;
-using Obrefen.Printers.Extensions.Common.Preferences;
 using VoyagerDesktopUIServices.View.Templates;
 
 namespace VoyagerDesktopUIServices.View.Tiles

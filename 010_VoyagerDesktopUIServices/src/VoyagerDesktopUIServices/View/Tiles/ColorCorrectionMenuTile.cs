@@ -7,9 +7,7 @@ using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Utility;
 using System.Collections.Generic;
-using Obrefen.Printers.Extensions.Common.Features;
 using Obrefen.Printers.Extensions.Common.ViewModel;
-using VoyagerDesktopUIServices.ViewModel.Utility;
 using VoyagerDesktopUIServices.ViewModel.Data;
 using VoyagerDesktopUIServices.View.Templates;
 

@@ -4,7 +4,6 @@ namespace VoyagerDesktopUIServices.View.Tiles
     using System.Windows;
     using System.Windows.Automation;
     using System.Windows.Controls;
-    using VoyagerDesktopUIServices.Properties;
     using VoyagerDesktopUIServices.View.Templates;
     using VoyagerDesktopUIServices.TextResources;
     using VoyagerDesktopUIServices.ViewModel.Data;

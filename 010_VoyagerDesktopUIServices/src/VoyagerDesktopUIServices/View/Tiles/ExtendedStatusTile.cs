@@ -13,10 +13,9 @@ using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
-using Obrefen.Printers.Extensions.Common.Utility.ProductCapabilitiesUtility;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 using static ObbeNo.DataModelIdsClr;
-using Obrefen.Printers.Extensions.Common.Data.FeaturelessMoleculeData;
+using static Obrefen.Printers.Extensions.Common.Data.FeaturelessMoleculeData;
 using VoyagerDesktopUIServices.View.Templates;
 
 namespace VoyagerDesktopUIServices.View.Tiles

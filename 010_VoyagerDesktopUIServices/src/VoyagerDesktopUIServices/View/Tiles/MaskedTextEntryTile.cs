@@ -3,7 +3,6 @@ using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
-using Obrefen.Printers.Extensions.Common.ViewModel.ViewModels;
 using VoyagerDesktopUIServices.View.Templates;
 using System.Windows.Controls;
 using System.Windows;

@@ -6,7 +6,6 @@ using System.Windows.Media.Imaging;
 using System.Windows.Automation;
 
 using static ObbeNo.DataModelIdsClr;
-using ObbeNo.FrameworkClr;
 
 using Obrefen.Printers.Extensions.Common.View;
 using Obrefen.Printers.Extensions.Common.Molecules;

@@ -6,10 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Xml.Serialization;
-using Voyager.Common.Logger;
 
-using VoyagerDesktopUIServices.ResourceProvider;
-using VoyagerDesktopUIServices.HelperClasses;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;

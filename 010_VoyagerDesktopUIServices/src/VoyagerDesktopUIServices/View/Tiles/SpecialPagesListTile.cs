@@ -12,8 +12,9 @@ using CoreInterop;
 using static ObbeNo.DataModelIdsClr;
 
 using Obrefen.Printers.Extensions.Common.Data;
+using Obrefen.Printers.Extensions.Common.Interfaces;
+using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
-using Obrefen.Printers.Extensions.Common.Extensions;
 using Obrefen.Printers.Extensions.Common.View;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
 using Obrefen.Printers.Extensions.Common.Utility;

@@ -9,7 +9,6 @@ using System.Windows.Threading;
 using System.Collections.Generic;
 using System.Globalization;
 using Obrefen.Printers.Extensions.Common.Data;
-using Obrefen.Printers.Extensions.Common.DeviceStatus;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.View;

@@ -15,7 +15,6 @@ using Obrefen.Printers.Extensions.Common.View.Interfaces;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
-using Obrefen.Printers.Extensions.Common.Exceptions;
 using VoyagerDesktopUIServices.View.Templates;
 using VoyagerDesktopUIServices.TextResources;
 using static CoreInterop.DimensionClr;

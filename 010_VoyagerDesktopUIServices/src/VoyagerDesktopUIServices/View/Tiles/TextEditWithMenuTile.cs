@@ -5,11 +5,9 @@ using System.Windows.Input;
 using Obrefen.Printers.Extensions.Common.View;
 using Obrefen.Printers.Extensions.Common.Data;
 using VoyagerDesktopUIServices.View.Templates;
-using VoyagerDesktopUIServices.Control;
 using VoyagerDesktopUIServices.View;
 using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.Interfaces;
-using VoyagerDesktopUIServices.ViewModel.Utility;
 using System.Windows.Controls;
 using VoyagerDesktopUIServices.TextResources;
 

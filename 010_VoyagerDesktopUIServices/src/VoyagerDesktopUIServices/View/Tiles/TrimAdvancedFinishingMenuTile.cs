@@ -13,7 +13,7 @@ using System.Windows;
     using global::Obrefen.Printers.Extensions.Common.Molecules;
     using global::Obrefen.Printers.Extensions.Common.Utility;
     using global::Obrefen.Printers.Extensions.Common.View;
-    using global::ObbeNo.DataModelIdsClr;
+    using static global::ObbeNo.DataModelIdsClr;
     using global::CoreInterop;
     using System.Collections.Generic;
 
