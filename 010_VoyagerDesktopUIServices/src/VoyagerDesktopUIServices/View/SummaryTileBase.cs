@@ -4,6 +4,7 @@ using CoreInterop;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;
+using Obrefen.Printers.Extensions.Common.View;
 
 namespace VoyagerDesktopUIServices.View
 {
@@ -15,6 +16,7 @@ namespace VoyagerDesktopUIServices.View
     {
         protected SummaryMoleculeData _data;
         protected Dictionary<FeatureIdentifierClr, DataBindingBase> _dataBindings;
+        protected Dictionary<FeatureIdentifierClr, OptionSummaryHelper> _optionSummaryHelpers = new Dictionary<FeatureIdentifierClr, OptionSummaryHelper>();
 
         public SummaryTileBase(SummaryMoleculeData data, Dictionary<FeatureIdentifierClr, DataBindingBase> dataBindings, IViewModelServices viewModelServices)
             : base(viewModelServices)

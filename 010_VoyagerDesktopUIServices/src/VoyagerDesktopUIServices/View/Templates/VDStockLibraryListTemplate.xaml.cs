@@ -41,7 +41,7 @@ namespace VoyagerDesktopUIServices.View.Templates
                 (sender as TextBox).SelectAll();
             }
 
-            if((sender as TextBox).Text == TextResources.IDS_SEARCH_WITH_ELLIPSES)
+            if((sender as TextBox).Text == TextResources.TextResources.IDS_SEARCH_WITH_ELLIPSES)
             {
                 (sender as TextBox).SelectAll();
             }

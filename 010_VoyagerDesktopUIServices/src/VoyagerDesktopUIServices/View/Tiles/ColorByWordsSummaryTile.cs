@@ -329,7 +329,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
 
                             // ResourceManager.GetString returns null for a name with no entry, and
                             // that null becomes the display string.
-                            string value = TextResources.TextResources.ResourceManager.GetString(textResource);
+                            string value = TextResources.ResourceManager.GetString(textResource);
 
                             optionItem.Data.DisplayData.SetDisplayString(value);
                             if (colorBase.Equals("ALL") && modifierString.Equals("EXCEPT"))
@@ -394,7 +394,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
                         }
                         else
                         {
-                            returnValue = TextResources.TextResources.IDS_CBW_WHAT_COLOR_TO_CHANGE;
+                            returnValue = TextResources.IDS_CBW_WHAT_COLOR_TO_CHANGE;
                             SetDataTemplate(true);
                         }
                     }
@@ -421,7 +421,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
                                     // UpdateModifierOptions.
                                     string textResource = "IDS_CBW_" + colorBase + "_COLORS_" + modifierString + "_MENU";
 
-                                    string value = TextResources.TextResources.ResourceManager.GetString(textResource);
+                                    string value = TextResources.ResourceManager.GetString(textResource);
                                     returnValue = value;
                                 }
                             }
@@ -447,7 +447,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
                         }
                         else
                         {
-                            returnValue = TextResources.TextResources.IDS_CBW_HOW_MUCH_CHANGE;
+                            returnValue = TextResources.IDS_CBW_HOW_MUCH_CHANGE;
                             SetDataTemplate(true);
                         }
                     }
@@ -463,7 +463,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
                         }
                         else
                         {
-                            returnValue = TextResources.TextResources.IDS_CBW_WHAT_TYPE_OF_CHANGE;
+                            returnValue = TextResources.IDS_CBW_WHAT_TYPE_OF_CHANGE;
                             SetDataTemplate(true);
                         }
                     }

@@ -310,7 +310,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
                 RangeLabel = GetRangeLabelDisplayString(_data.RangeLabel.DisplayString);
                 t1.RangeLabel.Visibility = Visibility.Visible;
 
-                if (_data.RangeLabel.Request != StringRequestEnum.ObrefenRequestInvalid)
+                if (_data.RangeLabel.Request != StringRequest.NONE)
                 {
                     _viewModelServices.GetStringRequestManager().RegisterStringRequestListener(_data.RangeLabel.Request, this);
                 }

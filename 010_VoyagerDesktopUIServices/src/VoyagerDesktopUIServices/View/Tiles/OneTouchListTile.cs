@@ -22,7 +22,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
     /// An ActionData is then sent to the AppService using ActionRequest.ONE_TOUCH, with the currently selected
     /// one touch item specified as the parameter (see ViewModel.Handlers.SavedSettingsItem).
     /// </summary>
-    public class OneTouchListTile : TileBase
+    public class OneTouchListTile : TileBase, ITile
     {
         /// <summary>
         /// The grid has exactly two content panels (0 and 1), so raising this value would ask for

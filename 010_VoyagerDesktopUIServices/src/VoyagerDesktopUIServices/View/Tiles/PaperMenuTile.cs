@@ -166,7 +166,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
                 // A stock is only offered if it is a real stock, has a non-custom size and type,
                 // is not a repeat of an earlier size/type/colour combination, and has a tray level
                 // other than zero.
-                if ((loadedStock.LoadedStockOption == LoadedStockOptionEnum.LoadedStockOption_Stock) 
+                if ((loadedStock.LoadedStockOption == LoadedStockData.LoadedStockOptions.UseInLoadedStockMenu) 
                     && (loadedStock.Size != ValueEnum.CUSTOM) 
                     && (loadedStock.Type != ValueEnum.CUSTOM) 
                     && this.IsUniqueLoadedStock(loadedStock) 
