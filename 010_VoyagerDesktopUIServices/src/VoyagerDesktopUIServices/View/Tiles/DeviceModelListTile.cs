@@ -194,7 +194,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
 
             // Feature name shared by every dynamic option. Its display string is resolved once
             // here and reused for each item.
-            StringData sModelName = new StringData("DeviceModel", StringRequest.BASE_STRING, resolvedAtVdi: false);
+            StringData sModelName = new StringData("DeviceModel", StringRequest.BASE_STRING, false);
             _viewModelServices.GetStringRequestManager().UpdateDisplayString(sModelName);
 
             // Get all model names

@@ -29,7 +29,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
 
         protected override void OnFeaturePropertyChanged(FeatureEnum eFeature, string property)
         {
-            using (new ObrefenExecutionContext(ExecutionContextEnum.FeaturePropertyChangedInTile, "{0} for {1}", property ?? "", ObbeNo.DataModelIdsClr.CoreInterop.FeatureIdClr.GetCpssStringFromFeatureEnum(eFeature)))
+            using (new ObrefenExecutionContext(ExecutionContextEnum.FeaturePropertyChangedInTile, "{0} for {1}", property ?? "", CoreInterop.FeatureIdClr.GetCpssStringFromFeatureEnum(eFeature)))
             {
                 // Only value changes redraw the picture; other property notifications such as
                 // availability are logged but ignored.

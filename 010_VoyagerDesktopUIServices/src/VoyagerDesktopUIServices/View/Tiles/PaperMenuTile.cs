@@ -89,7 +89,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
                     // the loaded stocks depend on it.
                     if (eFeature == FeatureEnum.MEDIA_SOURCE_MEDIA_SIZE)
                     {
-                        this.RebuildMenu(postResourceCleanup: true);
+                        this.RebuildMenu(true);
                     }
 
                     (this._paperSummaryHelper as PaperSummaryHelper).UpdateSummaryAfterUserInput(eFeature);
@@ -218,7 +218,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
                     actionData.Index = loadedStockMenuItem.Index;
                     actionData.Param = loadedStockMenuItem.Data;
                     this._viewModelServices.GetActionCenter().TakeAction(actionData);
-                    this.RebuildMenu(postResourceCleanup: true);
+                    this.RebuildMenu(true);
                     this._paperSummaryHelper.SetProcessingLoadedStockClick(false);
                 }
             }
@@ -341,7 +341,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
 
         private void BidiDataChanged(object sender, EventArgs e)
         {
-            this.RebuildMenu(postResourceCleanup: true);
+            this.RebuildMenu(true);
         }
 
 

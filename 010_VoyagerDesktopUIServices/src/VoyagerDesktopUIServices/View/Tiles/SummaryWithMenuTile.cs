@@ -640,7 +640,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
             return false;
         }
 
-        protected void RebuildMenu(bool updateDisplayStrings)
+        protected void RebuildMenu(bool updateDisplayStrings = false)
         {
             // Update the translated names for the children
             // Remove all the menu entries, then add them again
