@@ -9,7 +9,8 @@ namespace VoyagerDesktopUIServices.Ipp
     using Obrefen.Printers.Extensions.Common.Utility;
     using Obrefen.Printers.Extensions.Common.Ipp;
 
-    using static Obrefen.Printers.Extensions.Common.Ipp.IppOps.IppOps;
+    using Obrefen.Printers.Extensions.Common.Ipp.IppOps.IppOps;
+    using IppOps = Obrefen.Printers.Extensions.Common.Ipp.IppOps.IppOps;
 
     /// <summary>
     /// Construct the response payload with the values supported by the printer

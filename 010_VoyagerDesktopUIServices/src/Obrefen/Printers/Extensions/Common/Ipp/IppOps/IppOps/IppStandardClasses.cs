@@ -10,7 +10,7 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOps.IppOps
     /// </summary>
     internal class RequestWriter
     {
-        internal IppOpsStackAuxiliary.EncodeAttributeValue val;
+        internal IppOpsStack.IppOpsStackAuxiliary.EncodeAttributeValue val;
         internal IppOpsStack.IppOpsStack.IppRequestWriter req;
         private const int FIRST_ELEMENT = 0;
         private const int SECOND_ELEMENT = 1;
@@ -21,7 +21,7 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOps.IppOps
         /// <param name="ippRequestWriter">IppRequestWriter Object</param>
         internal RequestWriter(IppOpsStack.IppOpsStack.IppRequestWriter ippRequestWriter)
         {
-            val = new IppOpsStackAuxiliary.EncodeAttributeValue();
+            val = new IppOpsStack.IppOpsStackAuxiliary.EncodeAttributeValue();
             req = ippRequestWriter;
         }
 
@@ -417,15 +417,15 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOps.IppOps
                     {
                         switch (attrGroup.GroupTag)
                         {
-                            case IppSyntax.OPERATION_ATTRIBUTES_TAG:
+                            case DelimiterTag.OPERATION_ATTRIBUTES_TAG:
                                 operationResponse.OperationAttributeGroup = attrGroup;
                                 break;
-                            case IppSyntax.UNSUPPORTED_ATTRIBUTES_TAG:
+                            case DelimiterTag.UNSUPPORTED_ATTRIBUTES_TAG:
                                 operationResponse.UnsupportedAttributeGroup = attrGroup;
                                 break;
-                            case IppSyntax.PRINTER_ATTRIBUTES_TAG: operationResponse.PrinterAttributeGroup = attrGroup;
+                            case DelimiterTag.PRINTER_ATTRIBUTES_TAG: operationResponse.PrinterAttributeGroup = attrGroup;
                                 break;
-                            case IppSyntax.JOB_ATTRIBUTES_TAG:
+                            case DelimiterTag.JOB_ATTRIBUTES_TAG:
                                 // Job groups may repeat, so they collect in one set, created
                                 // lazily so JobGroup stays null when no job group arrives.
                                 if (jobGrpSet == null)

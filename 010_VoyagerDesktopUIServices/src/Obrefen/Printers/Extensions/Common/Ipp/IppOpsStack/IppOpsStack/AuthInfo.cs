@@ -1,8 +1,6 @@
 namespace Obrefen.Printers.Extensions.Common.Ipp.IppOpsStack.IppOpsStack
 {
 	using Utility;
-	using Utility.Ssl;
-	using StatusReporters;
 	using System.Text;
 
 	/// <summary>

@@ -5,7 +5,7 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOpsStack.IppOpsStack
     /// <summary>
     /// DelimiterTag
     /// </summary>
-    public class DelimiterTag
+    public partial class DelimiterTag
     {
         // responseposition - all ipp responses beging with a
         // version_number 2 bytes

@@ -4,7 +4,7 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOpsStack.IppOpsStack
 	/// Delimiter tag values for an IPP message; tags up to MAXIMUM_DELIMITER mark attribute groups
 	/// rather than values.
 	/// </summary>
-	public class DelimiterTag
+	public partial class DelimiterTag
 	{
 		public const byte RESERVED_TAG = 0;
 		public const byte OPERATION_ATTRIBUTES = 1;

@@ -1,6 +1,5 @@
 namespace Obrefen.Printers.Extensions.Common.Ipp.IppOpsStack.IppOpsStack
 {
-	using Obrefen.Printers.Extensions.Common.Utility.Ssl;
 	using Obrefen.Printers.Extensions.Common.Utility;
 	using System;
 	using System.Net;

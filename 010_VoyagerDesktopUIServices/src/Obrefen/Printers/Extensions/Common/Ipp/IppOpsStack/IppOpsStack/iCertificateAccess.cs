@@ -60,5 +60,13 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOpsStack.IppOpsStack
         {
             get;
         }
+
+        /// <summary>
+        /// return the host name the certificate was presented for.
+        /// </summary>
+        string PeerHostName
+        {
+            get;
+        }
     }
 }

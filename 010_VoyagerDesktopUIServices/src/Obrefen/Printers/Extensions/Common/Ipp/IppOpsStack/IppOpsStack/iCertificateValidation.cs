@@ -18,5 +18,10 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOpsStack.IppOpsStack
         /// <param name="certGen">cert info</param>
         /// <returns>another chance to deny any changes pertaining to certificates</returns>
         bool isSecureOK(iCertificateAccess certGen);
+
+        /// <summary>
+        /// While the user is deciding on a certificate, the connection open timeout is paused.
+        /// </summary>
+        bool isWaitingForUser();
     }
 }
