@@ -2,6 +2,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 using System.Xml.Linq;
 using Stubs.IppPrinter;
 using VoyagerDesktopUIServices.Ipp;
@@ -31,12 +32,12 @@ namespace Tests.Ipp
         }
 
         [Fact]
-        public void PrinterAttributesComeBackAsTheGetPrinterElementsPayload()
+        public async Task PrinterAttributesComeBackAsTheGetPrinterElementsPayload()
         {
             string xml;
             using (new IppPrinter(PrinterData, Host))
             {
-                xml = new IppGetPrinterAttributes(Host).BELMERENXmlDataFromIppResponse().Result;
+                xml = await new IppGetPrinterAttributes(Host).BELMERENXmlDataFromIppResponse();
             }
 
             XElement root = XDocument.Parse(xml).Root;
@@ -58,12 +59,12 @@ namespace Tests.Ipp
         }
 
         [Fact]
-        public void JobListComesBackAsTheGetPrintJobsPayload()
+        public async Task JobListComesBackAsTheGetPrintJobsPayload()
         {
             string xml;
             using (new IppPrinter(PrinterData, Host))
             {
-                xml = new IppGetJobs(Host).BELMERENXmlDataFromIppResponse().Result;
+                xml = await new IppGetJobs(Host).BELMERENXmlDataFromIppResponse();
             }
 
             XElement root = XDocument.Parse(xml).Root;
@@ -86,13 +87,13 @@ namespace Tests.Ipp
         }
 
         [Fact]
-        public void AnErrorStatusGivesTheBarePayloads()
+        public async Task AnErrorStatusGivesTheBarePayloads()
         {
             string printerXml, jobsXml;
             using (new IppPrinter(NoAttributesData, Host))
             {
-                printerXml = new IppGetPrinterAttributes(Host).BELMERENXmlDataFromIppResponse().Result;
-                jobsXml = new IppGetJobs(Host).BELMERENXmlDataFromIppResponse().Result;
+                printerXml = await new IppGetPrinterAttributes(Host).BELMERENXmlDataFromIppResponse();
+                jobsXml = await new IppGetJobs(Host).BELMERENXmlDataFromIppResponse();
             }
 
             Assert.Equal(new IppXmlPayloadGPA().GetBareXmlPayload(true), printerXml);
@@ -100,10 +101,10 @@ namespace Tests.Ipp
         }
 
         [Fact]
-        public void AnUnreachablePrinterGivesNoPayload()
+        public async Task AnUnreachablePrinterGivesNoPayload()
         {
-            Assert.Equal(string.Empty, new IppGetPrinterAttributes(Host).BELMERENXmlDataFromIppResponse().Result);
-            Assert.Equal(string.Empty, new IppGetJobs(Host).BELMERENXmlDataFromIppResponse().Result);
+            Assert.Equal(string.Empty, await new IppGetPrinterAttributes(Host).BELMERENXmlDataFromIppResponse());
+            Assert.Equal(string.Empty, await new IppGetJobs(Host).BELMERENXmlDataFromIppResponse());
         }
     }
 }

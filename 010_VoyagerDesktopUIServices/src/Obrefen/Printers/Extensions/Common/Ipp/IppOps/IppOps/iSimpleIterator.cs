@@ -9,8 +9,6 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOps.IppOps
 
         object next();
 
-        void add(object objectToAdd);
-
         object firstElement();
     }
 }

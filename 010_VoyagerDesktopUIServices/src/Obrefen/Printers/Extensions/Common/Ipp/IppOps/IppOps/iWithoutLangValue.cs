@@ -6,7 +6,5 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOps.IppOps
     public interface iWithoutLangValue : iValueElement
     {
         string Value { get; set; }
-
-        string CharSet { get; set; }
     }
 }
