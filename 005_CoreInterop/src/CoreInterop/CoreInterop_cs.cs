@@ -491,7 +491,7 @@ namespace CoreInterop
             // Each component receives its own LowLevelUtilitiesForCSharp instance; both instances
             // route to the same static Impl methods, so logging and assertion behaviour is the
             // same in both components.
-            PrinterExtensionLibraryDesktop.LowLevelFacilitiesAccess.InitializeLowLevelFacilitiesAccess(new LowLevelUtilitiesForCSharp());
+            VoyagerDesktopUtilities.LowLevelFacilitiesAccess.InitializeLowLevelFacilitiesAccess(new LowLevelUtilitiesForCSharp());
             // This must run before either component uses its low-level facilities, otherwise they
             // have no facilities to route logging and assertions through.
             VoyagerDesktopUtilities.LowLevelFacilitiesAccess.InitializeLowLevelFacilitiesAccess(new LowLevelUtilitiesForCSharp());

@@ -1,4 +1,5 @@
 using Microsoft.Samples.Printing.PrinterExtension.Types;
+using ObbeNo;
 using System;
 using System.Collections.Generic;
 using System.IO;

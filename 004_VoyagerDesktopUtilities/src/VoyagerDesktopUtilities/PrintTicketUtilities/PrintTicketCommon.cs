@@ -4,10 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using System.Xml.Linq;
-using Microsoft.Samples.Printing.PrinterExtension.SchemaHelpers;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
-using VDU_Device_Status_Schema;
-using Microsoft.Samples.Printing.PrinterExtension.Interfaces;
 using System.Security.Cryptography;
 using Obrefen.Printers.Extensions.Common.Utility;
 #endregion

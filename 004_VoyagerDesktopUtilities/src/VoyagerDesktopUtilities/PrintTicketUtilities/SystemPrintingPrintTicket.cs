@@ -1,3 +1,4 @@
+using ObbeNo;
 using System;
 using System.IO;
 using System.Printing;

@@ -1,13 +1,13 @@
 namespace System.Runtime.CompilerServices
 {
     // Allows init-only setters when targeting the .NET Framework.
-    internal class IsExternalInit
+    public class IsExternalInit
     {
     }
 
     // Allows the compiler to pass the text of an argument expression when targeting the .NET Framework.
     [AttributeUsage(AttributeTargets.Parameter, AllowMultiple = false, Inherited = false)]
-    internal sealed class CallerArgumentExpressionAttribute : Attribute
+    public sealed class CallerArgumentExpressionAttribute : Attribute
     {
         /// <summary>
         /// parameterName names the parameter whose argument text the compiler supplies.

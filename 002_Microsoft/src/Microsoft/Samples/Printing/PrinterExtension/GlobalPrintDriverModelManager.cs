@@ -13,8 +13,7 @@ using System.Xml;
 using System.Xml.Linq;
 using Microsoft.Win32;
 using static Microsoft.Samples.Printing.PrinterExtension.PrintSpoolerApi;
-using static Microsoft.Samples.Printing.PrinterExtension.StandardLogger;
-using static Microsoft.Samples.Printing.PrinterExtension.Types;
+using Microsoft.Samples.Printing.PrinterExtension.Types;
 
 namespace Microsoft.Samples.Printing.PrinterExtension
 {

@@ -11,7 +11,7 @@ namespace Obrefen.Printers.Extensions.Common.Utility
     /// that field is null. The caller's line, member and file are filled in by the compiler, so
     /// callers pass only the message.
     /// </summary>
-    internal static class Logging
+    public static class Logging
     {
         // Record an error-level diagnostic message to the .log file
         // AKA EventTraceWrite in TracePlugin.cpp
@@ -111,7 +111,7 @@ namespace Obrefen.Printers.Extensions.Common.Utility
     /// Each helper returns an empty string, or does nothing, while
     /// LowLevelFacilitiesAccess._lowLevelFacilities is null.
     /// </summary>
-    internal static class Messages
+    public static class Messages
     {
         // Provides information for debugging in a unit-test executable context where there
         // is no assert error reporting or top-level exception handling.  This provides
@@ -163,7 +163,7 @@ namespace Obrefen.Printers.Extensions.Common.Utility
     /// Measures elapsed time for a labelled span. Dispose stops the measurement if no Stop method
     /// was called, so a using block always ends it. An instance is not thread-safe.
     /// </summary>
-    internal class TimeLogger : System.IDisposable
+    public class TimeLogger : System.IDisposable
     {
         System.Diagnostics.Stopwatch _stopwatch;
         string _sLabel;

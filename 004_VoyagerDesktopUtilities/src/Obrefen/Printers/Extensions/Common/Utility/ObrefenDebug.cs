@@ -14,9 +14,10 @@ namespace Obrefen.Printers.Extensions.Common.Utility
 {
     /// <summary>
     /// Assertion and diagnostic helpers. The public assert-style entry points return without side
-    /// effects, and Verify returns its condition.
+    /// effects, and Verify returns its condition; AssertInNoninteractiveProcess reports a failure to
+    /// the low-level facilities.
     /// </summary>
-    internal static class ObrefenDebug
+    public static class ObrefenDebug
     {
         //== Support for the MS Contracts facility
 
@@ -72,6 +73,29 @@ namespace Obrefen.Printers.Extensions.Common.Utility
             await System.Threading.Tasks.Task.CompletedTask;
         }
 
+
+        // Assertion for processes without a user (services, console helpers): a failed condition
+        // is reported to the low-level facilities, which choose the action taken.
+        public static void AssertInNoninteractiveProcess(bool bCondition, string sMessage = "",
+                [System.Runtime.CompilerServices.CallerArgumentExpression("bCondition")] string sCondition = null,
+                [System.Runtime.CompilerServices.CallerLineNumber] Int32 iSourceLineNumber = 0, [System.Runtime.CompilerServices.CallerMemberName] string sMemberName = "", [System.Runtime.CompilerServices.CallerFilePath] string sSourceFilePath = "")
+        {
+            if (!bCondition)
+            {
+                ExecuteFinalActionForFailedAssertion(DetermineActionForFailedAssertion(sCondition, sMessage,
+                        VoyagerDesktopUtilities.AssertionTypeEnumWRT.ASSERT_ASSERTION, iSourceLineNumber, sMemberName, sSourceFilePath));
+            }
+        }
+
+        // Lets a developer attach a debugger at start-up; evaporates like DEBUG_MSG().
+        public static void PromptToAttachDebugger()
+        {
+        }
+
+        // Same as PromptToAttachDebugger, for processes without a user; evaporates like DEBUG_MSG().
+        public static void PromptToAttachDebuggerForNonInteractiveProcesses()
+        {
+        }
 
         // Marks a code path that is not expected to be reached; evaporates like Assert().
         public static void Unreachable(string sMessage = "",
