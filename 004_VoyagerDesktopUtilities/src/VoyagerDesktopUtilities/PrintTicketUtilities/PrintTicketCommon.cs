@@ -871,6 +871,7 @@ namespace VoyagerDesktopUtilities.PrintTicketUtilities
                 case AbstractPrintTicketFeature.E_PT_Duplex:
                 case AbstractPrintTicketFeature.E_PT_Collate:
                 case AbstractPrintTicketFeature.E_PT_OutputColor:
+                case AbstractPrintTicketFeature.E_PT_MediaSize:
                 case AbstractPrintTicketFeature.E_PT_MediaType:
                 case AbstractPrintTicketFeature.E_PT_MediaColor:
                 case AbstractPrintTicketFeature.E_PT_Staple:
