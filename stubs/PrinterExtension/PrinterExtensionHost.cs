@@ -20,6 +20,9 @@ using System.IO;
 using System.Linq;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
 
+// The printer-query stand-in (PrinterQuery/) answers from the same folder.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("ObrefenPrinterQuery")]
+
 namespace Microsoft.Samples.Printing.PrinterExtension
 {
     internal static class PrinterExtensionHost
