@@ -64,7 +64,11 @@ namespace Microsoft.Samples.Printing.PrinterExtension
             BELMEREN_COLOR,
             BELMEREN_MONO,
             SNMP,
-            UNKNOWN
+            UNKNOWN,
+            // Named by callers (003): a lookup without user interaction, and the enhanced-mode fallbacks.
+            BL_NO_USER_INTERACTION,
+            BL_ENHANCED_MODE_FAMILIAL_MATCH,
+            BL_ENHANCED_MODE_COLOR_FALLBACK
         };
 
         /// <summary>
