@@ -4,10 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using System.Xml.Linq;
-using Microsoft.Samples.Printing.PrinterExtension.SchemaHelpers;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
-using VDU_Device_Status_Schema;
-using Microsoft.Samples.Printing.PrinterExtension.Interfaces;
 using System.Security.Cryptography;
 using Obrefen.Printers.Extensions.Common.Utility;
 #endregion
@@ -874,6 +871,7 @@ namespace VoyagerDesktopUtilities.PrintTicketUtilities
                 case AbstractPrintTicketFeature.E_PT_Duplex:
                 case AbstractPrintTicketFeature.E_PT_Collate:
                 case AbstractPrintTicketFeature.E_PT_OutputColor:
+                case AbstractPrintTicketFeature.E_PT_MediaSize:
                 case AbstractPrintTicketFeature.E_PT_MediaType:
                 case AbstractPrintTicketFeature.E_PT_MediaColor:
                 case AbstractPrintTicketFeature.E_PT_Staple:
