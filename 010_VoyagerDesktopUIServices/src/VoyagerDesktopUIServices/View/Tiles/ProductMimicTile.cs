@@ -6,10 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Xml.Serialization;
-using Voyager.Common.Logger;
 
-using VoyagerDesktopUIServices.ResourceProvider;
-using VoyagerDesktopUIServices.HelperClasses;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;
@@ -23,7 +20,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
     /// Tile that shows the printer picture with tray and output-bin overlays, an address tooltip
     /// and a restriction marker with its explanation.
     /// </summary>
-    class ProductMimicTile : Obrefen.Printers.Extensions.Common.View.ProductMimicTileBase
+    class ProductMimicTile : ProductMimicTileBase
     {
         private VDPrinterMimicTemplate _imageControl = null;
 

@@ -15,7 +15,6 @@ using Obrefen.Printers.Extensions.Common.View.Interfaces;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
-using Obrefen.Printers.Extensions.Common.Exceptions;
 using VoyagerDesktopUIServices.View.Templates;
 using VoyagerDesktopUIServices.TextResources;
 using static CoreInterop.DimensionClr;
@@ -28,7 +27,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
     ///
     /// Port from 3.8.2 class of the same name.
     /// </summary>
-    class SummaryButtonTile : Obrefen.Printers.Extensions.Common.View.TileBase, Obrefen.Printers.Extensions.Common.ViewModel.Interfaces.ISummaryButtonTile, ISummaryDataSource
+    class SummaryButtonTile : TileBase, Obrefen.Printers.Extensions.Common.ViewModel.Interfaces.ISummaryButtonTile, ISummaryDataSource
     {
         protected SummaryButtonMoleculeData     _data;
         /// <summary>
