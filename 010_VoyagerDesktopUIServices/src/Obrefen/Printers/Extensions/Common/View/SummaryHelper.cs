@@ -498,7 +498,7 @@ namespace Obrefen.Printers.Extensions.Common.View
                 case FinishingImageEnum.BOOKLET_FOLD_STAPLE:
                     return "Finishing_24_BookletCreation_FoldAndStaple.png";
                 case FinishingImageEnum.BOOKLET_LAYOUT:
-                    return "Finishing_24_BookletCreation_Layout.png";
+                    return "PageLayout_24_PagesPerSheet_Booklet.png";
                 case FinishingImageEnum.PAD:
                     return "Finishing_24_PadCreation_On.png";
                 case FinishingImageEnum.DFA:
@@ -506,7 +506,7 @@ namespace Obrefen.Printers.Extensions.Common.View
                 case FinishingImageEnum.TRIMMING:
                     return "Finishing_24_Trimming.png";
                 default:
-                    return "Finishing_24_None.png";
+                    return "Image_Enhancements_24_PrnDef.png";
             }
         }
 
