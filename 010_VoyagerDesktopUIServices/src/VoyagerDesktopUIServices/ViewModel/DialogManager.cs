@@ -17,6 +17,16 @@ namespace VoyagerDesktopUIServices.ViewModel
      /// </summary>
      public class DialogManager : IActionTaker
     {
+        /// <summary>
+        /// Ids of the saved-settings dialogs in the UI data.
+        /// </summary>
+        public const string SS_SAVE_AS_DIALOG_ID = "saved-settings-save-as-dialog";
+        public const string FAX_SS_SAVE_AS_DIALOG_ID = "fax-saved-settings-save-as-dialog";
+        public const string MANAGE_SAVED_SETTINGS_DIALOG_ID = "manage-saved-settings-dialog";
+        public const string EDIT_SAVED_SETTING_DIALOG_ID = "edit-saved-setting-dialog";
+        public const string FAX_EDIT_SAVED_SETTINGS_DIALOG_ID = "fax-edit-saved-settings-dialog";
+        public const string ONE_TOUCH_PRESET_DIALOG_ID = "one-touch-preset-dialog";
+
         private IVDUIServices _uiServices;
 
         /// <summary>
