@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Media;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
+using VoyagerDesktopUIServices.Utility;
 using VoyagerDesktopUIServices.View;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
