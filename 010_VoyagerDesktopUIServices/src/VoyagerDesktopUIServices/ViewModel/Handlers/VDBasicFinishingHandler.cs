@@ -6,7 +6,6 @@ using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
-using Obrefen.Printers.Extensions.Model.Slot.@interface;
 using VoyagerDesktopUIServices.ViewModel.Data;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
 

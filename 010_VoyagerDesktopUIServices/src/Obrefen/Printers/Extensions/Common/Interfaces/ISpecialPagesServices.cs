@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Obrefen.Printers.Extensions.Common.View.Interfaces;
-using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
 
 namespace Obrefen.Printers.Extensions.Common.Interfaces
 {
+    using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
+
     /// <summary>
     /// Which special pages a container or dialog is showing.
     /// </summary>

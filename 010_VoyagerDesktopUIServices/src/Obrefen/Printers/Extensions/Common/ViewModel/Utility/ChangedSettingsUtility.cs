@@ -829,6 +829,28 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Utility
             }
         }
 
+        public double GetDimensionValue(FeatureEnum eFeature, DimensionClr.UnitsEnumClr units)
+        {
+            FeatureIdentifierClr feature = new FeatureIdentifierClr(eFeature);
+
+            ObrefenDebug.Assert(IsFeatureSupported(feature), "Unsupported feature requested in GetDimensionValue()");
+            using (DimensionClr dimension = _featureManagerProvider.GetDimensionFeatureManager(feature).GetCurrentValue())
+            {
+                return dimension.GetDoubleValue(units);
+            }
+        }
+
+        /// <summary>
+        /// Number of items of a list-of-values feature; 0 when it is not one.
+        /// </summary>
+        public uint GetNumberOfListOfValuesItems(FeatureIdentifierClr feature)
+        {
+            using (ListOfValuesRefClr listOfValuesRefClr = _featureManagerProvider.GetFeatureRef(feature) as ListOfValuesRefClr)
+            {
+                return listOfValuesRefClr != null ? listOfValuesRefClr.GetNumberOfListOfValuesItems() : 0;
+            }
+        }
+
         public IList<String> GetListOfStringsValue(FeatureIdentifierClr feature)
         {
             return _featureManagerProvider.GetListOfStringsFeatureManager(feature).GetCurrentValue();

@@ -167,6 +167,19 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Utility
             }
         }
 
+        public double GetDimensionValue(ObbeNo.DataModelIdsClr.FeatureEnum eFeature, CoreInterop.DimensionClr.UnitsEnumClr units)
+        {
+            FeatureRefClr featureRefClr = GetFeatureRefFromLoadedPresetSettings(new FeatureIdentifierClr(eFeature));
+            using (DimensionFeatureRefClr dimensionFeatureRefClr = featureRefClr as DimensionFeatureRefClr)
+            {
+                bool defaultUsed = false;
+                using (DimensionClr dimension = dimensionFeatureRefClr.GetCurrentDimensionValue(ref defaultUsed))
+                {
+                    return dimension.GetDoubleValue(units);
+                }
+            }
+        }
+
         public string GetDimensionValueAsString(ObbeNo.DataModelIdsClr.FeatureEnum eFeature, CoreInterop.DimensionClr.UnitsEnumClr units, uint decimalPlaces)
         {
             FeatureRefClr featureRefClr = GetFeatureRefFromLoadedPresetSettings(new FeatureIdentifierClr(eFeature));
