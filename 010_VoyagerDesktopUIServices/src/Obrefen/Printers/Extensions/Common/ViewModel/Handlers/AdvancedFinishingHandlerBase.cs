@@ -735,6 +735,15 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
             return ValueEnum.VAL_DEVICE_FOLDING_ZIG_ZAG;
         }
 
+        protected override ValueEnum GetUiValueForCoreValue(ValueEnum coreValue)
+        {
+            return coreValue;
+        }
+
+        protected override void AddSupportedBasicFoldingValues(List<ValueEnum> values)
+        {
+        }
+
         /// <summary>
         /// Creates the core managers, builds three UI value lists and integrates the basic, pad and
         /// trimmer UI features. Returns false when no finishing option is supported, and in that
