@@ -10,7 +10,13 @@ namespace VoyagerDesktopUtilities
         THROW_EXCEPTION,
         IGNORE_AND_CONTINUE,
         ISSUE_DEBUG_BREAK,
-        FIRE_BUILT_IN_ASSERTION
+        FIRE_BUILT_IN_ASSERTION,
+
+        // The names ObrefenDebug uses for the same actions.
+        ThrowException = THROW_EXCEPTION,
+        ResumeWithoutDebugger = IGNORE_AND_CONTINUE,
+        BreakIfDebuggerIsAttachedElseLaunchDebugger = ISSUE_DEBUG_BREAK,
+        ResumeWithoutDebugger_SuppressFurtherAsserts = 4
     }
 
     /// <summary>
