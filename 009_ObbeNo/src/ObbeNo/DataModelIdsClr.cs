@@ -1276,13 +1276,31 @@ namespace ObbeNo
                 case "FEAT_PRIV_UI_2SIDED_TOGGLE": return FeatureEnum.FEAT_PRIV_UI_2SIDED_TOGGLE;
                 case "FEAT_PRIV_UI_GREEN_2_UP": return FeatureEnum.FEAT_PRIV_UI_GREEN_2_UP;
                 case "FEAT_PRIV_UI_2SIDED": return FeatureEnum.FEAT_PRIV_UI_2SIDED;
-                // This is the last named case. Any member declared after it, or assigned at run
-                // time past this value, has no text form here and comes back as FEAT_ANY.
+                // This is the last named case. Members declared after it are found by the
+                // default below; a value assigned at run time has no text form and gives FEAT_ANY.
                 case "FEAT_FIRST_PRIV_DYNAMIC_ENUM_VALUE": return FeatureEnum.FEAT_FIRST_PRIV_DYNAMIC_ENUM_VALUE;
-                // Unknown names, "", and null all land here instead of throwing, so callers that
-                // need to reject bad input must check for FEAT_ANY themselves.
-                default: return FeatureEnum.FEAT_ANY;
+                // Any other declared name, aliases included, is looked up exactly. Unknown names,
+                // "", and null all land on FEAT_ANY instead of throwing, so callers that need to
+                // reject bad input must check for FEAT_ANY themselves.
+                default: return sFeatureEnum != null && System.Enum.IsDefined(typeof(FeatureEnum), sFeatureEnum) ? (FeatureEnum)System.Enum.Parse(typeof(FeatureEnum), sFeatureEnum) : FeatureEnum.FEAT_ANY;
             }
+        }
+
+        /// <summary>
+        /// Given the enum string, return the enum value.
+        /// Unknown strings map to VAL_UNSPECIFIED.
+        /// </summary>
+        /// <param name="sValueEnum">the enum string</param>
+        /// <returns>the enum value for this string</returns>
+        public static ValueEnum ConvertValueEnumString(string sValueEnum)
+        {
+            // As in ConvertFeatureEnumString, the match is exact and ordinal, and an unknown name,
+            // "" or null gives the unspecified value instead of throwing.
+            if (sValueEnum != null && System.Enum.IsDefined(typeof(ValueEnum), sValueEnum))
+            {
+                return (ValueEnum)System.Enum.Parse(typeof(ValueEnum), sValueEnum);
+            }
+            return ValueEnum.VAL_UNSPECIFIED;
         }
         #endregion
     }
