@@ -252,9 +252,9 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                 _bookletFinishingUiFeature,
                 bookletFinishingUiPossibleValues,
                 DataModelIdsClr.ValueEnum.VAL_STAPLE,
-                initValue: uiValues.Item1,
-                disabled: false,
-                readOnly: true
+                uiValues.Item1,
+                false,
+                true
             );
 
             _impositionFeature = new FeatureIdentifierClr(
@@ -264,9 +264,9 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                 _impositionFeature,
                 impositionPossibleValues,
                 DataModelIdsClr.ValueEnum.VAL_SADDLE_UNIT,
-                initValue: uiValues.Item2,
-                disabled: false,
-                readOnly: true
+                uiValues.Item2,
+                false,
+                true
             );
 
             _bookletFinishingUiFeatureManager = featureManagerProvider.GetOptionFeatureManager(_bookletFinishingUiFeature);

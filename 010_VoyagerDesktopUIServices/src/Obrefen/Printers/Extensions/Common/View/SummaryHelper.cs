@@ -420,13 +420,18 @@ namespace Obrefen.Printers.Extensions.Common.View
             SelectedOverlayImage = CreateImageSource(image);
         }
 
-        protected void SetSummaryLineVisibility(FeatureEnum eFeature, bool isVisible)
+        /// <summary>
+        /// Shows or hides the line of the feature; returns whether a line of the feature is now shown.
+        /// </summary>
+        protected bool SetSummaryLineVisibility(FeatureEnum eFeature, bool isVisible)
         {
             SummaryLineItem line = GetSummaryLineByFeatureEnum(eFeature);
-            if (line != null)
+            if (line == null)
             {
-                line.ItemVisibility = isVisible ? Visibility.Visible : Visibility.Collapsed;
+                return false;
             }
+            line.ItemVisibility = isVisible ? Visibility.Visible : Visibility.Collapsed;
+            return isVisible;
         }
 
         /// <summary>
