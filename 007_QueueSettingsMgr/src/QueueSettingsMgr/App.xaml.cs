@@ -682,7 +682,7 @@ namespace QueueSettingsMgr
             {
                 PrintSpoolerApi.PrinterDefaults defaults = new PrintSpoolerApi.PrinterDefaults();
                 defaults.DesiredAccess = PrintSpoolerApi.PRINTER_ACCESS_USE;        //4         //from wingdi.h
-                bOk = PrintSpoolerApi.OpenPrinter(_sPrinterName, out hPrinter, ref defaults);
+                bOk = PrintSpoolerApi.OpenPrinter(_sPrinterName, ref hPrinter, ref defaults);
             }
             finally
             {
@@ -813,13 +813,13 @@ namespace QueueSettingsMgr
             //http://msdn.microsoft.com/en-us/library/system.windows.systemcolors.aspx
 
             ResourceDictionary theResource = new ResourceDictionary();
-            theResource.Source = new Uri("/xr-UIServices;component/View/VDResourcesHighContrast.xaml", UriKind.Relative);
+            theResource.Source = new Uri("/belvinor-UIServices;component/View/VDResourcesHighContrast.xaml", UriKind.Relative);
 
             ResourceDictionary theResourceForWhite = new ResourceDictionary();
-            theResourceForWhite.Source = new Uri("/xr-UIServices;component/View/VDResourcesHighContrastWhite.xaml", UriKind.Relative);
+            theResourceForWhite.Source = new Uri("/belvinor-UIServices;component/View/VDResourcesHighContrastWhite.xaml", UriKind.Relative);
 
             ResourceDictionary theResourceForNormal = new ResourceDictionary();
-            theResourceForNormal.Source = new Uri("/xr-UIServices;component/View/VDResources.xaml", UriKind.Relative);
+            theResourceForNormal.Source = new Uri("/belvinor-UIServices;component/View/VDResources.xaml", UriKind.Relative);
 
             this.Resources.MergedDictionaries.Clear();
 

@@ -103,9 +103,9 @@ namespace QueueSettingsMgr
 
         public void SetImages(IViewModelServices viewModelServices)
         {
-            HelpButtonSource = viewModelServices.GetImageUtility().GetImageSource("/xr-uiservices;component/Images/UI_Buttons_16_Help_00000.png", "UI_Help");
-            AboutButtonSource = viewModelServices.GetImageUtility().GetImageSource("/xr-uiservices;component/Images/UI_Buttons_16_Info_00000.png", "UI_Info");
-            SyncButtonSource = viewModelServices.GetImageUtility().GetImageSource("/xr-uiservices;component/Images/UI_Buttons_16_Synchronize_000000.png", "UI_Sync");
+            HelpButtonSource = viewModelServices.GetImageUtility().GetImageSource("/belvinor-UIServices;component/Images/UI_Buttons_16_Help_00000.png", "UI_Help");
+            AboutButtonSource = viewModelServices.GetImageUtility().GetImageSource("/belvinor-UIServices;component/Images/UI_Buttons_16_Info_00000.png", "UI_Info");
+            SyncButtonSource = viewModelServices.GetImageUtility().GetImageSource("/belvinor-UIServices;component/Images/UI_Buttons_16_Synchronize_000000.png", "UI_Sync");
         }
 
         #region MainWindowBase overrides
@@ -141,22 +141,22 @@ namespace QueueSettingsMgr
                 // color gets the light images.
                 if (bgColor.R != 255 || bgColor.G != 255 || bgColor.B != 255)
                 {
-                    HelpButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Help_FFFFFF.png";
-                    AboutButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Info_FFFFFF.png";
-                    SyncButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Synchronize_FFFFFF.png";
+                    HelpButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Help_FFFFFF.png";
+                    AboutButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Info_FFFFFF.png";
+                    SyncButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Synchronize_FFFFFF.png";
                 }
                 else
                 {
-                    HelpButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Help_00000.png";
-                    AboutButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Info_00000.png";
-                    SyncButtonSource = "/xr-UIServices;component/Images/UI_Buttons_16_Synchronize_000000.png";
+                    HelpButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Help_00000.png";
+                    AboutButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Info_00000.png";
+                    SyncButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Synchronize_000000.png";
                 }
             }
             else
             {
-                HelpButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Help_00000.png";
-                AboutButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Info_00000.png";
-                SyncButtonSource = "/xr-UIServices;component/Images/UI_Buttons_16_Synchronize_000000.png";
+                HelpButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Help_00000.png";
+                AboutButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Info_00000.png";
+                SyncButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Synchronize_000000.png";
             }
 
             // Collapsed rather than hidden, so a network printer leaves no gap in the button row.
