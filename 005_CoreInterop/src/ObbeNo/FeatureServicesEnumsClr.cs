@@ -18,7 +18,9 @@ namespace ObbeNo
             SETTINGS_FOR_EXPORT = 23008,
             SETTINGS_TEMP = 23010,
             SETTINGS_PRESETS = 23009,
-            SETTINGS_NO_MORE_SETTINGS = 23011
+            SETTINGS_NO_MORE_SETTINGS = 23011,
+            // Name that callers use for a member above; it takes that member's number.
+            E_FI_SETTINGS_ACTIVE = SETTINGS_CURRENT
         }
         /// <summary>
         /// Result codes start at 301. FS_NO_MORE_APPLY_CHANGES_ENUMS holds the highest value.
@@ -28,7 +30,14 @@ namespace ObbeNo
 			FS_APPLY_SUCCESS = 301,
 			FS_APPLY_FAILED_OBREFEN_PUBLIC_DOC_SETTINGS_OVERFLOW = 302,
 			FS_APPLY_FAILED_DATAMODEL_ATTRIBUTEBYTES_OVERFLOW = 303,
-			FS_NO_MORE_APPLY_CHANGES_ENUMS = 304
+			// Results that callers use and nothing above declares; the marker below moved up past them.
+			ACTION_FAILED = 304,
+			DATA_MODEL_APPLY_CHANGES_RESULT_UNKNOWN = 305,
+			FS_NO_MORE_APPLY_CHANGES_ENUMS = 306,
+			// Names that callers use for members above; each takes that member's number.
+			ApplyChangesResult_Success = FS_APPLY_SUCCESS,
+			DATA_MODEL_APPLY_CHANGES_RESULT_PRINT_TICKET_OVERFLOW_0 = FS_APPLY_FAILED_OBREFEN_PUBLIC_DOC_SETTINGS_OVERFLOW,
+			DATA_MODEL_APPLY_CHANGES_RESULT_PRINT_TICKET_OVERFLOW_1 = FS_APPLY_FAILED_DATAMODEL_ATTRIBUTEBYTES_OVERFLOW
 		}
 	}
 
