@@ -9,14 +9,13 @@ using System.ComponentModel;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
 using System.Windows.Controls;
 using System.Windows;
-using Obrefen.Printers.Extensions.Common.View.Controls;
 using VoyagerDesktopUIServices.View.Templates;
 using System.Windows.Input;
 using System.Windows.Media;
 
 namespace VoyagerDesktopUIServices.View.Tiles
 {
-    public partial class AnnotationSummeryTile : Obrefen.Printers.Extensions.Common.View.TileBase, Obrefen.Printers.Extensions.Common.Interfaces.IMultiFeatureObserverTile, Obrefen.Printers.Extensions.Common.Interfaces.ITile, Obrefen.Printers.Extensions.Common.Interfaces.IStateChangeListener
+    public partial class AnnotationSummeryTile : TileBase, Obrefen.Printers.Extensions.Common.Interfaces.IMultiFeatureObserverTile, Obrefen.Printers.Extensions.Common.Interfaces.ITile, Obrefen.Printers.Extensions.Common.Interfaces.IStateChangeListener
     {
         protected Obrefen.Printers.Extensions.Common.Data.ObserverMoleculeData _data;
         private VDAnnotationSummeryTemplate _annotationSummeryTemplate;
@@ -226,6 +225,10 @@ namespace VoyagerDesktopUIServices.View.Tiles
         private void UpdateUiState()
         {
 
+        }
+        protected override void ProcessIsHiddenChanged()
+        {
+            this._annotationSummeryTemplate.Visibility = this.IsHidden ? Visibility.Collapsed : Visibility.Visible;
         }
         protected override void ProcessIsEnabledChanged()
         {

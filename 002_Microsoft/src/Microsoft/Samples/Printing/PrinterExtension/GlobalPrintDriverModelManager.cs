@@ -13,8 +13,7 @@ using System.Xml;
 using System.Xml.Linq;
 using Microsoft.Win32;
 using static Microsoft.Samples.Printing.PrinterExtension.PrintSpoolerApi;
-using static Microsoft.Samples.Printing.PrinterExtension.StandardLogger;
-using static Microsoft.Samples.Printing.PrinterExtension.Types;
+using Microsoft.Samples.Printing.PrinterExtension.Types;
 
 namespace Microsoft.Samples.Printing.PrinterExtension
 {
@@ -65,7 +64,11 @@ namespace Microsoft.Samples.Printing.PrinterExtension
             BELMEREN_COLOR,
             BELMEREN_MONO,
             SNMP,
-            UNKNOWN
+            UNKNOWN,
+            // Named by callers (003): a lookup without user interaction, and the enhanced-mode fallbacks.
+            BL_NO_USER_INTERACTION,
+            BL_ENHANCED_MODE_FAMILIAL_MATCH,
+            BL_ENHANCED_MODE_COLOR_FALLBACK
         };
 
         /// <summary>
