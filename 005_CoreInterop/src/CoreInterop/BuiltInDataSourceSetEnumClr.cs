@@ -12,6 +12,10 @@ namespace CoreInterop
         BUILT_IN_DATASOURCE_SET_PSA_PRINT_DEVICE_CAPABILITIES = 8,
         BUILT_IN_DATASOURCE_SET_PSA_UPC_PRINT_CONNECTOR = 9,
         BUILT_IN_DATASOURCE_SET_SCAN = 6,
-        BUILT_IN_DATASOURCE_SET_TYPICAL = 5
+        BUILT_IN_DATASOURCE_SET_TYPICAL = 5,
+        // Sets that callers use and nothing above declares.
+        PrintDialogExtensionBuiltInDataSourceSetClr = 12,
+        ManagedCoreLibrary_TwoLayer_With_Application_and_Customer_AUX_Layers = 13,
+        SecurePrintDesktopPlusCbrPlusMimic = 14
     }
 }

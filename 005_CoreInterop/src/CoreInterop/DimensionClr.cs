@@ -37,6 +37,21 @@ namespace CoreInterop
 
             DeviceIndependentUnits = 12,
             TenthsOfDeviceIndependentUnits = 13,
+
+            // Names that callers use for the units above; each takes that unit's number.
+            INCHES = Inches,
+            UNITS_INCHES = Inches,
+            DIMENSION_UNITS_INCHES = Inches,
+            MEASUREMENT_UNITS_INCHES = Inches,
+            MILLIMETRES = Millimeters,
+            milli = Millimeters,
+            MICROMETERS = ThousandthsOfMillimeters,
+            UNITS_MICRONS = ThousandthsOfMillimeters,
+
+            // Units that callers use and nothing above declares.
+            Meters = 14,
+            MEASUREMENT_UNITS_MICRO_INCH = 15,
+            UNITS = 16,
         }
 
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1816:CallGCSuppressFinalizeCorrectly", Justification = "Native owns this object, cannot depend on GC to free")]

@@ -830,7 +830,22 @@ namespace CoreInterop
             FEATURE_REF_BYTES_FEATURE = 11,
             /// <summary>
             /// </summary>
-            FEATURE_REF_DATETIME_FEATURE = 12
+            FEATURE_REF_DATETIME_FEATURE = 12,
+            // Names that callers use for the kinds above; each takes that kind's number.
+            OPTION = FEATURE_REF_OPTION_FEATURE,
+            INTEGER = FEATURE_REF_INTEGER_FEATURE,
+            BOOLEAN = FEATURE_REF_BOOLEAN_FEATURE,
+            STRING = FEATURE_REF_STRING_FEATURE,
+            String = FEATURE_REF_STRING_FEATURE,
+            DIMENSION = FEATURE_REF_DIMENSION_FEATURE,
+            BYTES = FEATURE_REF_BYTES_FEATURE,
+            Bytes = FEATURE_REF_BYTES_FEATURE,
+            DATETIME = FEATURE_REF_DATETIME_FEATURE,
+            LIST_OF_FEATURES = FEATURE_REF_LIST_OF_FEATURES,
+            LIST_OF_VALUES = FEATURE_REF_LIST_OF_VALUES,
+            RESOLUTION = FEATURE_REF_RESOLUTION_FEATURE,
+            RANGE = FEATURE_REF_RANGE_FEATURE,
+            RANGE_OF_DIMENSION = FEATURE_REF_RANGE_OF_DIMENSION_FEATURE
         }
 
 
@@ -849,7 +864,12 @@ namespace CoreInterop
             E_DIAGNOSTIC = 3,
             /// <summary>
             /// </summary>
-            E_ASSERT_IF_UNSUPPORTED = 4
+            E_ASSERT_IF_UNSUPPORTED = 4,
+            // Names that callers use for the members above; each takes that member's number.
+            AssertOnNotSupported = E_ASSERT_IF_UNSUPPORTED,
+            A_UNSUPPORTED_FEATURE_ASSERT_OFF = E_UNSUPPORTED_OK,
+            Unsupported_DontAssert = E_UNSUPPORTED_OK,
+            UFM_CONTINUE = E_UNSUPPORTED_OK
         }
 
 

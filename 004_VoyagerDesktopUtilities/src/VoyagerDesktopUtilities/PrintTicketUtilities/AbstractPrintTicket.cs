@@ -41,7 +41,17 @@ namespace VoyagerDesktopUtilities.PrintTicketUtilities
         E_PT_Passcode,
         E_PT_PasscodeString,
         E_PT_JobObrefenCompleteDocSettings,
-        E_PT_JobObrefenPublicDocSettings
+        E_PT_JobObrefenPublicDocSettings,
+
+        // Names that callers use for the features above; each takes that feature's number.
+        ksTwoSidedPrinting = E_PT_Duplex,
+        ksOutputColor = E_PT_OutputColor,
+        ksStapling = E_PT_Staple,
+        ksOptionJobIdentification = E_PT_JobIdentification,
+        ksOptionJobHolePunch = E_PT_JobHolePunch,
+        ksPagesPerSheet = E_PT_NUp,
+        ksOptionPasscodePrivilegeMode = E_PT_Passcode,
+        ksOptionJobPrivilege = E_PT_PasscodeString
     }
     /// <summary>
     /// Value kind of a setting: chosen option, integer, free string or password.

@@ -79,6 +79,37 @@ namespace Obrefen.Printers.Extensions.Common.Data
         PSA_OK_FROM_ONE_TOUCH_AL,
         CLOSE_SAVED_SETTINGS_FLYOUT,
         COMMIT_NEW_CUSTOM_SIZE,
-        DEVICE_STATUS
+        DEVICE_STATUS,
+
+        // Requests that callers use and nothing above declares.
+        DETERMINE_BIDI_MODE_FOR_SYNC,
+        GPD_HANDLE_CONNECTED_PRINTING_STATUS_UPDATE,
+        OPEN_SELECT_SUPPLIES_OR_MANUAL_SETTING,
+        SYNC_ON_LOAD_BUTTON_PRESSED,
+
+        // Names that callers use for the requests above; each takes that request's number.
+        OpenDialog = OPEN_DIALOG,
+        SHOW_DIALOG = OPEN_DIALOG,
+        CALL_UI_DIALOG = OPEN_DIALOG,
+        SHOW_ABOUT_DIALOG = OPEN_DIALOG,
+        ShowAboutBox = OPEN_DIALOG,
+        DisplayModeless = OPEN_DIALOG,
+        Launch = OPEN_DIALOG,
+        ADVANCED_SETUP = CALCULATE_AND_OPEN_DIALOG,
+        Help = LAUNCH_HELP,
+        LaunchHelp = LAUNCH_HELP,
+        ShowHelpCenteredWindow = LAUNCH_HELP,
+        AUTO_CONFIG_SYNC = REFRESH_AUTO_CONFIG_DATA,
+        REFRESH_DIALOG = REFRESH_AUTO_CONFIG_DATA,
+        SENSOR_REFRESH = REFRESH_AUTO_CONFIG_DATA,
+        AutoConfigCheck = REFRESH_AUTO_CONFIG_DATA,
+        AutoConfigRefresh = REFRESH_AUTO_CONFIG_DATA,
+        AutoConfigurationRefresh = REFRESH_AUTO_CONFIG_DATA,
+        RefreshConfiguration = REFRESH_AUTO_CONFIG_DATA,
+        AUTO_CONFIG_REFRESH = REFRESH_IPADDRESS_AND_SNMP_READ_NAME,
+        GPD_HANDLE_MANUAL_MODEL_SELECTION_CHANGED = NOTIFY_GLOBAL_PRINT_DRIVER_MANUAL_MODEL_SELECTION_CHANGED,
+        AUTO_SYNC_ON_SETTINGS_CHANGE = NOTIFY_NETWORK_SETTING_CHANGE,
+        MODE_SELECT = CHANGE_MODE,
+        Mode_Selected = CHANGE_MODE
         }
 }

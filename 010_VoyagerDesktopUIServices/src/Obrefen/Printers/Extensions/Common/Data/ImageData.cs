@@ -6,11 +6,14 @@ namespace Obrefen.Printers.Extensions.Common.Data
     /// <summary>
     /// This enum is kept apart from Source; NONE is the value set by the constructor.
     /// </summary>
+    // ImageRequest is built from ImageRequest.cs, the fuller copy; this copy stays out of the build.
+#if false
     public enum ImageRequest
     {
         NONE,               //default value. No request to look for anything
         INDEX_IS_DELTA      //look in the index of the current overlay target to find the image source
     }
+#endif
     public class ImageData
     {
         public string Source { get; set; }

@@ -20,6 +20,10 @@ namespace Obrefen.Printers.Extensions.Common.Data
         CURRENT_SAVED_SETTING,
         FOLDING,
         SVG32,
-        SVG96
+        SVG96,
+
+        // Names that callers use for NONE, the request that takes Source as it is.
+        Direct = NONE,
+        UNREGISTERED = NONE
     }
 }

@@ -72,6 +72,15 @@ namespace Obrefen.Printers.Extensions.Common.Data
         CONSERVATIVE_NOTE,
         BALANCED_NOTE,
         AGGRESSIVE_NOTE,
-        MOST_AGGRESSIVE_NOTE
+        MOST_AGGRESSIVE_NOTE,
+
+        // Requests that callers use and nothing above declares.
+        DisplayMainViewName,
+        SetHelpVersion,
+        SetText,
+        TimerText,
+
+        // Name that a caller uses for a request above; it takes that request's number.
+        SENSOR_DATA = AUTO_CONFIG_LAST_SYNC_MSG
     }
 }
