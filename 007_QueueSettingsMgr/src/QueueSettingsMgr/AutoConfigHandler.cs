@@ -1,5 +1,4 @@
 using CoreInterop;
-using CoreInterop.DataStructures;
 using Microsoft.Samples.Printing.PrinterExtension;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
 using QueueSettingsMgr;

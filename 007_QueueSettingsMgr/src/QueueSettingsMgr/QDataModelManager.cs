@@ -97,7 +97,7 @@ namespace QueueSettingsMgr
             Obrefen.Printers.Extensions.Common.Utility.ObrefenExecutionContext.AddContextInformation(Obrefen.Printers.Extensions.Common.Utility.ExecutionContextEnum.USAGE_DATA_EVENT_REPORT_GID_HARDWARE_INTERNALMODEL, InternalProductName);
             Obrefen.Printers.Extensions.Common.Utility.ObrefenExecutionContext.AddContextInformation(Obrefen.Printers.Extensions.Common.Utility.ExecutionContextEnum.USAGE_DATA_EVENT_REPORT_GID_HARDWARE_CONTROLLERPLATFORM, productDataUtility.TryGetControllerFamily());
             Obrefen.Printers.Extensions.Common.Utility.ObrefenExecutionContext.AddContextInformation(Obrefen.Printers.Extensions.Common.Utility.ExecutionContextEnum.USAGE_DATA_EVENT_REPORT_GID_HARDWARE_PRODUCTMODELS, productDataUtility.TryGetProductDisplayString());
-            Obrefen.Printers.Extensions.Common.Utility.ObrefenExecutionContext.AddContextInformation(Obrefen.Printers.Extensions.Common.Utility.ExecutionContextEnum.USAGE_DATA_EVENT_REPORT_GID_HARDWARE_PRINTLANGUAGE, CoreInterop.ValueIdClr.GetCpssStringFromValueEnum(productDataUtility.GetPdl()));
+            Obrefen.Printers.Extensions.Common.Utility.ObrefenExecutionContext.AddContextInformation(Obrefen.Printers.Extensions.Common.Utility.ExecutionContextEnum.USAGE_DATA_EVENT_REPORT_GID_HARDWARE_PRINTLANGUAGE, CoreInterop.ValueIdClr.GetCpssStringFromValueEnum((ObbeNo.DataModelIdsClr.ValueEnum)productDataUtility.GetPdl()));
             string context = "QDataModelManager for Queue: '" + _queue.Name + "' and Product: " + InternalProductName;
             Obrefen.Printers.Extensions.Common.Utility.Logging.LogErr("Context for Errors: " + context);
 
