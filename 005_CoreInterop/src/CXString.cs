@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
 [NativeCppClass]
-public struct CXString
+public partial struct CXString
 {
 	private long m_pchData;
 

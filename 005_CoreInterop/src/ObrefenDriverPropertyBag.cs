@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size=208)]
 [NativeCppClass()]
 [UnsafeValueType()]
-internal struct ObrefenDriverPropertyBag
+internal partial struct ObrefenDriverPropertyBag
 {
     // Size=208
     private long storage;

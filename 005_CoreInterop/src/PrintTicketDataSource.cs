@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size=480)]
 [NativeCppClass()]
 [UnsafeValueType()]
-public struct PrintTicketDataSource
+public partial struct PrintTicketDataSource
 {
     // Size=480
     private long storage;

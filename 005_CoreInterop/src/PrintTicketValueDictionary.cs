@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size=152)]
 [NativeCppClass()]
 [UnsafeValueType()]
-internal struct PrintTicketValueDictionary
+internal partial struct PrintTicketValueDictionary
 {
     // Size=152
     private long storage;

@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size=272)]
 [NativeCppClass()]
 [UnsafeValueType()]
-internal struct QueuePropertyBagDataSource
+internal partial struct QueuePropertyBagDataSource
 {
     // Size=272
     private long storage;

@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 /// </summary>
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size=184)]
 [NativeCppClass()]
-internal struct SavedSettingsDataSource
+internal partial struct SavedSettingsDataSource
 {
     // Size=184
     private long storage;

@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 /// </summary>
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size=32)]
 [NativeCppClass()]
-public struct SelectedSpecialPageItems
+public partial struct SelectedSpecialPageItems
 {
     // Size=32
     private long storage;

@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 /// </summary>
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size=40)]
 [NativeCppClass()]
-public struct SettingIdentifier
+public partial struct SettingIdentifier
 {
     // Size=40
     private long storage;

@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 /// </summary>
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size=8)]
 [NativeCppClass()]
-public struct SpecialPageSummaryItem
+public partial struct SpecialPageSummaryItem
 {
     // Size=8
     private long storage;

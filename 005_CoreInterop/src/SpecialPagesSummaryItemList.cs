@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 /// </summary>
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size=32)]
 [NativeCppClass()]
-public struct SpecialPagesSummaryItemList
+public partial struct SpecialPagesSummaryItemList
 {
     // Size=32
     private long storage;

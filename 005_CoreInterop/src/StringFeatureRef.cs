@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 /// </summary>
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size=88)]
 [NativeCppClass()]
-internal struct StringFeatureRef
+internal partial struct StringFeatureRef
 {
     // Size=88
     private long storage;

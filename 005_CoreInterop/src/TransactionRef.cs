@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 /// </summary>
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size=24)]
 [NativeCppClass()]
-internal struct TransactionRef
+internal partial struct TransactionRef
 {
     // Size=24
     private long storage;

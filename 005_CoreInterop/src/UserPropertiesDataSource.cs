@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 /// </summary>
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size=144)]
 [NativeCppClass()]
-internal struct UserPropertiesDataSource
+internal partial struct UserPropertiesDataSource
 {
     // Size=144
     private long storage;

@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size=44)]
 [NativeCppClass()]
 [UnsafeValueType()]
-public struct UtcTime
+public partial struct UtcTime
 {
     // Size=44
     private int storage;

@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size=160)]
 [NativeCppClass()]
 [UnsafeValueType()]
-internal struct VoyagerEncryption
+internal partial struct VoyagerEncryption
 {
     // Size=160
     private long storage;

@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 /// </summary>
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size=208)]
 [NativeCppClass()]
-internal struct XmlConfigDataSource
+internal partial struct XmlConfigDataSource
 {
     // Size=208
     private long storage;

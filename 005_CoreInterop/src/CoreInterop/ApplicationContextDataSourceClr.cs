@@ -1,8 +1,6 @@
 using System;
 using System.Security.Permissions;
 using System.Runtime.InteropServices;
-using VoyagerDesktopUtilities.Exceptions;
-using VoyagerDesktopUtilities.ErrorHandling;
 using CoreInterop;
 
 namespace CoreInterop
@@ -11,7 +9,7 @@ namespace CoreInterop
 	/// Owns a native ApplicationContextDataSource, plus managed copies of context values that the
 	/// native side does not read.
 	/// </summary>
-	public class ApplicationContextDataSourceClr : IDataSourceClr, IDisposable
+	public partial class ApplicationContextDataSourceClr : IDataSourceClr, IDisposable
 	{
 		// data members
 		private unsafe ApplicationContextDataSource* m_poApplicationContextDataSource = null;

@@ -4,7 +4,7 @@ namespace CoreInterop
     /// Wraps a native boolean feature; the empty try with base call in finally keeps the base
     /// cleanup running even if derived cleanup is added and throws.
     /// </summary>
-    public class BooleanFeatureRefClr : FeatureRefClr
+    public partial class BooleanFeatureRefClr : FeatureRefClr
     {
         private unsafe BooleanFeatureRef* m_roBooleanFeatureRef;
 

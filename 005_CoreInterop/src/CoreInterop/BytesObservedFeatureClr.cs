@@ -152,6 +152,40 @@ namespace CoreInterop
             GC.KeepAlive(this);
         }
 
+        /// <summary>
+        /// Loads the default and, unless factory defaults are active (then it equals the default),
+        /// the factory default.
+        /// </summary>
+        protected override void GetDefaultValuesFromDataModel()
+        {
+            m_defaultValue = m_hoBytesFeatureRefClr.GetDefaultBytesValue(ref m_fIsSpecifiedDefaultValue);
+            if (m_hoBytesFeatureRefClr.AreFactoryDefaultsActive())
+            {
+                m_factoryDefaultValue = (Byte[])m_defaultValue.Clone();
+                m_fIsSpecifiedFactoryDefaultValue = m_fIsSpecifiedDefaultValue;
+            }
+            else
+            {
+                m_factoryDefaultValue = m_hoBytesFeatureRefClr.GetFactoryDefaultBytesValue(ref m_fIsSpecifiedFactoryDefaultValue);
+            }
+
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// The current value read and written as UTF-8 text.
+        /// </summary>
+        public String CurrentValueAsStringFromUtf8Buffer
+        {
+            get { return System.Text.Encoding.UTF8.GetString(CurrentValue); }
+            set { CurrentValue = System.Text.Encoding.UTF8.GetBytes(value ?? ""); }
+        }
+
+        public String DefaultValueAsStringFromUtf8Buffer
+        {
+            get { return System.Text.Encoding.UTF8.GetString(DefaultValue); }
+        }
+
 
         protected override void AssertCurrentValueCacheIsNotStale()
         {

@@ -4,7 +4,7 @@ namespace CoreInterop
     /// Wraps a native two-way printer status data source, together with the native driver property
     /// bag and the managed property bag access it depends on.
     /// </summary>
-    public class CbrThreadedBidiDataSourceClr : IDataSourceClr, System.IDisposable
+    public partial class CbrThreadedBidiDataSourceClr : IDataSourceClr, System.IDisposable
     {
         private InteropPrinterPropertyBagAccessClr m_hInteropDriverPropertyBagAccessClr;
 

@@ -2,7 +2,7 @@ using System.Runtime.CompilerServices;
 
 namespace CoreInterop;
 
-public class ConverterClr
+public partial class ConverterClr
 {
 	public unsafe static string ToString(CXString* krcsToConvert)
 	{

@@ -496,5 +496,14 @@ namespace CoreInterop
             // have no facilities to route logging and assertions through.
             VoyagerDesktopUtilities.LowLevelFacilitiesAccess.InitializeLowLevelFacilitiesAccess(new LowLevelUtilitiesForCSharp());
         }
+
+        /// <summary>
+        /// A warm-up instance runs with no user in front of it: the global facilities (the
+        /// assertion handling) stop offering dialogs or asking for input.
+        /// </summary>
+        public static void setWarmupModeForGlobalFacilities()
+        {
+            LowLevelUtilitiesForCSharp.WarmupMode = true;
+        }
     }
 }

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 
 namespace CoreInterop
 {
-    public class DataModelInstanceClr : IDisposable
+    public partial class DataModelInstanceClr : IDisposable
     {
         private readonly List<IDataSourceClr> m_DataSourceList;
 

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using VoyagerDesktopUtilitiesClr;
-using PrintTicketServicesClr;
 using ObbeNo;
 using static ObbeNo.FeatureServicesEnumsClr;
 using static ObbeNo.DataModelIdsClr;

@@ -4,7 +4,7 @@ namespace CoreInterop
     /// Wraps a native device capability data source, together with the native driver property bag
     /// and the managed property bag access it depends on.
     /// </summary>
-    public class DeviceCapabilityDataSourceClr : IDataSourceClr, System.IDisposable
+    public partial class DeviceCapabilityDataSourceClr : IDataSourceClr, System.IDisposable
     {
         private InteropPrinterPropertyBagAccessClr m_hInteropPrinterPropertyBagAccessClr;
 

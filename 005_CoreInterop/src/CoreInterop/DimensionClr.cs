@@ -6,7 +6,7 @@ namespace CoreInterop
     /// <summary>
     ///  Coordinate dimensions, Number and Units. 
     /// </summary>
-    public class DimensionClr : IComparable<DimensionClr>, IEqualityComparer<DimensionClr>, System.IDisposable
+    public partial class DimensionClr : IComparable<DimensionClr>, IEqualityComparer<DimensionClr>, System.IDisposable
 	{  
 
         /// <summary>

@@ -6,7 +6,7 @@ using System.Security.Permissions;
 
 namespace CoreInterop
 {
-   public class DriverPropertyBagDataSourceClr : IDataSourceClr, IDisposable
+   public partial class DriverPropertyBagDataSourceClr : IDataSourceClr, IDisposable
    {
       private InteropPrinterPropertyBagAccessClr											m_hInteropPrinterPropertyBagAccessClr;
       private unsafe ObrefenDriverPropertyBag													* m_poDriverPropertyBag;

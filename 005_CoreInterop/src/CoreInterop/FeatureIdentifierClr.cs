@@ -12,7 +12,7 @@ namespace CoreInterop
 	/// operators. The class is also its own IEqualityComparer, so an instance can be passed to
 	/// hashed collections as the comparer.
 	/// </summary>
-	public class FeatureIdentifierClr : IComparable<FeatureIdentifierClr>, IEqualityComparer<FeatureIdentifierClr>, IDisposable
+	public partial class FeatureIdentifierClr : IComparable<FeatureIdentifierClr>, IEqualityComparer<FeatureIdentifierClr>, IDisposable
 	{
 		private unsafe SettingIdentifier* m_poFeatureIdWithContext;
 

@@ -4,7 +4,7 @@ namespace CoreInterop
     /// Wraps a native integer feature; the base cleanup runs in finally even if derived cleanup
     /// throws.
     /// </summary>
-    public class IntegerFeatureRefClr : FeatureRefClr
+    public partial class IntegerFeatureRefClr : FeatureRefClr
     {
         private unsafe IntegerFeatureRef* m_roIntegerFeatureRef;
 

@@ -10,7 +10,7 @@ namespace CoreInterop
    /// Data source whose callbacks all default to doing nothing, or to reporting success. A subclass
    /// overrides only the steps it takes part in. Dispose frees the native interop data source.
    /// </summary>
-   public class InteropDataSourceClr : IDataSourceClr, IDisposable
+   public partial class InteropDataSourceClr : IDataSourceClr, IDisposable
    {
 #region Delegate Typedefs
       /// <summary>

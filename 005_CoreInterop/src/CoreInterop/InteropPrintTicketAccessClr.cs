@@ -1,8 +1,6 @@
 using System;
 using System.Security.Permissions;
 using System.Runtime.InteropServices;
-using VoyagerDesktopUtilities.Exceptions;
-using VoyagerDesktopUtilities.ErrorHandling;
 using VoyagerDesktopUtilities.PrintTicketUtilities;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
 using CoreInterop;
@@ -14,7 +12,7 @@ namespace CoreInterop
 	/// method turns native CXString arguments into managed strings and forwards the call. The
 	/// native InteropPrintTicketAccess it owns is freed only by Dispose.
 	/// </summary>
-	public class InteropPrintTicketAccessClr : System.IDisposable
+	public partial class InteropPrintTicketAccessClr : System.IDisposable
 	{		
 		//
 		// Entry Points

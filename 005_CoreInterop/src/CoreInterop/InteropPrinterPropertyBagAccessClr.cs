@@ -4,7 +4,7 @@ namespace CoreInterop
     /// Exposes a managed printer property bag to native driver code as read and write callbacks,
     /// and owns the native access object that holds those callbacks.
     /// </summary>
-    public class InteropPrinterPropertyBagAccessClr : System.IDisposable
+    public partial class InteropPrinterPropertyBagAccessClr : System.IDisposable
     {
         private InteropPrinterPropertyBagAccessClr.GetPrinterPropertyBagBoolClrDelegate m_oGetPrinterPropertyBagBoolClrDelegate;
 

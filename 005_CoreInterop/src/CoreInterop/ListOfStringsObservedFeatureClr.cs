@@ -15,6 +15,15 @@ namespace CoreInterop
 
 		private List<string> m_factoryDefaultValue;
 
+		public ListOfStringsObservedFeatureClr(IFeatureServicesClr hoFeatureServices, ObservedFeatureNotificationCoordinatorClr hoObservedFeatureNotificationCoordinatorClr, ListOfStringsFeatureRefClr hoListOfStringsFeatureRefClr)
+			: base(hoFeatureServices, hoObservedFeatureNotificationCoordinatorClr, hoListOfStringsFeatureRefClr)
+		{
+			this.m_hoListOfStringsFeatureRefClr = hoListOfStringsFeatureRefClr;
+			this.m_currentValue = new List<string>();
+			this.m_defaultValue = new List<string>();
+			this.m_factoryDefaultValue = new List<string>();
+		}
+
 		public List<string> CurrentValue
 		{
 			get

@@ -2,7 +2,7 @@ using System;
 
 namespace CoreInterop
 {
-    public class ListOfValuesRefClr : FeatureRefClr
+    public partial class ListOfValuesRefClr : FeatureRefClr
     {
         private unsafe ListOfValuesRef* m_roListOfValuesRef;
 

@@ -7,7 +7,7 @@ namespace CoreInterop
     /// <summary>
     ///Coordinate numbers. 
     /// </summary>
-    public class NumberClr : IComparable<NumberClr>, IEqualityComparer<NumberClr>, System.IDisposable
+    public partial class NumberClr : IComparable<NumberClr>, IEqualityComparer<NumberClr>, System.IDisposable
     {
         /// <summary>
         /// Points at a native Number; null once Destructor has run, and every member below passes

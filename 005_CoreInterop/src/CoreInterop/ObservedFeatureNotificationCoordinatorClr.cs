@@ -1,13 +1,14 @@
 using System;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
+using CoreInterop.Engine;
 
 namespace CoreInterop
 {
     /// <summary>
     /// Relays native notification bundles to managed listeners as one parameterless event.
     /// </summary>
-    public class ObservedFeatureNotificationCoordinatorClr : InteropObserverBaseClr
+    public partial class ObservedFeatureNotificationCoordinatorClr : InteropObserverBaseClr
     {
         public delegate void NotifyExternalObserversDelegate();
 
@@ -19,6 +20,15 @@ namespace CoreInterop
 
         private void ReleaseObserverManager()
         {
+            unsafe
+            {
+                DataModel oModel = Model;
+                if (oModel != null && m_roFeatureChangeObserverManager != null)
+                {
+                    oModel.UnregisterAll(InteropObserver.Of(propObserverToRegister));
+                }
+                m_roFeatureChangeObserverManager = null;
+            }
         }
 
         /// <summary>

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
-using PrintTicketServicesClr;
-using VoyagerDesktopUtilitiesClr;
 using ObbeNo;
 using static ObbeNo.DataModelIdsClr;
 using System.Runtime.InteropServices;

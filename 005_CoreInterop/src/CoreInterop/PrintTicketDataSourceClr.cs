@@ -1,8 +1,6 @@
 using System;
 using System.Security.Permissions;
 using System.Runtime.InteropServices;
-using VoyagerDesktopUtilities.Exceptions;
-using VoyagerDesktopUtilities.ErrorHandling;
 using VoyagerDesktopUtilities.PrintTicketUtilities;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
 using CoreInterop;
@@ -12,7 +10,7 @@ namespace CoreInterop
 	/// <summary>
 	/// Owns a native PrintTicketDataSource and an InteropPrintTicketAccessClr, and disposes both.
 	/// </summary>
-	public class PrintTicketDataSourceClr : IDataSourceClr, System.IDisposable
+	public partial class PrintTicketDataSourceClr : IDataSourceClr, System.IDisposable
 	{
 		InteropPrintTicketAccessClr m_hInteropPrintTicketAccessClr = null;
 

@@ -7,7 +7,7 @@ namespace CoreInterop
 	/// The DataModelManager pointer is borrowed. Nothing here frees it, so whoever supplies it must
 	/// keep it valid for as long as this wrapper is used.
 	/// </summary>
-	public class StockLibraryServicesClr : IStockLibraryServicesClr, IDisposable
+	public partial class StockLibraryServicesClr : IStockLibraryServicesClr, IDisposable
 	{
 		// C++ Data structure pointer to holding "this" methods.
 		private unsafe DataModelManager* m_roDataModelManager;

@@ -16,5 +16,11 @@ namespace CoreInterop
             return xrCoreInteropClrCLRTestAutomationSupport.RecordPerformanceDataWhenDriverUiRequestedIfAutomationEnabled();
         }
 
+        [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public static bool RecordPrinterBuildTypeAndPerformanceDataWhenDriverUiOpenedIfAutomationEnabled(System.IntPtr hWindow, string sQueueName, string sApplication)
+        {
+            return xrCoreInteropClrCLRTestAutomationSupport.RecordPrinterBuildTypeAndPerformanceDataWhenDriverUiOpenedIfAutomationEnabled(hWindow, sQueueName, sApplication);
+        }
+
     }
 }

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 namespace CoreInterop
 {
-	public class TransactionRefClr : IDisposable
+	public partial class TransactionRefClr : IDisposable
 	{
 		private unsafe TransactionRef* m_pTransactionRef;
 

@@ -6,7 +6,7 @@ namespace CoreInterop
     /// <summary>
     /// Wraps a native UtcTime; comparison, equality and hashing all go to native code.
     /// </summary>
-    public class UtcTimeClr : IComparable<UtcTimeClr>, IEqualityComparer<UtcTimeClr>, System.IDisposable
+    public partial class UtcTimeClr : IComparable<UtcTimeClr>, IEqualityComparer<UtcTimeClr>, System.IDisposable
     {
         unsafe private UtcTime *m_poUtcTime = null;
 

@@ -8,7 +8,7 @@ namespace CoreInterop
 {
     /// <summary>
     /// </summary>
-    public class ValueIdClr : IComparable<ValueIdClr>,
+    public partial class ValueIdClr : IComparable<ValueIdClr>,
                               System.Collections.Generic.IEqualityComparer<ValueIdClr>,
                               System.IDisposable
     {
@@ -318,7 +318,7 @@ namespace CoreInterop
 
     /// <summary>
     /// </summary>
-    public class SavedSettingsDataSourceClr : IDataSourceClr,
+    public partial class SavedSettingsDataSourceClr : IDataSourceClr,
                                               System.IDisposable
     {
         /// <summary>
@@ -416,7 +416,7 @@ namespace CoreInterop
 
     /// <summary>
     /// </summary>
-    public class ApplicationConstraintDataSourceClr : IDataSourceClr,
+    public partial class ApplicationConstraintDataSourceClr : IDataSourceClr,
                                                       System.IDisposable
     {
         /// <summary>
@@ -468,7 +468,7 @@ namespace CoreInterop
 
     /// <summary>
     /// </summary>
-    public class DeviceStatusDataSourceClr : IDataSourceClr,
+    public partial class DeviceStatusDataSourceClr : IDataSourceClr,
                                              System.IDisposable
     {
         /// <summary>
@@ -618,7 +618,7 @@ namespace CoreInterop
 
     /// <summary>
     /// </summary>
-    public class JobStatusDataSourceClr : IDataSourceClr,
+    public partial class JobStatusDataSourceClr : IDataSourceClr,
                                           System.IDisposable
     {
         /// <summary>
@@ -684,7 +684,7 @@ namespace CoreInterop
 
     /// <summary>
     /// </summary>
-    public class UserPropertiesDataSourceClr : IDataSourceClr,
+    public partial class UserPropertiesDataSourceClr : IDataSourceClr,
                                                System.IDisposable
     {
         /// <summary>

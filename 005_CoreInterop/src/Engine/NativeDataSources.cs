@@ -1,0 +1,409 @@
+using System;
+using System.Runtime.InteropServices;
+using CoreInterop;
+using CoreInterop.Engine;
+
+/// <summary>
+/// Any data source added to a data model; the block holds the source's EngineDataSource. The
+/// typed data source structs below are the same kind of block.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public unsafe struct DataSource
+{
+    private long m_hSource;
+
+    internal static T* Create<T>(EngineDataSource oSource) where T : unmanaged => NativeHandle.Create<T>(oSource);
+
+    internal static void PerformPreDestructTasks(void* p)
+    {
+        EngineDataSource oSource = NativeHandle.Get<EngineDataSource>(p);
+        if (oSource != null)
+        {
+            oSource.PerformPreDestructTasks();
+        }
+    }
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public unsafe struct AnnotationDataSource
+{
+    private long m_hSource;
+
+    internal static AnnotationDataSource* Construct(AnnotationDataSource* p, IObrefenUserPropertiesAccess* piUserProperties, ObrefenDriverPropertyBag* poDriverPropertyBag)
+    {
+        NativeHandle.Attach(p, new EngineDataSource());
+        return p;
+    }
+
+    public void PerformPreDestructTasks()
+    {
+        fixed (AnnotationDataSource* p = &this) { DataSource.PerformPreDestructTasks(p); }
+    }
+}
+
+internal unsafe partial struct SavedSettingsDataSource
+{
+    public void PerformPreDestructTasks()
+    {
+        fixed (SavedSettingsDataSource* p = &this) { DataSource.PerformPreDestructTasks(p); }
+    }
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public unsafe struct ApplicationConstraintDataSource
+{
+    private long m_hSource;
+
+    public void PerformPreDestructTasks()
+    {
+        fixed (ApplicationConstraintDataSource* p = &this) { DataSource.PerformPreDestructTasks(p); }
+    }
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public unsafe struct DeviceStatusDataSource
+{
+    private long m_hSource;
+
+    public void PerformPreDestructTasks()
+    {
+        fixed (DeviceStatusDataSource* p = &this) { DataSource.PerformPreDestructTasks(p); }
+    }
+
+    public bool LaunchSmartESolutionsWebLink() => false;
+
+    public bool GetLDAPServerSettings() => false;
+
+    public bool IsSmartESolutionsThreadActive() => false;
+
+    public void CancelSmartESolutionsThreadIfActive()
+    {
+    }
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public unsafe struct EnvironmentDataSource
+{
+    private long m_hSource;
+
+    public void PerformPreDestructTasks()
+    {
+        fixed (EnvironmentDataSource* p = &this) { DataSource.PerformPreDestructTasks(p); }
+    }
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public unsafe struct JobStatusDataSource
+{
+    private long m_hSource;
+
+    public void PerformPreDestructTasks()
+    {
+        fixed (JobStatusDataSource* p = &this) { DataSource.PerformPreDestructTasks(p); }
+    }
+}
+
+internal unsafe partial struct UserPropertiesDataSource
+{
+    public void PerformPreDestructTasks()
+    {
+        fixed (UserPropertiesDataSource* p = &this) { DataSource.PerformPreDestructTasks(p); }
+    }
+
+    public void SetInitialApplicationUiMode()
+    {
+    }
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public struct ApplicationContextDataSource
+{
+    private long m_hSource;
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public struct DriverPropertyBagDataSource
+{
+    private long m_hSource;
+}
+
+/// <summary>
+/// The overridden defaults: while this source is in a model, the defaults a user sets override
+/// the factory defaults.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public unsafe struct OverriddenDefaultsDataSource
+{
+    private long m_hSource;
+
+    internal sealed class Impl : EngineDataSource
+    {
+        public override void IntegrateSourceData()
+        {
+            Model.OverriddenDefaultsActive = true;
+        }
+    }
+
+    public static OverriddenDefaultsDataSource* Create(PrintTicketDataSource* poPrintTicketDataSource, ApplicationContext.ExplorerContext eContext, IPrintTicketAccess* piPrintTicketAccess)
+    {
+        return NativeHandle.Create<OverriddenDefaultsDataSource>(new Impl());
+    }
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public struct DeviceCapabilityDataSource
+{
+    private long m_hSource;
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public struct CbrThreadedBidiDataSource
+{
+    private long m_hSource;
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public struct InteropDataSource
+{
+    private long m_hSource;
+}
+
+internal unsafe partial struct XmlConfigDataSource
+{
+    internal sealed class Impl : EngineDataSource
+    {
+        public readonly DataModelIds.DataModelModeEnum Mode;
+        public readonly ApplicationContext.ExplorerContext Context;
+        public readonly InteropQueuePropertyBagAccess.Impl QueuePropertyBag;
+
+        public Impl(DataModelIds.DataModelModeEnum eMode, ApplicationContext.ExplorerContext eContext, InteropQueuePropertyBagAccess.Impl oQueuePropertyBag)
+        {
+            Mode = eMode;
+            Context = eContext;
+            QueuePropertyBag = oQueuePropertyBag;
+        }
+    }
+}
+
+/// <summary>
+/// The driver's property bag as the data sources read it.
+/// </summary>
+internal unsafe partial struct ObrefenDriverPropertyBag
+{
+    internal sealed class Impl
+    {
+        public readonly InteropPrinterPropertyBagAccess.Impl PropertyBag;
+
+        public Impl(InteropPrinterPropertyBagAccess.Impl oPropertyBag)
+        {
+            PropertyBag = oPropertyBag;
+        }
+    }
+
+    public static ObrefenDriverPropertyBag* Construct(ObrefenDriverPropertyBag* p, IPrinterPropertyBagAccess* piPrinterPropertyBagAccess)
+    {
+        NativeHandle.Attach(p, new Impl(NativeHandle.Get<InteropPrinterPropertyBagAccess.Impl>(piPrinterPropertyBagAccess)));
+        return p;
+    }
+
+    public void PerformPreDestructTasks()
+    {
+    }
+}
+
+/// <summary>
+/// The user's property bag, with the driver's capabilities beside it.
+/// </summary>
+internal unsafe partial struct ObrefenUserPropertyBag
+{
+    internal sealed class Impl
+    {
+        public readonly InteropPrinterPropertyBagAccess.Impl PropertyBag;
+        public readonly ObrefenDriverPropertyBag.Impl DriverCapabilities;
+
+        public Impl(InteropPrinterPropertyBagAccess.Impl oPropertyBag, ObrefenDriverPropertyBag.Impl oDriverCapabilities)
+        {
+            PropertyBag = oPropertyBag;
+            DriverCapabilities = oDriverCapabilities;
+        }
+    }
+
+    public static ObrefenUserPropertyBag* Construct(ObrefenUserPropertyBag* p, IPrinterPropertyBagAccess* piPrinterPropertyBagAccess, IDriverCapabilities* piDriverCapabilities)
+    {
+        NativeHandle.Attach(p, new Impl(NativeHandle.Get<InteropPrinterPropertyBagAccess.Impl>(piPrinterPropertyBagAccess), NativeHandle.Get<ObrefenDriverPropertyBag.Impl>(piDriverCapabilities)));
+        return p;
+    }
+
+    public void PerformPreDestructTasks()
+    {
+    }
+}
+
+/// <summary>
+/// A printer property bag reached through the delegates of an InteropPrinterPropertyBagAccessClr.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public unsafe struct InteropPrinterPropertyBagAccess
+{
+    private long m_hAccess;
+
+    internal sealed class Impl
+    {
+        public InteropPrinterPropertyBagAccessClr.GetPrinterPropertyBagBoolClrDelegate GetBool;
+        public InteropPrinterPropertyBagAccessClr.GetPrinterPropertyBagIntegerClrDelegate GetInteger;
+        public InteropPrinterPropertyBagAccessClr.GetPrinterPropertyBagStringClrDelegate GetString;
+        public InteropPrinterPropertyBagAccessClr.GetPrinterPropertyBagBytesClrDelegate GetBytes;
+        public InteropPrinterPropertyBagAccessClr.SetPrinterPropertyBagBoolClrDelegate SetBool;
+        public InteropPrinterPropertyBagAccessClr.SetPrinterPropertyBagIntegerClrDelegate SetInteger;
+        public InteropPrinterPropertyBagAccessClr.SetPrinterPropertyBagStringClrDelegate SetString;
+        public InteropPrinterPropertyBagAccessClr.SetPrinterPropertyBagBytesClrDelegate SetBytes;
+    }
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public struct IPrinterPropertyBagAccess
+{
+    private long m_hAccess;
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public struct IDriverCapabilities
+{
+    private long m_hAccess;
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public struct IObrefenUserPropertiesAccess
+{
+    private long m_hAccess;
+}
+
+/// <summary>
+/// A queue property bag reached through the delegates of an InteropQueuePropertyBagAccessClr.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public unsafe struct InteropQueuePropertyBagAccess
+{
+    private long m_hAccess;
+
+    internal sealed class Impl
+    {
+        public string QueueName;
+    }
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public struct IQueuePropertyBagAccess
+{
+    private long m_hAccess;
+}
+
+/// <summary>
+/// A print ticket reached through the delegates of an InteropPrintTicketAccessClr.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public unsafe struct InteropPrintTicketAccess
+{
+    private long m_hAccess;
+
+    internal sealed class Impl
+    {
+        public VoyagerDesktopUtilities.PrintTicketUtilities.IAbstractPrintTicket PrintTicket;
+    }
+}
+
+/// <summary>
+/// The print ticket interface native code sees, with its enums.
+/// </summary>
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public struct IPrintTicketAccess
+{
+    private long m_hAccess;
+
+    public enum PrintSchemaConstrainedSettingNativeEnum
+    {
+        E_PRINT_SCHEMA_NONE,
+        E_PRINT_SCHEMA_PRINT_TICKET,
+        E_PRINT_SCHEMA_ADMIN,
+        E_PRINT_SCHEMA_DEVICE
+    }
+
+    public enum PrintTicketNamespace
+    {
+        E_NONE,
+        E_PSK,
+        E_FX,
+        E_ICM,
+        E_VOYAGER_EXTENSIONS,
+        E_OBREFEN,
+        E_FUTURE,
+        E_UNDEFINED
+    }
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public struct IDataModelServiceProvider
+{
+    private long m_hProvider;
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public struct DataModelObserverInterfaces
+{
+    private long m_hModel;
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public struct FeatureServices
+{
+    private long m_hModel;
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public struct NativeHandleArray
+{
+    private long m_hArray;
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public struct NativeBlockB
+{
+    private long m_hBlock;
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public struct NativeBlockC
+{
+    private long m_hBlock;
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public struct RangeCapabilityPair
+{
+    public int m_iMinimum;
+    public int m_iMaximum;
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public struct ei
+{
+    private long m_hOptions;
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public struct AttributeBytesIndexedList
+{
+    private long m_hList;
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public struct AttributeParentList
+{
+    private long m_hList;
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+public struct DumpArgs
+{
+    private long m_hArgs;
+}
