@@ -11,7 +11,7 @@ using System.Windows.Input;
 
 namespace VoyagerDesktopUIServices.View.Tiles
 {
-    public partial class AnnotationStoreSummeryTile : Obrefen.Printers.Extensions.Common.View.TileBase, Obrefen.Printers.Extensions.Common.Interfaces.IMultiFeatureObserverTile, Obrefen.Printers.Extensions.Common.Interfaces.ITile
+    public partial class AnnotationStoreSummeryTile : TileBase, Obrefen.Printers.Extensions.Common.Interfaces.IMultiFeatureObserverTile, Obrefen.Printers.Extensions.Common.Interfaces.ITile
     {
         protected Obrefen.Printers.Extensions.Common.Data.ObserverMoleculeData _data;
         private VDAnnotationStoreSummeryTemplate _annotationStoreSummeryTemplate;
@@ -83,6 +83,10 @@ namespace VoyagerDesktopUIServices.View.Tiles
         {
             this._panel = panel;
             this.BuildUI();
+        }
+        protected override void ProcessIsHiddenChanged()
+        {
+            this._annotationStoreSummeryTemplate.Visibility = this.IsHidden ? Visibility.Collapsed : Visibility.Visible;
         }
         protected override void ProcessIsEnabledChanged()
         {

@@ -6,7 +6,6 @@ using System.Windows.Media.Imaging;
 using System.Windows.Automation;
 
 using static ObbeNo.DataModelIdsClr;
-using ObbeNo.FrameworkClr;
 
 using Obrefen.Printers.Extensions.Common.View;
 using Obrefen.Printers.Extensions.Common.Molecules;
@@ -90,7 +89,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
                     // the loaded stocks depend on it.
                     if (eFeature == FeatureEnum.MEDIA_SOURCE_MEDIA_SIZE)
                     {
-                        this.RebuildMenu(postResourceCleanup: true);
+                        this.RebuildMenu(true);
                     }
 
                     (this._paperSummaryHelper as PaperSummaryHelper).UpdateSummaryAfterUserInput(eFeature);
@@ -167,7 +166,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
                 // A stock is only offered if it is a real stock, has a non-custom size and type,
                 // is not a repeat of an earlier size/type/colour combination, and has a tray level
                 // other than zero.
-                if ((loadedStock.LoadedStockOption == LoadedStockOptionEnum.LoadedStockOption_Stock) 
+                if ((loadedStock.LoadedStockOption == LoadedStockData.LoadedStockOptions.UseInLoadedStockMenu) 
                     && (loadedStock.Size != ValueEnum.CUSTOM) 
                     && (loadedStock.Type != ValueEnum.CUSTOM) 
                     && this.IsUniqueLoadedStock(loadedStock) 
@@ -219,7 +218,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
                     actionData.Index = loadedStockMenuItem.Index;
                     actionData.Param = loadedStockMenuItem.Data;
                     this._viewModelServices.GetActionCenter().TakeAction(actionData);
-                    this.RebuildMenu(postResourceCleanup: true);
+                    this.RebuildMenu(true);
                     this._paperSummaryHelper.SetProcessingLoadedStockClick(false);
                 }
             }
@@ -342,7 +341,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
 
         private void BidiDataChanged(object sender, EventArgs e)
         {
-            this.RebuildMenu(postResourceCleanup: true);
+            this.RebuildMenu(true);
         }
 
 
