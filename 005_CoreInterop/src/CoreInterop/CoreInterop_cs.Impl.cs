@@ -64,19 +64,49 @@ namespace CoreInterop
             MessageBoxForDebuggingOnlyImpl(sMessage, sCaption);
         }
 
+        /// <summary>
+        /// Describes a failed assertion: its kind as the title, the message with the condition
+        /// and where it failed as the full message, the message alone for a toast.
+        /// </summary>
         private VoyagerDesktopUtilities.InitialAssertionProcessingResults InitialProcessingForFailedAssertion(string sManagedCodeCondition, VoyagerDesktopUtilities.AssertionTypeEnumWRT eAssertionType, string sMessage, string sMemberName, string sSourceFilePath, int iSourceLineNumber)
         {
-            throw new NotImplementedException(); // TODO engine (after 004's assertion result classes land)
+            return new VoyagerDesktopUtilities.InitialAssertionProcessingResults
+            {
+                AssertionType = eAssertionType,
+                AssertionTitle = eAssertionType + " failed",
+                FullAssertionMessage = (sMessage ?? "") + Environment.NewLine + (sManagedCodeCondition ?? "") + Environment.NewLine + GetContextInformationWithNoStackForDebugging(sMemberName, sSourceFilePath, iSourceLineNumber),
+                ToastMessage = sMessage ?? ""
+            };
         }
 
+        /// <summary>
+        /// Logs the failed assertion and continues: no dialog offers another action.
+        /// </summary>
         private VoyagerDesktopUtilities.FinalAssertionResults ReportAndRequestActionForFailedAssertion(VoyagerDesktopUtilities.InitialAssertionProcessingResults initialAssertionProcessingResults, bool fAssertionFiredFromCpp)
         {
-            throw new NotImplementedException(); // TODO engine
+            LogErrImpl(initialAssertionProcessingResults.AssertionTitle + ": " + initialAssertionProcessingResults.FullAssertionMessage, "ReportAndRequestActionForFailedAssertion", "", 0);
+            return new VoyagerDesktopUtilities.FinalAssertionResults
+            {
+                AssertionTitle = initialAssertionProcessingResults.AssertionTitle,
+                FullAssertionMessage = initialAssertionProcessingResults.FullAssertionMessage,
+                ToastMessage = initialAssertionProcessingResults.ToastMessage,
+                FinalAction = GetDefaultsAndOverridesForAssertionAction(VoyagerDesktopUtilities.AssertionActionEnumWRT.IGNORE_AND_CONTINUE, false, false, false, fAssertionFiredFromCpp).DefaultAction
+            };
         }
 
+        /// <summary>
+        /// The suggested action, except that with nobody to answer (no user input, or a warm-up
+        /// instance) a debug break becomes continuing.
+        /// </summary>
         private VoyagerDesktopUtilities.DefaultsAndOverridesForAssertionAction GetDefaultsAndOverridesForAssertionAction(VoyagerDesktopUtilities.AssertionActionEnumWRT eSuggestedDefaultAction, bool fIsAssertionActionRequestAllowed, bool fUserInputIsPossible, bool fMessageDialogPossible, bool fAssertionFiredFromCpp)
         {
-            throw new NotImplementedException(); // TODO engine
+            bool fNobodyToAnswer = WarmupMode || !fUserInputIsPossible;
+            return new VoyagerDesktopUtilities.DefaultsAndOverridesForAssertionAction
+            {
+                DefaultAction = fNobodyToAnswer && eSuggestedDefaultAction == VoyagerDesktopUtilities.AssertionActionEnumWRT.ISSUE_DEBUG_BREAK
+                    ? VoyagerDesktopUtilities.AssertionActionEnumWRT.IGNORE_AND_CONTINUE
+                    : eSuggestedDefaultAction
+            };
         }
     }
 }

@@ -34,15 +34,10 @@ namespace CoreInterop
 		{
 		}
 
-		public FeatureIdentifierClr(FeatureEnum eContext, FeatureEnum eFeature) : this(SettingPath.Of(eContext, eFeature))
-		{
-		}
-
-		public FeatureIdentifierClr(FeatureEnum eContext1, FeatureEnum eContext2, FeatureEnum eFeature) : this(SettingPath.Of(eContext1, eContext2, eFeature))
-		{
-		}
-
-		public FeatureIdentifierClr(FeatureEnum eContext1, FeatureEnum eContext2, FeatureEnum eContext3, FeatureEnum eFeature) : this(SettingPath.Of(eContext1, eContext2, eContext3, eFeature))
+		/// <summary>
+		/// Context features first, the leaf feature last.
+		/// </summary>
+		public FeatureIdentifierClr(params FeatureEnum[] aeContextsAndFeature) : this(SettingPath.Of(aeContextsAndFeature))
 		{
 		}
 
@@ -66,6 +61,14 @@ namespace CoreInterop
 		}
 
 		public FeatureIdentifierClr(FeatureEnum eContext, FeatureEnum eListOfValues, uint uiItem, FeatureEnum eFeature) : this(SettingPath.Of(eContext, eListOfValues).WithLeafIndex((int)uiItem).Append(eFeature))
+		{
+		}
+
+		/// <summary>
+		/// The same with the item index as a literal: an int index is preferred over reading the
+		/// literal as a feature.
+		/// </summary>
+		public FeatureIdentifierClr(FeatureEnum eContext, FeatureEnum eListOfValues, int iItem, FeatureEnum eFeature) : this(eContext, eListOfValues, (uint)iItem, eFeature)
 		{
 		}
 

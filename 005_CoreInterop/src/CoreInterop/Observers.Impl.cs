@@ -48,12 +48,12 @@ namespace CoreInterop
     {
         public static unsafe CXString* ConvertSettingsEnum(DataModelIds.SettingsEnum eSettings)
         {
-            return CXString.Temporary(((SettingsEnum)eSettings).ToString());
+            return CXString.Temporary(EnumNames<SettingsEnum>.Of((SettingsEnum)eSettings));
         }
 
         public static unsafe CXString* ConvertFeatureChangeEnum(DataModelIds.FeatureChangeEnum eFeatureChange)
         {
-            return CXString.Temporary(((FeatureChangeEnum)eFeatureChange).ToString());
+            return CXString.Temporary(EnumNames<FeatureChangeEnum>.Of((FeatureChangeEnum)eFeatureChange));
         }
     }
 

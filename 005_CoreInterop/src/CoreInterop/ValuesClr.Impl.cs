@@ -220,7 +220,7 @@ namespace CoreInterop
         /// </summary>
         public static string GetCpssStringFromFeatureEnum(FeatureEnum eFeature)
         {
-            return eFeature.ToString();
+            return CoreInterop.Engine.EnumNames<FeatureEnum>.Of(eFeature);
         }
 
         /// <summary>
@@ -286,6 +286,14 @@ namespace CoreInterop
         /// The value whose id text is sValue; NIL_VALUE for text that names no value.
         /// </summary>
         public static ValueEnum GetManagedValueEnumFromCpssString(string sValue)
+        {
+            return ValueId.FromCpssString(sValue, null, false);
+        }
+
+        /// <summary>
+        /// The same for a value of eFeature: value ids are unique across features.
+        /// </summary>
+        public static ValueEnum GetManagedValueEnumFromCpssString(FeatureEnum eFeature, string sValue)
         {
             return ValueId.FromCpssString(sValue, null, false);
         }

@@ -317,7 +317,7 @@ public struct ValueId
                 return oDynamic.Item1;
             }
         }
-        return eValue.ToString();
+        return CoreInterop.Engine.EnumNames<ValueEnum>.Of(eValue);
     }
 
     public static string GetDisplayString(ValueEnum eValue)
@@ -330,7 +330,7 @@ public struct ValueId
                 return oDynamic.Item2;
             }
         }
-        return eValue.ToString();
+        return CoreInterop.Engine.EnumNames<ValueEnum>.Of(eValue);
     }
 
     /// <summary>
@@ -465,7 +465,7 @@ namespace DataModelIds
 
     public enum ApplyChangesResultEnum
     {
-        DataModel_ApplyChangesResult_SuccessApplyNotRequiredDataIsDefaultSettings = ObbeNo.FeatureServicesEnumsClr.ApplyChangesResultEnum.FS_APPLY_SUCCESS
+        DataModel_ApplyChangesResult_SuccessApplyNotRequiredDataIsDefaultSettings = (int)ObbeNo.FeatureServicesEnumsClr.ApplyChangesResultEnum.FS_APPLY_SUCCESS
     }
 
     public enum BuiltInDataSourceSetEnum

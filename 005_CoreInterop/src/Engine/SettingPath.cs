@@ -280,7 +280,7 @@ namespace CoreInterop.Engine
                 {
                     oText.Append('/');
                 }
-                oText.Append(oElement.Feature.ToString());
+                oText.Append(EnumNames<FeatureEnum>.Of(oElement.Feature));
                 if (oElement.Index >= 0)
                 {
                     oText.Append('[').Append(oElement.Index).Append(']');
