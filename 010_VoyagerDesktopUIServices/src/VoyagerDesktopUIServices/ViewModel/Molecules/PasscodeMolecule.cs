@@ -2,6 +2,7 @@ using CoreInterop;
 using VoyagerDesktopUIServices.ViewModel.Data;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
 using System.Collections.Generic;
+using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;
@@ -27,7 +28,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Molecules
             // Job-context-only passcodes keep a null context and an unchanged state id.
             if (!_data.IsJobContextOnly)
             {
-                jobContext = (uiServices as IVDUIServices).GetContextTracker().GetSpecialPageContext();
+                jobContext = (uiServices as IVDUIServices).GetContextTracker().GetNonJobContext();
                 if (jobContext != null && _data.StateId != null)
                 {
                     // A suffix per special page gives, for example, front and back cover passcodes
