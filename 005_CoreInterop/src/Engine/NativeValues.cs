@@ -46,7 +46,13 @@ public struct Dimension : IComparable<Dimension>
         TenthsOfPoints = 10,
         HundredthsOfPoints = 11,
         DeviceIndependentUnits = 12,
-        TenthsOfDeviceIndependentUnits = 13
+        TenthsOfDeviceIndependentUnits = 13,
+        Meters = 14,
+        MicroInches = 15,
+        /// <summary>
+        /// The units the dimension already has: its value as it is.
+        /// </summary>
+        OwnUnits = 16
     }
 
     public double m_fpValue;
@@ -79,13 +85,15 @@ public struct Dimension : IComparable<Dimension>
             case UnitsEnum.HundredthsOfPoints: return 254.0 / 72.0;
             case UnitsEnum.DeviceIndependentUnits: return 25400.0 / 96.0;
             case UnitsEnum.TenthsOfDeviceIndependentUnits: return 2540.0 / 96.0;
+            case UnitsEnum.Meters: return 1000000.0;
+            case UnitsEnum.MicroInches: return 0.0254;
             default: throw new ArgumentOutOfRangeException(nameof(eUnits), eUnits, "Unknown dimension units");
         }
     }
 
     public double Microns => m_fpValue * MicronsPer(m_eUnits);
 
-    public double In(UnitsEnum eUnits) => Microns / MicronsPer(eUnits);
+    public double In(UnitsEnum eUnits) => eUnits == UnitsEnum.OwnUnits ? m_fpValue : Microns / MicronsPer(eUnits);
 
     public int CompareTo(Dimension oOther)
     {
@@ -102,7 +110,7 @@ internal static unsafe class xrCoreInteropClrCLRDimension
     public static Dimension* Construct(double fpValue, Dimension.UnitsEnum eUnits)
     {
         Dimension* p = (Dimension*)NativeHandle.Allocate((ulong)sizeof(Dimension));
-        *p = new Dimension(fpValue, eUnits);
+        *p = new Dimension(fpValue, eUnits == Dimension.UnitsEnum.OwnUnits ? Dimension.UnitsEnum.ThousandthsOfMillimeters : eUnits);
         return p;
     }
 
@@ -118,14 +126,20 @@ internal static unsafe class xrCoreInteropClrCLRDimension
 
     public static void SetDimension(Dimension* p, Dimension* kroDimension) => *p = *kroDimension;
 
-    public static void SetDoubleValue(Dimension* p, double fpValue, Dimension.UnitsEnum eUnits) => *p = new Dimension(fpValue, eUnits);
+    public static void SetDoubleValue(Dimension* p, double fpValue, Dimension.UnitsEnum eUnits) => *p = new Dimension(fpValue, eUnits == Dimension.UnitsEnum.OwnUnits ? p->m_eUnits : eUnits);
 
     public static void SetDoubleValue(Dimension* p, double fpValue) => p->m_fpValue = fpValue;
 
     /// <summary>
     /// Changes the units and converts the value, so the length stays the same.
     /// </summary>
-    public static void SetUnits(Dimension* p, Dimension.UnitsEnum eUnits) => *p = new Dimension(p->In(eUnits), eUnits);
+    public static void SetUnits(Dimension* p, Dimension.UnitsEnum eUnits)
+    {
+        if (eUnits != Dimension.UnitsEnum.OwnUnits)
+        {
+            *p = new Dimension(p->In(eUnits), eUnits);
+        }
+    }
 
     public static void ReverseSign(Dimension* p) => p->m_fpValue = -p->m_fpValue;
 
