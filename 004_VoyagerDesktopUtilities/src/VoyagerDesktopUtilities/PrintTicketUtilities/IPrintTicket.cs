@@ -15,7 +15,16 @@ namespace VoyagerDesktopUtilities.PrintTicketUtilities
         PSF2,
         PSKV11,
         PSKV12,
-        Unknown
+        Unknown,
+        // Names that 005's print ticket interop uses: for the namespaces above, that member's
+        // number; the others take new numbers.
+        UNDEFINED = Unknown,
+        OBREFEN = NS000x,
+        NONE = 9,
+        FX = 10,
+        ICM = 11,
+        VOYAGER_EXTENSIONS = 12,
+        FUTURE = 13
     }
 
 
