@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 /// </summary>
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size=64)]
 [NativeCppClass()]
-public partial struct SpecialPageItem
+internal partial struct SpecialPageItem
 {
     // Size=64
     private long storage;

@@ -10,7 +10,7 @@ namespace CoreInterop
 		/// </summary>
 		private unsafe SpecialPageItem* m_krSpecialPageItem;
 
-		public unsafe SpecialPageItemClr(SpecialPageItem* kroSpecialPageItem)
+		internal unsafe SpecialPageItemClr(SpecialPageItem* kroSpecialPageItem)
 		{
 			this.m_krSpecialPageItem = kroSpecialPageItem;
 		}
@@ -41,7 +41,7 @@ namespace CoreInterop
 		/// <summary>
 		/// The raw pointer is valid only while the native item exists.
 		/// </summary>
-		public unsafe SpecialPageItem* GetSpecialPageItem()
+		internal unsafe SpecialPageItem* GetSpecialPageItem()
 		{
 			return this.m_krSpecialPageItem;
 		}

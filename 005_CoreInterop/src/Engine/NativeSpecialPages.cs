@@ -5,7 +5,7 @@ using CoreInterop.Engine;
 /// One cover, insert or exception collection of the job: where it is in the data model and what
 /// is to happen to it.
 /// </summary>
-public unsafe partial struct SpecialPageItem
+internal unsafe partial struct SpecialPageItem
 {
     internal sealed class Impl
     {
