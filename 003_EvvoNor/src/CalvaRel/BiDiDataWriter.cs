@@ -77,8 +77,8 @@ namespace CalvaRel
             }
 
             // For example, with the package name "Pkg" and NewOrChangedPrinters, this gives
-            // "<CommonApplicationData>\Obrefen\PrinterDriver\V6.0\ObrefenPrinterConfiguration\Pkg\ChangeEvents".
-            string sPathRoot = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData) + "\\Obrefen\\PrinterDriver\\V6.0\\ObrefenPrinterConfiguration\\" + _sPackageName + orderFolder;
+            // "%ProgramData%\Obrefen\PrinterDriver\V6.0\ObrefenPrinterConfiguration\Pkg\ChangeEvents".
+            string sPathRoot = System.Environment.ExpandEnvironmentVariables("%ProgramData%") + "\\Obrefen\\PrinterDriver\\V6.0\\ObrefenPrinterConfiguration\\" + _sPackageName + orderFolder;
             return sPathRoot;
         }
 
@@ -439,7 +439,7 @@ namespace CalvaRel
                                                         // the printer stay unchanged for logging.
                                                         bool fDriverModeLookupSucceeded = oGlobalPrintDriverManager.LookUpInstallableOptionInXcap(installableOption.Name,
                                                                                                                                                         installableOption.Value, 
-                                                                                                                                                        true, ref bPropertyPresentInXcap, ref bFindAndKeepMappedValue, ref sInputValue);
+                                                                                                                                                        true, out bPropertyPresentInXcap, out bFindAndKeepMappedValue, out sInputValue);
                                                         if (fDriverModeLookupSucceeded == true)
                                                         {
                                                             // A value is applied only when the property is in
@@ -653,7 +653,7 @@ namespace CalvaRel
 
                             // Polled on every file, zero-length ones included, so the host stays
                             // current even without new option data.
-                            oBidiUtility.GetPrinterIpOrHostNameAndSnmpReadCommunityNameStandardMethod(sPrinterName, ref strNewIpOrHostNameFromBiDi, ref strNewSnmpReadCommunityName, ref strRotatedSetOfDevicesOfPrinter, forcePollOfRawIpAddress);
+                            oBidiUtility.GetPrinterIpOrHostNameAndSnmpReadCommunityNameStandardMethod(sPrinterName, out strNewIpOrHostNameFromBiDi, out strNewSnmpReadCommunityName, out strRotatedSetOfDevicesOfPrinter, forcePollOfRawIpAddress);
 
                             // Don't overwrite a manually overridden RAW IP address
                             if (!ensurePropertyBagIsUpToDate)
@@ -910,7 +910,7 @@ namespace CalvaRel
                     bool fBidiDataIsCompatible = false;
                     // BL_NO_USER_INTERACTION keeps this background run from showing any UI during
                     // the lookup.
-                    string strBidiModelName = oGlobalPrintDriverManager.GetInfModelFromSysObjectID(printerName, sCurrentSysObjectID, ref fBidiDataIsCompatible, GlobalPrintDriverModelManager.BidiDataFlag.BL_NO_USER_INTERACTION);
+                    string strBidiModelName = oGlobalPrintDriverManager.GetInfModelFromSysObjectID(printerName, sCurrentSysObjectID, out fBidiDataIsCompatible, GlobalPrintDriverModelManager.BidiDataFlag.BL_NO_USER_INTERACTION);
 
                     _AutoConfigLogger.Instance.LogMessage("==== X-GPD: '" + printerName + "': Checking INF model selection (BiDi returned: '" + strBidiModelName + "')");
 
@@ -927,7 +927,7 @@ namespace CalvaRel
                     GlobalPrintDriverModelManager.BidiDataFlag eModelSelectionBidiFallback = default(GlobalPrintDriverModelManager.BidiDataFlag);
                     // The sync may switch the model, and it reports through its ref parameters
                     // whether the match was negative or used an enhanced fallback.
-                    oGlobalPrintDriverManager.SyncAutoModelSelectionIfGlobalPrintDriver(_sPackageName, nextAcrd.IpOrHostName, nextAcrd.SnmpReadCommunityName, IpChanged, ref fConfigurationChanged, ref strModelNameAfterModelSwitch, ref fBidiNegativeMatch, ref eModelSelectionBidiFallback);
+                    oGlobalPrintDriverManager.SyncAutoModelSelectionIfGlobalPrintDriver(_sPackageName, nextAcrd.IpOrHostName, nextAcrd.SnmpReadCommunityName, IpChanged, out fConfigurationChanged, out strModelNameAfterModelSwitch, out fBidiNegativeMatch, out eModelSelectionBidiFallback);
 
 
                     // If config changed
@@ -2313,7 +2313,7 @@ namespace CalvaRel
                 {
                     // Only a boolean feature can disallow a type. Any other syntax, or a missing
                     // feature, allows it.
-                    if (configurationFeature.Syntax == SyntaxEnum.BOOLEAN)
+                    if (configurationFeature.Syntax == XmlConfigFeatureEntry.SyntaxEnum.BOOLEAN)
                     {
                         return configurationFeature.BooleanValue;
                     }
