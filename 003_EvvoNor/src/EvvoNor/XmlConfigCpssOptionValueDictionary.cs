@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ObrefenPrinterConfigurationProject;
-using INetFeatureEntry = PrintTicket.FeatureEntry;
 using ManagedFeatureEnum = ObbeNo.DataModelIdsClr.FeatureEnum;
 using ManagedValueEnum = ObbeNo.DataModelIdsClr.ValueEnum;
 

@@ -1,4 +1,3 @@
-using INetFeatureEntry = PrintTicket.FeatureEntry;
 using ManagedFeatureEnum = ObbeNo.DataModelIdsClr.FeatureEnum;
 using ManagedValueEnum = ObbeNo.DataModelIdsClr.ValueEnum;
 

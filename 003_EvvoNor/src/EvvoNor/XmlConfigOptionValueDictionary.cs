@@ -4,7 +4,6 @@ using System.IO;
 using System.Xml.Schema;
 using System.Xml.XPath;
 using static ObbeNo.DataModelIdsClr;
-using ObbeNo.JobTicket;
 
 namespace EvvoNor
 {

@@ -1,10 +1,7 @@
 using System;
 using ObbeNo;
 using static ObbeNo.DataModelIdsClr;
-using ObrefenPrinters;
 using CoreInterop;
-using ObrefenPrintTicket;
-using ManagedUtils;
 
 namespace EvvoNor
 {
