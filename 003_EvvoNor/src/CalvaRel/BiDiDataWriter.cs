@@ -18,6 +18,7 @@ using Microsoft.Win32;
 using TerminalServices;
 using UserTokenServices;
 using Obrefen.Printers.Extensions.Common.Utility;
+using Obrefen.Printers.ProductInformation;
 using VoyagerDesktopUtilities;
 using static ObbeNo.DataModelIdsClr;
 using EvvoNor;
