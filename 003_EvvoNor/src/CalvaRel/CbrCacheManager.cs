@@ -32,19 +32,27 @@ namespace CalvaRel
         }
 
         /// <summary>
-        /// Product data without a CBRLevel stores an empty level, which the queue properties read
-        /// back as NOT_VOYAGER.
+        /// NOT_VOYAGER for a queue whose driver is not one of this driver's; otherwise
+        /// VOYAGER_WITH_CBR when its product data gives a CBRLevel, else VOYAGER_WITHOUT_CBR. The
+        /// level is written to the queue properties only when it differs from the one kept there.
         /// </summary>
         public CbrLevelForProductEnum DetermineCbrLevelForThisProductAndEnsureQueuePropertyBagCacheExists(ObrefenQueuePropertiesReaderWriter obrefenQueuePropertiesReaderWriter, string sPrinterName)
         {
-            string sCbrLevel = "";
+            CbrLevelForProductEnum eCbrLevel = CbrLevelForProductEnum.NOT_VOYAGER;
             try
             {
-                string sProductDataXmlFullPath = PrintSpoolerApi.GetProductDataXmlFullPath(sPrinterName);
-                if (sProductDataXmlFullPath.Length > 0)
+                if (PrintSpoolerApi.IsCompatibleVoyagerV4Driver(sPrinterName))
                 {
-                    XDocument xdocProductData = XDocument.Load(sProductDataXmlFullPath);
-                    sCbrLevel = (string)xdocProductData.Root.Element("capabilities")?.Element("CBRLevel") ?? "";
+                    eCbrLevel = CbrLevelForProductEnum.VOYAGER_WITHOUT_CBR;
+                    string sProductDataXmlFullPath = PrintSpoolerApi.GetProductDataXmlFullPath(sPrinterName);
+                    if (sProductDataXmlFullPath.Length > 0)
+                    {
+                        string sCbrLevel = (string)XDocument.Load(sProductDataXmlFullPath).Root.Element("capabilities")?.Element("CBRLevel");
+                        if (!string.IsNullOrEmpty(sCbrLevel))
+                        {
+                            eCbrLevel = CbrLevelForProductEnum.VOYAGER_WITH_CBR;
+                        }
+                    }
                 }
             }
             catch (Exception e)
@@ -52,8 +60,11 @@ namespace CalvaRel
                 _logger.LogMessage("==== Exception! Reading the CBR level from the product data of '{0}': {1}", sPrinterName, e.Message);
             }
 
-            obrefenQueuePropertiesReaderWriter.SetCbrLevel(sCbrLevel);
-            return obrefenQueuePropertiesReaderWriter.GetCbrLevel();
+            if (obrefenQueuePropertiesReaderWriter.GetCbrLevel() != eCbrLevel)
+            {
+                obrefenQueuePropertiesReaderWriter.SetCbrLevel(eCbrLevel.ToString());
+            }
+            return eCbrLevel;
         }
 
         public void UpdateSetOfLocalPrintersThatMayRequireCbrCacheRefresh(ObrefenQueuePropertiesReaderWriter obrefenQueuePropertiesReaderWriter, string sPrinterName, CbrLevelForProductEnum eCbrLevel)
