@@ -10,6 +10,8 @@
 // by DriverExtraSize bytes of driver data, which hold the print ticket as UTF-8 XML, padded with
 // zeros, so that every DEVMODE of a queue has the same size, as a driver's do.
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -33,18 +35,50 @@ namespace System.Printing
 
     public enum PrintTicketScope { PageScope = 0, DocumentScope = 1, JobScope = 2 }
 
+    public enum Collation { Unknown = 0, Collated = 1, Uncollated = 2 }
+
+    public enum PageOrientation { Unknown = 0, Landscape = 1, Portrait = 2, ReverseLandscape = 3, ReversePortrait = 4 }
+
+    public enum InputBin { Unknown = 0, AutoSelect = 1, Cassette = 2, Tractor = 3, AutoSheetFeeder = 4, Manual = 5 }
+
+    // Only Unknown: callers read such options from the ticket's XML instead.
+    public enum PageMediaType { Unknown = 0 }
+
+    public enum PageMediaSizeName { Unknown = 0 }
+
+    public sealed class PageMediaSize
+    {
+        internal PageMediaSize(PageMediaSizeName? pageMediaSizeName)
+        {
+            PageMediaSizeName = pageMediaSizeName;
+        }
+
+        public PageMediaSizeName? PageMediaSizeName { get; private set; }
+    }
+
+    public sealed class PageResolution
+    {
+        internal PageResolution(int? x, int? y)
+        {
+            X = x;
+            Y = y;
+        }
+
+        public int? X { get; private set; }
+
+        public int? Y { get; private set; }
+    }
+
     public sealed class PrintTicket
     {
-        internal static readonly XNamespace Psf = "http://schemas.microsoft.com/windows/2003/08/printing/printschemaframework";
-        internal static readonly XNamespace Psk = "http://schemas.microsoft.com/windows/2003/08/printing/printschemakeywords";
         private static readonly XNamespace Xsi = "http://www.w3.org/2001/XMLSchema-instance";
 
         internal readonly XDocument Document;
 
         public PrintTicket()
         {
-            Document = new XDocument(new XElement(Psf + "PrintTicket", new XAttribute("version", "1"),
-                new XAttribute(XNamespace.Xmlns + "psf", Psf), new XAttribute(XNamespace.Xmlns + "psk", Psk),
+            Document = new XDocument(new XElement(PrintSchema.Psf + "PrintTicket", new XAttribute("version", "1"),
+                new XAttribute(XNamespace.Xmlns + "psf", PrintSchema.Psf), new XAttribute(XNamespace.Xmlns + "psk", PrintSchema.Psk),
                 new XAttribute(XNamespace.Xmlns + "xsi", Xsi), new XAttribute(XNamespace.Xmlns + "xsd", "http://www.w3.org/2001/XMLSchema")));
         }
 
@@ -79,22 +113,77 @@ namespace System.Printing
             set { SetOption("JobStapleAllDocuments", value); }
         }
 
+        public Collation? Collation
+        {
+            get { return GetOption<Collation>("DocumentCollate"); }
+        }
+
+        public PageOrientation? PageOrientation
+        {
+            get { return GetOption<PageOrientation>("PageOrientation"); }
+        }
+
+        public InputBin? InputBin
+        {
+            get { return GetOption<InputBin>("JobInputBin"); }
+        }
+
+        public PageMediaType? PageMediaType
+        {
+            get { return GetOption<PageMediaType>("PageMediaType"); }
+        }
+
+        public PageMediaSize PageMediaSize
+        {
+            get
+            {
+                PageMediaSizeName? name = GetOption<PageMediaSizeName>("PageMediaSize");
+                return name == null ? null : new PageMediaSize(name);
+            }
+        }
+
+        public PageResolution PageResolution
+        {
+            get
+            {
+                XElement option = PrintSchema.Feature(Document, "PageResolution")?.Element(PrintSchema.Psf + "Option");
+                return option == null ? null : new PageResolution(PrintSchema.ScoredValue(option, "ResolutionX"), PrintSchema.ScoredValue(option, "ResolutionY"));
+            }
+        }
+
         public int? PagesPerSheet
         {
             get
             {
-                XElement value = Feature("JobNUpAllDocumentsContiguously")?.Descendants(Psf + "ScoredProperty")
-                    .FirstOrDefault(p => IsKeyword(p, "PagesPerSheet"))?.Element(Psf + "Value");
+                XElement option = PrintSchema.Feature(Document, "JobNUpAllDocumentsContiguously")?.Element(PrintSchema.Psf + "Option");
+                return option == null ? null : PrintSchema.ScoredValue(option, "PagesPerSheet");
+            }
+            set
+            {
+                PrintSchema.Feature(Document, "JobNUpAllDocumentsContiguously")?.Remove();
+                if (value != null)
+                {
+                    Document.Root.Add(new XElement(PrintSchema.Psf + "Feature", new XAttribute("name", Keyword("JobNUpAllDocumentsContiguously")),
+                        new XElement(PrintSchema.Psf + "Option", new XElement(PrintSchema.Psf + "ScoredProperty", new XAttribute("name", Keyword("PagesPerSheet")),
+                            new XElement(PrintSchema.Psf + "Value", new XAttribute(Xsi + "type", "xsd:integer"), value.Value)))));
+                }
+            }
+        }
+
+        public int? CopyCount
+        {
+            get
+            {
+                XElement value = PrintSchema.Named(Document.Root.Elements(PrintSchema.Psf + "ParameterInit"), "JobCopiesAllDocuments")?.Element(PrintSchema.Psf + "Value");
                 return value == null ? (int?)null : Int32.Parse(value.Value);
             }
             set
             {
-                Feature("JobNUpAllDocumentsContiguously")?.Remove();
+                PrintSchema.Named(Document.Root.Elements(PrintSchema.Psf + "ParameterInit"), "JobCopiesAllDocuments")?.Remove();
                 if (value != null)
                 {
-                    Document.Root.Add(new XElement(Psf + "Feature", new XAttribute("name", Keyword("JobNUpAllDocumentsContiguously")),
-                        new XElement(Psf + "Option", new XElement(Psf + "ScoredProperty", new XAttribute("name", Keyword("PagesPerSheet")),
-                            new XElement(Psf + "Value", new XAttribute(Xsi + "type", "xsd:integer"), value.Value)))));
+                    Document.Root.Add(new XElement(PrintSchema.Psf + "ParameterInit", new XAttribute("name", Keyword("JobCopiesAllDocuments")),
+                        new XElement(PrintSchema.Psf + "Value", new XAttribute(Xsi + "type", "xsd:integer"), value.Value)));
                 }
             }
         }
@@ -105,75 +194,141 @@ namespace System.Printing
             PrintTicket merged = new PrintTicket(GetXmlStream());
             if (delta != null)
             {
-                foreach (XElement feature in delta.Document.Root.Elements(Psf + "Feature"))
+                foreach (XElement feature in delta.Document.Root.Elements(PrintSchema.Psf + "Feature"))
                 {
-                    merged.Feature(LocalName((string)feature.Attribute("name")))?.Remove();
+                    PrintSchema.Feature(merged.Document, PrintSchema.LocalName((string)feature.Attribute("name")))?.Remove();
                     merged.Document.Root.Add(new XElement(feature));
                 }
             }
             return merged;
         }
 
-        private XElement Feature(string sKeyword)
-        {
-            return Document.Root.Elements(Psf + "Feature").FirstOrDefault(f => IsKeyword(f, sKeyword));
-        }
-
         // A feature missing from the ticket reads as null; an option this ticket doesn't know as Unknown.
         private T? GetOption<T>(string sFeatureKeyword) where T : struct
         {
-            XElement feature = Feature(sFeatureKeyword);
-            if (feature == null)
-            {
-                return null;
-            }
-            T value;
-            return Enum.TryParse(LocalName((string)feature.Element(Psf + "Option")?.Attribute("name")), out value) ? value : default(T);
+            XElement feature = PrintSchema.Feature(Document, sFeatureKeyword);
+            return feature == null ? (T?)null : PrintSchema.OptionValue<T>(feature.Element(PrintSchema.Psf + "Option"));
         }
 
         // Null or Unknown leaves the feature out, so the device's default applies.
         private void SetOption<T>(string sFeatureKeyword, T? value) where T : struct
         {
-            Feature(sFeatureKeyword)?.Remove();
+            PrintSchema.Feature(Document, sFeatureKeyword)?.Remove();
             if (value != null && Convert.ToInt32(value.Value) != 0)
             {
-                Document.Root.Add(new XElement(Psf + "Feature", new XAttribute("name", Keyword(sFeatureKeyword)),
-                    new XElement(Psf + "Option", new XAttribute("name", Keyword(value.Value.ToString())))));
+                Document.Root.Add(new XElement(PrintSchema.Psf + "Feature", new XAttribute("name", Keyword(sFeatureKeyword)),
+                    new XElement(PrintSchema.Psf + "Option", new XAttribute("name", Keyword(value.Value.ToString())))));
             }
         }
 
         private string Keyword(string sName)
         {
-            string sPrefix = Document.Root.GetPrefixOfNamespace(Psk);
+            string sPrefix = Document.Root.GetPrefixOfNamespace(PrintSchema.Psk);
             if (sPrefix == null)
             {
                 sPrefix = "psk";
-                Document.Root.SetAttributeValue(XNamespace.Xmlns + sPrefix, Psk);
+                Document.Root.SetAttributeValue(XNamespace.Xmlns + sPrefix, PrintSchema.Psk);
             }
             return sPrefix + ":" + sName;
         }
+    }
 
-        private bool IsKeyword(XElement element, string sName)
+    /// <summary>
+    /// The options a device offers for each feature, from its PrintCapabilities document.
+    /// </summary>
+    public sealed class PrintCapabilities
+    {
+        private readonly XDocument _document;
+
+        public PrintCapabilities(Stream xmlStream)
         {
-            string sQualifiedName = (string)element.Attribute("name") ?? "";
-            int iColon = sQualifiedName.IndexOf(':');
-            return iColon > 0 && LocalName(sQualifiedName) == sName && element.GetNamespaceOfPrefix(sQualifiedName.Substring(0, iColon)) == Psk;
+            _document = XDocument.Load(xmlStream);
         }
 
-        private static string LocalName(string sQualifiedName)
+        public ReadOnlyCollection<Duplexing> DuplexingCapability { get { return Options<Duplexing>("JobDuplexAllDocumentsContiguously"); } }
+
+        public ReadOnlyCollection<Collation> CollationCapability { get { return Options<Collation>("DocumentCollate"); } }
+
+        public ReadOnlyCollection<OutputColor> OutputColorCapability { get { return Options<OutputColor>("PageOutputColor"); } }
+
+        public ReadOnlyCollection<PageMediaSize> PageMediaSizeCapability
         {
-            return sQualifiedName == null ? "" : sQualifiedName.Substring(sQualifiedName.IndexOf(':') + 1);
+            get { return new ReadOnlyCollection<PageMediaSize>(Options<PageMediaSizeName>("PageMediaSize").Select(n => new PageMediaSize(n)).ToList()); }
+        }
+
+        public ReadOnlyCollection<PageMediaType> PageMediaTypeCapability { get { return Options<PageMediaType>("PageMediaType"); } }
+
+        public ReadOnlyCollection<Stapling> StaplingCapability { get { return Options<Stapling>("JobStapleAllDocuments"); } }
+
+        public ReadOnlyCollection<PageOrientation> PageOrientationCapability { get { return Options<PageOrientation>("PageOrientation"); } }
+
+        public ReadOnlyCollection<int> PagesPerSheetCapability
+        {
+            get
+            {
+                XElement feature = PrintSchema.Feature(_document, "JobNUpAllDocumentsContiguously");
+                IEnumerable<int?> values = feature == null ? Enumerable.Empty<int?>() : feature.Elements(PrintSchema.Psf + "Option").Select(o => PrintSchema.ScoredValue(o, "PagesPerSheet"));
+                return new ReadOnlyCollection<int>(values.Where(v => v != null).Select(v => v.Value).ToList());
+            }
+        }
+
+        public int? MaxCopyCount
+        {
+            get
+            {
+                XElement parameter = PrintSchema.Named(_document.Root.Elements(PrintSchema.Psf + "ParameterDef"), "JobCopiesAllDocuments");
+                XElement value = PrintSchema.Named(parameter?.Elements(PrintSchema.Psf + "Property") ?? Enumerable.Empty<XElement>(), "MaxValue", PrintSchema.Psf)?.Element(PrintSchema.Psf + "Value");
+                return value == null ? (int?)null : Int32.Parse(value.Value);
+            }
+        }
+
+        private ReadOnlyCollection<T> Options<T>(string sFeatureKeyword) where T : struct
+        {
+            XElement feature = PrintSchema.Feature(_document, sFeatureKeyword);
+            return new ReadOnlyCollection<T>(feature == null ? new List<T>() : feature.Elements(PrintSchema.Psf + "Option").Select(o => PrintSchema.OptionValue<T>(o)).ToList());
         }
     }
 
-    public sealed class PrintCapabilities
+    // Print Schema names: features, options and properties are named by qualified names.
+    internal static class PrintSchema
     {
-        public PrintCapabilities(Stream xmlStream)
+        internal static readonly XNamespace Psf = "http://schemas.microsoft.com/windows/2003/08/printing/printschemaframework";
+        internal static readonly XNamespace Psk = "http://schemas.microsoft.com/windows/2003/08/printing/printschemakeywords";
+
+        internal static XElement Feature(XDocument document, string sKeyword)
         {
-            Document = XDocument.Load(xmlStream);
+            return Named(document.Root.Elements(Psf + "Feature"), sKeyword);
         }
 
-        internal XDocument Document { get; private set; }
+        internal static XElement Named(IEnumerable<XElement> elements, string sName, XNamespace ns = null)
+        {
+            return elements.FirstOrDefault(e => IsNamed(e, sName, ns ?? Psk));
+        }
+
+        // The option's keyword as a T, or Unknown (0) when T has no such name.
+        internal static T OptionValue<T>(XElement option) where T : struct
+        {
+            T value;
+            return Enum.TryParse(LocalName((string)option?.Attribute("name")), out value) ? value : default(T);
+        }
+
+        internal static int? ScoredValue(XElement option, string sPropertyKeyword)
+        {
+            XElement value = Named(option.Elements(Psf + "ScoredProperty"), sPropertyKeyword)?.Element(Psf + "Value");
+            return value == null ? (int?)null : Int32.Parse(value.Value);
+        }
+
+        internal static string LocalName(string sQualifiedName)
+        {
+            return sQualifiedName == null ? "" : sQualifiedName.Substring(sQualifiedName.IndexOf(':') + 1);
+        }
+
+        private static bool IsNamed(XElement element, string sName, XNamespace ns)
+        {
+            string sQualifiedName = (string)element.Attribute("name") ?? "";
+            int iColon = sQualifiedName.IndexOf(':');
+            return iColon > 0 && LocalName(sQualifiedName) == sName && element.GetNamespaceOfPrefix(sQualifiedName.Substring(0, iColon)) == ns;
+        }
     }
 
     public struct ValidationResult
