@@ -15,7 +15,11 @@ namespace Ngen
                 Console.Error.WriteLine("Usage: ngen install|uninstall <assembly>");
                 return 1;
             }
-            File.AppendAllText(Path.Combine(Environment.GetEnvironmentVariable("VOYAGER_HOST_DIR") ?? "", "Ngen.txt"), args[0] + " " + args[1] + Environment.NewLine);
+            // Several requests can run at once: the file is shared, and each line is appended whole.
+            using (StreamWriter writer = new StreamWriter(new FileStream(Path.Combine(Environment.GetEnvironmentVariable("VOYAGER_HOST_DIR") ?? "", "Ngen.txt"), FileMode.Append, FileAccess.Write, FileShare.ReadWrite)))
+            {
+                writer.Write(args[0] + " " + args[1] + Environment.NewLine);
+            }
             return 0;
         }
     }
