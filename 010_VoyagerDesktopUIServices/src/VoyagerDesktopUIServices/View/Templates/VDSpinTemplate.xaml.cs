@@ -2,12 +2,11 @@ using System.Windows;
 using System.Windows.Controls;
 
 using Obrefen.Printers.Extensions.Common.View;
+using VoyagerDesktopUIServices.View.Controls;
 using VoyagerDesktopUIServices.View.Tiles;
 using VoyagerDesktopUIServices.TextResources;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
-using Obrefen.Printers.Extensions.Common.ViewModel.Interactions;
-using Obrefen.Printers.Extensions.Common.Interactions;
 namespace VoyagerDesktopUIServices.View.Templates
 {
     /// <summary>

@@ -10,7 +10,7 @@ using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.View;
 using static ObbeNo.DataModelIdsClr;
-using NumericUpDownTextBox = VoyagerDesktopUIServices.View.NumericUpDownTextBox;
+using NumericUpDownTextBox = VoyagerDesktopUIServices.View.Controls.NumericUpDownTextBox;
 using VoyagerDesktopUIServices.View.Templates;
 using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
 
@@ -310,7 +310,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
                 RangeLabel = GetRangeLabelDisplayString(_data.RangeLabel.DisplayString);
                 t1.RangeLabel.Visibility = Visibility.Visible;
 
-                if (_data.RangeLabel.Request != StringRequestEnum.ObrefenRequestInvalid)
+                if (_data.RangeLabel.Request != StringRequest.NONE)
                 {
                     _viewModelServices.GetStringRequestManager().RegisterStringRequestListener(_data.RangeLabel.Request, this);
                 }
