@@ -1,0 +1,145 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Xunit;
+
+namespace Tests.CalvaRel
+{
+    // The jobs of CalvaRel.exe, started from Main with the switches its callers give it.
+    public class CalvaRelJobTests
+    {
+        [Fact]
+        public void ChangedPrintersTakeTheDevicesOptionsAndTheConfigurationThatMatchesThem()
+        {
+            using (CalvaRelHost host = new CalvaRelHost())
+            {
+                host.AddBiDiResponse("ChangeEvents", "q1", "4-trays");
+                host.AddBiDiResponse("ChangeEvents", "q2", "2-trays");
+
+                Assert.Equal(2, host.Run("-c"));
+
+                Assert.Contains("<installable-input-paper-trays-actual>4-trays<", host.QueueText("q1", "PrinterData", "InstallableOptions"));
+                Assert.Contains("syntax=\"text\">jdoe<", host.QueueText("q1", "QueueProperties", "ObrefenQueueProperties"));
+                Assert.Contains("psk:Monochrome", host.DefaultTicket("q1"));
+                Assert.Contains("<installable-input-paper-trays-actual>2-trays<", host.QueueText("q2", "PrinterData", "InstallableOptions"));
+                Assert.Contains("syntax=\"text\">old<", host.QueueText("q2", "QueueProperties", "ObrefenQueueProperties"));
+                Assert.Contains("psk:Color", host.DefaultTicket("q2"));
+            }
+        }
+
+        [Fact]
+        public void ASecondRunWithTheSameDataChangesNothing()
+        {
+            using (CalvaRelHost host = new CalvaRelHost())
+            {
+                host.AddBiDiResponse("ChangeEvents", "q1", "4-trays");
+                host.Run("-c");
+                string afterFirstRun = host.QueuesSnapshot();
+
+                host.AddBiDiResponse("ChangeEvents", "q1", "4-trays");
+                Assert.Equal(0, host.Run("-c"));
+
+                Assert.Equal(afterFirstRun, host.QueuesSnapshot());
+            }
+        }
+
+        [Fact]
+        public void AConfigurationWithABadElementIsLoggedAndNotApplied()
+        {
+            using (CalvaRelHost host = new CalvaRelHost("BadElementConfiguration.xml"))
+            {
+                host.AddBiDiResponse("ChangeEvents", "q1", "2-trays");
+
+                host.Run("-c");
+
+                Assert.Contains("Encountered <Printer> element when expecting a <Feature> element", host.Log);
+                Assert.Contains("psk:Color", host.DefaultTicket("q1"));
+                Assert.DoesNotContain("ObrefenQueuePrePostConfiguration", host.QueueText("q1", "QueueProperties", "ObrefenQueueProperties"));
+            }
+        }
+
+        [Fact]
+        public void WithoutASwitchEveryPrinterIsRefreshed()
+        {
+            using (CalvaRelHost host = new CalvaRelHost())
+            {
+                host.AddBiDiResponse("RefreshEvents", "q1", "4-trays");
+                host.AddBiDiResponse("RefreshEvents", "q2", "3-trays");
+
+                Assert.Equal(2, host.Run());
+
+                Assert.Contains(">4-trays<", host.QueueText("q1", "PrinterData", "InstallableOptions"));
+                Assert.Contains(">3-trays<", host.QueueText("q2", "PrinterData", "InstallableOptions"));
+            }
+        }
+
+        [Fact]
+        public void ForTheUserTheConfigurationOfEachConnectedPrinterGoesToTheUsersDefaults()
+        {
+            using (CalvaRelHost host = new CalvaRelHost())
+            {
+                host.AddConnection("CurrentUser");
+
+                host.Run("-u");
+
+                Assert.Contains("psk:Monochrome", CalvaRelHost.TicketOf(host.RegistryBytes(@"CurrentUser\Printers\Connections\" + CalvaRelHost.Connection, "DevMode")));
+            }
+        }
+
+        [Fact]
+        public void ConnectionsOfALoggedOnUserAreLeftToTheProgramRestartedAsThatUser()
+        {
+            using (CalvaRelHost host = new CalvaRelHost())
+            {
+                host.AddSession("S-1-5-21-1001", "alice");
+                host.AddConnection(@"Users\S-1-5-21-1001");
+
+                host.Run("-c");
+
+                string spawned = host.HostText("SpawnedProcesses.txt");
+                Assert.StartsWith(@"HOST\alice" + "\t", spawned);
+                Assert.Contains(" -u -i \"CalvaRel(", spawned);
+                Assert.Contains("|s-1-5-21-1001\"", spawned.ToLowerInvariant());
+                Assert.Contains("psk:Color", CalvaRelHost.TicketOf(host.RegistryBytes(@"Users\S-1-5-21-1001\Printers\Connections\" + CalvaRelHost.Connection, "DevMode")));
+            }
+        }
+
+        [Fact]
+        public void InstallMakesNativeImagesOfTheDesktopAppsThePrintExperienceFirst()
+        {
+            using (CalvaRelHost host = new CalvaRelHost())
+            {
+                Assert.Equal(1, host.Run("-IN"));
+
+                string[] requests = WaitForLines(host, 4);
+                Assert.StartsWith("install ", requests[0]);
+                Assert.EndsWith("ObrefenPrintExperience.exe", requests[0]);
+                Assert.Equal(new[] { "ObrefenDeviceSettings.exe", "ObrefenDeviceStatus.exe", "ObrefenPrintExperience.exe", "ValmeLio.exe" },
+                    requests.Select(r => Path.GetFileName(r.Substring("install ".Length))).OrderBy(n => n, StringComparer.Ordinal));
+            }
+        }
+
+        [Fact]
+        public void UninstallRemovesTheNativeImagesOfTheDesktopApps()
+        {
+            using (CalvaRelHost host = new CalvaRelHost())
+            {
+                Assert.Equal(1, host.Run("-UN"));
+
+                Assert.Equal(new[] { "ObrefenPrintExperience.exe", "ObrefenDeviceSettings.exe", "ObrefenDeviceStatus.exe", "ValmeLio.exe" },
+                    WaitForLines(host, 4).Select(r => Path.GetFileName(r.Substring("uninstall ".Length))));
+            }
+        }
+
+        // The install requests after the first are made in the background.
+        private static string[] WaitForLines(CalvaRelHost host, int count)
+        {
+            for (int i = 0; i < 300 && host.HostText("Ngen.txt").Split('\n').Count(l => l.Length > 0) < count; ++i)
+            {
+                Thread.Sleep(100);
+            }
+            return host.HostText("Ngen.txt").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+        }
+    }
+}
