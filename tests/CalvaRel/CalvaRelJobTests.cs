@@ -105,6 +105,20 @@ namespace Tests.CalvaRel
             }
         }
 
+        // Mono has no WindowsIdentity.User, which the warm-up needs to find the user's session, so
+        // only the warm-up's refusal without a logged-on user can run here.
+        [Fact]
+        public void WithoutALoggedOnUserTheWarmupStartsNothing()
+        {
+            using (CalvaRelHost host = new CalvaRelHost())
+            {
+                Assert.Equal(0, host.Run("-w"));
+
+                Assert.Contains("Failed to get a token to impersonate the currently logged in user", host.Log);
+                Assert.Equal("", host.HostText("SpawnedProcesses.txt"));
+            }
+        }
+
         [Fact]
         public void InstallMakesNativeImagesOfTheDesktopAppsThePrintExperienceFirst()
         {
