@@ -146,10 +146,10 @@ namespace Tests.CalvaRel
             }
         }
 
-        // The install requests after the first are made in the background.
+        // The install requests after the first are made in the background: wait for whole lines.
         private static string[] WaitForLines(CalvaRelHost host, int count)
         {
-            for (int i = 0; i < 300 && host.HostText("Ngen.txt").Split('\n').Count(l => l.Length > 0) < count; ++i)
+            for (int i = 0; i < 300 && host.HostText("Ngen.txt").Count(c => c == '\n') < count; ++i)
             {
                 Thread.Sleep(100);
             }
