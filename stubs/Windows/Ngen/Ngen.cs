@@ -3,6 +3,7 @@
 // the host folder (environment variable VOYAGER_HOST_DIR). No native image is made.
 using System;
 using System.IO;
+using System.Threading;
 
 namespace Ngen
 {
@@ -15,10 +16,22 @@ namespace Ngen
                 Console.Error.WriteLine("Usage: ngen install|uninstall <assembly>");
                 return 1;
             }
-            // Several requests can run at once: the file is shared, and each line is appended whole.
-            using (StreamWriter writer = new StreamWriter(new FileStream(Path.Combine(Environment.GetEnvironmentVariable("VOYAGER_HOST_DIR") ?? "", "Ngen.txt"), FileMode.Append, FileAccess.Write, FileShare.ReadWrite)))
+            // Several requests can run at once: each appends its line while it holds the lock file.
+            string sRequests = Path.Combine(Environment.GetEnvironmentVariable("VOYAGER_HOST_DIR") ?? "", "Ngen.txt");
+            for (int iTry = 0; ; ++iTry)
             {
-                writer.Write(args[0] + " " + args[1] + Environment.NewLine);
+                try
+                {
+                    using (new FileStream(sRequests + ".lock", FileMode.CreateNew, FileAccess.Write, FileShare.None, 1, FileOptions.DeleteOnClose))
+                    {
+                        File.AppendAllText(sRequests, args[0] + " " + args[1] + Environment.NewLine);
+                    }
+                    break;
+                }
+                catch (IOException) when (iTry < 500)
+                {
+                    Thread.Sleep(10);
+                }
             }
             return 0;
         }
