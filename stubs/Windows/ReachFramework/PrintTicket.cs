@@ -3,9 +3,10 @@
 // assembly; this one, copied beside them, is loaded in its place under Mono (on Windows the
 // framework's copy in the GAC wins). Only the members the project calls are here.
 //
-// A PrintTicket is a Print Schema document; its Duplexing, OutputColor, Stapling and PagesPerSheet
-// are the public keywords JobDuplexAllDocumentsContiguously, PageOutputColor,
-// JobStapleAllDocuments and JobNUpAllDocumentsContiguously. The driver's DEVMODE can't be had: a
+// A PrintTicket is a Print Schema document, and its typed settings are the features of the
+// public keywords (Duplexing is JobDuplexAllDocumentsContiguously, OutputColor PageOutputColor,
+// and so on); PrintCapabilities lists the options of the same features. The driver's DEVMODE
+// can't be had: a
 // DEVMODE made here is the 220-byte public part (device name, dmSize and dmDriverExtra set) followed
 // by DriverExtraSize bytes of driver data, which hold the print ticket as UTF-8 XML, padded with
 // zeros, so that every DEVMODE of a queue has the same size, as a driver's do.
