@@ -6,10 +6,10 @@
 // A PrintTicket is a Print Schema document, and its typed settings are the features of the
 // public keywords (Duplexing is JobDuplexAllDocumentsContiguously, OutputColor PageOutputColor,
 // and so on); PrintCapabilities lists the options of the same features. The driver's DEVMODE
-// can't be had: a
-// DEVMODE made here is the 220-byte public part (device name, dmSize and dmDriverExtra set) followed
-// by DriverExtraSize bytes of driver data, which hold the print ticket as UTF-8 XML, padded with
-// zeros, so that every DEVMODE of a queue has the same size, as a driver's do.
+// can't be had: a DEVMODE made here is the 220-byte public part (device name, dmSize and
+// dmDriverExtra set) followed by DriverExtraSize bytes of driver data, which hold the print ticket
+// as UTF-8 XML, padded with zeros, so that every DEVMODE of a queue has the same size, as a
+// driver's do.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
