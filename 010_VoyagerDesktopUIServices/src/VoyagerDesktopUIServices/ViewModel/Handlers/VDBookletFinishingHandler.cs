@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using Obrefen.Printers.Extensions.Common.Exceptions;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.ViewModel;
-using Obrefen.Printers.Extensions.Model.BookletFinishing;
 
 using CoreInterop;
 using ObbeNo;
@@ -254,9 +252,9 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                 _bookletFinishingUiFeature,
                 bookletFinishingUiPossibleValues,
                 DataModelIdsClr.ValueEnum.VAL_STAPLE,
-                initValue: uiValues.Item1,
-                disabled: false,
-                readOnly: true
+                uiValues.Item1,
+                false,
+                true
             );
 
             _impositionFeature = new FeatureIdentifierClr(
@@ -266,9 +264,9 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                 _impositionFeature,
                 impositionPossibleValues,
                 DataModelIdsClr.ValueEnum.VAL_SADDLE_UNIT,
-                initValue: uiValues.Item2,
-                disabled: false,
-                readOnly: true
+                uiValues.Item2,
+                false,
+                true
             );
 
             _bookletFinishingUiFeatureManager = featureManagerProvider.GetOptionFeatureManager(_bookletFinishingUiFeature);
