@@ -251,6 +251,26 @@ namespace CoreInterop
 		}
 
 
+		/// <summary>
+		/// Points an identifier at one special page: the step of the group (special pages or
+		/// inserts) gets the item's index; an identifier without that step is put inside the item.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public bool AssignSpecificIndexToSpecialPagesFeatureIdentifierClr(ref FeatureIdentifierClr rhoFeatureIdentifier, FeatureEnum eGroupFeature, uint uiIndex)
+		{
+			CoreInterop.Engine.SettingPath oPath = rhoFeatureIdentifier.Path;
+			for (int i = 0; i < oPath.Count; i++)
+			{
+				if (oPath[i].Feature == eGroupFeature)
+				{
+					rhoFeatureIdentifier = new FeatureIdentifierClr(oPath.WithIndexAt(i, (int)uiIndex));
+					return true;
+				}
+			}
+			rhoFeatureIdentifier = new FeatureIdentifierClr(CoreInterop.Engine.SettingPath.Of(eGroupFeature).WithLeafIndex((int)uiIndex).Append(oPath));
+			return true;
+		}
+
 		//---------------------------------------------------------------
 		//---------------------------------------------------------------
 		//		Event Management

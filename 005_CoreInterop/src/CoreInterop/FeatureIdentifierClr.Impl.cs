@@ -60,6 +60,10 @@ namespace CoreInterop
 		{
 		}
 
+		public FeatureIdentifierClr(FeatureEnum eContext, FeatureEnum eListOfValues, uint uiItem) : this(SettingPath.Of(eContext, eListOfValues).WithLeafIndex((int)uiItem))
+		{
+		}
+
 		public FeatureIdentifierClr(FeatureEnum eContext, FeatureEnum eListOfValues, uint uiItem, FeatureEnum eFeature) : this(SettingPath.Of(eContext, eListOfValues).WithLeafIndex((int)uiItem).Append(eFeature))
 		{
 		}

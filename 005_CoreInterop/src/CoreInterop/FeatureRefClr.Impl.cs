@@ -340,6 +340,8 @@ namespace CoreInterop
 			return GetCurrentBooleanValue(ref fIsSpecified, UnsupportedFeatureAssertEnumClr.E_UNSUPPORTED_AND_UNSPECIFIED_OK);
 		}
 
+		public bool GetCurrentBooleanValueOnly(bool fDefaultIfUnspecified, UnsupportedFeatureAssertEnumClr eAssertionPolicy) => GetCurrentBooleanValue(fDefaultIfUnspecified, eAssertionPolicy);
+
 		public bool GetDefaultBooleanValue(ref bool rfIsSpecified) => (bool?)Read(Default, ref rfIsSpecified, UnsupportedFeatureAssertEnumClr.E_ASSERT_IF_UNSUPPORTED) ?? false;
 
 		public bool GetFactoryDefaultBooleanValue(ref bool rfIsSpecified) => (bool?)Read(FactoryDefault, ref rfIsSpecified, UnsupportedFeatureAssertEnumClr.E_ASSERT_IF_UNSUPPORTED) ?? false;

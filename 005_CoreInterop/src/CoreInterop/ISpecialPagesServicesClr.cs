@@ -2,6 +2,7 @@ namespace CoreInterop
 {
     using System.Collections.Generic;
     using static ObbeNo.ObserverEnumsClr;
+    using static ObbeNo.DataModelIdsClr;
 
     /// <summary>
     /// Covers, inserts and page exceptions of the job: their collections in the data model, the
@@ -51,5 +52,6 @@ namespace CoreInterop
         void DemoteInserts(ref SelectedSpecialPageItemsClr rhoSelectedItems);
         bool AreSelectedInsertsPromotable(SelectedSpecialPageItemsClr hoSelectedItems);
         bool AreSelectedInsertsDemotable(SelectedSpecialPageItemsClr hoSelectedItems);
+        bool AssignSpecificIndexToSpecialPagesFeatureIdentifierClr(ref FeatureIdentifierClr rhoFeatureIdentifier, FeatureEnum eGroupFeature, uint uiIndex);
     }
 }

@@ -26,7 +26,10 @@ namespace CoreInterop
 		public enum SyncWithDataModelEnum : int
 		{
 			E_DO_NOT_SYNC_CACHE_WITH_DATAMODEL,
-			E_SYNC_CACHE_WITH_DATAMODEL
+			E_SYNC_CACHE_WITH_DATAMODEL,
+			SyncWithDataModel = E_SYNC_CACHE_WITH_DATAMODEL,
+			SyncWithDataModelEver = E_SYNC_CACHE_WITH_DATAMODEL,
+			UPDATE_IN_DATA_MODEL_AND_SYNCHRONIZED_WITH_DATA_MODEL = E_SYNC_CACHE_WITH_DATAMODEL
 		}
 
 		protected bool m_fIsSpecified = false;

@@ -272,6 +272,11 @@ namespace CoreInterop
 			return fUnused;
 		}
 
+		public string GetDisplayStringForValue(ValueEnum eValue)
+		{
+			return ValueIdClr.GetDisplayStringFromValueEnum(eValue);
+		}
+
 		public ValueEnum GetOrCreateValueEnumFromString(string sValue, string sDisplayStringOverride)
 		{
 			ValueEnum eValueEnum = m_hoOptionFeatureRefClr.GetOrCreateValueEnumFromString(sValue, sDisplayStringOverride);

@@ -22,7 +22,7 @@ namespace CoreInterop
 		/// <summary>
 		/// Close does not release the native transaction; only Dispose(true) does.
 		/// </summary>
-		public unsafe void Close([MarshalAs(UnmanagedType.U1)] bool fKeepChanges)
+		public unsafe void Close([MarshalAs(UnmanagedType.U1)] bool fKeepChanges = true)
 		{
 			Module1.ayu(this.m_pTransactionRef, fKeepChanges);
 			GC.KeepAlive(this);

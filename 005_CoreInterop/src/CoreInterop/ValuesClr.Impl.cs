@@ -53,6 +53,11 @@ namespace CoreInterop
             return hoNumber;
         }
 
+        public NumberClr GetValue()
+        {
+            return GetValue(GetUnits());
+        }
+
         /// <summary>
         /// The length in eUnits rounded to uNumDecimalPlaces, as text in the current culture.
         /// </summary>

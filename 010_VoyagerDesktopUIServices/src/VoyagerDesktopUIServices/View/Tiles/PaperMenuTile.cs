@@ -80,7 +80,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
         protected override void OnFeaturePropertyChanged(FeatureEnum eFeature, string property)
         {
             using (new ObrefenExecutionContext(ExecutionContextEnum.PROP_RUNLOCATION_EXTENSIONS_UI_PAPER_MENU_TILE_CLS_DATA_CHANGED_EVENT,
-                "{0} for {1}", property ?? "", eFeature.GetCpssStringFromFeatureEnum(), ObrefenExecutionContext.ExecutionContextLocation.E_ADD_LOCATION, "OnFeaturePropertyChanged"))
+                "{0} for {1}", property ?? "", FeatureIdClr.GetCpssStringFromFeatureEnum(eFeature), ObrefenExecutionContext.ExecutionContextLocation.E_ADD_LOCATION, "OnFeaturePropertyChanged"))
             {
                 // Only CurrentValue changes matter here; other property names are ignored.
                 if (property == "CurrentValue")

@@ -17,7 +17,10 @@ namespace VoyagerDesktopUIServices.ViewModel.Data
     {
         TEXT_ON_TOP,
         IMAGE_ON_TOP,
-        IMAGE_ON_BOTTOM
+        IMAGE_ON_BOTTOM,
+        TABSTYLETEXT = TEXT_ON_TOP,
+        TABSTYLEICON = IMAGE_ON_TOP,
+        TABSTYLETEXTANDICON = IMAGE_ON_BOTTOM
     }
     public enum TabStatusStrategy
     {

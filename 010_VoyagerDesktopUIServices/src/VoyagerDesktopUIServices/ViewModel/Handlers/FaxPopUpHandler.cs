@@ -118,3 +118,13 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
         }       
     }
 }
+
+namespace VoyagerDesktopUIServices.ViewModel.Handlers
+{
+    /// <summary>
+    /// The core's fax feature ids that the pop-up names by the native enums: the fax
+    /// output collection and the recipient's e-mail slot.
+    /// </summary>
+    enum eCoreFeaturesFax { eTOP_FAX_SEND_SCREEN = (int)FeatureEnum.FEAT_FAX_OUT_COL }
+    enum eRecipientSlotEnum { RECIPIENT_SLOT0_EMAIL = (int)FeatureEnum.FEAT_LANFAX_RECIPIENT_EMAIL }
+}

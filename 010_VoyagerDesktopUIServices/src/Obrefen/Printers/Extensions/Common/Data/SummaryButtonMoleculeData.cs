@@ -19,7 +19,7 @@ namespace Obrefen.Printers.Extensions.Common.Data
             InitializeFromXml(xMoleculeElement, xOptionDefinitionsElement, xSummaryDefinitionsElement);
         }
 
-        public enum PresentationType { BUTTON, HEADER };
+        public enum PresentationType { BUTTON, HEADER, SUMMARY = BUTTON };
         public enum ValidationType { NONE, MUST_BE_SPECIFIED };
         //common data
         public String VerticalSpacing { get; set; }

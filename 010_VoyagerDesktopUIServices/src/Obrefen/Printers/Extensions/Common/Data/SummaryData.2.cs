@@ -28,6 +28,15 @@ namespace Obrefen.Printers.Extensions.Common.Data
         public ImageData DynamicValueImage { get; set; }
         public ImageData CustomValueImage { get; set; }
 
+        /// <summary>
+        /// The line types under the names the stock library uses: a line from options shows the
+        /// selected option.
+        /// </summary>
+        public static class SummaryType
+        {
+            public const SummaryItemType FROM_OPTIONS = SummaryItemType.SELECTED_OPTION;
+        }
+
         // Static methods
 
         static internal SummaryItemData CreateFromSummaryItemElement(XElement summaryItemElement, SummaryItemType type, XElement xOptionDefinitionsElement)

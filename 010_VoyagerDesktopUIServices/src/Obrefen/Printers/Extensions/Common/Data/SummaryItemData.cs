@@ -195,7 +195,8 @@ namespace Obrefen.Printers.Extensions.Common.Data
             /// <summary>
             /// Custom UI for when a feature is set to AUTO, such as for media
             /// </summary>
-            AUTO_SELECT = 35
+            AUTO_SELECT = 35,
+            OVERLAY = 36
         };  
 
         /// <summary>

@@ -40,6 +40,10 @@ namespace Obrefen.Printers.Extensions.Common.Interfaces
 
         void AddException();
 
+        void EditItem(SpecialPageItem specialPageItem);
+
+        void DeleteItem(SpecialPageItem specialPageItem);
+
         void MoveUp(SpecialPageItem specialPageItem);
 
         void MoveDown(SpecialPageItem specialPageItem);

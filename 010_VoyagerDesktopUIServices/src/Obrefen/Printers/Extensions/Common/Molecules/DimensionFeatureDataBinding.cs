@@ -80,6 +80,14 @@ namespace Obrefen.Printers.Extensions.Common.Molecules
             return val;
         }
 
+        public string GetCurrentValueAsString(DimensionClr.UnitsEnumClr units)
+        {
+            using (DimensionClr dim = _featureManager.GetCurrentValue())
+            {
+                return dim.GetStringValue(units);
+            }
+        }
+
         public string GetCurrentValueAsString(DimensionClr.UnitsEnumClr units, uint decimalPlaces)
         {
             using (DimensionClr dim = _featureManager.GetCurrentValue())

@@ -46,6 +46,14 @@ namespace Obrefen.Printers.Extensions.Common.Utility
             Logging.LogFlow3("Enter " + eContext + " " + FormatDescription(sFormat, args));
         }
 
+        /// <summary>
+        /// A context known only by its description.
+        /// </summary>
+        public ObrefenExecutionContext(string sFormat, params object[] args)
+            : this(ExecutionContextEnum.ECIE_NOT_SPECIFIED, sFormat, args)
+        {
+        }
+
         public ObrefenExecutionContext(ExecutionContextEnum eContext, ExecutionContextLocation eLocation, string sFormat, params object[] args)
         {
             _eContext = eContext;

@@ -90,6 +90,10 @@ namespace Obrefen.Printers.Extensions.Common.View
         {
             switch (data.PresentationType)
             {
+                case SummaryData.SummaryPresentationType.PAPER_SUMMARY:
+                    return new PaperSummaryHelper(data, actionContext, viewModelServices, dataSource, options);
+                case SummaryData.SummaryPresentationType.SPECIAL_PAGES_MEDIA_SUMMARY:
+                    return new SpecialPagesMediaSummaryHelper(data, actionContext, viewModelServices, dataSource, options);
                 case SummaryData.SummaryPresentationType.ADVANCED_PAPER_SUMMARY:
                     return new AdvancedPaperSummaryHelper(data, actionContext, viewModelServices, dataSource, options);
                 case SummaryData.SummaryPresentationType.COVERS_SUMMARY:
@@ -100,6 +104,10 @@ namespace Obrefen.Printers.Extensions.Common.View
                     return new FinishingSummaryHelper(data, viewModelServices, dataSource, options);
                 case SummaryData.SummaryPresentationType.ADVANCED_FINISHING_SUMMARY:
                     return new AdvancedFinishingSummaryHelper(data, viewModelServices, dataSource, options);
+                case SummaryData.SummaryPresentationType.PAD_ADVANCED_FINISHING_SUMMARY:
+                    return new PadAdvancedFinishingSummaryHelper(data, viewModelServices, dataSource, options);
+                case SummaryData.SummaryPresentationType.TRIMMER_ADVANCED_FINISHING_SUMMARY:
+                    return new TwoSidedTrimAdvancedFinishingSummaryHelper(data, viewModelServices, dataSource, options);
                 case SummaryData.SummaryPresentationType.LAYOUT_SUMMARY:
                     return new LayoutSummaryHelper(data, viewModelServices, dataSource, options);
                 case SummaryData.SummaryPresentationType.COLOR_BY_WORDS_SUMMARY:
@@ -423,9 +431,13 @@ namespace Obrefen.Printers.Extensions.Common.View
         /// <summary>
         /// Shows or hides the line of the feature; returns whether a line of the feature is now shown.
         /// </summary>
-        protected bool SetSummaryLineVisibility(FeatureEnum eFeature, bool isVisible)
+        public bool SetSummaryLineVisibility(FeatureEnum eFeature, bool isVisible)
         {
-            SummaryLineItem line = GetSummaryLineByFeatureEnum(eFeature);
+            return SetSummaryLineVisibility(GetSummaryLineByFeatureEnum(eFeature), isVisible);
+        }
+
+        public bool SetSummaryLineVisibility(SummaryLineItem line, bool isVisible)
+        {
             if (line == null)
             {
                 return false;

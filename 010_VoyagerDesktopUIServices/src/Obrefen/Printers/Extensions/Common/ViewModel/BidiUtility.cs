@@ -26,7 +26,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel
     {
         public enum StatusContext { Default, ScanSettings, PrintSettings, HomePage }
         public enum JobQueueStatus { WAITING_FOR_JOB_QUEUE_DATA, HAS_JOB_QUEUE_DATA, JOB_QUEUE_DATA_UNSUPPORTED }
-        public enum PrintingRestrictionStatus { NONE, PRINTING, NO_AVAILABLE_JOB_TYPES, NO_AVAILABLE_TRAYS }
+        public enum PrintingRestrictionStatus { NONE, PRINTING, NO_AVAILABLE_JOB_TYPES, NO_AVAILABLE_TRAYS, AVAILABLE = NONE }
 
         private ValueEnum _bidiStatus = ValueEnum.INVALID;
         private IUIServices _uiServices;

@@ -16,7 +16,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
 		/// <summary>
 		/// Kind of special page
 		/// </summary>
-		public enum SPType { FRONT_COVER = 0, INSERT, EXCEPTION, BACK_COVER };
+		public enum SPType { FRONT_COVER = 0, INSERT, EXCEPTION, BACK_COVER, NONE };
 		private SPType _type;
 
 		/// <summary>
