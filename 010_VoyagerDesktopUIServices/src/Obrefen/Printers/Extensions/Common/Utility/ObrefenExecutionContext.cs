@@ -18,7 +18,8 @@ namespace Obrefen.Printers.Extensions.Common.Utility
             E_ADD_LOCATION,
             ECL_ExactLocationOneContextSource,
             ExLocationOutsideExplorerProcess,
-            uiInitialisationBottom
+            uiInitialisationBottom,
+            IN_PROCESS_DISPLAY_ONLY
         }
 
         private static readonly Dictionary<ExecutionContextEnum, string> _contextInformation = new Dictionary<ExecutionContextEnum, string>();
@@ -90,6 +91,13 @@ namespace Obrefen.Printers.Extensions.Common.Utility
             {
                 _contextInformation.Remove(eContext);
             }
+        }
+
+        /// <summary>
+        /// Contexts are not kept in a stack here, so one may end after a context opened later.
+        /// </summary>
+        public void AllowContextToBeRemovedOutOfOrder()
+        {
         }
 
         public void Dispose()
