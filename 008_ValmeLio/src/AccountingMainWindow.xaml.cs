@@ -180,9 +180,9 @@ namespace ValmeLio
 
         public override void SetImages(IViewModelServices viewModelServices)
         {
-            HelpButtonSource = viewModelServices.GetImageUtility().GetImageSource("/xr-uiservices;component/Images/UI_Buttons_16_Help_00000.png", "UI_Help");
-            AboutButtonSource = viewModelServices.GetImageUtility().GetImageSource("/xr-uiservices;component/Images/UI_Buttons_16_Info_00000.png", "UI_Info");
-            SyncButtonSource = viewModelServices.GetImageUtility().GetImageSource("/xr-uiservices;component/Images/UI_Buttons_16_Synchronize_FFFFFF.png", "UI_Sync");
+            HelpButtonSource = viewModelServices.GetImageUtility().GetImageSource("/belvinor-UIServices;component/Images/UI_Buttons_16_Help_00000.png", "UI_Help");
+            AboutButtonSource = viewModelServices.GetImageUtility().GetImageSource("/belvinor-UIServices;component/Images/UI_Buttons_16_Info_00000.png", "UI_Info");
+            SyncButtonSource = viewModelServices.GetImageUtility().GetImageSource("/belvinor-UIServices;component/Images/UI_Buttons_16_Synchronize_FFFFFF.png", "UI_Sync");
         }
 
         /// <summary>
@@ -332,22 +332,22 @@ namespace ValmeLio
                 // the white (FFFFFF) help and info icons are used.
                 if (windowColor.R != 255 || windowColor.G != 255 || windowColor.B != 255)
                 {
-                    HelpButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Help_FFFFFF.png";
-                    AboutButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Info_FFFFFF.png";
-                    SyncButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Synchronize_000000.png";
+                    HelpButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Help_FFFFFF.png";
+                    AboutButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Info_FFFFFF.png";
+                    SyncButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Synchronize_000000.png";
                 }
                 else
                 {
-                    HelpButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Help_00000.png";
-                    AboutButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Info_00000.png";
-                    SyncButtonSource = "/xr-UIServices;component/Images/UI_Buttons_16_Synchronize_FFFFFF.png";
+                    HelpButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Help_00000.png";
+                    AboutButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Info_00000.png";
+                    SyncButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Synchronize_FFFFFF.png";
                 }
             }
             else
             {
-                HelpButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Help_00000.png";
-                AboutButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Info_00000.png";
-                SyncButtonSource = "/xr-UIServices;component/Images/UI_Buttons_16_Synchronize_FFFFFF.png";
+                HelpButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Help_00000.png";
+                AboutButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Info_00000.png";
+                SyncButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Synchronize_FFFFFF.png";
             }
 
             // Register this view to receive all *Name* strings so that the view

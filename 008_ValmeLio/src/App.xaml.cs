@@ -530,13 +530,13 @@ namespace ValmeLio
             // isn't anything that can be done about it in the short term as this print ticket
             // isn't being updated and returned to the spooler. At least, log that this failed.
             //
-            VoyagerDesktopUtilities.PrintTicketUtilities.SystemPrintingPrintTicket printTicket = VoyagerDesktopUtilities.PrintTicketUtilities.SystemPrintingPrintTicket.GetUserDefaultSystemPrintingPrintTicketForQueueAsAdmin(_pQueueContext.Queue.Name);
+            VoyagerDesktopUtilities.PrintTicketUtilities.SystemPrintingPrintTicket printTicket = VoyagerDesktopUtilities.PrintTicketUtilities.SystemPrintingPrintTicket.GetUserDefaultSystemPrintingPrintTicketForQueueAsAdmin(_pQueueContext.Queue.Name, false);
             ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.IDS_ProxyContextName, _pQueueContext.Queue.Name); 
             ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.IDS_DriverApp, "v4-driver");
             ObrefenExecutionContext.RemoveContextInformation(ExecutionContextEnum.IDS_PrintPreferencesParamPointer);
 
             _dataModelManager = new JMDataModelManager(_pQueueContext.DriverProperties, _pQueueContext.UserProperties, _queuePropertyBag, _pQueueContext.Queue, this._sPrintTicketXml,
-               printTicket.GetPrintCapabilitiesAsXmlString());
+               printTicket.GetPrintCapabilitiesAsXmlString(false));
             _dataModelManager.Initialize();
 
             // JMUIData.xml must be present as a resource of this application. Without it the
@@ -562,7 +562,7 @@ namespace ValmeLio
                 theMainWindow.ResizeAsToolWindow();
             }
 
-            _uiManager.ShowMainWindow(_pQueueContext.Queue.Name);
+            _uiManager.ShowMainWindow(_pQueueContext.Queue.Name, IntPtr.Zero);
             _fDialogIsOpen = true;
             _currentDialogOpen = nextDialogType;
 
@@ -720,9 +720,9 @@ namespace ValmeLio
 
         private void SetTheme(bool forceHighContrast = false)
         {
-            ResourceDictionary highContrastRd = new ResourceDictionary() { Source = new Uri("/xr-UIServices;component/View/VDResourcesHighContrast.xaml", UriKind.Relative) };
-            ResourceDictionary highContrastWhiteRd = new ResourceDictionary() { Source = new Uri("/xr-UIServices;component/View/VDResourcesHighContrastWhite.xaml", UriKind.Relative) };
-            ResourceDictionary classicRd = new ResourceDictionary() { Source = new Uri("/xr-UIServices;component/View/VDResources.xaml", UriKind.Relative) };
+            ResourceDictionary highContrastRd = new ResourceDictionary() { Source = new Uri("/belvinor-UIServices;component/View/VDResourcesHighContrast.xaml", UriKind.Relative) };
+            ResourceDictionary highContrastWhiteRd = new ResourceDictionary() { Source = new Uri("/belvinor-UIServices;component/View/VDResourcesHighContrastWhite.xaml", UriKind.Relative) };
+            ResourceDictionary classicRd = new ResourceDictionary() { Source = new Uri("/belvinor-UIServices;component/View/VDResources.xaml", UriKind.Relative) };
             // Clearing first keeps repeated calls from stacking dictionaries.
             Resources.MergedDictionaries.Clear();
             if (SystemParameters.HighContrast)

@@ -19,7 +19,7 @@ using VoyagerDesktopUIServices.ViewModel;
 using CoreInterop;
 using Obrefen.Printers.Extensions.Common.Enumerations;
 using VoyagerDesktopUtilities;
-using static Microsoft.Samples.Printing.PrinterExtension.XeroxBiDi;
+using static Microsoft.Samples.Printing.PrinterExtension.ObrefenBiDi;
 
 namespace ValmeLio
 {
@@ -71,7 +71,7 @@ namespace ValmeLio
             // index would fail.
             string assemblyPath = (Assembly.GetExecutingAssembly().GetCustomAttributes(
                typeof(PackageFolderName), true)[0] as PackageFolderName).Name;
-            XeroxBiDi xeroxBiDi = new XeroxBiDi(assemblyPath);
+            ObrefenBiDi obrefenBiDi = new ObrefenBiDi(assemblyPath);
             // The query goes to the queue by name with a 10000 timeout. The two empty strings are
             // passed through unchanged.
             string autoConfigXml = AutoConfigHelper.GetAutoConfigDataAsXml(_queue.Name, "", "", 10000);
@@ -88,7 +88,7 @@ namespace ValmeLio
             {
                 // On failure the list stays empty and the else branch runs. That path shows the
                 // failure dialog only when the status has no stored last success time.
-                installableOptions = xeroxBiDi.GetInstalledOptions(autoConfigXml);
+                installableOptions = obrefenBiDi.GetInstalledOptions(autoConfigXml);
             }
             catch (Exception)
             {
@@ -148,8 +148,8 @@ namespace ValmeLio
             {
                 string assemblyPath = (Assembly.GetExecutingAssembly().GetCustomAttributes(
            typeof(PackageFolderName), true)[0] as PackageFolderName).Name;
-                XeroxBiDi xeroxBiDi = new XeroxBiDi(assemblyPath);
-                autoConfigVal = xeroxBiDi.GetAutoConfigStatus(_queuePropertyBag);
+                ObrefenBiDi obrefenBiDi = new ObrefenBiDi(assemblyPath);
+                autoConfigVal = obrefenBiDi.GetAutoConfigStatus(_queuePropertyBag);
             }
             return GetAutoConfigStatusAsValueEnum(autoConfigVal);
         }
@@ -196,7 +196,7 @@ namespace ValmeLio
                     break;
                 default:
                     // An unknown code fails the debug assertion and returns ValueEnum.NULL.
-                    Obrefen.Printers.Extensions.Common.Utility.XeroxDebug.Assert(false,
+                    Obrefen.Printers.Extensions.Common.Utility.ObrefenDebug.Assert(false,
                             "AutoConfigHandler.cs: GetAutoConfigStatusAsValueEnum(): Unexpected value for autoConfigStatus. Does a new case need to be added to the switch statement!");
                     break;
             }
@@ -211,7 +211,7 @@ namespace ValmeLio
         {
             string assemblyPath = (Assembly.GetExecutingAssembly().GetCustomAttributes(
                 typeof(PackageFolderName), true)[0] as PackageFolderName).Name;
-            XeroxBiDi xeroxBiDi = new XeroxBiDi(assemblyPath);
+            ObrefenBiDi obrefenBiDi = new ObrefenBiDi(assemblyPath);
 
             DateTime? autoConfigLastSyncTime = null;
 
@@ -220,7 +220,7 @@ namespace ValmeLio
                 _featureManager.GetCurrentValue() == ValueEnum.eConfigurationStatus_DeviceNotReady ||
                 _featureManager.GetCurrentValue() == ValueEnum.eConfigurationStatus_NotConnected)
             {
-                autoConfigLastSyncTime = xeroxBiDi.GetAutoConfigLastSuccessTime(_queuePropertyBag);
+                autoConfigLastSyncTime = obrefenBiDi.GetAutoConfigLastSuccessTime(_queuePropertyBag);
             }
 
             string autoConfigLastSyncMsg = "";
@@ -360,7 +360,7 @@ namespace ValmeLio
         /// <param name="stringData">Data structure</param>
         public bool UpdateDisplayString(StringRequestManager stringRequestManager, StringData stringData)
         {
-            XeroxDebug.Assert(stringData.Request == StringRequest.AUTO_CONFIG_LAST_SYNC_MSG);
+            ObrefenDebug.Assert(stringData.Request == StringRequest.AUTO_CONFIG_LAST_SYNC_MSG);
             // Other requests are refused. The assertion only fires in debug builds.
             if (stringData.Request != StringRequest.AUTO_CONFIG_LAST_SYNC_MSG)
                 return false;
@@ -387,7 +387,7 @@ namespace ValmeLio
                 SyncAutoConfiguration();              
                 return true;
             }
-            XeroxDebug.Assert(false, "Unknown ActionData.Request: " + actionData.Request);
+            ObrefenDebug.Assert(false, "Unknown ActionData.Request: " + actionData.Request);
             // An unknown request still returns true after the assertion.
             return true;
         }

@@ -36,7 +36,7 @@ namespace ValmeLio
         {
             get
             {
-                XeroxDebug.Assert(_helpCommand != null);
+                ObrefenDebug.Assert(_helpCommand != null);
                 return _helpCommand;
             }
 
@@ -50,7 +50,7 @@ namespace ValmeLio
         {
             get
             {
-                XeroxDebug.Assert(_okCommand != null);
+                ObrefenDebug.Assert(_okCommand != null);
                 return _okCommand;
             }
             set
@@ -65,7 +65,7 @@ namespace ValmeLio
         {
             get
             {
-                XeroxDebug.Assert(_cancelCommand != null);
+                ObrefenDebug.Assert(_cancelCommand != null);
                 return _cancelCommand;
             }
             set
@@ -79,7 +79,7 @@ namespace ValmeLio
         {
             get
             {
-                XeroxDebug.Assert(_closeCommand != null);
+                ObrefenDebug.Assert(_closeCommand != null);
                 return _closeCommand;
             }
 
@@ -93,7 +93,7 @@ namespace ValmeLio
         {
             get
             {
-                XeroxDebug.Assert(_initializedCommand != null);
+                ObrefenDebug.Assert(_initializedCommand != null);
                 return _initializedCommand;
             }
 
@@ -130,7 +130,7 @@ namespace ValmeLio
         public override void SetImages(IViewModelServices viewModelServices)
         {
             HelpButtonSource = viewModelServices.GetImageUtility().GetImageSource(
-                "/xr-uiservices;component/Images/UI_Buttons_16_Help_00000.png",
+                "/belvinor-UIServices;component/Images/UI_Buttons_16_Help_00000.png",
                 "UI_Help");
 
         }
@@ -185,16 +185,16 @@ namespace ValmeLio
                 // the binding only sees values set before it first reads them.
                 if (windowTextColor.R != 255 || windowTextColor.G != 255 || windowTextColor.B != 255)
                 {
-                    HelpButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Help_FFFFFF.png";
+                    HelpButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Help_FFFFFF.png";
                 }
                 else
                 {
-                    HelpButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Help_00000.png";
+                    HelpButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Help_00000.png";
                 }
             }
             else
             {
-                HelpButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Help_00000.png";
+                HelpButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Help_00000.png";
             }            
 
             viewModelServices.GetStringRequestManager().RegisterStringRequestListener(

@@ -177,9 +177,9 @@ namespace ValmeLio
 
         public override void SetImages(IViewModelServices viewModelServices)
         {
-            HelpButtonSource = viewModelServices.GetImageUtility().GetImageSource("/xr-uiservices;component/Images/UI_Buttons_16_Help_00000.png", "UI_Help");
-            AboutButtonSource = viewModelServices.GetImageUtility().GetImageSource("/xr-uiservices;component/Images/UI_Buttons_16_Info_00000.png", "UI_Info");
-            SyncButtonSource = viewModelServices.GetImageUtility().GetImageSource("/xr-uiservices;component/Images/UI_Buttons_16_Synchronize_FFFFFF.png", "UI_Sync");
+            HelpButtonSource = viewModelServices.GetImageUtility().GetImageSource("/belvinor-UIServices;component/Images/UI_Buttons_16_Help_00000.png", "UI_Help");
+            AboutButtonSource = viewModelServices.GetImageUtility().GetImageSource("/belvinor-UIServices;component/Images/UI_Buttons_16_Info_00000.png", "UI_Info");
+            SyncButtonSource = viewModelServices.GetImageUtility().GetImageSource("/belvinor-UIServices;component/Images/UI_Buttons_16_Synchronize_FFFFFF.png", "UI_Sync");
         }
 
         public void CancelApp()
@@ -317,22 +317,22 @@ namespace ValmeLio
                 // alternate image set; pure white keeps the default set.
                 if (c.R != 255 || c.G != 255 || c.B != 255)
                 {
-                    HelpButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Help_FFFFFF.png";
-                    AboutButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Info_FFFFFF.png";
-                    SyncButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Synchronize_000000.png";
+                    HelpButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Help_FFFFFF.png";
+                    AboutButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Info_FFFFFF.png";
+                    SyncButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Synchronize_000000.png";
                 }
                 else
                 {
-                    HelpButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Help_00000.png";
-                    AboutButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Info_00000.png";
-                    SyncButtonSource = "/xr-UIServices;component/Images/UI_Buttons_16_Synchronize_FFFFFF.png";
+                    HelpButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Help_00000.png";
+                    AboutButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Info_00000.png";
+                    SyncButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Synchronize_FFFFFF.png";
                 }
             }
             else
             {
-                HelpButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Help_00000.png";
-                AboutButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Info_00000.png";
-                SyncButtonSource = "/xr-UIServices;component/Images/UI_Buttons_16_Synchronize_FFFFFF.png";
+                HelpButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Help_00000.png";
+                AboutButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Info_00000.png";
+                SyncButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Synchronize_FFFFFF.png";
             }
             viewModelServices.GetStringRequestManager().RegisterStringRequestListener(StringRequest.SetHelpVersion, this);
         }
