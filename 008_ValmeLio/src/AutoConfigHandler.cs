@@ -17,7 +17,6 @@ using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
 using VoyagerDesktopUIServices.ViewModel;
 using CoreInterop;
-using Obrefen.Printers.Extensions.Common.Enumerations;
 using VoyagerDesktopUtilities;
 using static Microsoft.Samples.Printing.PrinterExtension.ObrefenBiDi;
 

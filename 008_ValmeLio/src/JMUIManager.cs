@@ -9,11 +9,9 @@ namespace ValmeLio
     using Obrefen.Printers.Extensions.Common.Data;
     using Obrefen.Printers.Extensions.Common.Interfaces;
     using Obrefen.Printers.Extensions.Common.Model.Interfaces;
-    using Obrefen.Printers.Extensions.Common.Model.Utilities;
     using Obrefen.Printers.Extensions.Common.Molecules;
     using Obrefen.Printers.Extensions.Common.Utility;
     using Obrefen.Printers.Extensions.Common.ViewModel;
-    using ValmeLio.Helper.PostWindow;
     using VoyagerDesktopUIServices.ViewModel;
     using VoyagerDesktopUIServices.ViewModel.Interfaces;
     using VoyagerDesktopUIServices.ViewModel.Handlers;

@@ -9,7 +9,6 @@ namespace ValmeLio
     using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
     using ValmeLio.View;
     using System.Windows.Media;
-    using VoyagerDesktopUIServices.Controls;
 
     public partial class MessageMainWindow : JobEventManagerWindowBase, IStringRequestListener
     {

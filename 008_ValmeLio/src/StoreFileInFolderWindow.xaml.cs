@@ -9,7 +9,6 @@ using System.Windows.Interop;
 using System.Windows.Markup;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
-using Obrefen.Printers.Extensions.Common.Resources;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
 using ValmeLio.View;
