@@ -6,7 +6,6 @@ using System.Linq;
 using CoreInterop;
 using ObbeNo;
 using static ObbeNo.DataModelIdsClr;
-using Obrefen.Printers.Extensions.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.Model;
 using Obrefen.Printers.Extensions.Common.Data;
@@ -306,9 +305,9 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
                     eFeatureValue = bIsPadPrintingOptionEnabled ? _uiPadFinishingFeatureManager.GetCurrentValue() : bIsTwosidedTrimmerOptionEnabled ? _uiTwoSidedTrimmerFeatureManager.GetCurrentValue() : _uiFeatureManager.GetCurrentValue();
                 }
 
-                using (new Utility.ObrefenExecutionContext(Utility.ExecutionContextEnum.ADVANCEDFINISHINGHANDLERBASE_UIFEATURE_CURRENTVALUECHANGED,
+                using (new Common.Utility.ObrefenExecutionContext(Common.Utility.ExecutionContextEnum.ADVANCEDFINISHINGHANDLERBASE_UIFEATURE_CURRENTVALUECHANGED,
                         "{0} for {1}", eFeatureValue.ToString(), _uiFeatureManager != null ? _uiFeatureManager.GetFeature().DisplayString : "",
-                        Utility.ObrefenExecutionContext.ExecutionContextLocation.E_ADD_LOCATION))
+                        Common.Utility.ObrefenExecutionContext.ExecutionContextLocation.E_ADD_LOCATION))
                 {
                     switch (eFeatureValue)
                     {
@@ -406,7 +405,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
                             break;
 
                         default:
-                            Utility.ObrefenDebug.Assert(false, "Unhandled value for FEAT_UI_BASIC_FINISHING: " + eFeatureValue.ToString());
+                            Common.Utility.ObrefenDebug.Assert(false, "Unhandled value for FEAT_UI_BASIC_FINISHING: " + eFeatureValue.ToString());
                             break;
                     }
                 }
@@ -423,9 +422,9 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
                                                                    bool bPadPrintingOpen = false,
                                                                    bool bIsTwosidedTrimmerOpen = false)
         {
-            using (new Utility.ObrefenExecutionContext(Utility.ExecutionContextEnum.ADVANCEDFINISHINGHANDLERBASE_CLEARALLFINISHINGFEATURESEXCEPTFOR,
+            using (new Common.Utility.ObrefenExecutionContext(Common.Utility.ExecutionContextEnum.ADVANCEDFINISHINGHANDLERBASE_CLEARALLFINISHINGFEATURESEXCEPTFOR,
                     "{0}", featureManager != null ? featureManager.GetFeature().DisplayString : "",
-                    Utility.ObrefenExecutionContext.ExecutionContextLocation.E_ADD_LOCATION))
+                    Common.Utility.ObrefenExecutionContext.ExecutionContextLocation.E_ADD_LOCATION))
             {
                 // The tab finishing option is turned off for every choice except perfect binding.
                 if (featureManager == null || featureManager.GetFeature().GetLeafFeatureEnumClr() != FeatureEnum.FEAT_PERFECTBIND)
@@ -489,7 +488,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
                 // Unknown features assert and map to not-specified. InitializeFeatureManager
                 // treats that value as "add no UI value".
                 default:
-                    Utility.ObrefenDebug.Assert(false, "Unexpected feature: " + eFeature.ToString());
+                    Common.Utility.ObrefenDebug.Assert(false, "Unexpected feature: " + eFeature.ToString());
                     return ValueEnum.VAL_BOOLEAN_NOT_SPECIFIED;
             }
         }
@@ -551,9 +550,9 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
         /// </summary>
         protected override void ProcessMultiFinishingSelection()
         {
-            using (new Utility.ObrefenExecutionContext(Utility.ExecutionContextEnum.ADVANCEDFINISHINGHANDLERBASE_PROCESSMULTIFINISHINGSELECTION,
+            using (new Common.Utility.ObrefenExecutionContext(Common.Utility.ExecutionContextEnum.ADVANCEDFINISHINGHANDLERBASE_PROCESSMULTIFINISHINGSELECTION,
                     "{0}", _perfectBindingFeatureManager != null ? _perfectBindingFeatureManager.GetFeature().DisplayString : "",
-                    Utility.ObrefenExecutionContext.ExecutionContextLocation.E_ADD_LOCATION))
+                    Common.Utility.ObrefenExecutionContext.ExecutionContextLocation.E_ADD_LOCATION))
             {
                 base.ProcessMultiFinishingSelection();
                 if (_perfectBindingFeatureManager != null && _perfectBindingFeatureManager.GetCurrentValue() != GetUnspecifiedValueForFeature(_perfectBindingFeatureManager))
@@ -599,8 +598,8 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
         /// </summary>
         protected override void UpdateUiStates()
         {
-            using (new Utility.ObrefenExecutionContext(Utility.ExecutionContextEnum.ADVANCEDFINISHINGHANDLERBASE_UPDATEUISTATES,
-                    Utility.ObrefenExecutionContext.ExecutionContextLocation.E_ADD_LOCATION))
+            using (new Common.Utility.ObrefenExecutionContext(Common.Utility.ExecutionContextEnum.ADVANCEDFINISHINGHANDLERBASE_UPDATEUISTATES,
+                    Common.Utility.ObrefenExecutionContext.ExecutionContextLocation.E_ADD_LOCATION))
             {
                 // The list is rebuilt on every call and then pushed as overrides. numValues counts
                 // the finishing groups that have some unrestricted option: staples, punches and
@@ -734,6 +733,15 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
         protected override ValueEnum GetUiFoldingValue(ValueEnum eFoldValue)
         {
             return ValueEnum.VAL_DEVICE_FOLDING_ZIG_ZAG;
+        }
+
+        protected override ValueEnum GetUiValueForCoreValue(ValueEnum coreValue)
+        {
+            return coreValue;
+        }
+
+        protected override void AddSupportedBasicFoldingValues(List<ValueEnum> values)
+        {
         }
 
         /// <summary>
