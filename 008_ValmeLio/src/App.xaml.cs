@@ -16,6 +16,7 @@ using Obrefen.Printers.Extensions.Common.Model;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
 using ValmeLio.View;
+using EventProfiler = Obrefen.Printers.Extensions.Common.Utility.EventProfiler;
 
 namespace ValmeLio
 {
@@ -418,7 +419,7 @@ namespace ValmeLio
             ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.IDS_ProxyContextName, _pQueueContext.Queue.Name); 
             ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.IDS_PDL_Type, ProductDataUtility.GetInternalProductName(_pQueueContext.DriverProperties));
             ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.IDS_ProductModelName, ProductDataUtility.GetProductModelName(_pQueueContext.DriverProperties));
-            ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.IDS_AttributePdl, CoreInterop.ValueIdClr.GetCpssStringFromValueEnum(ProductDataUtility.GetPdl( _pQueueContext.DriverProperties)));
+            ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.IDS_AttributePdl, CoreInterop.ValueIdClr.GetCpssStringFromValueEnum((ObbeNo.DataModelIdsClr.ValueEnum)ProductDataUtility.GetPdl( _pQueueContext.DriverProperties)));
             ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.IDS_DriverApp, "v4-driver");
             ObrefenExecutionContext.RemoveContextInformation(ExecutionContextEnum.IDS_PrintPreferencesParamPointer);
 

@@ -19,6 +19,7 @@ using VoyagerDesktopUIServices.ViewModel;
 using CoreInterop;
 using VoyagerDesktopUtilities;
 using static Microsoft.Samples.Printing.PrinterExtension.ObrefenBiDi;
+using static ObbeNo.DataModelIdsClr;
 
 namespace ValmeLio
 {
