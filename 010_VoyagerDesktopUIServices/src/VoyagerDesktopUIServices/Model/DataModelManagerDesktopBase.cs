@@ -99,9 +99,7 @@ namespace VoyagerDesktopUIServices.Model
         {
             try
             {
-                StreamResourceInfo oStreamResourceInfo = Application.GetResourceStream(new Uri("ApplicationConstraints\\ApplicationConstraints.xcf", UriKind.RelativeOrAbsolute));
-
-                StreamReader oStreamReader = new StreamReader(oStreamResourceInfo.Stream);
+                StreamReader oStreamReader = new StreamReader(GetApplicationConstraintsStream());
 
                 string sApplicationConstraints = oStreamReader.ReadToEnd();
 
@@ -115,6 +113,16 @@ namespace VoyagerDesktopUIServices.Model
             catch (Exception)
             {
             }
+        }
+
+        /// <summary>
+        /// Apart from AddApplicationConstraintDataSource, so that where WPF can't be loaded (the
+        /// tests under Mono) its catch takes the failure as it takes a missing resource.
+        /// </summary>
+        private static Stream GetApplicationConstraintsStream()
+        {
+            StreamResourceInfo oStreamResourceInfo = Application.GetResourceStream(new Uri("ApplicationConstraints\\ApplicationConstraints.xcf", UriKind.RelativeOrAbsolute));
+            return oStreamResourceInfo.Stream;
         }
         #endregion
 

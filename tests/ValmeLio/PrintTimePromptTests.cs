@@ -1,0 +1,155 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Resources;
+using System.Xml.Linq;
+using CoreInterop;
+using Microsoft.Samples.Printing.PrinterExtension;
+using Microsoft.Samples.Printing.PrinterExtension.Types;
+using Obrefen.Printers.Extensions.Common.Interfaces;
+using Obrefen.Printers.Extensions.Common.ViewModel;
+using Tests.Lib004;
+using ValmeLio;
+using VoyagerDesktopPrintTicketUtilities = VoyagerDesktopUtilities.PrintTicketUtilities;
+using VoyagerDesktopUIServices.ViewModel;
+using VoyagerDesktopUIServices.ViewModel.Handlers;
+using Xunit;
+using static ObbeNo.DataModelIdsClr;
+
+namespace Tests.ValmeLio
+{
+    /// <summary>
+    /// The print-time prompts below App's windows, joined as App.ShowDialog and JMUIManager join
+    /// them: the request's queue found among its driver's queues, its data model
+    /// (JMDataModelManager), and the prompt's pop-up handler, which decides whether the prompt is
+    /// shown, names its window in JMUIData.xml and gives what App writes back under
+    /// CpssAttributesOut. The printer's features are declared in the model as its driver's data
+    /// would declare them. (App, a WPF Application, reads the request and writes the result.)
+    /// </summary>
+    [Collection("Printer host")]
+    public sealed class PrintTimePromptTests : IDisposable
+    {
+        private readonly PrinterHostFolder _host = new PrinterHostFolder();
+        private IPrinterExtensionContext _queueContext;
+        private readonly JMDataModelManager _dataModelManager;
+        private readonly UIServices _uiServices;
+
+        public PrintTimePromptTests()
+        {
+            // App.manager_OnPrinterQueuesEnumerated: the queue the request names, among the queues
+            // of the request's driver.
+            PrinterExtensionManager manager = new PrinterExtensionManager();
+            manager.OnPrinterQueuesEnumerated += (sender, args) => _queueContext = args.FirstOrDefault(context => context.Queue.Name == "Office");
+            manager.EnableEvents(new Guid(File.ReadAllText(Path.Combine(_host.Root, "Drivers", "Voyager Global PCL6", "PrinterDriverID"))));
+
+            _dataModelManager = new JMDataModelManager(_queueContext.DriverProperties, _queueContext.UserProperties, new QueuePropertyBag(_queueContext.Queue), _queueContext.Queue, "", "");
+            _dataModelManager.Initialize();
+
+            _uiServices = new UIServices(new MoleculeContainerManager(), null, _dataModelManager.GetFeatureManagerProvider(), _dataModelManager.GetTransactionServices(), _queueContext.DriverProperties, _queueContext.Queue);
+            _uiServices.SetStringRequestManager(new StringRequestManager(_dataModelManager.GetStringOverrideUtility(), _dataModelManager.GetFeatureManagerProvider()));
+        }
+
+        public void Dispose()
+        {
+            _dataModelManager.Dispose();
+            _host.Dispose();
+        }
+
+        private void Declare(FeatureIdentifierClr feature, params ValueEnum[] values)
+        {
+            if (values.Length == 0)
+            {
+                _dataModelManager.GetManagedDataModelManager().AddFeatureAsSupported(feature, false);
+                return;
+            }
+            _dataModelManager.GetManagedDataModelManager().AddOptionFeatureAsSupported(feature, values.ToList(), false);
+            _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(feature).SetCurrentValue(values[0]);
+        }
+
+        // What a text or passcode molecule does with what the user types.
+        private void Enter(FeatureEnum feature, string text)
+        {
+            _dataModelManager.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(feature)).SetCurrentValue(text);
+        }
+
+        // JMUIManager.Initialize: the handler joins the handler manager, which integrates it with
+        // the data model before it is asked whether its prompt is needed.
+        private bool NeedToDisplay(IEventManagerHandler handler)
+        {
+            UIHandlerManager handlerManager = new UIHandlerManager(_uiServices);
+            handlerManager.AddHandler((IUIHandler)handler);
+            handlerManager.Initialize(_dataModelManager.GetSourceDataIntegrator(), _dataModelManager.GetFeatureManagerProvider());
+            return handler.NeedToDisplayPopup();
+        }
+
+        // The window JMUIManager builds (XmlUIBuilder.BuildUI) from the JMUIData.xml App loads.
+        private static XElement WindowInJMUIData(string windowId)
+        {
+            using (Stream resources = typeof(JMUIManager).Assembly.GetManifestResourceStream("ValmeLio.g.resources"))
+            using (ResourceReader reader = new ResourceReader(resources))
+            {
+                Stream uiData = (Stream)reader.Cast<DictionaryEntry>().Single(entry => (string)entry.Key == "jmuidata.xml").Value;
+                return XDocument.Load(uiData).Root.Element("containers").Elements("container").SingleOrDefault(container => (string)container.Attribute("id") == windowId);
+            }
+        }
+
+        private void DeclareLocalAccountingWithPrompt()
+        {
+            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_LOCAL_ACCOUNTING_ENABLE), ValueEnum.VALUE_ENABLED, ValueEnum.VALUE_LOCAL_ACCOUNTING_DISABLED);
+            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_ACCOUNTING_ACCT_SYSTEM, FeatureEnum.FEATURE_ACCOUNTING_SYSTEM_ACTUAL), ValueEnum.VALUE_XPX_ATOFMS, ValueEnum.VALUE_ACCOUNTING_OFF);
+            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_ENGINE_PROMPT_FOR_ACCOUNTING_CODE), ValueEnum.VALUE_ENABLED, ValueEnum.VALUE_DISABLED);
+            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_USER_ID));
+            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_ACCOUNT_ID));
+        }
+
+        [Fact]
+        public void AccountingPrompt_OkWithCodes_GivesTheCodesUnderTheirCpssNames()
+        {
+            DeclareLocalAccountingWithPrompt();
+            AccountingPopUpHandler handler = new AccountingPopUpHandler(_uiServices, _queueContext.UserProperties);
+
+            Assert.True(NeedToDisplay(handler));
+            Assert.Equal("main-window", (string)WindowInJMUIData(handler.GetMainWindowId()).Attribute("type"));
+
+            Enter(FeatureEnum.FEATURE_USER_ID, "jdoe");
+            Enter(FeatureEnum.FEATURE_JOB_ACCOUNT_ID, "4711");
+            Assert.True(_dataModelManager.OnOk());
+            handler.OnOk();
+            List<Tuple<string, string>> cpssAttributes = new List<Tuple<string, string>>();
+
+            Assert.True(handler.GetUserEnteredData(cpssAttributes));
+            Assert.Equal(new[] { Tuple.Create("job-accounting-user-id", "jdoe"), Tuple.Create("job-account-id", "4711") }, cpssAttributes);
+            Assert.False(handler.NeedToReturnPrintTicket());
+        }
+
+        [Fact]
+        public void AccountingPrompt_WhenTheQueueDisablesAccounting_NeedsNoAction()
+        {
+            DeclareLocalAccountingWithPrompt();
+            _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_LOCAL_ACCOUNTING_ENABLE)).SetCurrentValue(ValueEnum.VALUE_LOCAL_ACCOUNTING_DISABLED);
+
+            Assert.False(NeedToDisplay(new AccountingPopUpHandler(_uiServices, _queueContext.UserProperties)));
+        }
+
+        [Fact]
+        public void SecurePrintPrompt_OkWithAPasscode_GivesItEncrypted()
+        {
+            Declare(new FeatureIdentifierClr(FeatureEnum.FTR_ACCT_CODE_MODE), ValueEnum.VAL_ACCT_CODE_MODE_PASSWORD);
+            Declare(new FeatureIdentifierClr(FeatureEnum.FTR_JOB_PASSWORD));
+            SecurePrintPopUpHandler handler = new SecurePrintPopUpHandler(_uiServices, _queueContext.UserProperties);
+
+            Assert.True(NeedToDisplay(handler));
+            Assert.NotNull(WindowInJMUIData(handler.GetMainWindowId()));
+
+            Enter(FeatureEnum.FTR_JOB_PASSWORD, "2468");
+            Assert.True(_dataModelManager.OnOk());
+            List<Tuple<string, string>> cpssAttributes = new List<Tuple<string, string>>();
+            handler.GetUserEnteredData(cpssAttributes);
+
+            Assert.Equal(new[] { Tuple.Create("job-password", VoyagerDesktopPrintTicketUtilities.DataEncrypter.EncryptStringWithObrefenSimple1("2468")) }, cpssAttributes);
+            Assert.NotEqual("2468", cpssAttributes[0].Item2);
+        }
+    }
+}
