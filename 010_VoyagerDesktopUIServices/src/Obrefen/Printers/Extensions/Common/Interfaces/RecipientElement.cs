@@ -8,5 +8,10 @@ namespace Obrefen.Printers.Extensions.Common.Interfaces
         public string Name { get; set; }
 
         public string FaxNumber { get; set; }
+
+        /// <summary>
+        /// Whether the entry is selected in the list that shows it (the phonebook dialog).
+        /// </summary>
+        public bool IsSelected { get; set; }
     }
 }
