@@ -43,9 +43,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Utility
             {
                 FeatureEnum feature = rdata.Key.GetLeafFeatureEnumClr();
 
-                // Compares by enum name, so a renamed enum member would silently stop this filter
-                // from working.
-                if (!feature.ToString().Equals("FEAT_COLOR_EFFECTS") || ifColorIsSupported)
+                if (feature != FeatureEnum.FEAT_COLOR_EFFECTS || ifColorIsSupported)
                 {
 
                     foreach (IFeatureManager featureManager in featureManagerList)
@@ -374,7 +372,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Utility
             {
                 foreach (OptionData optionData in restrictionData.Options)
                 {
-                    if (optionData.ValueEnum.ToString() == token)
+                    if (ConvertValueEnumString(token) == optionData.ValueEnum)
                     {
                         _uiServices.GetStringRequestManager().UpdateDisplayString(optionData.DisplayData, feature, optionData.ValueEnum, DisplayContext.UNSPECIFIED);
                         return optionData.DisplayData.DisplayString;
