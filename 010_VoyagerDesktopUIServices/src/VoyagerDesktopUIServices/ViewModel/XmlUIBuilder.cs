@@ -39,6 +39,7 @@ namespace VoyagerDesktopUIServices.ViewModel
         private readonly XElement _summaryDefinitionsElement;
         private readonly XElement _restrictionDefinitionsElement;
         private readonly IUIServices _uiServices;
+        private readonly Dictionary<string, Func<XElement, string, SpecialPageContext, IMolecule>> _moleculeFactories;
 
         public XmlUIBuilder(Stream uiDataXml, IUIServices uiServices)
         {
@@ -51,6 +52,7 @@ namespace VoyagerDesktopUIServices.ViewModel
             _optionDefinitionsElement = _uiDataDocument.Root.Element("option-definitions") ?? new XElement("option-definitions");
             _summaryDefinitionsElement = _uiDataDocument.Root.Element("summary-definitions") ?? new XElement("summary-definitions");
             _restrictionDefinitionsElement = _uiDataDocument.Root.Element("restriction-definitions") ?? new XElement("restriction-definitions");
+            _moleculeFactories = CreateMoleculeFactories();
         }
 
         /// <summary>
@@ -195,6 +197,35 @@ namespace VoyagerDesktopUIServices.ViewModel
             return data;
         }
 
+        /// <summary>
+        /// The molecule for each kind of molecule data, by the data element's name. Each is made
+        /// in a method of its own, so only the kinds a UI data file uses are loaded.
+        /// </summary>
+        private Dictionary<string, Func<XElement, string, SpecialPageContext, IMolecule>> CreateMoleculeFactories()
+        {
+            return new Dictionary<string, Func<XElement, string, SpecialPageContext, IMolecule>>
+            {
+                { "option-molecule-data", (element, spacing, ctx) => new OptionMolecule(new OptionMoleculeData(element, _optionDefinitionsElement, spacing), _uiServices) },
+                { "feature-summary-molecule-data", (element, spacing, ctx) => new SummaryMolecule(new SummaryMoleculeData(element, _optionDefinitionsElement, spacing), _uiServices) },
+                { "spin-molecule-data", (element, spacing, ctx) => new SpinMolecule(new SpinMoleculeData(element, spacing), _uiServices) },
+                { "text-molecule-data", (element, spacing, ctx) => new TextMolecule(new TextMoleculeData(element, spacing), _uiServices) },
+                { "text-edit-molecule-data", (element, spacing, ctx) => new TextEditMolecule(new TextEditMoleculeData(element, spacing), _uiServices) },
+                { "dimension-molecule-data", (element, spacing, ctx) => new DimensionMolecule(new DimensionMoleculeData(element, spacing), _uiServices) },
+                { "image-molecule-data", (element, spacing, ctx) => new ImageMolecule(new ImageMoleculeData(element, spacing), _uiServices) },
+                { "button-molecule-data", (element, spacing, ctx) => new ButtonMolecule(new ButtonMoleculeData(element, spacing), _uiServices) },
+                { "masked-test-entry-molecule-data", (element, spacing, ctx) => new MaskedTextEntryMolecule(new MaskedTextEntryMoleculeData(element, spacing), _uiServices) },
+                { "observer-molecule-data", (element, spacing, ctx) => new ObserverMolecule(new ObserverMoleculeData(element, spacing), _uiServices) },
+                { "time-molecule-data", (element, spacing, ctx) => new TimeMolecule(new TimeMoleculeData(element, spacing), _uiServices) },
+                { "featureless-molecule-data", (element, spacing, ctx) => new FeaturelessMolecule(new FeaturelessMoleculeData(element, _optionDefinitionsElement, spacing), _uiServices) },
+                { "passcode-molecule-data", (element, spacing, ctx) => new PasscodeMolecule(new PasscodeMoleculeData(element, spacing), _uiServices) },
+                { "slider-molecule-data", (element, spacing, ctx) => new SliderMolecule(new SliderMoleculeData(element, spacing), _uiServices) },
+                { "child-container-molecule-data", (element, spacing, ctx) => new ChildContainerMolecule(new ChildContainerMoleculeData(element, spacing, ctx), _uiServices) },
+                { "fork-container-molecule-data", (element, spacing, ctx) => new ForkContainerMolecule(new ForkContainerMoleculeData(element, spacing), _uiServices) },
+                { "summary-with-menu-molecule-data", (element, spacing, ctx) => new SummaryWithMenuMolecule(new SummaryWithMenuMoleculeData(element, _optionDefinitionsElement, _summaryDefinitionsElement, spacing), _uiServices) },
+                { "tab-molecule-data", (element, spacing, ctx) => new TabMolecule(new TabMoleculeData(element, spacing, ctx), _uiServices) },
+            };
+        }
+
         private IMolecule CreateMolecule(XElement moleculeElement, string verticalSpacing, SpecialPageContext context)
         {
             switch ((string)moleculeElement.Attribute("type"))
@@ -212,44 +243,10 @@ namespace VoyagerDesktopUIServices.ViewModel
                 return null;
             }
 
-            switch (dataElement.Name.LocalName)
+            Func<XElement, string, SpecialPageContext, IMolecule> createMolecule;
+            if (_moleculeFactories.TryGetValue(dataElement.Name.LocalName, out createMolecule))
             {
-                case "option-molecule-data":
-                    return new OptionMolecule(new OptionMoleculeData(moleculeElement, _optionDefinitionsElement, verticalSpacing), _uiServices);
-                case "feature-summary-molecule-data":
-                    return new SummaryMolecule(new SummaryMoleculeData(moleculeElement, _optionDefinitionsElement, verticalSpacing), _uiServices);
-                case "spin-molecule-data":
-                    return new SpinMolecule(new SpinMoleculeData(moleculeElement, verticalSpacing), _uiServices);
-                case "text-molecule-data":
-                    return new TextMolecule(new TextMoleculeData(moleculeElement, verticalSpacing), _uiServices);
-                case "text-edit-molecule-data":
-                    return new TextEditMolecule(new TextEditMoleculeData(moleculeElement, verticalSpacing), _uiServices);
-                case "dimension-molecule-data":
-                    return new DimensionMolecule(new DimensionMoleculeData(moleculeElement, verticalSpacing), _uiServices);
-                case "image-molecule-data":
-                    return new ImageMolecule(new ImageMoleculeData(moleculeElement, verticalSpacing), _uiServices);
-                case "button-molecule-data":
-                    return new ButtonMolecule(new ButtonMoleculeData(moleculeElement, verticalSpacing), _uiServices);
-                case "masked-test-entry-molecule-data":
-                    return new MaskedTextEntryMolecule(new MaskedTextEntryMoleculeData(moleculeElement, verticalSpacing), _uiServices);
-                case "observer-molecule-data":
-                    return new ObserverMolecule(new ObserverMoleculeData(moleculeElement, verticalSpacing), _uiServices);
-                case "time-molecule-data":
-                    return new TimeMolecule(new TimeMoleculeData(moleculeElement, verticalSpacing), _uiServices);
-                case "featureless-molecule-data":
-                    return new FeaturelessMolecule(new FeaturelessMoleculeData(moleculeElement, _optionDefinitionsElement, verticalSpacing), _uiServices);
-                case "passcode-molecule-data":
-                    return new PasscodeMolecule(new PasscodeMoleculeData(moleculeElement, verticalSpacing), _uiServices);
-                case "slider-molecule-data":
-                    return new SliderMolecule(new SliderMoleculeData(moleculeElement, verticalSpacing), _uiServices);
-                case "child-container-molecule-data":
-                    return new ChildContainerMolecule(new ChildContainerMoleculeData(moleculeElement, verticalSpacing, context), _uiServices);
-                case "fork-container-molecule-data":
-                    return new ForkContainerMolecule(new ForkContainerMoleculeData(moleculeElement, verticalSpacing), _uiServices);
-                case "summary-with-menu-molecule-data":
-                    return new SummaryWithMenuMolecule(new SummaryWithMenuMoleculeData(moleculeElement, _optionDefinitionsElement, _summaryDefinitionsElement, verticalSpacing), _uiServices);
-                case "tab-molecule-data":
-                    return new TabMolecule(new TabMoleculeData(moleculeElement, verticalSpacing, context), _uiServices);
+                return createMolecule(moleculeElement, verticalSpacing, context);
             }
             ObrefenDebug.Assert(false, "Unknown molecule data: " + dataElement.Name.LocalName);
             return null;

@@ -1,0 +1,248 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Xml.Linq;
+using CoreInterop;
+using Obrefen.Printers.Extensions.Common;
+using Obrefen.Printers.Extensions.Common.Data;
+using Obrefen.Printers.Extensions.Common.Interfaces;
+using Obrefen.Printers.Extensions.Common.Model;
+using Obrefen.Printers.Extensions.Common.Model.Interfaces;
+using Obrefen.Printers.Extensions.Common.Molecules;
+using Obrefen.Printers.Extensions.Common.ViewModel;
+using VoyagerDesktopUIServices.Model;
+using VoyagerDesktopUIServices.ViewModel;
+using Xunit;
+using static ObbeNo.DataModelIdsClr;
+
+namespace Tests.UI010
+{
+    /// <summary>
+    /// The UI framework of 010 as the programs' UI managers join it: the data model of
+    /// DataModelManagerDesktopBase over the engine, UIServices with the state manager and context
+    /// tracker, XmlUIBuilder reading the UI data XML into molecules. The views are WPF, so the
+    /// presentation provider here only records what the molecules hand it (their bindings) and
+    /// the enabled state they give their tiles.
+    /// </summary>
+    public class UIFrameworkTests : IDisposable
+    {
+        private const string UIData =
+            "<ui-data><containers>" +
+            "<container id='main-window' type='main-window'><column>" +
+            "<molecule state-id='ui-orientation-summary'><feature-summary-molecule-data>" +
+            "<presentation>standard-summary</presentation><height>1</height><default-font-style>normal</default-font-style>" +
+            "<summary-line type='selected-option'><feature>FEAT_MS_ORIENTATION</feature></summary-line>" +
+            "<summary-line type='integer'><feature>FEAT_COPIES</feature></summary-line>" +
+            "</feature-summary-molecule-data></molecule>" +
+            "</column></container>" +
+            "</containers></ui-data>";
+
+        // A rule as StateRules.xml holds it: the orientation summary is disabled while the job is
+        // stapled.
+        private const string StapleRule =
+            "<rule state-id='ui-orientation-summary'>" +
+            "<if><attribute attribute-name='FEAT_STAPLE'/>" +
+            "<operation test-value='equal-to'><value syntax='keyword'>VAL_STAPLE_ON</value></operation></if>" +
+            "<restriction action='disable'/></rule>";
+
+        private static readonly FeatureIdentifierClr Orientation = new FeatureIdentifierClr(FeatureEnum.FEAT_MS_ORIENTATION);
+        private static readonly FeatureIdentifierClr Copies = new FeatureIdentifierClr(FeatureEnum.FEAT_COPIES);
+        private static readonly FeatureIdentifierClr Staple = new FeatureIdentifierClr(FeatureEnum.FEAT_STAPLE);
+
+        private readonly TestDataModelManager _model = new TestDataModelManager();
+        private readonly RecordingPresentationProvider _presentation = new RecordingPresentationProvider();
+        private readonly UIServices _uiServices;
+        private readonly VoyagerStateManager _stateManager;
+
+        public UIFrameworkTests()
+        {
+            DataModelManagerClr manager = _model.GetManagedDataModelManager();
+            manager.AddOptionFeatureAsSupported(Orientation, new List<ValueEnum> { ValueEnum.VAL_MS_ORIENTATION_PORTRAIT, ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE }, false);
+            manager.AddFeatureAsSupported(Copies, false);
+            manager.AddOptionFeatureAsSupported(Staple, new List<ValueEnum> { ValueEnum.VAL_STAPLE_OFF, ValueEnum.VAL_STAPLE_ON }, false);
+            SetOption(Orientation, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT);
+            SetOption(Staple, ValueEnum.VAL_STAPLE_OFF);
+
+            IFeatureManagerProvider featureManagerProvider = _model.GetFeatureManagerProvider();
+            _uiServices = new UIServices(new MoleculeContainerManager(), _presentation, featureManagerProvider, _model.GetTransactionServices(), null, null);
+            _stateManager = new VoyagerStateManager(_model, featureManagerProvider);
+            _uiServices.SetStateManager(_stateManager);
+            _uiServices.SetContextTracker(new ContextTracker());
+        }
+
+        public void Dispose()
+        {
+            _stateManager.Dispose();
+            _model.Dispose();
+        }
+
+        private void SetOption(FeatureIdentifierClr feature, ValueEnum eValue)
+        {
+            using (OptionFeatureRefClr featureRef = (OptionFeatureRefClr)_model.GetManagedFeatureRef(feature))
+            {
+                featureRef.SetCurrentOptionValue(eValue);
+            }
+        }
+
+        private ValueEnum GetOption(FeatureIdentifierClr feature)
+        {
+            using (OptionFeatureRefClr featureRef = (OptionFeatureRefClr)_model.GetManagedFeatureRef(feature))
+            {
+                return featureRef.GetCurrentOptionValue(ValueEnum.NIL_VALUE);
+            }
+        }
+
+        private MoleculeContainer BuildMainWindow()
+        {
+            XmlUIBuilder builder = new XmlUIBuilder(new MemoryStream(Encoding.UTF8.GetBytes(UIData)), _uiServices);
+            _uiServices.SetUIBuilder(builder);
+            MoleculeContainer container = builder.BuildUI("main-window");
+            container.Activate();
+            return container;
+        }
+
+        [Fact]
+        public void TheSummaryMoleculeBindsTheModelFeaturesBothWays()
+        {
+            MoleculeContainer container = BuildMainWindow();
+
+            Assert.Single(container.AllMolecules);
+            Assert.Same(container, _uiServices.GetMoleculeContainer("main-window"));
+            Dictionary<FeatureIdentifierClr, DataBindingBase> bindings = _presentation.SummaryBindings.Single();
+            OptionFeatureDataBinding orientation = (OptionFeatureDataBinding)bindings.Single(b => b.Key.GetLeafFeatureEnumClr() == FeatureEnum.FEAT_MS_ORIENTATION).Value;
+            Assert.IsType<IntegerFeatureDataBinding>(bindings.Single(b => b.Key.GetLeafFeatureEnumClr() == FeatureEnum.FEAT_COPIES).Value);
+            Assert.Equal(ValueEnum.VAL_MS_ORIENTATION_PORTRAIT, orientation.CurrentValue);
+
+            // The user's choice reaches the model.
+            orientation.SetCurrentValue(ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE);
+            Assert.Equal(ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE, GetOption(Orientation));
+
+            // A change made in the model reaches the binding, which tells its view.
+            List<string> changes = new List<string>();
+            orientation.PropertyChanged += (sender, e) => changes.Add(e.PropertyName);
+            SetOption(Orientation, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT);
+            Assert.Equal(ValueEnum.VAL_MS_ORIENTATION_PORTRAIT, orientation.CurrentValue);
+            Assert.Contains("CurrentValue", changes);
+        }
+
+        [Fact]
+        public void AStateRuleDisablesTheMoleculeWhileItsTriggerValueIsSet()
+        {
+            List<VoyagerCurrentValueStateRule> rules = VoyagerCurrentValueStateRule.Create(XElement.Parse(StapleRule), _model.GetFeatureManagerProvider());
+            foreach (VoyagerCurrentValueStateRule rule in rules)
+            {
+                _stateManager.AddStateRule(rule, rule.GetFeatureIdentifiers());
+            }
+            _stateManager.InitializeState();
+            BuildMainWindow();
+            RecordingTile tile = _presentation.Tiles.Single();
+            Assert.True(tile.IsEnabled);
+
+            SetOption(Staple, ValueEnum.VAL_STAPLE_ON);
+            Assert.Equal(StateEnum.DISABLED, _stateManager.GetStateForId("ui-orientation-summary"));
+            Assert.False(tile.IsEnabled);
+            Assert.False(tile.IsHidden);
+
+            SetOption(Staple, ValueEnum.VAL_STAPLE_OFF);
+            Assert.True(tile.IsEnabled);
+        }
+
+        [Fact]
+        public void AMoleculeWhoseFeaturesTheModelLacksIsLeftOut()
+        {
+            XmlUIBuilder builder = new XmlUIBuilder(new MemoryStream(Encoding.UTF8.GetBytes(UIData.Replace("FEAT_MS_ORIENTATION", "FEAT_DUPLEX").Replace("FEAT_COPIES", "FEAT_PADS"))), _uiServices);
+
+            Assert.Empty(builder.BuildUI("main-window").AllMolecules);
+            Assert.Null(builder.BuildUI("no-such-window"));
+        }
+    }
+
+    /// <summary>
+    /// The data model as the programs' managers make it, over the engine: a document model with the
+    /// environment source; the features are declared by the tests.
+    /// </summary>
+    internal class TestDataModelManager : DataModelManagerDesktopBase
+    {
+        public TestDataModelManager()
+        {
+            Initialize();
+            ReadyToUseDataModel();
+        }
+
+        public override void Initialize()
+        {
+            m_DataModelInstanceClr = new DataModelInstanceClr(BuiltInDataSourceSetEnumClr.BUILT_IN_DATASOURCE_SET_TYPICAL, DataModelModeEnumClr.DM_MODE_DOCUMENT, Path.GetTempPath());
+            m_EnvironmentDataSourceClr = new EnvironmentDataSourceClr();
+            m_DataModelInstanceClr.AddDataSourceClr(m_EnvironmentDataSourceClr);
+            m_DataModelManagerClr = m_DataModelInstanceClr.InstantiateDataModel();
+        }
+
+        public override void ReadyToUseDataModel()
+        {
+            m_DataModelInstanceClr.ReadyToUseDataModel();
+        }
+
+        public override ProductMimicUtility GetProductMimicUtility() { return null; }
+        public override ProductDataUtility GetProductDataUtility() { return null; }
+        public override ImageTransformUtility GetImageTransformUtility() { return null; }
+        public override JobNotesUtility GetJobNotesUtility() { return null; }
+        public override JobNotesUtility GetJobNotesUtility(IFeatureManagerProvider provider) { return null; }
+        public override ImageUtility GetImageUtility() { return null; }
+        public override StringOverrideUtility GetStringOverrideUtility() { return null; }
+        public override bool OnOk() { return true; }
+        public override void OnCancel() { }
+    }
+
+    /// <summary>
+    /// Stands where VDPresentationProvider makes the WPF tiles: keeps the bindings a summary
+    /// molecule hands over and gives it a tile that only holds its enabled and hidden state. The
+    /// container builder asks each molecule for its tiles, as VDContainerPresentationBuilder does.
+    /// </summary>
+    internal class RecordingPresentationProvider : IPresentationProvider, IContainerPresentationBuilder, IContainerPresentation
+    {
+        public readonly List<Dictionary<FeatureIdentifierClr, DataBindingBase>> SummaryBindings = new List<Dictionary<FeatureIdentifierClr, DataBindingBase>>();
+        public readonly List<RecordingTile> Tiles = new List<RecordingTile>();
+
+        public bool IsHidden { get; set; }
+        public bool IsEnabled { get; set; }
+
+        public IContainerPresentation CreateContainerPresentation(MoleculeContainerData data, IViewModelServices viewModelServices) { return this; }
+        public IContainerPresentationBuilder GetContainerPresentationBuilder() { return this; }
+
+        public void BuildPresentation(IContainerPresentation containerPresentation, List<List<ITileProvider>> tileProvidersByColumn)
+        {
+            tileProvidersByColumn.SelectMany(column => column).ToList().ForEach(provider => provider.GetTiles());
+        }
+
+        public ISummaryTile CreateSummaryTile(SummaryMoleculeData data, Dictionary<FeatureIdentifierClr, DataBindingBase> dataBindings, IViewModelServices viewModelServices)
+        {
+            SummaryBindings.Add(dataBindings);
+            RecordingTile tile = new RecordingTile();
+            Tiles.Add(tile);
+            return tile;
+        }
+
+        public string GetSpecialPageSuffix(SpecialPageContext context) { return ""; }
+        public IOptionTile CreateOptionTile(OptionMoleculeData data, DataBindingBase dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ICheckBoxTile CreateCheckBoxTile(CheckBoxMoleculeData data, OptionFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITextTile CreateTextTile(TextMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ISpinTile CreateSpinTile(SpinMoleculeData data, IntegerFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IMultiFeatureObserverTile CreateMultiFeatureObserverTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITile CreateFeaturelessTile(FeaturelessMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITimeTile CreateTimeTile(TimeMoleculeData data, DataBindingBase timeDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IChildContainerTile CreateChildContainer(string containerId, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public void RemoveChildContainer(string containerId) { }
+    }
+
+    internal class RecordingTile : ISummaryTile
+    {
+        public bool IsEnabled { get; set; } = true;
+        public bool IsHidden { get; set; }
+        public bool IsValid() { return true; }
+        public void Activate() { }
+        public void Deactivate() { }
+        public void ReEvaluate() { }
+    }
+}
