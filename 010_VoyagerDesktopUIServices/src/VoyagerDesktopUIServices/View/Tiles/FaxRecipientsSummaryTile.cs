@@ -56,6 +56,14 @@ namespace VoyagerDesktopUIServices.View.Tiles
             }
         }
 
+        /// <summary>
+        /// The fax services, whose recipient button visibilities the list's items show.
+        /// </summary>
+        public object FaxServices
+        {
+            get { return _viewModelServices.GetFaxServices(); }
+        }
+
         public ICommand NewRecipientCommand { get; private set; }
         public ICommand AddFromPhonebookCommand { get; private set; }
         public ICommand SaveAsGroupCommand { get; private set; }

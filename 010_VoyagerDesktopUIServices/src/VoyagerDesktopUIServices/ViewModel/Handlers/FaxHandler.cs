@@ -48,6 +48,9 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
         public event EventHandler FaxRecipientsDataChanged;
         public event EventHandler FaxPhonebookSelectionChanged;
 
+        /// <summary>
+        /// The buttons each recipient of the recipients list shows.
+        /// </summary>
         public Visibility RecipientSaveButtonVisibility { get; private set; }
         public Visibility RecipientEditButtonVisibility { get; private set; }
         public Visibility RecipientDeleteButtonVisibility { get; private set; }
@@ -145,7 +148,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
         {
             if (GetPhonebook().IsDuplicateRecipient(item.Name, item.FaxNumber))
             {
-                MessageBox.Show(TextResources.TextResources.IDS_ADD_DUPLICATE_RECIPIENT_MSG, TextResources.TextResources.IDS_DUPLICATE_RECIPIENT, MessageBoxButton.OK, MessageBoxImage.Warning);
+                ShowWarning(TextResources.TextResources.IDS_ADD_DUPLICATE_RECIPIENT_MSG, TextResources.TextResources.IDS_DUPLICATE_RECIPIENT);
                 return;
             }
             GetPhonebook().AddRecipient(item.Name, item.FaxNumber, "", "", "", "");
@@ -395,12 +398,12 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
         {
             if (_jobRecipients.Any(r => r != replaced && r.Name == name && r.FaxNumber == faxNumber))
             {
-                MessageBox.Show(TextResources.TextResources.IDS_ADD_DUPLICATE_RECIPIENT_MSG, TextResources.TextResources.IDS_DUPLICATE_RECIPIENT, MessageBoxButton.OK, MessageBoxImage.Warning);
+                ShowWarning(TextResources.TextResources.IDS_ADD_DUPLICATE_RECIPIENT_MSG, TextResources.TextResources.IDS_DUPLICATE_RECIPIENT);
                 return false;
             }
             if (replaced == null && _jobRecipients.Count >= GetMaxFaxRecipients())
             {
-                MessageBox.Show(TextResources.TextResources.IDS_EXCEEDED_MAX_RECIPIENTS_MSG, TextResources.TextResources.IDS_EXCEEDED_MAXIMUM_RECIPIENTS, MessageBoxButton.OK, MessageBoxImage.Warning);
+                ShowWarning(TextResources.TextResources.IDS_EXCEEDED_MAX_RECIPIENTS_MSG, TextResources.TextResources.IDS_EXCEEDED_MAXIMUM_RECIPIENTS);
                 return false;
             }
 
@@ -535,6 +538,11 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                 }
             }
             RaiseFaxRecipientsDataChanged();
+        }
+
+        private static void ShowWarning(string message, string caption)
+        {
+            MessageBox.Show(message, caption, MessageBoxButton.OK, MessageBoxImage.Warning);
         }
 
         private void RaiseFaxRecipientsDataChanged()
