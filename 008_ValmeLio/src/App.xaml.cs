@@ -16,7 +16,6 @@ using Obrefen.Printers.Extensions.Common.Model;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
 using ValmeLio.View;
-using EventProfiler = Obrefen.Printers.Extensions.Common.Utility.EventProfiler;
 
 namespace ValmeLio
 {

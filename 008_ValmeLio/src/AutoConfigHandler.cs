@@ -18,6 +18,7 @@ using Obrefen.Printers.Extensions.Common.Utility;
 using VoyagerDesktopUIServices.ViewModel;
 using CoreInterop;
 using VoyagerDesktopUtilities;
+using CalvaRel;
 using static Microsoft.Samples.Printing.PrinterExtension.ObrefenBiDi;
 using static ObbeNo.DataModelIdsClr;
 

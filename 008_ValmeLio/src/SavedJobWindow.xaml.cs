@@ -378,6 +378,7 @@ namespace ValmeLio
         }
     }
 
+#if false // The one copy built is 003's (CalvaRel.PackageFolderName, in 002's project).
     ///<summary>
     ///This is the class to identify serviceability module PackageFolderName
     ///</summary>
@@ -405,4 +406,5 @@ namespace ValmeLio
 
         private string _strDisplayName;
     }
+#endif
 }

@@ -1,5 +1,5 @@
 using System.Runtime.CompilerServices;
 
 // The package folder the auto configuration handler hands to ObrefenBiDi.
-[assembly: ValmeLio.PackageFolderName("ObrefenPrinterDriverV4")]
+[assembly: CalvaRel.PackageFolderName("ObrefenPrinterDriverV4")]
 [assembly: InternalsVisibleTo("Tests")]

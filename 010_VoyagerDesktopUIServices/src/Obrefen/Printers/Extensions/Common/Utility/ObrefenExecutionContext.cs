@@ -92,6 +92,13 @@ namespace Obrefen.Printers.Extensions.Common.Utility
             }
         }
 
+        /// <summary>
+        /// Contexts are not kept in a stack here, so one may end after a context opened later.
+        /// </summary>
+        public void AllowContextToBeRemovedOutOfOrder()
+        {
+        }
+
         public void Dispose()
         {
             if (!_disposed)
