@@ -381,14 +381,22 @@ namespace CoreInterop
 			throw new NotImplementedException(); // TODO engine (issue 7: XSDF import)
 		}
 
+		/// <summary>
+		/// Takes the printer's alerts from a GetPrinterElementsResponse payload and raises the
+		/// device status event.
+		/// </summary>
 		public void ImportBELMERENDeviceStatus(string sBELMERENPayload)
 		{
-			throw new NotImplementedException(); // TODO engine (issue 7: device status)
+			BelmerenStatusImport.ImportDeviceStatus(Model, sBELMERENPayload);
 		}
 
+		/// <summary>
+		/// Takes the printer's job list from a GetPrintJobsResponse payload and raises the job
+		/// status event.
+		/// </summary>
 		public void ImportBELMERENJobStatus(string sBELMERENPayload)
 		{
-			throw new NotImplementedException(); // TODO engine (issue 7: job status)
+			BelmerenStatusImport.ImportJobStatus(Model, sBELMERENPayload);
 		}
 
 		#endregion

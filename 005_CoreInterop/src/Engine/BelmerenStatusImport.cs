@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Xml.Linq;
+using static ObbeNo.DataModelIdsClr;
+using static ObbeNo.ObserverEnumsClr;
+
+namespace CoreInterop.Engine
+{
+    /// <summary>
+    /// Brings the printer's status, as the XML payloads 010's IPP classes build from IPP
+    /// responses, into the data model: the job list of a GetPrintJobsResponse becomes the list
+    /// BIDI_INPROGRESSJOBS, the alerts of a GetPrinterElementsResponse the list
+    /// PM_BID_PRINTER_STATE; each import then raises its status event.
+    /// </summary>
+    internal static class BelmerenStatusImport
+    {
+        private static readonly FeatureEnum[] JobFeatures =
+        {
+            FeatureEnum.BIDI_JOBID, FeatureEnum.BIDI_JOBNAME, FeatureEnum.BIDI_JOBOWNER, FeatureEnum.BIDI_JOBSTATUS,
+            FeatureEnum.BIDI_JOBSTATEREASONS, FeatureEnum.BIDI_STARTTIME, FeatureEnum.BIDI_ELAPSEDTIME
+        };
+
+        /// <summary>
+        /// IPP job-state numbers (RFC 8011) and the values they are.
+        /// </summary>
+        private static readonly Dictionary<int, ValueEnum> JobStates = new Dictionary<int, ValueEnum>
+        {
+            { 3, ValueEnum.VAL_JOB_STATE_PENDING },
+            { 4, ValueEnum.VAL_JOB_STATE_PENDING_HELD },
+            { 5, ValueEnum.VAL_JOB_STATE_PROCESSING },
+            { 6, ValueEnum.VAL_JOB_STATE_PROCESSING_STOPPED },
+            { 7, ValueEnum.VAL_JOB_STATE_CANCELED },
+            { 8, ValueEnum.VAL_JOB_STATE_ABORTED },
+            { 9, ValueEnum.VAL_JOB_STATE_COMPLETED }
+        };
+
+        /// <summary>
+        /// Replaces the job list with the jobs of a GetPrintJobsResponse payload and raises the
+        /// job status event.
+        /// </summary>
+        public static void ImportJobStatus(DataModel oModel, string sPayload)
+        {
+            XElement oResponse = XDocument.Parse(sPayload).Root;
+            SettingPath oJobList = SettingPath.Of(FeatureEnum.BIDI_INPROGRESSJOBS);
+            oModel.BeginMassSet();
+            try
+            {
+                oModel.AddFeatureAsSupported(oJobList, false, null);
+                foreach (FeatureEnum eFeature in JobFeatures)
+                {
+                    oModel.AddFeatureAsSupported(oJobList.Append(eFeature), false, null);
+                }
+                oModel.DeleteAllListItems(SettingsLayer.Current, oJobList);
+                XElement oJobs = oResponse.Element("job-object-attributes");
+                int iJob = 0;
+                foreach (XElement oJob in oJobs == null ? Enumerable.Empty<XElement>() : oJobs.Elements("value"))
+                {
+                    SettingPath oItem = oJobList.WithLeafIndex(iJob++);
+                    Store(oModel, oItem, FeatureEnum.BIDI_JOBID, Integer(oJob.Element("job-id")));
+                    Store(oModel, oItem, FeatureEnum.BIDI_JOBNAME, (string)oJob.Element("job-name"));
+                    Store(oModel, oItem, FeatureEnum.BIDI_JOBOWNER, (string)oJob.Element("job-originating-user-name"));
+                    int? iState = Integer(oJob.Element("job-state"));
+                    ValueEnum eState;
+                    Store(oModel, oItem, FeatureEnum.BIDI_JOBSTATUS, iState.HasValue && JobStates.TryGetValue(iState.Value, out eState) ? (object)eState : null);
+                    Store(oModel, oItem, FeatureEnum.BIDI_JOBSTATEREASONS, Reasons(oJob.Element("job-state-reasons")));
+                    Store(oModel, oItem, FeatureEnum.BIDI_STARTTIME, Time(oJob.Element("date-time-at-creation")));
+                    Store(oModel, oItem, FeatureEnum.BIDI_ELAPSEDTIME, Time(oJob.Element("date-time-at-completed")));
+                }
+            }
+            finally
+            {
+                oModel.EndMassSet();
+            }
+            oModel.ProcessEvent(EventEnum.EVENT_DATA_MODEL_UPDATED_WITH_JOB_STATUS_BIDI_DATA);
+        }
+
+        /// <summary>
+        /// Replaces the printer states with the alerts of a GetPrinterElementsResponse payload
+        /// (each alert's text, code and severity) and raises the device status event.
+        /// </summary>
+        public static void ImportDeviceStatus(DataModel oModel, string sPayload)
+        {
+            XElement oResponse = XDocument.Parse(sPayload).Root;
+            SettingPath oStates = SettingPath.Of(FeatureEnum.PM_BID_PRINTER_STATE);
+            oModel.BeginMassSet();
+            try
+            {
+                oModel.AddFeatureAsSupported(oStates, false, null);
+                foreach (FeatureEnum eFeature in new[] { FeatureEnum.PM_MARKINGDEVICESTATUSMESSAGE, FeatureEnum.PM_FRIENDLYDEVICEREASONMESSAGEOFELEMENTTYPE, FeatureEnum.PM_DEVICESTATUSINTERPRETATION })
+                {
+                    oModel.AddFeatureAsSupported(oStates.Append(eFeature), false, null);
+                }
+                oModel.DeleteAllListItems(SettingsLayer.Current, oStates);
+                int iState = 0;
+                foreach (XElement oAlert in oResponse.Descendants("alert-status-col").Elements("value"))
+                {
+                    SettingPath oItem = oStates.WithLeafIndex(iState++);
+                    Store(oModel, oItem, FeatureEnum.PM_MARKINGDEVICESTATUSMESSAGE, (string)oAlert.Element("alert-text-detailed") ?? (string)oAlert.Element("alert-text-brief") ?? "");
+                    Store(oModel, oItem, FeatureEnum.PM_FRIENDLYDEVICEREASONMESSAGEOFELEMENTTYPE, (string)oAlert.Element("xdev-alert-code"));
+                    Store(oModel, oItem, FeatureEnum.PM_DEVICESTATUSINTERPRETATION, Severity((string)oAlert.Element("alert-severity-level")));
+                }
+            }
+            finally
+            {
+                oModel.EndMassSet();
+            }
+            oModel.ProcessEvent(EventEnum.EVENT_DATA_MODEL_UPDATED_WITH_DEVICE_STATUS_BIDI_DATA);
+        }
+
+        /// <summary>
+        /// Critical and serious alerts are errors, warnings warnings, the rest (reports) OK.
+        /// </summary>
+        private static ValueEnum Severity(string sSeverity)
+        {
+            switch ((sSeverity ?? "").Trim().ToLowerInvariant())
+            {
+                case "critical":
+                case "serious":
+                case "error":
+                    return ValueEnum.BID_DEVICE_STATUS_ERROR;
+                case "warning":
+                    return ValueEnum.BID_DEVICE_STATUS_WARNING;
+                default:
+                    return ValueEnum.BID_DEVICE_STATUS_OK;
+            }
+        }
+
+        private static void Store(DataModel oModel, SettingPath oItem, FeatureEnum eFeature, object oValue)
+        {
+            if (oValue != null)
+            {
+                oModel.SetValue(SettingsLayer.Current, oItem.Append(eFeature), oValue);
+            }
+        }
+
+        private static int? Integer(XElement oElement)
+        {
+            int iValue;
+            return oElement != null && int.TryParse(oElement.Value.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out iValue) ? iValue : (int?)null;
+        }
+
+        /// <summary>
+        /// An IPP dateTime ("2024-03-01T10:15:00+01:00") as UTC ticks.
+        /// </summary>
+        private static object Time(XElement oElement)
+        {
+            DateTimeOffset oTime;
+            return oElement != null && DateTimeOffset.TryParse(oElement.Value.Trim(), CultureInfo.InvariantCulture, DateTimeStyles.None, out oTime) ? (object)oTime.UtcTicks : null;
+        }
+
+        /// <summary>
+        /// The job-state-reasons keywords ("job-printing", "job-canceled-by-user") that name a
+        /// VAL_JOB_STATE_REASON_ value; other keywords are left out.
+        /// </summary>
+        private static object Reasons(XElement oElement)
+        {
+            if (oElement == null)
+            {
+                return null;
+            }
+            List<ValueEnum> reasons = new List<ValueEnum>();
+            IEnumerable<string> keywords = oElement.Elements("value").Any() ? oElement.Elements("value").Select(v => v.Value) : new[] { oElement.Value };
+            foreach (string sKeyword in keywords)
+            {
+                string sName = sKeyword.Trim();
+                if (sName.StartsWith("job-", StringComparison.Ordinal))
+                {
+                    sName = sName.Substring(4);
+                }
+                ValueEnum eReason;
+                if (Enum.TryParse("VAL_JOB_STATE_REASON_" + sName.Replace('-', '_').ToUpperInvariant(), out eReason))
+                {
+                    reasons.Add(eReason);
+                }
+            }
+            return reasons;
+        }
+    }
+}

@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using CoreInterop;
+using Xunit;
+using static ObbeNo.DataModelIdsClr;
+using static ObbeNo.ObserverEnumsClr;
+
+namespace Tests.CoreInterop
+{
+    /// <summary>
+    /// What the data sources and imports bring into the data model, through the model as the
+    /// programs join it.
+    /// </summary>
+    public class DataSourceTests : IDisposable
+    {
+        private readonly DataModelInstanceClr m_Instance;
+        private readonly DataModelManagerClr m_Manager;
+
+        public DataSourceTests()
+        {
+            m_Instance = new DataModelInstanceClr(BuiltInDataSourceSetEnumClr.BUILT_IN_DATASOURCE_SET_TYPICAL, DataModelModeEnumClr.DM_MODE_DOCUMENT, System.IO.Path.GetTempPath());
+            m_Manager = m_Instance.InstantiateDataModel();
+            m_Instance.ReadyToUseDataModel();
+        }
+
+        public void Dispose()
+        {
+            m_Instance.Dispose();
+        }
+
+        [Fact]
+        public void JobStatusPayload_RaisesTheJobStatusEventWithTheJobInTheList()
+        {
+            const string sPayload =
+                "<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?>" +
+                "<GetPrintJobsResponse version=\"2.0\"><job-object-attributes syntax=\"1setOf\">" +
+                "<value syntax=\"collection\"><job-id syntax=\"integer\">42</job-id>" +
+                "<job-name syntax=\"name\" xml:space=\"preserve\">Report &amp; notes</job-name>" +
+                "<job-state syntax=\"enum\">5</job-state>" +
+                "<job-state-reasons syntax=\"1setOf\"><value syntax=\"keyword\">job-printing</value><value syntax=\"keyword\">job-canceled-by-user</value></job-state-reasons>" +
+                "<job-originating-user-name syntax=\"name\" xml:space=\"preserve\">ann</job-originating-user-name>" +
+                "<date-time-at-creation syntax=\"dateTime\">2024-03-01T10:15:00+01:00</date-time-at-creation></value>" +
+                "</job-object-attributes></GetPrintJobsResponse>";
+            List<string> seen = new List<string>();
+            using (m_Manager.RegisterObserver((e, p) => seen.Add(JobName(0)), EventEnum.JOB_STATUS, ObserverPriorityEnum.ArchWireData))
+            {
+                m_Manager.ImportBELMERENJobStatus(sPayload);
+            }
+
+            Assert.Equal(new[] { "Report & notes" }, seen);
+            using (IntegerFeatureRefClr hoId = (IntegerFeatureRefClr)m_Manager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.BIDI_INPROGRESSJOBS, 0u, FeatureEnum.BIDI_JOBID)))
+            using (OptionFeatureRefClr hoStatus = (OptionFeatureRefClr)m_Manager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.BIDI_INPROGRESSJOBS, 0u, FeatureEnum.BIDI_JOBSTATUS)))
+            using (ListOfOptionsFeatureRefClr hoReasons = (ListOfOptionsFeatureRefClr)m_Manager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.BIDI_INPROGRESSJOBS, 0u, FeatureEnum.BIDI_JOBSTATEREASONS)))
+            using (DateTimeFeatureRefClr hoStart = (DateTimeFeatureRefClr)m_Manager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.BIDI_INPROGRESSJOBS, 0u, FeatureEnum.BIDI_STARTTIME)))
+            {
+                Assert.Equal(42, hoId.GetCurrentIntegerValue(0));
+                Assert.Equal(ValueEnum.JOB_STATUS_PROCESSING, hoStatus.GetCurrentOptionValue(ValueEnum.INVALID));
+                Assert.Equal(new List<ValueEnum> { ValueEnum.JOBSTATUSREASONS_PRINTING, ValueEnum.JOBSTATUSREASONS_JOBCANCELLEDBYUSER }, hoReasons.GetCurrentListOfOptionsValue(new List<ValueEnum>()));
+                bool fIsSpecified = false;
+                using (UtcTimeClr hoTime = hoStart.GetCurrentDateTimeValue(ref fIsSpecified))
+                {
+                    Assert.True(fIsSpecified);
+                    Assert.Equal(new DateTimeOffset(2024, 3, 1, 9, 15, 0, TimeSpan.Zero).UtcDateTime.ToLocalTime().ToString("yyyy HH:mm"), hoTime.FormatTimeInCurrentTimeZone("%Y %H:%M"));
+                }
+            }
+        }
+
+        private string JobName(uint uiJob)
+        {
+            using (StringFeatureRefClr hoName = (StringFeatureRefClr)m_Manager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.BIDI_INPROGRESSJOBS, uiJob, FeatureEnum.BIDI_JOBNAME)))
+            {
+                return hoName.GetCurrentStringValue("");
+            }
+        }
+    }
+}
