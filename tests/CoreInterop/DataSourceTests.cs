@@ -65,6 +65,83 @@ namespace Tests.CoreInterop
             }
         }
 
+        /// <summary>
+        /// A user's property bag in memory.
+        /// </summary>
+        private sealed class MemoryPropertyBag : Microsoft.Samples.Printing.PrinterExtension.Types.IPrinterPropertyBag
+        {
+            public readonly Dictionary<string, string> Values = new Dictionary<string, string>();
+
+            public string GetString(string name) => Values[name];
+            public void SetString(string name, string value) => Values[name] = value;
+            public bool GetBool(string name) => bool.Parse(GetString(name));
+            public void SetBool(string name, bool value) => SetString(name, value.ToString());
+            public int GetInt(string name) => int.Parse(GetString(name));
+            public void SetInt(string name, int value) => SetString(name, value.ToString());
+            public void SetBytes(string name, byte[] value) => SetString(name, Convert.ToBase64String(value));
+            public System.IO.Stream GetReadStream(string name) => new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(GetString(name)));
+        }
+
+        private static readonly FeatureIdentifierClr Orientation = new FeatureIdentifierClr(FeatureEnum.FEAT_MS_ORIENTATION);
+
+        private static DataModelManagerClr PresetModel(MemoryPropertyBag oUser, List<IDisposable> owned)
+        {
+            DataModelInstanceClr hoInstance = new DataModelInstanceClr(BuiltInDataSourceSetEnumClr.BUILT_IN_DATASOURCE_SET_TYPICAL, DataModelModeEnumClr.DM_MODE_DOCUMENT, System.IO.Path.GetTempPath());
+            SavedSettingsDataSourceClr hoSavedSettings = new SavedSettingsDataSourceClr(oUser, new MemoryPropertyBag(), "<SavedSettingsStore/>");
+            owned.Add(hoInstance);
+            owned.Add(hoSavedSettings);
+            hoInstance.AddDataSourceClr(hoSavedSettings);
+            DataModelManagerClr hoManager = hoInstance.InstantiateDataModel();
+            hoManager.AddOptionFeatureAsSupported(Orientation, new List<ValueEnum> { ValueEnum.VAL_MS_ORIENTATION_PORTRAIT, ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE }, false);
+            return hoManager;
+        }
+
+        private static void SetOption(DataModelManagerClr hoManager, FeatureIdentifierClr hoFeature, ValueEnum eValue)
+        {
+            using (OptionFeatureRefClr hoRef = (OptionFeatureRefClr)hoManager.GetManagedFeatureRef(hoFeature))
+            {
+                hoRef.SetCurrentOptionValue(eValue);
+            }
+        }
+
+        [Fact]
+        public void Presets_AreSavedListedAndApplied()
+        {
+            MemoryPropertyBag oUser = new MemoryPropertyBag();
+            List<IDisposable> owned = new List<IDisposable>();
+            try
+            {
+                DataModelManagerClr hoManager = PresetModel(oUser, owned);
+                SetOption(hoManager, Orientation, ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE);
+                FeatureIdentifierClr hoNew = hoManager.InitializeSavedSettingForAdd();
+                using (StringFeatureRefClr hoName = (StringFeatureRefClr)hoManager.GetManagedFeatureRef(new FeatureIdentifierClr(hoNew, FeatureEnum.FEATURE_ID_CURRENT_USER_SPECIFIED_SETTING_NAME)))
+                {
+                    hoName.SetCurrentStringValue("Landscape");
+                }
+                Assert.True(hoManager.SaveSavedSettingsInStore(hoNew, new List<FeatureIdentifierClr> { Orientation }));
+                hoManager.CommitSavedSettingsChanges();
+
+                DataModelManagerClr hoLater = PresetModel(oUser, owned);
+                FeatureIdentifierClr hoFirst = new FeatureIdentifierClr(FeatureEnum.FEATURE_ID_CURRENT_SAVED_SETTING_ITEM_INDEX, 0u);
+                Assert.True(hoLater.IsSavedSettingsInStore(hoFirst));
+                Assert.False(hoLater.IsSavedSettingsInStore(new FeatureIdentifierClr(FeatureEnum.FEATURE_ID_CURRENT_SAVED_SETTING_ITEM_INDEX, 1u)));
+                using (StringFeatureRefClr hoName = (StringFeatureRefClr)hoLater.GetManagedFeatureRef(new FeatureIdentifierClr(hoFirst, FeatureEnum.FEATURE_ID_CURRENT_USER_SPECIFIED_SETTING_NAME)))
+                {
+                    Assert.Equal("Landscape", hoName.GetCurrentStringValue(""));
+                }
+                SetOption(hoLater, Orientation, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT);
+                Assert.True(hoLater.LoadSavedSettingsFromStore(hoFirst));
+                using (OptionFeatureRefClr hoRef = (OptionFeatureRefClr)hoLater.GetManagedFeatureRef(Orientation))
+                {
+                    Assert.Equal(ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE, hoRef.GetCurrentOptionValue(ValueEnum.NIL_VALUE));
+                }
+            }
+            finally
+            {
+                owned.ForEach(o => o.Dispose());
+            }
+        }
+
         private string JobName(uint uiJob)
         {
             using (StringFeatureRefClr hoName = (StringFeatureRefClr)m_Manager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.BIDI_INPROGRESSJOBS, uiJob, FeatureEnum.BIDI_JOBNAME)))

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using CoreInterop.Engine;
@@ -403,51 +404,285 @@ namespace CoreInterop
 
 		#region ISavedSettingsServicesClr
 
+		/// <summary>
+		/// The saved settings data source of the model, or null when it has none.
+		/// </summary>
+		private SavedSettingsStore SavedSettings => Model.DataSources.OfType<SavedSettingsStore>().FirstOrDefault();
+
+		private SavedSetting StoredPreset(FeatureIdentifierClr fwcSavedSettings)
+		{
+			SavedSettingsStore oStore = SavedSettings;
+			int iIndex = SavedSettingsStore.IndexOf(fwcSavedSettings.Path);
+			return oStore != null && iIndex >= 0 && iIndex < oStore.Presets.Count ? oStore.Presets[iIndex] : null;
+		}
+
+		/// <summary>
+		/// Starts a new preset: an item after the stored ones, whose attributes (name, image...)
+		/// the UI sets as features of the item, in the print or fax mode now current.
+		/// </summary>
+		public virtual FeatureIdentifierClr InitializeSavedSettingForAdd()
+		{
+			SavedSettingsStore oStore = SavedSettings;
+			CancelSavedSettingAdd();
+			oStore.PendingAdd = oStore.Presets.Count;
+			SettingPath oItem = SavedSettingsStore.ItemPath(oStore.PendingAdd);
+			object oMode;
+			Model.SetValue(SettingsLayer.Current, oItem.Append(FeatureEnum.FEAT_SAVED_SETTINGS_MODE),
+				Model.TryGetValue(SettingsLayer.Current, SettingPath.Of(FeatureEnum.FEATURE_ID_CURRENT_MODE), out oMode) ? oMode : ValueEnum.VALUE_ENUM_MODE_PRINT);
+			Model.SetValue(SettingsLayer.Current, oItem.Append(FeatureEnum.FEATURE_ID_NWSP_SAVE_SETTING_AS_ONE_TOUCH_PRESET), ValueEnum.VALUE_ENUM_RSS_FALSE);
+			Model.SetValue(SettingsLayer.Current, oItem.Append(FeatureEnum.FEAT_SAVED_SETTINGS_SHARED), ValueEnum.VALUE_ENUM_RSS_FALSE);
+			return new FeatureIdentifierClr(oItem);
+		}
+
 		[return: MarshalAs(UnmanagedType.U1)]
-		public virtual bool CancelSavedSettingAdd() { throw new NotImplementedException(); } // TODO engine (issue 7: presets)
+		public virtual bool CancelSavedSettingAdd()
+		{
+			SavedSettingsStore oStore = SavedSettings;
+			if (oStore == null || oStore.PendingAdd < 0)
+			{
+				return false;
+			}
+			foreach (SettingPath oPath in Model.PathsUnder(SettingsLayer.Current, SavedSettingsStore.ItemPath(oStore.PendingAdd)))
+			{
+				Model.SetValue(SettingsLayer.Current, oPath, null);
+			}
+			oStore.PendingAdd = -1;
+			return true;
+		}
 
-		public virtual void CommitSavedSettingsChanges() { throw new NotImplementedException(); } // TODO engine
-
+		/// <summary>
+		/// Stores the preset being added (or replaces a stored one): its attributes from the
+		/// item's features, its settings the current values of the participating features and of
+		/// the features under them.
+		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
-		public virtual bool DeleteSavedSettingsInStore(FeatureIdentifierClr fwcSavedSettings) { throw new NotImplementedException(); } // TODO engine
-
-		public virtual List<FeatureIdentifierClr> GetFeaturesForLoadedPreset() { throw new NotImplementedException(); } // TODO engine
+		public virtual bool SaveSavedSettingsInStore(FeatureIdentifierClr fwcSavedSettings, List<FeatureIdentifierClr> hoListOfParticipatingFeatures)
+		{
+			SavedSettingsStore oStore = SavedSettings;
+			int iIndex = SavedSettingsStore.IndexOf(fwcSavedSettings.Path);
+			if (oStore == null || iIndex < 0 || iIndex > oStore.Presets.Count)
+			{
+				return false;
+			}
+			SavedSetting oPreset = new SavedSetting();
+			foreach (KeyValuePair<FeatureEnum, object> oAttribute in oStore.ReadAttributes(SavedSettingsStore.ItemPath(iIndex)))
+			{
+				oPreset.Attributes[oAttribute.Key] = oAttribute.Value;
+			}
+			foreach (FeatureIdentifierClr hoFeature in hoListOfParticipatingFeatures ?? new List<FeatureIdentifierClr>())
+			{
+				foreach (SettingPath oPath in Model.PathsUnder(SettingsLayer.Current, hoFeature.Path))
+				{
+					object oValue;
+					if (!oPreset.Settings.Any(s => s.Key == oPath) && Model.TryGetValue(SettingsLayer.Current, oPath, out oValue))
+					{
+						oPreset.Settings.Add(new KeyValuePair<SettingPath, object>(oPath, oValue));
+					}
+				}
+			}
+			if (iIndex == oStore.Presets.Count)
+			{
+				oStore.Presets.Add(oPreset);
+			}
+			else
+			{
+				oStore.Presets[iIndex] = oPreset;
+			}
+			oStore.PendingAdd = -1;
+			oStore.IsDefaultStore = false;
+			oStore.Mirror();
+			return true;
+		}
 
 		public virtual unsafe FeatureRefClr GetFeatureRefClrFromLoadedPresetSettings(FeatureIdentifierClr hoFeatureIdentifierClr)
 		{
 			return FeatureRefClr.Create(m_roDataModelManager, hoFeatureIdentifierClr.Path, FeatureRefSettings.LoadedPreset);
 		}
 
-		public virtual string GetSavedSettingsInDataModelAsXmlStringForDebug() { throw new NotImplementedException(); } // TODO engine
+		/// <summary>
+		/// Loads a stored preset for editing: its settings into the loaded-preset settings.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool LoadSavedSettingsForEdit(FeatureIdentifierClr fwcSavedSettings)
+		{
+			SavedSetting oPreset = StoredPreset(fwcSavedSettings);
+			if (oPreset == null)
+			{
+				return false;
+			}
+			foreach (SettingPath oPath in Model.PathsUnder(SettingsLayer.LoadedPreset, SettingPath.Empty))
+			{
+				Model.SetValue(SettingsLayer.LoadedPreset, oPath, null);
+			}
+			foreach (KeyValuePair<SettingPath, object> oSetting in oPreset.Settings)
+			{
+				Model.SetValue(SettingsLayer.LoadedPreset, oSetting.Key, oSetting.Value);
+			}
+			return true;
+		}
 
-		public virtual string GetSavedSettingsInStoreAsXmlStringForDebug() { throw new NotImplementedException(); } // TODO engine
+		/// <summary>
+		/// Stores an edited preset: attributes from the item's features, settings from the
+		/// loaded-preset settings.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool UpdateSavedSettingsInStore(FeatureIdentifierClr fwcSavedSettings)
+		{
+			SavedSetting oPreset = StoredPreset(fwcSavedSettings);
+			if (oPreset == null)
+			{
+				return false;
+			}
+			SavedSettingsStore oStore = SavedSettings;
+			foreach (KeyValuePair<FeatureEnum, object> oAttribute in oStore.ReadAttributes(fwcSavedSettings.Path))
+			{
+				oPreset.Attributes[oAttribute.Key] = oAttribute.Value;
+			}
+			oPreset.Settings.Clear();
+			foreach (SettingPath oPath in Model.PathsUnder(SettingsLayer.LoadedPreset, SettingPath.Empty))
+			{
+				object oValue;
+				Model.TryGetValue(SettingsLayer.LoadedPreset, oPath, out oValue);
+				oPreset.Settings.Add(new KeyValuePair<SettingPath, object>(oPath, oValue));
+			}
+			oStore.IsDefaultStore = false;
+			oStore.Mirror();
+			return true;
+		}
 
-		public virtual ValueEnum GetOptionValueFromSavedSettingsItemInStore(FeatureIdentifierClr fwcSavedSetting, FeatureIdentifierClr fwcFeatureToGet) { throw new NotImplementedException(); } // TODO engine
-
-		public virtual FeatureIdentifierClr InitializeSavedSettingForAdd() { throw new NotImplementedException(); } // TODO engine
+		/// <summary>
+		/// Applies a stored preset: its settings become current values (a value the feature no
+		/// longer supports is left out).
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool LoadSavedSettingsFromStore(FeatureIdentifierClr fwcSavedSettings)
+		{
+			SavedSetting oPreset = StoredPreset(fwcSavedSettings);
+			if (oPreset == null)
+			{
+				return false;
+			}
+			foreach (KeyValuePair<SettingPath, object> oSetting in oPreset.Settings)
+			{
+				Model.SetValue(SettingsLayer.Current, oSetting.Key, oSetting.Value);
+			}
+			return true;
+		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		public virtual bool IsDefaultSavedSettingsStore() { throw new NotImplementedException(); } // TODO engine
+		public virtual bool DeleteSavedSettingsInStore(FeatureIdentifierClr fwcSavedSettings)
+		{
+			SavedSetting oPreset = StoredPreset(fwcSavedSettings);
+			if (oPreset == null)
+			{
+				return false;
+			}
+			SavedSettingsStore oStore = SavedSettings;
+			oStore.Presets.Remove(oPreset);
+			oStore.IsDefaultStore = false;
+			oStore.Mirror();
+			return true;
+		}
+
+		/// <summary>
+		/// Writes the store to the user's property bag.
+		/// </summary>
+		public virtual void CommitSavedSettingsChanges()
+		{
+			SavedSettingsStore oStore = SavedSettings;
+			if (oStore != null)
+			{
+				oStore.IsDefaultStore = false;
+				oStore.Commit();
+			}
+		}
+
+		public virtual List<FeatureIdentifierClr> GetFeaturesForLoadedPreset()
+		{
+			return Model.PathsUnder(SettingsLayer.LoadedPreset, SettingPath.Empty).Select(p => new FeatureIdentifierClr(p)).ToList();
+		}
+
+		/// <summary>
+		/// An option of a stored preset: one of its attributes (mode, shared, one-touch) or one of
+		/// its settings; NIL_VALUE when it holds none.
+		/// </summary>
+		public virtual ValueEnum GetOptionValueFromSavedSettingsItemInStore(FeatureIdentifierClr fwcSavedSetting, FeatureIdentifierClr fwcFeatureToGet)
+		{
+			SavedSetting oPreset = StoredPreset(fwcSavedSetting);
+			object oValue = null;
+			if (oPreset != null && !oPreset.Attributes.TryGetValue(fwcFeatureToGet.Path.Leaf, out oValue))
+			{
+				oValue = oPreset.Settings.Where(s => s.Key == fwcFeatureToGet.Path).Select(s => s.Value).FirstOrDefault();
+			}
+			return oValue is ValueEnum ? (ValueEnum)oValue : ValueEnum.NIL_VALUE;
+		}
+
+		public virtual string GetSavedSettingsInDataModelAsXmlStringForDebug()
+		{
+			return Model.DumpLayer(SettingsLayer.LoadedPreset) + Environment.NewLine + string.Join(Environment.NewLine,
+				Model.PathsUnder(SettingsLayer.Current, SavedSettingsStore.Items).Select(p => { object v; Model.TryGetValue(SettingsLayer.Current, p, out v); return p + " = " + v; }));
+		}
+
+		public virtual string GetSavedSettingsInStoreAsXmlStringForDebug()
+		{
+			SavedSettingsStore oStore = SavedSettings;
+			return oStore == null ? "" : SavedSettingsStore.ToXml(oStore.Presets).ToString();
+		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		public virtual bool IsSavedSettingsInSupportedFormat(FeatureIdentifierClr fwcSavedSettings) { throw new NotImplementedException(); } // TODO engine
+		public virtual bool IsDefaultSavedSettingsStore()
+		{
+			SavedSettingsStore oStore = SavedSettings;
+			return oStore == null || oStore.IsDefaultStore;
+		}
 
+		/// <summary>
+		/// Every stored preset is kept in the store's one format.
+		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
-		public virtual bool LoadSavedSettingsFromStore(FeatureIdentifierClr fwcSavedSettings) { throw new NotImplementedException(); } // TODO engine
+		public virtual bool IsSavedSettingsInSupportedFormat(FeatureIdentifierClr fwcSavedSettings)
+		{
+			return StoredPreset(fwcSavedSettings) != null;
+		}
 
+		/// <summary>
+		/// Every feature goes back to its default; one without a default becomes unspecified.
+		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
-		public virtual bool LoadSavedSettingsForEdit(FeatureIdentifierClr fwcSavedSettings) { throw new NotImplementedException(); } // TODO engine
+		public virtual bool ResetToUserDefaultValues()
+		{
+			foreach (SettingPath oPath in Model.PathsUnder(SettingsLayer.Current, SettingPath.Empty))
+			{
+				if (SavedSettingsStore.IndexOf(oPath) < 0)
+				{
+					object oDefault;
+					Model.SetValue(SettingsLayer.Current, oPath, Model.TryGetEffectiveDefault(oPath, out oDefault) ? oDefault : null);
+				}
+			}
+			return true;
+		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
-		public virtual bool ResetToUserDefaultValues() { throw new NotImplementedException(); } // TODO engine
-
-		[return: MarshalAs(UnmanagedType.U1)]
-		public virtual bool SaveSavedSettingsInStore(FeatureIdentifierClr fwcSavedSettings, List<FeatureIdentifierClr> hoListOfParticipatingFeatures) { throw new NotImplementedException(); } // TODO engine
-
-		[return: MarshalAs(UnmanagedType.U1)]
-		public virtual bool UpdateSavedSettingsInStore(FeatureIdentifierClr fwcSavedSettings) { throw new NotImplementedException(); } // TODO engine
-
-		public virtual void AddPredefinedOneTouchItems() { throw new NotImplementedException(); } // TODO engine
+		/// <summary>
+		/// The default store's one-touch presets join the store unless one of that name is there.
+		/// </summary>
+		public virtual void AddPredefinedOneTouchItems()
+		{
+			SavedSettingsStore oStore = SavedSettings;
+			if (oStore == null)
+			{
+				return;
+			}
+			foreach (SavedSetting oPreset in oStore.DefaultPresets())
+			{
+				object oOneTouch;
+				if (oPreset.Attributes.TryGetValue(FeatureEnum.FEATURE_ID_NWSP_SAVE_SETTING_AS_ONE_TOUCH_PRESET, out oOneTouch) && (ValueEnum)oOneTouch == ValueEnum.VALUE_ENUM_RSS_TRUE
+					&& !oStore.Presets.Any(p => p.Name == oPreset.Name))
+				{
+					oStore.Presets.Add(oPreset);
+				}
+			}
+			oStore.Mirror();
+		}
 
 		#endregion
 

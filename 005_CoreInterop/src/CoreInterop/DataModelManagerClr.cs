@@ -6,6 +6,7 @@ using static ObbeNo.DataModelIdsClr;
 using static ObbeNo.ObserverEnumsClr;
 using System.Runtime.InteropServices;
 using VoyagerDesktopUtilities.PrintTicketUtilities;
+using CoreInterop.Engine;
 
 namespace CoreInterop
 {
@@ -188,8 +189,10 @@ namespace CoreInterop
 		[return: MarshalAs(UnmanagedType.U1)]
 		public virtual bool IsSavedSettingsInStore(FeatureIdentifierClr fwcSavedSettings)
 		{
-			// Reports every saved-settings identifier as present. The argument is not examined.
-			return true;
+			// A saved setting is in the store when its index names a stored preset.
+			SavedSettingsStore oStore = SavedSettings;
+			int iIndex = SavedSettingsStore.IndexOf(fwcSavedSettings.Path);
+			return oStore != null && iIndex >= 0 && iIndex < oStore.Presets.Count;
 		}
 
 		//---------------------------------------------------------------

@@ -96,7 +96,8 @@ namespace CoreInterop
             m_poDriverPropertyBag = ObrefenDriverPropertyBag.Construct((ObrefenDriverPropertyBag*)NativeModule.New(208ul), m_hInteropDriverPropertyBagAccessClr.GetIPrinterPropertyBagAccess());
             m_hInteropUserPropertyBagAccessClr = new InteropPrinterPropertyBagAccessClr(hUserPropertyBag);
             m_poUserPropertyBag = ObrefenUserPropertyBag.Construct((ObrefenUserPropertyBag*)NativeModule.New(24ul), m_hInteropUserPropertyBagAccessClr.GetIPrinterPropertyBagAccess(), (IDriverCapabilities*)m_poDriverPropertyBag);
-            m_poSavedSettingsDataSource = DataSource.Create<SavedSettingsDataSource>(new EngineDataSource());
+            m_poSavedSettingsDataSource = DataSource.Create<SavedSettingsDataSource>(new SavedSettingsStore(
+                NativeHandle.Get<InteropPrinterPropertyBagAccess.Impl>(m_hInteropUserPropertyBagAccessClr.GetIPrinterPropertyBagAccess()), sDefaultSavedSettingsStoreXml));
         }
     }
 
@@ -226,6 +227,7 @@ namespace CoreInterop
             m_hPrinterPropertyBag = hPrinterPropertyBag;
             m_oGetPrinterPropertyBagBoolClrDelegate = GetPrinterPropertyBagBoolClr;
             m_oGetPrinterPropertyBagIntegerClrDelegate = GetPrinterPropertyBagIntegerClr;
+            m_oGetPrinterPropertyBagStringClrDelegate = GetPrinterPropertyBagStringClr;
             m_oSetPrinterPropertyBagBoolClrDelegate = SetPrinterPropertyBagBoolClr;
             m_oSetPrinterPropertyBagIntegerClrDelegate = SetPrinterPropertyBagIntegerClr;
             m_oSetPrinterPropertyBagStringClrDelegate = SetPrinterPropertyBagStringClr;
@@ -234,11 +236,32 @@ namespace CoreInterop
             {
                 GetBool = m_oGetPrinterPropertyBagBoolClrDelegate,
                 GetInteger = m_oGetPrinterPropertyBagIntegerClrDelegate,
+                GetString = m_oGetPrinterPropertyBagStringClrDelegate,
                 SetBool = m_oSetPrinterPropertyBagBoolClrDelegate,
                 SetInteger = m_oSetPrinterPropertyBagIntegerClrDelegate,
                 SetString = m_oSetPrinterPropertyBagStringClrDelegate,
                 SetBytes = m_oSetPrinterPropertyBagBytesClrDelegate
             });
+        }
+    }
+
+    public partial class InteropPrinterPropertyBagAccessClr
+    {
+        /// <summary>
+        /// Reads a string property into rcsValue, whose previous text is freed.
+        /// </summary>
+        public unsafe void GetPrinterPropertyBagStringClr(CXString* krcsPrinterPropertyName, CXString* rcsValue)
+        {
+            try
+            {
+                string sValue = m_hPrinterPropertyBag.GetString(new string(*(char**)krcsPrinterPropertyName));
+                CXString.ReleaseText(rcsValue);
+                *(char**)rcsValue = NativeStrings.Allocate(sValue);
+            }
+            finally
+            {
+                System.GC.KeepAlive(this);
+            }
         }
     }
 

@@ -257,6 +257,44 @@ public unsafe struct InteropPrinterPropertyBagAccess
         public InteropPrinterPropertyBagAccessClr.SetPrinterPropertyBagIntegerClrDelegate SetInteger;
         public InteropPrinterPropertyBagAccessClr.SetPrinterPropertyBagStringClrDelegate SetString;
         public InteropPrinterPropertyBagAccessClr.SetPrinterPropertyBagBytesClrDelegate SetBytes;
+
+        /// <summary>
+        /// A string property of the bag, or null when the bag does not hold it.
+        /// </summary>
+        public string ReadString(string sName)
+        {
+            CXString* pName = CXString.Create(sName);
+            CXString* pValue = CXString.Create("");
+            try
+            {
+                GetString(pName, pValue);
+                return new string(pValue->m_psBackingStore);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+            finally
+            {
+                CXString.Free(pName);
+                CXString.Free(pValue);
+            }
+        }
+
+        public void WriteString(string sName, string sValue)
+        {
+            CXString* pName = CXString.Create(sName);
+            CXString* pValue = CXString.Create(sValue);
+            try
+            {
+                SetString(pName, pValue);
+            }
+            finally
+            {
+                CXString.Free(pName);
+                CXString.Free(pValue);
+            }
+        }
     }
 }
 
