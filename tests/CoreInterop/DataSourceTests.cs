@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using CoreInterop;
 using Xunit;
 using static ObbeNo.DataModelIdsClr;
+using static ObbeNo.FeatureServicesEnumsClr;
 using static ObbeNo.ObserverEnumsClr;
+using VoyagerDesktopUtilities.PrintTicketUtilities;
 
 namespace Tests.CoreInterop
 {
@@ -147,6 +149,80 @@ namespace Tests.CoreInterop
             using (StringFeatureRefClr hoName = (StringFeatureRefClr)m_Manager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.BIDI_INPROGRESSJOBS, uiJob, FeatureEnum.BIDI_JOBNAME)))
             {
                 return hoName.GetCurrentStringValue("");
+            }
+        }
+
+        private const string PrintSchemaNamespaces = "xmlns:psf=\"http://schemas.microsoft.com/windows/2003/08/printing/printschemaframework\" xmlns:psk=\"http://schemas.microsoft.com/windows/2003/08/printing/printschemakeywords\" xmlns:ns0000=\"http://xml.namespaces.xerox.com/enterprise/print/driver/native/printSchemaPrivateKeywords/2006/11\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"";
+
+        private static readonly string Capabilities = "<psf:PrintCapabilities " + PrintSchemaNamespaces + " version=\"1\">"
+            + "<psf:Feature name=\"psk:PageOrientation\">" + DisplayedOption("Portrait") + DisplayedOption("Landscape") + "</psf:Feature>"
+            + "<psf:ParameterDef name=\"psk:JobCopiesAllDocuments\"><psf:Property name=\"psf:MinValue\"><psf:Value xsi:type=\"xsd:integer\">1</psf:Value></psf:Property>"
+            + "<psf:Property name=\"psf:MaxValue\"><psf:Value xsi:type=\"xsd:integer\">999</psf:Value></psf:Property></psf:ParameterDef>"
+            + "<psf:ParameterDef name=\"ns0000:JobObrefenCompleteDocSettings\"/>"
+            + "</psf:PrintCapabilities>";
+
+        private static string DisplayedOption(string sOption)
+        {
+            return "<psf:Option name=\"psk:" + sOption + "\" constrained=\"psk:None\"><psf:Property name=\"psk:DisplayName\"><psf:Value xsi:type=\"xsd:string\">" + sOption + "</psf:Value></psf:Property></psf:Option>";
+        }
+
+        private static string Ticket(string sOrientation, int iCopies, string sCompleteDocSettings)
+        {
+            return "<psf:PrintTicket " + PrintSchemaNamespaces + " version=\"1\">"
+                + "<psf:Feature name=\"psk:PageOrientation\"><psf:Option name=\"psk:" + sOrientation + "\"/></psf:Feature>"
+                + "<psf:ParameterInit name=\"psk:JobCopiesAllDocuments\"><psf:Value xsi:type=\"xsd:integer\">" + iCopies + "</psf:Value></psf:ParameterInit>"
+                + "<psf:ParameterInit name=\"ns0000:JobObrefenCompleteDocSettings\"><psf:Value xsi:type=\"xsd:string\">" + sCompleteDocSettings + "</psf:Value></psf:ParameterInit>"
+                + "</psf:PrintTicket>";
+        }
+
+        private static string CompleteDocSettings(FeatureEnum eFeature, ValueEnum eValue)
+        {
+            using (JobObrefenCompleteDocSettingsClr hoSettings = new JobObrefenCompleteDocSettingsClr(""))
+            {
+                hoSettings.SetJobLevelOptionValue(eFeature, eValue);
+                return hoSettings.GetBase64EncodedCompleteDocSettings();
+            }
+        }
+
+        [Fact]
+        public void PrintTicket_ValuesReachTheModelAndChangedValuesAreWrittenBackOnApply()
+        {
+            FeatureIdentifierClr hoOrientation = new FeatureIdentifierClr(FeatureEnum.FEAT_ORIENTATION);
+            FeatureIdentifierClr hoCopies = new FeatureIdentifierClr(FeatureEnum.FEAT_COPIES);
+            FeatureIdentifierClr hoBooklet = new FeatureIdentifierClr(FeatureEnum.FEAT_BOOKLET);
+            using (DataModelInstanceClr hoInstance = new DataModelInstanceClr(BuiltInDataSourceSetEnumClr.BUILT_IN_DATASOURCE_SET_TYPICAL, DataModelModeEnumClr.DM_MODE_DOCUMENT, System.IO.Path.GetTempPath()))
+            using (PrintTicketDataSourceClr hoPrintTicket = new PrintTicketDataSourceClr(Ticket("Landscape", 2, CompleteDocSettings(FeatureEnum.FEAT_BOOKLET, ValueEnum.BOOKLET_4UP)), Capabilities))
+            {
+                hoInstance.AddDataSourceClr(hoPrintTicket);
+                DataModelManagerClr hoManager = hoInstance.InstantiateDataModel();
+                hoInstance.ReadyToUseDataModel();
+
+                using (OptionFeatureRefClr hoRef = (OptionFeatureRefClr)hoManager.GetManagedFeatureRef(hoOrientation))
+                {
+                    Assert.Equal(ValueEnum.VAL_ORIENTATION_LANDSCAPE, hoRef.GetCurrentOptionValue(ValueEnum.NIL_VALUE));
+                    hoRef.SetCurrentOptionValue(ValueEnum.VAL_ORIENTATION_PORTRAIT);
+                }
+                using (IntegerFeatureRefClr hoRef = (IntegerFeatureRefClr)hoManager.GetManagedFeatureRef(hoCopies))
+                {
+                    Assert.Equal(2, hoRef.GetCurrentIntegerValue(0));
+                    hoRef.SetCurrentIntegerValue(5);
+                }
+                using (OptionFeatureRefClr hoRef = (OptionFeatureRefClr)hoManager.GetManagedFeatureRef(hoBooklet))
+                {
+                    Assert.Equal(ValueEnum.BOOKLET_4UP, hoRef.GetCurrentOptionValue(ValueEnum.NIL_VALUE));
+                    hoRef.SetCurrentOptionValue(ValueEnum.BOOKLET_8UP);
+                }
+                ApplyChangesResultEnum eResult = ApplyChangesResultEnum.FS_APPLY_SUCCESS;
+                Assert.True(hoManager.ApplyChanges(ref eResult));
+
+                XmlOnlyPrintTicket oWritten = new XmlOnlyPrintTicket(hoPrintTicket.GetXmlForUpdatedPrintTicket(), Capabilities, AbstractPrintTicketForUseWithAppAndDriverType.E_PT_NOT_FOR_USE_WITH_PSA, false);
+                Assert.Equal("Portrait", oWritten.GetCurrentValueOptionFeature("PageOrientation"));
+                Assert.Equal(5, oWritten.GetCurrentValueIntegerFeature("JobCopiesAllDocuments"));
+                using (JobObrefenCompleteDocSettingsClr hoSettings = new JobObrefenCompleteDocSettingsClr(oWritten.GetCurrentValueBase64EncodedCompleteDocSettings()))
+                {
+                    Assert.Equal(ValueEnum.BOOKLET_8UP, hoSettings.GetJobLevelOptionValue(FeatureEnum.FEAT_BOOKLET));
+                }
+                Assert.Contains("psk:Portrait", hoManager.GetPrintTicketIdentifiersForValueId(new ValueIdClr(ValueEnum.VAL_ORIENTATION_PORTRAIT)));
             }
         }
     }

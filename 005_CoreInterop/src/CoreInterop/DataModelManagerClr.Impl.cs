@@ -355,9 +355,13 @@ namespace CoreInterop
 			throw new NotImplementedException(); // TODO engine (issue 7: device status source)
 		}
 
+		/// <summary>
+		/// The print schema names (feature, then "psk:" option) that stand for the value in a
+		/// print ticket; empty when the ticket has no standard option for it.
+		/// </summary>
 		public virtual List<string> GetPrintTicketIdentifiersForValueId(ValueIdClr value)
 		{
-			throw new NotImplementedException(); // TODO engine (issue 7: print ticket source)
+			return PrintTicketSource.GetPrintTicketIdentifiersForValue(value.GetManagedValueEnum());
 		}
 
 		public virtual void ImportXpif(string sXpifFullFilename)

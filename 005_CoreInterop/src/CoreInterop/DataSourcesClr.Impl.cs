@@ -52,20 +52,32 @@ namespace CoreInterop
 
     public partial class PrintTicketDataSourceClr
     {
+        /// <summary>
+        /// The print ticket an application or the print dialog hands over.
+        /// </summary>
         public unsafe PrintTicketDataSourceClr(IAbstractPrintTicket hPrintTicket)
         {
             m_hInteropPrintTicketAccessClr = new InteropPrintTicketAccessClr(hPrintTicket);
-            m_poPrintTicketDataSource = DataSource.Create<PrintTicketDataSource>(new EngineDataSource());
+            m_poPrintTicketDataSource = DataSource.Create<PrintTicketDataSource>(new PrintTicketSource(hPrintTicket));
         }
 
+        /// <summary>
+        /// A print ticket and the printer's capabilities as XML.
+        /// </summary>
         public unsafe PrintTicketDataSourceClr(string sPrintTicketXml, string sPrintCapabilitiesXml)
         {
-            m_poPrintTicketDataSource = DataSource.Create<PrintTicketDataSource>(new EngineDataSource());
+            IAbstractPrintTicket hPrintTicket = new XmlOnlyPrintTicket(sPrintTicketXml ?? "", sPrintCapabilitiesXml ?? "", AbstractPrintTicketForUseWithAppAndDriverType.E_PT_NOT_FOR_USE_WITH_PSA, false);
+            m_hInteropPrintTicketAccessClr = new InteropPrintTicketAccessClr(hPrintTicket);
+            m_poPrintTicketDataSource = DataSource.Create<PrintTicketDataSource>(new PrintTicketSource(hPrintTicket));
         }
 
-        public string GetXmlForUpdatedPrintTicket()
+        /// <summary>
+        /// The ticket as XML with the data model's current settings written into it.
+        /// </summary>
+        public unsafe string GetXmlForUpdatedPrintTicket()
         {
-            throw new NotImplementedException(); // TODO engine (issue 7: print ticket source)
+            PrintTicketSource oSource = NativeHandle.Get<EngineDataSource>(m_poPrintTicketDataSource) as PrintTicketSource;
+            return oSource != null ? oSource.GetXmlForUpdatedPrintTicket() : "";
         }
     }
 

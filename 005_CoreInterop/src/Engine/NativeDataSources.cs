@@ -129,7 +129,8 @@ public struct DriverPropertyBagDataSource
 
 /// <summary>
 /// The overridden defaults: while this source is in a model, the defaults a user sets override
-/// the factory defaults.
+/// the factory defaults. The default print ticket of the context (the user's, or the device's)
+/// gives those defaults.
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Size = 8)]
 public unsafe struct OverriddenDefaultsDataSource
@@ -138,15 +139,19 @@ public unsafe struct OverriddenDefaultsDataSource
 
     internal sealed class Impl : EngineDataSource
     {
+        public VoyagerDesktopUtilities.PrintTicketUtilities.IAbstractPrintTicket DefaultPrintTicket;
+
         public override void IntegrateSourceData()
         {
             Model.OverriddenDefaultsActive = true;
+            PrintTicketSource.Import(Model, DefaultPrintTicket, SettingsLayer.OverriddenDefault);
         }
     }
 
     public static OverriddenDefaultsDataSource* Create(PrintTicketDataSource* poPrintTicketDataSource, ApplicationContext.ExplorerContext eContext, IPrintTicketAccess* piPrintTicketAccess)
     {
-        return NativeHandle.Create<OverriddenDefaultsDataSource>(new Impl());
+        InteropPrintTicketAccess.Impl oAccess = piPrintTicketAccess != null ? NativeHandle.Get<InteropPrintTicketAccess.Impl>(piPrintTicketAccess) : null;
+        return NativeHandle.Create<OverriddenDefaultsDataSource>(new Impl { DefaultPrintTicket = oAccess != null ? oAccess.PrintTicket : null });
     }
 }
 

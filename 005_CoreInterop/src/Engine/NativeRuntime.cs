@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using CoreInterop.Engine;
 
 /// <summary>
 /// The process-wide execution-context facility: a dictionary of context information entries
@@ -136,6 +137,22 @@ internal static unsafe class JavaInterop
 {
     public static void JavaInterop__ImportPrintTicketIntoCurrentSettingsAfterDataModelInit(DataModelManager* poDataModelManager, IPrintTicketAccess* piPrintTicketAccess, PrintTicketDataSource* poPrintTicketDataSource)
     {
-        throw new NotImplementedException(); // TODO engine (issue 7: print ticket import)
+        DataModel oModel = DataModelManager.ModelOf(poDataModelManager);
+        InteropPrintTicketAccess.Impl oAccess = NativeHandle.Get<InteropPrintTicketAccess.Impl>(piPrintTicketAccess);
+        if (oModel == null || oAccess == null || oAccess.PrintTicket == null)
+        {
+            return;
+        }
+        TransactionLog oTransaction = oModel.OpenTransaction(false);
+        try
+        {
+            PrintTicketSource.Import(oModel, oAccess.PrintTicket);
+            oModel.CloseTransaction(oTransaction, true);
+        }
+        catch
+        {
+            oModel.CloseTransaction(oTransaction, false);
+            throw;
+        }
     }
 }

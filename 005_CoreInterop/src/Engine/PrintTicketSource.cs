@@ -1,0 +1,479 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using CoreInterop;
+using VoyagerDesktopUtilities.PrintTicketUtilities;
+using static ObbeNo.DataModelIdsClr;
+using static ObbeNo.FeatureServicesEnumsClr;
+
+namespace CoreInterop.Engine
+{
+    /// <summary>
+    /// The print ticket data source. The ticket carries the job's settings twice: the standard
+    /// print schema features an application may change (orientation, 2-sided, collation, copies,
+    /// media size) and the driver's own block, JobObrefenCompleteDocSettings, a Base64 list of
+    /// (feature id, value id) pairs of the job-level option settings (the format
+    /// JobObrefenCompleteDocSettingsClr reads and writes). Integrating puts both into the current
+    /// settings, the block first so that what an application changed in the standard features
+    /// wins; applying writes the current settings back into both and commits the ticket.
+    /// </summary>
+    internal sealed class PrintTicketSource : EngineDataSource
+    {
+        /// <summary>
+        /// A standard option feature of the ticket: the data model features that hold it (the
+        /// first one the model supports is used, else the first) and, for each print schema
+        /// option, the values that stand for it (the first the feature supports is used).
+        /// </summary>
+        private sealed class OptionMapping
+        {
+            public readonly AbstractPrintTicketFeature TicketFeature;
+            public readonly string TicketFeatureName;
+            public readonly FeatureEnum[] Features;
+            public readonly KeyValuePair<string, ValueEnum[]>[] Options;
+
+            public OptionMapping(AbstractPrintTicketFeature eTicketFeature, string sTicketFeatureName, FeatureEnum[] aeFeatures, params KeyValuePair<string, ValueEnum[]>[] aOptions)
+            {
+                TicketFeature = eTicketFeature;
+                TicketFeatureName = sTicketFeatureName;
+                Features = aeFeatures;
+                Options = aOptions;
+            }
+        }
+
+        private static KeyValuePair<string, ValueEnum[]> Option(string sOption, params ValueEnum[] aeValues)
+        {
+            return new KeyValuePair<string, ValueEnum[]>(sOption, aeValues);
+        }
+
+        private static readonly OptionMapping[] s_OptionMappings =
+        {
+            new OptionMapping(AbstractPrintTicketFeature.E_PT_Orientation, "PageOrientation", new[] { FeatureEnum.FEAT_ORIENTATION, FeatureEnum.FEAT_MS_ORIENTATION },
+                Option("Portrait", ValueEnum.VAL_ORIENTATION_PORTRAIT, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT),
+                Option("Landscape", ValueEnum.VAL_ORIENTATION_LANDSCAPE, ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE),
+                Option("ReverseLandscape", ValueEnum.VAL_MS_ORIENTATION_ROTATED_LANDSCAPE)),
+            new OptionMapping(AbstractPrintTicketFeature.E_PT_Duplex, "JobDuplexAllDocumentsContiguously", new[] { FeatureEnum.FEAT_DUPLEX, FeatureEnum.FEAT_SIDES_IMAGED, FeatureEnum.FEAT_MS_INTERNAL_SIDES_IMAGED },
+                Option("OneSided", ValueEnum.VAL_1_SIDED, ValueEnum.VAL_SIDES_ONE_SIDED),
+                Option("TwoSidedLongEdge", ValueEnum.VAL_SIDES_TWO_SIDED_FLIP_LONG_EDGE, ValueEnum.VAL_SIDES_TWO_SIDED_ANY),
+                Option("TwoSidedShortEdge", ValueEnum.VAL_SIDES_TWO_SIDED_FLIP_SHORT_EDGE)),
+            new OptionMapping(AbstractPrintTicketFeature.E_PT_Collate, "DocumentCollate", new[] { FeatureEnum.FEAT_COLLATION, FeatureEnum.FEAT_MS_COLLATION },
+                Option("Collated", ValueEnum.VAL_COLLATION_SEL_COLLATED),
+                Option("Uncollated", ValueEnum.VAL_COLLATION_SEL_UNCOLLATED)),
+        };
+
+        private static readonly FeatureEnum[] s_CopiesFeatures = { FeatureEnum.FEAT_COPIES, FeatureEnum.FEAT_MS_COPIES };
+
+        /// <summary>
+        /// Media sizes match when width and height are within half a millimetre.
+        /// </summary>
+        private const int MediaSizeToleranceInMicrons = 500;
+
+        static PrintTicketSource()
+        {
+            FeatureCatalog.Define(FeatureEnum.FEAT_MS_COPIES, FeatureKind.Integer);
+        }
+
+        public IAbstractPrintTicket Ticket { get; private set; }
+
+        public PrintTicketSource(IAbstractPrintTicket oTicket)
+        {
+            Ticket = oTicket;
+        }
+
+        public override void IntegrateSourceData()
+        {
+            Import(Model, Ticket);
+        }
+
+        public override bool DoApplyChanges(ref ApplyChangesResultEnum reResult)
+        {
+            if (Ticket != null)
+            {
+                try
+                {
+                    Export(Model, Ticket);
+                }
+                catch (Exception oException)
+                {
+                    // A ticket that can't take the settings (its XML or capabilities are not what
+                    // the print schema says) fails the apply rather than the program.
+                    LowLevelUtilitiesForCSharp.AssertImpl(false, "The print ticket did not take the settings: " + oException.Message, "DoApplyChanges", "PrintTicketSource.cs", 0);
+                    reResult = ApplyChangesResultEnum.ACTION_FAILED;
+                    return false;
+                }
+            }
+            return base.DoApplyChanges(ref reResult);
+        }
+
+        /// <summary>
+        /// The ticket as XML with the model's current settings written into it.
+        /// </summary>
+        public string GetXmlForUpdatedPrintTicket()
+        {
+            if (Ticket == null)
+            {
+                return "";
+            }
+            if (Model != null)
+            {
+                Export(Model, Ticket);
+            }
+            return Ticket.GetPrintTicketAsXmlString(false);
+        }
+
+        #region Import
+
+        /// <summary>
+        /// Puts the ticket's settings into a layer of the model (the current settings unless
+        /// told otherwise). A setting the model's
+        /// feature does not allow is left out (the model refuses it).
+        /// </summary>
+        public static void Import(DataModel oModel, IAbstractPrintTicket oTicket, SettingsLayer eLayer = SettingsLayer.Current)
+        {
+            if (oTicket == null)
+            {
+                return;
+            }
+            foreach (KeyValuePair<FeatureEnum, ValueEnum> oSetting in ReadCompleteDocSettings(Try(() => oTicket.GetCurrentValueBase64EncodedCompleteDocSettings(), "")))
+            {
+                SettingPath oPath = SettingPath.Of(oSetting.Key);
+                if (oModel.FindDecl(oPath) == null && oModel.KindOf(oPath) == FeatureKind.Option)
+                {
+                    oModel.AddFeatureAsSupported(oPath, false, null);
+                }
+                oModel.SetValue(eLayer, oPath, oSetting.Value);
+            }
+            foreach (OptionMapping oMapping in s_OptionMappings)
+            {
+                string sFeatureName = oMapping.TicketFeatureName;
+                if (!Try(() => oTicket.IsSupportedPrintTicketFeature(sFeatureName), false))
+                {
+                    continue;
+                }
+                FeatureEnum eFeature = ChooseFeature(oModel, oMapping.Features);
+                DeclareOptionFeature(oModel, oTicket, oMapping, eFeature);
+                string sOption = LocalName(Try(() => oTicket.GetCurrentValueOptionFeature(sFeatureName), ""));
+                KeyValuePair<string, ValueEnum[]> oOption = oMapping.Options.FirstOrDefault(o => o.Key == sOption);
+                if (oOption.Value != null)
+                {
+                    oModel.SetValue(eLayer, SettingPath.Of(eFeature), ChooseValue(oModel, eFeature, oOption.Value));
+                }
+            }
+            string sCopies = oTicket.GetPrintTicketFeatureName(AbstractPrintTicketFeature.E_PT_Copies);
+            if (Try(() => oTicket.IsSupportedPrintTicketFeature(sCopies), false))
+            {
+                SettingPath oCopies = SettingPath.Of(ChooseFeature(oModel, s_CopiesFeatures));
+                if (oModel.FindDecl(oCopies) == null)
+                {
+                    oModel.AddFeatureAsSupported(oCopies, false, null);
+                    RangeCapabilityWRT oRange = Try(() => oTicket.GetRangeCapability(sCopies), default(RangeCapabilityWRT));
+                    if (oRange.iMax > 0 && oRange.iMin <= oRange.iMax)
+                    {
+                        oModel.ChangeDecl(oCopies, ObbeNo.ObserverEnumsClr.FeatureChangeEnum.FEAT_CHANGE_VALUE_CHANGED, d => d.Range, (d, v) => d.Range = v, Tuple.Create(oRange.iMin, oRange.iMax));
+                    }
+                }
+                int iCopies = Try(() => oTicket.GetCurrentValueIntegerFeature(sCopies), 0);
+                if (iCopies > 0)
+                {
+                    oModel.SetValue(eLayer, oCopies, iCopies);
+                }
+            }
+            ImportMediaSize(oModel, oTicket, eLayer);
+        }
+
+        /// <summary>
+        /// A standard feature the model has not declared is declared from the ticket's
+        /// capabilities: supported, with the values that stand for the options it offers.
+        /// </summary>
+        private static void DeclareOptionFeature(DataModel oModel, IAbstractPrintTicket oTicket, OptionMapping oMapping, FeatureEnum eFeature)
+        {
+            SettingPath oPath = SettingPath.Of(eFeature);
+            if (oModel.FindDecl(oPath) != null)
+            {
+                return;
+            }
+            List<ValueEnum> values = new List<ValueEnum>();
+            IList<OptionValueCapability> capabilities = Try(() => oTicket.GetCapabilitiesOptionFeature(oMapping.TicketFeatureName), null);
+            foreach (OptionValueCapability oCapability in capabilities ?? new List<OptionValueCapability>())
+            {
+                KeyValuePair<string, ValueEnum[]> oOption = oMapping.Options.FirstOrDefault(o => o.Key == LocalName(oCapability.sOptionName));
+                if (oOption.Value != null && !values.Contains(oOption.Value[0]))
+                {
+                    values.Add(oOption.Value[0]);
+                }
+            }
+            oModel.AddFeatureAsSupported(oPath, false, values.Count > 0 ? values : null);
+        }
+
+        /// <summary>
+        /// The media size value of the job whose size is the ticket's, among the values the
+        /// model's output size feature supports.
+        /// </summary>
+        private static void ImportMediaSize(DataModel oModel, IAbstractPrintTicket oTicket, SettingsLayer eLayer)
+        {
+            string sFeatureName = oTicket.GetPrintTicketFeatureName(AbstractPrintTicketFeature.E_PT_MediaSize);
+            MediaSizeFeatureValue oSize = Try(() => oTicket.GetCurrentValueMediaSizeFeature(sFeatureName), default(MediaSizeFeatureValue));
+            if (oSize.uiWidthInMicrons == 0 || oSize.uiHeightInMicrons == 0)
+            {
+                return;
+            }
+            foreach (FeatureEnum eFeature in MediaSizes.JobLevelOutputSizeFeatures)
+            {
+                FeatureDecl oDecl = oModel.FindDecl(SettingPath.Of(eFeature));
+                if (oDecl == null || oDecl.SupportedValues == null)
+                {
+                    continue;
+                }
+                foreach (ValueEnum eValue in oDecl.SupportedValues)
+                {
+                    int iWidth;
+                    int iHeight;
+                    if (SizeInMicrons(eValue, out iWidth, out iHeight) && SameSize(iWidth, iHeight, (int)oSize.uiWidthInMicrons, (int)oSize.uiHeightInMicrons))
+                    {
+                        oModel.SetValue(eLayer, SettingPath.Of(eFeature), eValue);
+                        return;
+                    }
+                }
+            }
+        }
+
+        #endregion
+
+        #region Export
+
+        /// <summary>
+        /// Writes the model's current settings into the ticket and commits it. Only what the
+        /// ticket's capabilities support is written.
+        /// </summary>
+        public static void Export(DataModel oModel, IAbstractPrintTicket oTicket)
+        {
+            foreach (OptionMapping oMapping in s_OptionMappings)
+            {
+                string sFeatureName = oMapping.TicketFeatureName;
+                object oValue;
+                if (!oModel.TryGetValue(SettingsLayer.Current, SettingPath.Of(ChooseFeature(oModel, oMapping.Features)), out oValue) || !(oValue is ValueEnum))
+                {
+                    continue;
+                }
+                KeyValuePair<string, ValueEnum[]> oOption = oMapping.Options.FirstOrDefault(o => o.Value.Contains((ValueEnum)oValue));
+                string sOption = oOption.Key != null ? TicketOptionName(oTicket, sFeatureName, oOption.Key) : null;
+                if (sOption != null && Try(() => oTicket.IsSupportedPrintTicketFeature(sFeatureName), false))
+                {
+                    oTicket.SetCurrentValueOptionFeature(sFeatureName, sOption);
+                }
+            }
+            object oCopies;
+            string sCopies = oTicket.GetPrintTicketFeatureName(AbstractPrintTicketFeature.E_PT_Copies);
+            if (oModel.TryGetValue(SettingsLayer.Current, SettingPath.Of(ChooseFeature(oModel, s_CopiesFeatures)), out oCopies) && oCopies is int
+                && Try(() => oTicket.IsSupportedPrintTicketFeature(sCopies), false))
+            {
+                oTicket.SetCurrentValueIntegerFeature(sCopies, (int)oCopies);
+            }
+            ExportMediaSize(oModel, oTicket);
+            if (Try(() => oTicket.IsSupportedPrintTicketFeature(oTicket.GetPrintTicketFeatureName(AbstractPrintTicketFeature.E_PT_JobObrefenCompleteDocSettings)), false))
+            {
+                oTicket.SetCurrentValueBase64EncodedCompleteDocSettings(WriteCompleteDocSettings(JobLevelOptionSettings(oModel)));
+            }
+            oTicket.CommitPrintTicketChanges();
+        }
+
+        private static void ExportMediaSize(DataModel oModel, IAbstractPrintTicket oTicket)
+        {
+            string sFeatureName = oTicket.GetPrintTicketFeatureName(AbstractPrintTicketFeature.E_PT_MediaSize);
+            foreach (FeatureEnum eFeature in MediaSizes.JobLevelOutputSizeFeatures)
+            {
+                object oValue;
+                int iWidth;
+                int iHeight;
+                if (!oModel.TryGetValue(SettingsLayer.Current, SettingPath.Of(eFeature), out oValue) || !(oValue is ValueEnum)
+                    || !SizeInMicrons((ValueEnum)oValue, out iWidth, out iHeight))
+                {
+                    continue;
+                }
+                IList<MediaSizeOptionValueCapability> capabilities = Try(() => oTicket.GetCapabilitiesMediaSizeFeature(sFeatureName), null);
+                MediaSizeOptionValueCapability oMatch = capabilities == null ? default(MediaSizeOptionValueCapability)
+                    : capabilities.FirstOrDefault(c => SameSize(iWidth, iHeight, (int)c.uiWidthInMicrons, (int)c.uiHeightInMicrons));
+                if (oMatch.sOptionName != null)
+                {
+                    oTicket.SetCurrentValueMediaSizeFeature(sFeatureName, oMatch.sOptionName, (int)oMatch.uiWidthInMicrons, (int)oMatch.uiHeightInMicrons);
+                }
+                return;
+            }
+        }
+
+        /// <summary>
+        /// The option settings of the job: every option value of a feature at the top of the
+        /// current settings (not inside a collection or list).
+        /// </summary>
+        private static SortedDictionary<FeatureEnum, ValueEnum> JobLevelOptionSettings(DataModel oModel)
+        {
+            SortedDictionary<FeatureEnum, ValueEnum> settings = new SortedDictionary<FeatureEnum, ValueEnum>();
+            foreach (SettingPath oPath in oModel.PathsUnder(SettingsLayer.Current, SettingPath.Empty))
+            {
+                object oValue;
+                if (oPath.Count == 1 && !oPath.IsInListOfValues && oModel.TryGetValue(SettingsLayer.Current, oPath, out oValue) && oValue is ValueEnum
+                    && oModel.KindOf(oPath) == FeatureKind.Option)
+                {
+                    settings[oPath.Leaf] = (ValueEnum)oValue;
+                }
+            }
+            return settings;
+        }
+
+        #endregion
+
+        #region Identifiers
+
+        /// <summary>
+        /// The print schema names ("psk:Portrait", "PageOrientation") that stand for a value.
+        /// </summary>
+        public static List<string> GetPrintTicketIdentifiersForValue(ValueEnum eValue)
+        {
+            List<string> identifiers = new List<string>();
+            foreach (OptionMapping oMapping in s_OptionMappings)
+            {
+                foreach (KeyValuePair<string, ValueEnum[]> oOption in oMapping.Options)
+                {
+                    if (oOption.Value.Contains(eValue))
+                    {
+                        identifiers.Add(oMapping.TicketFeatureName);
+                        identifiers.Add("psk:" + oOption.Key);
+                    }
+                }
+            }
+            return identifiers;
+        }
+
+        #endregion
+
+        #region Helpers
+
+        public static SortedDictionary<FeatureEnum, ValueEnum> ReadCompleteDocSettings(string sBase64)
+        {
+            SortedDictionary<FeatureEnum, ValueEnum> settings = new SortedDictionary<FeatureEnum, ValueEnum>();
+            byte[] abSettings;
+            try
+            {
+                abSettings = Convert.FromBase64String((sBase64 ?? "").Trim());
+            }
+            catch (FormatException)
+            {
+                return settings;
+            }
+            for (int i = 0; i + 8 <= abSettings.Length; i += 8)
+            {
+                settings[(FeatureEnum)BitConverter.ToInt32(abSettings, i)] = (ValueEnum)BitConverter.ToInt32(abSettings, i + 4);
+            }
+            return settings;
+        }
+
+        public static string WriteCompleteDocSettings(SortedDictionary<FeatureEnum, ValueEnum> settings)
+        {
+            using (MemoryStream oStream = new MemoryStream())
+            {
+                using (BinaryWriter oWriter = new BinaryWriter(oStream))
+                {
+                    foreach (KeyValuePair<FeatureEnum, ValueEnum> oSetting in settings)
+                    {
+                        oWriter.Write((int)oSetting.Key);
+                        oWriter.Write((int)oSetting.Value);
+                    }
+                }
+                return Convert.ToBase64String(oStream.ToArray());
+            }
+        }
+
+        /// <summary>
+        /// The first of the features that the model supports, else the first.
+        /// </summary>
+        private static FeatureEnum ChooseFeature(DataModel oModel, FeatureEnum[] aeFeatures)
+        {
+            foreach (FeatureEnum eFeature in aeFeatures)
+            {
+                if (oModel.IsSupported(SettingPath.Of(eFeature)))
+                {
+                    return eFeature;
+                }
+            }
+            return aeFeatures[0];
+        }
+
+        /// <summary>
+        /// The first of the values that the feature supports, else the first.
+        /// </summary>
+        private static ValueEnum ChooseValue(DataModel oModel, FeatureEnum eFeature, ValueEnum[] aeValues)
+        {
+            FeatureDecl oDecl = oModel.FindDecl(SettingPath.Of(eFeature));
+            if (oDecl != null && oDecl.SupportedValues != null)
+            {
+                foreach (ValueEnum eValue in aeValues)
+                {
+                    if (oDecl.SupportedValues.Contains(eValue))
+                    {
+                        return eValue;
+                    }
+                }
+            }
+            return aeValues[0];
+        }
+
+        /// <summary>
+        /// The ticket's own name of a print schema option (with the prefix its capabilities
+        /// use), or null when the feature does not offer it.
+        /// </summary>
+        private static string TicketOptionName(IAbstractPrintTicket oTicket, string sFeatureName, string sOption)
+        {
+            IList<OptionValueCapability> capabilities = Try(() => oTicket.GetCapabilitiesOptionFeature(sFeatureName), null);
+            if (capabilities == null)
+            {
+                return sOption;
+            }
+            OptionValueCapability oCapability = capabilities.FirstOrDefault(c => LocalName(c.sOptionName) == sOption);
+            return oCapability.sOptionName;
+        }
+
+        private static string LocalName(string sName)
+        {
+            sName = sName ?? "";
+            int iColon = sName.IndexOf(':');
+            return iColon >= 0 ? sName.Substring(iColon + 1) : sName;
+        }
+
+        private static bool SizeInMicrons(ValueEnum eValue, out int iWidth, out int iHeight)
+        {
+            Dimension oWidth;
+            Dimension oHeight;
+            iWidth = iHeight = 0;
+            if (!MediaSizes.TryGetSize(eValue, out oWidth, out oHeight))
+            {
+                return false;
+            }
+            iWidth = (int)Math.Round(oWidth.Microns);
+            iHeight = (int)Math.Round(oHeight.Microns);
+            return true;
+        }
+
+        private static bool SameSize(int iWidth, int iHeight, int iOtherWidth, int iOtherHeight)
+        {
+            return Math.Abs(iWidth - iOtherWidth) <= MediaSizeToleranceInMicrons && Math.Abs(iHeight - iOtherHeight) <= MediaSizeToleranceInMicrons;
+        }
+
+        /// <summary>
+        /// A ticket read that fails (the feature is absent, the XML is not what is expected) gives
+        /// the fallback.
+        /// </summary>
+        private static T Try<T>(Func<T> read, T fallback)
+        {
+            try
+            {
+                return read();
+            }
+            catch (Exception)
+            {
+                return fallback;
+            }
+        }
+
+        #endregion
+    }
+}
