@@ -225,5 +225,85 @@ namespace Tests.CoreInterop
                 Assert.Contains("psk:Portrait", hoManager.GetPrintTicketIdentifiersForValueId(new ValueIdClr(ValueEnum.VAL_ORIENTATION_PORTRAIT)));
             }
         }
+
+        private static string AutoConfig(string sDuplexUnit, string sTrays)
+        {
+            return "<PrinterQuery><printer-name>Office</printer-name><installable-options-actual-col>"
+                + "<installable-duplex-unit-actual>" + sDuplexUnit + "</installable-duplex-unit-actual>"
+                + "<installable-input-paper-trays-actual>" + sTrays + "</installable-input-paper-trays-actual>"
+                + "</installable-options-actual-col><_DriverPrivateAdditions_><AutoConfigStatus>1</AutoConfigStatus></_DriverPrivateAdditions_></PrinterQuery>";
+        }
+
+        [Fact]
+        public void XsdfImport_TakesThePrintersConfigurationAndRefusesAValueTheFeatureDoesNotSupport()
+        {
+            FeatureIdentifierClr hoDuplexUnit = new FeatureIdentifierClr(FeatureEnum.FEAT_DEV_INSTALLABLE_DUPLEX_UNIT);
+            FeatureIdentifierClr hoTrays = new FeatureIdentifierClr(FeatureEnum.FEAT_DEV_INSTALLABLE_INPUT_PAPER_TRAYS);
+            using (DataModelInstanceClr hoInstance = new DataModelInstanceClr(BuiltInDataSourceSetEnumClr.BUILT_IN_DATASOURCE_SET_TYPICAL, DataModelModeEnumClr.DM_MODE_DEVICE, System.IO.Path.GetTempPath()))
+            {
+                DataModelManagerClr hoManager = hoInstance.InstantiateDataModel();
+                hoManager.AddOptionFeatureAsSupported(hoDuplexUnit, new List<ValueEnum> { ValueEnum.VAL_DUPLEX_UNIT_INSTALLED, ValueEnum.VAL_DUPLEX_UNIT_NOT_INSTALLED }, false);
+                hoManager.AddOptionFeatureAsSupported(hoTrays, new List<ValueEnum> { ValueEnum.VAL_2_PAPER_TRAYS, ValueEnum.VAL_3_PAPER_TRAYS, ValueEnum.VAL_3_EXTRA_PAPER_TRAYS }, false);
+
+                Assert.True(hoManager.ImportXsdfDocumentAndEnsureCurrentSettingsGetValidated(AutoConfig("installed", "3-trays")));
+                Assert.Equal(ValueEnum.VAL_DUPLEX_UNIT_INSTALLED, CurrentOption(hoManager, hoDuplexUnit));
+                Assert.Equal(ValueEnum.VAL_3_PAPER_TRAYS, CurrentOption(hoManager, hoTrays));
+
+                Assert.False(hoManager.ImportXsdfDocumentAndEnsureCurrentSettingsGetValidated(AutoConfig("not-installed", "9-trays")));
+                Assert.Equal(ValueEnum.VAL_DUPLEX_UNIT_NOT_INSTALLED, CurrentOption(hoManager, hoDuplexUnit));
+                Assert.Equal(ValueEnum.VAL_3_PAPER_TRAYS, CurrentOption(hoManager, hoTrays));
+
+                Assert.False(hoManager.ImportXsdfDocument("<PrinterQuery"));
+            }
+        }
+
+        [Fact]
+        public void XpifJobTicket_ExportedAndImportedBack()
+        {
+            string sFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "CoreInteropTests_" + Guid.NewGuid().ToString("N") + ".xpf");
+            FeatureIdentifierClr hoBooklet = new FeatureIdentifierClr(FeatureEnum.FEAT_BOOKLET);
+            FeatureIdentifierClr hoCopies = new FeatureIdentifierClr(FeatureEnum.FEAT_COPIES);
+            try
+            {
+                using (DataModelInstanceClr hoInstance = new DataModelInstanceClr(BuiltInDataSourceSetEnumClr.BUILT_IN_DATASOURCE_SET_TYPICAL, DataModelModeEnumClr.DM_MODE_DOCUMENT, System.IO.Path.GetTempPath()))
+                {
+                    DataModelManagerClr hoManager = hoInstance.InstantiateDataModel();
+                    hoManager.AddOptionFeatureAsSupported(hoBooklet, new List<ValueEnum> { ValueEnum.BOOKLET_4UP, ValueEnum.BOOKLET_8UP }, false);
+                    hoManager.AddFeatureAsSupported(hoCopies, false);
+                    SetOption(hoManager, hoBooklet, ValueEnum.BOOKLET_8UP);
+                    using (IntegerFeatureRefClr hoRef = (IntegerFeatureRefClr)hoManager.GetManagedFeatureRef(hoCopies))
+                    {
+                        hoRef.SetCurrentIntegerValue(3);
+                    }
+                    hoManager.ExportXpif(sFile);
+
+                    SetOption(hoManager, hoBooklet, ValueEnum.BOOKLET_4UP);
+                    using (IntegerFeatureRefClr hoRef = (IntegerFeatureRefClr)hoManager.GetManagedFeatureRef(hoCopies))
+                    {
+                        hoRef.SetCurrentIntegerValue(1);
+                    }
+                    hoManager.ImportXpif(sFile);
+
+                    Assert.Equal(ValueEnum.BOOKLET_8UP, CurrentOption(hoManager, hoBooklet));
+                    using (IntegerFeatureRefClr hoRef = (IntegerFeatureRefClr)hoManager.GetManagedFeatureRef(hoCopies))
+                    {
+                        Assert.Equal(3, hoRef.GetCurrentIntegerValue(0));
+                    }
+                    Assert.Contains("<copies syntax=\"integer\">3</copies>", System.IO.File.ReadAllText(sFile));
+                }
+            }
+            finally
+            {
+                System.IO.File.Delete(sFile);
+            }
+        }
+
+        private static ValueEnum CurrentOption(DataModelManagerClr hoManager, FeatureIdentifierClr hoFeature)
+        {
+            using (OptionFeatureRefClr hoRef = (OptionFeatureRefClr)hoManager.GetManagedFeatureRef(hoFeature))
+            {
+                return hoRef.GetCurrentOptionValue(ValueEnum.NIL_VALUE);
+            }
+        }
     }
 }

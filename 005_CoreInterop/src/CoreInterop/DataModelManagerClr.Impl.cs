@@ -364,26 +364,52 @@ namespace CoreInterop
 			return PrintTicketSource.GetPrintTicketIdentifiersForValue(value.GetManagedValueEnum());
 		}
 
+		/// <summary>
+		/// Puts the settings of an XPIF job ticket file into the current settings (see
+		/// DeviceDocuments); a file that can't be read or is not a job ticket changes nothing.
+		/// </summary>
 		public virtual void ImportXpif(string sXpifFullFilename)
 		{
-			throw new NotImplementedException(); // TODO engine (issue 7: XPIF import)
+			string sXpifXml;
+			try
+			{
+				sXpifXml = File.ReadAllText(sXpifFullFilename);
+			}
+			catch (Exception oException) when (oException is IOException || oException is UnauthorizedAccessException || oException is ArgumentException || oException is NotSupportedException)
+			{
+				LowLevelUtilitiesForCSharp.AssertImpl(false, "The job ticket can't be read: " + oException.Message, "ImportXpif", "DataModelManagerClr.Impl.cs", 0);
+				return;
+			}
+			DeviceDocuments.ImportXpif(Model, sXpifXml);
 		}
 
+		/// <summary>
+		/// Writes the job's current settings to an XPIF job ticket file.
+		/// </summary>
 		public virtual void ExportXpif(string sXpifFullFilename)
 		{
-			throw new NotImplementedException(); // TODO engine (issue 7: XPIF export)
+			DeviceDocuments.ExportXpif(Model).Save(sXpifFullFilename);
 		}
 
+		/// <summary>
+		/// Puts the printer's configuration (an XSDF document, as the printer query reports it)
+		/// into the current settings. False when the text is not XML or a value was refused; the
+		/// values taken stay.
+		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
 		public virtual bool ImportXsdfDocument(string sXsdfDocumentXml)
 		{
-			throw new NotImplementedException(); // TODO engine (issue 7: XSDF import)
+			return DeviceDocuments.ImportXsdf(Model, sXsdfDocumentXml, false);
 		}
 
+		/// <summary>
+		/// As ImportXsdfDocument; then the current settings that their features no longer allow
+		/// are unspecified.
+		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
 		public virtual bool ImportXsdfDocumentAndEnsureCurrentSettingsGetValidated(string sXsdfDocumentXml)
 		{
-			throw new NotImplementedException(); // TODO engine (issue 7: XSDF import)
+			return DeviceDocuments.ImportXsdf(Model, sXsdfDocumentXml, true);
 		}
 
 		/// <summary>
