@@ -305,5 +305,67 @@ namespace Tests.CoreInterop
                 return hoRef.GetCurrentOptionValue(ValueEnum.NIL_VALUE);
             }
         }
+
+        private static List<string> SummaryLines(DataModelManagerClr hoManager)
+        {
+            using (SpecialPagesSummaryItemListClr hoList = hoManager.CreateSpecialPagesSummaryItemList())
+            {
+                return hoList.GetSpecialPagesSummaryItems().ConvertAll(i => i.GetDumpDisplayString(true));
+            }
+        }
+
+        [Fact]
+        public void SpecialPages_CoverAndInsertsAddedAndTheirPagesRead()
+        {
+            using (DataModelInstanceClr hoInstance = new DataModelInstanceClr(BuiltInDataSourceSetEnumClr.BUILT_IN_DATASOURCE_SET_TYPICAL, DataModelModeEnumClr.DM_MODE_DOCUMENT, System.IO.Path.GetTempPath()))
+            {
+                DataModelManagerClr hoManager = hoInstance.InstantiateDataModel();
+                ISpecialPagesServicesClr hoServices = hoManager;
+                FeatureIdentifierClr hoCovers = new FeatureIdentifierClr(FeatureEnum.COVERS_OPTION);
+                hoManager.AddOptionFeatureAsSupported(hoCovers, new List<ValueEnum> { ValueEnum.E_COVERS_NONE, ValueEnum.E_COVERS_FRONT_ONLY, ValueEnum.E_COVERS_BACK_ONLY, ValueEnum.E_COVERS_FRONT_AND_BACK_SAME }, false);
+                int iChanges = 0;
+                hoServices.RegisterForAnySpecialPagesFeatureChanges(() => iChanges++, ObserverPriorityEnum.P_LOW);
+
+                SetOption(hoManager, hoCovers, ValueEnum.E_COVERS_FRONT_ONLY);
+                Assert.Equal(new List<string> { "Front cover  x1" }, SummaryLines(hoManager));
+                Assert.Equal(1, iChanges);
+
+                // The insert dialog: a new collection, its pages from the user's text, OK.
+                List<uint> pages = null;
+                Assert.Equal(ISpecialPagesServicesClr.GetPagesResultEnum.SP_PAGES_OK, hoServices.GetListOfPagesForInserts("5-6, 2", ISpecialPagesServicesClr.OpenEndedRangePolicyEnum.UNTIL_END_OF_COLLATION_ALLOWED, ref pages));
+                Assert.Equal(new List<uint> { 2, 5, 6 }, pages);
+                FeatureIdentifierClr hoInsert = hoServices.InitializeAnInsertCollectionForAddOrEdit(new SelectedSpecialPageItemsClr());
+                Assert.Equal(0u, hoInsert.GetIndexIfLeafIsAListOfValues());
+                Assert.Equal(new List<string> { "Front cover  x1" }, SummaryLines(hoManager));
+                hoServices.AddInserts(pages, hoInsert);
+                Assert.Equal(new List<string> { "Front cover  x1", "Insert 2 x1", "Insert 5 x1", "Insert 6 x1" }, SummaryLines(hoManager));
+
+                List<PageRangeClr> ranges = null;
+                Assert.Equal(ISpecialPagesServicesClr.GetPagesResultEnum.SP_PAGES_OK, hoServices.GetListOfPageRangesForExceptions("3-4, 8-", ISpecialPagesServicesClr.OpenEndedRangePolicyEnum.BEGINNING_OF_NEXT_COLLATION_ALLOWED, ref ranges));
+                hoServices.AddExceptions(ranges, hoServices.InitializeAnExceptionCollectionForAddOrEdit(new SelectedSpecialPageItemsClr()));
+                Assert.Equal(new List<string> { "Front cover  x1", "Exception 3-4 x2", "Exception 8- x0", "Insert 2 x1", "Insert 5 x1", "Insert 6 x1" }, SummaryLines(hoManager));
+
+                // A cancelled add leaves nothing behind; bad page lists are refused.
+                hoServices.RemoveInsertCollectionforAddOrEditDueToCancelOrError(hoServices.InitializeAnInsertCollectionForAddOrEdit(new SelectedSpecialPageItemsClr()));
+                Assert.Equal(6, SummaryLines(hoManager).Count);
+                Assert.Equal(ISpecialPagesServicesClr.GetPagesResultEnum.SP_PAGES_SYNTAX_ERROR, hoServices.GetListOfPagesForInserts("2,x", ISpecialPagesServicesClr.OpenEndedRangePolicyEnum.UNTIL_END_OF_COLLATION_ALLOWED, ref pages));
+                Assert.Equal(ISpecialPagesServicesClr.GetPagesResultEnum.SP_PAGES_OVERLAP, hoServices.GetListOfPageRangesForExceptions("3-5, 5-7", ISpecialPagesServicesClr.OpenEndedRangePolicyEnum.BEGINNING_OF_NEXT_COLLATION_ALLOWED, ref ranges));
+
+                // Deleting the insert at page 5, selected from the summary.
+                using (SpecialPagesSummaryItemListClr hoList = hoManager.CreateSpecialPagesSummaryItemList())
+                {
+                    SelectedSpecialPageItemsClr hoSelected = new SelectedSpecialPageItemsClr();
+                    hoSelected.AddSelectedItem(hoList.GetSpecialPagesSummaryItems().Find(i => i.IsInsertItem() && i.GetStartingPage() == 5));
+                    hoServices.DeleteItems(ref hoSelected);
+                    hoSelected.Dispose();
+                }
+                Assert.Equal(new List<string> { "Front cover  x1", "Exception 3-4 x2", "Exception 8- x0", "Insert 2 x1", "Insert 6 x1" }, SummaryLines(hoManager));
+                using (BooleanFeatureRefClr hoActive = (BooleanFeatureRefClr)hoManager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.INSERT_LIST_FEATURE_ACTIVE)))
+                {
+                    hoManager.AddFeatureAsSupported(new FeatureIdentifierClr(FeatureEnum.INSERT_LIST_FEATURE_ACTIVE), false);
+                    Assert.True(hoActive.GetCurrentBooleanValue(false, FeatureRefClr.UnsupportedFeatureAssertEnumClr.E_UNSUPPORTED_OK));
+                }
+            }
+        }
     }
 }

@@ -766,37 +766,198 @@ namespace CoreInterop
 			}
 		}
 
-		public virtual SpecialPagesSummaryItemListClr CreateSpecialPagesSummaryItemList() { throw new NotImplementedException(); } // TODO engine (issue 7: special pages)
+		/// <summary>
+		/// The summary lines of the job's covers, exceptions and inserts (see SpecialPages).
+		/// </summary>
+		public virtual unsafe SpecialPagesSummaryItemListClr CreateSpecialPagesSummaryItemList()
+		{
+			SpecialPagesSummaryItemList.Impl oList = new SpecialPagesSummaryItemList.Impl();
+			foreach (SpecialPageEntry oEntry in SpecialPages.Summary(Model))
+			{
+				oList.Items.Add((IntPtr)SpecialPageSummaryItem.Create((int)oEntry.Order, oEntry.StartingPage, oEntry.Quantity, oEntry.Pages, oEntry.Collection, (int)SpecialPageItemClr.ProcessingStatusClr.STATUS_UNCHANGED));
+			}
+			return new SpecialPagesSummaryItemListClr(NativeHandle.Create<SpecialPagesSummaryItemList>(oList));
+		}
 
-		public virtual ISpecialPagesServicesClr.GetPagesResultEnum GetListOfPagesForInserts(string sPages, ISpecialPagesServicesClr.OpenEndedRangePolicyEnum eOpenEndedRangePolicy, ref List<uint> rhoListOfPages) { throw new NotImplementedException(); } // TODO engine
+		/// <summary>
+		/// The pages a page list names, for inserts (each page once, in order). An open range
+		/// ("5-") names no pages an insert can go after and is out of range.
+		/// </summary>
+		public virtual ISpecialPagesServicesClr.GetPagesResultEnum GetListOfPagesForInserts(string sPages, ISpecialPagesServicesClr.OpenEndedRangePolicyEnum eOpenEndedRangePolicy, ref List<uint> rhoListOfPages)
+		{
+			List<uint> pages;
+			ISpecialPagesServicesClr.GetPagesResultEnum eResult = SpecialPages.PagesForInserts(sPages, out pages);
+			rhoListOfPages = pages;
+			return eResult;
+		}
 
-		public virtual ISpecialPagesServicesClr.GetPagesResultEnum GetListOfPageRangesForExceptions(string sPages, ISpecialPagesServicesClr.OpenEndedRangePolicyEnum eOpenEndedRangePolicy, ref List<PageRangeClr> rhoListOfPageRanges) { throw new NotImplementedException(); } // TODO engine
+		/// <summary>
+		/// The page ranges a page list names, for exceptions; the last may run to the end of the
+		/// job ("5-"); ranges that share a page overlap.
+		/// </summary>
+		public virtual ISpecialPagesServicesClr.GetPagesResultEnum GetListOfPageRangesForExceptions(string sPages, ISpecialPagesServicesClr.OpenEndedRangePolicyEnum eOpenEndedRangePolicy, ref List<PageRangeClr> rhoListOfPageRanges)
+		{
+			List<Tuple<uint, uint>> ranges;
+			ISpecialPagesServicesClr.GetPagesResultEnum eResult = SpecialPages.RangesForExceptions(sPages, out ranges);
+			rhoListOfPageRanges = ranges.Select(r => new PageRangeClr(r.Item1, r.Item2)).ToList();
+			return eResult;
+		}
 
-		public virtual FeatureIdentifierClr InitializeAnInsertCollectionForAddOrEdit(SelectedSpecialPageItemsClr hoSelectedItems) { throw new NotImplementedException(); } // TODO engine
+		/// <summary>
+		/// The collection an insert dialog edits: the first selected insert, or (nothing selected)
+		/// a new insert at the end of the list.
+		/// </summary>
+		public virtual FeatureIdentifierClr InitializeAnInsertCollectionForAddOrEdit(SelectedSpecialPageItemsClr hoSelectedItems)
+		{
+			return new FeatureIdentifierClr(FirstSelectedOf(hoSelectedItems, SpecialPages.Inserts) ?? SpecialPages.NewItem(Model, SpecialPages.Inserts));
+		}
 
-		public virtual FeatureIdentifierClr InitializeAnExceptionCollectionForAddOrEdit(SelectedSpecialPageItemsClr hoSelectedItems) { throw new NotImplementedException(); } // TODO engine
+		public virtual FeatureIdentifierClr InitializeAnExceptionCollectionForAddOrEdit(SelectedSpecialPageItemsClr hoSelectedItems)
+		{
+			return new FeatureIdentifierClr(FirstSelectedOf(hoSelectedItems, SpecialPages.Exceptions) ?? SpecialPages.NewItem(Model, SpecialPages.Exceptions));
+		}
 
-		public virtual void AddInserts(List<uint> hoListOfPages, FeatureIdentifierClr hoCollection) { throw new NotImplementedException(); } // TODO engine
+		/// <summary>
+		/// The collections of the selected lines, in selection order.
+		/// </summary>
+		private static unsafe List<SettingPath> SelectedCollections(SelectedSpecialPageItemsClr hoSelectedItems)
+		{
+			List<SettingPath> collections = new List<SettingPath>();
+			SelectedSpecialPageItems* pSelected = hoSelectedItems != null ? hoSelectedItems.GetSelectedSpecialPageItems() : null;
+			if (pSelected != null)
+			{
+				foreach (IntPtr pItem in SelectedSpecialPageItems.Of(pSelected).Items)
+				{
+					SpecialPageSummaryItem.Impl oItem = SpecialPageSummaryItem.Of((SpecialPageSummaryItem*)pItem);
+					if (oItem != null && oItem.Item != null)
+					{
+						collections.Add(oItem.Item->Item.Collection);
+					}
+				}
+			}
+			return collections;
+		}
 
-		public virtual void AddExceptions(List<PageRangeClr> hoListOfPageRanges, FeatureIdentifierClr hoCollection) { throw new NotImplementedException(); } // TODO engine
+		private static SettingPath FirstSelectedOf(SelectedSpecialPageItemsClr hoSelectedItems, SettingPath oList)
+		{
+			return SelectedCollections(hoSelectedItems).FirstOrDefault(c => SpecialPages.ListOf(c) == oList);
+		}
 
-		public virtual void EditAndCreateInserts(SelectedSpecialPageItemsClr hoSelectedItems, List<uint> hoListOfPages, FeatureIdentifierClr hoCollection) { throw new NotImplementedException(); } // TODO engine
+		/// <summary>
+		/// The insert collection goes after the first page; a copy of it after each other page.
+		/// No pages removes it.
+		/// </summary>
+		public virtual void AddInserts(List<uint> hoListOfPages, FeatureIdentifierClr hoCollection)
+		{
+			SpecialPages.Place(Model, hoCollection.Path, hoListOfPages, SpecialPages.InsertAfterPage, uiPage => (object)(int)uiPage);
+		}
 
-		public virtual void EditAndCreateExceptions(SelectedSpecialPageItemsClr hoSelectedItems, List<PageRangeClr> hoListOfPageRanges, FeatureIdentifierClr hoCollection) { throw new NotImplementedException(); } // TODO engine
+		/// <summary>
+		/// The exception collection takes the first range; a copy of it each other range. No
+		/// ranges removes it.
+		/// </summary>
+		public virtual void AddExceptions(List<PageRangeClr> hoListOfPageRanges, FeatureIdentifierClr hoCollection)
+		{
+			SpecialPages.Place(Model, hoCollection.Path, hoListOfPageRanges, SpecialPages.ExceptionPages, oRange => (object)SpecialPages.RangeText(oRange.GetFrom(), oRange.GetTo()));
+		}
 
-		public virtual void RemoveInsertCollectionforAddOrEditDueToCancelOrError(FeatureIdentifierClr hoCollection) { throw new NotImplementedException(); } // TODO engine
+		/// <summary>
+		/// The edited insert takes the pages (as AddInserts); the other selected inserts are
+		/// replaced by it.
+		/// </summary>
+		public virtual void EditAndCreateInserts(SelectedSpecialPageItemsClr hoSelectedItems, List<uint> hoListOfPages, FeatureIdentifierClr hoCollection)
+		{
+			SpecialPages.RemoveItems(Model, SelectedCollections(hoSelectedItems).Where(c => SpecialPages.ListOf(c) == SpecialPages.Inserts && c != hoCollection.Path));
+			AddInserts(hoListOfPages, new FeatureIdentifierClr(ShiftedBy(hoCollection.Path, SelectedCollections(hoSelectedItems))));
+		}
 
-		public virtual void RemoveExceptionCollectionforAddOrEditDueToCancelOrError(FeatureIdentifierClr hoCollection) { throw new NotImplementedException(); } // TODO engine
+		public virtual void EditAndCreateExceptions(SelectedSpecialPageItemsClr hoSelectedItems, List<PageRangeClr> hoListOfPageRanges, FeatureIdentifierClr hoCollection)
+		{
+			SpecialPages.RemoveItems(Model, SelectedCollections(hoSelectedItems).Where(c => SpecialPages.ListOf(c) == SpecialPages.Exceptions && c != hoCollection.Path));
+			AddExceptions(hoListOfPageRanges, new FeatureIdentifierClr(ShiftedBy(hoCollection.Path, SelectedCollections(hoSelectedItems))));
+		}
 
-		public virtual void DeleteItems(ref SelectedSpecialPageItemsClr rhoSelectedItems) { throw new NotImplementedException(); } // TODO engine
+		/// <summary>
+		/// Where an item of a list is after the other selected items of its list before it were
+		/// removed.
+		/// </summary>
+		private static SettingPath ShiftedBy(SettingPath oItem, List<SettingPath> removed)
+		{
+			int iBefore = removed.Count(c => SpecialPages.ListOf(c) == SpecialPages.ListOf(oItem) && c != oItem && c[0].Index < oItem[0].Index);
+			return oItem.WithIndexAt(0, oItem[0].Index - iBefore);
+		}
 
-		public virtual void PromoteInserts(ref SelectedSpecialPageItemsClr rhoSelectedItems) { throw new NotImplementedException(); } // TODO engine
+		/// <summary>
+		/// A dialog was cancelled: an insert being added (it has no page yet) is removed; an edited
+		/// one is left to the dialog's transaction.
+		/// </summary>
+		public virtual void RemoveInsertCollectionforAddOrEditDueToCancelOrError(FeatureIdentifierClr hoCollection)
+		{
+			uint uiPage;
+			if (hoCollection != null && SpecialPages.ListOf(hoCollection.Path) == SpecialPages.Inserts && !SpecialPages.TryGetInsertPage(Model, hoCollection.Path, out uiPage))
+			{
+				SpecialPages.RemoveItem(Model, hoCollection.Path);
+			}
+		}
 
-		public virtual void DemoteInserts(ref SelectedSpecialPageItemsClr rhoSelectedItems) { throw new NotImplementedException(); } // TODO engine
+		public virtual void RemoveExceptionCollectionforAddOrEditDueToCancelOrError(FeatureIdentifierClr hoCollection)
+		{
+			uint uiFrom;
+			uint uiTo;
+			if (hoCollection != null && SpecialPages.ListOf(hoCollection.Path) == SpecialPages.Exceptions && !SpecialPages.TryGetExceptionRange(Model, hoCollection.Path, out uiFrom, out uiTo))
+			{
+				SpecialPages.RemoveItem(Model, hoCollection.Path);
+			}
+		}
 
-		public virtual bool AreSelectedInsertsPromotable(SelectedSpecialPageItemsClr hoSelectedItems) { throw new NotImplementedException(); } // TODO engine
+		/// <summary>
+		/// Removes the selected inserts, exceptions and covers; the selection is then empty.
+		/// </summary>
+		public virtual void DeleteItems(ref SelectedSpecialPageItemsClr rhoSelectedItems)
+		{
+			SpecialPages.RemoveItems(Model, SelectedCollections(rhoSelectedItems));
+			rhoSelectedItems?.Empty();
+		}
 
-		public virtual bool AreSelectedInsertsDemotable(SelectedSpecialPageItemsClr hoSelectedItems) { throw new NotImplementedException(); } // TODO engine
+		/// <summary>
+		/// Moves the selected insert before the insert that goes in before it at the same page.
+		/// </summary>
+		public virtual void PromoteInserts(ref SelectedSpecialPageItemsClr rhoSelectedItems)
+		{
+			MoveInserts(rhoSelectedItems, -1);
+		}
+
+		public virtual void DemoteInserts(ref SelectedSpecialPageItemsClr rhoSelectedItems)
+		{
+			MoveInserts(rhoSelectedItems, 1);
+		}
+
+		private void MoveInserts(SelectedSpecialPageItemsClr hoSelectedItems, int iDirection)
+		{
+			foreach (SettingPath oInsert in SelectedCollections(hoSelectedItems))
+			{
+				SettingPath oNeighbour = SpecialPages.Neighbour(Model, oInsert, iDirection);
+				if (oNeighbour != null)
+				{
+					SpecialPages.Swap(Model, oInsert, oNeighbour);
+				}
+			}
+			hoSelectedItems?.Empty();
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool AreSelectedInsertsPromotable(SelectedSpecialPageItemsClr hoSelectedItems)
+		{
+			List<SettingPath> selected = SelectedCollections(hoSelectedItems);
+			return selected.Count > 0 && selected.All(c => SpecialPages.Neighbour(Model, c, -1) != null);
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool AreSelectedInsertsDemotable(SelectedSpecialPageItemsClr hoSelectedItems)
+		{
+			List<SettingPath> selected = SelectedCollections(hoSelectedItems);
+			return selected.Count > 0 && selected.All(c => SpecialPages.Neighbour(Model, c, 1) != null);
+		}
 
 		#endregion
 	}

@@ -15,7 +15,15 @@ namespace CoreInterop
             m_poSelectedSpecialPageItems = NativeHandle.Create<SelectedSpecialPageItems>(new SelectedSpecialPageItems.Impl());
         }
 
-        private static unsafe void newDestructorCall(SelectedSpecialPageItems* p) => NativeHandle.Release(p);
+        private static unsafe void newDestructorCall(SelectedSpecialPageItems* p)
+        {
+            SelectedSpecialPageItems.Impl oItems = SelectedSpecialPageItems.Of(p);
+            if (oItems != null)
+            {
+                oItems.Clear();
+            }
+            NativeHandle.Release(p);
+        }
 
         private static unsafe void Delete(void* p, ulong ulSize) => NativeHandle.Free(p);
 
@@ -36,15 +44,9 @@ namespace CoreInterop
             return true;
         }
 
-        private static unsafe void addSelectedItem(SelectedSpecialPageItems* p, SpecialPageSummaryItem* pItem)
-        {
-            if (!SelectedSpecialPageItems.Of(p).Items.Contains((IntPtr)pItem))
-            {
-                SelectedSpecialPageItems.Of(p).Items.Add((IntPtr)pItem);
-            }
-        }
+        private static unsafe void addSelectedItem(SelectedSpecialPageItems* p, SpecialPageSummaryItem* pItem) => SelectedSpecialPageItems.Of(p).Add(pItem);
 
-        private static unsafe void empty(SelectedSpecialPageItems* p) => SelectedSpecialPageItems.Of(p).Items.Clear();
+        private static unsafe void empty(SelectedSpecialPageItems* p) => SelectedSpecialPageItems.Of(p).Clear();
 
         private static unsafe SpecialPageSummaryItem* getFirstSelectedItem(SelectedSpecialPageItems* p)
         {
@@ -91,14 +93,7 @@ namespace CoreInterop
             {
                 foreach (IntPtr pItem in oList.Items)
                 {
-                    SpecialPageSummaryItem.Impl oItem = SpecialPageSummaryItem.Of((SpecialPageSummaryItem*)pItem);
-                    if (oItem != null && oItem.Item != null)
-                    {
-                        SettingIdentifier* pIdentifier = oItem.Item->GetFeatureIdWithContext();
-                        SettingIdentifier.Destroy(pIdentifier);
-                        NativeHandle.Free(oItem.Item);
-                    }
-                    NativeHandle.Free((void*)pItem);
+                    SpecialPageSummaryItem.Destroy((SpecialPageSummaryItem*)pItem);
                 }
             }
             NativeHandle.Release(p);
