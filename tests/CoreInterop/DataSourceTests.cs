@@ -367,5 +367,72 @@ namespace Tests.CoreInterop
                 }
             }
         }
+
+        private static DataModelManagerClr AnnotationModel(MemoryPropertyBag oUser, List<IDisposable> owned)
+        {
+            DataModelInstanceClr hoInstance = new DataModelInstanceClr(BuiltInDataSourceSetEnumClr.BUILT_IN_DATASOURCE_SET_TYPICAL, DataModelModeEnumClr.DM_MODE_DOCUMENT, System.IO.Path.GetTempPath());
+            AnnotationDataSourceClr hoAnnotations = new AnnotationDataSourceClr(oUser, new MemoryPropertyBag());
+            owned.Add(hoInstance);
+            owned.Add(hoAnnotations);
+            hoInstance.AddDataSourceClr(hoAnnotations);
+            DataModelManagerClr hoManager = hoInstance.InstantiateDataModel();
+            hoManager.AddFeatureAsSupported(new FeatureIdentifierClr(FeatureEnum.anno_elements, FeatureEnum.ANNO_FT_ANNOTATIONLIST), false);
+            hoManager.AddFeatureAsSupported(new FeatureIdentifierClr(FeatureEnum.anno_elements, FeatureEnum.ANNO_FT_ANNOTATIONLIST, 0u, FeatureEnum.ANNO_FT_TEXT), false);
+            return hoManager;
+        }
+
+        private static List<string> StoreNames(DataModelManagerClr hoManager)
+        {
+            using (OptionFeatureRefClr hoStore = (OptionFeatureRefClr)hoManager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.anno_elements, FeatureEnum.ANNO_FT_ANNOTATIONSTORE)))
+            {
+                return hoStore.GetSupportedOptionValues().ConvertAll(ValueIdClr.GetDisplayStringFromValueEnum);
+            }
+        }
+
+        private static string FirstElementText(DataModelManagerClr hoManager)
+        {
+            using (StringFeatureRefClr hoText = (StringFeatureRefClr)hoManager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.anno_elements, FeatureEnum.ANNO_FT_ANNOTATIONLIST, 0u, FeatureEnum.ANNO_FT_TEXT)))
+            {
+                return hoText.GetCurrentStringValue("");
+            }
+        }
+
+        [Fact]
+        public void Annotations_AreStoredListedRenamedLoadedAndDeleted()
+        {
+            MemoryPropertyBag oUser = new MemoryPropertyBag();
+            List<IDisposable> owned = new List<IDisposable>();
+            try
+            {
+                DataModelManagerClr hoManager = AnnotationModel(oUser, owned);
+                IAnnotationServicesClr hoServices = hoManager;
+                Assert.True(hoServices.IsDefaultAnnotationStore());
+                Assert.Equal(new List<string> { "IDS_CONFIDENTIAL", "IDS_COPY", "IDS_DRAFT" }, StoreNames(hoManager));
+                Assert.True(hoServices.RenameAnnotationInStore("IDS_DRAFT", "Draft"));
+                Assert.True(hoServices.ReplaceStringValuesInAnnotationDefinitions(new List<Tuple<string, string>> { Tuple.Create("IDS_DRAFT", "Draft") }));
+                Assert.False(hoServices.IsDefaultAnnotationStore());
+
+                using (StringFeatureRefClr hoText = (StringFeatureRefClr)hoManager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.anno_elements, FeatureEnum.ANNO_FT_ANNOTATIONLIST, 0u, FeatureEnum.ANNO_FT_TEXT)))
+                {
+                    hoText.SetCurrentStringValue("Internal use only");
+                }
+                Assert.True(hoServices.SaveAnnotationInStore("Internal"));
+
+                DataModelManagerClr hoLater = AnnotationModel(oUser, owned);
+                Assert.Equal(new List<string> { "IDS_CONFIDENTIAL", "IDS_COPY", "Draft", "Internal" }, StoreNames(hoLater));
+                Assert.True(hoLater.LoadAnnotationFromStore("Draft"));
+                Assert.Equal("Draft", FirstElementText(hoLater));
+                Assert.True(hoLater.LoadAnnotationFromStore("Internal"));
+                Assert.Equal("Internal use only", FirstElementText(hoLater));
+                Assert.True(hoLater.DeleteAnnotationInStore("IDS_COPY"));
+                Assert.False(hoLater.IsAnnotationInStore("IDS_COPY"));
+                Assert.False(hoLater.LoadAnnotationFromStore("IDS_COPY"));
+                Assert.Equal(new List<string> { "IDS_CONFIDENTIAL", "Draft", "Internal" }, StoreNames(hoLater));
+            }
+            finally
+            {
+                owned.ForEach(o => o.Dispose());
+            }
+        }
     }
 }

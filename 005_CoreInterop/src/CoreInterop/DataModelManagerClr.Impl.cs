@@ -718,26 +718,61 @@ namespace CoreInterop
 
 		#region IAnnotationServicesClr
 
-		[return: MarshalAs(UnmanagedType.U1)]
-		public virtual bool DeleteAnnotationInStore(string sAnnotationName) { throw new NotImplementedException(); } // TODO engine (issue 7: annotations)
+		/// <summary>
+		/// The annotation store of the model (see AnnotationStore), or null when no annotation data
+		/// source was added.
+		/// </summary>
+		private AnnotationStore Annotations => Model.DataSources.OfType<AnnotationStore>().FirstOrDefault();
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		public virtual bool IsAnnotationInStore(string sAnnotationName) { throw new NotImplementedException(); } // TODO engine
+		public virtual bool DeleteAnnotationInStore(string sAnnotationName) => Annotations != null && Annotations.Delete(sAnnotationName);
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		public virtual bool IsDefaultAnnotationStore() { throw new NotImplementedException(); } // TODO engine
+		public virtual bool IsAnnotationInStore(string sAnnotationName) => Annotations != null && Annotations.IndexOf(sAnnotationName) >= 0;
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		public virtual bool LoadAnnotationFromStore(string sAnnotationName) { throw new NotImplementedException(); } // TODO engine
+		public virtual bool IsDefaultAnnotationStore() => Annotations != null && Annotations.IsDefaultStore;
+
+		/// <summary>
+		/// Makes the stored annotation the current one, in one transaction.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual bool LoadAnnotationFromStore(string sAnnotationName)
+		{
+			if (Annotations == null)
+			{
+				return false;
+			}
+			TransactionLog oTransaction = Model.OpenTransaction(false);
+			try
+			{
+				return Annotations.Load(sAnnotationName);
+			}
+			finally
+			{
+				Model.CloseTransaction(oTransaction, true);
+			}
+		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		public virtual bool RenameAnnotationInStore(string sOriginalAnnotationName, string sNewAnnotationName) { throw new NotImplementedException(); } // TODO engine
+		public virtual bool RenameAnnotationInStore(string sOriginalAnnotationName, string sNewAnnotationName) => Annotations != null && Annotations.Rename(sOriginalAnnotationName, sNewAnnotationName);
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		public virtual bool ReplaceStringValuesInAnnotationDefinitions(List<Tuple<string, string>> oListStringReplacements) { throw new NotImplementedException(); } // TODO engine
+		public virtual bool ReplaceStringValuesInAnnotationDefinitions(List<Tuple<string, string>> oListStringReplacements) => Annotations != null && Annotations.ReplaceStringValues(oListStringReplacements);
 
+		/// <summary>
+		/// Stores the current annotation under the name, replacing one of that name.
+		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
-		public virtual bool SaveAnnotationInStore(string sAnnotationName) { throw new NotImplementedException(); } // TODO engine
+		public virtual bool SaveAnnotationInStore(string sAnnotationName)
+		{
+			if (Annotations == null || string.IsNullOrEmpty(sAnnotationName))
+			{
+				return false;
+			}
+			Annotations.Save(sAnnotationName);
+			return true;
+		}
 
 		#endregion
 

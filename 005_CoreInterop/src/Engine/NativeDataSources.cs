@@ -31,7 +31,9 @@ public unsafe struct AnnotationDataSource
 
     internal static AnnotationDataSource* Construct(AnnotationDataSource* p, IObrefenUserPropertiesAccess* piUserProperties, ObrefenDriverPropertyBag* poDriverPropertyBag)
     {
-        NativeHandle.Attach(p, new EngineDataSource());
+        ObrefenUserPropertyBag.Impl oUser = piUserProperties != null ? NativeHandle.Get<ObrefenUserPropertyBag.Impl>(piUserProperties) : null;
+        ObrefenDriverPropertyBag.Impl oDriver = poDriverPropertyBag != null ? NativeHandle.Get<ObrefenDriverPropertyBag.Impl>(poDriverPropertyBag) : null;
+        NativeHandle.Attach(p, new AnnotationStore(oUser != null ? oUser.PropertyBag : null, oDriver != null ? oDriver.PropertyBag : null));
         return p;
     }
 
