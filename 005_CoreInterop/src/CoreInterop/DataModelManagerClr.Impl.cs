@@ -349,10 +349,14 @@ namespace CoreInterop
 
 		#region Data source services
 
+		/// <summary>
+		/// Whether the model holds the printer's LDAP server (a server name, set or discovered,
+		/// under the networking configuration).
+		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
 		public virtual bool GetLDAPServerSettings()
 		{
-			throw new NotImplementedException(); // TODO engine (issue 7: device status source)
+			return DeviceStatusSource.HasLdapServerSettings(Model);
 		}
 
 		/// <summary>

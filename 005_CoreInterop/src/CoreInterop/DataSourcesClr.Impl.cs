@@ -127,7 +127,7 @@ namespace CoreInterop
         {
             m_hInteropPrinterPropertyBagAccessClr = new InteropPrinterPropertyBagAccessClr(hDriverPropertyBag);
             m_poDriverPropertyBag = ObrefenDriverPropertyBag.Construct((ObrefenDriverPropertyBag*)NativeModule.New(208ul), m_hInteropPrinterPropertyBagAccessClr.GetIPrinterPropertyBagAccess());
-            m_poDeviceStatusDataSource = DataSource.Create<DeviceStatusDataSource>(new EngineDataSource());
+            m_poDeviceStatusDataSource = DataSource.Create<DeviceStatusDataSource>(new DeviceStatusSource(sQueueName));
         }
 
         public virtual unsafe DataSource* GetNativeDataSourceObject()
@@ -135,10 +135,13 @@ namespace CoreInterop
             return (DataSource*)m_poDeviceStatusDataSource;
         }
 
+        /// <summary>
+        /// Whether the queue prints through a local port (a cable or a file).
+        /// </summary>
         [return: MarshalAs(UnmanagedType.U1)]
         public bool DoesQueueUseLocalPort(string sQueueName)
         {
-            throw new NotImplementedException(); // TODO engine (issue 7: device status)
+            return DeviceStatusSource.DoesQueueUseLocalPort(sQueueName);
         }
     }
 
@@ -167,7 +170,7 @@ namespace CoreInterop
         {
             m_hInteropPrinterPropertyBagAccessClr = new InteropPrinterPropertyBagAccessClr(hDriverPropertyBag);
             m_poDriverPropertyBag = ObrefenDriverPropertyBag.Construct((ObrefenDriverPropertyBag*)NativeModule.New(208ul), m_hInteropPrinterPropertyBagAccessClr.GetIPrinterPropertyBagAccess());
-            m_poJobStatusDataSource = DataSource.Create<JobStatusDataSource>(new EngineDataSource());
+            m_poJobStatusDataSource = DataSource.Create<JobStatusDataSource>(new JobStatusSource(sQueueName));
         }
 
         public virtual unsafe DataSource* GetNativeDataSourceObject()
@@ -175,10 +178,14 @@ namespace CoreInterop
             return (DataSource*)m_poJobStatusDataSource;
         }
 
+        /// <summary>
+        /// Cancels the job on the printer and takes it off the job list (see JobStatusSource).
+        /// </summary>
         [return: MarshalAs(UnmanagedType.U1)]
-        public bool DeleteJob(string sJobId)
+        public unsafe bool DeleteJob(string sJobId)
         {
-            throw new NotImplementedException(); // TODO engine (issue 7: job status)
+            JobStatusSource oSource = NativeHandle.Get<EngineDataSource>(m_poJobStatusDataSource) as JobStatusSource;
+            return oSource != null && oSource.DeleteJob(sJobId);
         }
     }
 
@@ -296,27 +303,40 @@ namespace CoreInterop
         }
     }
 
+    /// <summary>
+    /// The printer's stock library as the data model holds it (see StockLibrary).
+    /// </summary>
     public partial class StockLibraryServicesClr
     {
+        private unsafe DataModel Model => DataModelManager.ModelOf(m_roDataModelManager);
+
         [return: MarshalAs(UnmanagedType.U1)]
         public bool IsStockLibrarySupported()
         {
-            throw new NotImplementedException(); // TODO engine (issue 7: stock library)
+            return StockLibrary.IsSupported(Model);
         }
 
+        /// <summary>
+        /// 0 (loaded) when the model holds the library, else 1 (in limbo: the printer has not
+        /// given it).
+        /// </summary>
         public int LoadStockLibraryFromCacheOrDevice()
         {
-            throw new NotImplementedException(); // TODO engine (issue 7: stock library)
+            if (!StockLibrary.IsLoaded(Model))
+            {
+                LoadStockLibraryFromDevice();
+            }
+            return StockLibrary.IsLoaded(Model) ? StockLibrary.Loaded : StockLibrary.InLimbo;
         }
 
         public void LoadStockLibraryFromDevice()
         {
-            throw new NotImplementedException(); // TODO engine (issue 7: stock library)
+            StockLibrary.Reload(Model);
         }
 
         public void UseStockFromLibrary(uint uiStockIndex, FeatureIdentifierClr hoContext)
         {
-            throw new NotImplementedException(); // TODO engine (issue 7: stock library)
+            StockLibrary.UseStock(Model, uiStockIndex, hoContext != null ? hoContext.Path : SettingPath.Empty);
         }
     }
 

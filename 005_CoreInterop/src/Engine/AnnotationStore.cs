@@ -74,7 +74,7 @@ namespace CoreInterop.Engine
                 object oValue;
                 if (oPath.Count > Collection.Count && Model.TryGetValue(SettingsLayer.Current, oPath, out oValue))
                 {
-                    settings.Add(new KeyValuePair<SettingPath, object>(Below(oPath, Collection.Count), oValue));
+                    settings.Add(new KeyValuePair<SettingPath, object>(oPath.Skip(Collection.Count), oValue));
                 }
             }
             KeyValuePair<string, List<KeyValuePair<SettingPath, object>>> oAnnotation = new KeyValuePair<string, List<KeyValuePair<SettingPath, object>>>(sName, settings);
@@ -199,19 +199,6 @@ namespace CoreInterop.Engine
         /// </summary>
         public static ValueEnum NameValue(string sName) => ValueId.FromCpssString(StoreValuePrefix + sName, sName, true);
 
-        private static SettingPath Below(SettingPath oPath, int iCount)
-        {
-            SettingPath oBelow = SettingPath.Empty;
-            for (int i = iCount; i < oPath.Count; i++)
-            {
-                oBelow = oBelow.Append(oPath[i].Feature);
-                if (oPath[i].Index >= 0)
-                {
-                    oBelow = oBelow.WithLeafIndex(oPath[i].Index);
-                }
-            }
-            return oBelow;
-        }
 
         #endregion
 

@@ -74,7 +74,17 @@ public unsafe struct DeviceStatusDataSource
 
     public bool LaunchSmartESolutionsWebLink() => false;
 
-    public bool GetLDAPServerSettings() => false;
+    /// <summary>
+    /// Whether the model the source is in holds the printer's LDAP server.
+    /// </summary>
+    public bool GetLDAPServerSettings()
+    {
+        fixed (DeviceStatusDataSource* p = &this)
+        {
+            DeviceStatusSource oSource = NativeHandle.Get<EngineDataSource>(p) as DeviceStatusSource;
+            return oSource != null && DeviceStatusSource.HasLdapServerSettings(oSource.AttachedModel);
+        }
+    }
 
     public bool IsSmartESolutionsThreadActive() => false;
 

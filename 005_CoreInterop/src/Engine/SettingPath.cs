@@ -129,6 +129,17 @@ namespace CoreInterop.Engine
             return Intern(aElements);
         }
 
+        /// <summary>
+        /// The path below its first iCount elements (the path of a setting relative to an
+        /// ancestor of that length).
+        /// </summary>
+        public SettingPath Skip(int iCount)
+        {
+            SettingElement[] aElements = new SettingElement[Math.Max(0, m_aElements.Length - iCount)];
+            Array.Copy(m_aElements, m_aElements.Length - aElements.Length, aElements, 0, aElements.Length);
+            return Intern(aElements);
+        }
+
         public SettingPath Append(FeatureEnum eFeature)
         {
             SettingElement[] aElements = new SettingElement[m_aElements.Length + 1];

@@ -365,25 +365,12 @@ namespace CoreInterop.Engine
                 object oValue;
                 if (oPath.Count > oItem.Count && oModel.TryGetValue(SettingsLayer.Current, oPath, out oValue))
                 {
-                    settings.Add(new KeyValuePair<SettingPath, object>(Below(oPath, oItem.Count), oValue));
+                    settings.Add(new KeyValuePair<SettingPath, object>(oPath.Skip(oItem.Count), oValue));
                 }
             }
             return settings;
         }
 
-        private static SettingPath Below(SettingPath oPath, int iCount)
-        {
-            SettingPath oBelow = SettingPath.Empty;
-            for (int i = iCount; i < oPath.Count; i++)
-            {
-                oBelow = oBelow.Append(oPath[i].Feature);
-                if (oPath[i].Index >= 0)
-                {
-                    oBelow = oBelow.WithLeafIndex(oPath[i].Index);
-                }
-            }
-            return oBelow;
-        }
 
         public static void RemoveItem(DataModel oModel, SettingPath oItem)
         {
