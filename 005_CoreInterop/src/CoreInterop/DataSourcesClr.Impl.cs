@@ -52,20 +52,32 @@ namespace CoreInterop
 
     public partial class PrintTicketDataSourceClr
     {
+        /// <summary>
+        /// The print ticket an application or the print dialog hands over.
+        /// </summary>
         public unsafe PrintTicketDataSourceClr(IAbstractPrintTicket hPrintTicket)
         {
             m_hInteropPrintTicketAccessClr = new InteropPrintTicketAccessClr(hPrintTicket);
-            m_poPrintTicketDataSource = DataSource.Create<PrintTicketDataSource>(new EngineDataSource());
+            m_poPrintTicketDataSource = DataSource.Create<PrintTicketDataSource>(new PrintTicketSource(hPrintTicket));
         }
 
+        /// <summary>
+        /// A print ticket and the printer's capabilities as XML.
+        /// </summary>
         public unsafe PrintTicketDataSourceClr(string sPrintTicketXml, string sPrintCapabilitiesXml)
         {
-            m_poPrintTicketDataSource = DataSource.Create<PrintTicketDataSource>(new EngineDataSource());
+            IAbstractPrintTicket hPrintTicket = new XmlOnlyPrintTicket(sPrintTicketXml ?? "", sPrintCapabilitiesXml ?? "", AbstractPrintTicketForUseWithAppAndDriverType.E_PT_NOT_FOR_USE_WITH_PSA, false);
+            m_hInteropPrintTicketAccessClr = new InteropPrintTicketAccessClr(hPrintTicket);
+            m_poPrintTicketDataSource = DataSource.Create<PrintTicketDataSource>(new PrintTicketSource(hPrintTicket));
         }
 
-        public string GetXmlForUpdatedPrintTicket()
+        /// <summary>
+        /// The ticket as XML with the data model's current settings written into it.
+        /// </summary>
+        public unsafe string GetXmlForUpdatedPrintTicket()
         {
-            throw new NotImplementedException(); // TODO engine (issue 7: print ticket source)
+            PrintTicketSource oSource = NativeHandle.Get<EngineDataSource>(m_poPrintTicketDataSource) as PrintTicketSource;
+            return oSource != null ? oSource.GetXmlForUpdatedPrintTicket() : "";
         }
     }
 
@@ -96,7 +108,8 @@ namespace CoreInterop
             m_poDriverPropertyBag = ObrefenDriverPropertyBag.Construct((ObrefenDriverPropertyBag*)NativeModule.New(208ul), m_hInteropDriverPropertyBagAccessClr.GetIPrinterPropertyBagAccess());
             m_hInteropUserPropertyBagAccessClr = new InteropPrinterPropertyBagAccessClr(hUserPropertyBag);
             m_poUserPropertyBag = ObrefenUserPropertyBag.Construct((ObrefenUserPropertyBag*)NativeModule.New(24ul), m_hInteropUserPropertyBagAccessClr.GetIPrinterPropertyBagAccess(), (IDriverCapabilities*)m_poDriverPropertyBag);
-            m_poSavedSettingsDataSource = DataSource.Create<SavedSettingsDataSource>(new EngineDataSource());
+            m_poSavedSettingsDataSource = DataSource.Create<SavedSettingsDataSource>(new SavedSettingsStore(
+                NativeHandle.Get<InteropPrinterPropertyBagAccess.Impl>(m_hInteropUserPropertyBagAccessClr.GetIPrinterPropertyBagAccess()), sDefaultSavedSettingsStoreXml));
         }
     }
 
@@ -114,7 +127,7 @@ namespace CoreInterop
         {
             m_hInteropPrinterPropertyBagAccessClr = new InteropPrinterPropertyBagAccessClr(hDriverPropertyBag);
             m_poDriverPropertyBag = ObrefenDriverPropertyBag.Construct((ObrefenDriverPropertyBag*)NativeModule.New(208ul), m_hInteropPrinterPropertyBagAccessClr.GetIPrinterPropertyBagAccess());
-            m_poDeviceStatusDataSource = DataSource.Create<DeviceStatusDataSource>(new EngineDataSource());
+            m_poDeviceStatusDataSource = DataSource.Create<DeviceStatusDataSource>(new DeviceStatusSource(sQueueName));
         }
 
         public virtual unsafe DataSource* GetNativeDataSourceObject()
@@ -122,10 +135,13 @@ namespace CoreInterop
             return (DataSource*)m_poDeviceStatusDataSource;
         }
 
+        /// <summary>
+        /// Whether the queue prints through a local port (a cable or a file).
+        /// </summary>
         [return: MarshalAs(UnmanagedType.U1)]
         public bool DoesQueueUseLocalPort(string sQueueName)
         {
-            throw new NotImplementedException(); // TODO engine (issue 7: device status)
+            return DeviceStatusSource.DoesQueueUseLocalPort(sQueueName);
         }
     }
 
@@ -154,7 +170,7 @@ namespace CoreInterop
         {
             m_hInteropPrinterPropertyBagAccessClr = new InteropPrinterPropertyBagAccessClr(hDriverPropertyBag);
             m_poDriverPropertyBag = ObrefenDriverPropertyBag.Construct((ObrefenDriverPropertyBag*)NativeModule.New(208ul), m_hInteropPrinterPropertyBagAccessClr.GetIPrinterPropertyBagAccess());
-            m_poJobStatusDataSource = DataSource.Create<JobStatusDataSource>(new EngineDataSource());
+            m_poJobStatusDataSource = DataSource.Create<JobStatusDataSource>(new JobStatusSource(sQueueName));
         }
 
         public virtual unsafe DataSource* GetNativeDataSourceObject()
@@ -162,10 +178,14 @@ namespace CoreInterop
             return (DataSource*)m_poJobStatusDataSource;
         }
 
+        /// <summary>
+        /// Cancels the job on the printer and takes it off the job list (see JobStatusSource).
+        /// </summary>
         [return: MarshalAs(UnmanagedType.U1)]
-        public bool DeleteJob(string sJobId)
+        public unsafe bool DeleteJob(string sJobId)
         {
-            throw new NotImplementedException(); // TODO engine (issue 7: job status)
+            JobStatusSource oSource = NativeHandle.Get<EngineDataSource>(m_poJobStatusDataSource) as JobStatusSource;
+            return oSource != null && oSource.DeleteJob(sJobId);
         }
     }
 
@@ -226,6 +246,7 @@ namespace CoreInterop
             m_hPrinterPropertyBag = hPrinterPropertyBag;
             m_oGetPrinterPropertyBagBoolClrDelegate = GetPrinterPropertyBagBoolClr;
             m_oGetPrinterPropertyBagIntegerClrDelegate = GetPrinterPropertyBagIntegerClr;
+            m_oGetPrinterPropertyBagStringClrDelegate = GetPrinterPropertyBagStringClr;
             m_oSetPrinterPropertyBagBoolClrDelegate = SetPrinterPropertyBagBoolClr;
             m_oSetPrinterPropertyBagIntegerClrDelegate = SetPrinterPropertyBagIntegerClr;
             m_oSetPrinterPropertyBagStringClrDelegate = SetPrinterPropertyBagStringClr;
@@ -234,11 +255,32 @@ namespace CoreInterop
             {
                 GetBool = m_oGetPrinterPropertyBagBoolClrDelegate,
                 GetInteger = m_oGetPrinterPropertyBagIntegerClrDelegate,
+                GetString = m_oGetPrinterPropertyBagStringClrDelegate,
                 SetBool = m_oSetPrinterPropertyBagBoolClrDelegate,
                 SetInteger = m_oSetPrinterPropertyBagIntegerClrDelegate,
                 SetString = m_oSetPrinterPropertyBagStringClrDelegate,
                 SetBytes = m_oSetPrinterPropertyBagBytesClrDelegate
             });
+        }
+    }
+
+    public partial class InteropPrinterPropertyBagAccessClr
+    {
+        /// <summary>
+        /// Reads a string property into rcsValue, whose previous text is freed.
+        /// </summary>
+        public unsafe void GetPrinterPropertyBagStringClr(CXString* krcsPrinterPropertyName, CXString* rcsValue)
+        {
+            try
+            {
+                string sValue = m_hPrinterPropertyBag.GetString(new string(*(char**)krcsPrinterPropertyName));
+                CXString.ReleaseText(rcsValue);
+                *(char**)rcsValue = NativeStrings.Allocate(sValue);
+            }
+            finally
+            {
+                System.GC.KeepAlive(this);
+            }
         }
     }
 
@@ -261,27 +303,40 @@ namespace CoreInterop
         }
     }
 
+    /// <summary>
+    /// The printer's stock library as the data model holds it (see StockLibrary).
+    /// </summary>
     public partial class StockLibraryServicesClr
     {
+        private unsafe DataModel Model => DataModelManager.ModelOf(m_roDataModelManager);
+
         [return: MarshalAs(UnmanagedType.U1)]
         public bool IsStockLibrarySupported()
         {
-            throw new NotImplementedException(); // TODO engine (issue 7: stock library)
+            return StockLibrary.IsSupported(Model);
         }
 
+        /// <summary>
+        /// 0 (loaded) when the model holds the library, else 1 (in limbo: the printer has not
+        /// given it).
+        /// </summary>
         public int LoadStockLibraryFromCacheOrDevice()
         {
-            throw new NotImplementedException(); // TODO engine (issue 7: stock library)
+            if (!StockLibrary.IsLoaded(Model))
+            {
+                LoadStockLibraryFromDevice();
+            }
+            return StockLibrary.IsLoaded(Model) ? StockLibrary.Loaded : StockLibrary.InLimbo;
         }
 
         public void LoadStockLibraryFromDevice()
         {
-            throw new NotImplementedException(); // TODO engine (issue 7: stock library)
+            StockLibrary.Reload(Model);
         }
 
         public void UseStockFromLibrary(uint uiStockIndex, FeatureIdentifierClr hoContext)
         {
-            throw new NotImplementedException(); // TODO engine (issue 7: stock library)
+            StockLibrary.UseStock(Model, uiStockIndex, hoContext != null ? hoContext.Path : SettingPath.Empty);
         }
     }
 
