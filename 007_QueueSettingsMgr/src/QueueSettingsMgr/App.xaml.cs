@@ -28,7 +28,6 @@ using VoyagerDesktopUtilities;
 using ConversionUtilitiesClr = VoyagerDesktopUtilities.ConversionUtilities;
 using ObrefenExecutionContextClr = Obrefen.Printers.Extensions.Common.Utility.ObrefenExecutionContext;
 using ObrefenExecutionContextLocationClr = Obrefen.Printers.Extensions.Common.Utility.ObrefenExecutionContext.ExecutionContextLocation;
-using EventProfiler = Obrefen.Printers.Extensions.Common.Utility.EventProfiler;
 
 namespace QueueSettingsMgr
 {
