@@ -1,4 +1,5 @@
 using System;
+using CalvaRel;
 using System.Windows;
 using System.Windows.Threading;
 using Microsoft.Samples.Printing.PrinterExtension;

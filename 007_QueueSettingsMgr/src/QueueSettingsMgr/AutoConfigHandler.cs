@@ -1,3 +1,4 @@
+using CalvaRel;
 using CoreInterop;
 using Microsoft.Samples.Printing.PrinterExtension;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
@@ -20,6 +21,7 @@ using static ObbeNo.DataModelIdsClr;
 
 namespace QueueSettingsMgr
 {
+#if false // The one copy built is 003's (CalvaRel.PackageFolderName, in 002's project).
     /// <summary>
     /// The constructor and several methods read the first instance of this attribute on the
     /// executing assembly. Without it, indexing [0] throws.
@@ -37,6 +39,7 @@ namespace QueueSettingsMgr
             get { return _strDisplayName; }
         }
     }
+#endif
     public class AutoConfigHandler : IUIHandler, IDisposable, IStringRequestHandler, IActionTaker, IVDDialogListener
     {
         private const int BidiSupportedValue = 7750;

@@ -1,8 +1,6 @@
-using QueueSettingsMgr;
-
 // The driver package folder, read by App and AutoConfigHandler (the auto-configuration log and
 // the BiDi and Global Print Driver calls take it); the same package as CalvaRel's.
-[assembly: PackageFolderName("ObrefenPrinterDriverV4")]
+[assembly: CalvaRel.PackageFolderName("ObrefenPrinterDriverV4")]
 
-// The tests reach the data model manager and the UI manager, which are internal.
+// The tests reach the data model manager, which is internal.
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
