@@ -63,31 +63,31 @@ namespace VoyagerDesktopApp
                 {
                     // These auto-properties raise no change notification, so only values set
                     // before the bindings read them reach the images.
-                    this.HelpButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Help_FFFFFF.png";
-                    this.AboutButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Info_FFFFFF.png";
-                    this.AdvancedButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_More_FFFFFF.png";
+                    this.HelpButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Help_FFFFFF.png";
+                    this.AboutButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Info_FFFFFF.png";
+                    this.AdvancedButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_More_FFFFFF.png";
 
-                    this.JobNotesButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_JobNotes_FFFFFF.png";
-                    this.PresetsDropDownArrowButtonSource = "/xr-uiservices;component/Images/UI_Element_DownArrow_FFFFFF.png";
+                    this.JobNotesButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_JobNotes_FFFFFF.png";
+                    this.PresetsDropDownArrowButtonSource = "/belvinor-UIServices;component/Images/UI_Element_DownArrow_FFFFFF.png";
                 }
                 else
                 {
-                    this.HelpButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Help_00000.png";
-                    this.AboutButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Info_00000.png";
-                    this.AdvancedButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_More_000000.png";
+                    this.HelpButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Help_00000.png";
+                    this.AboutButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Info_00000.png";
+                    this.AdvancedButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_More_000000.png";
 
-                    this.JobNotesButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_JobNotes_00000.png";
-                    this.PresetsDropDownArrowButtonSource = "/xr-uiservices;component/Images/UI_Element_DownArrow_000000.png";
+                    this.JobNotesButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_JobNotes_00000.png";
+                    this.PresetsDropDownArrowButtonSource = "/belvinor-UIServices;component/Images/UI_Element_DownArrow_000000.png";
                 }
             }
             else
             {
-                this.HelpButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Help_00000.png";
-                this.AboutButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Info_00000.png";
-                this.AdvancedButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_More_000000.png";
+                this.HelpButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Help_00000.png";
+                this.AboutButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Info_00000.png";
+                this.AdvancedButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_More_000000.png";
 
-                this.JobNotesButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_JobNotes_00000.png";
-                this.PresetsDropDownArrowButtonSource = "/xr-uiservices;component/Images/UI_Element_DownArrow_000000.png";
+                this.JobNotesButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_JobNotes_00000.png";
+                this.PresetsDropDownArrowButtonSource = "/belvinor-UIServices;component/Images/UI_Element_DownArrow_000000.png";
             }
             // LogCurrentSettings is a static command, so this gesture goes into a collection
             // shared by every window instance.

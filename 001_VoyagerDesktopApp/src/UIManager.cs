@@ -521,11 +521,16 @@ namespace VoyagerDesktopApp
         }
 
         /// <summary>
-        /// The handler is subscribed in ShowMainWindow. Any log request from the window currently
-        /// has no effect.
+        /// The handler is subscribed in ShowMainWindow. A log request from the window (Ctrl+Shift+L)
+        /// writes the data model's current settings to its debug log file; before Initialize there
+        /// is no data model and nothing is logged.
         /// </summary>
         private void OnLogCurrentSettingsRequest(object sender, EventArgs e)
         {
+            if (_dataModelManager != null)
+            {
+                _dataModelManager.CreateCurrentSettingsDebugLogFile();
+            }
         }
 
     #endregion Public Methods

@@ -20,7 +20,6 @@ using static ObbeNo.FeatureServicesEnumsClr;
 using static ObbeNo.ObserverEnumsClr;
 using System.Windows.Resources;
 using VoyagerDesktopUtilities.PrintTicketUtilities;
-using VoyagerDesktopUtilities.ExceptionHandling;
 using VoyagerDesktopUtilities;
 using Microsoft.Win32;
 

@@ -17,10 +17,8 @@ using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.View;
 using Obrefen.Printers.Extensions.Common.Utility;
-using DeviceCapabilitiesSchema;
 using VoyagerDesktopUtilities;
 using VoyagerDesktopUtilities.PrintTicketUtilities;
-using Obrefen.Printers.Extensions.Common.Presentation;
 using VoyagerDesktopUIServices.View;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
 using CoreInterop;
@@ -849,19 +847,19 @@ namespace VoyagerDesktopApp
         {
             ResourceDictionary highContrastBlackDict = new ResourceDictionary
             {
-                Source = new Uri("/xr-UIServices;component/View/VDResourcesHighContrast.xaml",
+                Source = new Uri("/belvinor-UIServices;component/View/VDResourcesHighContrast.xaml",
                                  UriKind.Relative)
             };
 
             ResourceDictionary highContrastWhiteDict = new ResourceDictionary
             {
-                Source = new Uri("/xr-UIServices;component/View/VDResourcesHighContrastWhite.xaml",
+                Source = new Uri("/belvinor-UIServices;component/View/VDResourcesHighContrastWhite.xaml",
                                  UriKind.Relative)
             };
 
             ResourceDictionary normalDict = new ResourceDictionary
             {
-                Source = new Uri("/xr-UIServices;component/View/VDResources.xaml",
+                Source = new Uri("/belvinor-UIServices;component/View/VDResources.xaml",
                                  UriKind.Relative)
             };
 
