@@ -98,12 +98,12 @@ namespace VoyagerDesktopApp
         {
             // Any feature value other than the fax or one-touch values, including the print value,
             // maps to the print layout.
-            if (_uiModeFeatureManager.GetCurrentValue() == (Int32)ValueEnum.value_ui_objects_fax_multi_mode)
+            if (_uiModeFeatureManager.GetCurrentValue() == ValueEnum.value_ui_objects_fax_multi_mode)
             {
                 return UIMode.Fax;
             }
 
-            if (_uiModeFeatureManager.GetCurrentValue() == (Int32)ValueEnum.value_ui_objects_one_touch_multi_mode)
+            if (_uiModeFeatureManager.GetCurrentValue() == ValueEnum.value_ui_objects_one_touch_multi_mode)
             {
                 return UIMode.OneTouch;
             }   

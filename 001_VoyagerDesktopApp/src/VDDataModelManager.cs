@@ -9,6 +9,7 @@ using VoyagerDesktopUIServices.ViewModel.Data;
 using VoyagerDesktopUIServices.Model;
 using VoyagerDesktopUIServices.ViewModel;
 using Obrefen.Printers.Extensions.Common.Model;
+using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Microsoft.Samples.Printing.PrinterExtension;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
 using Obrefen.Printers.Extensions.Common.Interfaces;
@@ -124,7 +125,7 @@ namespace VoyagerDesktopApp
             ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.CI_PROGRAM_INMOST_BOX_INTERNAL_NAME, productName);
             ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.CI_PROGRAM_PRODUCT_CONTROLLER_FAMILY_STRING, productDataUtility.TryGetControllerFamily());
             ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.CI_PGM_PRODUCT_DISPLAY_STRING, productDataUtility.TryGetProductDisplayString());
-            ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.CI_PROGRAM_PRODUCT_PDL_STRING, ValueIdClr.GetCpssStringFromValueEnum(productDataUtility.GetPdl()));
+            ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.CI_PROGRAM_PRODUCT_PDL_STRING, ValueIdClr.GetCpssStringFromValueEnum((ValueEnum)productDataUtility.GetPdl()));
 
             String logContext = String.Format("VDDataModelManager for Queue: '{0}' and Product: {1}", _queue.Name, productName);
             Logging.LogErr("Context for Errors: " + logContext);
