@@ -9,7 +9,6 @@ using System.Windows.Interop;
 using System.Windows.Markup;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
-using Obrefen.Printers.Extensions.Common.Resources;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
 using ValmeLio.View;
@@ -177,9 +176,9 @@ namespace ValmeLio
 
         public override void SetImages(IViewModelServices viewModelServices)
         {
-            HelpButtonSource = viewModelServices.GetImageUtility().GetImageSource("/xr-uiservices;component/Images/UI_Buttons_16_Help_00000.png", "UI_Help");
-            AboutButtonSource = viewModelServices.GetImageUtility().GetImageSource("/xr-uiservices;component/Images/UI_Buttons_16_Info_00000.png", "UI_Info");
-            SyncButtonSource = viewModelServices.GetImageUtility().GetImageSource("/xr-uiservices;component/Images/UI_Buttons_16_Synchronize_FFFFFF.png", "UI_Sync");
+            HelpButtonSource = viewModelServices.GetImageUtility().GetImageSource("/belvinor-UIServices;component/Images/UI_Buttons_16_Help_00000.png", "UI_Help");
+            AboutButtonSource = viewModelServices.GetImageUtility().GetImageSource("/belvinor-UIServices;component/Images/UI_Buttons_16_Info_00000.png", "UI_Info");
+            SyncButtonSource = viewModelServices.GetImageUtility().GetImageSource("/belvinor-UIServices;component/Images/UI_Buttons_16_Synchronize_FFFFFF.png", "UI_Sync");
         }
 
         public void CancelApp()
@@ -317,22 +316,22 @@ namespace ValmeLio
                 // alternate image set; pure white keeps the default set.
                 if (c.R != 255 || c.G != 255 || c.B != 255)
                 {
-                    HelpButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Help_FFFFFF.png";
-                    AboutButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Info_FFFFFF.png";
-                    SyncButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Synchronize_000000.png";
+                    HelpButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Help_FFFFFF.png";
+                    AboutButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Info_FFFFFF.png";
+                    SyncButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Synchronize_000000.png";
                 }
                 else
                 {
-                    HelpButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Help_00000.png";
-                    AboutButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Info_00000.png";
-                    SyncButtonSource = "/xr-UIServices;component/Images/UI_Buttons_16_Synchronize_FFFFFF.png";
+                    HelpButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Help_00000.png";
+                    AboutButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Info_00000.png";
+                    SyncButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Synchronize_FFFFFF.png";
                 }
             }
             else
             {
-                HelpButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Help_00000.png";
-                AboutButtonSource = "/xr-uiservices;component/Images/UI_Buttons_16_Info_00000.png";
-                SyncButtonSource = "/xr-UIServices;component/Images/UI_Buttons_16_Synchronize_FFFFFF.png";
+                HelpButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Help_00000.png";
+                AboutButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Info_00000.png";
+                SyncButtonSource = "/belvinor-UIServices;component/Images/UI_Buttons_16_Synchronize_FFFFFF.png";
             }
             viewModelServices.GetStringRequestManager().RegisterStringRequestListener(StringRequest.SetHelpVersion, this);
         }
@@ -379,6 +378,7 @@ namespace ValmeLio
         }
     }
 
+#if false // The one copy built is 003's (CalvaRel.PackageFolderName, in 002's project).
     ///<summary>
     ///This is the class to identify serviceability module PackageFolderName
     ///</summary>
@@ -406,4 +406,5 @@ namespace ValmeLio
 
         private string _strDisplayName;
     }
+#endif
 }

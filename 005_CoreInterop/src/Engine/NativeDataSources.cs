@@ -31,7 +31,9 @@ public unsafe struct AnnotationDataSource
 
     internal static AnnotationDataSource* Construct(AnnotationDataSource* p, IObrefenUserPropertiesAccess* piUserProperties, ObrefenDriverPropertyBag* poDriverPropertyBag)
     {
-        NativeHandle.Attach(p, new EngineDataSource());
+        ObrefenUserPropertyBag.Impl oUser = piUserProperties != null ? NativeHandle.Get<ObrefenUserPropertyBag.Impl>(piUserProperties) : null;
+        ObrefenDriverPropertyBag.Impl oDriver = poDriverPropertyBag != null ? NativeHandle.Get<ObrefenDriverPropertyBag.Impl>(poDriverPropertyBag) : null;
+        NativeHandle.Attach(p, new AnnotationStore(oUser != null ? oUser.PropertyBag : null, oDriver != null ? oDriver.PropertyBag : null));
         return p;
     }
 
@@ -72,7 +74,17 @@ public unsafe struct DeviceStatusDataSource
 
     public bool LaunchSmartESolutionsWebLink() => false;
 
-    public bool GetLDAPServerSettings() => false;
+    /// <summary>
+    /// Whether the model the source is in holds the printer's LDAP server.
+    /// </summary>
+    public bool GetLDAPServerSettings()
+    {
+        fixed (DeviceStatusDataSource* p = &this)
+        {
+            DeviceStatusSource oSource = NativeHandle.Get<EngineDataSource>(p) as DeviceStatusSource;
+            return oSource != null && DeviceStatusSource.HasLdapServerSettings(oSource.AttachedModel);
+        }
+    }
 
     public bool IsSmartESolutionsThreadActive() => false;
 
@@ -129,7 +141,8 @@ public struct DriverPropertyBagDataSource
 
 /// <summary>
 /// The overridden defaults: while this source is in a model, the defaults a user sets override
-/// the factory defaults.
+/// the factory defaults. The default print ticket of the context (the user's, or the device's)
+/// gives those defaults.
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Size = 8)]
 public unsafe struct OverriddenDefaultsDataSource
@@ -138,15 +151,19 @@ public unsafe struct OverriddenDefaultsDataSource
 
     internal sealed class Impl : EngineDataSource
     {
+        public VoyagerDesktopUtilities.PrintTicketUtilities.IAbstractPrintTicket DefaultPrintTicket;
+
         public override void IntegrateSourceData()
         {
             Model.OverriddenDefaultsActive = true;
+            PrintTicketSource.Import(Model, DefaultPrintTicket, SettingsLayer.OverriddenDefault);
         }
     }
 
     public static OverriddenDefaultsDataSource* Create(PrintTicketDataSource* poPrintTicketDataSource, ApplicationContext.ExplorerContext eContext, IPrintTicketAccess* piPrintTicketAccess)
     {
-        return NativeHandle.Create<OverriddenDefaultsDataSource>(new Impl());
+        InteropPrintTicketAccess.Impl oAccess = piPrintTicketAccess != null ? NativeHandle.Get<InteropPrintTicketAccess.Impl>(piPrintTicketAccess) : null;
+        return NativeHandle.Create<OverriddenDefaultsDataSource>(new Impl { DefaultPrintTicket = oAccess != null ? oAccess.PrintTicket : null });
     }
 }
 
@@ -257,6 +274,44 @@ public unsafe struct InteropPrinterPropertyBagAccess
         public InteropPrinterPropertyBagAccessClr.SetPrinterPropertyBagIntegerClrDelegate SetInteger;
         public InteropPrinterPropertyBagAccessClr.SetPrinterPropertyBagStringClrDelegate SetString;
         public InteropPrinterPropertyBagAccessClr.SetPrinterPropertyBagBytesClrDelegate SetBytes;
+
+        /// <summary>
+        /// A string property of the bag, or null when the bag does not hold it.
+        /// </summary>
+        public string ReadString(string sName)
+        {
+            CXString* pName = CXString.Create(sName);
+            CXString* pValue = CXString.Create("");
+            try
+            {
+                GetString(pName, pValue);
+                return new string(pValue->m_psBackingStore);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+            finally
+            {
+                CXString.Free(pName);
+                CXString.Free(pValue);
+            }
+        }
+
+        public void WriteString(string sName, string sValue)
+        {
+            CXString* pName = CXString.Create(sName);
+            CXString* pValue = CXString.Create(sValue);
+            try
+            {
+                SetString(pName, pValue);
+            }
+            finally
+            {
+                CXString.Free(pName);
+                CXString.Free(pValue);
+            }
+        }
     }
 }
 
