@@ -43,6 +43,10 @@ namespace Obrefen.Printers.Extensions.Common.Interfaces
 
         IApplicationServices GetApplicationServices();
 
+        JobNotesUtility GetJobNotesUtility();
+
+        ALHandler GetALHandler();
+
         ICustomValueService GetCustomValueService();
 
         ISpecialPagesServices GetSpecialPagesServices();
