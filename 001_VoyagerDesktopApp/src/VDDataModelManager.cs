@@ -19,7 +19,8 @@ using CoreInterop;
 using static ObbeNo.DataModelIdsClr;
 using static ObbeNo.FeatureServicesEnumsClr;
 using static ObbeNo.ObserverEnumsClr;
-using System.Windows.Resources;
+using System.Reflection;
+using System.Resources;
 using VoyagerDesktopUtilities.PrintTicketUtilities;
 using VoyagerDesktopUtilities;
 using Microsoft.Win32;
@@ -178,10 +179,13 @@ namespace VoyagerDesktopApp
             m_OverriddenDefaultsDataSourceClr = new OverriddenDefaultsDataSourceClr(m_PrintTicketDataSourceClr, applicationContext, _queue.Name);
             m_AnnotationDataSourceClr = new AnnotationDataSourceClr(_userProperties, _driverProperties);
 
-            // The default saved-settings store is read as a packaged resource; a missing resource
-            // makes GetResourceStream return null and the reader throw.
-            StreamResourceInfo streamInfo = Application.GetResourceStream(new Uri("DefaultSavedSettingsStore\\DefaultSavedSettingsStore.xml", UriKind.RelativeOrAbsolute));
-            using (StreamReader reader = new StreamReader(streamInfo.Stream))
+            // The default saved-settings store is read as a packaged resource of this program, from
+            // the resource set that Application.GetResourceStream reads (not through WPF, so that
+            // the data model is built where WPF can't be loaded: the tests under Mono); a missing
+            // resource makes GetStream return null and the reader throw.
+            Assembly thisProgram = typeof(VDDataModelManager).Assembly;
+            ResourceManager programResources = new ResourceManager(thisProgram.GetName().Name + ".g", thisProgram);
+            using (StreamReader reader = new StreamReader(programResources.GetStream("defaultsavedsettingsstore/defaultsavedsettingsstore.xml")))
             {
                 string result = reader.ReadToEnd();
                 m_SavedSettingsDataSourceClr = new SavedSettingsDataSourceClr(_userProperties, _driverProperties, result);
@@ -283,10 +287,7 @@ namespace VoyagerDesktopApp
 				if ( applyChangesResult == ApplyChangesResultEnum.DATA_MODEL_APPLY_CHANGES_RESULT_PRINT_TICKET_OVERFLOW_0 || 
                      applyChangesResult == ApplyChangesResultEnum.DATA_MODEL_APPLY_CHANGES_RESULT_PRINT_TICKET_OVERFLOW_1)
                 {
-                    MessageBox.Show( VoyagerDesktopUIServices.TextResources.TextResources.IDS_PRINTTICKET_OVERFLOW_MESSAGE,
-                                     VoyagerDesktopUIServices.TextResources.TextResources.IDS_OBREFEN_PRINTER_DRIVER_SETTINGS_TITLE,
-                                     MessageBoxButton.OK,
-                                     MessageBoxImage.Hand);
+                    ShowPrintTicketOverflowMessage();
                 }
                 else
                 {
@@ -296,6 +297,17 @@ namespace VoyagerDesktopApp
 
             return fApplyChangesSucceeded;
         }   //  OnOk()
+
+        /// <summary>
+        /// Apart from OnOk, so that where WPF can't be loaded (the tests under Mono) OnOk still runs.
+        /// </summary>
+        private static void ShowPrintTicketOverflowMessage()
+        {
+            MessageBox.Show( VoyagerDesktopUIServices.TextResources.TextResources.IDS_PRINTTICKET_OVERFLOW_MESSAGE,
+                             VoyagerDesktopUIServices.TextResources.TextResources.IDS_OBREFEN_PRINTER_DRIVER_SETTINGS_TITLE,
+                             MessageBoxButton.OK,
+                             MessageBoxImage.Hand);
+        }
 
         /// <remarks>
         /// Stores the initial application UI mode through the user properties data source.
