@@ -1,0 +1,229 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
+using System.Xml.Linq;
+using CoreInterop;
+using Microsoft.Samples.Printing.PrinterExtension;
+using Obrefen.Printers.Extensions.Common.Data;
+using Obrefen.Printers.Extensions.Common.Interfaces;
+using Obrefen.Printers.Extensions.Common.Model.Interfaces;
+using Obrefen.Printers.Extensions.Common.Molecules;
+using Obrefen.Printers.Extensions.Common.ViewModel;
+using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
+using Tests.Lib004;
+using VoyagerDesktopApp;
+using VoyagerDesktopUIServices.ViewModel;
+using VoyagerDesktopUIServices.ViewModel.Data;
+using VoyagerDesktopUIServices.ViewModel.Interfaces;
+using VoyagerDesktopUtilities.PrintTicketUtilities;
+using Xunit;
+using static ObbeNo.DataModelIdsClr;
+
+namespace Tests.PrintPreferences
+{
+    /// <summary>
+    /// Printing preferences (001) below its windows, joined as VoyagerDesktopApplication joins
+    /// them: the print system's driver event for a queue of the printer host stand-in
+    /// (manager_OnDriverEvent), the data model that DisplayPrintPreferences builds over the event's
+    /// property bags, print ticket and request (VDDataModelManager), and what OnOk and OnCancel do
+    /// with it. The windows are WPF and don't open here.
+    /// </summary>
+    [Collection("Printer host")]
+    public sealed class PrintPreferencesTests : IDisposable
+    {
+        private const string Queue = "Office";
+        private const string OpenCommand = "EC8F261F-267C-469F-B5D6-3933023C29CC";
+
+        private readonly PrinterHostFolder _host = new PrinterHostFolder();
+        private PrinterExtensionEventArgs _driverEvent;
+        private readonly VDDataModelManager _dataModelManager;
+        private readonly string _originalTicket;
+
+        public PrintPreferencesTests()
+        {
+            string data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lib004", "Data");
+            File.Copy(Path.Combine(data, "PrintTicket.xml"), _host.QueueFile(Queue, "PrintTicket.xml"));
+            File.Copy(Path.Combine(data, "PrintCapabilities.xml"), _host.QueueFile(Queue, "PrintCapabilities.xml"));
+            _originalTicket = File.ReadAllText(_host.QueueFile(Queue, "PrintTicket.xml"));
+
+            // The user opens Printing Preferences: the print system starts the program with the
+            // driver's id and raises the open command for the queue.
+            File.WriteAllText(_host.QueueFile(Queue, "DriverEvent.txt"), "ReasonId=" + OpenCommand + "\nSourceApplication=rundll32.exe\nWindowModal=true\n");
+            PrinterExtensionManager manager = new PrinterExtensionManager();
+            manager.OnDriverEvent += (sender, args) => _driverEvent = args;
+            manager.EnableEvents(new Guid(PrintSpoolerApi.GetV4PrinterDriverIDByReverseEngineering(Queue)));
+
+            ApplicationContextDataSourceClr applicationContext = new ApplicationContextDataSourceClr(_driverEvent.SourceApplication, _driverEvent.WindowParent, _driverEvent.WindowModal);
+            _dataModelManager = new VDDataModelManager(_driverEvent.DriverProperties, _driverEvent.UserProperties, _driverEvent.Queue,
+                new PrintSchemaPrintTicket(_driverEvent.Ticket), false, applicationContext, _driverEvent.Request);
+            _dataModelManager.Initialize();
+            _dataModelManager.SetInitialApplicationUiMode();
+            _dataModelManager.GetTransactionServices().RecordTransactions();
+            _dataModelManager.ReadyToUseDataModel();
+        }
+
+        public void Dispose()
+        {
+            _dataModelManager.Dispose();
+            _host.Dispose();
+        }
+
+        private IOptionFeatureManager Option(FeatureEnum feature)
+        {
+            return _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(feature));
+        }
+
+        private string DriverEventResult()
+        {
+            string path = _host.QueueFile(Queue, "DriverEventResult.txt");
+            return File.Exists(path) ? File.ReadAllText(path) : null;
+        }
+
+        [Fact]
+        public void AValueChangedThenOkReachesThePrintTicketAndCompletesTheRequest()
+        {
+            Assert.Equal(ValueEnum.VAL_1_SIDED, Option(FeatureEnum.FEAT_DUPLEX).GetCurrentValue());
+
+            // The 2-sided control of the main window sets the feature.
+            Option(FeatureEnum.FEAT_DUPLEX).SetCurrentValue(ValueEnum.VAL_SIDES_TWO_SIDED_FLIP_LONG_EDGE);
+            Assert.True(_dataModelManager.OnOk());
+
+            XNamespace psf = "http://schemas.microsoft.com/windows/2003/08/printing/printschemaframework";
+            XElement duplex = XDocument.Load(_host.QueueFile(Queue, "PrintTicket.xml")).Root.Elements(psf + "Feature")
+                .Single(feature => (string)feature.Attribute("name") == "psk:JobDuplexAllDocumentsContiguously");
+            Assert.Equal("psk:TwoSidedLongEdge", (string)duplex.Element(psf + "Option").Attribute("name"));
+            Assert.Equal("Complete", DriverEventResult());
+        }
+
+        [Fact]
+        public void CancelLeavesThePrintTicketUnchangedAndCancelsTheRequest()
+        {
+            Option(FeatureEnum.FEAT_DUPLEX).SetCurrentValue(ValueEnum.VAL_SIDES_TWO_SIDED_FLIP_LONG_EDGE);
+            _dataModelManager.OnCancel();
+            _dataModelManager.Dispose();
+
+            Assert.Equal(_originalTicket, File.ReadAllText(_host.QueueFile(Queue, "PrintTicket.xml")));
+            Assert.StartsWith("Cancel", DriverEventResult());
+        }
+
+        [Fact]
+        public void TheDefaultPresetsTheProgramShipsApplyToTheJob()
+        {
+            // The Presets menu and the One Touch window list the presets of the store; the user
+            // has saved none, so they are the program's default store.
+            ISavedSettingsServicesClr savedSettings = _dataModelManager.GetManagedDataModelManager();
+            FeatureIdentifierClr preset = new FeatureIdentifierClr(FeatureEnum.FEATURE_ID_CURRENT_SAVED_SETTING_ITEM_INDEX, 0u);
+            Assert.True(savedSettings.IsDefaultSavedSettingsStore());
+            Assert.True(savedSettings.IsSavedSettingsInStore(preset));
+            Assert.Equal(ValueEnum.VALUE_ENUM_RSS_TRUE, savedSettings.GetOptionValueFromSavedSettingsItemInStore(preset, new FeatureIdentifierClr(FeatureEnum.FEATURE_ID_NWSP_SAVE_SETTING_AS_ONE_TOUCH_PRESET)));
+
+            savedSettings.LoadSavedSettingsFromStore(preset);
+            Assert.Equal(ValueEnum.VAL_SIDES_TWO_SIDED_FLIP_LONG_EDGE, Option(FeatureEnum.FEAT_DUPLEX).GetCurrentValue());
+        }
+
+        [Fact]
+        public void InFaxModeTheFaxWindowIsShownAndAdvancedOpensTheFaxDialog()
+        {
+            // The mode the user left the preferences in, as the mode buttons store it (the feature
+            // is declared here as the user properties source would declare it).
+            _dataModelManager.GetManagedDataModelManager().AddOptionFeatureAsSupported(new FeatureIdentifierClr(FeatureEnum.feature_ui_mode),
+                new List<ValueEnum> { ValueEnum.value_ui_objects_print_multi_mode, ValueEnum.value_ui_objects_fax_multi_mode, ValueEnum.value_ui_objects_one_touch_multi_mode }, false);
+            Option(FeatureEnum.feature_ui_mode).SetCurrentValue(ValueEnum.value_ui_objects_fax_multi_mode);
+
+            // UIManager.Initialize: the services the mode manager uses, the program's UI data
+            // (its windows, without their molecules, whose views are WPF) and the mode manager.
+            RecordingPresentationProvider presentation = new RecordingPresentationProvider();
+            UIServices uiServices = new UIServices(new MoleculeContainerManager(), presentation, _dataModelManager.GetFeatureManagerProvider(),
+                _dataModelManager.GetTransactionServices(), _driverEvent.DriverProperties, _driverEvent.Queue);
+            uiServices.SetActionCenter(new ActionCenter(uiServices));
+            uiServices.SetDialogManager(new DialogManager(uiServices));
+            uiServices.SetContextTracker(new ContextTracker());
+            uiServices.SetUIBuilder(new XmlUIBuilder(ProgramUIDataWithoutMolecules(), uiServices));
+
+            UIModeManager modeManager = new UIModeManager(uiServices, presentation, _dataModelManager, null);
+            modeManager.Initialize();
+
+            Assert.Equal(UIMode.Fax, modeManager.CurrentMode);
+            Assert.Equal("fax-main-window", presentation.MainWindowContents.Single().ContainerId);
+            Assert.Equal("fax-advanced-dialog", modeManager.CalculateDialogToDisplay("advanced-dialog"));
+            Assert.Equal("jobnotes-dialog", modeManager.CalculateDialogToDisplay("jobnotes-dialog"));
+        }
+
+        /// <summary>
+        /// UIData.xml as the program carries it (the resource OnStartup reads), its molecules left
+        /// out.
+        /// </summary>
+        private static Stream ProgramUIDataWithoutMolecules()
+        {
+            Assembly program = typeof(VDDataModelManager).Assembly;
+            XDocument uiData = XDocument.Load(new ResourceManager(program.GetName().Name + ".g", program).GetStream("uidata.xml"));
+            uiData.Descendants("molecule").Remove();
+            MemoryStream stream = new MemoryStream();
+            uiData.Save(stream);
+            stream.Position = 0;
+            return stream;
+        }
+    }
+
+    /// <summary>
+    /// Stands where VDPresentationProvider makes the WPF containers: a container presentation that
+    /// remembers its data, and the one the main window was given to show.
+    /// </summary>
+    internal sealed class RecordingPresentationProvider : IVDPresentationProvider, IContainerPresentationBuilder
+    {
+        internal sealed class ContainerPresentation : IContainerPresentation
+        {
+            public string ContainerId;
+            public bool IsHidden { get; set; }
+            public bool IsEnabled { get; set; }
+        }
+
+        public readonly List<ContainerPresentation> MainWindowContents = new List<ContainerPresentation>();
+
+        public IContainerPresentation CreateContainerPresentation(MoleculeContainerData data, IViewModelServices viewModelServices)
+        {
+            return new ContainerPresentation { ContainerId = data.ContainerId };
+        }
+
+        public void SetMainWindowContents(IContainerPresentation newContents)
+        {
+            MainWindowContents.Clear();
+            MainWindowContents.Add((ContainerPresentation)newContents);
+        }
+
+        public IContainerPresentationBuilder GetContainerPresentationBuilder() { return this; }
+        public void BuildPresentation(IContainerPresentation containerPresentation, List<List<ITileProvider>> tileProvidersByColumn) { }
+        public string GetSpecialPageSuffix(SpecialPageContext context) { return ""; }
+        public IMainWindow GetMainWindow() { return null; }
+
+        public IDialogPresenter CreateDialog(DialogData data) { throw new NotSupportedException(); }
+        public IOptionTile CreateOptionTile(OptionMoleculeData data, DataBindingBase dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ISummaryTile CreateSummaryTile(SummaryMoleculeData data, Dictionary<FeatureIdentifierClr, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ICheckBoxTile CreateCheckBoxTile(CheckBoxMoleculeData data, OptionFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITextTile CreateTextTile(TextMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ISpinTile CreateSpinTile(SpinMoleculeData data, IntegerFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IMultiFeatureObserverTile CreateMultiFeatureObserverTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITile CreateFeaturelessTile(FeaturelessMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITimeTile CreateTimeTile(TimeMoleculeData data, DataBindingBase timeDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IChildContainerTile CreateChildContainer(string containerId, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public void RemoveChildContainer(string containerId) { }
+        public ISummaryWithMenuTile CreateSummaryWithMenuTile(SummaryWithMenuMoleculeData data, Dictionary<FeatureEnum, DataBindingBase> dataBindings, IViewModelServices viewModelServices, DataBindingBase configBinding) { throw new NotSupportedException(); }
+        public ISummaryButtonTile CreateSummaryButtonTile(SummaryButtonMoleculeData data, Dictionary<FeatureEnum, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ISliderTile CreateSliderTile(SliderMoleculeData data, IntegerFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IPasscodeTile CreatePasscodeTile(PasscodeMoleculeData data, StringFeatureDataBinding passwordDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITabContainerTile CreateTabContainerTile(TabMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IProductMimicTile CreateProductMimicTile(StringFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITextEditTile CreateTextEditTile(TextEditMoleculeData data, StringFeatureDataBinding editBoxDataBinding, StringFeatureDataBinding fontFamilyDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITextEditTile CreateOptionTextEditTile(TextEditMoleculeData data, OptionFeatureDataBinding editBoxDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITextEditTile CreateNumericTextEditTile(TextEditMoleculeData data, IntegerFeatureDataBinding editBoxDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IImageTile CreateImageTile(ImageMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IButtonTile CreateButtonTile(ButtonMoleculeData data, DataBindingBase dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IDimensionTile CreateDimensionTile(DimensionMoleculeData data, DimensionFeatureDataBinding valueBinding, OptionFeatureDataBinding unitsBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IMaskedTextEntryTile CreateMaskedTextEntryTile(MaskedTextEntryMoleculeData data, StringFeatureDataBinding contentFeatureDataBinding, OptionFeatureDataBinding maskFeatureDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITabItem CreateTabItem(TabData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IMultiFeatureObserverTile CreateColorByWordsTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+    }
+}
