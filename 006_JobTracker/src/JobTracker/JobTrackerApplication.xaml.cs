@@ -1268,17 +1268,17 @@ namespace JobTracker
         {
             ResourceDictionary highContrastDefaultResource = new ResourceDictionary
             {
-                Source = new System.Uri("/xr-UIServices;component/View/VDResourcesHighContrast.xaml", UriKind.Relative)
+                Source = new System.Uri("/belvinor-UIServices;component/View/VDResourcesHighContrast.xaml", UriKind.Relative)
             };
 
             ResourceDictionary highContrastWhiteResource = new ResourceDictionary
             {
-                Source = new System.Uri("/xr-UIServices;component/View/VDResourcesHighContrastWhite.xaml", UriKind.Relative)
+                Source = new System.Uri("/belvinor-UIServices;component/View/VDResourcesHighContrastWhite.xaml", UriKind.Relative)
             };
 
             ResourceDictionary normalResource = new ResourceDictionary
             {
-                Source = new System.Uri("/xr-UIServices;component/View/VDResources.xaml", UriKind.Relative)
+                Source = new System.Uri("/belvinor-UIServices;component/View/VDResources.xaml", UriKind.Relative)
             };
 
             // Cleared first, so calling SetTheme again does not stack dictionaries.

@@ -1,0 +1,159 @@
+using System;
+using CoreInterop;
+using Microsoft.Samples.Printing.PrinterExtension;
+using Microsoft.Samples.Printing.PrinterExtension.Types;
+using Obrefen.Printers.Extensions.Common.Model;
+using Obrefen.Printers.Extensions.Common.Model.Interfaces;
+using Obrefen.Printers.Extensions.Common.Utility;
+using static ObbeNo.DataModelIdsClr;
+using static ObbeNo.FeatureServicesEnumsClr;
+
+namespace JobTracker
+{
+    /// <summary>
+    /// Data model of one queue for the status window and the job tracker: the driver, queue, user,
+    /// application and environment sources, and the printer's device status and job list, which
+    /// raise the device-status and job-status events once ReadyToUseDataModel has run.
+    /// </summary>
+    internal class JTDataModelManager : VoyagerDesktopUIServices.Model.DataModelManagerDesktopBase
+    {
+        IPrinterPropertyBag _driverProperties;
+        IPrinterPropertyBag _userProperties;
+        QueuePropertyBag _queuePropertyBag;
+        IPrinterQueue _queue;
+        string _sQueueName;
+        /// <summary>
+        /// How often, in ms, the job list is asked for again: the tracker asks on its own, while
+        /// the window (-1) leaves it to the UI's refreshes.
+        /// </summary>
+        int _iJobStatusPollingInterval;
+
+        public JTDataModelManager(IPrinterPropertyBag driverProperties,
+                                  IPrinterPropertyBag userProperties,
+                                  QueuePropertyBag queuePropertyBag,
+                                  IPrinterQueue queue,
+                                  string sQueueName,
+                                  int iJobStatusPollingInterval)
+        {
+            _driverProperties = driverProperties;
+            _userProperties = userProperties;
+            _queuePropertyBag = queuePropertyBag;
+            _queue = queue;
+            _sQueueName = sQueueName;
+            _iJobStatusPollingInterval = iJobStatusPollingInterval;
+        }
+
+        /// <summary>
+        /// The Get* accessors create each utility on first use and then return the same instance.
+        /// </summary>
+        public override ProductMimicUtility GetProductMimicUtility()
+        {
+            if (m_ProductMimicUtility == null)
+            {
+                m_ProductMimicUtility = new ProductMimicUtility(_driverProperties);
+            }
+            return m_ProductMimicUtility;
+        }
+        public override ProductDataUtility GetProductDataUtility()
+        {
+            if (m_ProductDataUtility == null)
+            {
+                m_ProductDataUtility = new ProductDataUtility(_driverProperties);
+            }
+            return m_ProductDataUtility;
+        }
+        public override ImageTransformUtility GetImageTransformUtility()
+        {
+            if (m_ImageTransformUtility == null)
+            {
+                m_ImageTransformUtility = new ImageTransformUtility();
+            }
+            return m_ImageTransformUtility;
+        }
+        public override JobNotesUtility GetJobNotesUtility()
+        {
+            return m_JobNotesUtility;
+        }
+        public override JobNotesUtility GetJobNotesUtility(IFeatureManagerProvider provider)
+        {
+            return m_JobNotesUtility = new JobNotesUtility(provider);
+        }
+        public override ImageUtility GetImageUtility()
+        {
+            if (m_ImageUtility == null)
+            {
+                m_ImageUtility = new ImageUtility();
+            }
+            return m_ImageUtility;
+        }
+        public override StringOverrideUtility GetStringOverrideUtility()
+        {
+            if (m_StringOverrideUtility == null)
+            {
+                m_StringOverrideUtility = new StringOverrideUtility(_driverProperties);
+            }
+            return m_StringOverrideUtility;
+        }
+
+        public override void Initialize()
+        {
+            // Stays open until Dispose, so errors in the data model name this queue.
+            _DataModelExecutionContext = new ObrefenExecutionContext(ExecutionContextEnum.ECIE_DESKTOP_JOB_TRACKER_DATA_MODEL_MANAGER, "{0}", _sQueueName);
+            _DataModelExecutionContext.AllowContextToBeRemovedOutOfOrder();
+
+            // Defaults to 1 when the registry key or value is missing or unreadable.
+            int iInstallAndRunService = 1;
+            try
+            {
+                using (Microsoft.Win32.RegistryKey baseKey = Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry64))
+                using (Microsoft.Win32.RegistryKey subkey = baseKey.OpenSubKey("SOFTWARE\\Obrefen\\PrinterDriver\\V6.0\\Options"))
+                {
+                    iInstallAndRunService = (int)subkey.GetValue("InstallAndRunService", iInstallAndRunService);
+                }
+            }
+            catch
+            { }
+
+            m_DriverPropertyBagDataSourceClr = new DriverPropertyBagDataSourceClr(DriverPropertyBagDataSetEnumClr.IMPORT_ALL_DRIVER_PROPERTY_BAG_DATA, _driverProperties, _queuePropertyBag,
+                                                                                  ValueEnum.OBREFEN_OPTGROUP_QUEUE_CONFIGURATION_TOP_LEVEL);
+            m_QueuePropertyBagDataSourceClr = new QueuePropertyBagDataSourceClr(_sQueueName, false, "", _queuePropertyBag, _driverProperties, WarmUpModeEnumClr.WarmUpServicesNoWarmupClr, QueuePropertyBagDataModelTypeEnumClr.SimpleDataModel, iInstallAndRunService);
+            m_ApplicationContextDataSourceClr = new ApplicationContextDataSourceClr();
+            m_EnvironmentDataSourceClr = new EnvironmentDataSourceClr();
+            // The notification settings (completed, altered and failed jobs, alert tone) are the
+            // user's.
+            m_UserPropertiesDataSourceClr = new UserPropertiesDataSourceClr(_userProperties, _driverProperties, _sQueueName, iInstallAndRunService);
+            m_DeviceStatusDataSourceClr = new DeviceStatusDataSourceClr(_driverProperties, _sQueueName, false);
+            m_JobStatusDataSourceClr = new JobStatusDataSourceClr(_driverProperties, _sQueueName, false, _iJobStatusPollingInterval);
+
+            m_DataModelInstanceClr = new DataModelInstanceClr(BuiltInDataSourceSetEnumClr.BUILT_IN_DATASOURCE_SET_TYPICAL, DataModelModeEnumClr.DM_MODE_DEVICE, VoyagerDesktopUtilities.ProgramData.VoyagerDesktopDataRootDirectory());
+
+            // All sources must be added before InstantiateDataModel.
+            m_DataModelInstanceClr.AddDataSourceClr(m_DriverPropertyBagDataSourceClr);
+            m_DataModelInstanceClr.AddDataSourceClr(m_DeviceStatusDataSourceClr);
+            m_DataModelInstanceClr.AddDataSourceClr(m_JobStatusDataSourceClr);
+            m_DataModelInstanceClr.AddDataSourceClr(m_QueuePropertyBagDataSourceClr);
+            m_DataModelInstanceClr.AddDataSourceClr(m_ApplicationContextDataSourceClr);
+            m_DataModelInstanceClr.AddDataSourceClr(m_EnvironmentDataSourceClr);
+            m_DataModelInstanceClr.AddDataSourceClr(m_UserPropertiesDataSourceClr);
+
+            m_DataModelManagerClr = m_DataModelInstanceClr.InstantiateDataModel();
+        }
+        public override void ReadyToUseDataModel()
+        {
+            m_DataModelInstanceClr.ReadyToUseDataModel();
+        }
+        /// <summary>
+        /// Writes the changed settings (the notification settings) back to their sources.
+        /// </summary>
+        public override bool OnOk()
+        {
+            ApplyChangesResultEnum result = ApplyChangesResultEnum.ACTION_FAILED;
+            bool bResult = m_DataModelManagerClr.ApplyChanges(ref result);
+            ObrefenDebug.Assert(bResult, "The DataModel's ApplyChanges() method failed (ApplyChangesResultEnum:" + result.ToString() + ").");
+            return bResult;
+        }
+        public override void OnCancel()
+        {
+        }
+    }
+}

@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+[assembly: JobTracker.AppPackageName("ObrefenPrinterDriverV4")]
+[assembly: InternalsVisibleTo("Tests")]
