@@ -41,12 +41,12 @@ namespace JobTracker
 
         /// <summary>
         /// Creates the pipe at once, so a sender that connects before the thread runs still gets
-        /// through; throws if another instance already listens on this id.
+        /// through.
         /// </summary>
         public void BeginListening(string sMessagingId)
         {
             string sPipeName = GetPipeName(sMessagingId);
-            NamedPipeServerStream pipe = new NamedPipeServerStream(sPipeName, PipeDirection.In, 1);
+            NamedPipeServerStream pipe = CreatePipe(sPipeName);
             _listeningThread = new Thread(() => Listen(sPipeName, pipe));
             _listeningThread.IsBackground = true;
             _listeningThread.Start();
@@ -95,13 +95,19 @@ namespace JobTracker
             }
         }
 
+        /// <summary>
+        /// The next pipe instance is made before the connected one is closed, so a sender that
+        /// comes meanwhile waits for it instead of finding no pipe.
+        /// </summary>
         private void Listen(string sPipeName, NamedPipeServerStream pipe)
         {
             while (true)
             {
+                NamedPipeServerStream nextPipe = null;
                 try
                 {
                     pipe.WaitForConnection();
+                    nextPipe = CreatePipe(sPipeName);
                     using (BinaryReader reader = new BinaryReader(pipe))
                     {
                         string sRequest = reader.ReadString();
@@ -121,8 +127,13 @@ namespace JobTracker
                 {
                     pipe.Dispose();
                 }
-                pipe = new NamedPipeServerStream(sPipeName, PipeDirection.In, 1);
+                pipe = nextPipe ?? CreatePipe(sPipeName);
             }
+        }
+
+        private static NamedPipeServerStream CreatePipe(string sPipeName)
+        {
+            return new NamedPipeServerStream(sPipeName, PipeDirection.In, NamedPipeServerStream.MaxAllowedServerInstances);
         }
 
         private void HandleRequest(string sRequest, string[] rgsArguments)
