@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Media;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
+using VoyagerDesktopUIServices.Utility;
 using VoyagerDesktopUIServices.View;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
@@ -19,7 +20,6 @@ using Font = System.Drawing.Font;
 using VoyagerDesktopUIServices.TextResources;
 using static ObbeNo.DataModelIdsClr;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
-using Obrefen.Printers.Extensions.Common.Data.Model;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 using Obrefen.Printers.Extensions.Common.Model;
 

@@ -4,15 +4,9 @@ using static ObbeNo.DataModelIdsClr;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
-using Obrefen.Printers.Extensions.Common.ViewModel.Resources;
 using Obrefen.Printers.Extensions.Common.Model;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
-using Obrefen.Printers.Extensions.Common.Model.Resources;
-using Obrefen.Printers.Extensions.Common.Model.Enums;
 using Obrefen.Printers.Extensions.Common.Utility;
-using GlobalResourceId = VoyagerDesktopUIServices.Native.Resources.GlobalResourceId;
-using VoyagerDesktopUIServices.Native.Resources;
-using VoyagerDesktopUIServices.ViewModel.Resource;
 
 namespace VoyagerDesktopUIServices.ViewModel
 {
@@ -72,6 +66,14 @@ namespace VoyagerDesktopUIServices.ViewModel
         /// </summary>
         /// <param name="stringRequestManager"></param>
         /// <param name="stringData"></param>
+        /// <summary>
+        /// The strings this handler makes do not depend on the feature or value.
+        /// </summary>
+        public bool UpdateDisplayString(StringRequestManager stringRequestManager, StringData stringData, CoreInterop.FeatureIdentifierClr feature, ObbeNo.DataModelIdsClr.ValueEnum value, DisplayContext context)
+        {
+            return UpdateDisplayString(stringRequestManager, stringData);
+        }
+
         public bool UpdateDisplayString(StringRequestManager stringRequestManager, StringData stringData)
         {
             ObrefenDebug.Assert(stringData.Request == StringRequest.COVER_SETTINGS);

@@ -9,7 +9,6 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 
     using VoyagerDesktopUIServices.ViewModel.Interfaces;
 
-    using Obrefen.Printers.Extensions.Common.Areas;
     using Obrefen.Printers.Extensions.Common.Data;
     using Obrefen.Printers.Extensions.Common.Interfaces;
     using Obrefen.Printers.Extensions.Common.Model.Interfaces;
@@ -17,7 +16,6 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
     using Obrefen.Printers.Extensions.Common.ViewModel;
     using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
 
-    using PrinterExtensionLibrary;
 
     using static ObbeNo.DataModelIdsClr;
 
@@ -721,6 +719,14 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
         #endregion IActionTaker Members
 
         #region IStringRequestHandler
+
+        /// <summary>
+        /// The strings this handler makes do not depend on the feature or value.
+        /// </summary>
+        public bool UpdateDisplayString(StringRequestManager stringRequestManager, StringData stringData, CoreInterop.FeatureIdentifierClr feature, ObbeNo.DataModelIdsClr.ValueEnum value, DisplayContext context)
+        {
+            return UpdateDisplayString(stringRequestManager, stringData);
+        }
 
         public bool UpdateDisplayString(StringRequestManager stringRequestManager, StringData stringData)
         {
