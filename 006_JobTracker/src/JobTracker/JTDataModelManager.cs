@@ -123,7 +123,7 @@ namespace JobTracker
             // user's.
             m_UserPropertiesDataSourceClr = new UserPropertiesDataSourceClr(_userProperties, _driverProperties, _sQueueName, iInstallAndRunService);
             m_DeviceStatusDataSourceClr = new DeviceStatusDataSourceClr(_driverProperties, _sQueueName, false);
-            m_JobStatusDataSourceClr = new JobStatusDataSourceClr(_driverProperties, _sQueueName, false, _iJobStatusPollingInterval);
+            m_JobStatusDataSourceClr = new JobStatusDataSourceClr(_driverProperties, _sQueueName, true, _iJobStatusPollingInterval);
 
             m_DataModelInstanceClr = new DataModelInstanceClr(BuiltInDataSourceSetEnumClr.BUILT_IN_DATASOURCE_SET_TYPICAL, DataModelModeEnumClr.DM_MODE_DEVICE, VoyagerDesktopUtilities.ProgramData.VoyagerDesktopDataRootDirectory());
 
