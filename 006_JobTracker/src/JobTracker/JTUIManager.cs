@@ -31,12 +31,12 @@ namespace JobTracker
         VoyagerStateManager _stateManager;
         DialogManager _dialogManager;
         HelpLauncher _helpLauncher;
-        VoyagerDesktopUIServices.ViewModel.ContextTracker _contextTracker;
+        Obrefen.Printers.Extensions.Common.ViewModel.ContextTracker _contextTracker;
         ActionCenter _actionCenter;
         StringRequestManager _stringRequestManager;
         ImageRequestManager _imageRequestManager;
         UIServices _uiServices;
-        VoyagerDesktopUIServices.ViewModel.BidiUtility _bidiUtility;
+        Obrefen.Printers.Extensions.Common.ViewModel.BidiUtility _bidiUtility;
         Obrefen.Printers.Extensions.Common.ViewModel.UIHandlerManager _handlerManager;
         SettingsManager _settingsManager;
         TelemetryUtility _telemetryUtility;
@@ -114,7 +114,7 @@ namespace JobTracker
                 _uiServices.SetImageRequestManager(_imageRequestManager);
                 _dialogManager = new DialogManager(_uiServices);
                 _uiServices.SetDialogManager(_dialogManager);
-                _contextTracker = new VoyagerDesktopUIServices.ViewModel.ContextTracker();
+                _contextTracker = new Obrefen.Printers.Extensions.Common.ViewModel.ContextTracker();
                 _contextTracker.SetCurrentTabId(initialTabId);
                 _uiServices.SetContextTracker(_contextTracker);
                 _helpLauncher = new HelpLauncher(_uiServices);
@@ -130,7 +130,7 @@ namespace JobTracker
 
                 // The status and job tiles read the printer's data through it; it observes the
                 // device- and job-status events of this queue's data model.
-                _bidiUtility = new VoyagerDesktopUIServices.ViewModel.BidiUtility(_uiServices, dataModelManager);
+                _bidiUtility = new Obrefen.Printers.Extensions.Common.ViewModel.BidiUtility(_uiServices, dataModelManager);
                 _uiServices.SetBidiUtility(_bidiUtility);
 
                 _handlerManager = new Obrefen.Printers.Extensions.Common.ViewModel.UIHandlerManager(_uiServices);

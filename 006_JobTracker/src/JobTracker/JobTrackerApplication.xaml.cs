@@ -31,6 +31,7 @@ using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using VoyagerDesktopUIServices;
 using VoyagerDesktopUtilities;
 using TextResources = VoyagerDesktopUIServices.TextResources;
+using EventProfiler = Obrefen.Printers.Extensions.Common.Utility.EventProfiler;
 namespace JobTracker
 {
     public partial class JobTrackerApplication : Application, IInterWindowMessagingApp
@@ -344,7 +345,7 @@ namespace JobTracker
                                                                     ObrefenExecutionContext.ExecutionContextLocation.ECL_ExactLocationOneContextSource);
                         ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.EC_TelemetryProductName, ProductDataUtility.GetProductModelName(_pQueueContext.DriverProperties),
                                                                     ObrefenExecutionContext.ExecutionContextLocation.ECL_ExactLocationOneContextSource);
-                        ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.EC_TelemetryPdlString, ValueIdClr.GetCpssStringFromValueEnum(ProductDataUtility.GetPdl(_pQueueContext.DriverProperties)),
+                        ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.EC_TelemetryPdlString, ValueIdClr.GetCpssStringFromValueEnum((ValueEnum)ProductDataUtility.GetPdl(_pQueueContext.DriverProperties)),
                                                                     ObrefenExecutionContext.ExecutionContextLocation.ECL_ExactLocationOneContextSource);
 
                         _queuePropertyBag = new QueuePropertyBag(_pQueueContext.Queue);
@@ -527,7 +528,7 @@ namespace JobTracker
                                                                 ObrefenExecutionContext.ExecutionContextLocation.ECL_ExactLocationOneContextSource);
                     ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.EC_TelemetryProductName, ProductDataUtility.GetProductModelName(_pQueueContext.DriverProperties),
                                                                 ObrefenExecutionContext.ExecutionContextLocation.ECL_ExactLocationOneContextSource);
-                    ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.EC_TelemetryPdlString, ValueIdClr.GetCpssStringFromValueEnum(ProductDataUtility.GetPdl(_pQueueContext.DriverProperties)),
+                    ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.EC_TelemetryPdlString, ValueIdClr.GetCpssStringFromValueEnum((ValueEnum)ProductDataUtility.GetPdl(_pQueueContext.DriverProperties)),
                                                                 ObrefenExecutionContext.ExecutionContextLocation.ECL_ExactLocationOneContextSource);
 
                     _queuePropertyBag = new QueuePropertyBag(_pQueueContext.Queue);
@@ -735,7 +736,7 @@ namespace JobTracker
                                                         ObrefenExecutionContext.ExecutionContextLocation.ECL_ExactLocationOneContextSource);
             ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.EC_TelemetryProductName, ProductDataUtility.GetProductModelName(_pQueueContext.DriverProperties),
                                                         ObrefenExecutionContext.ExecutionContextLocation.ECL_ExactLocationOneContextSource);
-            ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.EC_TelemetryPdlString, ValueIdClr.GetCpssStringFromValueEnum(ProductDataUtility.GetPdl(_pQueueContext.DriverProperties)),
+            ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.EC_TelemetryPdlString, ValueIdClr.GetCpssStringFromValueEnum((ValueEnum)ProductDataUtility.GetPdl(_pQueueContext.DriverProperties)),
                                                         ObrefenExecutionContext.ExecutionContextLocation.ECL_ExactLocationOneContextSource);
 
             // The app-level context is replaced, so later diagnostics name the new queue.

@@ -84,12 +84,25 @@ namespace Obrefen.Printers.Extensions.Common.Utility
             Logging.LogFlow2(eContext + " = " + sInformation);
         }
 
+        public static void AddContextInformation(ExecutionContextEnum eContext, string sInformation, ExecutionContextLocation eLocation)
+        {
+            AddContextInformation(eContext, sInformation);
+        }
+
         public static void RemoveContextInformation(ExecutionContextEnum eContext)
         {
             lock (_contextInformation)
             {
                 _contextInformation.Remove(eContext);
             }
+        }
+
+        /// <summary>
+        /// For a context kept past the scope that opened it. Contexts are not kept as a stack here,
+        /// so any of them may be disposed in any order.
+        /// </summary>
+        public void AllowContextToBeRemovedOutOfOrder()
+        {
         }
 
         public void Dispose()
