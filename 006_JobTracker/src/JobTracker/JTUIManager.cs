@@ -7,7 +7,6 @@ using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.ViewModel;
-using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
 using VoyagerDesktopUIServices.ViewModel;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
 using VoyagerDesktopUIServices.ViewModel.Molecules;
@@ -16,7 +15,8 @@ namespace JobTracker
 {
     /// <summary>
     /// Builds the status window's view model for one queue from JTUIData.xml: the device status,
-    /// the job list and the notification settings, in the tabs of "device-status-main-window".
+    /// the job list and the job tracker's notification settings, in the tabs of
+    /// "device-status-main-window".
     /// A queue switch disposes it and builds a new one into the same window.
     /// </summary>
     internal class JTUIManager : IDisposable
@@ -37,7 +37,6 @@ namespace JobTracker
         ImageRequestManager _imageRequestManager;
         UIServices _uiServices;
         Obrefen.Printers.Extensions.Common.ViewModel.BidiUtility _bidiUtility;
-        Obrefen.Printers.Extensions.Common.ViewModel.UIHandlerManager _handlerManager;
         SettingsManager _settingsManager;
         TelemetryUtility _telemetryUtility;
 
@@ -133,13 +132,6 @@ namespace JobTracker
                 _bidiUtility = new Obrefen.Printers.Extensions.Common.ViewModel.BidiUtility(_uiServices, dataModelManager);
                 _uiServices.SetBidiUtility(_bidiUtility);
 
-                _handlerManager = new Obrefen.Printers.Extensions.Common.ViewModel.UIHandlerManager(_uiServices);
-                _handlerManager.AddHandler(new ProductMimicHandler(_uiServices));
-                JobNotificationHandler jobNotificationHandler = new JobNotificationHandler(_uiServices);
-                _handlerManager.AddHandler(jobNotificationHandler);
-                _uiServices.SetJobNotificationHandler(jobNotificationHandler);
-                _handlerManager.Initialize(dataModelManager.GetSourceDataIntegrator(), dataModelManager.GetFeatureManagerProvider());
-
                 _UIBuilder = new XmlUIBuilder(sUIDataXml, _uiServices);
                 _uiServices.SetUIBuilder(_UIBuilder);
                 _mainContainer = _UIBuilder.BuildUI(MAIN_WINDOW_ID);
@@ -222,7 +214,6 @@ namespace JobTracker
         /// </summary>
         public void Dispose()
         {
-            _handlerManager.Dispose();
             _bidiUtility.Dispose();
             _settingsManager.Dispose();
             _moleculeContainerManager.Dispose();
