@@ -1,10 +1,12 @@
 using System;
+using System.Threading.Tasks;
 using CoreInterop;
 using Microsoft.Samples.Printing.PrinterExtension;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
 using Obrefen.Printers.Extensions.Common.Model;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Utility;
+using VoyagerDesktopUIServices.Ipp;
 using static ObbeNo.DataModelIdsClr;
 using static ObbeNo.FeatureServicesEnumsClr;
 
@@ -12,8 +14,10 @@ namespace JobTracker
 {
     /// <summary>
     /// Data model of one queue for the status window and the job tracker: the driver, queue, user,
-    /// application and environment sources, and the printer's device status and job list, which
-    /// raise the device-status and job-status events once ReadyToUseDataModel has run.
+    /// application and environment sources, and the printer's device status and job list. Once
+    /// ReadyToUseDataModel has run, it asks the queue's printer (IPP) for its job list and alerts;
+    /// each answer, imported into the model, raises the job-status or device-status event on the
+    /// thread that made the model ready.
     /// </summary>
     internal class JTDataModelManager : VoyagerDesktopUIServices.Model.DataModelManagerDesktopBase
     {
@@ -23,8 +27,8 @@ namespace JobTracker
         IPrinterQueue _queue;
         string _sQueueName;
         /// <summary>
-        /// How often, in ms, the job list is asked for again: the tracker asks on its own, while
-        /// the window (-1) leaves it to the UI's refreshes.
+        /// How often, in ms, the printer is asked again: the tracker follows its jobs this way,
+        /// while the window (-1) asks once, when it opens.
         /// </summary>
         int _iJobStatusPollingInterval;
 
@@ -141,6 +145,33 @@ namespace JobTracker
         public override void ReadyToUseDataModel()
         {
             m_DataModelInstanceClr.ReadyToUseDataModel();
+            PollPrinterStatus();
+        }
+
+        /// <summary>
+        /// Stops once the model is disposed; an answer that comes after that is dropped.
+        /// </summary>
+        private async void PollPrinterStatus()
+        {
+            string sIpOrHostName = _queuePropertyBag.ObrefenQueuePropertiesReader.GetRawIpOrHostName();
+            do
+            {
+                string sJobStatus = await new IppGetJobs(sIpOrHostName).BELMERENXmlDataFromIppResponse();
+                if ((m_DataModelManagerClr != null) && !String.IsNullOrEmpty(sJobStatus))
+                {
+                    ImportBELMERENJobStatus(sJobStatus);
+                }
+                string sDeviceStatus = await new IppGetPrinterAttributes(sIpOrHostName).BELMERENXmlDataFromIppResponse();
+                if ((m_DataModelManagerClr != null) && !String.IsNullOrEmpty(sDeviceStatus))
+                {
+                    ImportBELMERENDeviceStatus(sDeviceStatus);
+                }
+                if (_iJobStatusPollingInterval > 0)
+                {
+                    await Task.Delay(_iJobStatusPollingInterval);
+                }
+            }
+            while ((_iJobStatusPollingInterval > 0) && (m_DataModelManagerClr != null));
         }
         /// <summary>
         /// Writes the changed settings (the notification settings) back to their sources.
