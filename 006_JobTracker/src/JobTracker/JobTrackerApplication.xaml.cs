@@ -31,7 +31,6 @@ using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using VoyagerDesktopUIServices;
 using VoyagerDesktopUtilities;
 using TextResources = VoyagerDesktopUIServices.TextResources;
-using EventProfiler = Obrefen.Printers.Extensions.Common.Utility.EventProfiler;
 namespace JobTracker
 {
     public partial class JobTrackerApplication : Application, IInterWindowMessagingApp
