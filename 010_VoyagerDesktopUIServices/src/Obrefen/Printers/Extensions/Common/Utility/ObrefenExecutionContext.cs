@@ -98,8 +98,7 @@ namespace Obrefen.Printers.Extensions.Common.Utility
         }
 
         /// <summary>
-        /// For a context kept past the scope that opened it. Contexts are not kept as a stack here,
-        /// so any of them may be disposed in any order.
+        /// Contexts are not kept in a stack here, so one may end after a context opened later.
         /// </summary>
         public void AllowContextToBeRemovedOutOfOrder()
         {
