@@ -12,7 +12,8 @@ namespace CoreInterop.Engine
     /// Brings the printer's status, as the XML payloads 010's IPP classes build from IPP
     /// responses, into the data model: the job list of a GetPrintJobsResponse becomes the list
     /// BIDI_INPROGRESSJOBS, the alerts of a GetPrinterElementsResponse the list
-    /// PM_BID_PRINTER_STATE; each import then raises its status event.
+    /// PM_BID_PRINTER_STATE; each import then raises its status event. The job tracker (006)
+    /// reads the same jobs as F_STATUS_PRINT_QUEUE and the alerts as F_DEVICE_STATUS_MESSAGES.
     /// </summary>
     internal static class BelmerenStatusImport
     {
@@ -20,6 +21,17 @@ namespace CoreInterop.Engine
         {
             FeatureEnum.BIDI_JOBID, FeatureEnum.BIDI_JOBNAME, FeatureEnum.BIDI_JOBOWNER, FeatureEnum.BIDI_JOBSTATUS,
             FeatureEnum.BIDI_JOBSTATEREASONS, FeatureEnum.BIDI_STARTTIME, FeatureEnum.BIDI_ELAPSEDTIME
+        };
+
+        private static readonly FeatureEnum[] TrackedJobFeatures =
+        {
+            FeatureEnum.F_DEVICE_STATUS_JOB_ID, FeatureEnum.F_DEVICE_STATUS_DOCUMENT_NAME, FeatureEnum.F_DEVICE_STATUS_USER_NAME,
+            FeatureEnum.F_STATUS_JOB_STATE, FeatureEnum.F_STATUS_JOB_STATE_REASONS
+        };
+
+        private static readonly FeatureEnum[] DeviceMessageFeatures =
+        {
+            FeatureEnum.F_DEVICE_STATUS_MESSAGE_SEVERITY, FeatureEnum.F_DEVICE_STATUS_HUMAN_READABLE_STRING, FeatureEnum.F_DEVICE_STATUS_PRINT_MESSAGE_INDICATOR
         };
 
         /// <summary>
@@ -44,15 +56,12 @@ namespace CoreInterop.Engine
         {
             XElement oResponse = XDocument.Parse(sPayload).Root;
             SettingPath oJobList = SettingPath.Of(FeatureEnum.BIDI_INPROGRESSJOBS);
+            SettingPath oTrackedJobList = SettingPath.Of(FeatureEnum.F_STATUS_PRINT_QUEUE);
             oModel.BeginMassSet();
             try
             {
-                oModel.AddFeatureAsSupported(oJobList, false, null);
-                foreach (FeatureEnum eFeature in JobFeatures)
-                {
-                    oModel.AddFeatureAsSupported(oJobList.Append(eFeature), false, null);
-                }
-                oModel.DeleteAllListItems(SettingsLayer.Current, oJobList);
+                DeclareList(oModel, oJobList, JobFeatures);
+                DeclareList(oModel, oTrackedJobList, TrackedJobFeatures);
                 XElement oJobs = oResponse.Element("job-object-attributes");
                 int iJob = 0;
                 foreach (XElement oJob in oJobs == null ? Enumerable.Empty<XElement>() : oJobs.Elements("value"))
@@ -67,6 +76,13 @@ namespace CoreInterop.Engine
                     Store(oModel, oItem, FeatureEnum.BIDI_JOBSTATEREASONS, Reasons(oJob.Element("job-state-reasons")));
                     Store(oModel, oItem, FeatureEnum.BIDI_STARTTIME, Time(oJob.Element("date-time-at-creation")));
                     Store(oModel, oItem, FeatureEnum.BIDI_ELAPSEDTIME, Time(oJob.Element("date-time-at-completed")));
+
+                    SettingPath oTrackedItem = oTrackedJobList.WithLeafIndex(iJob - 1);
+                    Store(oModel, oTrackedItem, FeatureEnum.F_DEVICE_STATUS_JOB_ID, ((string)oJob.Element("job-id") ?? "").Trim());
+                    Store(oModel, oTrackedItem, FeatureEnum.F_DEVICE_STATUS_DOCUMENT_NAME, (string)oJob.Element("job-name"));
+                    Store(oModel, oTrackedItem, FeatureEnum.F_DEVICE_STATUS_USER_NAME, (string)oJob.Element("job-originating-user-name"));
+                    Store(oModel, oTrackedItem, FeatureEnum.F_STATUS_JOB_STATE, iState.HasValue && JobStates.TryGetValue(iState.Value, out eState) ? (object)eState : null);
+                    Store(oModel, oTrackedItem, FeatureEnum.F_STATUS_JOB_STATE_REASONS, Reasons(oJob.Element("job-state-reasons")));
                 }
             }
             finally
@@ -84,15 +100,12 @@ namespace CoreInterop.Engine
         {
             XElement oResponse = XDocument.Parse(sPayload).Root;
             SettingPath oStates = SettingPath.Of(FeatureEnum.PM_BID_PRINTER_STATE);
+            SettingPath oMessages = SettingPath.Of(FeatureEnum.F_DEVICE_STATUS_MESSAGES);
             oModel.BeginMassSet();
             try
             {
-                oModel.AddFeatureAsSupported(oStates, false, null);
-                foreach (FeatureEnum eFeature in new[] { FeatureEnum.PM_MARKINGDEVICESTATUSMESSAGE, FeatureEnum.PM_FRIENDLYDEVICEREASONMESSAGEOFELEMENTTYPE, FeatureEnum.PM_DEVICESTATUSINTERPRETATION })
-                {
-                    oModel.AddFeatureAsSupported(oStates.Append(eFeature), false, null);
-                }
-                oModel.DeleteAllListItems(SettingsLayer.Current, oStates);
+                DeclareList(oModel, oStates, new[] { FeatureEnum.PM_MARKINGDEVICESTATUSMESSAGE, FeatureEnum.PM_FRIENDLYDEVICEREASONMESSAGEOFELEMENTTYPE, FeatureEnum.PM_DEVICESTATUSINTERPRETATION });
+                DeclareList(oModel, oMessages, DeviceMessageFeatures);
                 int iState = 0;
                 foreach (XElement oAlert in oResponse.Descendants("alert-status-col").Elements("value"))
                 {
@@ -100,6 +113,14 @@ namespace CoreInterop.Engine
                     Store(oModel, oItem, FeatureEnum.PM_MARKINGDEVICESTATUSMESSAGE, (string)oAlert.Element("alert-text-detailed") ?? (string)oAlert.Element("alert-text-brief") ?? "");
                     Store(oModel, oItem, FeatureEnum.PM_FRIENDLYDEVICEREASONMESSAGEOFELEMENTTYPE, (string)oAlert.Element("xdev-alert-code"));
                     Store(oModel, oItem, FeatureEnum.PM_DEVICESTATUSINTERPRETATION, Severity((string)oAlert.Element("alert-severity-level")));
+
+                    // A report is informational; an error alert (the printer can't print) is a
+                    // failed print for the tracker's notices.
+                    SettingPath oMessage = oMessages.WithLeafIndex(iState - 1);
+                    ValueEnum eSeverity = Severity((string)oAlert.Element("alert-severity-level"));
+                    Store(oModel, oMessage, FeatureEnum.F_DEVICE_STATUS_MESSAGE_SEVERITY, eSeverity == ValueEnum.BID_DEVICE_STATUS_OK ? ValueEnum.V_STATUS_DEVICE_MESSAGE_SEVERITY_INFORMATIONAL : eSeverity);
+                    Store(oModel, oMessage, FeatureEnum.F_DEVICE_STATUS_HUMAN_READABLE_STRING, (string)oAlert.Element("alert-text-detailed") ?? (string)oAlert.Element("alert-text-brief") ?? "");
+                    Store(oModel, oMessage, FeatureEnum.F_DEVICE_STATUS_PRINT_MESSAGE_INDICATOR, eSeverity == ValueEnum.BID_DEVICE_STATUS_ERROR ? (object)ValueEnum.V_STATUS_DEVICE_PRINT_MESSAGE_FAILED_ERROR : null);
                 }
             }
             finally
@@ -125,6 +146,19 @@ namespace CoreInterop.Engine
                 default:
                     return ValueEnum.BID_DEVICE_STATUS_OK;
             }
+        }
+
+        /// <summary>
+        /// Declares the list and its items' features, and empties it for the new items.
+        /// </summary>
+        private static void DeclareList(DataModel oModel, SettingPath oList, FeatureEnum[] rgeItemFeatures)
+        {
+            oModel.AddFeatureAsSupported(oList, false, null);
+            foreach (FeatureEnum eFeature in rgeItemFeatures)
+            {
+                oModel.AddFeatureAsSupported(oList.Append(eFeature), false, null);
+            }
+            oModel.DeleteAllListItems(SettingsLayer.Current, oList);
         }
 
         private static void Store(DataModel oModel, SettingPath oItem, FeatureEnum eFeature, object oValue)

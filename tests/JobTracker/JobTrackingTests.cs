@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using CoreInterop;
+using JobTracker;
+using Microsoft.Samples.Printing.PrinterExtension;
+using Microsoft.Samples.Printing.PrinterExtension.Types;
+using Stubs.IppPrinter;
+using Tests.Lib004;
+using Xunit;
+using static ObbeNo.DataModelIdsClr;
+using static ObbeNo.ObserverEnumsClr;
+
+namespace Tests.JobTracker
+{
+    /// <summary>
+    /// Job-tracking mode: the tracker's data model asks the queue's printer (the IPP printer
+    /// stand-in, on a loopback address of this run) for its job list, and the job-status event
+    /// shows the tracked jobs' states, read and matched to the JobToTrack list as
+    /// JobTrackerApplication.ProcessBidiUpdate reads them (that class is a WPF Application, which
+    /// doesn't load here).
+    /// </summary>
+    [Collection("Printer host")]
+    public class JobTrackingTests
+    {
+        private static readonly string Host = "127.1." + (Process.GetCurrentProcess().Id / 254 % 256) + "." + (Process.GetCurrentProcess().Id % 254 + 1);
+
+        private static string SourceFolder([CallerFilePath] string path = "")
+        {
+            return Path.GetDirectoryName(path);
+        }
+
+        private class TrackedJobState
+        {
+            public ValueEnum State;
+            public List<ValueEnum> Reasons;
+        }
+
+        [Fact]
+        public async Task TheTrackerSeesItsCompletedAndHeldJobsAndNoOther()
+        {
+            using (PrinterHostFolder host = new PrinterHostFolder())
+            using (new IppPrinter(Path.Combine(SourceFolder(), "Data", "TrackedJobs.xml"), Host))
+            {
+                new QueuePropertyBag("Office").ObrefenQueuePropertiesReaderWriter.SetRawIpOrHostNameAndDoSimpleCleanupOfStaleData(Host);
+                string sDriverName = File.ReadAllText(host.QueueFile("Office", "DriverName")).Trim();
+                Guid driverId = new Guid(File.ReadAllText(Path.Combine(host.Root, "Drivers", sDriverName, "PrinterDriverID")).Trim());
+                IPrinterExtensionContext office = null;
+                PrinterExtensionManager manager = new PrinterExtensionManager();
+                manager.OnPrinterQueuesEnumerated += (sender, queues) => office = queues.First(c => c.Queue.Name == "Office");
+                manager.EnableEvents(driverId);
+
+                List<JobToTrack> jobsToTrack = new List<JobToTrack> { new JobToTrack("417"), new JobToTrack("418") };
+                TaskCompletionSource<Dictionary<string, TrackedJobState>> seen = new TaskCompletionSource<Dictionary<string, TrackedJobState>>();
+                using (JTDataModelManager model = new JTDataModelManager(office.DriverProperties, office.UserProperties, new QueuePropertyBag(office.Queue), office.Queue, "Office", 5000))
+                {
+                    model.Initialize();
+                    using (model.RegisterForEvent((eEvent, ePriority) => seen.TrySetResult(ReadTrackedJobs(model, jobsToTrack)), EventEnum.EE_DEVICE_STATUS_JOB_STATUS_UPDATE, ObserverPriorityEnum.OP_NORMAL))
+                    {
+                        model.ReadyToUseDataModel();
+                        Assert.Same(seen.Task, await Task.WhenAny(seen.Task, Task.Delay(30000)));
+                    }
+                }
+
+                Dictionary<string, TrackedJobState> jobs = seen.Task.Result;
+                Assert.Equal(new[] { "417", "418" }, jobs.Keys.OrderBy(k => k));
+                Assert.Equal(ValueEnum.V_DEVICE_STATUS_JOB_STATE_COMPLETED, jobs["417"].State);
+                Assert.Contains(ValueEnum.V_DEVICE_STATUS_JOB_COMPLETED_SUCCESSFULLY, jobs["417"].Reasons);
+                Assert.Equal(ValueEnum.V_DEVICE_STATUS_JOB_STATE_PENDING_HELD, jobs["418"].State);
+            }
+        }
+
+        private static Dictionary<string, TrackedJobState> ReadTrackedJobs(JTDataModelManager model, List<JobToTrack> jobsToTrack)
+        {
+            Dictionary<string, TrackedJobState> jobs = new Dictionary<string, TrackedJobState>();
+            DataModelManagerClr manager = model.GetManagedDataModelManager();
+            uint uiJobs;
+            using (ListOfValuesRefClr queueRef = manager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.F_STATUS_PRINT_QUEUE)) as ListOfValuesRefClr)
+            {
+                uiJobs = queueRef.GetNumberOfListOfValuesItems();
+            }
+            for (uint i = 0; i < uiJobs; i++)
+            {
+                string sJobId;
+                using (StringFeatureRefClr jobIdRef = manager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.F_STATUS_PRINT_QUEUE, i, FeatureEnum.F_DEVICE_STATUS_JOB_ID)) as StringFeatureRefClr)
+                {
+                    sJobId = jobIdRef.GetCurrentStringValue("", FeatureRefClr.UnsupportedFeatureAssertEnumClr.A_UNSUPPORTED_FEATURE_ASSERT_OFF);
+                }
+                if (!jobsToTrack.Any(job => job.JobId == sJobId))
+                {
+                    continue;
+                }
+                TrackedJobState job = new TrackedJobState();
+                using (OptionFeatureRefClr stateRef = manager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.F_STATUS_PRINT_QUEUE, i, FeatureEnum.F_STATUS_JOB_STATE)) as OptionFeatureRefClr)
+                {
+                    job.State = stateRef.GetCurrentOptionValue(ValueEnum.V_UNDETERMINED, FeatureRefClr.UnsupportedFeatureAssertEnumClr.A_UNSUPPORTED_FEATURE_ASSERT_OFF);
+                }
+                using (ListOfOptionsFeatureRefClr reasonsRef = manager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.F_STATUS_PRINT_QUEUE, i, FeatureEnum.F_STATUS_JOB_STATE_REASONS)) as ListOfOptionsFeatureRefClr)
+                {
+                    job.Reasons = reasonsRef.GetCurrentListOfOptionsValue(new List<ValueEnum>(), FeatureRefClr.UnsupportedFeatureAssertEnumClr.A_UNSUPPORTED_FEATURE_ASSERT_OFF);
+                }
+                jobs[sJobId] = job;
+            }
+            return jobs;
+        }
+    }
+}
