@@ -21,8 +21,8 @@ namespace Tests.JobTracker
     /// Job-tracking mode: the tracker's data model asks the queue's printer (the IPP printer
     /// stand-in, on a loopback address of this run) for its job list, and the job-status event
     /// shows the tracked jobs' states, read and matched to the JobToTrack list as
-    /// JobTrackerApplication.ProcessBidiUpdate reads them (that class is a WPF Application, which
-    /// doesn't load here).
+    /// JobTrackerApplication.ProcessBidiUpdate reads them, and the user's notification settings
+    /// that decide its notices (that class is a WPF Application, which doesn't load here).
     /// </summary>
     [Collection("Printer host")]
     public class JobTrackingTests
@@ -47,16 +47,11 @@ namespace Tests.JobTracker
             using (new IppPrinter(Path.Combine(SourceFolder(), "Data", "TrackedJobs.xml"), Host))
             {
                 new QueuePropertyBag("Office").ObrefenQueuePropertiesReaderWriter.SetRawIpOrHostNameAndDoSimpleCleanupOfStaleData(Host);
-                string sDriverName = File.ReadAllText(host.QueueFile("Office", "DriverName")).Trim();
-                Guid driverId = new Guid(File.ReadAllText(Path.Combine(host.Root, "Drivers", sDriverName, "PrinterDriverID")).Trim());
-                IPrinterExtensionContext office = null;
-                PrinterExtensionManager manager = new PrinterExtensionManager();
-                manager.OnPrinterQueuesEnumerated += (sender, queues) => office = queues.First(c => c.Queue.Name == "Office");
-                manager.EnableEvents(driverId);
+                IPrinterExtensionContext office = Office(host);
 
                 List<JobToTrack> jobsToTrack = new List<JobToTrack> { new JobToTrack("417"), new JobToTrack("418") };
                 TaskCompletionSource<Dictionary<string, TrackedJobState>> seen = new TaskCompletionSource<Dictionary<string, TrackedJobState>>();
-                using (JTDataModelManager model = new JTDataModelManager(office.DriverProperties, office.UserProperties, new QueuePropertyBag(office.Queue), office.Queue, "Office", 5000))
+                using (JTDataModelManager model = NewModel(office, 5000))
                 {
                     model.Initialize();
                     using (model.RegisterForEvent((eEvent, ePriority) => seen.TrySetResult(ReadTrackedJobs(model, jobsToTrack)), EventEnum.EE_DEVICE_STATUS_JOB_STATUS_UPDATE, ObserverPriorityEnum.OP_NORMAL))
@@ -72,6 +67,47 @@ namespace Tests.JobTracker
                 Assert.Contains(ValueEnum.V_DEVICE_STATUS_JOB_COMPLETED_SUCCESSFULLY, jobs["417"].Reasons);
                 Assert.Equal(ValueEnum.V_DEVICE_STATUS_JOB_STATE_PENDING_HELD, jobs["418"].State);
             }
+        }
+
+        [Fact]
+        public void TheNotificationSettingsChosenInTheWindowAreTheTrackersNextTime()
+        {
+            using (PrinterHostFolder host = new PrinterHostFolder())
+            {
+                IPrinterExtensionContext office = Office(host);
+                using (JTDataModelManager window = NewModel(office, -1))
+                {
+                    window.Initialize();
+                    window.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.F_DEVICE_STATUS_NOTIFY_FOR_COMPLETED_JOBS)).SetCurrentValue(ValueEnum.V_DEVICE_STATUS_NOTIFY_FOR_COMPLETE_JOBS_OFF);
+                    Assert.True(window.OnOk());
+                }
+
+                using (JTDataModelManager tracker = NewModel(office, 5000))
+                {
+                    tracker.Initialize();
+                    Assert.Equal(ValueEnum.V_DEVICE_STATUS_NOTIFY_FOR_COMPLETE_JOBS_OFF, tracker.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.F_DEVICE_STATUS_NOTIFY_FOR_COMPLETED_JOBS)).GetCurrentValue());
+                    Assert.Equal(ValueEnum.V_DEVICE_STATUS_NOTIFY_FOR_FAILED_JOBS_ON, tracker.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.F_DEVICE_STATUS_NOTIFY_FOR_FAILED_JOBS)).GetCurrentValue());
+                }
+            }
+        }
+
+        /// <summary>
+        /// The queue's context, as the tracker gets it from the printer-extension enumeration.
+        /// </summary>
+        private static IPrinterExtensionContext Office(PrinterHostFolder host)
+        {
+            string sDriverName = File.ReadAllText(host.QueueFile("Office", "DriverName")).Trim();
+            Guid driverId = new Guid(File.ReadAllText(Path.Combine(host.Root, "Drivers", sDriverName, "PrinterDriverID")).Trim());
+            IPrinterExtensionContext office = null;
+            PrinterExtensionManager manager = new PrinterExtensionManager();
+            manager.OnPrinterQueuesEnumerated += (sender, queues) => office = queues.First(c => c.Queue.Name == "Office");
+            manager.EnableEvents(driverId);
+            return office;
+        }
+
+        private static JTDataModelManager NewModel(IPrinterExtensionContext office, int iInterval)
+        {
+            return new JTDataModelManager(office.DriverProperties, office.UserProperties, new QueuePropertyBag(office.Queue), office.Queue, "Office", iInterval);
         }
 
         private static Dictionary<string, TrackedJobState> ReadTrackedJobs(JTDataModelManager model, List<JobToTrack> jobsToTrack)

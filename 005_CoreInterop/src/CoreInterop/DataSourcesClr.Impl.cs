@@ -197,7 +197,8 @@ namespace CoreInterop
             m_poDriverPropertyBag = ObrefenDriverPropertyBag.Construct((ObrefenDriverPropertyBag*)NativeModule.New(208ul), m_hInteropDriverPropertyBagAccessClr.GetIPrinterPropertyBagAccess());
             m_hInteropUserPropertyBagAccessClr = new InteropPrinterPropertyBagAccessClr(hUserPropertyBag);
             m_poUserPropertyBag = ObrefenUserPropertyBag.Construct((ObrefenUserPropertyBag*)NativeModule.New(24ul), m_hInteropUserPropertyBagAccessClr.GetIPrinterPropertyBagAccess(), (IDriverCapabilities*)m_poDriverPropertyBag);
-            m_poUserPropertiesDataSource = DataSource.Create<UserPropertiesDataSource>(new EngineDataSource());
+            m_poUserPropertiesDataSource = DataSource.Create<UserPropertiesDataSource>(new UserPropertiesSource(
+                NativeHandle.Get<InteropPrinterPropertyBagAccess.Impl>(m_hInteropUserPropertyBagAccessClr.GetIPrinterPropertyBagAccess())));
         }
     }
 

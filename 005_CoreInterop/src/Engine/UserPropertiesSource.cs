@@ -1,0 +1,69 @@
+using System.Linq;
+using static ObbeNo.DataModelIdsClr;
+using static ObbeNo.FeatureServicesEnumsClr;
+
+namespace CoreInterop.Engine
+{
+    /// <summary>
+    /// The user properties data source: the user's settings kept in the user property bag, which
+    /// are the job tracker's notification settings (006: notify for completed, completed-but-altered
+    /// and failed or cancelled jobs, and the alert tone). Each is kept in the bag under the
+    /// feature's name as the number of its value; the first value listed is the default. Apply
+    /// writes the current values back to the bag.
+    /// </summary>
+    internal sealed class UserPropertiesSource : EngineDataSource
+    {
+        private sealed class Setting
+        {
+            public string Name;
+            public FeatureEnum Feature;
+            public ValueEnum[] Values;
+        }
+
+        private static readonly Setting[] s_Settings =
+        {
+            new Setting { Name = nameof(FeatureEnum.FEAT_NOTIFY_COMPLETED_JOBS_DESKTOP_ONLY), Feature = FeatureEnum.FEAT_NOTIFY_COMPLETED_JOBS_DESKTOP_ONLY,
+                          Values = new[] { ValueEnum.VAL_NOTIFY_COMPLETED_JOBS_ON, ValueEnum.VAL_NOTIFY_COMPLETED_JOBS_OFF } },
+            new Setting { Name = nameof(FeatureEnum.FEAT_NOTIFY_COMPLETED_BUT_ALTERED_JOBS_DESKTOP_ONLY), Feature = FeatureEnum.FEAT_NOTIFY_COMPLETED_BUT_ALTERED_JOBS_DESKTOP_ONLY,
+                          Values = new[] { ValueEnum.VAL_NOTIFY_COMPLETED_BUT_ALTERED_JOBS_ON, ValueEnum.VAL_NOTIFY_COMPLETED_BUT_ALTERED_JOBS_OFF } },
+            new Setting { Name = nameof(FeatureEnum.FEAT_NOTIFY_FAILED_OR_CANCELED_JOBS_DESKTOP_ONLY), Feature = FeatureEnum.FEAT_NOTIFY_FAILED_OR_CANCELED_JOBS_DESKTOP_ONLY,
+                          Values = new[] { ValueEnum.VAL_NOTIFY_FAILED_OR_CANCELED_JOBS_ON, ValueEnum.VAL_NOTIFY_FAILED_OR_CANCELED_JOBS_OFF } },
+            new Setting { Name = nameof(FeatureEnum.FEAT_NOTIFICATION_ALERT_TONE_DESKTOP_ONLY), Feature = FeatureEnum.FEAT_NOTIFICATION_ALERT_TONE_DESKTOP_ONLY,
+                          Values = new[] { ValueEnum.VAL_NOTIFICATION_ALERT_TONE_ON, ValueEnum.VAL_NOTIFICATION_ALERT_TONE_OFF } }
+        };
+
+        private readonly InteropPrinterPropertyBagAccess.Impl m_oUserPropertyBag;
+
+        public UserPropertiesSource(InteropPrinterPropertyBagAccess.Impl oUserPropertyBag)
+        {
+            m_oUserPropertyBag = oUserPropertyBag;
+        }
+
+        public override void IntegrateSourceData()
+        {
+            foreach (Setting oSetting in s_Settings)
+            {
+                SettingPath oPath = SettingPath.Of(oSetting.Feature);
+                Model.AddFeatureAsSupported(oPath, false, oSetting.Values.ToList());
+                Model.SetValue(SettingsLayer.FactoryDefault, oPath, oSetting.Values[0]);
+                int iStored;
+                string sStored = m_oUserPropertyBag != null ? m_oUserPropertyBag.ReadString(oSetting.Name) : null;
+                bool fStored = int.TryParse(sStored, out iStored) && oSetting.Values.Contains((ValueEnum)iStored);
+                Model.SetValue(SettingsLayer.Current, oPath, fStored ? (ValueEnum)iStored : oSetting.Values[0]);
+            }
+        }
+
+        public override bool DoApplyChanges(ref ApplyChangesResultEnum reResult)
+        {
+            foreach (Setting oSetting in s_Settings)
+            {
+                object oValue;
+                if (m_oUserPropertyBag != null && Model.TryGetValue(SettingsLayer.Current, SettingPath.Of(oSetting.Feature), out oValue) && oValue is ValueEnum)
+                {
+                    m_oUserPropertyBag.WriteString(oSetting.Name, ((int)(ValueEnum)oValue).ToString(System.Globalization.CultureInfo.InvariantCulture));
+                }
+            }
+            return base.DoApplyChanges(ref reResult);
+        }
+    }
+}
