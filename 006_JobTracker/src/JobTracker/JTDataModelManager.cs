@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using System.Xml.Linq;
 using CoreInterop;
 using Microsoft.Samples.Printing.PrinterExtension;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
@@ -149,21 +150,28 @@ namespace JobTracker
         }
 
         /// <summary>
-        /// Stops once the model is disposed; an answer that comes after that is dropped.
+        /// An answer is imported only when the jobs or the printer's alerts changed since the last
+        /// one, so the same state raises no second notice. Stops once the model is disposed; an
+        /// answer that comes after that is dropped.
         /// </summary>
         private async void PollPrinterStatus()
         {
             string sIpOrHostName = _queuePropertyBag.ObrefenQueuePropertiesReader.GetRawIpOrHostName();
+            string sLastJobStatus = null;
+            string sLastAlerts = null;
             do
             {
                 string sJobStatus = await new IppGetJobs(sIpOrHostName).BELMERENXmlDataFromIppResponse();
-                if ((m_DataModelManagerClr != null) && !String.IsNullOrEmpty(sJobStatus))
+                if ((m_DataModelManagerClr != null) && !String.IsNullOrEmpty(sJobStatus) && (sJobStatus != sLastJobStatus))
                 {
+                    sLastJobStatus = sJobStatus;
                     ImportBELMERENJobStatus(sJobStatus);
                 }
                 string sDeviceStatus = await new IppGetPrinterAttributes(sIpOrHostName).BELMERENXmlDataFromIppResponse();
-                if ((m_DataModelManagerClr != null) && !String.IsNullOrEmpty(sDeviceStatus))
+                string sAlerts = String.IsNullOrEmpty(sDeviceStatus) ? null : String.Concat(XDocument.Parse(sDeviceStatus).Root.Descendants("alert-status-col"));
+                if ((m_DataModelManagerClr != null) && (sAlerts != null) && (sAlerts != sLastAlerts))
                 {
+                    sLastAlerts = sAlerts;
                     ImportBELMERENDeviceStatus(sDeviceStatus);
                 }
                 if (_iJobStatusPollingInterval > 0)
@@ -173,6 +181,7 @@ namespace JobTracker
             }
             while ((_iJobStatusPollingInterval > 0) && (m_DataModelManagerClr != null));
         }
+
         /// <summary>
         /// Writes the changed settings (the notification settings) back to their sources.
         /// </summary>

@@ -483,6 +483,7 @@ namespace JobTracker
                     SetTheme();
                     _mainWindow = new JobTrackerWindow(_queueManager);
                     InitializeApplication(_sStartingTabUIDataName);
+                    _sStartingTabUIDataName = "";
                 }
                 catch (Exception ex)
                 {
@@ -749,8 +750,10 @@ namespace JobTracker
                                                                                      ObrefenExecutionContext.ExecutionContextLocation.ECL_ExactLocationOneContextSource))
             {
                 newQueueContext.AllowContextToBeRemovedOutOfOrder();
-                // An empty tab name opens the new queue on the default tab.
-                InitializeApplication("");
+                // An empty tab name opens the new queue on the default tab; the tab a second
+                // launch asked for (BringQueueToFront) is used once.
+                InitializeApplication(_sStartingTabUIDataName);
+                _sStartingTabUIDataName = "";
                 _uiManager.QueueSwitchComplete();
                 Mouse.OverrideCursor = null;
             }
