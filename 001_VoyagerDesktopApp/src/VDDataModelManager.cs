@@ -9,6 +9,7 @@ using VoyagerDesktopUIServices.ViewModel.Data;
 using VoyagerDesktopUIServices.Model;
 using VoyagerDesktopUIServices.ViewModel;
 using Obrefen.Printers.Extensions.Common.Model;
+using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Microsoft.Samples.Printing.PrinterExtension;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
 using Obrefen.Printers.Extensions.Common.Interfaces;
@@ -18,9 +19,9 @@ using CoreInterop;
 using static ObbeNo.DataModelIdsClr;
 using static ObbeNo.FeatureServicesEnumsClr;
 using static ObbeNo.ObserverEnumsClr;
-using System.Windows.Resources;
+using System.Reflection;
+using System.Resources;
 using VoyagerDesktopUtilities.PrintTicketUtilities;
-using VoyagerDesktopUtilities.ExceptionHandling;
 using VoyagerDesktopUtilities;
 using Microsoft.Win32;
 
@@ -125,7 +126,7 @@ namespace VoyagerDesktopApp
             ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.CI_PROGRAM_INMOST_BOX_INTERNAL_NAME, productName);
             ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.CI_PROGRAM_PRODUCT_CONTROLLER_FAMILY_STRING, productDataUtility.TryGetControllerFamily());
             ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.CI_PGM_PRODUCT_DISPLAY_STRING, productDataUtility.TryGetProductDisplayString());
-            ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.CI_PROGRAM_PRODUCT_PDL_STRING, ValueIdClr.GetCpssStringFromValueEnum(productDataUtility.GetPdl()));
+            ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.CI_PROGRAM_PRODUCT_PDL_STRING, ValueIdClr.GetCpssStringFromValueEnum((ValueEnum)productDataUtility.GetPdl()));
 
             String logContext = String.Format("VDDataModelManager for Queue: '{0}' and Product: {1}", _queue.Name, productName);
             Logging.LogErr("Context for Errors: " + logContext);
@@ -178,10 +179,13 @@ namespace VoyagerDesktopApp
             m_OverriddenDefaultsDataSourceClr = new OverriddenDefaultsDataSourceClr(m_PrintTicketDataSourceClr, applicationContext, _queue.Name);
             m_AnnotationDataSourceClr = new AnnotationDataSourceClr(_userProperties, _driverProperties);
 
-            // The default saved-settings store is read as a packaged resource; a missing resource
-            // makes GetResourceStream return null and the reader throw.
-            StreamResourceInfo streamInfo = Application.GetResourceStream(new Uri("DefaultSavedSettingsStore\\DefaultSavedSettingsStore.xml", UriKind.RelativeOrAbsolute));
-            using (StreamReader reader = new StreamReader(streamInfo.Stream))
+            // The default saved-settings store is read as a packaged resource of this program, from
+            // the resource set that Application.GetResourceStream reads (not through WPF, so that
+            // the data model is built where WPF can't be loaded: the tests under Mono); a missing
+            // resource makes GetStream return null and the reader throw.
+            Assembly thisProgram = typeof(VDDataModelManager).Assembly;
+            ResourceManager programResources = new ResourceManager(thisProgram.GetName().Name + ".g", thisProgram);
+            using (StreamReader reader = new StreamReader(programResources.GetStream("defaultsavedsettingsstore/defaultsavedsettingsstore.xml")))
             {
                 string result = reader.ReadToEnd();
                 m_SavedSettingsDataSourceClr = new SavedSettingsDataSourceClr(_userProperties, _driverProperties, result);
@@ -283,10 +287,7 @@ namespace VoyagerDesktopApp
 				if ( applyChangesResult == ApplyChangesResultEnum.DATA_MODEL_APPLY_CHANGES_RESULT_PRINT_TICKET_OVERFLOW_0 || 
                      applyChangesResult == ApplyChangesResultEnum.DATA_MODEL_APPLY_CHANGES_RESULT_PRINT_TICKET_OVERFLOW_1)
                 {
-                    MessageBox.Show( VoyagerDesktopUIServices.TextResources.TextResources.IDS_PRINTTICKET_OVERFLOW_MESSAGE,
-                                     VoyagerDesktopUIServices.TextResources.TextResources.IDS_OBREFEN_PRINTER_DRIVER_SETTINGS_TITLE,
-                                     MessageBoxButton.OK,
-                                     MessageBoxImage.Hand);
+                    ShowPrintTicketOverflowMessage();
                 }
                 else
                 {
@@ -296,6 +297,17 @@ namespace VoyagerDesktopApp
 
             return fApplyChangesSucceeded;
         }   //  OnOk()
+
+        /// <summary>
+        /// Apart from OnOk, so that where WPF can't be loaded (the tests under Mono) OnOk still runs.
+        /// </summary>
+        private static void ShowPrintTicketOverflowMessage()
+        {
+            MessageBox.Show( VoyagerDesktopUIServices.TextResources.TextResources.IDS_PRINTTICKET_OVERFLOW_MESSAGE,
+                             VoyagerDesktopUIServices.TextResources.TextResources.IDS_OBREFEN_PRINTER_DRIVER_SETTINGS_TITLE,
+                             MessageBoxButton.OK,
+                             MessageBoxImage.Hand);
+        }
 
         /// <remarks>
         /// Stores the initial application UI mode through the user properties data source.

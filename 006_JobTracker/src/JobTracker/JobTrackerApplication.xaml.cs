@@ -344,7 +344,7 @@ namespace JobTracker
                                                                     ObrefenExecutionContext.ExecutionContextLocation.ECL_ExactLocationOneContextSource);
                         ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.EC_TelemetryProductName, ProductDataUtility.GetProductModelName(_pQueueContext.DriverProperties),
                                                                     ObrefenExecutionContext.ExecutionContextLocation.ECL_ExactLocationOneContextSource);
-                        ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.EC_TelemetryPdlString, ValueIdClr.GetCpssStringFromValueEnum(ProductDataUtility.GetPdl(_pQueueContext.DriverProperties)),
+                        ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.EC_TelemetryPdlString, ValueIdClr.GetCpssStringFromValueEnum((ValueEnum)ProductDataUtility.GetPdl(_pQueueContext.DriverProperties)),
                                                                     ObrefenExecutionContext.ExecutionContextLocation.ECL_ExactLocationOneContextSource);
 
                         _queuePropertyBag = new QueuePropertyBag(_pQueueContext.Queue);
@@ -483,6 +483,7 @@ namespace JobTracker
                     SetTheme();
                     _mainWindow = new JobTrackerWindow(_queueManager);
                     InitializeApplication(_sStartingTabUIDataName);
+                    _sStartingTabUIDataName = "";
                 }
                 catch (Exception ex)
                 {
@@ -527,7 +528,7 @@ namespace JobTracker
                                                                 ObrefenExecutionContext.ExecutionContextLocation.ECL_ExactLocationOneContextSource);
                     ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.EC_TelemetryProductName, ProductDataUtility.GetProductModelName(_pQueueContext.DriverProperties),
                                                                 ObrefenExecutionContext.ExecutionContextLocation.ECL_ExactLocationOneContextSource);
-                    ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.EC_TelemetryPdlString, ValueIdClr.GetCpssStringFromValueEnum(ProductDataUtility.GetPdl(_pQueueContext.DriverProperties)),
+                    ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.EC_TelemetryPdlString, ValueIdClr.GetCpssStringFromValueEnum((ValueEnum)ProductDataUtility.GetPdl(_pQueueContext.DriverProperties)),
                                                                 ObrefenExecutionContext.ExecutionContextLocation.ECL_ExactLocationOneContextSource);
 
                     _queuePropertyBag = new QueuePropertyBag(_pQueueContext.Queue);
@@ -735,7 +736,7 @@ namespace JobTracker
                                                         ObrefenExecutionContext.ExecutionContextLocation.ECL_ExactLocationOneContextSource);
             ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.EC_TelemetryProductName, ProductDataUtility.GetProductModelName(_pQueueContext.DriverProperties),
                                                         ObrefenExecutionContext.ExecutionContextLocation.ECL_ExactLocationOneContextSource);
-            ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.EC_TelemetryPdlString, ValueIdClr.GetCpssStringFromValueEnum(ProductDataUtility.GetPdl(_pQueueContext.DriverProperties)),
+            ObrefenExecutionContext.AddContextInformation(ExecutionContextEnum.EC_TelemetryPdlString, ValueIdClr.GetCpssStringFromValueEnum((ValueEnum)ProductDataUtility.GetPdl(_pQueueContext.DriverProperties)),
                                                         ObrefenExecutionContext.ExecutionContextLocation.ECL_ExactLocationOneContextSource);
 
             // The app-level context is replaced, so later diagnostics name the new queue.
@@ -749,8 +750,10 @@ namespace JobTracker
                                                                                      ObrefenExecutionContext.ExecutionContextLocation.ECL_ExactLocationOneContextSource))
             {
                 newQueueContext.AllowContextToBeRemovedOutOfOrder();
-                // An empty tab name opens the new queue on the default tab.
-                InitializeApplication("");
+                // An empty tab name opens the new queue on the default tab; the tab a second
+                // launch asked for (BringQueueToFront) is used once.
+                InitializeApplication(_sStartingTabUIDataName);
+                _sStartingTabUIDataName = "";
                 _uiManager.QueueSwitchComplete();
                 Mouse.OverrideCursor = null;
             }
@@ -1268,17 +1271,17 @@ namespace JobTracker
         {
             ResourceDictionary highContrastDefaultResource = new ResourceDictionary
             {
-                Source = new System.Uri("/xr-UIServices;component/View/VDResourcesHighContrast.xaml", UriKind.Relative)
+                Source = new System.Uri("/belvinor-UIServices;component/View/VDResourcesHighContrast.xaml", UriKind.Relative)
             };
 
             ResourceDictionary highContrastWhiteResource = new ResourceDictionary
             {
-                Source = new System.Uri("/xr-UIServices;component/View/VDResourcesHighContrastWhite.xaml", UriKind.Relative)
+                Source = new System.Uri("/belvinor-UIServices;component/View/VDResourcesHighContrastWhite.xaml", UriKind.Relative)
             };
 
             ResourceDictionary normalResource = new ResourceDictionary
             {
-                Source = new System.Uri("/xr-UIServices;component/View/VDResources.xaml", UriKind.Relative)
+                Source = new System.Uri("/belvinor-UIServices;component/View/VDResources.xaml", UriKind.Relative)
             };
 
             // Cleared first, so calling SetTheme again does not stack dictionaries.

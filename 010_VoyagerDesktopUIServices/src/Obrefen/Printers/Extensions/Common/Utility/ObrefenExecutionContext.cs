@@ -85,6 +85,11 @@ namespace Obrefen.Printers.Extensions.Common.Utility
             Logging.LogFlow2(eContext + " = " + sInformation);
         }
 
+        public static void AddContextInformation(ExecutionContextEnum eContext, string sInformation, ExecutionContextLocation eLocation)
+        {
+            AddContextInformation(eContext, sInformation);
+        }
+
         public static void RemoveContextInformation(ExecutionContextEnum eContext)
         {
             lock (_contextInformation)
