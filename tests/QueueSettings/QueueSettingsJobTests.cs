@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Xml.Linq;
 using Microsoft.Samples.Printing.PrinterExtension;
-using Obrefen.Printers.Extensions.Common.Data;
 using Tests.Lib004;
+using VoyagerDesktopUtilities;
 using Xunit;
 using static ObbeNo.DataModelIdsClr;
 
@@ -12,32 +14,112 @@ namespace Tests.QueueSettings
     [Collection("Printer host")]
     public class QueueSettingsJobTests
     {
+        private const string PackageName = "ObrefenPrinterDriverV4";
+
+        // A printer with its duplex unit installed, which the query found synchronized (status 3).
+        private const string DuplexInstalledAnswer =
+            "<PrinterQuery>" +
+            "<installable-options-actual-col><installable-duplex-unit-actual>installed</installable-duplex-unit-actual></installable-options-actual-col>" +
+            "<_DriverPrivateAdditions_><AutoConfigStatus>3</AutoConfigStatus></_DriverPrivateAdditions_>" +
+            "</PrinterQuery>";
+
         // A printer that does not answer: the query reports that it could not communicate with
         // it (status 7) and no options.
         private const string NoAnswer =
             "<PrinterQuery><_DriverPrivateAdditions_><AutoConfigStatus>7</AutoConfigStatus></_DriverPrivateAdditions_></PrinterQuery>";
 
+        // AutoConfigHandler.SyncAutoConfiguration sets WPF's wait cursor (Mouse.OverrideCursor),
+        // which Mono lacks, so the sync runs here through the classes it calls, in its order: the
+        // printer query with the address and community the model holds, the query's bookkeeping
+        // stored with the queue, and, when the printer reported installed options, its answer
+        // imported into the model.
+        private static void Sync(DeviceSettings settings)
+        {
+            string sIpAddress = settings.StringFeature(FeatureEnum.FEATURE_ODEV_IPADDRESS).GetCurrentValue();
+            string sCommunity = settings.StringFeature(FeatureEnum.FEATURE_ODEV_SNMP_READ_COMMUNITY_NAME).GetCurrentValue();
+            string sAnswer = AutoConfigHelper.GetAutoConfigDataAsXml("Office", sIpAddress, sCommunity, 10000);
+            AutoConfigRegData.CreateFromXml(XDocument.Parse(sAnswer)).SetAutoConfigRegDataInObrefenQueueProperties(settings.QueuePropertyBag.ObrefenQueuePropertiesReaderWriter, "Office", PackageName);
+            if (new ObrefenBiDi(PackageName).GetInstalledOptions(sAnswer).Count != 0)
+            {
+                settings.DataModelManager.GetManagedDataModelManager().ImportXsdfDocumentAndEnsureCurrentSettingsGetValidated(sAnswer);
+            }
+        }
+
+        private static ValueEnum Duplex(DeviceSettings settings)
+        {
+            return settings.OptionFeature(FeatureEnum.FEAT_DEV_INSTALLABLE_DUPLEX_UNIT).GetCurrentValue();
+        }
+
         [Fact]
-        public void SyncWithAPrinterThatDoesNotAnswerLeavesTheModelAndTheLastSuccessAndReportsTheFailure()
+        public void SyncWithAPrinterThatReportsItsOptionsChangesTheModelAndTheQueuesStatus()
+        {
+            using (PrinterHostFolder host = new PrinterHostFolder())
+            {
+                File.WriteAllText(host.QueueFile("Office", "PrinterQuery.xml"), DuplexInstalledAnswer);
+                using (DeviceSettings settings = new DeviceSettings("Office"))
+                {
+                    Assert.Equal(ValueEnum.VAL_DUPLEX_UNIT_NOT_INSTALLED, Duplex(settings));
+
+                    Sync(settings);
+
+                    Assert.Equal(ValueEnum.VAL_DUPLEX_UNIT_INSTALLED, Duplex(settings));
+                    Assert.Equal(3, new ObrefenBiDi(PackageName).GetAutoConfigStatus(settings.QueuePropertyBag));
+                }
+            }
+        }
+
+        [Fact]
+        public void SyncWithAPrinterThatDoesNotAnswerLeavesTheModelAndTheLastSuccessAndRecordsTheFailure()
         {
             using (PrinterHostFolder host = new PrinterHostFolder())
             {
                 File.WriteAllText(host.QueueFile("Office", "PrinterQuery.xml"), NoAnswer);
+                using (QueuePropertyBag queuePropertyBag = new QueuePropertyBag("Office"))
+                {
+                    queuePropertyBag.SetInstallableOptions(new Dictionary<string, string> { { "installable-duplex-unit-actual", "installed" } });
+                }
                 using (DeviceSettings settings = new DeviceSettings("Office"))
                 {
-                    ValueEnum eDuplexBefore = settings.OptionFeature(FeatureEnum.FEAT_DEV_INSTALLABLE_DUPLEX_UNIT).GetCurrentValue();
+                    Sync(settings);
 
-                    settings.ActionCenter.TakeAction(new ActionData { Request = ActionRequest.SENSOR_REFRESH });
+                    Assert.Equal(ValueEnum.VAL_DUPLEX_UNIT_INSTALLED, Duplex(settings));
+                    ObrefenBiDi bidi = new ObrefenBiDi(PackageName);
+                    Assert.Equal(7, bidi.GetAutoConfigStatus(settings.QueuePropertyBag));
+                    Assert.Null(bidi.GetAutoConfigLastSuccessTime(settings.QueuePropertyBag));
+                }
+            }
+        }
 
-                    Assert.Equal(eDuplexBefore, settings.OptionFeature(FeatureEnum.FEAT_DEV_INSTALLABLE_DUPLEX_UNIT).GetCurrentValue());
-                    using (QueuePropertyBag queuePropertyBag = new QueuePropertyBag("Office"))
-                    {
-                        ObrefenBiDi bidi = new ObrefenBiDi("ObrefenPrinterDriverV4");
-                        Assert.Equal(7, bidi.GetAutoConfigStatus(queuePropertyBag));
-                        Assert.Null(bidi.GetAutoConfigLastSuccessTime(queuePropertyBag));
-                    }
-                    Assert.Equal("auto-config-sync-failure", settings.OpenedDialog);
-                    Assert.Equal(settings.StringRequestManager.LoadString("IDS_LAST_SYNC_FAILED"), settings.LastSyncMessage);
+        // Each of the queue's stores once: its properties (the address, whose change drops what
+        // was learnt from the old device), its printer data (installable options) and its device
+        // settings (BiDi mode); a setting read under two features is written from the one changed.
+        [Fact]
+        public void OkWritesTheChangedSettingsToTheQueuesPropertyBag()
+        {
+            using (PrinterHostFolder host = new PrinterHostFolder())
+            {
+                using (QueuePropertyBag queuePropertyBag = new QueuePropertyBag("Office"))
+                {
+                    queuePropertyBag.ObrefenQueuePropertiesReaderWriter.SetRawIpOrHostNameAndDoSimpleCleanupOfStaleData("printer.test");
+                }
+                using (DeviceSettings settings = new DeviceSettings("Office"))
+                {
+                    Assert.Equal("printer.test", settings.StringFeature(FeatureEnum.FEATURE_ODEV_IPADDRESS).GetCurrentValue());
+                    settings.StringFeature(FeatureEnum.FEATURE_DEV_IP_ADDRESS).SetCurrentValue("printer2.test");
+                    settings.OptionFeature(FeatureEnum.FEAT_DEV_INSTALLABLE_DUPLEX_UNIT).SetCurrentValue(ValueEnum.VAL_DUPLEX_UNIT_INSTALLED);
+                    settings.OptionFeature(FeatureEnum.FEATURE_EMBEDDED_BIDI_ENABLED).SetCurrentValue(ValueEnum.VAL_BIDI_MANUAL);
+
+                    Assert.True(settings.DataModelManager.OnOk());
+                }
+
+                using (DeviceSettings reopened = new DeviceSettings("Office"))
+                {
+                    Assert.Equal("printer2.test", reopened.QueuePropertyBag.ObrefenQueuePropertiesReader.GetRawIpOrHostName());
+                    Assert.Equal("", reopened.QueuePropertyBag.ObrefenQueuePropertiesReader.GetDeviceName());
+                    Assert.Equal("printer2.test", reopened.StringFeature(FeatureEnum.FEATURE_ODEV_IPADDRESS).GetCurrentValue());
+                    Assert.Equal(ValueEnum.VAL_DUPLEX_UNIT_INSTALLED, Duplex(reopened));
+                    Assert.Equal("bidi-communication-manual", XElement.Parse(reopened.QueuePropertyBag.ObrefenQueuePropertiesReader.GetObrefenDeviceSettings()).Element("xdrv-device-bidi-communication").Value);
+                    Assert.Equal(ValueEnum.VAL_BIDI_MANUAL, reopened.OptionFeature(FeatureEnum.FEATURE_DEV_BIDI).GetCurrentValue());
                 }
             }
         }

@@ -300,7 +300,15 @@ namespace CoreInterop
         {
             m_sQueueName = sQueueName;
             m_hoQueuePropertyBag = hQueuePropertyBag;
-            m_poInteropQueuePropertyBagAccess = NativeHandle.Create<InteropQueuePropertyBagAccess>(new InteropQueuePropertyBagAccess.Impl { QueueName = sQueueName });
+            m_oSetRawIpOrHostNameAndDoSimpleCleanupOfStaleDataClrDelegate = SetRawIpOrHostNameAndDoSimpleCleanupOfStaleDataClr;
+            m_oSetSnmpReadCommunityNameClrDelegate = SetSnmpReadCommunityNameClr;
+            m_poInteropQueuePropertyBagAccess = NativeHandle.Create<InteropQueuePropertyBagAccess>(new InteropQueuePropertyBagAccess.Impl
+            {
+                QueueName = sQueueName,
+                QueuePropertyBag = hQueuePropertyBag,
+                SetRawIpOrHostName = m_oSetRawIpOrHostNameAndDoSimpleCleanupOfStaleDataClrDelegate,
+                SetSnmpReadCommunityName = m_oSetSnmpReadCommunityNameClrDelegate
+            });
         }
     }
 
@@ -403,7 +411,7 @@ namespace CoreInterop
             m_hInteropQueuePropertyBagAccessClr = new InteropQueuePropertyBagAccessClr(sQueueName, hQueuePropertyBag);
             m_hInteropDriverPropertyBagAccessClr = new InteropPrinterPropertyBagAccessClr(hDriverPropertyBag);
             m_poQueuePropertyBagDataSource = (QueuePropertyBagDataSource*)NativeModule.New(272ul);
-            NativeHandle.Attach(m_poQueuePropertyBagDataSource, new EngineDataSource());
+            NativeHandle.Attach(m_poQueuePropertyBagDataSource, new QueuePropertyBagSource(NativeHandle.Get<InteropQueuePropertyBagAccess.Impl>(m_hInteropQueuePropertyBagAccessClr.GetIQueuePropertyBagAccess())));
         }
 
         public virtual unsafe DataSource* GetNativeDataSourceObject()

@@ -344,6 +344,35 @@ public unsafe struct InteropQueuePropertyBagAccess
     internal sealed class Impl
     {
         public string QueueName;
+        public Microsoft.Samples.Printing.PrinterExtension.QueuePropertyBag QueuePropertyBag;
+        public InteropQueuePropertyBagAccessClr.SetRawIpOrHostNameAndDoSimpleCleanupOfStaleDataClrDelegate SetRawIpOrHostName;
+        public InteropQueuePropertyBagAccessClr.SetSnmpReadCommunityNameClrDelegate SetSnmpReadCommunityName;
+
+        public void WriteRawIpOrHostName(string sValue)
+        {
+            CXString* pValue = CXString.Create(sValue);
+            try
+            {
+                SetRawIpOrHostName(pValue);
+            }
+            finally
+            {
+                CXString.Free(pValue);
+            }
+        }
+
+        public void WriteSnmpReadCommunityName(string sValue)
+        {
+            CXString* pValue = CXString.Create(sValue);
+            try
+            {
+                SetSnmpReadCommunityName(pValue);
+            }
+            finally
+            {
+                CXString.Free(pValue);
+            }
+        }
     }
 }
 
