@@ -56,13 +56,19 @@ namespace Tests.PrintPreferences
             manager.OnDriverEvent += (sender, args) => _driverEvent = args;
             manager.EnableEvents(new Guid(PrintSpoolerApi.GetV4PrinterDriverIDByReverseEngineering(Queue)));
 
+            _dataModelManager = OpenPreferences();
+        }
+
+        private VDDataModelManager OpenPreferences()
+        {
             ApplicationContextDataSourceClr applicationContext = new ApplicationContextDataSourceClr(_driverEvent.SourceApplication, _driverEvent.WindowParent, _driverEvent.WindowModal);
-            _dataModelManager = new VDDataModelManager(_driverEvent.DriverProperties, _driverEvent.UserProperties, _driverEvent.Queue,
+            VDDataModelManager dataModelManager = new VDDataModelManager(_driverEvent.DriverProperties, _driverEvent.UserProperties, _driverEvent.Queue,
                 new PrintSchemaPrintTicket(_driverEvent.Ticket), false, applicationContext, _driverEvent.Request);
-            _dataModelManager.Initialize();
-            _dataModelManager.SetInitialApplicationUiMode();
-            _dataModelManager.GetTransactionServices().RecordTransactions();
-            _dataModelManager.ReadyToUseDataModel();
+            dataModelManager.Initialize();
+            dataModelManager.SetInitialApplicationUiMode();
+            dataModelManager.GetTransactionServices().RecordTransactions();
+            dataModelManager.ReadyToUseDataModel();
+            return dataModelManager;
         }
 
         public void Dispose()
@@ -127,10 +133,7 @@ namespace Tests.PrintPreferences
         [Fact]
         public void InFaxModeTheFaxWindowIsShownAndAdvancedOpensTheFaxDialog()
         {
-            // The mode the user left the preferences in, as the mode buttons store it (the feature
-            // is declared here as the user properties source would declare it).
-            _dataModelManager.GetManagedDataModelManager().AddOptionFeatureAsSupported(new FeatureIdentifierClr(FeatureEnum.feature_ui_mode),
-                new List<ValueEnum> { ValueEnum.value_ui_objects_print_multi_mode, ValueEnum.value_ui_objects_fax_multi_mode, ValueEnum.value_ui_objects_one_touch_multi_mode }, false);
+            // The mode the user left the preferences in, as the mode buttons store it.
             Option(FeatureEnum.feature_ui_mode).SetCurrentValue(ValueEnum.value_ui_objects_fax_multi_mode);
 
             // UIManager.Initialize: the services the mode manager uses, the program's UI data
@@ -150,6 +153,20 @@ namespace Tests.PrintPreferences
             Assert.Equal("fax-main-window", presentation.MainWindowContents.Single().ContainerId);
             Assert.Equal("fax-advanced-dialog", modeManager.CalculateDialogToDisplay("advanced-dialog"));
             Assert.Equal("jobnotes-dialog", modeManager.CalculateDialogToDisplay("jobnotes-dialog"));
+        }
+
+        [Fact]
+        public void TheModeChosenThenOkIsTheModeThePreferencesOpenInNextTime()
+        {
+            Assert.Equal(ValueEnum.value_ui_objects_print_multi_mode, Option(FeatureEnum.feature_ui_mode).GetCurrentValue());
+            Option(FeatureEnum.feature_ui_mode).SetCurrentValue(ValueEnum.value_ui_objects_one_touch_multi_mode);
+            Assert.True(_dataModelManager.OnOk());
+
+            using (VDDataModelManager reopened = OpenPreferences())
+            {
+                Assert.Equal(ValueEnum.value_ui_objects_one_touch_multi_mode,
+                    reopened.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.feature_ui_mode)).GetCurrentValue());
+            }
         }
 
         /// <summary>

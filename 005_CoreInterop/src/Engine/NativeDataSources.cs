@@ -124,6 +124,7 @@ internal unsafe partial struct UserPropertiesDataSource
 
     public void SetInitialApplicationUiMode()
     {
+        fixed (UserPropertiesDataSource* p = &this) { ((UserPropertiesSource)NativeHandle.Get<EngineDataSource>(p)).SetInitialApplicationUiMode(); }
     }
 }
 

@@ -7,7 +7,8 @@ namespace CoreInterop.Engine
     /// <summary>
     /// The user properties data source: the user's settings kept in the user property bag, which
     /// are the job tracker's notification settings (006: notify for completed, completed-but-altered
-    /// and failed or cancelled jobs, and the alert tone). Each is kept in the bag under the
+    /// and failed or cancelled jobs, and the alert tone), and the application UI mode that printing
+    /// preferences (001) start in (print, fax or one touch). Each is kept in the bag under the
     /// feature's name as the number of its value; the first value listed is the default. Apply
     /// writes the current values back to the bag.
     /// </summary>
@@ -20,8 +21,12 @@ namespace CoreInterop.Engine
             public ValueEnum[] Values;
         }
 
+        private static readonly Setting s_UiMode = new Setting { Name = nameof(FeatureEnum.FEAT_APPLICATION_UI_MODE), Feature = FeatureEnum.feature_ui_mode,
+            Values = new[] { ValueEnum.value_ui_objects_print_multi_mode, ValueEnum.value_ui_objects_fax_multi_mode, ValueEnum.value_ui_objects_one_touch_multi_mode } };
+
         private static readonly Setting[] s_Settings =
         {
+            s_UiMode,
             new Setting { Name = nameof(FeatureEnum.FEAT_NOTIFY_COMPLETED_JOBS_DESKTOP_ONLY), Feature = FeatureEnum.FEAT_NOTIFY_COMPLETED_JOBS_DESKTOP_ONLY,
                           Values = new[] { ValueEnum.VAL_NOTIFY_COMPLETED_JOBS_ON, ValueEnum.VAL_NOTIFY_COMPLETED_JOBS_OFF } },
             new Setting { Name = nameof(FeatureEnum.FEAT_NOTIFY_COMPLETED_BUT_ALTERED_JOBS_DESKTOP_ONLY), Feature = FeatureEnum.FEAT_NOTIFY_COMPLETED_BUT_ALTERED_JOBS_DESKTOP_ONLY,
@@ -46,11 +51,24 @@ namespace CoreInterop.Engine
                 SettingPath oPath = SettingPath.Of(oSetting.Feature);
                 Model.AddFeatureAsSupported(oPath, false, oSetting.Values.ToList());
                 Model.SetValue(SettingsLayer.FactoryDefault, oPath, oSetting.Values[0]);
-                int iStored;
-                string sStored = m_oUserPropertyBag != null ? m_oUserPropertyBag.ReadString(oSetting.Name) : null;
-                bool fStored = int.TryParse(sStored, out iStored) && oSetting.Values.Contains((ValueEnum)iStored);
-                Model.SetValue(SettingsLayer.Current, oPath, fStored ? (ValueEnum)iStored : oSetting.Values[0]);
+                SetCurrentFromBag(oSetting);
             }
+        }
+
+        /// <summary>
+        /// The UI mode printing preferences open in: the mode last applied.
+        /// </summary>
+        public void SetInitialApplicationUiMode()
+        {
+            SetCurrentFromBag(s_UiMode);
+        }
+
+        private void SetCurrentFromBag(Setting oSetting)
+        {
+            int iStored;
+            string sStored = m_oUserPropertyBag != null ? m_oUserPropertyBag.ReadString(oSetting.Name) : null;
+            bool fStored = int.TryParse(sStored, out iStored) && oSetting.Values.Contains((ValueEnum)iStored);
+            Model.SetValue(SettingsLayer.Current, SettingPath.Of(oSetting.Feature), fStored ? (ValueEnum)iStored : oSetting.Values[0]);
         }
 
         public override bool DoApplyChanges(ref ApplyChangesResultEnum reResult)
