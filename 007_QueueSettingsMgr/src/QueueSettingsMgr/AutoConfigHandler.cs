@@ -1,5 +1,5 @@
+using CalvaRel;
 using CoreInterop;
-using CoreInterop.DataStructures;
 using Microsoft.Samples.Printing.PrinterExtension;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
 using QueueSettingsMgr;
@@ -21,6 +21,7 @@ using static ObbeNo.DataModelIdsClr;
 
 namespace QueueSettingsMgr
 {
+#if false // The one copy built is 003's (CalvaRel.PackageFolderName, in 002's project).
     /// <summary>
     /// The constructor and several methods read the first instance of this attribute on the
     /// executing assembly. Without it, indexing [0] throws.
@@ -38,6 +39,7 @@ namespace QueueSettingsMgr
             get { return _strDisplayName; }
         }
     }
+#endif
     public class AutoConfigHandler : IUIHandler, IDisposable, IStringRequestHandler, IActionTaker, IVDDialogListener
     {
         private const int BidiSupportedValue = 7750;

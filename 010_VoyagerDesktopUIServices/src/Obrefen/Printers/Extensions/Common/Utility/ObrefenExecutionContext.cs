@@ -18,7 +18,8 @@ namespace Obrefen.Printers.Extensions.Common.Utility
             E_ADD_LOCATION,
             ECL_ExactLocationOneContextSource,
             ExLocationOutsideExplorerProcess,
-            uiInitialisationBottom
+            uiInitialisationBottom,
+            IN_PROCESS_DISPLAY_ONLY
         }
 
         private static readonly Dictionary<ExecutionContextEnum, string> _contextInformation = new Dictionary<ExecutionContextEnum, string>();
