@@ -84,11 +84,16 @@ namespace CoreInterop
 		}
 
 		/// <summary>
-		/// An observed feature of the class that matches the feature's kind. Its caches follow the
-		/// data model through the notification coordinator this manager keeps.
+		/// An observed feature of the class that matches the feature's kind, or null when the
+		/// feature is not supported (the feature managers take that as unsupported). Its caches
+		/// follow the data model through the notification coordinator this manager keeps.
 		/// </summary>
 		public virtual ObservedFeatureClr GetObservedFeatureClr(FeatureIdentifierClr hoFeatureIdentifierClr)
 		{
+			if (!Model.IsSupported(hoFeatureIdentifierClr.Path))
+			{
+				return null;
+			}
 			unsafe
 			{
 				if (m_hoObservedFeatureNotificationCoordinatorClr == null)

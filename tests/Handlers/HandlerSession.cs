@@ -1,0 +1,196 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using CoreInterop;
+using Microsoft.Samples.Printing.PrinterExtension.Types;
+using Obrefen.Printers.Extensions.Common.Interfaces;
+using Obrefen.Printers.Extensions.Common.Model;
+using Obrefen.Printers.Extensions.Common.Model.Interfaces;
+using Obrefen.Printers.Extensions.Common.ViewModel;
+using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
+using Obrefen.Printers.Extensions.Common.ViewModel.Utility;
+using VoyagerDesktopUIServices.Model;
+using VoyagerDesktopUIServices.ViewModel;
+using VoyagerDesktopUIServices.ViewModel.Handlers;
+using static ObbeNo.DataModelIdsClr;
+using static ObbeNo.FeatureServicesEnumsClr;
+
+namespace Tests.Handlers
+{
+    // A property bag held in memory, as the printer-extension host hands one to the programs.
+    internal sealed class MemoryPropertyBag : IPrinterPropertyBag
+    {
+        public readonly Dictionary<string, object> Values = new Dictionary<string, object>();
+
+        private T Get<T>(string name)
+        {
+            object value;
+            if (!Values.TryGetValue(name, out value))
+            {
+                throw new ArgumentException("No property " + name);
+            }
+            return (T)value;
+        }
+
+        public bool GetBool(string name) { return Get<bool>(name); }
+        public void SetBool(string name, bool value) { Values[name] = value; }
+        public int GetInt(string name) { return Get<int>(name); }
+        public void SetInt(string name, int value) { Values[name] = value; }
+        public string GetString(string name) { return Get<string>(name); }
+        public void SetString(string name, string value) { Values[name] = value; }
+        public void SetBytes(string name, byte[] value) { Values[name] = value; }
+        public Stream GetReadStream(string name) { return new MemoryStream(Get<byte[]>(name)); }
+    }
+
+    internal sealed class MemoryQueue : IPrinterQueue
+    {
+        private readonly MemoryPropertyBag m_Properties = new MemoryPropertyBag();
+        public string Name { get { return "Office"; } }
+        public IPrinterPropertyBag GetProperties() { return m_Properties; }
+    }
+
+    // The model as a program's data model manager builds it, with the features a printer declares
+    // added by the test (the print capabilities' part).
+    internal sealed class TestDataModelManager : DataModelManagerDesktopBase
+    {
+        private readonly IPrinterPropertyBag m_DriverProperties;
+
+        public TestDataModelManager(IPrinterPropertyBag driverProperties)
+        {
+            m_DriverProperties = driverProperties;
+        }
+
+        public DataModelManagerClr Model { get { return m_DataModelManagerClr; } }
+
+        public override ProductMimicUtility GetProductMimicUtility() { return m_ProductMimicUtility ?? (m_ProductMimicUtility = new ProductMimicUtility(m_DriverProperties)); }
+        public override ProductDataUtility GetProductDataUtility() { return m_ProductDataUtility ?? (m_ProductDataUtility = new ProductDataUtility(m_DriverProperties)); }
+        public override ImageTransformUtility GetImageTransformUtility() { return m_ImageTransformUtility ?? (m_ImageTransformUtility = new ImageTransformUtility()); }
+        public override JobNotesUtility GetJobNotesUtility() { return m_JobNotesUtility; }
+        public override JobNotesUtility GetJobNotesUtility(IFeatureManagerProvider provider) { return m_JobNotesUtility = new JobNotesUtility(provider); }
+        public override ImageUtility GetImageUtility() { return m_ImageUtility ?? (m_ImageUtility = new ImageUtility()); }
+        public override StringOverrideUtility GetStringOverrideUtility() { return m_StringOverrideUtility ?? (m_StringOverrideUtility = new StringOverrideUtility(m_DriverProperties)); }
+
+        public override void Initialize()
+        {
+            m_EnvironmentDataSourceClr = new EnvironmentDataSourceClr();
+            m_DataModelInstanceClr = new DataModelInstanceClr(BuiltInDataSourceSetEnumClr.PrintDialogExtensionBuiltInDataSourceSetClr,
+                DataModelModeEnumClr.ExtensionForDataManipulationAndValueModificationDataModelModeClr, Path.GetTempPath());
+            m_DataModelInstanceClr.AddDataSourceClr(m_EnvironmentDataSourceClr);
+            m_DataModelManagerClr = m_DataModelInstanceClr.InstantiateDataModel();
+        }
+
+        public override void ReadyToUseDataModel() { m_DataModelInstanceClr.ReadyToUseDataModel(); }
+        public override bool OnOk() { ApplyChangesResultEnum result = ApplyChangesResultEnum.DATA_MODEL_APPLY_CHANGES_RESULT_UNKNOWN; return m_DataModelManagerClr.ApplyChanges(ref result); }
+        public override void OnCancel() { }
+        public override void ResetToUserDefaults(bool notifyUserOnFailure) { }
+    }
+
+    /// <summary>
+    /// One settings session as 001's UIManager.Initialize joins it, below the window: the model,
+    /// UIServices with its managers, and the handlers it registers. The features the test declares
+    /// with Option/Integer/... before Start() are what the printer supports.
+    /// </summary>
+    internal sealed class HandlerSession : IDisposable
+    {
+        public readonly MemoryPropertyBag DriverProperties = new MemoryPropertyBag();
+        public readonly MemoryPropertyBag UserProperties = new MemoryPropertyBag();
+        public readonly MemoryQueue Queue = new MemoryQueue();
+        public readonly TestDataModelManager DataModel;
+        public UIServices UIServices;
+        public UIHandlerManager HandlerManager;
+        public readonly List<IUIHandler> Handlers = new List<IUIHandler>();
+
+        public HandlerSession()
+        {
+            DriverProperties.SetString("ProductModelName", "Voyager C8000");
+            DataModel = new TestDataModelManager(DriverProperties);
+            DataModel.Initialize();
+            DataModel.ReadyToUseDataModel();
+        }
+
+        public DataModelManagerClr Model { get { return DataModel.Model; } }
+
+        public HandlerSession Option(FeatureEnum feature, params ValueEnum[] values)
+        {
+            Model.AddOptionFeatureAsSupported(new FeatureIdentifierClr(feature), new List<ValueEnum>(values), false);
+            return this;
+        }
+
+        public HandlerSession Feature(FeatureEnum feature)
+        {
+            Model.AddFeatureAsSupported(new FeatureIdentifierClr(feature), false);
+            return this;
+        }
+
+        // UIServices and the managers, as UIManager.Initialize sets them before the handlers.
+        public HandlerSession Start()
+        {
+            IFeatureManagerProvider provider = DataModel.GetFeatureManagerProvider();
+            UIServices = new UIServices(new MoleculeContainerManager(), null, provider, DataModel.GetTransactionServices(), DriverProperties, Queue);
+            UIServices.SetApplicationName("Print Experience");
+            UIServices.SetSettingsManager(new SettingsManager(UIServices));
+            UIServices.SetActionCenter(new ActionCenter(UIServices));
+            UIServices.SetStringRequestManager(new StringRequestManager(DataModel.GetStringOverrideUtility(), provider));
+            UIServices.SetImageRequestManager(new ImageRequestManager(UIServices, provider));
+            UIServices.SetDialogManager(new DialogManager(UIServices));
+            UIServices.SetContextTracker(new ContextTracker());
+            UIServices.SetHelpLauncher(new HelpLauncher(UIServices));
+            UIServices.SetProductMimicUtility(DataModel.GetProductMimicUtility());
+            UIServices.SetProductDataUtility(DataModel.GetProductDataUtility());
+            UIServices.SetImageTransformUtility(DataModel.GetImageTransformUtility());
+            UIServices.SetImageUtility(DataModel.GetImageUtility());
+            UIServices.SetStringOverrideUtility(DataModel.GetStringOverrideUtility());
+            UIServices.SetStateManager(new VoyagerStateManager(DataModel, provider));
+            UIServices.SetRestrictionSummaryUtility(new RestrictionSummaryUtility(UIServices, DataModel));
+            UIServices.SetJobNotesUtility(DataModel.GetJobNotesUtility(provider));
+            FeatureSetSupportManager featureSetSupportManager = new FeatureSetSupportManager(provider);
+            UIServices.SetFeatureSetSupportManager(featureSetSupportManager);
+            FeatureSetDictionary featureSetDictionary = new FeatureSetDictionary(featureSetSupportManager);
+            // (Initialize() reads FeatureSetData.xml as a WPF application resource: not under Mono.)
+            UIServices.SetFeatureSetDictionary(featureSetDictionary);
+            UIServices.SetFeatureSetToSummaryMapper(new FeatureSetToSummaryMapper(UIServices));
+            UIServices.SetChangedSettingsUtility(new ChangedSettingsUtility(UIServices, DataModel));
+            HandlerManager = new UIHandlerManager(UIServices);
+            return this;
+        }
+
+        public T Add<T>(T handler) where T : IUIHandler
+        {
+            HandlerManager.AddHandler(handler);
+            Handlers.Add(handler);
+            return handler;
+        }
+
+        // The handlers take the model's data, as at the end of UIManager.Initialize.
+        public HandlerSession Integrate()
+        {
+            HandlerManager.Initialize(DataModel.GetSourceDataIntegrator(), DataModel.GetFeatureManagerProvider());
+            return this;
+        }
+
+        public ValueEnum GetOption(FeatureEnum feature)
+        {
+            using (OptionFeatureRefClr hoRef = (OptionFeatureRefClr)Model.GetManagedFeatureRef(new FeatureIdentifierClr(feature)))
+            {
+                return hoRef.GetCurrentOptionValue(ValueEnum.NIL_VALUE);
+            }
+        }
+
+        public void SetOption(FeatureEnum feature, ValueEnum value)
+        {
+            using (OptionFeatureRefClr hoRef = (OptionFeatureRefClr)Model.GetManagedFeatureRef(new FeatureIdentifierClr(feature)))
+            {
+                hoRef.SetCurrentOptionValue(value);
+            }
+        }
+
+        public void Dispose()
+        {
+            if (HandlerManager != null)
+            {
+                HandlerManager.Dispose();
+            }
+            DataModel.Dispose();
+        }
+    }
+}
