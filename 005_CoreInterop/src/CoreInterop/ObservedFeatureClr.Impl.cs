@@ -35,6 +35,7 @@ namespace CoreInterop
 			m_hoObservedFeatureNotificationCoordinatorClr.NotifyExternalObserversEvent += NotifyExternalObservers;
 			// Support is needed before anything else is read, and is kept in step from the start.
 			SetObjectToKeepSupportedFeatureCapabilitySynchronizedWithDataModel(SyncWithDataModelEnum.E_SYNC_CACHE_WITH_DATAMODEL);
+			GetSupportedFeatureCapabilityFromDataModelAndUpdateDirtyFlag();
 			RegisterWithDataModelForChangesToCurrentValue();
 		}
 
