@@ -67,6 +67,60 @@ namespace Tests.Handlers
             }
         }
 
+        [Fact]
+        public void AdvancedFinishing_AStapleSetOnThePrinterFeatureShowsAsOneStapleAndAPunchChoiceClearsIt()
+        {
+            using (HandlerSession s = new HandlerSession()
+                .Option(FeatureEnum.FEAT_COLLECTION_OFFSET, ValueEnum.VAL_UNSPECIFIED, ValueEnum.OFF_ALL_OFFSET_OFFSET)
+                .Option(FeatureEnum.FEAT_FINISHING_1_STAPLE, ValueEnum.VAL_UNSPECIFIED, ValueEnum.OneStapleOnLeftEdgeVertically, ValueEnum.OneStapleOnRightEdgeVertically)
+                .Option(FeatureEnum.FEAT_FINISHING_2_STAPLES, ValueEnum.VAL_UNSPECIFIED, ValueEnum.SaddleStitchLeft, ValueEnum.SaddleStitchRight, ValueEnum.SaddleStitchTop, ValueEnum.SaddleStitchBottom)
+                .Option(FeatureEnum.FEAT_FINISHING_2_HOLE_PUNCH, ValueEnum.VAL_UNSPECIFIED, ValueEnum.LeftSideOption, ValueEnum.TopSideOption)
+                .Start())
+            {
+                Assert.True(VDBasicFinishingHandlerIsAdvanced(s));
+                s.Add(new VDAdvancedFinishingHandler(s.UIServices));
+                s.Integrate();
+                IOptionFeatureManager ui = Ui(s, FeatureEnum.FEAT_UI_BASIC_FINISHING);
+                Assert.Contains(ValueEnum.VAL_UI_MULTIPLE_FINISHING_SELECTION, ui.GetCapabilities());
+
+                s.SetOption(FeatureEnum.FEAT_FINISHING_1_STAPLE, ValueEnum.OneStapleOnRightEdgeVertically);
+                Assert.Equal(ValueEnum.VAL_UI_1_STAPLE, ui.GetCurrentValue());
+
+                ui.SetCurrentValue(ValueEnum.VAL_UI_2_PUNCH_HOLES);
+                Assert.Equal(ValueEnum.VAL_UNSPECIFIED, s.GetOption(FeatureEnum.FEAT_FINISHING_1_STAPLE));
+                s.SetOption(FeatureEnum.FEAT_FINISHING_2_HOLE_PUNCH, ValueEnum.LeftSideOption);
+                Assert.Equal(ValueEnum.VAL_UI_2_PUNCH_HOLES, ui.GetCurrentValue());
+            }
+        }
+
+        [Fact]
+        public void MultipleFinishing_StaplesAndPunchPickedInTheDialogFollowTheBindingEdge()
+        {
+            using (HandlerSession s = new HandlerSession()
+                .Option(FeatureEnum.FEAT_COLLECTION_OFFSET, ValueEnum.VAL_UNSPECIFIED, ValueEnum.OFF_ALL_OFFSET_OFFSET)
+                .Option(FeatureEnum.FEAT_FINISHING_2_STAPLES, ValueEnum.VAL_UNSPECIFIED, ValueEnum.SaddleStitchLeft, ValueEnum.SaddleStitchRight, ValueEnum.SaddleStitchTop, ValueEnum.SaddleStitchBottom)
+                .Option(FeatureEnum.FEAT_FINISHING_2_HOLE_PUNCH, ValueEnum.VAL_UNSPECIFIED, ValueEnum.LeftSideOption, ValueEnum.RightSideOption, ValueEnum.TopSideOption, ValueEnum.BottomSideOption)
+                .Start())
+            {
+                VDAdvancedFinishingHandler handler = s.Add(new VDAdvancedFinishingHandler(s.UIServices));
+                s.Integrate();
+
+                Assert.True(handler.DialogIsOpening("advanced-multi-finishing-dialog"));
+                Assert.Equal(ValueEnum.VAL_UI_MULTIPLE_FINISHING_SELECTION, Ui(s, FeatureEnum.FEAT_UI_BASIC_FINISHING).GetCurrentValue());
+                Ui(s, FeatureEnum.UI_STAPLE).SetCurrentValue(ValueEnum.TwoStaples);
+                Ui(s, FeatureEnum.UI_PUNCH).SetCurrentValue(ValueEnum.TwoHole);
+                Assert.Equal(ValueEnum.SaddleStitchLeft, s.GetOption(FeatureEnum.FEAT_FINISHING_2_STAPLES));
+                Assert.Equal(ValueEnum.LeftSideOption, s.GetOption(FeatureEnum.FEAT_FINISHING_2_HOLE_PUNCH));
+
+                Ui(s, FeatureEnum.UI_MULTIPLE_FINISHING_BINDING_EDGE).SetCurrentValue(ValueEnum.LongEdgeTopBinding);
+                Assert.Equal(ValueEnum.SaddleStitchTop, s.GetOption(FeatureEnum.FEAT_FINISHING_2_STAPLES));
+                Assert.Equal(ValueEnum.TopSideOption, s.GetOption(FeatureEnum.FEAT_FINISHING_2_HOLE_PUNCH));
+
+                handler.DialogIsClosing("advanced-multi-finishing-dialog", true);
+                Assert.Equal(ValueEnum.VAL_UI_MULTIPLE_FINISHING_SELECTION, Ui(s, FeatureEnum.FEAT_UI_BASIC_FINISHING).GetCurrentValue());
+            }
+        }
+
         private static bool VDBasicFinishingHandlerIsAdvanced(HandlerSession s)
         {
             return Obrefen.Printers.Extensions.Common.ViewModel.Handlers.FinishingHandlerBase.UseAdvancedFinishingModel(s.UIServices, s.UIServices.GetFeatureManagerProvider());
