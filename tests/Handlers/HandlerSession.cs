@@ -110,15 +110,34 @@ namespace Tests.Handlers
 
         public DataModelManagerClr Model { get { return DataModel.Model; } }
 
+        // A feature the printer declares, as a data source does: supported values, the first
+        // of them the default and current value.
         public HandlerSession Option(FeatureEnum feature, params ValueEnum[] values)
         {
-            Model.AddOptionFeatureAsSupported(new FeatureIdentifierClr(feature), new List<ValueEnum>(values), false);
+            return Option(new FeatureIdentifierClr(feature), values);
+        }
+
+        public HandlerSession Option(FeatureIdentifierClr feature, params ValueEnum[] values)
+        {
+            DataModel.AddOptionFeatureAsSupported(feature, new List<ValueEnum>(values), values[0], values[0], false, true);
             return this;
         }
 
-        public HandlerSession Feature(FeatureEnum feature)
+        public HandlerSession Integer(FeatureEnum feature, int value)
         {
-            Model.AddFeatureAsSupported(new FeatureIdentifierClr(feature), false);
+            DataModel.AddIntegerFeatureAsSupported(new FeatureIdentifierClr(feature), value);
+            return this;
+        }
+
+        public HandlerSession Boolean(FeatureEnum feature, bool value)
+        {
+            DataModel.AddBooleanFeatureAsSupported(new FeatureIdentifierClr(feature), value);
+            return this;
+        }
+
+        public HandlerSession String(FeatureEnum feature, string value)
+        {
+            DataModel.AddStringFeatureAsSupported(new FeatureIdentifierClr(feature), value);
             return this;
         }
 
