@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using CoreInterop;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
@@ -118,6 +119,53 @@ namespace Tests.Handlers
 
                 handler.DialogIsClosing("advanced-multi-finishing-dialog", true);
                 Assert.Equal(ValueEnum.VAL_UI_MULTIPLE_FINISHING_SELECTION, Ui(s, FeatureEnum.FEAT_UI_BASIC_FINISHING).GetCurrentValue());
+            }
+        }
+
+        [Fact]
+        public void BookletNup_TheUiChoiceSetsPagesPerSheetAndBookletAndFollowsThem()
+        {
+            using (HandlerSession s = new HandlerSession()
+                .Option(FeatureEnum.FEAT_PAGE_LAYOUT, ValueEnum.VAL_PAGE_LAYOUT_NUP_1, ValueEnum.VAL_PAGE_LAYOUT_NUP_2, ValueEnum.VAL_PAGE_LAYOUT_NUP_2_LEFT_TO_RIGHT,
+                    ValueEnum.VAL_PAGE_LAYOUT_NUP_4, ValueEnum.VAL_PAGE_LAYOUT_NUP_6, ValueEnum.VAL_PAGE_LAYOUT_NUP_8, ValueEnum.VAL_PAGE_LAYOUT_NUP_9)
+                .Option(FeatureEnum.FEAT_BOOKLET, ValueEnum.BOOKLET_NO, ValueEnum.BOOKLET_YES)
+                .Start())
+            {
+                s.Add(new VDBookletNupHandler(s.UIServices, s.DataModel));
+                s.Integrate();
+                IOptionFeatureManager ui = Ui(s, FeatureEnum.FEAT_UI_BOOKLET_N_UP);
+                Assert.Contains(ValueEnum.BOOKLET_LAYOUT, ui.GetCapabilities());
+
+                ui.SetCurrentValue(ValueEnum.BOOKLET_LAYOUT);
+                Assert.Equal(ValueEnum.BOOKLET_YES, s.GetOption(FeatureEnum.FEAT_BOOKLET));
+                Assert.Equal(ValueEnum.VAL_PAGE_LAYOUT_NUP_2, s.GetOption(FeatureEnum.FEAT_PAGE_LAYOUT));
+
+                ui.SetCurrentValue(ValueEnum.BOOKLET_4UP);
+                Assert.Equal(ValueEnum.BOOKLET_NO, s.GetOption(FeatureEnum.FEAT_BOOKLET));
+                Assert.Equal(ValueEnum.VAL_PAGE_LAYOUT_NUP_4, s.GetOption(FeatureEnum.FEAT_PAGE_LAYOUT));
+
+                s.SetOption(FeatureEnum.FEAT_PAGE_LAYOUT, ValueEnum.VAL_PAGE_LAYOUT_NUP_9);
+                Assert.Equal(ValueEnum.BOOKLET_9UP, ui.GetCurrentValue());
+            }
+        }
+
+        [Fact]
+        public void Folding_TheUiChoiceIsTheFoldAndZFoldHalfSheetValuesShowAsOneEntry()
+        {
+            using (HandlerSession s = new HandlerSession()
+                .Option(FeatureEnum.FEAT_FINISHING_FOLD, ValueEnum.VAL_UNSPECIFIED, ValueEnum.ZFold_1_3, ValueEnum.ZFoldHalfSheet_None, ValueEnum.ZFold_L_To_T)
+                .Start())
+            {
+                s.Add(new VDAdvancedFoldingHandler(s.UIServices));
+                s.Integrate();
+                IOptionFeatureManager ui = Ui(s, FeatureEnum.FEAT_UI_ADVANCED_FOLDING);
+                Assert.Equal(new List<ValueEnum> { ValueEnum.VAL_UNSPECIFIED, ValueEnum.ZFold_1_3, ValueEnum.UIAdvFolding_Disable }, ui.GetCapabilities());
+
+                ui.SetCurrentValue(ValueEnum.ZFold_1_3);
+                Assert.Equal(ValueEnum.ZFold_1_3, s.GetOption(FeatureEnum.FEAT_FINISHING_FOLD));
+
+                s.SetOption(FeatureEnum.FEAT_FINISHING_FOLD, ValueEnum.ZFold_L_To_T);
+                Assert.Equal(ValueEnum.UIAdvFolding_Disable, ui.GetCurrentValue());
             }
         }
 
