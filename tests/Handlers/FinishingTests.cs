@@ -169,6 +169,26 @@ namespace Tests.Handlers
             }
         }
 
+        [Fact]
+        public void BookletFinishing_TheFinishingAndImpositionPairSetsTheCoreBookletPair()
+        {
+            using (HandlerSession s = new HandlerSession()
+                .Option(FeatureEnum.FEAT_LRO5301_VALUES_EXT, ValueEnum.VAL_STAPLE, ValueEnum.VAL_FOLD_RS, ValueEnum.VAL_SADDLE)
+                .Option(FeatureEnum.FEAT_BOOKLET_FINISHING, ValueEnum.VAL_SADDLE_UNIT_SIMPLEX, ValueEnum.VAL_SADDLE_CREEPSHIFT)
+                .Start())
+            {
+                s.Add(new VDBookletFinishingHandler(s.UIServices));
+                s.Integrate();
+                Assert.Equal(ValueEnum.VAL_STAPLE_BOOK, Ui(s, FeatureEnum.FEAT_APP_FINISHING_OPTION_EXT).GetCurrentValue());
+
+                Ui(s, FeatureEnum.FEAT_APP_IMPOSITION_EXT).SetCurrentValue(ValueEnum.VAL_STITCH_TRIM);
+                Ui(s, FeatureEnum.FEAT_APP_FINISHING_OPTION_EXT).SetCurrentValue(ValueEnum.VAL_FOLD_RS_BOOK);
+
+                Assert.Equal(ValueEnum.VAL_SADDLE_CREEPSHIFT, s.GetOption(FeatureEnum.FEAT_BOOKLET_FINISHING));
+                Assert.Equal(ValueEnum.VAL_FOLD_RS, s.GetOption(FeatureEnum.FEAT_LRO5301_VALUES_EXT));
+            }
+        }
+
         private static bool VDBasicFinishingHandlerIsAdvanced(HandlerSession s)
         {
             return Obrefen.Printers.Extensions.Common.ViewModel.Handlers.FinishingHandlerBase.UseAdvancedFinishingModel(s.UIServices, s.UIServices.GetFeatureManagerProvider());
