@@ -180,10 +180,12 @@ namespace Tests.Handlers
             return handler;
         }
 
-        // The handlers take the model's data, as at the end of UIManager.Initialize.
+        // The handlers take the model's data, as at the end of UIManager.Initialize; then the main
+        // window reports itself initialized.
         public HandlerSession Integrate()
         {
             HandlerManager.Initialize(DataModel.GetSourceDataIntegrator(), DataModel.GetFeatureManagerProvider());
+            UIServices.UiInitialized = true;
             return this;
         }
 
