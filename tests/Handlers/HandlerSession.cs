@@ -123,6 +123,12 @@ namespace Tests.Handlers
             return this;
         }
 
+        public HandlerSession Feature(FeatureEnum feature)
+        {
+            DataModel.AddFeatureAsSupported(new FeatureIdentifierClr(feature));
+            return this;
+        }
+
         public HandlerSession Integer(FeatureEnum feature, int value)
         {
             DataModel.AddIntegerFeatureAsSupported(new FeatureIdentifierClr(feature), value);
