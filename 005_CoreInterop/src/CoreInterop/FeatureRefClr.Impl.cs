@@ -214,7 +214,11 @@ namespace CoreInterop
 			set { Ref.Model.ChangeDecl(Ref.Path, ObserverEnumsClr.FeatureChangeEnum.FEAT_CHANGE_VALUE_CHANGED, d => d.Range, (d, v) => d.Range = v, value == null ? null : Tuple.Create(value.Item1, value.Item2)); }
 		}
 
-		public string GetSupportedCharacters() => Decl != null ? Decl.SupportedCharacters : "";
+		/// <summary>
+		/// The characters a value may hold; null when the feature's sources declared none (the
+		/// views then use their own defaults).
+		/// </summary>
+		public string GetSupportedCharacters() => Decl != null && Decl.SupportedCharacters.Length > 0 ? Decl.SupportedCharacters : null;
 
 		internal void SetSupportedCharacters(string sCharacters)
 		{

@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using CoreInterop;
+using Obrefen.Printers.Extensions.Common.Model.Interfaces;
+using VoyagerDesktopUIServices.ViewModel.Handlers;
+using VoyagerDesktopUtilities.PrintTicketUtilities;
+using Xunit;
+using static ObbeNo.DataModelIdsClr;
+
+namespace Tests.Handlers
+{
+    /// <summary>
+    /// Job type and accounting: 008's print-time pop-ups as JMUIManager picks them, and 007's
+    /// accounting codes handler as QUIManager creates it.
+    /// </summary>
+    public class JobTypeAndAccountingTests
+    {
+        [Fact]
+        public void SecurePrint_ThePopUpIsNeededInPasswordModeAndReturnsThePinEncoded()
+        {
+            using (HandlerSession s = new HandlerSession()
+                .Option(FeatureEnum.FTR_ACCT_CODE_MODE, ValueEnum.VAL_UNSPECIFIED, ValueEnum.VAL_ACCT_CODE_MODE_PASSWORD)
+                .Feature(FeatureEnum.FTR_JOB_PASSWORD)
+                .Start())
+            {
+                SecurePrintPopUpHandler popup = new SecurePrintPopUpHandler(s.UIServices, s.UserProperties);
+                Assert.True(popup.NeedToDisplayPopup());
+                Assert.Equal("desktop-secure-print-main-window", popup.GetMainWindowId());
+
+                List<Tuple<string, string>> returned = new List<Tuple<string, string>>();
+                popup.GetUserEnteredData(returned);
+                Assert.Empty(returned);
+
+                using (BytesFeatureRefClr pin = (BytesFeatureRefClr)s.Model.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.FTR_JOB_PASSWORD)))
+                {
+                    pin.SetCurrentBytesValueWithStringToUtf8Buffer("2468");
+                }
+                Assert.True(popup.GetUserEnteredData(returned));
+                Tuple<string, string> password = Assert.Single(returned);
+                Assert.Equal("job-password", password.Item1);
+                Assert.NotEqual("2468", password.Item2);
+                Assert.Equal("2468", DataEncrypter.Base64DecodeUnicodeString(password.Item2));
+            }
+        }
+
+        [Fact]
+        public void SecurePrint_NoPopUpWithoutPasswordMode()
+        {
+            using (HandlerSession s = new HandlerSession()
+                .Option(FeatureEnum.FTR_ACCT_CODE_MODE, ValueEnum.VAL_UNSPECIFIED, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT)
+                .Start())
+            {
+                Assert.False(new SecurePrintPopUpHandler(s.UIServices, s.UserProperties).NeedToDisplayPopup());
+            }
+        }
+        private static readonly FeatureIdentifierClr AccountingSystem = new FeatureIdentifierClr(FeatureEnum.F_SM_CONSOLIDATED, FeatureEnum.F_SM_AC_METHOD);
+
+        // A printer with user-ID accounting (V_7621) tracking every job, the print-time prompt off.
+        private static HandlerSession AccountingPrinter()
+        {
+            HandlerSession s = new HandlerSession()
+                .Option(AccountingSystem, ValueEnum.V_7621, ValueEnum.V_7620)
+                .Option(FeatureEnum.F_SS_ACCOUNTING, ValueEnum.V_7641, ValueEnum.V_7640)
+                .Option(FeatureEnum.F_DXADMIN_CONFIGURATION_MODE, ValueEnum.VAL_UNSPECIFIED, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT)
+                .Option(FeatureEnum.F_COMMON_UI_PROMPT_TOGGLE, ValueEnum.V_11419, ValueEnum.V_11420)
+                .Option(FeatureEnum.F_SEC_ADMIN_INTENT_RTCCX, ValueEnum.VAL_UNSPECIFIED, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT);
+            foreach (FeatureEnum code in new[] { FeatureEnum.F_AC_USR_ID_CLIENT, FeatureEnum.F_AC_USR_ACCT_ID_CLIENT, FeatureEnum.F_AC_USR_PIN, FeatureEnum.F_AC_DEF_ACCT_ID, FeatureEnum.F_AC_DEF_ACCT_PIN })
+            {
+                s.String(code, "");
+                using (StringFeatureRefClr codeRef = (StringFeatureRefClr)s.Model.GetManagedFeatureRef(new FeatureIdentifierClr(code)))
+                {
+                    codeRef.SetSupportedValueRangeForString(Tuple.Create(0, 8));
+                }
+            }
+            return s.Start();
+        }
+
+        [Fact]
+        public void AccountingCodes_AnEmptyRequiredUserIdIsRefusedAndAValidOneAccepted()
+        {
+            using (HandlerSession s = AccountingPrinter())
+            {
+                AccountingCodesHandler handler = s.Add(new AccountingCodesHandler(s.UIServices));
+                s.UIServices.SetAccountingCodesHandler(handler);
+                s.Integrate();
+                IStringFeatureManager userId = s.UIServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.F_AC_USR_ID_CLIENT));
+
+                Assert.Equal(AccountingCodesHandler.ErrorType.EMPTY_REQUIRED_FIELD, handler.GetValidationError());
+                userId.SetCurrentValue("1234");
+                Assert.Equal(AccountingCodesHandler.ErrorType.NONE, handler.GetValidationError());
+                userId.SetCurrentValue("   ");
+                Assert.Equal(AccountingCodesHandler.ErrorType.INVALID_ID, handler.GetValidationError());
+
+                // 007 clears what is invalid when the user leaves the settings.
+                s.UIServices.GetAccountingCodesHandler().ClearAllInvalidCodes();
+                Assert.Equal("", userId.GetCurrentValue());
+            }
+        }
+    }
+}
