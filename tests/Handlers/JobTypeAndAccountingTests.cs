@@ -96,5 +96,37 @@ namespace Tests.Handlers
                 Assert.Equal("", userId.GetCurrentValue());
             }
         }
+        [Fact]
+        public void JobType_DelayedPrintStartsAtMidnightAndTheSavedJobDialogRemembersToUseTheDocumentName()
+        {
+            FeatureIdentifierClr saveName = new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_SAVE_DISPOSITION, FeatureEnum.FEATURE_186, 0, FeatureEnum.FEAT_SAVE_NAME);
+            using (HandlerSession s = new HandlerSession()
+                .Option(FeatureEnum.FEAT_JOB_TYPE, ValueEnum.VAL_JOB_TYPE_NORMAL_PRINT, ValueEnum.VAL_JOB_TYPE_DELAYED_PRINT, ValueEnum.VAL_JOB_TYPE_SAVED_PRINT)
+                .Boolean(FeatureEnum.FEAT_SECURE_SAVED_JOB, false)
+                .Feature(FeatureEnum.FEAT_JOB_HOLD_UNTIL_TIME)
+                .Start())
+            {
+                s.DataModel.AddStringFeatureAsSupported(saveName, "");
+                using (FeatureRefClr unset = s.Model.GetManagedFeatureRef(saveName))
+                {
+                    unset.SetIsSpecified(false);
+                }
+                JobTypeHandler handler = s.Add(new JobTypeHandler(s.UIServices, s.UserProperties));
+                s.Integrate();
+
+                s.SetOption(FeatureEnum.FEAT_JOB_TYPE, ValueEnum.VAL_JOB_TYPE_DELAYED_PRINT);
+                IDateTimeFeatureManager holdUntil = s.UIServices.GetFeatureManagerProvider().GetDateTimeFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_HOLD_UNTIL_TIME));
+                UtcTimeClr midnight = new UtcTimeClr();
+                midnight.SetUtcHoursAndMinutes(0, 0);
+                Assert.Equal(0, midnight.CompareTo(holdUntil.GetCurrentValue()));
+
+                Assert.True(handler.DialogIsOpening("saved-job-dialog"));
+                Assert.True(handler.UserClickedOk("saved-job-dialog"));
+                Assert.True(s.UserProperties.GetBool(JobTypeHandler.USE_DOCUMENT_NAME_FOR_JOB));
+                s.UIServices.GetFeatureManagerProvider().GetStringFeatureManager(saveName).SetCurrentValue("Quarterly");
+                Assert.True(handler.UserClickedOk("saved-job-dialog"));
+                Assert.False(s.UserProperties.GetBool(JobTypeHandler.USE_DOCUMENT_NAME_FOR_JOB));
+            }
+        }
     }
 }

@@ -86,6 +86,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
 
             if (_jobTypeFeatureManager != null && _jobTypeFeatureManager.IsSupported())
             {
+                _jobTypeFeatureManager.CurrentValueChanged += JobTypeFeatureManager_CurrentValueChanged;
                 IList<ValueEnum> jobTypes = _jobTypeFeatureManager.GetCapabilities();
                 
                 // A later matching job type reassigns the save-name and secure-job managers, so
