@@ -157,5 +157,40 @@ namespace Tests.Handlers
                 Assert.False(popup.NeedToDisplayPopup());
             }
         }
+        [Fact]
+        public void SavedJobPopUp_AStoreInFolderJobPromptsAndReturnsTheNameAndTheEncodedPasscode()
+        {
+            FeatureIdentifierClr saveName = new FeatureIdentifierClr(FeatureEnum.COMPLEX_FEATURE_JOB_SAVE, FeatureEnum.COMPLEX_FEATURE_JOB_SAVE_DETAILS, FeatureEnum.SIMPLE_FEATURE_SAVED_JOB_NAME);
+            FeatureIdentifierClr passcode = new FeatureIdentifierClr(FeatureEnum.COMPLEX_FEATURE_JOB_SAVE, FeatureEnum.COMPLEX_FEATURE_JOB_SAVE_DETAILS, FeatureEnum.SIMPLE_FEATURE_SAVED_JOB_PASSCODE);
+            using (HandlerSession s = new HandlerSession()
+                .Option(FeatureEnum.SIMPLE_FEATURE_JOB_TYPE, ValueEnum.VAL_UNSPECIFIED, ValueEnum.VALUE_JOB_TYPE_SAVED_FILE_IN_MAILBOX)
+                .Start())
+            {
+                s.DataModel.AddStringFeatureAsSupported(saveName, "");
+                s.DataModel.AddFeatureAsSupported(passcode);
+                SavedJobPopUpHandler popup = s.Add(new SavedJobPopUpHandler(s.UIServices, s.UserProperties));
+                s.Integrate();
+                IOptionFeatureManager jobType = s.UIServices.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.SIMPLE_FEATURE_JOB_TYPE));
+
+                s.UserProperties.SetBool("DisplaySavedJobPrintTimePopup", true);
+                s.UserProperties.SetString("JobType", jobType.GetDisplayStringForValue(ValueEnum.VAL_UNSPECIFIED));
+                Assert.False(popup.NeedToDisplayPopup());
+                Assert.False(s.UserProperties.GetBool("DisplaySavedJobPrintTimePopup"));
+
+                s.UserProperties.SetBool("DisplaySavedJobPrintTimePopup", true);
+                s.UserProperties.SetString("JobType", jobType.GetDisplayStringForValue(ValueEnum.VALUE_JOB_TYPE_SAVED_FILE_IN_MAILBOX));
+                Assert.True(popup.NeedToDisplayPopup());
+                Assert.Equal("desktop-store-file-in-folder-main-window", popup.GetMainWindowId());
+
+                s.UIServices.GetFeatureManagerProvider().GetStringFeatureManager(saveName).SetCurrentValue("Minutes");
+                using (BytesFeatureRefClr pin = (BytesFeatureRefClr)s.Model.GetManagedFeatureRef(passcode))
+                {
+                    pin.SetCurrentBytesValueWithStringToUtf8Buffer("1357");
+                }
+                popup.OnOk();
+                Assert.Equal("Minutes", s.UserProperties.GetString("save-name"));
+                Assert.Equal("1357", DataEncrypter.Base64DecodeUnicodeString(s.UserProperties.GetString("save-password")));
+            }
+        }
     }
 }
