@@ -102,7 +102,8 @@ namespace Tests.Handlers
 
         public HandlerSession()
         {
-            DriverProperties.SetString("ProductModelName", "Voyager C8000");
+            // A model name of its own, so the user preferences kept for the model start empty.
+            DriverProperties.SetString("ProductModelName", "Voyager " + Guid.NewGuid().ToString("N"));
             DataModel = new TestDataModelManager(DriverProperties);
             DataModel.Initialize();
             DataModel.ReadyToUseDataModel();
@@ -218,6 +219,11 @@ namespace Tests.Handlers
                 HandlerManager.Dispose();
             }
             DataModel.Dispose();
+            string preferences = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Obrefen", "UserPreferences", DriverProperties.GetString("ProductModelName") + ".xml");
+            if (File.Exists(preferences))
+            {
+                File.Delete(preferences);
+            }
         }
     }
 }
