@@ -54,10 +54,12 @@ namespace Tests.Handlers
     internal sealed class TestDataModelManager : DataModelManagerDesktopBase
     {
         private readonly IPrinterPropertyBag m_DriverProperties;
+        private readonly IPrinterPropertyBag m_UserProperties;
 
-        public TestDataModelManager(IPrinterPropertyBag driverProperties)
+        public TestDataModelManager(IPrinterPropertyBag driverProperties, IPrinterPropertyBag userProperties)
         {
             m_DriverProperties = driverProperties;
+            m_UserProperties = userProperties;
         }
 
         public DataModelManagerClr Model { get { return m_DataModelManagerClr; } }
@@ -76,6 +78,11 @@ namespace Tests.Handlers
             m_DataModelInstanceClr = new DataModelInstanceClr(BuiltInDataSourceSetEnumClr.PrintDialogExtensionBuiltInDataSourceSetClr,
                 DataModelModeEnumClr.ExtensionForDataManipulationAndValueModificationDataModelModeClr, Path.GetTempPath());
             m_DataModelInstanceClr.AddDataSourceClr(m_EnvironmentDataSourceClr);
+            // The user's stores: presets (none shipped) and annotations.
+            m_SavedSettingsDataSourceClr = new SavedSettingsDataSourceClr(m_UserProperties, m_DriverProperties, "<SavedSettingsStore/>");
+            m_DataModelInstanceClr.AddDataSourceClr(m_SavedSettingsDataSourceClr);
+            m_AnnotationDataSourceClr = new AnnotationDataSourceClr(m_UserProperties, m_DriverProperties);
+            m_DataModelInstanceClr.AddDataSourceClr(m_AnnotationDataSourceClr);
             m_DataModelManagerClr = m_DataModelInstanceClr.InstantiateDataModel();
         }
 
@@ -104,7 +111,7 @@ namespace Tests.Handlers
         {
             // A model name of its own, so the user preferences kept for the model start empty.
             DriverProperties.SetString("ProductModelName", "Voyager " + Guid.NewGuid().ToString("N"));
-            DataModel = new TestDataModelManager(DriverProperties);
+            DataModel = new TestDataModelManager(DriverProperties, UserProperties);
             DataModel.Initialize();
             DataModel.ReadyToUseDataModel();
         }
