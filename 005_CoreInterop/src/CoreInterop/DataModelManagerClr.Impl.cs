@@ -122,11 +122,15 @@ namespace CoreInterop
 			return Model.IsSupported(hoFeatureIdentifierClr.Path);
 		}
 
+		/// <summary>
+		/// A list is specified while it holds items.
+		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
 		public virtual bool IsSpecified(FeatureIdentifierClr hoFeatureIdentifierClr)
 		{
 			object oValue;
-			return Model.TryGetValue(SettingsLayer.Current, hoFeatureIdentifierClr.Path, out oValue);
+			return Model.TryGetValue(SettingsLayer.Current, hoFeatureIdentifierClr.Path, out oValue)
+				|| (FeatureCatalog.IsList(Model.KindOf(hoFeatureIdentifierClr.Path)) && Model.CountListItems(SettingsLayer.Current, hoFeatureIdentifierClr.Path) > 0);
 		}
 
 		public virtual void SetIsSpecified(FeatureIdentifierClr hoFeatureIdentifierClr, [MarshalAs(UnmanagedType.U1)] bool fIsSpecified)
