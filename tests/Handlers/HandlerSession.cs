@@ -131,6 +131,14 @@ namespace Tests.Handlers
             return this;
         }
 
+        public void SetOption(FeatureIdentifierClr feature, ValueEnum value)
+        {
+            using (OptionFeatureRefClr hoRef = (OptionFeatureRefClr)Model.GetManagedFeatureRef(feature))
+            {
+                hoRef.SetCurrentOptionValue(value);
+            }
+        }
+
         public HandlerSession Feature(FeatureEnum feature)
         {
             DataModel.AddFeatureAsSupported(new FeatureIdentifierClr(feature));
@@ -213,10 +221,7 @@ namespace Tests.Handlers
 
         public void SetOption(FeatureEnum feature, ValueEnum value)
         {
-            using (OptionFeatureRefClr hoRef = (OptionFeatureRefClr)Model.GetManagedFeatureRef(new FeatureIdentifierClr(feature)))
-            {
-                hoRef.SetCurrentOptionValue(value);
-            }
+            SetOption(new FeatureIdentifierClr(feature), value);
         }
 
         public void Dispose()

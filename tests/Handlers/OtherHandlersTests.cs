@@ -46,5 +46,27 @@ namespace Tests.Handlers
                 Assert.Equal(ValueEnum.COMMON_BE_AUTOMATIC, s.GetOption(FeatureEnum.COMMON_DV_ENABLE_BIDI));
             }
         }
+        [Fact]
+        public void OutputDestination_AProductionPrinterNamesTheTrayByItsFinisher()
+        {
+            using (HandlerSession s = new HandlerSession()
+                .Option(new FeatureIdentifierClr(FeatureEnum.DEVICE_CONFIGURATION, FeatureEnum.FINISHER_CONFIGURATION), ValueEnum.FINISHER_CONFIG_7824, ValueEnum.FINISHER_CONFIG_7942)
+                .Option(new FeatureIdentifierClr(FeatureEnum.DEVICE_CONFIGURATION, FeatureEnum.FINISHER_TYPE), ValueEnum.FINISHER_TYPE_A, ValueEnum.FINISHER_TYPE_B))
+            {
+                s.DriverProperties.SetBytes("ProductData.xml", System.Text.Encoding.UTF8.GetBytes(
+                    "<ProductData><capabilities><OutputDestinationStringOverrideAlgorithm>ProductionWithInserter</OutputDestinationStringOverrideAlgorithm></capabilities></ProductData>"));
+                s.Start();
+                s.Add(new OutputDestinationHandler(s.UIServices));
+                s.Integrate();
+                Obrefen.Printers.Extensions.Common.ViewModel.StringRequestManager strings = s.UIServices.GetStringRequestManager();
+                Obrefen.Printers.Extensions.Common.Data.StringData label = new Obrefen.Printers.Extensions.Common.Data.StringData("IDS_TOP_TRAY", Obrefen.Printers.Extensions.Common.Data.StringRequest.OUTPUT_DESTINATION);
+
+                Assert.True(strings.UpdateDisplayString(label, new FeatureIdentifierClr(FeatureEnum.FEAT_MS_ORIENTATION), ValueEnum.OUTPUT_TOP_TRAY));
+                Assert.Equal(VoyagerDesktopUIServices.TextResources.TextResources.IDS_FINISHER_A_TOP_TRAY, label.DisplayString);
+                s.SetOption(new FeatureIdentifierClr(FeatureEnum.DEVICE_CONFIGURATION, FeatureEnum.FINISHER_TYPE), ValueEnum.FINISHER_TYPE_B);
+                Assert.True(strings.UpdateDisplayString(label, new FeatureIdentifierClr(FeatureEnum.FEAT_MS_ORIENTATION), ValueEnum.OUTPUT_TOP_TRAY));
+                Assert.Equal(VoyagerDesktopUIServices.TextResources.TextResources.IDS_FINISHER_B_TOP_TRAY, label.DisplayString);
+            }
+        }
     }
 }
