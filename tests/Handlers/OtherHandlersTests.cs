@@ -68,5 +68,33 @@ namespace Tests.Handlers
                 Assert.Equal(VoyagerDesktopUIServices.TextResources.TextResources.IDS_FINISHER_B_TOP_TRAY, label.DisplayString);
             }
         }
+        [Fact]
+        public void EarthSmart_TheSwitchesSetDuplexAndTheSamplePrintAndFollowThem()
+        {
+            using (HandlerSession s = new HandlerSession()
+                .Option(FeatureEnum.COM_DUPLEX_SUPPLIES_D, ValueEnum.COM_DUPLEX_ON_BOOK_D, ValueEnum.COM_DUPLEX_OFF_D, ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE)
+                .Option(FeatureEnum.COM_JOB_TYPE_D, ValueEnum.COM_SAMPLE_PRINT_JOB_TYPE_SAMPLE_SET_D, ValueEnum.COM_SAMPLE_PRINT_JOB_TYPE_PROOF_PRINT_D, ValueEnum.COM_SAMPLE_PRINT_JOB_TYPE_SECURE_PRINT_D)
+                .Option(FeatureEnum.COM_SMART_SAMPLE_SET_D, ValueEnum.VAL_UNSPECIFIED, ValueEnum.COM_SMART_SAMPLE_SET_MODE_ON_D)
+                .Start())
+            {
+                s.SetOption(FeatureEnum.COM_DUPLEX_SUPPLIES_D, ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE);
+                EarthSmartHandler handler = s.Add(new EarthSmartHandler(s.UIServices));
+                s.UIServices.SetEarthSmartHandler(handler);
+                s.Integrate();
+                IBooleanFeatureManager duplex = s.UIServices.GetFeatureManagerProvider().GetBooleanFeatureManager(new FeatureIdentifierClr(FeatureEnum.UI_PRIVATE_DUPLEX_D));
+                Assert.True(duplex.GetCurrentValue());
+
+                duplex.SetCurrentValue(false);
+                Assert.Equal(ValueEnum.COM_DUPLEX_OFF_D, s.GetOption(FeatureEnum.COM_DUPLEX_SUPPLIES_D));
+                duplex.SetCurrentValue(true);
+                Assert.Equal(ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE, s.GetOption(FeatureEnum.COM_DUPLEX_SUPPLIES_D));
+
+                IOptionFeatureManager sample = Manager(s, FeatureEnum.UI_PRIVATE_PROOF_PRINT_D);
+                sample.SetCurrentValue(ValueEnum.SYSTEM_ON_D);
+                Assert.Equal(ValueEnum.COM_SAMPLE_PRINT_JOB_TYPE_PROOF_PRINT_D, s.GetOption(FeatureEnum.COM_JOB_TYPE_D));
+                s.SetOption(FeatureEnum.COM_JOB_TYPE_D, ValueEnum.COM_SAMPLE_PRINT_JOB_TYPE_SECURE_PRINT_D);
+                Assert.Equal(ValueEnum.SYSTEM_OFF_D, sample.GetCurrentValue());
+            }
+        }
     }
 }
