@@ -96,5 +96,26 @@ namespace Tests.Handlers
                 Assert.Equal(ValueEnum.SYSTEM_OFF_D, sample.GetCurrentValue());
             }
         }
+        [Fact]
+        public void CustomValue_TheValueTypedInTheDialogBecomesTheFeaturesNewOption()
+        {
+            using (HandlerSession s = new HandlerSession()
+                .Option(FeatureEnum.FEAT_MS_ORIENTATION, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT, ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE)
+                .Start())
+            {
+                CustomValueHandler handler = s.Add(new CustomValueHandler(s.UIServices));
+                s.UIServices.SetCustomValueService(handler);
+                s.Integrate();
+                // (The custom value dialog is a WPF window: it is not opened here.)
+                s.UIServices.UiInitialized = false;
+                Assert.True(handler.TakeAction(new Obrefen.Printers.Extensions.Common.Data.ActionData() { Request = Obrefen.Printers.Extensions.Common.Data.ActionRequest.GET_CUSTOM_VALUE, Param = new FeatureIdentifierClr(FeatureEnum.FEAT_MS_ORIENTATION) }));
+
+                s.UIServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.UserCustomValue)).SetCurrentValue("Tilted");
+                handler.DialogIsClosing("custom-value-dialog", true);
+                IOptionFeatureManager orientation = Manager(s, FeatureEnum.FEAT_MS_ORIENTATION);
+                Assert.Equal(3, orientation.GetCapabilities().Count);
+                Assert.Equal("Tilted", orientation.GetDisplayStringForValue(orientation.GetCurrentValue()));
+            }
+        }
     }
 }
