@@ -117,5 +117,48 @@ namespace Tests.Handlers
                 Assert.Equal("Tilted", orientation.GetDisplayStringForValue(orientation.GetCurrentValue()));
             }
         }
+        [Fact]
+        public void JobNotification_AnyNotificationTurnsTheSoundOnAndNoneTurnsItOff()
+        {
+            using (HandlerSession s = new HandlerSession()
+                .Option(FeatureEnum.FEAT_JOB_COMPLETION_NOTIFICATION, ValueEnum.NOT_NOTIFY_COMPLETION_CHANGE, ValueEnum.NOTIFY_COMPLETION_CHANGE)
+                .Option(FeatureEnum.FEAT_NOTIFY_WHEN_COMPLETED, ValueEnum.NOT_NOTIFY_COMPLETED, ValueEnum.NOTIFY_COMPLETED)
+                .Option(FeatureEnum.FEAT_NOTIFY_WHEN_COMPLETED_WITH_ERROR, ValueEnum.NOT_NOTIFY_ERROR, ValueEnum.NOTIFY_ERROR)
+                .Option(FeatureEnum.FEAT_NOTIFICATION_SOUND, ValueEnum.NOTIFY_WITHOUT_SOUND, ValueEnum.NOTIFY_SOUND)
+                .Start())
+            {
+                s.Add(new JobNotificationHandler(s.UIServices));
+                s.Integrate();
+
+                s.SetOption(FeatureEnum.FEAT_NOTIFY_WHEN_COMPLETED_WITH_ERROR, ValueEnum.NOTIFY_ERROR);
+                Assert.Equal(ValueEnum.NOTIFY_SOUND, s.GetOption(FeatureEnum.FEAT_NOTIFICATION_SOUND));
+                s.SetOption(FeatureEnum.FEAT_NOTIFY_WHEN_COMPLETED_WITH_ERROR, ValueEnum.NOT_NOTIFY_ERROR);
+                Assert.Equal(ValueEnum.NOTIFY_WITHOUT_SOUND, s.GetOption(FeatureEnum.FEAT_NOTIFICATION_SOUND));
+            }
+        }
+        [Fact]
+        public void ProductMimic_TheInstalledOptionPicksThePrinterPicture()
+        {
+            string option = FeatureIdClr.GetCpssStringFromFeatureEnum(FeatureEnum.FEAT_MS_ORIENTATION);
+            string installed = ValueIdClr.GetCpssStringFromValueEnum(ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE);
+            FeatureIdentifierClr installableOption = new FeatureIdentifierClr(FeatureEnum.kFeat_MediaCol, FeatureEnum.FEAT_MS_ORIENTATION);
+            using (HandlerSession s = new HandlerSession().Option(installableOption, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT, ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE))
+            {
+                s.DriverProperties.SetBytes("ProductMimicMapping.xml", System.Text.Encoding.UTF8.GetBytes(
+                    "<mapping><base-mimics>" +
+                    "<base-mimic image=\"Mimic_Finisher.png\" overlay=\"Mimic_Finisher_Overlay.png\"><feature-value-pair feature=\"" + option + "\" value=\"" + installed + "\"/></base-mimic>" +
+                    "<base-mimic image=\"Mimic_Base.png\"/>" +
+                    "</base-mimics></mapping>"));
+                s.Start();
+                s.Add(new ProductMimicHandler(s.UIServices));
+                s.Integrate();
+                IStringFeatureManager picture = s.UIServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.kFeat_BasemimageFilename));
+                Assert.Equal("Mimic_Base.png", picture.GetCurrentValue());
+
+                s.SetOption(installableOption, ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE);
+                Assert.Equal("Mimic_Finisher.png", picture.GetCurrentValue());
+                Assert.Equal("Mimic_Finisher_Overlay.png", s.UIServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.kFeat_FinisherModel)).GetCurrentValue());
+            }
+        }
     }
 }
