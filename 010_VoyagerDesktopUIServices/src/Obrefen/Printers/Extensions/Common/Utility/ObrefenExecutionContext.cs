@@ -18,7 +18,8 @@ namespace Obrefen.Printers.Extensions.Common.Utility
             E_ADD_LOCATION,
             ECL_ExactLocationOneContextSource,
             ExLocationOutsideExplorerProcess,
-            uiInitialisationBottom
+            uiInitialisationBottom,
+            IN_PROCESS_DISPLAY_ONLY
         }
 
         private static readonly Dictionary<ExecutionContextEnum, string> _contextInformation = new Dictionary<ExecutionContextEnum, string>();
@@ -82,6 +83,11 @@ namespace Obrefen.Printers.Extensions.Common.Utility
                 _contextInformation[eContext] = sInformation;
             }
             Logging.LogFlow2(eContext + " = " + sInformation);
+        }
+
+        public static void AddContextInformation(ExecutionContextEnum eContext, string sInformation, ExecutionContextLocation eLocation)
+        {
+            AddContextInformation(eContext, sInformation);
         }
 
         public static void RemoveContextInformation(ExecutionContextEnum eContext)
