@@ -160,5 +160,28 @@ namespace Tests.Handlers
                 Assert.Equal("Mimic_Finisher_Overlay.png", s.UIServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.kFeat_FinisherModel)).GetCurrentValue());
             }
         }
+        private sealed class OpenedDialogs : Obrefen.Printers.Extensions.Common.Interfaces.IActionTaker
+        {
+            public readonly List<string> Dialogs = new List<string>();
+            public bool TakeAction(Obrefen.Printers.Extensions.Common.Data.ActionData actionData) { Dialogs.Add(actionData.Dialog); return true; }
+        }
+
+        [Fact]
+        public void Cbr_TheSummaryActionOpensTheSummaryDialogWithThePrintersRestrictions()
+        {
+            using (HandlerSession s = new HandlerSession().String(FeatureEnum.CBR_SUMMARY, "<p>Colour printing is restricted</p>").Start())
+            {
+                CbrHandler handler = s.Add(new CbrHandler(s.UIServices));
+                s.UIServices.SetCbrHandler(handler);
+                s.Integrate();
+                // The main window takes the dialogs (WPF windows) it is asked to open.
+                OpenedDialogs window = new OpenedDialogs();
+                s.UIServices.GetActionCenter().RegisterAndReplaceActionTaker(Obrefen.Printers.Extensions.Common.Data.ActionRequest.OPEN_DIALOG, window);
+
+                Assert.True(s.UIServices.GetActionCenter().TakeAction(new Obrefen.Printers.Extensions.Common.Data.ActionData() { Request = Obrefen.Printers.Extensions.Common.Data.ActionRequest.OPEN_CBR_SUMMARY_DIALOG }));
+                Assert.Equal(new[] { "cbr-summary-dialog" }, window.Dialogs);
+                Assert.Equal("<p>Colour printing is restricted</p>", s.UIServices.GetCbrHandler().GetRestrictionsHtml());
+            }
+        }
     }
 }
