@@ -85,11 +85,16 @@ namespace CoreInterop
 		}
 
 		/// <summary>
-		/// An observed feature of the class that matches the feature's kind. Its caches follow the
-		/// data model through the notification coordinator this manager keeps.
+		/// An observed feature of the class that matches the feature's kind, or null when the
+		/// feature is not supported (the feature managers take that as unsupported). Its caches
+		/// follow the data model through the notification coordinator this manager keeps.
 		/// </summary>
 		public virtual ObservedFeatureClr GetObservedFeatureClr(FeatureIdentifierClr hoFeatureIdentifierClr)
 		{
+			if (!Model.IsSupported(hoFeatureIdentifierClr.Path))
+			{
+				return null;
+			}
 			unsafe
 			{
 				if (m_hoObservedFeatureNotificationCoordinatorClr == null)
@@ -117,11 +122,15 @@ namespace CoreInterop
 			return Model.IsSupported(hoFeatureIdentifierClr.Path);
 		}
 
+		/// <summary>
+		/// A list is specified while it holds items.
+		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
 		public virtual bool IsSpecified(FeatureIdentifierClr hoFeatureIdentifierClr)
 		{
 			object oValue;
-			return Model.TryGetValue(SettingsLayer.Current, hoFeatureIdentifierClr.Path, out oValue);
+			return Model.TryGetValue(SettingsLayer.Current, hoFeatureIdentifierClr.Path, out oValue)
+				|| (FeatureCatalog.IsList(Model.KindOf(hoFeatureIdentifierClr.Path)) && Model.CountListItems(SettingsLayer.Current, hoFeatureIdentifierClr.Path) > 0);
 		}
 
 		public virtual void SetIsSpecified(FeatureIdentifierClr hoFeatureIdentifierClr, [MarshalAs(UnmanagedType.U1)] bool fIsSpecified)

@@ -1,0 +1,196 @@
+using System;
+using System.Collections.Generic;
+using CoreInterop;
+using Obrefen.Printers.Extensions.Common.Model.Interfaces;
+using VoyagerDesktopUIServices.ViewModel.Handlers;
+using VoyagerDesktopUtilities.PrintTicketUtilities;
+using Xunit;
+using static ObbeNo.DataModelIdsClr;
+
+namespace Tests.Handlers
+{
+    /// <summary>
+    /// Job type and accounting: 008's print-time pop-ups as JMUIManager picks them, and 007's
+    /// accounting codes handler as QUIManager creates it.
+    /// </summary>
+    public class JobTypeAndAccountingTests
+    {
+        [Fact]
+        public void SecurePrint_ThePopUpIsNeededInPasswordModeAndReturnsThePinEncoded()
+        {
+            using (HandlerSession s = new HandlerSession()
+                .Option(FeatureEnum.FTR_ACCT_CODE_MODE, ValueEnum.VAL_UNSPECIFIED, ValueEnum.VAL_ACCT_CODE_MODE_PASSWORD)
+                .Feature(FeatureEnum.FTR_JOB_PASSWORD)
+                .Start())
+            {
+                SecurePrintPopUpHandler popup = new SecurePrintPopUpHandler(s.UIServices, s.UserProperties);
+                Assert.True(popup.NeedToDisplayPopup());
+                Assert.Equal("desktop-secure-print-main-window", popup.GetMainWindowId());
+
+                List<Tuple<string, string>> returned = new List<Tuple<string, string>>();
+                popup.GetUserEnteredData(returned);
+                Assert.Empty(returned);
+
+                using (BytesFeatureRefClr pin = (BytesFeatureRefClr)s.Model.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.FTR_JOB_PASSWORD)))
+                {
+                    pin.SetCurrentBytesValueWithStringToUtf8Buffer("2468");
+                }
+                Assert.True(popup.GetUserEnteredData(returned));
+                Tuple<string, string> password = Assert.Single(returned);
+                Assert.Equal("job-password", password.Item1);
+                Assert.NotEqual("2468", password.Item2);
+                Assert.Equal("2468", DataEncrypter.Base64DecodeUnicodeString(password.Item2));
+            }
+        }
+
+        [Fact]
+        public void SecurePrint_NoPopUpWithoutPasswordMode()
+        {
+            using (HandlerSession s = new HandlerSession()
+                .Option(FeatureEnum.FTR_ACCT_CODE_MODE, ValueEnum.VAL_UNSPECIFIED, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT)
+                .Start())
+            {
+                Assert.False(new SecurePrintPopUpHandler(s.UIServices, s.UserProperties).NeedToDisplayPopup());
+            }
+        }
+        private static readonly FeatureIdentifierClr AccountingSystem = new FeatureIdentifierClr(FeatureEnum.F_SM_CONSOLIDATED, FeatureEnum.F_SM_AC_METHOD);
+
+        // A printer with user-ID accounting (V_7621) tracking every job, the print-time prompt off.
+        private static HandlerSession AccountingPrinter()
+        {
+            HandlerSession s = new HandlerSession()
+                .Option(AccountingSystem, ValueEnum.V_7621, ValueEnum.V_7620)
+                .Option(FeatureEnum.F_SS_ACCOUNTING, ValueEnum.V_7641, ValueEnum.V_7640)
+                .Option(FeatureEnum.F_DXADMIN_CONFIGURATION_MODE, ValueEnum.VAL_UNSPECIFIED, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT)
+                .Option(FeatureEnum.F_COMMON_UI_PROMPT_TOGGLE, ValueEnum.V_11419, ValueEnum.V_11420)
+                .Option(FeatureEnum.F_SEC_ADMIN_INTENT_RTCCX, ValueEnum.VAL_UNSPECIFIED, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT);
+            foreach (FeatureEnum code in new[] { FeatureEnum.F_AC_USR_ID_CLIENT, FeatureEnum.F_AC_USR_ACCT_ID_CLIENT, FeatureEnum.F_AC_USR_PIN, FeatureEnum.F_AC_DEF_ACCT_ID, FeatureEnum.F_AC_DEF_ACCT_PIN })
+            {
+                s.String(code, "");
+                using (StringFeatureRefClr codeRef = (StringFeatureRefClr)s.Model.GetManagedFeatureRef(new FeatureIdentifierClr(code)))
+                {
+                    codeRef.SetSupportedValueRangeForString(Tuple.Create(0, 8));
+                }
+            }
+            return s.Start();
+        }
+
+        [Fact]
+        public void AccountingCodes_AnEmptyRequiredUserIdIsRefusedAndAValidOneAccepted()
+        {
+            using (HandlerSession s = AccountingPrinter())
+            {
+                AccountingCodesHandler handler = s.Add(new AccountingCodesHandler(s.UIServices));
+                s.UIServices.SetAccountingCodesHandler(handler);
+                s.Integrate();
+                IStringFeatureManager userId = s.UIServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.F_AC_USR_ID_CLIENT));
+
+                Assert.Equal(AccountingCodesHandler.ErrorType.EMPTY_REQUIRED_FIELD, handler.GetValidationError());
+                userId.SetCurrentValue("1234");
+                Assert.Equal(AccountingCodesHandler.ErrorType.NONE, handler.GetValidationError());
+                userId.SetCurrentValue("   ");
+                Assert.Equal(AccountingCodesHandler.ErrorType.INVALID_ID, handler.GetValidationError());
+
+                // 007 clears what is invalid when the user leaves the settings.
+                s.UIServices.GetAccountingCodesHandler().ClearAllInvalidCodes();
+                Assert.Equal("", userId.GetCurrentValue());
+            }
+        }
+        [Fact]
+        public void JobType_DelayedPrintStartsAtMidnightAndTheSavedJobDialogRemembersToUseTheDocumentName()
+        {
+            FeatureIdentifierClr saveName = new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_SAVE_DISPOSITION, FeatureEnum.FEATURE_186, 0, FeatureEnum.FEAT_SAVE_NAME);
+            using (HandlerSession s = new HandlerSession()
+                .Option(FeatureEnum.FEAT_JOB_TYPE, ValueEnum.VAL_JOB_TYPE_NORMAL_PRINT, ValueEnum.VAL_JOB_TYPE_DELAYED_PRINT, ValueEnum.VAL_JOB_TYPE_SAVED_PRINT)
+                .Boolean(FeatureEnum.FEAT_SECURE_SAVED_JOB, false)
+                .Feature(FeatureEnum.FEAT_JOB_HOLD_UNTIL_TIME)
+                .Start())
+            {
+                s.DataModel.AddStringFeatureAsSupported(saveName, "");
+                using (FeatureRefClr unset = s.Model.GetManagedFeatureRef(saveName))
+                {
+                    unset.SetIsSpecified(false);
+                }
+                JobTypeHandler handler = s.Add(new JobTypeHandler(s.UIServices, s.UserProperties));
+                s.Integrate();
+
+                s.SetOption(FeatureEnum.FEAT_JOB_TYPE, ValueEnum.VAL_JOB_TYPE_DELAYED_PRINT);
+                IDateTimeFeatureManager holdUntil = s.UIServices.GetFeatureManagerProvider().GetDateTimeFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_HOLD_UNTIL_TIME));
+                UtcTimeClr midnight = new UtcTimeClr();
+                midnight.SetUtcHoursAndMinutes(0, 0);
+                Assert.Equal(0, midnight.CompareTo(holdUntil.GetCurrentValue()));
+
+                Assert.True(handler.DialogIsOpening("saved-job-dialog"));
+                Assert.True(handler.UserClickedOk("saved-job-dialog"));
+                Assert.True(s.UserProperties.GetBool(JobTypeHandler.USE_DOCUMENT_NAME_FOR_JOB));
+                s.UIServices.GetFeatureManagerProvider().GetStringFeatureManager(saveName).SetCurrentValue("Quarterly");
+                Assert.True(handler.UserClickedOk("saved-job-dialog"));
+                Assert.False(s.UserProperties.GetBool(JobTypeHandler.USE_DOCUMENT_NAME_FOR_JOB));
+            }
+        }
+        [Fact]
+        public void AccountingPopUp_PromptsWithTheRememberedCodeAndReturnsWhatTheUserEntered()
+        {
+            using (HandlerSession s = new HandlerSession()
+                .Option(FeatureEnum.FEATURE_LOCAL_ACCOUNTING_ENABLE, ValueEnum.VAL_UNSPECIFIED, ValueEnum.VALUE_LOCAL_ACCOUNTING_DISABLED)
+                .Option(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_ACCOUNTING_ACCT_SYSTEM, FeatureEnum.FEATURE_ACCOUNTING_SYSTEM_ACTUAL), ValueEnum.VAL_UNSPECIFIED, ValueEnum.VALUE_ACCOUNTING_OFF)
+                .Option(FeatureEnum.FEATURE_ENGINE_PROMPT_FOR_ACCOUNTING_CODE, ValueEnum.VALUE_ENABLED, ValueEnum.VALUE_DISABLED)
+                .Option(FeatureEnum.FEATURE_ENGINE_SAVE_ACCOUNTING_CODES, ValueEnum.VALUE_TRUE, ValueEnum.VAL_UNSPECIFIED)
+                .String(FeatureEnum.FEATURE_DEFAULT_USER_ID, "queue-user")
+                .String(FeatureEnum.FEATURE_USER_ID, "")
+                .String(FeatureEnum.FEATURE_DEFAULT_JOB_ACCOUNT_ID, "queue-account")
+                .String(FeatureEnum.FEATURE_JOB_ACCOUNT_ID, "")
+                .Start())
+            {
+                s.UserProperties.SetString("job-accounting-user-id", "remembered-user");
+                AccountingPopUpHandler popup = s.Add(new AccountingPopUpHandler(s.UIServices, s.UserProperties));
+                s.Integrate();
+
+                Assert.True(popup.NeedToDisplayPopup());
+                Assert.Equal("desktop-main-window", popup.GetMainWindowId());
+                List<Tuple<string, string>> returned = new List<Tuple<string, string>>();
+                Assert.True(popup.GetUserEnteredData(returned));
+                Assert.Contains(Tuple.Create("job-accounting-user-id", "remembered-user"), returned);
+                Assert.Contains(Tuple.Create("job-account-id", "queue-account"), returned);
+
+                s.SetOption(FeatureEnum.FEATURE_LOCAL_ACCOUNTING_ENABLE, ValueEnum.VALUE_LOCAL_ACCOUNTING_DISABLED);
+                Assert.False(popup.NeedToDisplayPopup());
+            }
+        }
+        [Fact]
+        public void SavedJobPopUp_AStoreInFolderJobPromptsAndReturnsTheNameAndTheEncodedPasscode()
+        {
+            FeatureIdentifierClr saveName = new FeatureIdentifierClr(FeatureEnum.COMPLEX_FEATURE_JOB_SAVE, FeatureEnum.COMPLEX_FEATURE_JOB_SAVE_DETAILS, FeatureEnum.SIMPLE_FEATURE_SAVED_JOB_NAME);
+            FeatureIdentifierClr passcode = new FeatureIdentifierClr(FeatureEnum.COMPLEX_FEATURE_JOB_SAVE, FeatureEnum.COMPLEX_FEATURE_JOB_SAVE_DETAILS, FeatureEnum.SIMPLE_FEATURE_SAVED_JOB_PASSCODE);
+            using (HandlerSession s = new HandlerSession()
+                .Option(FeatureEnum.SIMPLE_FEATURE_JOB_TYPE, ValueEnum.VAL_UNSPECIFIED, ValueEnum.VALUE_JOB_TYPE_SAVED_FILE_IN_MAILBOX)
+                .Start())
+            {
+                s.DataModel.AddStringFeatureAsSupported(saveName, "");
+                s.DataModel.AddFeatureAsSupported(passcode);
+                SavedJobPopUpHandler popup = s.Add(new SavedJobPopUpHandler(s.UIServices, s.UserProperties));
+                s.Integrate();
+                IOptionFeatureManager jobType = s.UIServices.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.SIMPLE_FEATURE_JOB_TYPE));
+
+                s.UserProperties.SetBool("DisplaySavedJobPrintTimePopup", true);
+                s.UserProperties.SetString("JobType", jobType.GetDisplayStringForValue(ValueEnum.VAL_UNSPECIFIED));
+                Assert.False(popup.NeedToDisplayPopup());
+                Assert.False(s.UserProperties.GetBool("DisplaySavedJobPrintTimePopup"));
+
+                s.UserProperties.SetBool("DisplaySavedJobPrintTimePopup", true);
+                s.UserProperties.SetString("JobType", jobType.GetDisplayStringForValue(ValueEnum.VALUE_JOB_TYPE_SAVED_FILE_IN_MAILBOX));
+                Assert.True(popup.NeedToDisplayPopup());
+                Assert.Equal("desktop-store-file-in-folder-main-window", popup.GetMainWindowId());
+
+                s.UIServices.GetFeatureManagerProvider().GetStringFeatureManager(saveName).SetCurrentValue("Minutes");
+                using (BytesFeatureRefClr pin = (BytesFeatureRefClr)s.Model.GetManagedFeatureRef(passcode))
+                {
+                    pin.SetCurrentBytesValueWithStringToUtf8Buffer("1357");
+                }
+                popup.OnOk();
+                Assert.Equal("Minutes", s.UserProperties.GetString("save-name"));
+                Assert.Equal("1357", DataEncrypter.Base64DecodeUnicodeString(s.UserProperties.GetString("save-password")));
+            }
+        }
+    }
+}
