@@ -41,32 +41,23 @@ namespace Tests.JobTracker
         }
 
         [Fact]
-        public async Task TheTrackerSeesItsCompletedAndHeldJobsAndNoOther()
+        public async Task TheTrackerSeesItsCompletedHeldAndPrintingJobsAndNoOther()
         {
-            using (PrinterHostFolder host = new PrinterHostFolder())
-            using (new IppPrinter(Path.Combine(SourceFolder(), "Data", "TrackedJobs.xml"), Host))
-            {
-                new QueuePropertyBag("Office").ObrefenQueuePropertiesReaderWriter.SetRawIpOrHostNameAndDoSimpleCleanupOfStaleData(Host);
-                IPrinterExtensionContext office = Office(host);
+            List<JobToTrack> jobsToTrack = new List<JobToTrack> { new JobToTrack("417"), new JobToTrack("418"), new JobToTrack("419") };
+            Dictionary<string, TrackedJobState> jobs = await FirstUpdate(EventEnum.EE_DEVICE_STATUS_JOB_STATUS_UPDATE, model => ReadTrackedJobs(model, jobsToTrack));
 
-                List<JobToTrack> jobsToTrack = new List<JobToTrack> { new JobToTrack("417"), new JobToTrack("418") };
-                TaskCompletionSource<Dictionary<string, TrackedJobState>> seen = new TaskCompletionSource<Dictionary<string, TrackedJobState>>();
-                using (JTDataModelManager model = NewModel(office, 5000))
-                {
-                    model.Initialize();
-                    using (model.RegisterForEvent((eEvent, ePriority) => seen.TrySetResult(ReadTrackedJobs(model, jobsToTrack)), EventEnum.EE_DEVICE_STATUS_JOB_STATUS_UPDATE, ObserverPriorityEnum.OP_NORMAL))
-                    {
-                        model.ReadyToUseDataModel();
-                        Assert.Same(seen.Task, await Task.WhenAny(seen.Task, Task.Delay(30000)));
-                    }
-                }
+            Assert.Equal(new[] { "417", "418", "419" }, jobs.Keys.OrderBy(k => k));
+            Assert.Equal(ValueEnum.V_DEVICE_STATUS_JOB_STATE_COMPLETED, jobs["417"].State);
+            Assert.Contains(ValueEnum.V_DEVICE_STATUS_JOB_COMPLETED_SUCCESSFULLY, jobs["417"].Reasons);
+            Assert.Equal(ValueEnum.V_DEVICE_STATUS_JOB_STATE_PENDING_HELD, jobs["418"].State);
+            // Still printing: one of the states the tracker keeps following.
+            Assert.Equal(ValueEnum.V_DEVICE_STATUS_JOB_STATE_UNDETERMINED, jobs["419"].State);
+        }
 
-                Dictionary<string, TrackedJobState> jobs = seen.Task.Result;
-                Assert.Equal(new[] { "417", "418" }, jobs.Keys.OrderBy(k => k));
-                Assert.Equal(ValueEnum.V_DEVICE_STATUS_JOB_STATE_COMPLETED, jobs["417"].State);
-                Assert.Contains(ValueEnum.V_DEVICE_STATUS_JOB_COMPLETED_SUCCESSFULLY, jobs["417"].Reasons);
-                Assert.Equal(ValueEnum.V_DEVICE_STATUS_JOB_STATE_PENDING_HELD, jobs["418"].State);
-            }
+        [Fact]
+        public async Task ThePrintersErrorAlertIsTheTrackersDeviceNoticeAndItsWarningIsNot()
+        {
+            Assert.Equal(new[] { "Paper jam in tray 1" }, await FirstUpdate(EventEnum.EE_DEVICE_STATUS_DEVICE_STATUS_UPDATE, FailedPrintMessages));
         }
 
         [Fact]
@@ -88,6 +79,30 @@ namespace Tests.JobTracker
                     Assert.Equal(ValueEnum.V_DEVICE_STATUS_NOTIFY_FOR_COMPLETE_JOBS_OFF, tracker.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.F_DEVICE_STATUS_NOTIFY_FOR_COMPLETED_JOBS)).GetCurrentValue());
                     Assert.Equal(ValueEnum.V_DEVICE_STATUS_NOTIFY_FOR_FAILED_JOBS_ON, tracker.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.F_DEVICE_STATUS_NOTIFY_FOR_FAILED_JOBS)).GetCurrentValue());
                 }
+            }
+        }
+
+        /// <summary>
+        /// What the tracker's model of the queue Office shows when it first raises the event, its
+        /// printer being the IPP printer stand-in.
+        /// </summary>
+        private static async Task<T> FirstUpdate<T>(EventEnum eEvent, Func<JTDataModelManager, T> read)
+        {
+            using (PrinterHostFolder host = new PrinterHostFolder())
+            using (new IppPrinter(Path.Combine(SourceFolder(), "Data", "TrackedJobs.xml"), Host))
+            {
+                new QueuePropertyBag("Office").ObrefenQueuePropertiesReaderWriter.SetRawIpOrHostNameAndDoSimpleCleanupOfStaleData(Host);
+                TaskCompletionSource<T> seen = new TaskCompletionSource<T>();
+                using (JTDataModelManager model = NewModel(Office(host), 5000))
+                {
+                    model.Initialize();
+                    using (model.RegisterForEvent((e, ePriority) => seen.TrySetResult(read(model)), eEvent, ObserverPriorityEnum.OP_NORMAL))
+                    {
+                        model.ReadyToUseDataModel();
+                        Assert.Same(seen.Task, await Task.WhenAny(seen.Task, Task.Delay(30000)));
+                    }
+                }
+                return seen.Task.Result;
             }
         }
 
@@ -142,6 +157,35 @@ namespace Tests.JobTracker
                 jobs[sJobId] = job;
             }
             return jobs;
+        }
+
+        /// <summary>
+        /// The device messages the tracker raises a notice for, read as ProcessBidiUpdate reads
+        /// them: not informational, and flagged as a failed print.
+        /// </summary>
+        private static List<string> FailedPrintMessages(JTDataModelManager model)
+        {
+            List<string> messages = new List<string>();
+            DataModelManagerClr manager = model.GetManagedDataModelManager();
+            uint uiMessages;
+            using (ListOfValuesRefClr messagesRef = manager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.F_DEVICE_STATUS_MESSAGES)) as ListOfValuesRefClr)
+            {
+                uiMessages = messagesRef.GetNumberOfListOfValuesItems();
+            }
+            for (uint i = 0; i < uiMessages; i++)
+            {
+                using (OptionFeatureRefClr severityRef = manager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.F_DEVICE_STATUS_MESSAGES, i, FeatureEnum.F_DEVICE_STATUS_MESSAGE_SEVERITY)) as OptionFeatureRefClr)
+                using (OptionFeatureRefClr indicatorRef = manager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.F_DEVICE_STATUS_MESSAGES, i, FeatureEnum.F_DEVICE_STATUS_PRINT_MESSAGE_INDICATOR)) as OptionFeatureRefClr)
+                using (StringFeatureRefClr textRef = manager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.F_DEVICE_STATUS_MESSAGES, i, FeatureEnum.F_DEVICE_STATUS_HUMAN_READABLE_STRING)) as StringFeatureRefClr)
+                {
+                    if ((severityRef.GetCurrentOptionValue(ValueEnum.V_UNDETERMINED, FeatureRefClr.UnsupportedFeatureAssertEnumClr.A_UNSUPPORTED_FEATURE_ASSERT_OFF) != ValueEnum.V_STATUS_DEVICE_MESSAGE_SEVERITY_INFORMATIONAL)
+                        && (indicatorRef.GetCurrentOptionValue(ValueEnum.V_UNDETERMINED, FeatureRefClr.UnsupportedFeatureAssertEnumClr.A_UNSUPPORTED_FEATURE_ASSERT_OFF) == ValueEnum.V_STATUS_DEVICE_PRINT_MESSAGE_FAILED_ERROR))
+                    {
+                        messages.Add(textRef.GetCurrentStringValue("", FeatureRefClr.UnsupportedFeatureAssertEnumClr.A_UNSUPPORTED_FEATURE_ASSERT_OFF));
+                    }
+                }
+            }
+            return messages;
         }
     }
 }

@@ -81,7 +81,7 @@ namespace CoreInterop.Engine
                     Store(oModel, oTrackedItem, FeatureEnum.F_DEVICE_STATUS_JOB_ID, ((string)oJob.Element("job-id") ?? "").Trim());
                     Store(oModel, oTrackedItem, FeatureEnum.F_DEVICE_STATUS_DOCUMENT_NAME, (string)oJob.Element("job-name"));
                     Store(oModel, oTrackedItem, FeatureEnum.F_DEVICE_STATUS_USER_NAME, (string)oJob.Element("job-originating-user-name"));
-                    Store(oModel, oTrackedItem, FeatureEnum.F_STATUS_JOB_STATE, iState.HasValue && JobStates.TryGetValue(iState.Value, out eState) ? (object)eState : null);
+                    Store(oModel, oTrackedItem, FeatureEnum.F_STATUS_JOB_STATE, TrackedJobState(iState));
                     Store(oModel, oTrackedItem, FeatureEnum.F_STATUS_JOB_STATE_REASONS, Reasons(oJob.Element("job-state-reasons")));
                 }
             }
@@ -128,6 +128,17 @@ namespace CoreInterop.Engine
                 oModel.EndMassSet();
             }
             oModel.ProcessEvent(EventEnum.EVENT_DATA_MODEL_UPDATED_WITH_DEVICE_STATUS_BIDI_DATA);
+        }
+
+        /// <summary>
+        /// A job's state as the tracker reads it: a job still waiting or printing (pending,
+        /// processing), or whose state the printer didn't give, has no outcome yet; the tracker
+        /// keeps following an undetermined job.
+        /// </summary>
+        private static ValueEnum TrackedJobState(int? iState)
+        {
+            ValueEnum eState;
+            return iState.HasValue && (iState.Value != 3) && (iState.Value != 5) && JobStates.TryGetValue(iState.Value, out eState) ? eState : ValueEnum.V_DEVICE_STATUS_JOB_STATE_UNDETERMINED;
         }
 
         /// <summary>
