@@ -41,17 +41,19 @@ namespace Tests.JobTracker
         }
 
         [Fact]
-        public async Task TheTrackerSeesItsCompletedHeldAndPrintingJobsAndNoOther()
+        public async Task TheTrackerSeesItsCompletedHeldPrintingAndAbortedJobsAndNoOther()
         {
-            List<JobToTrack> jobsToTrack = new List<JobToTrack> { new JobToTrack("417"), new JobToTrack("418"), new JobToTrack("419") };
+            List<JobToTrack> jobsToTrack = new List<JobToTrack> { new JobToTrack("417"), new JobToTrack("418"), new JobToTrack("419"), new JobToTrack("420") };
             Dictionary<string, TrackedJobState> jobs = await FirstUpdate(EventEnum.EE_DEVICE_STATUS_JOB_STATUS_UPDATE, model => ReadTrackedJobs(model, jobsToTrack));
 
-            Assert.Equal(new[] { "417", "418", "419" }, jobs.Keys.OrderBy(k => k));
+            Assert.Equal(new[] { "417", "418", "419", "420" }, jobs.Keys.OrderBy(k => k));
             Assert.Equal(ValueEnum.V_DEVICE_STATUS_JOB_STATE_COMPLETED, jobs["417"].State);
             Assert.Contains(ValueEnum.V_DEVICE_STATUS_JOB_COMPLETED_SUCCESSFULLY, jobs["417"].Reasons);
             Assert.Equal(ValueEnum.V_DEVICE_STATUS_JOB_STATE_PENDING_HELD, jobs["418"].State);
             // Still printing: one of the states the tracker keeps following.
             Assert.Equal(ValueEnum.V_DEVICE_STATUS_JOB_STATE_UNDETERMINED, jobs["419"].State);
+            Assert.Equal(ValueEnum.V_DEVICE_STATUS_ABORTED, jobs["420"].State);
+            Assert.Contains(ValueEnum.V_DEVICE_STATUS_JOB_CANCELED_DUE_TO_RESTRICTIONS, jobs["420"].Reasons);
         }
 
         [Fact]
