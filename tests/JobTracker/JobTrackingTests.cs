@@ -111,7 +111,7 @@ namespace Tests.JobTracker
         /// <summary>
         /// The queue's context, as the tracker gets it from the printer-extension enumeration.
         /// </summary>
-        private static IPrinterExtensionContext Office(PrinterHostFolder host)
+        internal static IPrinterExtensionContext Office(PrinterHostFolder host)
         {
             string sDriverName = File.ReadAllText(host.QueueFile("Office", "DriverName")).Trim();
             Guid driverId = new Guid(File.ReadAllText(Path.Combine(host.Root, "Drivers", sDriverName, "PrinterDriverID")).Trim());
@@ -122,7 +122,7 @@ namespace Tests.JobTracker
             return office;
         }
 
-        private static JTDataModelManager NewModel(IPrinterExtensionContext office, int iInterval)
+        internal static JTDataModelManager NewModel(IPrinterExtensionContext office, int iInterval)
         {
             return new JTDataModelManager(office.DriverProperties, office.UserProperties, new QueuePropertyBag(office.Queue), office.Queue, "Office", iInterval);
         }

@@ -290,8 +290,8 @@ namespace VoyagerDesktopUIServices.ViewModel.Molecules
 
                 NeedsToExistEnum exist = child.NeedsToExist();
 
-                // NO means the tab has no bidi dependency and is always added.
-                if (exist == NeedsToExistEnum.NO)  // no bidi
+                // A tab with no bidi or job-status dependency is always added.
+                if ((exist != NeedsToExistEnum.BIDI) && (exist != NeedsToExistEnum.JOB_STATUS))  // no bidi
                 {
                     _childMolecules.Add(child);
                 }
