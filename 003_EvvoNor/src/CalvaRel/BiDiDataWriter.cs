@@ -1802,7 +1802,7 @@ namespace CalvaRel
                     enforceBlackAndWhiteSynchronizationFeature != null || shareDiagnosticData != null ||
                     enforceAccountingMaskUserIdFeature != null || enforceAccountingMaskBillingIdFeature != null ||
                     enforceAccountingMaskAccountIdFeature != null || enforceAccountingPromptOptionFeature != null ||
-                    enforceAccountingPrintTimePromptFeature != null ||
+                    enforceAccountingPrintTimePromptFeature != null || enforceAccountingSaveIdFeature != null || enforceAccountingTypeFeature != null ||
                     enforceAccountingUserIdFeature != null ||
                     enforceAccountingUserIdPasscodeFeature != null || enforceAccountingIdFeature != null ||
                     enforceAccountingBillingIdFeature != null || enforceAccountingBillingIdPasscodeFeature != null)
