@@ -42,9 +42,12 @@ namespace Microsoft.Samples.Printing.PrinterExtension
             return String.Concat(sName.Select(c => "\\/:*?\"<>|%".IndexOf(c) >= 0 ? String.Format("%{0:X2}", (int)c) : c.ToString()));
         }
 
+        // Queue names are matched without regard to case, as the spooler matches them.
         public static string QueueDirectory(string sQueueName)
         {
-            return Path.Combine(RootDirectory, "Queues", ToFileName(sQueueName));
+            string sQueues = Path.Combine(RootDirectory, "Queues");
+            string sFileName = ToFileName(sQueueName);
+            return (Directory.Exists(sQueues) ? Directory.GetDirectories(sQueues).FirstOrDefault(d => String.Equals(Path.GetFileName(d), sFileName, StringComparison.OrdinalIgnoreCase)) : null) ?? Path.Combine(sQueues, sFileName);
         }
 
         public static bool QueueExists(string sQueueName)

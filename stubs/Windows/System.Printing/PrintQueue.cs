@@ -41,10 +41,13 @@ namespace System.Printing
             }
         }
 
-        // As the print host folder names queues: characters a file name can't hold are %XX.
+        // As the print host folder names queues: characters a file name can't hold are %XX, and
+        // names are matched without regard to case, as the spooler matches them.
         internal static string QueueDirectory(string sQueueName)
         {
-            return Path.Combine(HostDirectory, "Queues", String.Concat(sQueueName.Select(c => "\\/:*?\"<>|%".IndexOf(c) >= 0 ? String.Format("%{0:X2}", (int)c) : c.ToString())));
+            string sQueues = Path.Combine(HostDirectory, "Queues");
+            string sFileName = String.Concat(sQueueName.Select(c => "\\/:*?\"<>|%".IndexOf(c) >= 0 ? String.Format("%{0:X2}", (int)c) : c.ToString()));
+            return (Directory.Exists(sQueues) ? Directory.GetDirectories(sQueues).FirstOrDefault(d => String.Equals(Path.GetFileName(d), sFileName, StringComparison.OrdinalIgnoreCase)) : null) ?? Path.Combine(sQueues, sFileName);
         }
     }
 
