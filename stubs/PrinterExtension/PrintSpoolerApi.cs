@@ -96,11 +96,20 @@ namespace Microsoft.Samples.Printing.PrinterExtension
             }
         }
 
-        // Level 8 only: a PRINTER_INFO_8 followed by the queue's default DEVMODE.
+        // Level 8 only: a PRINTER_INFO_8 followed by the queue's default DEVMODE, made as the
+        // DEVMODE conversion's stand-in makes it: 220 bytes, then 16384 of driver data that hold
+        // the queue's default print ticket.
         public static bool GetPrinter(IntPtr hPrinter, uint dwLevel, IntPtr pPrinter, uint cbBuf, ref uint pcbNeeded)
         {
-            string sDevModePath = Path.Combine(PrinterExtensionHost.ExistingQueueDirectory(QueueOf(hPrinter)), "DevMode");
-            byte[] devMode = File.Exists(sDevModePath) ? File.ReadAllBytes(sDevModePath) : new byte[0];
+            string sTicketPath = Path.Combine(PrinterExtensionHost.ExistingQueueDirectory(QueueOf(hPrinter)), "PrintTicket.xml");
+            byte[] ticket = File.Exists(sTicketPath) ? File.ReadAllBytes(sTicketPath) : new byte[0];
+            byte[] devMode = new byte[(ticket.Length == 0) ? 0 : 220 + 16384];
+            if (devMode.Length > 0)
+            {
+                BitConverter.GetBytes((ushort)220).CopyTo(devMode, 68);
+                BitConverter.GetBytes((ushort)16384).CopyTo(devMode, 70);
+                ticket.CopyTo(devMode, 220);
+            }
             int iInfoSize = Marshal.SizeOf(typeof(PRINTER_INFO_8));
             pcbNeeded = (uint)(iInfoSize + devMode.Length);
             if ((dwLevel != 8) || (pPrinter == IntPtr.Zero) || (cbBuf < pcbNeeded))
@@ -129,7 +138,7 @@ namespace Microsoft.Samples.Printing.PrinterExtension
                 DEVMODE header = (DEVMODE)Marshal.PtrToStructure(info.pDevMode, typeof(DEVMODE));
                 byte[] devMode = new byte[header.dmSize + header.dmDriverExtra];
                 Marshal.Copy(info.pDevMode, devMode, 0, devMode.Length);
-                File.WriteAllBytes(Path.Combine(sQueueDirectory, "DevMode"), devMode);
+                File.WriteAllText(Path.Combine(sQueueDirectory, "PrintTicket.xml"), System.Text.Encoding.UTF8.GetString(devMode, header.dmSize, header.dmDriverExtra).TrimEnd('\0'));
             }
             return true;
         }

@@ -3,10 +3,10 @@
 // VOYAGER_HOST_DIR (default: VoyagerHost under the temp folder):
 //   Queues/<queue>/DriverName            driver (INF model) of the queue, a folder under Drivers/
 //   Queues/<queue>/Port                  port name, monitor, description, protocol (one a line)
-//   Queues/<queue>/DevMode               the queue's default DEVMODE (bytes)
 //   Queues/<queue>/PrinterData/<name>    printer data values
 //   Queues/<queue>/QueueProperties/, UserProperties/   property bags, one file a property
-//   Queues/<queue>/PrintTicket.xml, PrintCapabilities.xml
+//   Queues/<queue>/PrintTicket.xml       the queue's default print ticket (its default DEVMODE)
+//   Queues/<queue>/PrintCapabilities.xml
 //   Queues/<queue>/DriverEvent.txt       a pending driver event (ReasonId=, SourceApplication=,
 //                                        WindowModal=); DriverEventResult.txt gets its outcome
 //   Queues/<queue>/PrinterQuery.xml      what the printer-query program reports for the queue

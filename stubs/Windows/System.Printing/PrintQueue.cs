@@ -2,7 +2,8 @@
 // lacks; it is loaded in place of the framework's as ReachFramework's stand-in is (see
 // PrintTicket.cs there). Only the members the project calls are here. The queues are those of the
 // print host folder (environment variable VOYAGER_HOST_DIR, see stubs/PrinterExtension):
-//   Queues/<queue>/DevMode                 the queue's default DEVMODE, also its user default here
+//   Queues/<queue>/PrintTicket.xml         the queue's default print ticket (its default DEVMODE),
+//                                          also its user default here
 //   Queues/<queue>/PrintCapabilities.xml   the queue's print capabilities
 //   Queues/<queue>/Shared                  present when the queue is shared
 //   DefaultPrinter                         name of the default queue
@@ -10,7 +11,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Printing.Interop;
 using System.Reflection;
 
 [assembly: AssemblyVersion("4.0.0.0")]
@@ -130,7 +130,7 @@ namespace System.Printing
             {
                 throw new PrintQueueException("No print queue named '" + Name + "'.");
             }
-            DefaultPrintTicket = ReadDevMode();
+            DefaultPrintTicket = ReadDefaultTicket();
             UserPrintTicket = DefaultPrintTicket;
         }
 
@@ -163,19 +163,19 @@ namespace System.Printing
             return new MemoryStream(File.ReadAllBytes(sCapabilitiesPath));
         }
 
-        // The default ticket is written back as the queue's default DEVMODE.
+        // The default ticket is written back as the queue's default.
         public override void Commit()
         {
             if (DefaultPrintTicket != null)
             {
-                File.WriteAllBytes(Path.Combine(_sQueueDirectory, "DevMode"), new PrintTicketConverter(Name, 1).ConvertPrintTicketToDevMode(DefaultPrintTicket, BaseDevModeType.PrinterDefault));
+                File.WriteAllBytes(Path.Combine(_sQueueDirectory, "PrintTicket.xml"), DefaultPrintTicket.GetXmlStream().ToArray());
             }
         }
 
-        private PrintTicket ReadDevMode()
+        private PrintTicket ReadDefaultTicket()
         {
-            string sDevModePath = Path.Combine(_sQueueDirectory, "DevMode");
-            return File.Exists(sDevModePath) ? new PrintTicketConverter(Name, 1).ConvertDevModeToPrintTicket(File.ReadAllBytes(sDevModePath)) : null;
+            string sTicketPath = Path.Combine(_sQueueDirectory, "PrintTicket.xml");
+            return File.Exists(sTicketPath) ? new PrintTicket(new MemoryStream(File.ReadAllBytes(sTicketPath))) : null;
         }
     }
 }
