@@ -7,8 +7,8 @@ using System.Xml.Linq;
 
 namespace Tests.CalvaRel
 {
-    // The machine CalvaRel.exe runs on, in a temporary folder: the print host stand-in's queues q1
-    // and q2 (driver "Obrefen Model X", Standard TCP/IP ports), the configuration file, the program
+    // The machine CalvaRel.exe runs on, in a temporary folder: the print host stand-in's queues Sales
+    // and Office (driver "Obrefen Model X", Standard TCP/IP ports), the configuration file, the program
     // data folder and Mono's registry. Run starts the program as its users start it, with this
     // folder as its settings.
     public sealed class CalvaRelHost : IDisposable
@@ -16,16 +16,16 @@ namespace Tests.CalvaRel
         private const string DriverName = "Obrefen Model X";
         private const string PackageFolder = "ProgramData/Obrefen/PrinterDriver/V6.0/ObrefenPrinterConfiguration/ObrefenPrinterDriverV4";
         private const string ColorTicket = "<psf:PrintTicket xmlns:psf=\"http://schemas.microsoft.com/windows/2003/08/printing/printschemaframework\" xmlns:psk=\"http://schemas.microsoft.com/windows/2003/08/printing/printschemakeywords\" version=\"1\"><psf:Feature name=\"psk:PageOutputColor\"><psf:Option name=\"psk:Color\" /></psf:Feature></psf:PrintTicket>";
-        // A connection to \\server\shared, named as Mono's registry lists it (in lower case).
-        public const string Connection = ",,server,shared";
+        // A connection to \\Server\Shared.
+        public const string Connection = ",,Server,Shared";
 
         public CalvaRelHost(string configurationFile = "CommonConfiguration.xml")
         {
             Root = Path.Combine(Path.GetTempPath(), "CalvaRelTest-" + Guid.NewGuid().ToString("N"));
             Write("Drivers/" + DriverName + "/PrinterDriverID", "{6D1A7B2C-0000-4000-8000-000000000001}");
             Write("Drivers/" + DriverName + "/ProductData.xml", "<ProductData><capabilities><CBRLevel>3.0</CBRLevel></capabilities></ProductData>");
-            AddQueue("q1", "10.0.0.1");
-            AddQueue("q2", "10.0.0.2");
+            AddQueue("Sales", "10.0.0.1");
+            AddQueue("Office", "10.0.0.2");
             Write("Config/CommonConfiguration.xml", File.ReadAllText(DataFile(configurationFile)));
             SetRegistryValues(@"LocalMachine\SOFTWARE\Obrefen\PrinterDriver\V5.0\Configuration", "RepositoryUNCPath", Path.Combine(Root, "Config"));
             Directory.CreateDirectory(Path.Combine(Root, PackageFolder, "ChangeEvents"));
@@ -45,11 +45,11 @@ namespace Tests.CalvaRel
             Write(PackageFolder + "/" + events + "/" + queue + ".xml", File.ReadAllText(DataFile("BiDiResponse.xml")).Replace("QUEUE", queue).Replace("TRAYS", installedPaperTrays));
         }
 
-        // The server queue \\server\shared with the configuration its server stored (Color
+        // The server queue \\Server\Shared with the configuration its server stored (Color
         // Monochrome), and its connection with a color default for the user of this registry key.
         public void AddConnection(string userKey)
         {
-            string queue = "Queues/%5C%5Cserver%5Cshared/";
+            string queue = "Queues/%5C%5CServer%5CShared/";
             Write(queue + "DriverName", DriverName);
             Write(queue + "PrintCapabilities.xml", File.ReadAllText(DataFile("PrintCapabilities.xml")));
             Write(queue + "PrinterData/PrinterExtensionReason", "EC8F261F-267C-469F-B5D6-3933023C29CC");
@@ -70,7 +70,7 @@ namespace Tests.CalvaRel
 
         public string DefaultTicket(string queue)
         {
-            return TicketOf(File.ReadAllBytes(Path.Combine(Root, "Queues", queue, "DevMode")));
+            return QueueText(queue, "PrintTicket.xml");
         }
 
         public string HostText(string file)
@@ -152,7 +152,7 @@ namespace Tests.CalvaRel
         {
             Write("Queues/" + queue + "/DriverName", DriverName);
             Write("Queues/" + queue + "/Port", "IP_" + ipAddress + "\nStandard TCP/IP Port\nStandard TCP/IP Port\nRAW\n");
-            File.WriteAllBytes(Path.Combine(Root, "Queues", queue, "DevMode"), DevMode(ColorTicket));
+            Write("Queues/" + queue + "/PrintTicket.xml", ColorTicket);
             Write("Queues/" + queue + "/PrintCapabilities.xml", File.ReadAllText(DataFile("PrintCapabilities.xml")));
             Write("Queues/" + queue + "/PrinterData/InstallableOptions", "<InstallableOptions><installable-input-paper-trays-actual>2-trays</installable-input-paper-trays-actual></InstallableOptions>");
             string deviceSettings = "<ObrefenDeviceSettings cpss-version=\"2.07\"><xdrv-job-accounting-user-id syntax=\"text\">old</xdrv-job-accounting-user-id></ObrefenDeviceSettings>";

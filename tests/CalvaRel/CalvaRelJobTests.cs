@@ -14,17 +14,18 @@ namespace Tests.CalvaRel
         {
             using (CalvaRelHost host = new CalvaRelHost())
             {
-                host.AddBiDiResponse("ChangeEvents", "q1", "4-trays");
-                host.AddBiDiResponse("ChangeEvents", "q2", "2-trays");
+                host.AddBiDiResponse("ChangeEvents", "Sales", "4-trays");
+                host.AddBiDiResponse("ChangeEvents", "Office", "2-trays");
 
                 Assert.Equal(2, host.Run("-c"));
 
-                Assert.Contains("<installable-input-paper-trays-actual>4-trays<", host.QueueText("q1", "PrinterData", "InstallableOptions"));
-                Assert.Contains("syntax=\"text\">jdoe<", host.QueueText("q1", "QueueProperties", "ObrefenQueueProperties"));
-                Assert.Contains("psk:Monochrome", host.DefaultTicket("q1"));
-                Assert.Contains("<installable-input-paper-trays-actual>2-trays<", host.QueueText("q2", "PrinterData", "InstallableOptions"));
-                Assert.Contains("syntax=\"text\">old<", host.QueueText("q2", "QueueProperties", "ObrefenQueueProperties"));
-                Assert.Contains("psk:Color", host.DefaultTicket("q2"));
+                Assert.Contains("<installable-input-paper-trays-actual>4-trays<", host.QueueText("Sales", "PrinterData", "InstallableOptions"));
+                Assert.Contains("syntax=\"text\">jdoe<", host.QueueText("Sales", "QueueProperties", "ObrefenQueueProperties"));
+                Assert.Contains(">secure-print-only-enabled<", host.QueueText("Sales", "QueueProperties", "ObrefenQueueProperties"));
+                Assert.Contains("psk:Monochrome", host.DefaultTicket("Sales"));
+                Assert.Contains("<installable-input-paper-trays-actual>2-trays<", host.QueueText("Office", "PrinterData", "InstallableOptions"));
+                Assert.Contains("syntax=\"text\">old<", host.QueueText("Office", "QueueProperties", "ObrefenQueueProperties"));
+                Assert.Contains("psk:Color", host.DefaultTicket("Office"));
             }
         }
 
@@ -33,11 +34,11 @@ namespace Tests.CalvaRel
         {
             using (CalvaRelHost host = new CalvaRelHost())
             {
-                host.AddBiDiResponse("ChangeEvents", "q1", "4-trays");
+                host.AddBiDiResponse("ChangeEvents", "Sales", "4-trays");
                 host.Run("-c");
                 string afterFirstRun = host.QueuesSnapshot();
 
-                host.AddBiDiResponse("ChangeEvents", "q1", "4-trays");
+                host.AddBiDiResponse("ChangeEvents", "Sales", "4-trays");
                 Assert.Equal(0, host.Run("-c"));
 
                 Assert.Equal(afterFirstRun, host.QueuesSnapshot());
@@ -49,13 +50,13 @@ namespace Tests.CalvaRel
         {
             using (CalvaRelHost host = new CalvaRelHost("BadElementConfiguration.xml"))
             {
-                host.AddBiDiResponse("ChangeEvents", "q1", "2-trays");
+                host.AddBiDiResponse("ChangeEvents", "Sales", "2-trays");
 
                 host.Run("-c");
 
                 Assert.Contains("Encountered <Printer> element when expecting a <Feature> element", host.Log);
-                Assert.Contains("psk:Color", host.DefaultTicket("q1"));
-                Assert.DoesNotContain("ObrefenQueuePrePostConfiguration", host.QueueText("q1", "QueueProperties", "ObrefenQueueProperties"));
+                Assert.Contains("psk:Color", host.DefaultTicket("Sales"));
+                Assert.DoesNotContain("ObrefenQueuePrePostConfiguration", host.QueueText("Sales", "QueueProperties", "ObrefenQueueProperties"));
             }
         }
 
@@ -64,13 +65,13 @@ namespace Tests.CalvaRel
         {
             using (CalvaRelHost host = new CalvaRelHost())
             {
-                host.AddBiDiResponse("RefreshEvents", "q1", "4-trays");
-                host.AddBiDiResponse("RefreshEvents", "q2", "3-trays");
+                host.AddBiDiResponse("RefreshEvents", "Sales", "4-trays");
+                host.AddBiDiResponse("RefreshEvents", "Office", "3-trays");
 
                 Assert.Equal(2, host.Run());
 
-                Assert.Contains(">4-trays<", host.QueueText("q1", "PrinterData", "InstallableOptions"));
-                Assert.Contains(">3-trays<", host.QueueText("q2", "PrinterData", "InstallableOptions"));
+                Assert.Contains(">4-trays<", host.QueueText("Sales", "PrinterData", "InstallableOptions"));
+                Assert.Contains(">3-trays<", host.QueueText("Office", "PrinterData", "InstallableOptions"));
             }
         }
 
