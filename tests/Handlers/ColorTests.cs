@@ -72,5 +72,53 @@ namespace Tests.Handlers
                 Assert.Equal(ValueEnum.VALUE_ENUM_SCHOOL, s.GetOption(FeatureEnum.FEATURE_ENUM_COLOR_CORRECTION));
             }
         }
+
+        [Fact]
+        public void MultiPass_ThePassesOnSetTheRangeAndAManualWhiteMultiPassMakesThePrintMultiPassManual()
+        {
+            HandlerSession session = new HandlerSession()
+                .Option(FeatureEnum.FEAT_PRINT_MULTIPASS, ValueEnum.VAL_PRINT_MULTIPASS_AUTO, ValueEnum.VAL_PRINT_MULTIPASS_MANUAL)
+                .Option(FeatureEnum.FEAT_UI_WHITE_PRINT_MULTIPASS, ValueEnum.VAL_UI_PRINT_MULTIPASS_AUTO, ValueEnum.VAL_UI_PRINT_MULTIPASS_MANUAL)
+                .Integer(FeatureEnum.FEAT_UI_WHITE_PASS_RANGE_LOW, 0)
+                .Integer(FeatureEnum.FEAT_UI_WHITE_PASS_RANGE_HIGH, 0);
+            FeatureEnum[] passes = { FeatureEnum.FEAT_UI_MULTIPASS_WHITE_1, FeatureEnum.FEAT_UI_MULTIPASS_WHITE_2, FeatureEnum.FEAT_UI_MULTIPASS_WHITE_3,
+                FeatureEnum.FEAT_UI_MULTIPASS_WHITE_4, FeatureEnum.FEAT_UI_MULTIPASS_WHITE_5, FeatureEnum.FEAT_UI_MULTIPASS_WHITE_6 };
+            foreach (FeatureEnum pass in passes)
+            {
+                session.Option(pass, ValueEnum.VAL_UI_MULTIPASS_OFF, ValueEnum.VAL_UI_MULTIPASS_ON);
+            }
+            using (HandlerSession s = session.Start())
+            {
+                MultiPassHandler handler = s.Add(new MultiPassHandler(s.UIServices, s.DataModel));
+                s.Integrate();
+                IIntegerFeatureManager low = s.UIServices.GetFeatureManagerProvider().GetIntegerFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_UI_WHITE_PASS_RANGE_LOW));
+                IIntegerFeatureManager high = s.UIServices.GetFeatureManagerProvider().GetIntegerFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_UI_WHITE_PASS_RANGE_HIGH));
+
+                s.SetOption(FeatureEnum.FEAT_UI_WHITE_PRINT_MULTIPASS, ValueEnum.VAL_UI_PRINT_MULTIPASS_MANUAL);
+                Assert.Equal(ValueEnum.VAL_PRINT_MULTIPASS_MANUAL, s.GetOption(FeatureEnum.FEAT_PRINT_MULTIPASS));
+
+                s.SetOption(passes[1], ValueEnum.VAL_UI_MULTIPASS_ON);
+                s.SetOption(passes[4], ValueEnum.VAL_UI_MULTIPASS_ON);
+                Assert.Equal(2, low.GetCurrentValue());
+                Assert.Equal(5, high.GetCurrentValue());
+
+                // With no pass on, both ends are 0; back to automatic, so is the print multi-pass.
+                s.SetOption(passes[1], ValueEnum.VAL_UI_MULTIPASS_OFF);
+                s.SetOption(passes[4], ValueEnum.VAL_UI_MULTIPASS_OFF);
+                s.SetOption(FeatureEnum.FEAT_UI_WHITE_PRINT_MULTIPASS, ValueEnum.VAL_UI_PRINT_MULTIPASS_AUTO);
+                Assert.Equal(0, low.GetCurrentValue());
+                Assert.Equal(0, high.GetCurrentValue());
+                Assert.Equal(ValueEnum.VAL_PRINT_MULTIPASS_AUTO, s.GetOption(FeatureEnum.FEAT_PRINT_MULTIPASS));
+            }
+        }
+
+        [Fact]
+        public void MultiPass_APrinterWithoutMultiPassPrintingLeavesTheHandlerOut()
+        {
+            using (HandlerSession s = new HandlerSession().Start())
+            {
+                Assert.False(new MultiPassHandler(s.UIServices, s.DataModel).IntegrateSourceData(s.DataModel.GetSourceDataIntegrator(), s.DataModel.GetFeatureManagerProvider()));
+            }
+        }
     }
 }

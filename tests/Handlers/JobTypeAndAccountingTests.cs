@@ -192,5 +192,28 @@ namespace Tests.Handlers
                 Assert.Equal("1357", DataEncrypter.Base64DecodeUnicodeString(s.UserProperties.GetString("save-password")));
             }
         }
+
+        [Fact]
+        public void FaxPopUp_ReportsTheUserHasChangedTheDataOnceTheJobsRecipientsChange()
+        {
+            // The job's fax recipient list, as the fax handler and the recipients summary use it.
+            HandlerSession session = new HandlerSession();
+            session.DataModel.AddFeatureAsSupported(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST));
+            session.DataModel.AddStringFeatureAsSupported(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST, FeatureEnum.FEATURE_NAME), "");
+            using (HandlerSession s = session.Start())
+            {
+                FaxPopUpHandler popup = s.Add(new FaxPopUpHandler(s.DataModel, s.UIServices, s.UserProperties));
+                s.Integrate();
+                Assert.True(popup.NeedToDisplayPopup());
+                Assert.Equal("desktop-fax-main-window", popup.GetMainWindowId());
+                Assert.False(popup.GetUserEnteredData(new List<Tuple<string, string>>()));
+
+                // The fax screen adds a recipient to the job.
+                s.UIServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST, 0, FeatureEnum.FEATURE_NAME)).SetCurrentValue("Accounts");
+
+                Assert.True(popup.GetUserEnteredData(new List<Tuple<string, string>>()));
+                Assert.True(popup.NeedToReturnPrintTicket());
+            }
+        }
     }
 }

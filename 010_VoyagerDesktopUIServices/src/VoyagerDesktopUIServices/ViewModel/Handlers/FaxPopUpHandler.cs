@@ -95,12 +95,9 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 
         public bool IntegrateSourceData(ISourceDataIntegrator sourceDataIntegrator, IFeatureManagerProvider featureManagerProvider)
         {
-            // The number is cast to FeatureEnum to name the middle part of the watched feature
-            // identifier.
-            const int SCAN_RECIPIENT_COMPS = 303;
-            //Registers observer for the recipients collection
-            //to track changes in the recipients
-            _faxRecipientsCollectionObserver = _dataModelManager.RegisterCurrentValueChangeObserver(OnFaxRecipientsCollectionChange, new FeatureIdentifierClr((FeatureEnum)eCoreFeaturesFax.eTOP_FAX_SEND_SCREEN, (FeatureEnum)SCAN_RECIPIENT_COMPS, (FeatureEnum)eRecipientSlotEnum.RECIPIENT_SLOT0_EMAIL), ObserverPriorityEnum.OBSERVERPRIORITY_HIGH);
+            //Registers observer for the recipients collection (the job's recipient list the fax
+            //handler and the recipients summary use) to track changes in the recipients
+            _faxRecipientsCollectionObserver = _dataModelManager.RegisterCurrentValueChangeObserver(OnFaxRecipientsCollectionChange, new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST), ObserverPriorityEnum.OBSERVERPRIORITY_HIGH);
 
             //No changes needed for the print ticket
             return true;
@@ -119,12 +116,3 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
     }
 }
 
-namespace VoyagerDesktopUIServices.ViewModel.Handlers
-{
-    /// <summary>
-    /// The core's fax feature ids that the pop-up names by the native enums: the fax
-    /// output collection and the recipient's e-mail slot.
-    /// </summary>
-    enum eCoreFeaturesFax { eTOP_FAX_SEND_SCREEN = (int)FeatureEnum.FEAT_FAX_OUT_COL }
-    enum eRecipientSlotEnum { RECIPIENT_SLOT0_EMAIL = (int)FeatureEnum.FEAT_LANFAX_RECIPIENT_EMAIL }
-}
