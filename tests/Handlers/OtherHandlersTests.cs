@@ -10,7 +10,8 @@ namespace Tests.Handlers
 {
     /// <summary>
     /// The handlers that map one UI choice to the printer's features: BiDi refresh (007), output
-    /// destination, EarthSmart, custom values, job notification and product mimic (001).
+    /// destination, EarthSmart, custom values, job notification and product mimic (001), the
+    /// adaptive-learning suggestions (007).
     /// </summary>
     public class OtherHandlersTests
     {
@@ -181,6 +182,35 @@ namespace Tests.Handlers
                 Assert.True(s.UIServices.GetActionCenter().TakeAction(new Obrefen.Printers.Extensions.Common.Data.ActionData() { Request = Obrefen.Printers.Extensions.Common.Data.ActionRequest.OPEN_CBR_SUMMARY_DIALOG }));
                 Assert.Equal(new[] { "cbr-summary-dialog" }, window.Dialogs);
                 Assert.Equal("<p>Colour printing is restricted</p>", s.UIServices.GetCbrHandler().GetRestrictionsHtml());
+            }
+        }
+
+        [Fact]
+        public void ManageSuggestions_TheStoredChoiceSetsTheTogglesAndOnlyAChangedChoiceIsStored()
+        {
+            using (HandlerSession s = new HandlerSession()
+                .Option(FeatureEnum.FID_ALREPEATEDSETTING, ValueEnum.ALRepetitiveSettingVal_Enabled, ValueEnum.ALRepetitiveSettingVal_Disabled)
+                .Option(FeatureEnum.FID_ALCOMPLEXSETTING, ValueEnum.ALComplexSettingVal_Enabled, ValueEnum.ALComplexSettingVal_Disabled)
+                .Start())
+            {
+                s.UserProperties.SetString("TrackUserData", "ONLY_COMPLEX_SETTINGS_ENABLED");
+                ALManageSuggestionsHandler handler = s.Add(new ALManageSuggestionsHandler(s.UIServices, s.UserProperties));
+                s.UIServices.SetALManageSuggestionsHandler(handler);
+                s.Integrate();
+                Assert.Equal(ValueEnum.ALRepetitiveSettingVal_Disabled, s.GetOption(FeatureEnum.FID_ALREPEATEDSETTING));
+                Assert.Equal(ValueEnum.ALComplexSettingVal_Enabled, s.GetOption(FeatureEnum.FID_ALCOMPLEXSETTING));
+
+                // Opened and confirmed unchanged: the stored choice is left as it is.
+                s.UserProperties.Values.Remove("TrackUserData");
+                handler.DialogIsOpening("al-manage-suggestions-dialog");
+                Assert.True(handler.UserClickedOk("al-manage-suggestions-dialog"));
+                Assert.False(s.UserProperties.Values.ContainsKey("TrackUserData"));
+
+                handler.DialogIsOpening("al-manage-suggestions-dialog");
+                s.SetOption(FeatureEnum.FID_ALREPEATEDSETTING, ValueEnum.ALRepetitiveSettingVal_Enabled);
+                s.SetOption(FeatureEnum.FID_ALCOMPLEXSETTING, ValueEnum.ALComplexSettingVal_Disabled);
+                Assert.True(handler.UserClickedOk("al-manage-suggestions-dialog"));
+                Assert.Equal("ONLY_REPEATED_SETTINGS_ENABLED", s.UserProperties.GetString("TrackUserData"));
             }
         }
     }

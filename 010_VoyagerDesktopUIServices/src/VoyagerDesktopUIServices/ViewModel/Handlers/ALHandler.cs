@@ -177,11 +177,11 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                     }
                     else if (!string.IsNullOrEmpty(valueStr) && valueStr.Equals("ONLY_COMPLEX_SETTINGS_ENABLED"))
                     {
-                        bComplexSettingEnabled = false;
+                        bRepeatedSettingEnabled = false;
                     }
                     else if (!string.IsNullOrEmpty(valueStr) && valueStr.Equals("ONLY_REPEATED_SETTINGS_ENABLED"))
                     {
-                        bRepeatedSettingEnabled = false;
+                        bComplexSettingEnabled = false;
                     }
                 }
                 catch (Exception)
