@@ -69,6 +69,29 @@ namespace Tests.Handlers
         }
 
         [Fact]
+        public void BasicFinishing_GettingReadyForAFoldClearsStapleAndPunchButKeepsTheFold()
+        {
+            using (HandlerSession s = new HandlerSession()
+                .Option(FeatureEnum.FEAT_STAPLE, ValueEnum.FS_UNSPECIFIED, ValueEnum.FS_STAPLE_1)
+                .Option(FeatureEnum.FEAT_HOLE_PUNCH, ValueEnum.FS_UNSPECIFIED, ValueEnum.FS_DETENT_2H_LEFT)
+                .Option(FeatureEnum.FEAT_FOLDING, ValueEnum.FS_UNSPECIFIED, ValueEnum.FS_ZFOLD_HALFSHEET)
+                .Start())
+            {
+                s.Add(new VDBasicFinishingHandler(s.UIServices));
+                s.Integrate();
+                s.SetOption(FeatureEnum.FEAT_STAPLE, ValueEnum.FS_STAPLE_1);
+                s.SetOption(FeatureEnum.FEAT_HOLE_PUNCH, ValueEnum.FS_DETENT_2H_LEFT);
+                s.SetOption(FeatureEnum.FEAT_FOLDING, ValueEnum.FS_ZFOLD_HALFSHEET);
+
+                s.UIServices.GetActionCenter().TakeAction(new ActionData() { Request = ActionRequest.PREP_FOR_FINISHING_SELECTION, Param = "FEAT_FINISHING_FOLD" });
+
+                Assert.Equal(ValueEnum.FS_UNSPECIFIED, s.GetOption(FeatureEnum.FEAT_STAPLE));
+                Assert.Equal(ValueEnum.FS_UNSPECIFIED, s.GetOption(FeatureEnum.FEAT_HOLE_PUNCH));
+                Assert.Equal(ValueEnum.FS_ZFOLD_HALFSHEET, s.GetOption(FeatureEnum.FEAT_FOLDING));
+            }
+        }
+
+        [Fact]
         public void AdvancedFinishing_AStapleSetOnThePrinterFeatureShowsAsOneStapleAndAPunchChoiceClearsIt()
         {
             using (HandlerSession s = new HandlerSession()
