@@ -73,6 +73,18 @@ namespace CoreInterop.Engine
             new Setting { Store = Store.DeviceSettings, Name = "xdrv-job-billing-id", Features = new[] { FeatureEnum.F_AC_DEF_ACCT_ID } }
         };
 
+        /// <summary>
+        /// The auto-configuration status the queue keeps (ObrefenBiDi reads it from the queue
+        /// property bag): declared here with its values; the print-time AutoConfigHandler sets it.
+        /// </summary>
+        private static readonly List<ValueEnum> s_AutoConfigurationStatusValues = new List<ValueEnum>
+        {
+            ValueEnum.eConfigurationStatus_NotSynchronized, ValueEnum.eConfigurationStatus_SomeOptionsMissing, ValueEnum.eConfigurationStatus_ExtraOptionsInstalled,
+            ValueEnum.eConfigurationStatus_DeviceNotReady, ValueEnum.eConfigurationStatus_NotConnected, ValueEnum.eConfigurationStatus_OutOfDateAfterDeviceReady,
+            ValueEnum.eConfigurationStatus_Timeout, ValueEnum.eConfigurationStatus_UnsupportedDevice, ValueEnum.eConfigurationStatus_OfflineDevice,
+            ValueEnum.eConfigurationStatus_Synchronized
+        };
+
         private readonly InteropQueuePropertyBagAccess.Impl m_oQueuePropertyBag;
 
         // The value each setting was given from the queue (or last written back).
@@ -115,6 +127,7 @@ namespace CoreInterop.Engine
                 }
                 m_Integrated[oSetting] = oValue;
             }
+            Model.AddFeatureAsSupported(SettingPath.Of(FeatureEnum.AutoConfigurationStatus), false, s_AutoConfigurationStatusValues);
         }
 
         /// <summary>
