@@ -71,7 +71,8 @@ namespace CoreInterop.Engine
             {
                 return false;
             }
-            if (Path != null && !Path.IsPrefixOf(oChange.Path))
+            // A path that names a list without an item stands for every item of it.
+            if (Path != null && !Path.IsPrefixOf(oChange.Path) && !(oChange.Path.IsInListOfValues && Path.IsPrefixOf(oChange.Path.Template)))
             {
                 return false;
             }

@@ -122,9 +122,10 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 namespace VoyagerDesktopUIServices.ViewModel.Handlers
 {
     /// <summary>
-    /// The core's fax feature ids that the pop-up names by the native enums: the fax
-    /// output collection and the recipient's e-mail slot.
+    /// The core's fax feature ids that the pop-up names by the native enums: the fax job's
+    /// information, which holds the recipients collection (SCAN_RECIPIENT_COMPS), and each
+    /// recipient's address, as FaxHandler keeps the job's recipients.
     /// </summary>
-    enum eCoreFeaturesFax { eTOP_FAX_SEND_SCREEN = (int)FeatureEnum.FEAT_FAX_OUT_COL }
-    enum eRecipientSlotEnum { RECIPIENT_SLOT0_EMAIL = (int)FeatureEnum.FEAT_LANFAX_RECIPIENT_EMAIL }
+    enum eCoreFeaturesFax { eTOP_FAX_SEND_SCREEN = (int)FeatureEnum.FEATURE_JOB_INFO }
+    enum eRecipientSlotEnum { RECIPIENT_SLOT0_EMAIL = (int)FeatureEnum.FEATURE_FAX_ADDRESS_FAXNUMBER }
 }
