@@ -9,10 +9,12 @@ using CoreInterop;
 using Microsoft.Samples.Printing.PrinterExtension;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
 using Obrefen.Printers.Extensions.Common.Interfaces;
+using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 using Tests.Lib004;
 using ValmeLio;
 using VoyagerDesktopPrintTicketUtilities = VoyagerDesktopUtilities.PrintTicketUtilities;
+using VoyagerDesktopUtilities.PrintTicketUtilities;
 using VoyagerDesktopUIServices.ViewModel;
 using VoyagerDesktopUIServices.ViewModel.Handlers;
 using Xunit;
@@ -33,8 +35,8 @@ namespace Tests.ValmeLio
     {
         private readonly PrinterHostFolder _host = new PrinterHostFolder();
         private IPrinterExtensionContext _queueContext;
-        private readonly JMDataModelManager _dataModelManager;
-        private readonly UIServices _uiServices;
+        private JMDataModelManager _dataModelManager;
+        private UIServices _uiServices;
 
         public PrintTimePromptTests()
         {
@@ -43,8 +45,15 @@ namespace Tests.ValmeLio
             PrinterExtensionManager manager = new PrinterExtensionManager();
             manager.OnPrinterQueuesEnumerated += (sender, args) => _queueContext = args.FirstOrDefault(context => context.Queue.Name == "Office");
             manager.EnableEvents(new Guid(File.ReadAllText(Path.Combine(_host.Root, "Drivers", "Voyager Global PCL6", "PrinterDriverID"))));
+            Open("", "");
+        }
 
-            _dataModelManager = new JMDataModelManager(_queueContext.DriverProperties, _queueContext.UserProperties, new QueuePropertyBag(_queueContext.Queue), _queueContext.Queue, "", "");
+        // App.ShowDialog: the model of the queue, with the request's print ticket (fax prompts
+        // only) and the queue's capabilities.
+        private void Open(string sPrintTicketXml, string sPrintCapabilitiesXml)
+        {
+            _dataModelManager?.Dispose();
+            _dataModelManager = new JMDataModelManager(_queueContext.DriverProperties, _queueContext.UserProperties, new QueuePropertyBag(_queueContext.Queue), _queueContext.Queue, sPrintTicketXml, sPrintCapabilitiesXml);
             _dataModelManager.Initialize();
 
             _uiServices = new UIServices(new MoleculeContainerManager(), null, _dataModelManager.GetFeatureManagerProvider(), _dataModelManager.GetTransactionServices(), _queueContext.DriverProperties, _queueContext.Queue);
@@ -71,7 +80,12 @@ namespace Tests.ValmeLio
         // What a text or passcode molecule does with what the user types.
         private void Enter(FeatureEnum feature, string text)
         {
-            _dataModelManager.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(feature)).SetCurrentValue(text);
+            Enter(new FeatureIdentifierClr(feature), text);
+        }
+
+        private void Enter(FeatureIdentifierClr feature, string text)
+        {
+            _dataModelManager.GetFeatureManagerProvider().GetStringFeatureManager(feature).SetCurrentValue(text);
         }
 
         // JMUIManager.Initialize: the handler joins the handler manager, which integrates it with
@@ -125,6 +139,25 @@ namespace Tests.ValmeLio
         }
 
         [Fact]
+        public void AccountingPrompt_OffersTheQueuesDefaultCodes()
+        {
+            // The default codes 007 (or CalvaRel) keeps in the queue's device settings.
+            new QueuePropertyBag(_queueContext.Queue).ObrefenQueuePropertiesReaderWriter.SetObrefenDeviceSettings(
+                "<ObrefenDeviceSettings><xdrv-job-accounting-user-id>queue-user</xdrv-job-accounting-user-id><xdrv-job-billing-id>queue-billing</xdrv-job-billing-id></ObrefenDeviceSettings>");
+            Open("", "");
+            DeclareLocalAccountingWithPrompt();
+            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_BILLING_ID));
+            AccountingPopUpHandler handler = new AccountingPopUpHandler(_uiServices, _queueContext.UserProperties);
+
+            Assert.True(NeedToDisplay(handler));
+            List<Tuple<string, string>> cpssAttributes = new List<Tuple<string, string>>();
+            handler.GetUserEnteredData(cpssAttributes);
+
+            Assert.Contains(Tuple.Create("job-accounting-user-id", "queue-user"), cpssAttributes);
+            Assert.Contains(Tuple.Create("job-billing-id", "queue-billing"), cpssAttributes);
+        }
+
+        [Fact]
         public void AccountingPrompt_WhenTheQueueDisablesAccounting_NeedsNoAction()
         {
             DeclareLocalAccountingWithPrompt();
@@ -150,6 +183,44 @@ namespace Tests.ValmeLio
 
             Assert.Equal(new[] { Tuple.Create("job-password", VoyagerDesktopPrintTicketUtilities.DataEncrypter.EncryptStringWithObrefenSimple1("2468")) }, cpssAttributes);
             Assert.NotEqual("2468", cpssAttributes[0].Item2);
+        }
+
+        [Fact]
+        public void FaxPrompt_RecipientsAddedReturnTheUpdatedPrintTicket()
+        {
+            string sData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lib004", "Data");
+            Open(File.ReadAllText(Path.Combine(sData, "PrintTicket.xml")), File.ReadAllText(Path.Combine(sData, "PrintCapabilities.xml")));
+            // The printer's fax recipient list, each recipient with a name and a fax number.
+            FeatureIdentifierClr recipients = new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST);
+            Declare(recipients);
+            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST, FeatureEnum.FEATURE_NAME));
+            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST, FeatureEnum.FEATURE_FAX_ADDRESS_FAXNUMBER));
+            FaxPopUpHandler handler = new FaxPopUpHandler(_dataModelManager, _uiServices, _queueContext.UserProperties);
+
+            Assert.True(NeedToDisplay(handler));
+            Assert.NotNull(WindowInJMUIData(handler.GetMainWindowId()));
+            Assert.False(handler.GetUserEnteredData(new List<Tuple<string, string>>()));
+
+            // FaxHandler.WriteJobRecipientsToModel: the recipient entered in the recipient dialog.
+            Enter(new FeatureIdentifierClr(recipients, 0, FeatureEnum.FEATURE_NAME), "Sales");
+            Enter(new FeatureIdentifierClr(recipients, 0, FeatureEnum.FEATURE_FAX_ADDRESS_FAXNUMBER), "5550100");
+            Assert.True(_dataModelManager.OnOk());
+
+            Assert.True(handler.GetUserEnteredData(new List<Tuple<string, string>>()));
+            Assert.True(handler.NeedToReturnPrintTicket());
+            XmlOnlyPrintTicket returned = new XmlOnlyPrintTicket(_dataModelManager.GetXmlForUpdatedPrintTicket(), File.ReadAllText(Path.Combine(sData, "PrintCapabilities.xml")), AbstractPrintTicketForUseWithAppAndDriverType.E_PT_NOT_FOR_USE_WITH_PSA, false);
+            Assert.Equal("OneSided", returned.GetCurrentValueOptionFeature("JobDuplexAllDocumentsContiguously"));
+        }
+
+        [Fact]
+        public void EveryPrompt_TheModelHoldsTheAutoConfigurationStatusTheQueueKeeps()
+        {
+            // JMUIManager adds AutoConfigHandler to every prompt; it sets this status from the queue.
+            IOptionFeatureManager status = _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.AutoConfigurationStatus));
+            status.SetDefaultValue(ValueEnum.eConfigurationStatus_NotSynchronized);
+            status.SetCurrentValue(ValueEnum.eConfigurationStatus_Synchronized);
+
+            Assert.Equal(ValueEnum.eConfigurationStatus_Synchronized, status.GetCurrentValue());
         }
     }
 }
