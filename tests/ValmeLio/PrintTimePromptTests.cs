@@ -189,7 +189,10 @@ namespace Tests.ValmeLio
         public void FaxPrompt_RecipientsAddedReturnTheUpdatedPrintTicket()
         {
             string sData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lib004", "Data");
-            Open(File.ReadAllText(Path.Combine(sData, "PrintTicket.xml")), File.ReadAllText(Path.Combine(sData, "PrintCapabilities.xml")));
+            File.Copy(Path.Combine(sData, "PrintCapabilities.xml"), _host.QueueFile("Office", "PrintCapabilities.xml"));
+            // App.ShowDialog: the request's ticket, and the capabilities of the queue's ticket.
+            string sCapabilities = SystemPrintingPrintTicket.GetUserDefaultSystemPrintingPrintTicketForQueueAsAdmin("Office", false).GetPrintCapabilitiesAsXmlString(false);
+            Open(File.ReadAllText(Path.Combine(sData, "PrintTicket.xml")), sCapabilities);
             // The printer's fax recipient list, each recipient with a name and a fax number.
             FeatureIdentifierClr recipients = new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST);
             Declare(recipients);
@@ -208,7 +211,7 @@ namespace Tests.ValmeLio
 
             Assert.True(handler.GetUserEnteredData(new List<Tuple<string, string>>()));
             Assert.True(handler.NeedToReturnPrintTicket());
-            XmlOnlyPrintTicket returned = new XmlOnlyPrintTicket(_dataModelManager.GetXmlForUpdatedPrintTicket(), File.ReadAllText(Path.Combine(sData, "PrintCapabilities.xml")), AbstractPrintTicketForUseWithAppAndDriverType.E_PT_NOT_FOR_USE_WITH_PSA, false);
+            XmlOnlyPrintTicket returned = new XmlOnlyPrintTicket(_dataModelManager.GetXmlForUpdatedPrintTicket(), sCapabilities, AbstractPrintTicketForUseWithAppAndDriverType.E_PT_NOT_FOR_USE_WITH_PSA, false);
             Assert.Equal("OneSided", returned.GetCurrentValueOptionFeature("JobDuplexAllDocumentsContiguously"));
         }
 
