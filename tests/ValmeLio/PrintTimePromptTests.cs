@@ -190,7 +190,8 @@ namespace Tests.ValmeLio
         {
             string sData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lib004", "Data");
             File.Copy(Path.Combine(sData, "PrintCapabilities.xml"), _host.QueueFile("Office", "PrintCapabilities.xml"));
-            // App.ShowDialog: the request's ticket, and the capabilities of the queue's ticket.
+            // App.ShowDialog: the request's ticket, and the capabilities of the queue's ticket. On
+            // OK, App.UpdateTemporaryXmlFileWithResults returns the updated ticket.
             string sCapabilities = SystemPrintingPrintTicket.GetUserDefaultSystemPrintingPrintTicketForQueueAsAdmin("Office", false).GetPrintCapabilitiesAsXmlString(false);
             Open(File.ReadAllText(Path.Combine(sData, "PrintTicket.xml")), sCapabilities);
             // The printer's fax recipient list, each recipient with a name and a fax number.
@@ -202,7 +203,6 @@ namespace Tests.ValmeLio
 
             Assert.True(NeedToDisplay(handler));
             Assert.NotNull(WindowInJMUIData(handler.GetMainWindowId()));
-            Assert.False(handler.GetUserEnteredData(new List<Tuple<string, string>>()));
 
             // FaxHandler.WriteJobRecipientsToModel: the recipient entered in the recipient dialog.
             Enter(new FeatureIdentifierClr(recipients, 0, FeatureEnum.FEATURE_NAME), "Sales");

@@ -71,8 +71,7 @@ namespace CoreInterop.Engine
             {
                 return false;
             }
-            // A path that names a list without an item stands for every item of it.
-            if (Path != null && !Path.IsPrefixOf(oChange.Path) && !(oChange.Path.IsInListOfValues && Path.IsPrefixOf(oChange.Path.Template)))
+            if (Path != null && !Path.IsPrefixOf(oChange.Path))
             {
                 return false;
             }
