@@ -3,10 +3,10 @@
 // VOYAGER_HOST_DIR (default: VoyagerHost under the temp folder):
 //   Queues/<queue>/DriverName            driver (INF model) of the queue, a folder under Drivers/
 //   Queues/<queue>/Port                  port name, monitor, description, protocol (one a line)
-//   Queues/<queue>/DevMode               the queue's default DEVMODE (bytes)
 //   Queues/<queue>/PrinterData/<name>    printer data values
 //   Queues/<queue>/QueueProperties/, UserProperties/   property bags, one file a property
-//   Queues/<queue>/PrintTicket.xml, PrintCapabilities.xml
+//   Queues/<queue>/PrintTicket.xml       the queue's default print ticket (its default DEVMODE)
+//   Queues/<queue>/PrintCapabilities.xml
 //   Queues/<queue>/DriverEvent.txt       a pending driver event (ReasonId=, SourceApplication=,
 //                                        WindowModal=); DriverEventResult.txt gets its outcome
 //   Queues/<queue>/PrinterQuery.xml      what the printer-query program reports for the queue
@@ -42,9 +42,12 @@ namespace Microsoft.Samples.Printing.PrinterExtension
             return String.Concat(sName.Select(c => "\\/:*?\"<>|%".IndexOf(c) >= 0 ? String.Format("%{0:X2}", (int)c) : c.ToString()));
         }
 
+        // Queue names are matched without regard to case, as the spooler matches them.
         public static string QueueDirectory(string sQueueName)
         {
-            return Path.Combine(RootDirectory, "Queues", ToFileName(sQueueName));
+            string sQueues = Path.Combine(RootDirectory, "Queues");
+            string sFileName = ToFileName(sQueueName);
+            return (Directory.Exists(sQueues) ? Directory.GetDirectories(sQueues).FirstOrDefault(d => String.Equals(Path.GetFileName(d), sFileName, StringComparison.OrdinalIgnoreCase)) : null) ?? Path.Combine(sQueues, sFileName);
         }
 
         public static bool QueueExists(string sQueueName)
