@@ -411,7 +411,8 @@ namespace CoreInterop
             m_hInteropQueuePropertyBagAccessClr = new InteropQueuePropertyBagAccessClr(sQueueName, hQueuePropertyBag);
             m_hInteropDriverPropertyBagAccessClr = new InteropPrinterPropertyBagAccessClr(hDriverPropertyBag);
             m_poQueuePropertyBagDataSource = (QueuePropertyBagDataSource*)NativeModule.New(272ul);
-            NativeHandle.Attach(m_poQueuePropertyBagDataSource, new QueuePropertyBagSource(NativeHandle.Get<InteropQueuePropertyBagAccess.Impl>(m_hInteropQueuePropertyBagAccessClr.GetIQueuePropertyBagAccess())));
+            NativeHandle.Attach(m_poQueuePropertyBagDataSource, new QueuePropertyBagSource(NativeHandle.Get<InteropQueuePropertyBagAccess.Impl>(m_hInteropQueuePropertyBagAccessClr.GetIQueuePropertyBagAccess()),
+                NativeHandle.Get<InteropPrinterPropertyBagAccess.Impl>(m_hInteropDriverPropertyBagAccessClr.GetIPrinterPropertyBagAccess())));
         }
 
         public virtual unsafe DataSource* GetNativeDataSourceObject()

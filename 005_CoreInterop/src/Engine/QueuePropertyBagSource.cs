@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using Microsoft.Samples.Printing.PrinterExtension;
 using static ObbeNo.DataModelIdsClr;
 using static ObbeNo.FeatureServicesEnumsClr;
 
@@ -21,7 +22,7 @@ namespace CoreInterop.Engine
     /// XML configuration of CalvaRel names it; specified="false" marks a value not in force).</item>
     /// </list>
     /// A setting the window and the auto-configuration read under different features is fed to
-    /// both. An option is stored as its keyword where it has one, else as its value's name (a
+    /// both. Beside these the window's own state (see DeclareWindowFeatures). An option is stored as its keyword where it has one, else as its value's name (a
     /// printer's keyword is taken too); the first value listed is the default. Apply writes back
     /// each setting whose current value changed, from the first of its features that changed it.
     /// </summary>
@@ -62,9 +63,9 @@ namespace CoreInterop.Engine
             Installable(FeatureEnum.FEAT_DEV_INSTALLABLE_BOOKLET_MODULE, ValueEnum.VAL_BOOKLET_MODULE_NOT_INSTALLED, ValueEnum.VAL_BOOKLET_MODULE_INSTALLED),
             Installable(FeatureEnum.FEAT_DEV_INSTALLABLE_FINISHER_DFA, ValueEnum.VAL_FINISHER_DFA_NOT_INSTALLED, ValueEnum.VAL_FINISHER_DFA_INSTALLED),
             Installable(FeatureEnum.FEAT_DEV_INSTALLABLE_HARD_DRIVE, ValueEnum.VAL_HARD_DRIVE_NOT_INSTALLED, ValueEnum.VAL_HARD_DRIVE_INSTALLED),
-            new Setting { Store = Store.QueueProperties, Name = IpOrHostName, Features = new[] { FeatureEnum.FEATURE_DEV_IP_ADDRESS, FeatureEnum.FEATURE_ODEV_IPADDRESS } },
-            new Setting { Store = Store.QueueProperties, Name = SnmpReadCommunityName, Features = new[] { FeatureEnum.FEATURE_DEV_SNMP_READ_COM_NAME, FeatureEnum.FEATURE_ODEV_SNMP_READ_COMMUNITY_NAME } },
-            new Setting { Store = Store.DeviceSettings, Name = "xdrv-device-bidi-communication", Features = new[] { FeatureEnum.FEATURE_EMBEDDED_BIDI_ENABLED, FeatureEnum.FEATURE_DEV_BIDI },
+            new Setting { Store = Store.QueueProperties, Name = IpOrHostName, Features = new[] { FeatureEnum.FEATURE_DEV_IP_ADDRESS } },
+            new Setting { Store = Store.QueueProperties, Name = SnmpReadCommunityName, Features = new[] { FeatureEnum.FEATURE_DEV_SNMP_READ_COM_NAME } },
+            new Setting { Store = Store.DeviceSettings, Name = "xdrv-device-bidi-communication", Features = new[] { FeatureEnum.FEATURE_EMBEDDED_BIDI_ENABLED, FeatureEnum.FEATURE_DEV_UI_BIDI },
                           Values = new[] { ValueEnum.VAL_BIDI_AUTO, ValueEnum.VAL_BIDI_MANUAL, ValueEnum.VAL_BIDI_OFF },
                           Keywords = new[] { "bidi-communication-auto", "bidi-communication-manual", "bidi-communication-off" } },
             new Setting { Store = Store.DeviceSettings, Name = "xdrv-device-share-diagnostic-data", Features = new[] { FeatureEnum.FEATURE_DEV_SHARE_DIAGNOSTIC },
@@ -73,14 +74,34 @@ namespace CoreInterop.Engine
             new Setting { Store = Store.DeviceSettings, Name = "xdrv-job-billing-id", Features = new[] { FeatureEnum.F_AC_DEF_ACCT_ID } }
         };
 
+        // The sync status AutoConfigHandler shows, by the status number the printer query stores.
+        private static readonly List<ValueEnum> s_SyncStatusValues = new List<ValueEnum>
+        {
+            ValueEnum.VE_AUTOCONFIG_STATUS_NO_SYNC_HAS_BEEN_RUN_YET, ValueEnum.VE_AUTOCONFIG_STATUS_DEVICE_HAS_NOT_BEEN_SUCCESSFULLY_SYNCRONIZED,
+            ValueEnum.VE_AUTOCONFIG_STATUS_MORE_THAN_ONE_DEVICE_FOUND, ValueEnum.VE_AUTOCONFIG_STATUS_DEVICE_HAS_BEEN_SUCCESFULLY_SYNCRONIZED_BELMEREN_SUPPORTED,
+            ValueEnum.VE_AUTOCONFIG_STATUS_DEVICE_HAS_BEEN_SUCCESFULLY_SYNCRONIZED_BELMEREN_NOT_SUPPORTED, ValueEnum.VE_AUTOCONFIG_STATUS_AUTO_CONFIG_DATA_FOUND_BELMEREN_SUPPORTED,
+            ValueEnum.VE_AUTOCONFIG_STATUS_AUTO_CONFIG_DATA_FOUND_BELMEREN_NOT_SUPPORTED, ValueEnum.VE_AUTOCONFIG_STATUS_UNABLE_TO_CONNECT,
+            ValueEnum.VE_AUTOCONFIG_STATUS_UNABLE_TO_RETRIEVE_SETTINGS, ValueEnum.VE_AUTOCONFIG_STATUS_UNABLE_TO_COMMUNICATE_WITH_PRINTER
+        };
+
+        // Whether the queue is configured automatically: synchronized with its printer (status 3)
+        // or holding its data (status 4); any other stored status is not.
+        private static readonly List<ValueEnum> s_AutoConfigStatusValues = new List<ValueEnum>
+        {
+            ValueEnum.VAL_AUTO_CONFIG_STATUS_NOT_CONFIGURED, ValueEnum.VALUE_CONFIGURED_AUTO, ValueEnum.VALUE_CONFIGURED_AUTO_PENDING,
+            ValueEnum.VALUE_CONNECTED_AUTO, ValueEnum.VALUE_CONNECTED_AUTO_PENDING
+        };
+
         private readonly InteropQueuePropertyBagAccess.Impl m_oQueuePropertyBag;
+        private readonly InteropPrinterPropertyBagAccess.Impl m_oDriverPropertyBag;
 
         // The value each setting was given from the queue (or last written back).
         private readonly Dictionary<Setting, object> m_Integrated = new Dictionary<Setting, object>();
 
-        public QueuePropertyBagSource(InteropQueuePropertyBagAccess.Impl oQueuePropertyBag)
+        public QueuePropertyBagSource(InteropQueuePropertyBagAccess.Impl oQueuePropertyBag, InteropPrinterPropertyBagAccess.Impl oDriverPropertyBag)
         {
             m_oQueuePropertyBag = oQueuePropertyBag;
+            m_oDriverPropertyBag = oDriverPropertyBag;
         }
 
         public override void IntegrateSourceData()
@@ -114,6 +135,67 @@ namespace CoreInterop.Engine
                     Model.SetValue(SettingsLayer.Current, oPath, oValue);
                 }
                 m_Integrated[oSetting] = oValue;
+            }
+            DeclareWindowFeatures();
+        }
+
+        /// <summary>
+        /// The device settings window's own state, which 007's App and AutoConfigHandler read and
+        /// set: whether the queue is this machine's (not a connection to a print server's), the
+        /// driver's internal product name, the auto-configuration status the queue stores, the sync
+        /// status shown, the device configuration, whether the printer is a model the driver
+        /// supports and, for a Global Print Driver, the models it can switch to, by their display
+        /// names, the one installed current.
+        /// </summary>
+        private void DeclareWindowFeatures()
+        {
+            string sQueue = m_oQueuePropertyBag.QueueName;
+            Declare(FeatureEnum.FEATURE_DEV_IS_LOCAL, null, !PrintSpoolerApi.IsRemotePrinterConnection(sQueue));
+            string sProductName = m_oDriverPropertyBag != null ? m_oDriverPropertyBag.ReadString("ProductName") : null;
+            try
+            {
+                sProductName = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(sProductName ?? ""));
+            }
+            catch (FormatException)
+            {
+                sProductName = "";
+            }
+            Declare(FeatureEnum.FEATURE_PRODUCT_NAME, null, sProductName);
+            Declare(FeatureEnum.FEATURE_DEV_AUTO_CONFIG_STATUS, s_AutoConfigStatusValues, StoredAutoConfigStatus());
+            Declare(FeatureEnum.FEATURE_INTEGRATED_UI_AUTO_CONFIG_STATUS, s_SyncStatusValues, s_SyncStatusValues[0]);
+            Declare(FeatureEnum.FEATURE_ODEV_DEVICE_CONFIGURATION, new List<ValueEnum> { ValueEnum.VE_ODEV_CONFIGURATION_AUTO }, ValueEnum.VE_ODEV_CONFIGURATION_AUTO);
+            Declare(FeatureEnum.FEATURE_GUI_IS_SUPPORTED_MODEL, new List<ValueEnum> { ValueEnum.VALUE_IS_SUPPORTED_MODEL_UNKNOWN, ValueEnum.VALUE_IS_SUPPORTED_MODEL_YES,
+                    ValueEnum.VALUE_IS_SUPPORTED_MODEL_NO }, ValueEnum.VALUE_IS_SUPPORTED_MODEL_UNKNOWN);
+
+            GlobalPrintDriverModelManager oModels = new GlobalPrintDriverModelManager(sQueue, m_oQueuePropertyBag.QueuePropertyBag);
+            string sProductData = PrintSpoolerApi.GetProductDataXmlFullPath(sQueue);
+            if (!oModels.IsGlobalPrintDriverFlagSetInProductDataXmlOrQueuePropertyBag() || sProductData.Length == 0)
+            {
+                return;
+            }
+            List<ValueEnum> models = XDocument.Load(sProductData).Descendants("SysObjectIds").Elements().Where(e => e.Attribute("DisplayName") != null)
+                .Select(e => ValueId.FromCpssString((string)e.Attribute("InfModel"), (string)e.Attribute("DisplayName"), true)).ToList();
+            string sInstalled = oModels.GetInfModelOfDriverInstalledOnQueue();
+            ValueEnum eInstalled = ValueId.FromCpssString(sInstalled, GlobalPrintDriverModelManager.GetGlobalPrintDriverDisplayNameForMatchingXmlConfig(sQueue, sInstalled), true);
+            models.Add(eInstalled);
+            Declare(FeatureEnum.FEATURE_DEV_UNIVERSAL_DRIVER_MODELS, models.Distinct().ToList(), eInstalled);
+        }
+
+        private void Declare(FeatureEnum eFeature, List<ValueEnum> values, object oCurrent)
+        {
+            SettingPath oPath = SettingPath.Of(eFeature);
+            Model.AddFeatureAsSupported(oPath, false, values);
+            Model.SetValue(SettingsLayer.FactoryDefault, oPath, values != null ? values[0] : oCurrent);
+            Model.SetValue(SettingsLayer.Current, oPath, oCurrent);
+        }
+
+        private ValueEnum StoredAutoConfigStatus()
+        {
+            switch (new ObrefenBiDi("").GetAutoConfigStatus(m_oQueuePropertyBag.QueuePropertyBag))
+            {
+                case 3: return ValueEnum.VALUE_CONFIGURED_AUTO;
+                case 4: return ValueEnum.VALUE_CONNECTED_AUTO;
+                default: return ValueEnum.VAL_AUTO_CONFIG_STATUS_NOT_CONFIGURED;
             }
         }
 
@@ -205,6 +287,8 @@ namespace CoreInterop.Engine
             {
                 m_oQueuePropertyBag.QueuePropertyBag.ObrefenQueuePropertiesReaderWriter.SetObrefenDeviceSettings(oDeviceSettings.ToString(SaveOptions.DisableFormatting));
             }
+            // A sync run since the window opened stored a newer status.
+            Model.SetValue(SettingsLayer.Current, SettingPath.Of(FeatureEnum.FEATURE_DEV_AUTO_CONFIG_STATUS), StoredAutoConfigStatus());
             return base.DoApplyChanges(ref reResult);
         }
     }
