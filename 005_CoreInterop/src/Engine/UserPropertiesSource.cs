@@ -8,7 +8,8 @@ namespace CoreInterop.Engine
     /// The user properties data source: the user's settings kept in the user property bag, which
     /// are the job tracker's notification settings (006: notify for completed, completed-but-altered
     /// and failed or cancelled jobs, and the alert tone), and the application UI mode that printing
-    /// preferences (001) start in (print, fax or one touch). Each is kept in the bag under the
+    /// preferences (001) start in (print, fax or one touch), and the user's consent to share
+    /// diagnostic data, which TelemetryUtility reads. Each is kept in the bag under the
     /// feature's name as the number of its value; the first value listed is the default. Apply
     /// writes the current values back to the bag.
     /// </summary>
@@ -34,7 +35,9 @@ namespace CoreInterop.Engine
             new Setting { Name = nameof(FeatureEnum.FEAT_NOTIFY_FAILED_OR_CANCELED_JOBS_DESKTOP_ONLY), Feature = FeatureEnum.FEAT_NOTIFY_FAILED_OR_CANCELED_JOBS_DESKTOP_ONLY,
                           Values = new[] { ValueEnum.VAL_NOTIFY_FAILED_OR_CANCELED_JOBS_ON, ValueEnum.VAL_NOTIFY_FAILED_OR_CANCELED_JOBS_OFF } },
             new Setting { Name = nameof(FeatureEnum.FEAT_NOTIFICATION_ALERT_TONE_DESKTOP_ONLY), Feature = FeatureEnum.FEAT_NOTIFICATION_ALERT_TONE_DESKTOP_ONLY,
-                          Values = new[] { ValueEnum.VAL_NOTIFICATION_ALERT_TONE_ON, ValueEnum.VAL_NOTIFICATION_ALERT_TONE_OFF } }
+                          Values = new[] { ValueEnum.VAL_NOTIFICATION_ALERT_TONE_ON, ValueEnum.VAL_NOTIFICATION_ALERT_TONE_OFF } },
+            new Setting { Name = nameof(FeatureEnum.FEAT_PREF_SHARE_DIAGNOSTIC_DATA), Feature = FeatureEnum.FID_ShareDiagnosticDataUser,
+                          Values = new[] { ValueEnum.FV_ShareDiagnosticDataUser_On, ValueEnum.VAL_SHARE_DIAGNOSTIC_DATA_DISABLE } }
         };
 
         private readonly InteropPrinterPropertyBagAccess.Impl m_oUserPropertyBag;
