@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Xml.Linq;
+using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Microsoft.Samples.Printing.PrinterExtension;
 using Tests.Lib004;
 using VoyagerDesktopUtilities;
@@ -86,6 +88,64 @@ namespace Tests.QueueSettings
                     ObrefenBiDi bidi = new ObrefenBiDi(PackageName);
                     Assert.Equal(7, bidi.GetAutoConfigStatus(settings.QueuePropertyBag));
                     Assert.Null(bidi.GetAutoConfigLastSuccessTime(settings.QueuePropertyBag));
+                }
+            }
+        }
+
+        // App.NotifyGlobalPrintDriverManualModelSelectectionChangedHandler (its OK on the
+        // choose-model dialog), in its order: the model picked is named by its display string,
+        // which gives the INF model to install on the queue; the rebuilt window opens on it.
+        [Fact]
+        public void AModelChosenByHandIsInstalledOnTheQueueAndTheReopenedModelShowsIt()
+        {
+            using (PrinterHostFolder host = new PrinterHostFolder())
+            {
+                using (DeviceSettings settings = new DeviceSettings("Office"))
+                {
+                    IOptionFeatureManager models = settings.OptionFeature(FeatureEnum.FEATURE_DEV_UNIVERSAL_DRIVER_MODELS);
+                    models.SetCurrentValue(models.GetCapabilities().Single(v => models.GetDisplayStringForValue(v) == "Voyager C8000"));
+                    Assert.True(settings.DataModelManager.OnOk());
+
+                    GlobalPrintDriverModelManager manager = new GlobalPrintDriverModelManager("Office", settings.QueuePropertyBag);
+                    string sInfModel = manager.GetGlobalPrintDriverInfModelFromModelDisplayName("Office", models.GetDisplayStringForValue(models.GetCurrentValue()));
+                    bool fIsSupportedModel;
+                    manager.ManuallySetGlobalPrintDriverInfModel(PackageName, sInfModel, out fIsSupportedModel);
+
+                    Assert.Equal("Voyager C8000 PCL6", manager.GetInfModelOfDriverInstalledOnQueue());
+                }
+                Assert.Equal(File.ReadAllText(Path.Combine(host.Root, "Drivers", "Voyager C8000 PCL6", "PrinterDriverID")).Trim(), PrintSpoolerApi.GetV4PrinterDriverIDByReverseEngineering("Office"));
+                using (DeviceSettings reopened = new DeviceSettings("Office"))
+                {
+                    IOptionFeatureManager models = reopened.OptionFeature(FeatureEnum.FEATURE_DEV_UNIVERSAL_DRIVER_MODELS);
+                    Assert.Equal("Voyager C8000", models.GetDisplayStringForValue(models.GetCurrentValue()));
+                }
+            }
+        }
+
+        // App.OnOk without a pending model switch, after a sync in the window: after the save, a
+        // queue the model doesn't see as configured automatically gets its stored status reverted
+        // to unconfigured; one the sync configured keeps it.
+        [Fact]
+        public void OkRevertsTheAutoConfigStatusUnlessTheQueueIsConfiguredAutomatically()
+        {
+            using (PrinterHostFolder host = new PrinterHostFolder())
+            {
+                ObrefenBiDi bidi = new ObrefenBiDi(PackageName);
+                foreach (string sAnswer in new[] { NoAnswer, DuplexInstalledAnswer })
+                {
+                    File.WriteAllText(host.QueueFile("Office", "PrinterQuery.xml"), sAnswer);
+                    using (DeviceSettings settings = new DeviceSettings("Office"))
+                    {
+                        Sync(settings);
+                        Assert.True(settings.DataModelManager.OnOk());
+                        ValueEnum eStatus = settings.OptionFeature(FeatureEnum.FEATURE_DEV_AUTO_CONFIG_STATUS).GetCurrentValue();
+                        if (eStatus != ValueEnum.VALUE_CONFIGURED_AUTO && eStatus != ValueEnum.VALUE_CONFIGURED_AUTO_PENDING &&
+                            eStatus != ValueEnum.VALUE_CONNECTED_AUTO && eStatus != ValueEnum.VALUE_CONNECTED_AUTO_PENDING)
+                        {
+                            bidi.RevertAutoConfigStatusToUnconfigured(settings.QueuePropertyBag);
+                        }
+                        Assert.Equal(sAnswer == NoAnswer ? 0 : 3, bidi.GetAutoConfigStatus(settings.QueuePropertyBag));
+                    }
                 }
             }
         }
