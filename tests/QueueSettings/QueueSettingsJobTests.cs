@@ -3,8 +3,11 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
+using Obrefen.Printers.Extensions.Common.Utility;
+using Obrefen.Printers.Extensions.Common.ViewModel;
 using Microsoft.Samples.Printing.PrinterExtension;
 using Tests.Lib004;
+using VoyagerDesktopUIServices.ViewModel;
 using VoyagerDesktopUtilities;
 using Xunit;
 using static ObbeNo.DataModelIdsClr;
@@ -148,6 +151,36 @@ namespace Tests.QueueSettings
                     }
                 }
             }
+        }
+
+        // The consent to share diagnostic data as QUIManager and App.OnOk handle it: QUIManager's
+        // telemetry reads the user's consent from the model, and OK with the consent refused
+        // turns it off for the user, which the next session's telemetry keeps.
+        [Fact]
+        public void ConsentRefusedOnOkTurnsTheNextSessionsTelemetryOff()
+        {
+            using (PrinterHostFolder host = new PrinterHostFolder())
+            {
+                using (DeviceSettings settings = new DeviceSettings("Office"))
+                {
+                    TelemetryUtility telemetry = Telemetry(settings);
+                    Assert.True(telemetry.IsTelemetryAllowed());
+                    settings.OptionFeature(FeatureEnum.FEATURE_DEV_SHARE_DIAGNOSTIC).SetCurrentValue(ValueEnum.VALUE_TELEMETRY_CONSENT_REFUSED);
+                    Assert.True(settings.DataModelManager.OnOk());
+                    telemetry.SetTelemetryAllowedAtAll = settings.OptionFeature(FeatureEnum.FEATURE_DEV_SHARE_DIAGNOSTIC).GetCurrentValue() == ValueEnum.VALUE_TELEMETRY_CONSENT_FULL;
+                }
+                using (DeviceSettings reopened = new DeviceSettings("Office"))
+                {
+                    Assert.False(Telemetry(reopened).IsTelemetryAllowed());
+                }
+            }
+        }
+
+        private static TelemetryUtility Telemetry(DeviceSettings settings)
+        {
+            UIServices uiServices = new UIServices(new MoleculeContainerManager(), null, settings.DataModelManager.GetFeatureManagerProvider(),
+                settings.DataModelManager.GetTransactionServices(), settings.Context.DriverProperties, settings.Context.Queue);
+            return new TelemetryUtility(uiServices, settings.Context.UserProperties, true);
         }
 
         // Each of the queue's stores once: its properties (the address, whose change drops what
