@@ -412,7 +412,7 @@ namespace CoreInterop
             m_hInteropDriverPropertyBagAccessClr = new InteropPrinterPropertyBagAccessClr(hDriverPropertyBag);
             m_poQueuePropertyBagDataSource = (QueuePropertyBagDataSource*)NativeModule.New(272ul);
             NativeHandle.Attach(m_poQueuePropertyBagDataSource, new QueuePropertyBagSource(NativeHandle.Get<InteropQueuePropertyBagAccess.Impl>(m_hInteropQueuePropertyBagAccessClr.GetIQueuePropertyBagAccess()),
-                NativeHandle.Get<InteropPrinterPropertyBagAccess.Impl>(m_hInteropDriverPropertyBagAccessClr.GetIPrinterPropertyBagAccess())));
+                NativeHandle.Get<InteropPrinterPropertyBagAccess.Impl>(m_hInteropDriverPropertyBagAccessClr.GetIPrinterPropertyBagAccess()), eDataModelType == QueuePropertyBagDataModelTypeEnumClr.DeviceSettings));
         }
 
         public virtual unsafe DataSource* GetNativeDataSourceObject()

@@ -22,7 +22,8 @@ namespace CoreInterop.Engine
     /// XML configuration of CalvaRel names it; specified="false" marks a value not in force).</item>
     /// </list>
     /// A setting the window and the auto-configuration read under different features is fed to
-    /// both. Beside these the window's own state (see DeclareWindowFeatures). An option is stored as its keyword where it has one, else as its value's name (a
+    /// both. Beside these, in the device settings program's model, the window's own state (see
+    /// DeclareWindowFeatures). An option is stored as its keyword where it has one, else as its value's name (a
     /// printer's keyword is taken too); the first value listed is the default. Apply writes back
     /// each setting whose current value changed, from the first of its features that changed it.
     /// </summary>
@@ -94,14 +95,16 @@ namespace CoreInterop.Engine
 
         private readonly InteropQueuePropertyBagAccess.Impl m_oQueuePropertyBag;
         private readonly InteropPrinterPropertyBagAccess.Impl m_oDriverPropertyBag;
+        private readonly bool m_fDeviceSettingsWindow;
 
         // The value each setting was given from the queue (or last written back).
         private readonly Dictionary<Setting, object> m_Integrated = new Dictionary<Setting, object>();
 
-        public QueuePropertyBagSource(InteropQueuePropertyBagAccess.Impl oQueuePropertyBag, InteropPrinterPropertyBagAccess.Impl oDriverPropertyBag)
+        public QueuePropertyBagSource(InteropQueuePropertyBagAccess.Impl oQueuePropertyBag, InteropPrinterPropertyBagAccess.Impl oDriverPropertyBag, bool fDeviceSettingsWindow)
         {
             m_oQueuePropertyBag = oQueuePropertyBag;
             m_oDriverPropertyBag = oDriverPropertyBag;
+            m_fDeviceSettingsWindow = fDeviceSettingsWindow;
         }
 
         public override void IntegrateSourceData()
@@ -136,7 +139,10 @@ namespace CoreInterop.Engine
                 }
                 m_Integrated[oSetting] = oValue;
             }
-            DeclareWindowFeatures();
+            if (m_fDeviceSettingsWindow)
+            {
+                DeclareWindowFeatures();
+            }
         }
 
         /// <summary>
@@ -288,7 +294,10 @@ namespace CoreInterop.Engine
                 m_oQueuePropertyBag.QueuePropertyBag.ObrefenQueuePropertiesReaderWriter.SetObrefenDeviceSettings(oDeviceSettings.ToString(SaveOptions.DisableFormatting));
             }
             // A sync run since the window opened stored a newer status.
-            Model.SetValue(SettingsLayer.Current, SettingPath.Of(FeatureEnum.FEATURE_DEV_AUTO_CONFIG_STATUS), StoredAutoConfigStatus());
+            if (m_fDeviceSettingsWindow)
+            {
+                Model.SetValue(SettingsLayer.Current, SettingPath.Of(FeatureEnum.FEATURE_DEV_AUTO_CONFIG_STATUS), StoredAutoConfigStatus());
+            }
             return base.DoApplyChanges(ref reResult);
         }
     }
