@@ -185,7 +185,7 @@ namespace Tests.QueueSettings
 
         // Each of the queue's stores once: its properties (the address, whose change drops what
         // was learnt from the old device), its printer data (installable options) and its device
-        // settings (BiDi mode); a setting read under two features is written from the one changed.
+        // settings (BiDi mode); each read back under the name App gives it.
         [Fact]
         public void OkWritesTheChangedSettingsToTheQueuesPropertyBag()
         {

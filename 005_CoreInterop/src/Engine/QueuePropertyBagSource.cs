@@ -21,11 +21,11 @@ namespace CoreInterop.Engine
     /// in the queue's device settings (ObrefenDeviceSettings: one element a setting, named as the
     /// XML configuration of CalvaRel names it; specified="false" marks a value not in force).</item>
     /// </list>
-    /// A setting the window and the auto-configuration read under different features is fed to
-    /// both. Beside these, in the device settings program's model, the window's own state (see
-    /// DeclareWindowFeatures). An option is stored as its keyword where it has one, else as its value's name (a
-    /// printer's keyword is taken too); the first value listed is the default. Apply writes back
-    /// each setting whose current value changed, from the first of its features that changed it.
+    /// Beside these, in the device settings program's model, the window's own state (see
+    /// DeclareWindowFeatures). An option is stored as its keyword where it has one, else as its
+    /// value's name (a printer's keyword is taken too); the first value listed is the default.
+    /// Apply writes back each setting whose current value changed, from the first of its features
+    /// that changed it.
     /// </summary>
     internal sealed class QueuePropertyBagSource : EngineDataSource
     {
@@ -66,7 +66,7 @@ namespace CoreInterop.Engine
             Installable(FeatureEnum.FEAT_DEV_INSTALLABLE_HARD_DRIVE, ValueEnum.VAL_HARD_DRIVE_NOT_INSTALLED, ValueEnum.VAL_HARD_DRIVE_INSTALLED),
             new Setting { Store = Store.QueueProperties, Name = IpOrHostName, Features = new[] { FeatureEnum.FEATURE_DEV_IP_ADDRESS } },
             new Setting { Store = Store.QueueProperties, Name = SnmpReadCommunityName, Features = new[] { FeatureEnum.FEATURE_DEV_SNMP_READ_COM_NAME } },
-            new Setting { Store = Store.DeviceSettings, Name = "xdrv-device-bidi-communication", Features = new[] { FeatureEnum.FEATURE_EMBEDDED_BIDI_ENABLED, FeatureEnum.FEATURE_DEV_UI_BIDI },
+            new Setting { Store = Store.DeviceSettings, Name = "xdrv-device-bidi-communication", Features = new[] { FeatureEnum.FEATURE_EMBEDDED_BIDI_ENABLED },
                           Values = new[] { ValueEnum.VAL_BIDI_AUTO, ValueEnum.VAL_BIDI_MANUAL, ValueEnum.VAL_BIDI_OFF },
                           Keywords = new[] { "bidi-communication-auto", "bidi-communication-manual", "bidi-communication-off" } },
             new Setting { Store = Store.DeviceSettings, Name = "xdrv-device-share-diagnostic-data", Features = new[] { FeatureEnum.FEATURE_DEV_SHARE_DIAGNOSTIC },
