@@ -279,9 +279,9 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
             private void AddImageOptionsTypeFeature(ISourceDataIntegrator sourceDataIntegrator, global::Obrefen.Printers.Extensions.Common.Model.Interfaces.IFeatureManagerProvider featureManagerProvider)
             {
                 IOptionFeatureManager colorModeFeatureManager = featureManagerProvider.GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FeatureNCMValue));
-                // Only ColorModeChannel_4 counts as color. Every other color-mode value takes the
-                // monochrome branch.
-                bool bColor = colorModeFeatureManager.GetCurrentValue() == ValueEnum.ColorModeChannel_4;
+                // Only ColorModeChannel_4 counts as color. Every other color-mode value, or a
+                // printer without the feature, takes the monochrome branch.
+                bool bColor = colorModeFeatureManager?.GetCurrentValue() == ValueEnum.ColorModeChannel_4;
                 IOptionFeatureManager renderingCMYKFeatureManager = featureManagerProvider.GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.CMYKDeviceProfileRenderIntent));
                 // The null-conditional treats a missing manager as having no matte-silver support.
                 bool bMatteSliverRIPProfileEnabled =  renderingCMYKFeatureManager?.IsSupported() == true && renderingCMYKFeatureManager.IsValueSupported(ValueEnum.RIP_MATTE_SILVER);
