@@ -92,9 +92,10 @@ namespace VoyagerDesktopUIServices.ViewModel
                         {
                             continue;
                         }
+                        // Left out as TabMolecule leaves out a tab, not disposed: a molecule whose
+                        // feature the model lacks made no binding, which OnDispose expects.
                         if (molecule.NeedsToExist() == MoleculeBase.NeedsToExistEnum.NO)
                         {
-                            molecule.Dispose();
                             continue;
                         }
                         column.Add(molecule);
