@@ -131,20 +131,25 @@ namespace Tests.PrintPreferences
         }
 
         [Fact]
-        public void InFaxModeTheFaxWindowIsShownAndAdvancedOpensTheFaxDialog()
+        public void InFaxModeTheFaxWindowIsShownAndAdvancedAndHelpOpenTheFaxPages()
         {
-            // The mode the user left the preferences in, as the mode buttons store it.
-            Option(FeatureEnum.feature_ui_mode).SetCurrentValue(ValueEnum.value_ui_objects_fax_multi_mode);
+            // A fax printer's UI mode (no data source here declares a printer's fax), left in fax
+            // mode, as the mode buttons store it.
+            _dataModelManager.AddOptionFeatureAsSupported(new FeatureIdentifierClr(FeatureEnum.feature_ui_mode),
+                new List<ValueEnum> { ValueEnum.value_ui_objects_print_multi_mode, ValueEnum.value_ui_objects_fax_multi_mode, ValueEnum.value_ui_objects_one_touch_multi_mode },
+                ValueEnum.value_ui_objects_print_multi_mode, ValueEnum.value_ui_objects_fax_multi_mode, false, true);
 
-            // UIManager.Initialize: the services the mode manager uses, the program's UI data
-            // (its windows, without their molecules, whose views are WPF) and the mode manager.
-            RecordingPresentationProvider presentation = new RecordingPresentationProvider();
+            // UIManager.Initialize: the services the mode manager uses, the program's UI data and
+            // the mode manager.
+            RecordingPresentationProvider presentation = new RecordingPresentationProvider { TakesTiles = true };
             UIServices uiServices = new UIServices(new MoleculeContainerManager(), presentation, _dataModelManager.GetFeatureManagerProvider(),
                 _dataModelManager.GetTransactionServices(), _driverEvent.DriverProperties, _driverEvent.Queue);
             uiServices.SetActionCenter(new ActionCenter(uiServices));
             uiServices.SetDialogManager(new DialogManager(uiServices));
             uiServices.SetContextTracker(new ContextTracker());
-            uiServices.SetUIBuilder(new XmlUIBuilder(ProgramUIDataWithoutMolecules(), uiServices));
+            uiServices.SetProductDataUtility(_dataModelManager.GetProductDataUtility());
+            Assembly program = typeof(VDDataModelManager).Assembly;
+            uiServices.SetUIBuilder(new XmlUIBuilder(new ResourceManager(program.GetName().Name + ".g", program).GetStream("uidata.xml"), uiServices));
 
             UIModeManager modeManager = new UIModeManager(uiServices, presentation, _dataModelManager, null);
             modeManager.Initialize();
@@ -153,6 +158,9 @@ namespace Tests.PrintPreferences
             Assert.Equal("fax-main-window", presentation.MainWindowContents.Single().ContainerId);
             Assert.Equal("fax-advanced-dialog", modeManager.CalculateDialogToDisplay("advanced-dialog"));
             Assert.Equal("jobnotes-dialog", modeManager.CalculateDialogToDisplay("jobnotes-dialog"));
+            // The main window's Help: HelpLauncher opens the page of the help context, which the
+            // shown tab set.
+            Assert.Equal("fax-recipients-tab", ((IVDUIBuilder)uiServices.GetUIBuilder()).GetDataForContainer(uiServices.GetContextTracker().GetCurrentHelpContext()).HelpId);
         }
 
         [Fact]
@@ -168,29 +176,33 @@ namespace Tests.PrintPreferences
                     reopened.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.feature_ui_mode)).GetCurrentValue());
             }
         }
-
-        /// <summary>
-        /// UIData.xml as the program carries it (the resource OnStartup reads), its molecules left
-        /// out.
-        /// </summary>
-        private static Stream ProgramUIDataWithoutMolecules()
-        {
-            Assembly program = typeof(VDDataModelManager).Assembly;
-            XDocument uiData = XDocument.Load(new ResourceManager(program.GetName().Name + ".g", program).GetStream("uidata.xml"));
-            uiData.Descendants("molecule").Remove();
-            MemoryStream stream = new MemoryStream();
-            uiData.Save(stream);
-            stream.Position = 0;
-            return stream;
-        }
     }
 
     /// <summary>
-    /// Stands where VDPresentationProvider makes the WPF containers: a container presentation that
-    /// remembers its data, and the one the main window was given to show.
+    /// Stands where VDPresentationProvider makes the WPF containers and tiles: a container
+    /// presentation that remembers its data, the one the main window was given to show, and the
+    /// tiles of tabs and observers, which it takes from the molecules as WPF's does if told to.
     /// </summary>
     internal sealed class RecordingPresentationProvider : IVDPresentationProvider, IContainerPresentationBuilder
     {
+        internal sealed class Tile : ITabContainerTile, IMultiFeatureObserverTile, ITabItem
+        {
+            public string ContainerId;
+            public bool IsHidden { get; set; }
+            public bool IsEnabled { get; set; }
+            public bool IsValid() { return true; }
+            public void Activate() { }
+            public void Deactivate() { }
+            public int GetSelectedTabIndex() { return 0; }
+            public void AddTab(ITabItem tabItem, bool isEnabled = true) { }
+            public void EnableTab(ITabItem tabItem, bool isEnabled = true) { }
+            public void SetSelectedTabIndex(int iIndex, bool isInitializing) { }
+            public event EventHandler TabSelectionChanged { add { } remove { } }
+            public event EventHandler ValidateTab { add { } remove { } }
+            public string GetLabelDisplayString() { return ContainerId; }
+            public string GetContainerId() { return ContainerId; }
+        }
+
         internal sealed class ContainerPresentation : IContainerPresentation
         {
             public string ContainerId;
@@ -212,7 +224,15 @@ namespace Tests.PrintPreferences
         }
 
         public IContainerPresentationBuilder GetContainerPresentationBuilder() { return this; }
-        public void BuildPresentation(IContainerPresentation containerPresentation, List<List<ITileProvider>> tileProvidersByColumn) { }
+        public bool TakesTiles;
+
+        public void BuildPresentation(IContainerPresentation containerPresentation, List<List<ITileProvider>> tileProvidersByColumn)
+        {
+            if (TakesTiles)
+            {
+                tileProvidersByColumn.SelectMany(column => column).ToList().ForEach(provider => provider.GetTiles());
+            }
+        }
         public string GetSpecialPageSuffix(SpecialPageContext context) { return ""; }
         public IMainWindow GetMainWindow() { return null; }
 
@@ -222,7 +242,7 @@ namespace Tests.PrintPreferences
         public ICheckBoxTile CreateCheckBoxTile(CheckBoxMoleculeData data, OptionFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITextTile CreateTextTile(TextMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ISpinTile CreateSpinTile(SpinMoleculeData data, IntegerFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public IMultiFeatureObserverTile CreateMultiFeatureObserverTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IMultiFeatureObserverTile CreateMultiFeatureObserverTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { return new Tile(); }
         public ITile CreateFeaturelessTile(FeaturelessMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITimeTile CreateTimeTile(TimeMoleculeData data, DataBindingBase timeDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public IChildContainerTile CreateChildContainer(string containerId, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
@@ -231,7 +251,7 @@ namespace Tests.PrintPreferences
         public ISummaryButtonTile CreateSummaryButtonTile(SummaryButtonMoleculeData data, Dictionary<FeatureEnum, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ISliderTile CreateSliderTile(SliderMoleculeData data, IntegerFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public IPasscodeTile CreatePasscodeTile(PasscodeMoleculeData data, StringFeatureDataBinding passwordDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public ITabContainerTile CreateTabContainerTile(TabMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITabContainerTile CreateTabContainerTile(TabMoleculeData data, IViewModelServices viewModelServices) { return new Tile(); }
         public IProductMimicTile CreateProductMimicTile(StringFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITextEditTile CreateTextEditTile(TextEditMoleculeData data, StringFeatureDataBinding editBoxDataBinding, StringFeatureDataBinding fontFamilyDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITextEditTile CreateOptionTextEditTile(TextEditMoleculeData data, OptionFeatureDataBinding editBoxDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
@@ -240,7 +260,7 @@ namespace Tests.PrintPreferences
         public IButtonTile CreateButtonTile(ButtonMoleculeData data, DataBindingBase dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public IDimensionTile CreateDimensionTile(DimensionMoleculeData data, DimensionFeatureDataBinding valueBinding, OptionFeatureDataBinding unitsBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public IMaskedTextEntryTile CreateMaskedTextEntryTile(MaskedTextEntryMoleculeData data, StringFeatureDataBinding contentFeatureDataBinding, OptionFeatureDataBinding maskFeatureDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public ITabItem CreateTabItem(TabData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITabItem CreateTabItem(TabData data, IViewModelServices viewModelServices) { return new Tile { ContainerId = data.ContainerId }; }
         public IMultiFeatureObserverTile CreateColorByWordsTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
     }
 }
