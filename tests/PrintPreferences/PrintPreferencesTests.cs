@@ -13,10 +13,12 @@ using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
+using Obrefen.Printers.Extensions.Common.ViewModel.Utility;
 using Tests.Lib004;
 using VoyagerDesktopApp;
 using VoyagerDesktopUIServices.ViewModel;
 using VoyagerDesktopUIServices.ViewModel.Data;
+using VoyagerDesktopUIServices.ViewModel.Handlers;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
 using VoyagerDesktopUtilities.PrintTicketUtilities;
 using Xunit;
@@ -161,6 +163,29 @@ namespace Tests.PrintPreferences
             // The main window's Help: HelpLauncher opens the page of the help context, which the
             // shown tab set.
             Assert.Equal("fax-recipients-tab", ((IVDUIBuilder)uiServices.GetUIBuilder()).GetDataForContainer(uiServices.GetContextTracker().GetCurrentHelpContext()).HelpId);
+        }
+
+        [Fact]
+        public void TheHandlersThatReadTheJobsAnnotationAndColourStartOnThePrintersModel()
+        {
+            // As UIManager.Initialize adds them (those below the windows), on a printer whose model
+            // has neither fax nor a colour mode.
+            UIServices uiServices = new UIServices(new MoleculeContainerManager(), null, _dataModelManager.GetFeatureManagerProvider(),
+                _dataModelManager.GetTransactionServices(), _driverEvent.DriverProperties, _driverEvent.Queue);
+            uiServices.SetActionCenter(new ActionCenter(uiServices));
+            uiServices.SetDialogManager(new DialogManager(uiServices));
+            uiServices.SetStringRequestManager(new StringRequestManager(_dataModelManager.GetStringOverrideUtility(), _dataModelManager.GetFeatureManagerProvider()));
+            uiServices.SetImageRequestManager(new ImageRequestManager(uiServices, _dataModelManager.GetFeatureManagerProvider()));
+            uiServices.SetChangedSettingsUtility(new ChangedSettingsUtility(uiServices, _dataModelManager));
+            UIHandlerManager handlerManager = new UIHandlerManager(uiServices);
+            AnnotationHandler annotationHandler = new AnnotationHandler(_dataModelManager, uiServices, _driverEvent.UserProperties);
+            handlerManager.AddHandler(annotationHandler);
+            handlerManager.AddHandler(new ImageOptionsHandler(uiServices, _dataModelManager));
+
+            handlerManager.Initialize(_dataModelManager.GetSourceDataIntegrator(), _dataModelManager.GetFeatureManagerProvider());
+
+            Assert.Equal(ValueEnum.ImageOptions_MonochromeStandard, Option(FeatureEnum.FeatureJobImageOptionsType).GetCurrentValue());
+            Assert.False(annotationHandler.GetAnnotation().IsAnnotationActive());
         }
 
         [Fact]
