@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -7,6 +8,7 @@ using System.Resources;
 using System.Xml.Linq;
 using CoreInterop;
 using Microsoft.Samples.Printing.PrinterExtension;
+using Microsoft.Samples.Printing.PrinterExtension.Types;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
@@ -115,6 +117,30 @@ namespace Tests.PrintPreferences
 
             Assert.Equal(_originalTicket, File.ReadAllText(_host.QueueFile(Queue, "PrintTicket.xml")));
             Assert.StartsWith("Cancel", DriverEventResult());
+        }
+
+        [Fact]
+        public void StandaloneOkAppliesTheSettingsToTheQueuesDefaultTicket()
+        {
+            // "<queue> -standalone -ok": the queue's context among those the driver's events
+            // enumerate, its default ticket through System.Printing, no request; then OK.
+            IPrinterExtensionContext queueContext = null;
+            PrinterExtensionManager manager = new PrinterExtensionManager();
+            manager.OnPrinterQueuesEnumerated += (sender, args) => queueContext = args.First(context => context.Queue.Name == Queue);
+            manager.EnableEvents(new Guid(PrintSpoolerApi.GetV4PrinterDriverIDByReverseEngineering(Queue)));
+            SystemPrintingPrintTicket ticket = SystemPrintingPrintTicket.GetUserDefaultSystemPrintingPrintTicketForQueueAsAdmin(Queue, false);
+            using (VDDataModelManager standalone = new VDDataModelManager(queueContext.DriverProperties, queueContext.UserProperties, queueContext.Queue, ticket, false,
+                new ApplicationContextDataSourceClr(Process.GetCurrentProcess().MainModule.FileName, IntPtr.Zero, true), null))
+            {
+                standalone.Initialize();
+                standalone.GetTransactionServices().RecordTransactions();
+                standalone.ReadyToUseDataModel();
+                standalone.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_DUPLEX)).SetCurrentValue(ValueEnum.VAL_SIDES_TWO_SIDED_FLIP_LONG_EDGE);
+
+                Assert.True(standalone.OnOk());
+            }
+
+            Assert.Contains("psk:TwoSidedLongEdge", File.ReadAllText(_host.QueueFile(Queue, "PrintTicket.xml")));
         }
 
         [Fact]

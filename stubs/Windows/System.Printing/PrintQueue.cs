@@ -131,7 +131,6 @@ namespace System.Printing
                 throw new PrintQueueException("No print queue named '" + Name + "'.");
             }
             DefaultPrintTicket = ReadDefaultTicket();
-            UserPrintTicket = DefaultPrintTicket;
         }
 
         public bool IsShared
@@ -141,7 +140,13 @@ namespace System.Printing
 
         public PrintTicket DefaultPrintTicket { get; set; }
 
-        public PrintTicket UserPrintTicket { get; set; }
+        // The user default is the queue default here (one store), so a user default set and
+        // committed is what Commit writes.
+        public PrintTicket UserPrintTicket
+        {
+            get { return DefaultPrintTicket; }
+            set { DefaultPrintTicket = value; }
+        }
 
         public ValidationResult MergeAndValidatePrintTicket(PrintTicket basePrintTicket, PrintTicket deltaPrintTicket, PrintTicketScope scope)
         {
