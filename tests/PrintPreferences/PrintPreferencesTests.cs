@@ -109,6 +109,18 @@ namespace Tests.PrintPreferences
         }
 
         [Fact]
+        public void ThePaperSizesTheTicketOffersAreOfferedAndTheOneChosenReachesTheTicket()
+        {
+            IOptionFeatureManager paperSize = Option(FeatureEnum.FEAT_MEDIA_SIZE);
+            ValueEnum letter = paperSize.GetCapabilities().Single(size => size != paperSize.GetCurrentValue());
+
+            paperSize.SetCurrentValue(letter);
+            Assert.True(_dataModelManager.OnOk());
+
+            Assert.Contains("psk:NorthAmericaLetter", File.ReadAllText(_host.QueueFile(Queue, "PrintTicket.xml")));
+        }
+
+        [Fact]
         public void CancelLeavesThePrintTicketUnchangedAndCancelsTheRequest()
         {
             Option(FeatureEnum.FEAT_DUPLEX).SetCurrentValue(ValueEnum.VAL_SIDES_TWO_SIDED_FLIP_LONG_EDGE);

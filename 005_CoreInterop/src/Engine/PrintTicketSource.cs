@@ -64,6 +64,12 @@ namespace CoreInterop.Engine
         private static readonly FeatureEnum[] s_CopiesFeatures = { FeatureEnum.FEAT_COPIES, FeatureEnum.FEAT_MS_COPIES };
 
         /// <summary>
+        /// The media size values (those with a size), in number order.
+        /// </summary>
+        private static readonly Lazy<List<ValueEnum>> s_MediaSizeValues = new Lazy<List<ValueEnum>>(
+            () => Enum.GetValues(typeof(ValueEnum)).Cast<ValueEnum>().Distinct().Where(v => EnumNames<ValueEnum>.Of(v).StartsWith("VAL_MEDIA_", StringComparison.Ordinal) && SizeInMicrons(v, out int iWidth, out int iHeight)).ToList());
+
+        /// <summary>
         /// Media sizes match when width and height are within half a millimetre.
         /// </summary>
         private const int MediaSizeToleranceInMicrons = 500;
@@ -212,6 +218,26 @@ namespace CoreInterop.Engine
         private static void ImportMediaSize(DataModel oModel, IAbstractPrintTicket oTicket, SettingsLayer eLayer)
         {
             string sFeatureName = oTicket.GetPrintTicketFeatureName(AbstractPrintTicketFeature.E_PT_MediaSize);
+            // With no output size feature declared, the job's media size is declared from the
+            // ticket's capabilities: for each size it offers, the first media size value of that size.
+            if (MediaSizes.JobLevelOutputSizeFeatures.All(eFeature => oModel.FindDecl(SettingPath.Of(eFeature)) == null))
+            {
+                List<ValueEnum> values = new List<ValueEnum>();
+                foreach (MediaSizeOptionValueCapability oCapability in Try(() => oTicket.GetCapabilitiesMediaSizeFeature(sFeatureName), null) ?? new List<MediaSizeOptionValueCapability>())
+                {
+                    int iWidth;
+                    int iHeight;
+                    ValueEnum? eValue = s_MediaSizeValues.Value.Cast<ValueEnum?>().FirstOrDefault(v => SizeInMicrons(v.Value, out iWidth, out iHeight) && SameSize(iWidth, iHeight, (int)oCapability.uiWidthInMicrons, (int)oCapability.uiHeightInMicrons));
+                    if (eValue.HasValue && !values.Contains(eValue.Value))
+                    {
+                        values.Add(eValue.Value);
+                    }
+                }
+                if (values.Count > 0)
+                {
+                    oModel.AddFeatureAsSupported(SettingPath.Of(MediaSizes.JobLevelOutputSizeFeatures[0]), false, values);
+                }
+            }
             MediaSizeFeatureValue oSize = Try(() => oTicket.GetCurrentValueMediaSizeFeature(sFeatureName), default(MediaSizeFeatureValue));
             if (oSize.uiWidthInMicrons == 0 || oSize.uiHeightInMicrons == 0)
             {
