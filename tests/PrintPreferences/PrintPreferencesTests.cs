@@ -11,6 +11,7 @@ using Microsoft.Samples.Printing.PrinterExtension;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
+using Obrefen.Printers.Extensions.Common.Model;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.ViewModel;
@@ -224,6 +225,19 @@ namespace Tests.PrintPreferences
 
             Assert.Equal(ValueEnum.ImageOptions_MonochromeStandard, Option(FeatureEnum.FeatureJobImageOptionsType).GetCurrentValue());
             Assert.False(annotationHandler.GetAnnotation().IsAnnotationActive());
+        }
+
+        [Fact]
+        public void TheJobNotesButtonShowsWhereThePrinterHasTheJobNotesTheDialogEdits()
+        {
+            // MainWindow shows Job Notes when JobNotesUtility finds them; the dialog edits the
+            // feature UIData.xml names.
+            JobNotesUtility jobNotes = _dataModelManager.GetJobNotesUtility(_dataModelManager.GetFeatureManagerProvider());
+            Assert.False(jobNotes.IsJobNotesSupported());
+
+            _dataModelManager.AddStringFeatureAsSupported(new FeatureIdentifierClr(FeatureEnum.FEAT_BANNER_MESSAGE), "");
+
+            Assert.True(jobNotes.IsJobNotesSupported());
         }
 
         [Fact]
