@@ -40,35 +40,11 @@ namespace Tests.Handlers
             return new FeatureIdentifierClr(FeatureEnum.anno_elements, FeatureEnum.ANN_ANNOTATION, index, feature);
         }
 
-        private static FeatureIdentifierClr Declared(FeatureEnum feature)
-        {
-            return new FeatureIdentifierClr(FeatureEnum.anno_elements, FeatureEnum.ANN_ANNOTATION, feature);
-        }
-
-        // The annotation features an element has, and the features the handler reads beside the
-        // annotation store: no data source in 005 declares them yet (the annotation source
-        // declares the store's names only), so the test declares them as that source would.
+        // The features the handler reads beside the annotation store: no data source in 005
+        // declares them yet, so the test declares them as that source would.
         private static HandlerSession AnnotationSession()
         {
             HandlerSession s = new HandlerSession();
-            s.DataModel.AddStringFeatureAsSupported(new FeatureIdentifierClr(FeatureEnum.anno_elements, FeatureEnum.ANNO_FT_ANNOTATIONVERSION), "1");
-            s.Option(Declared(FeatureEnum.ANNO_FT_ANNOTATIONTYPE), ValueEnum.ANN_COMMENT, ValueEnum.ANN_TIMESTAMP, ValueEnum.ANN_BATES_STAMP, ValueEnum.ANN_PICTURE, ValueEnum.ANN_LINE_NO);
-            s.Option(Declared(FeatureEnum.ANNO_FT_TIMESTAMPFORMAT), ValueEnum.ANNO_EV_DATE_TIME);
-            s.Option(Declared(FeatureEnum.ANNO_FT_TIMESTAMPFORMAT_DATE), ValueEnum.ANNO_EV_MMDDYY);
-            s.Option(Declared(FeatureEnum.ANNO_FT_TIMESTAMPFORMAT_TIME), ValueEnum.ANNO_EV_LOCAL);
-            s.Option(Declared(FeatureEnum.ANNO_FT_TIMESTAMPFORMAT_HOUR), ValueEnum.ANNO_EV_12_HRS);
-            s.Option(Declared(FeatureEnum.ANNO_FT_DRAWMODE), ValueEnum.ANNO_EV_FOREGROUND);
-            s.Option(Declared(FeatureEnum.ANNO_FT_IMPOSITION), ValueEnum.ANNO_EV_ALLPAGES);
-            s.Option(Declared(FeatureEnum.ANNO_FT_ONPAGES), ValueEnum.ANNO_EV_ALLPAGES);
-            foreach (FeatureEnum integer in new[] { FeatureEnum.ANNO_FT_XPOSITION, FeatureEnum.ANNO_FT_YPOSITION, FeatureEnum.ANNO_FT_XPOSITION_INCHES, FeatureEnum.ANNO_FT_YPOSITION_INCHES,
-                FeatureEnum.ANNO_FT_PICTURESCALE, FeatureEnum.ANNO_FT_PICTUREBRIGHTNESS, FeatureEnum.ANNO_FT_ANGLE, FeatureEnum.ANNO_FT_JUSTIFY, FeatureEnum.ANNO_FT_FONTCHARSET, FeatureEnum.ANNO_FT_BLENDTRANSPARENCY })
-            {
-                s.DataModel.AddIntegerFeatureAsSupported(Declared(integer), 0);
-            }
-            s.DataModel.AddIntegerFeatureAsSupported(Declared(FeatureEnum.ANNO_FT_FONTSIZE), 0);
-            s.DataModel.AddStringFeatureAsSupported(Declared(FeatureEnum.ANNO_FT_TEXT), "");
-            s.DataModel.AddStringFeatureAsSupported(Declared(FeatureEnum.ANNO_FT_FONTFAMILY), "");
-            s.DataModel.AddStringFeatureAsSupported(Declared(FeatureEnum.ANNO_FT_RGB), "");
             s.String(FeatureEnum.ui_anno_elements_text, "");
             s.Option(new FeatureIdentifierClr(FeatureEnum.preview_context_placeholder, FeatureEnum.preview), ValueEnum.VAL_UNSPECIFIED);
             return s.Start();

@@ -14,6 +14,10 @@ namespace CoreInterop.Engine
     /// collection, anno_elements/ANNO_FT_ANNOTATIONLIST, one element its type, text, font,
     /// position and so on. The store's names are the values of anno_elements/ANNO_FT_ANNOTATIONSTORE,
     /// each a run-time value whose display string is the name.
+    /// The source declares the annotation features of the job's collection and of the fax's
+    /// (anno_elements_fax): the version, the element list and the features of an element, whose
+    /// defaults (a comment in the handler's default font and colour on every page) a new element
+    /// takes.
     /// <para>Store XML: &lt;AnnotationStore version="1"&gt;, one &lt;Annotation name=".."&gt; an
     /// annotation with its element settings as &lt;Setting feature="ANNO_FT_ANNOTATIONLIST[0]/ANNO_FT_TEXT"
     /// kind=".." value=".."/&gt; (paths below the collection, the kinds and values as in the saved
@@ -28,6 +32,40 @@ namespace CoreInterop.Engine
         public static readonly SettingPath Collection = SettingPath.Of(FeatureEnum.anno_elements);
         public static readonly SettingPath Elements = Collection.Append(FeatureEnum.ANNO_FT_ANNOTATIONLIST);
         public static readonly SettingPath StoreNames = Collection.Append(FeatureEnum.ANNO_FT_ANNOTATIONSTORE);
+
+        private const string Version = "1";
+
+        private static KeyValuePair<FeatureEnum, object> Element(FeatureEnum eFeature, object oDefault) => new KeyValuePair<FeatureEnum, object>(eFeature, oDefault);
+
+        /// <summary>
+        /// The features of an element with their defaults; an option feature's supported values,
+        /// its default first.
+        /// </summary>
+        private static readonly KeyValuePair<FeatureEnum, object>[] s_ElementFeatures =
+        {
+            Element(FeatureEnum.ANNO_FT_ANNOTATIONTYPE, new[] { ValueEnum.ANNO_EV_COMMENT, ValueEnum.ANNO_EV_TIMESTAMP, ValueEnum.ANNO_EV_PICTURE, ValueEnum.ANNO_EV_BATESSTAMP, ValueEnum.ANNO_EV_PAGENUMBERS }),
+            Element(FeatureEnum.ANNO_FT_TIMESTAMPFORMAT, new[] { ValueEnum.ANNO_EV_DATE_TIME, ValueEnum.ANNO_EV_DATE, ValueEnum.ANNO_EV_TIME, ValueEnum.ANNO_EV_FULL_TIME, ValueEnum.ANNO_EV_FULL_DATE }),
+            Element(FeatureEnum.ANNO_FT_TIMESTAMPFORMAT_DATE, new[] { ValueEnum.ANNO_EV_MMDDYY, ValueEnum.ANNO_EV_DDMMYY, ValueEnum.ANNO_EV_YYMMDD }),
+            Element(FeatureEnum.ANNO_FT_TIMESTAMPFORMAT_TIME, new[] { ValueEnum.ANNO_EV_LOCAL, ValueEnum.ANNO_EV_LOCALWITHGMT }),
+            Element(FeatureEnum.ANNO_FT_TIMESTAMPFORMAT_HOUR, new[] { ValueEnum.ANNO_EV_12_HRS, ValueEnum.VAL_ANNOTATION_FORMAT_HOUR_24 }),
+            Element(FeatureEnum.ANNO_FT_DRAWMODE, new[] { ValueEnum.ANNO_EV_FOREGROUND, ValueEnum.VAL_ANNOTATION_BACKGROUND, ValueEnum.VAL_ANNOTATION_BLENDED }),
+            Element(FeatureEnum.ANNO_FT_IMPOSITION, new[] { ValueEnum.VAL_ANNOTATION_PRE_IMPOSITION, ValueEnum.VAL_ANNOTATION_POST_IMPOSITION }),
+            Element(FeatureEnum.ANNO_FT_ONPAGES, new[] { ValueEnum.ANNO_EV_ALLPAGES, ValueEnum.VAL_ANNOTATION_PAGES_FIRST_ONLY }),
+            Element(FeatureEnum.ANNO_FT_TEXT, ""),
+            Element(FeatureEnum.ANNO_FT_FONTFAMILY, "Segoe UI"),
+            Element(FeatureEnum.ANNO_FT_FONTSIZE, 72),
+            Element(FeatureEnum.ANNO_FT_FONTCHARSET, 0),
+            Element(FeatureEnum.ANNO_FT_RGB, "#0000FF"),
+            Element(FeatureEnum.ANNO_FT_XPOSITION, 0),
+            Element(FeatureEnum.ANNO_FT_YPOSITION, 0),
+            Element(FeatureEnum.ANNO_FT_XPOSITION_INCHES, 0),
+            Element(FeatureEnum.ANNO_FT_YPOSITION_INCHES, 0),
+            Element(FeatureEnum.ANNO_FT_PICTURESCALE, 0),
+            Element(FeatureEnum.ANNO_FT_PICTUREBRIGHTNESS, 0),
+            Element(FeatureEnum.ANNO_FT_ANGLE, 0),
+            Element(FeatureEnum.ANNO_FT_JUSTIFY, 0),
+            Element(FeatureEnum.ANNO_FT_BLENDTRANSPARENCY, 0)
+        };
 
         private readonly InteropPrinterPropertyBagAccess.Impl m_oUserPropertyBag;
         private readonly InteropPrinterPropertyBagAccess.Impl m_oDriverPropertyBag;
@@ -47,6 +85,21 @@ namespace CoreInterop.Engine
 
         public override void IntegrateSourceData()
         {
+            foreach (SettingPath oCollection in new[] { Collection, SettingPath.Of(FeatureEnum.anno_elements_fax) })
+            {
+                SettingPath oVersion = oCollection.Append(FeatureEnum.ANNO_FT_ANNOTATIONVERSION);
+                Model.AddFeatureAsSupported(oVersion, false, null);
+                Model.SetValue(SettingsLayer.FactoryDefault, oVersion, Version);
+                Model.SetValue(SettingsLayer.Current, oVersion, Version);
+                SettingPath oElements = oCollection.Append(FeatureEnum.ANNO_FT_ANNOTATIONLIST);
+                Model.AddFeatureAsSupported(oElements, false, null);
+                foreach (KeyValuePair<FeatureEnum, object> oFeature in s_ElementFeatures)
+                {
+                    ValueEnum[] aeValues = oFeature.Value as ValueEnum[];
+                    Model.AddFeatureAsSupported(oElements.Append(oFeature.Key), false, aeValues != null ? aeValues.ToList() : null);
+                    Model.SetValue(SettingsLayer.SupplementalDefault, oElements.Append(oFeature.Key), aeValues != null ? aeValues[0] : oFeature.Value);
+                }
+            }
             string sStoreXml = m_oUserPropertyBag != null ? m_oUserPropertyBag.ReadString(PropertyName) : null;
             IsDefaultStore = string.IsNullOrEmpty(sStoreXml);
             if (IsDefaultStore)
@@ -206,7 +259,7 @@ namespace CoreInterop.Engine
 
         public XElement ToXml()
         {
-            XElement oStore = new XElement("AnnotationStore", new XAttribute("version", "1"));
+            XElement oStore = new XElement("AnnotationStore", new XAttribute("version", Version));
             foreach (KeyValuePair<string, List<KeyValuePair<SettingPath, object>>> oAnnotation in Annotations)
             {
                 XElement oItem = new XElement("Annotation", new XAttribute("name", oAnnotation.Key));
@@ -257,7 +310,7 @@ namespace CoreInterop.Engine
         /// </summary>
         public static XElement StockStore()
         {
-            XElement oStore = new XElement("AnnotationStore", new XAttribute("version", "1"));
+            XElement oStore = new XElement("AnnotationStore", new XAttribute("version", Version));
             foreach (string sName in new[] { "IDS_CONFIDENTIAL", "IDS_COPY", "IDS_DRAFT" })
             {
                 SettingPath oElement = SettingPath.Of(FeatureEnum.ANNO_FT_ANNOTATIONLIST).WithLeafIndex(0);
