@@ -30,7 +30,10 @@ namespace Tests.Handlers
             {
                 Dialogs.Add(actionData.Dialog);
                 _session.UIServices.GetFeatureManagerProvider().GetStringFeatureManager(Element((uint)(Dialogs.Count - 1), FeatureEnum.ANN_TEXT)).SetCurrentValue(Text);
-                _session.UIServices.GetFeatureManagerProvider().GetStringFeatureManager(Element((uint)(Dialogs.Count - 1), FeatureEnum.ANN_RGB)).SetCurrentValue(Rgb);
+                if (Rgb != null)
+                {
+                    _session.UIServices.GetFeatureManagerProvider().GetStringFeatureManager(Element((uint)(Dialogs.Count - 1), FeatureEnum.ANN_RGB)).SetCurrentValue(Rgb);
+                }
                 return true;
             }
         }
@@ -76,6 +79,23 @@ namespace Tests.Handlers
                 Assert.Equal("Segoe UI", summary[0]);
                 Assert.EndsWith(VoyagerDesktopUIServices.TextResources.TextResources.IDS_POINTS, summary[1]);
                 Assert.Equal(VoyagerDesktopUIServices.TextResources.TextResources.IDS_CBW_NLADJ_RED, summary[2]);
+            }
+        }
+
+        [Fact]
+        public void AnElementWhoseColourNobodyPicksHasTheDefaultColour()
+        {
+            using (HandlerSession s = AnnotationSession())
+            {
+                AnnotationHandler handler = s.Add(new AnnotationHandler(s.DataModel, s.UIServices, s.UserProperties));
+                s.UIServices.SetAnnotationService(handler);
+                s.Integrate();
+                s.UIServices.GetActionCenter().RegisterAndReplaceActionTaker(ActionRequest.OPEN_DIALOG, new ElementDialogUser(s) { Text = "Draft", Rgb = null });
+
+                handler.NewAnnotationElement("annotation-comment-dialog");
+
+                Assert.Equal("#0000FF", Assert.Single(handler.GetAnnotation().GetAnnotationElementCol()).RGB);
+                Assert.Equal(VoyagerDesktopUIServices.TextResources.TextResources.IDS_CBW_NLADJ_BLUE, handler.GetElementDetailSummery().Split(new[] { "\r\n" }, StringSplitOptions.None)[2]);
             }
         }
 

@@ -341,19 +341,22 @@ namespace CoreInterop.Engine
 
         /// <summary>
         /// The default a feature falls back to: the active defaults, then the supplemental
-        /// defaults, then (while overridden defaults are active) the factory defaults.
+        /// defaults, then (while overridden defaults are active) the factory defaults. A feature
+        /// of a list item without a default of its own has its template's.
         /// </summary>
         public bool TryGetEffectiveDefault(SettingPath oPath, out object oValue)
         {
             return TryGetValue(ActiveDefaultLayer, oPath, out oValue)
                 || TryGetValue(SettingsLayer.SupplementalDefault, oPath, out oValue)
-                || (ActiveDefaultLayer != SettingsLayer.FactoryDefault && TryGetValue(SettingsLayer.FactoryDefault, oPath, out oValue));
+                || (ActiveDefaultLayer != SettingsLayer.FactoryDefault && TryGetValue(SettingsLayer.FactoryDefault, oPath, out oValue))
+                || (oPath.IsInListOfValues && TryGetEffectiveDefault(oPath.Template, out oValue));
         }
 
         public bool TryGetFactoryDefault(SettingPath oPath, out object oValue)
         {
             return TryGetValue(SettingsLayer.FactoryDefault, oPath, out oValue)
-                || TryGetValue(SettingsLayer.SupplementalDefault, oPath, out oValue);
+                || TryGetValue(SettingsLayer.SupplementalDefault, oPath, out oValue)
+                || (oPath.IsInListOfValues && TryGetFactoryDefault(oPath.Template, out oValue));
         }
 
         /// <summary>

@@ -279,12 +279,13 @@ public unsafe struct FeatureRef
     }
 
     /// <summary>
-    /// The value in the ref's own settings, or null when it is unspecified there.
+    /// The value in the ref's own settings, or null when it is unspecified there; a feature of
+    /// a list item that the item leaves unset falls back to its default.
     /// </summary>
     internal object GetValue()
     {
         object oValue;
-        return Ref.Model.TryGetValue(Ref.Layer, Ref.Path, out oValue) ? oValue : null;
+        return Ref.Model.TryGetValue(Ref.Layer, Ref.Path, out oValue) || (Ref.Path.IsInListOfValues && Ref.Model.TryGetEffectiveDefault(Ref.Path, out oValue)) ? oValue : null;
     }
 
     internal object GetDefaultValue()
