@@ -226,6 +226,46 @@ namespace Tests.CoreInterop
             }
         }
 
+        [Fact]
+        public void PrintTicket_TheFaxRecipientsTravelWithTheJob()
+        {
+            string sCapabilities = Capabilities.Replace("</psf:PrintCapabilities>", "<psf:ParameterDef name=\"ns0000:JobObrefenPublicDocSettings\"/></psf:PrintCapabilities>");
+            FeatureIdentifierClr hoRecipients = new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST);
+            FeatureIdentifierClr hoName = new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST, 0u, FeatureEnum.FEATURE_NAME);
+            FeatureIdentifierClr hoNumber = new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST, 0u, FeatureEnum.FEATURE_FAX_ADDRESS_FAXNUMBER);
+            string sTicket = Ticket("Portrait", 1, "");
+            for (int iJob = 0; iJob < 2; iJob++)
+            {
+                using (DataModelInstanceClr hoInstance = new DataModelInstanceClr(BuiltInDataSourceSetEnumClr.BUILT_IN_DATASOURCE_SET_TYPICAL, DataModelModeEnumClr.DM_MODE_DOCUMENT, System.IO.Path.GetTempPath()))
+                using (PrintTicketDataSourceClr hoPrintTicket = new PrintTicketDataSourceClr(sTicket, sCapabilities))
+                {
+                    hoInstance.AddDataSourceClr(hoPrintTicket);
+                    DataModelManagerClr hoManager = hoInstance.InstantiateDataModel();
+                    hoInstance.ReadyToUseDataModel();
+                    Assert.True(hoManager.IsSupported(hoRecipients));
+                    using (ListOfValuesRefClr hoList = (ListOfValuesRefClr)hoManager.GetManagedFeatureRef(hoRecipients))
+                    using (StringFeatureRefClr hoNameRef = (StringFeatureRefClr)hoManager.GetManagedFeatureRef(hoName))
+                    using (StringFeatureRefClr hoNumberRef = (StringFeatureRefClr)hoManager.GetManagedFeatureRef(hoNumber))
+                    {
+                        // The fax screen enters a recipient; the job printed with the ticket has it.
+                        if (iJob == 0)
+                        {
+                            Assert.Equal(0u, hoList.GetNumberOfListOfValuesItems());
+                            hoNameRef.SetCurrentStringValue("Accounts");
+                            hoNumberRef.SetCurrentStringValue("555 0100");
+                            ApplyChangesResultEnum eResult = ApplyChangesResultEnum.FS_APPLY_SUCCESS;
+                            Assert.True(hoManager.ApplyChanges(ref eResult));
+                            sTicket = hoPrintTicket.GetXmlForUpdatedPrintTicket();
+                            continue;
+                        }
+                        Assert.Equal(1u, hoList.GetNumberOfListOfValuesItems());
+                        Assert.Equal("Accounts", hoNameRef.GetCurrentStringValue(""));
+                        Assert.Equal("555 0100", hoNumberRef.GetCurrentStringValue(""));
+                    }
+                }
+            }
+        }
+
         private static string AutoConfig(string sDuplexUnit, string sTrays)
         {
             return "<PrinterQuery><printer-name>Office</printer-name><installable-options-actual-col>"

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Xml;
+using System.Xml.Linq;
 using CoreInterop;
 using VoyagerDesktopUtilities.PrintTicketUtilities;
 using static ObbeNo.DataModelIdsClr;
@@ -17,6 +19,12 @@ namespace CoreInterop.Engine
     /// JobObrefenCompleteDocSettingsClr reads and writes). Integrating puts both into the current
     /// settings, the block first so that what an application changed in the standard features
     /// wins; applying writes the current settings back into both and commits the ticket.
+    /// <para>The source also declares the fax job's data, which travels with the job in the
+    /// ticket's public settings (JobObrefenPublicDocSettings): the recipients (and the numbers of
+    /// those from the address book, which the cover sheet prints), the cover sheet and its
+    /// sender; and the recipient the fax dialog is entering. The public settings carry each value
+    /// of that data as &lt;Setting feature=".." kind=".." value=".."/&gt;, as the saved settings
+    /// store writes them.</para>
     /// </summary>
     internal sealed class PrintTicketSource : EngineDataSource
     {
@@ -63,6 +71,40 @@ namespace CoreInterop.Engine
 
         private static readonly FeatureEnum[] s_CopiesFeatures = { FeatureEnum.FEAT_COPIES, FeatureEnum.FEAT_MS_COPIES };
 
+        private static KeyValuePair<SettingPath, object> Fax(object oDefault, params FeatureEnum[] aeFeatures)
+        {
+            return new KeyValuePair<SettingPath, object>(SettingPath.Of(aeFeatures), oDefault);
+        }
+
+        /// <summary>
+        /// The fax features with their defaults: an option feature's supported values, its default
+        /// first; a list none.
+        /// </summary>
+        private static readonly KeyValuePair<SettingPath, object>[] s_FaxFeatures =
+        {
+            Fax(null, FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST),
+            Fax("", FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST, FeatureEnum.FEATURE_NAME),
+            Fax("", FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST, FeatureEnum.FEATURE_FAX_ADDRESS_FAXNUMBER),
+            Fax(null, FeatureEnum.FAXOUT_FAX_RECIPIENT_ADDRESS, FeatureEnum.FAXOUT_FAX_RECIPIENT_ADDRESSBOOKINFO),
+            Fax("", FeatureEnum.FAXOUT_FAX_RECIPIENT_ADDRESS, FeatureEnum.FAXOUT_FAX_RECIPIENT_ADDRESSBOOKINFO, FeatureEnum.FAXOUT_FAX_RECIPIENT_NUMBER),
+            Fax(new[] { ValueEnum.VAL_LANFAX_COVERSHEET_OFF, ValueEnum.VAL_LANFAX_COVERSHEET_ON }, FeatureEnum.fax_data, FeatureEnum.fax_cover_sheet),
+            Fax(new[] { ValueEnum.FAX_RECIPIENTS_NOT_SPECIFIED, ValueEnum.FAX_RECIPIENTS_ADDRESSBOOK }, FeatureEnum.fax_data, FeatureEnum.fax_recipient_info),
+            Fax("", FeatureEnum.fax_data, FeatureEnum.fax_sender_info, FeatureEnum.fax_sender_name),
+            Fax("", FeatureEnum.fax_data, FeatureEnum.fax_sender_info, FeatureEnum.fax_sender_org),
+            Fax("", FeatureEnum.fax_data, FeatureEnum.fax_sender_info, FeatureEnum.fax_sender_email),
+            Fax("", FeatureEnum.fax_data, FeatureEnum.fax_sender_info, FeatureEnum.fax_sender_tel_number),
+            Fax("", FeatureEnum.fax_data, FeatureEnum.fax_sender_info, FeatureEnum.fax_sender_fax_number),
+            Fax("", FeatureEnum.fax_data, FeatureEnum.fax_sender_info, FeatureEnum.fax_notes),
+            Fax("", FeatureEnum.fax_data, FeatureEnum.fax_sender_info, FeatureEnum.fax_custom),
+            Fax("", FeatureEnum.FEAT_LANFAX_RECIPIENT_NAME),
+            Fax("", FeatureEnum.FEAT_LANFAX_RECIPIENT_FAXNUMBER)
+        };
+
+        /// <summary>
+        /// The fax features that travel with the job: those under these.
+        /// </summary>
+        private static readonly FeatureEnum[] s_FaxJobData = { FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FAXOUT_FAX_RECIPIENT_ADDRESS, FeatureEnum.fax_data };
+
         /// <summary>
         /// Media sizes match when width and height are within half a millimetre.
         /// </summary>
@@ -82,7 +124,27 @@ namespace CoreInterop.Engine
 
         public override void IntegrateSourceData()
         {
+            DeclareFaxFeatures(Model);
             Import(Model, Ticket);
+        }
+
+        /// <summary>
+        /// A feature of a list item has its default in the supplemental defaults (an item is not
+        /// created by default); any other fax feature has it as its current value too.
+        /// </summary>
+        private static void DeclareFaxFeatures(DataModel oModel)
+        {
+            foreach (KeyValuePair<SettingPath, object> oFeature in s_FaxFeatures)
+            {
+                ValueEnum[] aeValues = oFeature.Value as ValueEnum[];
+                oModel.AddFeatureAsSupported(oFeature.Key, false, aeValues != null ? aeValues.ToList() : null);
+                object oDefault = aeValues != null ? aeValues[0] : oFeature.Value;
+                bool fInListItem = oFeature.Key.Count > 1 && FeatureCatalog.IsList(FeatureCatalog.KindOf(oFeature.Key[oFeature.Key.Count - 2].Feature));
+                foreach (SettingsLayer eLayer in oDefault == null ? new SettingsLayer[0] : fInListItem ? new[] { SettingsLayer.SupplementalDefault } : new[] { SettingsLayer.FactoryDefault, SettingsLayer.Current })
+                {
+                    oModel.SetValue(eLayer, oFeature.Key, oDefault);
+                }
+            }
         }
 
         public override bool DoApplyChanges(ref ApplyChangesResultEnum reResult)
@@ -179,6 +241,7 @@ namespace CoreInterop.Engine
                 }
             }
             ImportMediaSize(oModel, oTicket, eLayer);
+            ImportFaxJobData(oModel, Try(() => oTicket.GetJobObrefenPublicDocSettingsXml(), ""), eLayer);
         }
 
         /// <summary>
@@ -237,6 +300,34 @@ namespace CoreInterop.Engine
             }
         }
 
+        private static void ImportFaxJobData(DataModel oModel, string sPublicDocSettings, SettingsLayer eLayer)
+        {
+            XDocument oDocument = ParsePublicDocSettings(sPublicDocSettings);
+            foreach (XElement oSetting in oDocument == null ? Enumerable.Empty<XElement>() : oDocument.Root.Elements("Setting"))
+            {
+                object oValue = SavedSettingsStore.ParseValue(oSetting);
+                using (FeatureIdentifierClr hoFeature = FeatureIdentifierClr.ConstructFromXmlFeatureElement((string)oSetting.Attribute("feature")))
+                {
+                    if (hoFeature != null && oValue != null && s_FaxJobData.Contains(hoFeature.Path.TopContext))
+                    {
+                        oModel.SetValue(eLayer, hoFeature.Path, oValue);
+                    }
+                }
+            }
+        }
+
+        private static XDocument ParsePublicDocSettings(string sPublicDocSettings)
+        {
+            try
+            {
+                return string.IsNullOrWhiteSpace(sPublicDocSettings) ? null : XDocument.Parse(sPublicDocSettings);
+            }
+            catch (XmlException)
+            {
+                return null;
+            }
+        }
+
         #endregion
 
         #region Export
@@ -270,6 +361,11 @@ namespace CoreInterop.Engine
                 oTicket.SetCurrentValueIntegerFeature(sCopies, (int)oCopies);
             }
             ExportMediaSize(oModel, oTicket);
+            string sPublicDocSettings = oTicket.GetPrintTicketFeatureName(AbstractPrintTicketFeature.E_PT_JobObrefenPublicDocSettings);
+            if (Try(() => oTicket.IsSupportedPrintTicketFeature(sPublicDocSettings), false))
+            {
+                oTicket.SetJobObrefenPublicDocSettingsXml(ExportFaxJobData(oModel, Try(() => oTicket.GetJobObrefenPublicDocSettingsXml(), "")));
+            }
             if (Try(() => oTicket.IsSupportedPrintTicketFeature(oTicket.GetPrintTicketFeatureName(AbstractPrintTicketFeature.E_PT_JobObrefenCompleteDocSettings)), false))
             {
                 oTicket.SetCurrentValueBase64EncodedCompleteDocSettings(WriteCompleteDocSettings(JobLevelOptionSettings(oModel)));
@@ -299,6 +395,28 @@ namespace CoreInterop.Engine
                 }
                 return;
             }
+        }
+
+        /// <summary>
+        /// The ticket's public settings with the fax job's data of the current settings in place
+        /// of the data they held.
+        /// </summary>
+        private static string ExportFaxJobData(DataModel oModel, string sPublicDocSettings)
+        {
+            XDocument oDocument = ParsePublicDocSettings(sPublicDocSettings) ?? new XDocument(new XElement("ObrefenPublicDocSettings"));
+            oDocument.Root.Elements("Setting").Remove();
+            foreach (FeatureEnum eData in s_FaxJobData)
+            {
+                foreach (SettingPath oPath in oModel.PathsUnder(SettingsLayer.Current, SettingPath.Of(eData)))
+                {
+                    object oValue;
+                    if (oModel.TryGetValue(SettingsLayer.Current, oPath, out oValue))
+                    {
+                        oDocument.Root.Add(SavedSettingsStore.ValueElement("Setting", oPath.ToString(), oValue));
+                    }
+                }
+            }
+            return oDocument.ToString(SaveOptions.DisableFormatting);
         }
 
         /// <summary>

@@ -1287,7 +1287,7 @@ namespace VoyagerDesktopUtilities.PrintTicketUtilities
 
                         if (eNodeType == AbstractPrintTicketCurrentValueNodeType.E_PT_ParameterInit)
                             {
-                            XAttribute stringTypeAttribute = new XAttribute(PrintTicketFeatureDescription.GetNamespace(PrintTicketNamespace.XSI) + "type", "xsd:string");
+                            XAttribute stringTypeAttribute = new XAttribute((XNamespace)PrintTicketFeatureDescription.GetNamespace(PrintTicketNamespace.XSI) + "type", "xsd:string");
                             valueElement.Add(stringTypeAttribute);
                             }
                         else
