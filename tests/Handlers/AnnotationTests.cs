@@ -43,14 +43,9 @@ namespace Tests.Handlers
             return new FeatureIdentifierClr(FeatureEnum.anno_elements, FeatureEnum.ANN_ANNOTATION, index, feature);
         }
 
-        // The features the handler reads beside the annotation store: no data source in 005
-        // declares them yet, so the test declares them as that source would.
         private static HandlerSession AnnotationSession()
         {
-            HandlerSession s = new HandlerSession();
-            s.String(FeatureEnum.ui_anno_elements_text, "");
-            s.Option(new FeatureIdentifierClr(FeatureEnum.preview_context_placeholder, FeatureEnum.preview), ValueEnum.VAL_UNSPECIFIED);
-            return s.Start();
+            return new HandlerSession().Start();
         }
 
         [Fact]

@@ -189,8 +189,6 @@ namespace Tests.Handlers
         public void ManageSuggestions_TheStoredChoiceSetsTheTogglesAndOnlyAChangedChoiceIsStored()
         {
             using (HandlerSession s = new HandlerSession()
-                .Option(FeatureEnum.FID_ALREPEATEDSETTING, ValueEnum.ALRepetitiveSettingVal_Enabled, ValueEnum.ALRepetitiveSettingVal_Disabled)
-                .Option(FeatureEnum.FID_ALCOMPLEXSETTING, ValueEnum.ALComplexSettingVal_Enabled, ValueEnum.ALComplexSettingVal_Disabled)
                 .Start())
             {
                 s.UserProperties.SetString("TrackUserData", "ONLY_COMPLEX_SETTINGS_ENABLED");

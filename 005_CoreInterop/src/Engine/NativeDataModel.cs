@@ -66,9 +66,17 @@ public unsafe struct DataModelInstance
 
     private Impl Instance => NativeHandle.Get<Impl>(This);
 
+    /// <summary>
+    /// A model whose first sources are the built-in ones of its set.
+    /// </summary>
     public static DataModelInstance* Create(BuiltInDataSourceSetEnumClr eBuiltInDataSourceSet, DataModelModeEnumClr eDataModelMode, string sDataRootDirectory, bool fReadOnly)
     {
-        return NativeHandle.Create<DataModelInstance>(new Impl(new DataModel((int)eBuiltInDataSourceSet, (int)eDataModelMode, sDataRootDirectory, fReadOnly)));
+        Impl oInstance = new Impl(new DataModel((int)eBuiltInDataSourceSet, (int)eDataModelMode, sDataRootDirectory, fReadOnly));
+        if (ApplicationFeaturesSource.IsInSet(eBuiltInDataSourceSet))
+        {
+            oInstance.Sources.Add(new ApplicationFeaturesSource());
+        }
+        return NativeHandle.Create<DataModelInstance>(oInstance);
     }
 
     public void AddDataSource(DataSource* pSource)
