@@ -66,6 +66,40 @@ namespace Tests.Handlers
             }
         }
 
+        // A printer's answer to Get-Printer-Attributes as IppXmlPayloadGPA writes it: its state,
+        // toners and trays.
+        private const string PrinterPayload =
+            "<GetPrinterElementsResponse><printer-state syntax=\"enum\">3</printer-state><colorant-housing-col syntax=\"1setOf\">" +
+            "<value syntax=\"collection\"><colorant-level>70</colorant-level><colorant>black</colorant><colorant-type>toner</colorant-type></value>" +
+            "<value syntax=\"collection\"><colorant-level>50</colorant-level><colorant>cyan</colorant><colorant-type>toner</colorant-type></value>" +
+            "</colorant-housing-col><input-trays-col syntax=\"1setOf\">" +
+            "<value syntax=\"collection\"><tray-level>10</tray-level><tray-name>tray-2</tray-name><tray-paper-path>normal</tray-paper-path>" +
+            "<media-col><media-color>blue</media-color><media-size-name>na-letter</media-size-name><media-type>cardstock</media-type></media-col></value>" +
+            "<value syntax=\"collection\"><tray-level>50</tray-level><tray-name>tray-1</tray-name><tray-paper-path>normal</tray-paper-path>" +
+            "<media-col><media-color>white</media-color><media-size-name>iso-a4</media-size-name><media-type>stationery</media-type></media-col></value>" +
+            "</input-trays-col></GetPrinterElementsResponse>";
+
+        [Fact]
+        public void TraysAndToner_ThePrintersPayloadGivesTheLoadedStockOfEachTrayAndTheTonerLevel()
+        {
+            using (HandlerSession s = new HandlerSession().Start())
+            using (BidiUtility bidi = new BidiUtility(s.UIServices, s.DataModel, true))
+            {
+                int changes = 0;
+                bidi.DeviceStatusDataChanged += (sender, e) => changes++;
+
+                s.Model.ImportBELMERENDeviceStatus(PrinterPayload);
+
+                Assert.Equal(1, changes);
+                List<LoadedStockData> stocks = bidi.GetLoadedStocks();
+                Assert.Equal(new List<ValueEnum> { ValueEnum.E_TRAY_TRAY_1, ValueEnum.E_TRAY_TRAY_2 }, stocks.ConvertAll(stock => stock.TrayName));
+                Assert.Equal(new List<int> { 50, 10 }, stocks.ConvertAll(stock => stock.TrayLevel));
+                Assert.Equal(new List<ValueEnum?> { ValueEnum.VAL_MEDIA_COLOR_WHITE, ValueEnum.VAL_MEDIA_COLOR_BLUE }, stocks.ConvertAll(stock => stock.Color));
+                // BidiUtility halves the sum of the toner levels.
+                Assert.Equal(60, bidi.GetTonerData().Black);
+            }
+        }
+
         [Fact]
         public void JobQueue_AJobPayloadFillsTheQueue()
         {

@@ -14,6 +14,11 @@ namespace CoreInterop.Engine
     /// BIDI_INPROGRESSJOBS, the alerts of a GetPrinterElementsResponse the list
     /// PM_BID_PRINTER_STATE; each import then raises its status event. The job tracker (006)
     /// reads the same jobs as F_STATUS_PRINT_QUEUE and the alerts as F_DEVICE_STATUS_MESSAGES.
+    /// A GetPrinterElementsResponse also gives the printer's connection (online once it reports
+    /// its state), its input trays with the stock loaded in each and how full each is, and its
+    /// supplies with their kind and level, as BidiUtility reads them: tray i is item i of
+    /// F_TRAY_LIST and of PF_LOADEDSTOCKNEWASTEXT, the stock's size, type and colour as
+    /// BidiUtility hands them to LoadedStockData.
     /// </summary>
     internal static class BelmerenStatusImport
     {
@@ -122,12 +127,71 @@ namespace CoreInterop.Engine
                     Store(oModel, oMessage, FeatureEnum.F_DEVICE_STATUS_HUMAN_READABLE_STRING, (string)oAlert.Element("alert-text-detailed") ?? (string)oAlert.Element("alert-text-brief") ?? "");
                     Store(oModel, oMessage, FeatureEnum.F_DEVICE_STATUS_PRINT_MESSAGE_INDICATOR, eSeverity == ValueEnum.BID_DEVICE_STATUS_ERROR ? (object)ValueEnum.V_STATUS_DEVICE_PRINT_MESSAGE_FAILED_ERROR : null);
                 }
+                SettingPath oConnection = SettingPath.Of(FeatureEnum.BIDI_DEVICECONNECTIONMEDIUMINFO);
+                oModel.AddFeatureAsSupported(oConnection, false, new List<ValueEnum> { ValueEnum.BID_DEVICE_STATUS_ONLINE, ValueEnum.BID_DEVICE_STATUS_OFFLINE });
+                if (oResponse.Element("printer-state") != null)
+                {
+                    oModel.SetValue(SettingsLayer.Current, oConnection, ValueEnum.BID_DEVICE_STATUS_ONLINE);
+                }
+                ImportTrays(oModel, oResponse);
+                SettingPath oSupplies = SettingPath.Of(FeatureEnum.BIDI_SUPPLIES);
+                DeclareList(oModel, oSupplies, new[] { FeatureEnum.BID_MARKERSUPPLIESTYPE, FeatureEnum.BID_MARKERSUPPLIESLEVEL });
+                int iSupply = 0;
+                foreach (XElement oColorant in oResponse.Descendants("colorant-housing-col").Elements("value"))
+                {
+                    SettingPath oItem = oSupplies.WithLeafIndex(iSupply++);
+                    Store(oModel, oItem, FeatureEnum.BID_MARKERSUPPLIESTYPE, Keyword("BID_SUPPLYTYPE_", (string)oColorant.Element("colorant-type")));
+                    Store(oModel, oItem, FeatureEnum.BID_MARKERSUPPLIESLEVEL, Integer(oColorant.Element("colorant-level")));
+                }
             }
             finally
             {
                 oModel.EndMassSet();
             }
             oModel.ProcessEvent(EventEnum.EVENT_DATA_MODEL_UPDATED_WITH_DEVICE_STATUS_BIDI_DATA);
+        }
+
+        /// <summary>
+        /// The trays of input-trays-col: which tray (its name, or the bypass tray by its paper
+        /// path), its level in percent, and the size, type and colour of its media.
+        /// </summary>
+        private static void ImportTrays(DataModel oModel, XElement oResponse)
+        {
+            List<XElement> trays = oResponse.Descendants("input-trays-col").Elements("value").ToList();
+            List<ValueEnum> names = trays.Select(t => (string)t.Element("tray-paper-path") == "bypass-tray" ? ValueEnum.E_TRAY_BYPASS
+                                                      : (ValueEnum?)Keyword("E_TRAY_", (string)t.Element("tray-name")) ?? ValueEnum.E_TRAY_UNKNOWN).ToList();
+            SettingPath oTrays = SettingPath.Of(FeatureEnum.F_TRAY_LIST);
+            SettingPath oStocks = SettingPath.Of(FeatureEnum.PF_LOADEDSTOCKNEWASTEXT);
+            SettingPath oMedia = SettingPath.Of(FeatureEnum.COPYSTORED_PAPERLIST_PAPERATTRIBUTESOFELEMENTTYPE);
+            DeclareList(oModel, oTrays, new[] { FeatureEnum.F_JOB_TRAY });
+            DeclareList(oModel, oStocks, new[] { FeatureEnum.PF_LOADEDSTOCK_TRAY_SIZE, FeatureEnum.PF_LOADEDSTOCK_TRAY_PERCENTREMAININGAMOUNTASINTEGER });
+            oModel.AddFeatureAsSupported(oStocks.Append(FeatureEnum.PF_PAPERLISTMAPS_TYPENAMEX), false, names.Distinct().ToList());
+            foreach (FeatureEnum eFeature in new[] { FeatureEnum.PF_LOADEDSTOCKNEWPAPERTYPEOFALIST, FeatureEnum.PF_LOADEDSTOCKNEWTYPEOFALIST, FeatureEnum.PF_LOADEDSTOCKNEWCOLOROFALIST })
+            {
+                oModel.AddFeatureAsSupported(oStocks.Append(oMedia).Append(eFeature), false, null);
+            }
+            for (int iTray = 0; iTray < trays.Count; iTray++)
+            {
+                SettingPath oStock = oStocks.WithLeafIndex(iTray);
+                XElement oMediaCol = trays[iTray].Element("media-col") ?? new XElement("media-col");
+                Store(oModel, oTrays.WithLeafIndex(iTray), FeatureEnum.F_JOB_TRAY, names[iTray]);
+                Store(oModel, oStock, FeatureEnum.PF_PAPERLISTMAPS_TYPENAMEX, names[iTray]);
+                Store(oModel, oStock, FeatureEnum.PF_LOADEDSTOCK_TRAY_SIZE, names[iTray] == ValueEnum.E_TRAY_BYPASS ? (object)ValueEnum.BIDLOADEDSTOCKPAPERPATH_BYPASSTRAY : null);
+                Store(oModel, oStock, FeatureEnum.PF_LOADEDSTOCK_TRAY_PERCENTREMAININGAMOUNTASINTEGER, Integer(trays[iTray].Element("tray-level")));
+                Store(oModel, oStock.Append(oMedia), FeatureEnum.PF_LOADEDSTOCKNEWPAPERTYPEOFALIST, Keyword("VAL_MEDIA_", (string)oMediaCol.Element("media-size-name")));
+                Store(oModel, oStock.Append(oMedia), FeatureEnum.PF_LOADEDSTOCKNEWTYPEOFALIST, Keyword("VAL_MEDIA_TYPE_", (string)oMediaCol.Element("media-type")));
+                Store(oModel, oStock.Append(oMedia), FeatureEnum.PF_LOADEDSTOCKNEWCOLOROFALIST, Keyword("VAL_MEDIA_COLOR_", (string)oMediaCol.Element("media-color")));
+            }
+        }
+
+        /// <summary>
+        /// The value a printer's keyword names after a prefix ("iso-a4" is VAL_MEDIA_ISO_A4), or
+        /// null.
+        /// </summary>
+        private static object Keyword(string sPrefix, string sKeyword)
+        {
+            ValueEnum eValue;
+            return sKeyword != null && Enum.TryParse(sPrefix + sKeyword.Trim().Replace('-', '_').ToUpperInvariant(), out eValue) ? (object)eValue : null;
         }
 
         /// <summary>
