@@ -86,7 +86,7 @@ namespace CoreInterop.Engine
                     Store(oModel, oTrackedItem, FeatureEnum.F_DEVICE_STATUS_JOB_ID, ((string)oJob.Element("job-id") ?? "").Trim());
                     Store(oModel, oTrackedItem, FeatureEnum.F_DEVICE_STATUS_DOCUMENT_NAME, (string)oJob.Element("job-name"));
                     Store(oModel, oTrackedItem, FeatureEnum.F_DEVICE_STATUS_USER_NAME, (string)oJob.Element("job-originating-user-name"));
-                    Store(oModel, oTrackedItem, FeatureEnum.F_STATUS_JOB_STATE, iState.HasValue && JobStates.TryGetValue(iState.Value, out eState) ? (object)eState : null);
+                    Store(oModel, oTrackedItem, FeatureEnum.F_STATUS_JOB_STATE, TrackedJobState(iState));
                     Store(oModel, oTrackedItem, FeatureEnum.F_STATUS_JOB_STATE_REASONS, Reasons(oJob.Element("job-state-reasons")));
                 }
             }
@@ -192,6 +192,17 @@ namespace CoreInterop.Engine
         {
             ValueEnum eValue;
             return sKeyword != null && Enum.TryParse(sPrefix + sKeyword.Trim().Replace('-', '_').ToUpperInvariant(), out eValue) ? (object)eValue : null;
+        }
+
+        /// <summary>
+        /// A job's state as the tracker reads it: a job still waiting or printing (pending,
+        /// processing), or whose state the printer didn't give, has no outcome yet; the tracker
+        /// keeps following an undetermined job.
+        /// </summary>
+        private static ValueEnum TrackedJobState(int? iState)
+        {
+            ValueEnum eState;
+            return iState.HasValue && (iState.Value != 3) && (iState.Value != 5) && JobStates.TryGetValue(iState.Value, out eState) ? eState : ValueEnum.V_DEVICE_STATUS_JOB_STATE_UNDETERMINED;
         }
 
         /// <summary>
