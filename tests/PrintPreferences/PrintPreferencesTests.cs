@@ -174,11 +174,8 @@ namespace Tests.PrintPreferences
         [Fact]
         public void InFaxModeTheFaxWindowIsShownAndAdvancedAndHelpOpenTheFaxPages()
         {
-            // A fax printer's UI mode (no data source here declares a printer's fax), left in fax
-            // mode, as the mode buttons store it.
-            _dataModelManager.AddOptionFeatureAsSupported(new FeatureIdentifierClr(FeatureEnum.feature_ui_mode),
-                new List<ValueEnum> { ValueEnum.value_ui_objects_print_multi_mode, ValueEnum.value_ui_objects_fax_multi_mode, ValueEnum.value_ui_objects_one_touch_multi_mode },
-                ValueEnum.value_ui_objects_print_multi_mode, ValueEnum.value_ui_objects_fax_multi_mode, false, true);
+            // The mode the user left the preferences in, as the mode buttons store it.
+            Option(FeatureEnum.feature_ui_mode).SetCurrentValue(ValueEnum.value_ui_objects_fax_multi_mode);
 
             // UIManager.Initialize: the services the mode manager uses, the program's UI data and
             // the mode manager.
@@ -208,7 +205,7 @@ namespace Tests.PrintPreferences
         public void TheHandlersThatReadTheJobsAnnotationAndColourStartOnThePrintersModel()
         {
             // As UIManager.Initialize adds them (those below the windows), on a printer whose model
-            // has neither fax nor a colour mode.
+            // has fax (the annotation handler's fax branch) and no colour mode.
             UIServices uiServices = new UIServices(new MoleculeContainerManager(), null, _dataModelManager.GetFeatureManagerProvider(),
                 _dataModelManager.GetTransactionServices(), _driverEvent.DriverProperties, _driverEvent.Queue);
             uiServices.SetActionCenter(new ActionCenter(uiServices));

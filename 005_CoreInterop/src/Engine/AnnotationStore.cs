@@ -110,13 +110,6 @@ namespace CoreInterop.Engine
             Annotations.Clear();
             Annotations.AddRange(Parse(sStoreXml));
             PublishNames();
-            // Beside the store's names, what the annotation handler reads when it starts: the
-            // collection's version, the text its element dialogs edit and the preview's paper
-            // (whose choices it clones).
-            Model.AddFeatureAsSupported(Collection.Append(FeatureEnum.ANNO_FT_ANNOTATIONVERSION), false, null);
-            Model.SetValue(SettingsLayer.Current, Collection.Append(FeatureEnum.ANNO_FT_ANNOTATIONVERSION), "1");
-            Model.AddFeatureAsSupported(SettingPath.Of(FeatureEnum.ui_anno_elements_text), false, null);
-            Model.AddFeatureAsSupported(SettingPath.Of(FeatureEnum.preview_context_placeholder, FeatureEnum.preview), false, null);
         }
 
         #region Store

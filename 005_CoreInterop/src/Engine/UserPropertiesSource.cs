@@ -8,11 +8,10 @@ namespace CoreInterop.Engine
     /// The user properties data source: the user's settings kept in the user property bag, which
     /// are the job tracker's notification settings (006: notify for completed, completed-but-altered
     /// and failed or cancelled jobs, and the alert tone), and the application UI mode that printing
-    /// preferences (001) start in (print or one touch: the handlers take a mode that offers fax for
-    /// a fax printer and then ask for the job's fax features, which no source here declares), and
-    /// the user's consent to share diagnostic data, which TelemetryUtility reads. Each is kept in
-    /// the bag under the feature's name as the number of its value; the first value listed is the
-    /// default. Apply writes the current values back to the bag.
+    /// preferences (001) start in (print, fax or one touch), and the user's consent to share
+    /// diagnostic data, which TelemetryUtility reads. Each is kept in the bag under the
+    /// feature's name as the number of its value; the first value listed is the default. Apply
+    /// writes the current values back to the bag.
     /// </summary>
     internal sealed class UserPropertiesSource : EngineDataSource
     {
@@ -24,7 +23,7 @@ namespace CoreInterop.Engine
         }
 
         private static readonly Setting s_UiMode = new Setting { Name = nameof(FeatureEnum.FEAT_APPLICATION_UI_MODE), Feature = FeatureEnum.feature_ui_mode,
-            Values = new[] { ValueEnum.value_ui_objects_print_multi_mode, ValueEnum.value_ui_objects_one_touch_multi_mode } };
+            Values = new[] { ValueEnum.value_ui_objects_print_multi_mode, ValueEnum.value_ui_objects_fax_multi_mode, ValueEnum.value_ui_objects_one_touch_multi_mode } };
 
         private static readonly Setting[] s_Settings =
         {
