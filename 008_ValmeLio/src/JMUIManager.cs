@@ -12,6 +12,7 @@ namespace ValmeLio
     using Obrefen.Printers.Extensions.Common.Molecules;
     using Obrefen.Printers.Extensions.Common.Utility;
     using Obrefen.Printers.Extensions.Common.ViewModel;
+    using QueueSettingsMgr;
     using VoyagerDesktopUIServices.ViewModel;
     using VoyagerDesktopUIServices.ViewModel.Interfaces;
     using VoyagerDesktopUIServices.ViewModel.Handlers;

@@ -216,14 +216,24 @@ namespace Tests.ValmeLio
         }
 
         [Fact]
-        public void EveryPrompt_TheModelHoldsTheAutoConfigurationStatusTheQueueKeeps()
+        public void EveryPrompt_TheModelHoldsWhatAutoConfigHandlerFollows()
         {
-            // JMUIManager adds AutoConfigHandler to every prompt; it sets this status from the queue.
-            IOptionFeatureManager status = _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.AutoConfigurationStatus));
-            status.SetDefaultValue(ValueEnum.eConfigurationStatus_NotSynchronized);
-            status.SetCurrentValue(ValueEnum.eConfigurationStatus_Synchronized);
+            // JMUIManager adds AutoConfigHandler (007's) to every prompt; integrated with the
+            // prompt's model, it follows the BiDi mode, the device configuration and the printer's
+            // address and community, sets the sync status shown from the one the queue keeps and
+            // opens its result dialogs after a refresh.
+            IFeatureManagerProvider features = _dataModelManager.GetFeatureManagerProvider();
+            Assert.NotNull(features.GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_EMBEDDED_BIDI_ENABLED)));
+            Assert.NotNull(features.GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_ODEV_DEVICE_CONFIGURATION)));
+            Assert.NotNull(features.GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_ODEV_IPADDRESS)));
+            Assert.NotNull(features.GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_ODEV_SNMP_READ_COMMUNITY_NAME)));
+            IOptionFeatureManager status = features.GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_INTEGRATED_UI_AUTO_CONFIG_STATUS));
+            status.SetDefaultValue(ValueEnum.VE_AUTOCONFIG_STATUS_NO_SYNC_HAS_BEEN_RUN_YET);
+            status.SetCurrentValue(ValueEnum.VE_AUTOCONFIG_STATUS_UNABLE_TO_COMMUNICATE_WITH_PRINTER);
 
-            Assert.Equal(ValueEnum.eConfigurationStatus_Synchronized, status.GetCurrentValue());
+            Assert.Equal(ValueEnum.VE_AUTOCONFIG_STATUS_UNABLE_TO_COMMUNICATE_WITH_PRINTER, status.GetCurrentValue());
+            Assert.NotNull(WindowInJMUIData("auto-config-sync-success"));
+            Assert.NotNull(WindowInJMUIData("auto-config-sync-failure"));
         }
     }
 }

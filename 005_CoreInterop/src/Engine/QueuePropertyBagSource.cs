@@ -21,8 +21,9 @@ namespace CoreInterop.Engine
     /// in the queue's device settings (ObrefenDeviceSettings: one element a setting, named as the
     /// XML configuration of CalvaRel names it; specified="false" marks a value not in force).</item>
     /// </list>
-    /// Beside these, in the device settings program's model, the window's own state (see
-    /// DeclareWindowFeatures). An option is stored as its keyword where it has one, else as its
+    /// Beside these, the sync status shown and the device configuration, which AutoConfigHandler
+    /// (007's and 008's) reads, and, in the device settings program's model, the window's own state
+    /// (see DeclareWindowFeatures). An option is stored as its keyword where it has one, else as its
     /// value's name (a printer's keyword is taken too); the first value listed is the default.
     /// Apply writes back each setting whose current value changed, from the first of its features
     /// that changed it.
@@ -73,18 +74,6 @@ namespace CoreInterop.Engine
                           Values = new[] { ValueEnum.VALUE_TELEMETRY_CONSENT_FULL, ValueEnum.VALUE_TELEMETRY_CONSENT_REFUSED } },
             new Setting { Store = Store.DeviceSettings, Name = "xdrv-job-accounting-user-id", Features = new[] { FeatureEnum.F_AC_USR_ID_CLIENT } },
             new Setting { Store = Store.DeviceSettings, Name = "xdrv-job-billing-id", Features = new[] { FeatureEnum.F_AC_DEF_ACCT_ID } }
-        };
-
-        /// <summary>
-        /// The auto-configuration status the queue keeps (ObrefenBiDi reads it from the queue
-        /// property bag): declared here with its values; the print-time AutoConfigHandler sets it.
-        /// </summary>
-        private static readonly List<ValueEnum> s_AutoConfigurationStatusValues = new List<ValueEnum>
-        {
-            ValueEnum.eConfigurationStatus_NotSynchronized, ValueEnum.eConfigurationStatus_SomeOptionsMissing, ValueEnum.eConfigurationStatus_ExtraOptionsInstalled,
-            ValueEnum.eConfigurationStatus_DeviceNotReady, ValueEnum.eConfigurationStatus_NotConnected, ValueEnum.eConfigurationStatus_OutOfDateAfterDeviceReady,
-            ValueEnum.eConfigurationStatus_Timeout, ValueEnum.eConfigurationStatus_UnsupportedDevice, ValueEnum.eConfigurationStatus_OfflineDevice,
-            ValueEnum.eConfigurationStatus_Synchronized
         };
 
         // The sync status AutoConfigHandler shows, by the status number the printer query stores.
@@ -151,7 +140,8 @@ namespace CoreInterop.Engine
                 }
                 m_Integrated[oSetting] = oValue;
             }
-            Model.AddFeatureAsSupported(SettingPath.Of(FeatureEnum.AutoConfigurationStatus), false, s_AutoConfigurationStatusValues);
+            Declare(FeatureEnum.FEATURE_INTEGRATED_UI_AUTO_CONFIG_STATUS, s_SyncStatusValues, s_SyncStatusValues[0]);
+            Declare(FeatureEnum.FEATURE_ODEV_DEVICE_CONFIGURATION, new List<ValueEnum> { ValueEnum.VE_ODEV_CONFIGURATION_AUTO }, ValueEnum.VE_ODEV_CONFIGURATION_AUTO);
             if (m_fDeviceSettingsWindow)
             {
                 DeclareWindowFeatures();
@@ -161,9 +151,8 @@ namespace CoreInterop.Engine
         /// <summary>
         /// The device settings window's own state, which 007's App and AutoConfigHandler read and
         /// set: whether the queue is this machine's (not a connection to a print server's), the
-        /// driver's internal product name, the auto-configuration status the queue stores, the sync
-        /// status shown, the device configuration, whether the printer is a model the driver
-        /// supports and, for a Global Print Driver, the models it can switch to, by their display
+        /// driver's internal product name, the auto-configuration status the queue stores, whether
+        /// the printer is a model the driver supports and, for a Global Print Driver, the models it can switch to, by their display
         /// names, the one installed current.
         /// </summary>
         private void DeclareWindowFeatures()
@@ -181,8 +170,6 @@ namespace CoreInterop.Engine
             }
             Declare(FeatureEnum.FEATURE_PRODUCT_NAME, null, sProductName);
             Declare(FeatureEnum.FEATURE_DEV_AUTO_CONFIG_STATUS, s_AutoConfigStatusValues, StoredAutoConfigStatus());
-            Declare(FeatureEnum.FEATURE_INTEGRATED_UI_AUTO_CONFIG_STATUS, s_SyncStatusValues, s_SyncStatusValues[0]);
-            Declare(FeatureEnum.FEATURE_ODEV_DEVICE_CONFIGURATION, new List<ValueEnum> { ValueEnum.VE_ODEV_CONFIGURATION_AUTO }, ValueEnum.VE_ODEV_CONFIGURATION_AUTO);
             Declare(FeatureEnum.FEATURE_GUI_IS_SUPPORTED_MODEL, new List<ValueEnum> { ValueEnum.VALUE_IS_SUPPORTED_MODEL_UNKNOWN, ValueEnum.VALUE_IS_SUPPORTED_MODEL_YES,
                     ValueEnum.VALUE_IS_SUPPORTED_MODEL_NO }, ValueEnum.VALUE_IS_SUPPORTED_MODEL_UNKNOWN);
 
