@@ -66,9 +66,17 @@ public unsafe struct DataModelInstance
 
     private Impl Instance => NativeHandle.Get<Impl>(This);
 
+    /// <summary>
+    /// A model whose first sources are the built-in ones of its set.
+    /// </summary>
     public static DataModelInstance* Create(BuiltInDataSourceSetEnumClr eBuiltInDataSourceSet, DataModelModeEnumClr eDataModelMode, string sDataRootDirectory, bool fReadOnly)
     {
-        return NativeHandle.Create<DataModelInstance>(new Impl(new DataModel((int)eBuiltInDataSourceSet, (int)eDataModelMode, sDataRootDirectory, fReadOnly)));
+        Impl oInstance = new Impl(new DataModel((int)eBuiltInDataSourceSet, (int)eDataModelMode, sDataRootDirectory, fReadOnly));
+        if (ApplicationFeaturesSource.IsInSet(eBuiltInDataSourceSet))
+        {
+            oInstance.Sources.Add(new ApplicationFeaturesSource());
+        }
+        return NativeHandle.Create<DataModelInstance>(oInstance);
     }
 
     public void AddDataSource(DataSource* pSource)
@@ -279,12 +287,13 @@ public unsafe struct FeatureRef
     }
 
     /// <summary>
-    /// The value in the ref's own settings, or null when it is unspecified there.
+    /// The value in the ref's own settings, or null when it is unspecified there; a feature of
+    /// a list item that the item leaves unset falls back to its default.
     /// </summary>
     internal object GetValue()
     {
         object oValue;
-        return Ref.Model.TryGetValue(Ref.Layer, Ref.Path, out oValue) ? oValue : null;
+        return Ref.Model.TryGetValue(Ref.Layer, Ref.Path, out oValue) || (Ref.Path.IsInListOfValues && Ref.Model.TryGetEffectiveDefault(Ref.Path, out oValue)) ? oValue : null;
     }
 
     internal object GetDefaultValue()
