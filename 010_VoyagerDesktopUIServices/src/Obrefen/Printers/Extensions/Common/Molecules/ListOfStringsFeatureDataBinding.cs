@@ -1,9 +1,7 @@
-using System;
 using System.Collections.Generic;
 using CoreInterop;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
-using Obrefen.Printers.Extensions.Common.Utility;
 
 namespace Obrefen.Printers.Extensions.Common.Molecules
 {
@@ -11,7 +9,7 @@ namespace Obrefen.Printers.Extensions.Common.Molecules
 	/// Binds a list-of-strings feature to a tile. Every edit (add, update, delete, move) works on
 	/// a copy of the list and sends the whole new list to the feature manager.
 	/// </summary>
-	public class ListOfStringsFeatureDataBinding : DataBindingBase
+	public class ListOfStringsFeatureDataBinding : FeatureDataBindingBase<IListOfStringsFeatureManager>
 	{
 		public List<string> CurrentValue
 		{
@@ -24,11 +22,7 @@ namespace Obrefen.Printers.Extensions.Common.Molecules
 		public void SetCurrentValue(List<string> newValue)
 		{
 			_currentValue = new List<string>(newValue);
-			using (ObrefenExecutionContext ec = new ObrefenExecutionContext(
-				Obrefen.Printers.Extensions.Common.Utility.ExecutionContextEnum.SetCurrentValue,
-				"Assigning {0} strings to '{1}'",
-				newValue.Count,
-				_featureManager != null ? _featureManager.GetFeature().DisplayString : ""))
+			using (SetCurrentValueContext("Assigning {0} strings to '{1}'", newValue.Count))
 			{
 				_featureManager.SetCurrentValue(new List<string>(_currentValue));
 			}
@@ -103,91 +97,20 @@ namespace Obrefen.Printers.Extensions.Common.Molecules
 			SetCurrentValue(newValue);
 		}
 
-		public override string GetCbrMessage()
-		{
-			string message = _featureManager.GetCbrMessage();
-			if (message.Length > 0)
-			{
-				return _uiServices.GetRestrictionSummaryUtility().GetLocalizedInfoButtonDisplayString(_oFeatureIdentifier, message);
-			}
-			return message;
-		}
-
-		public override string GetConfigRestrictionMessage()
-		{
-			string message = _featureManager.GetConfigRestrictionMessage();
-			if (message.Length > 0)
-			{
-				return _uiServices.GetRestrictionSummaryUtility().GetLocalizedInfoButtonDisplayString(_oFeatureIdentifier, message);
-			}
-			return message;
-		}
-
-		public override void Activate()
-		{
-			if (_featureManager != null)
-			{
-				_currentValue = _featureManager.GetCurrentValue() ?? new List<string>();
-				if (!_isActive)
-				{
-					_featureManager.CurrentValueChanged += _featureManager_CurrentValueChanged;
-					_isActive = true;
-				}
-				OnPropertyChanged("CurrentValue");
-			}
-		}
-
-		public override void Deactivate()
-		{
-			if (_featureManager != null)
-			{
-				_featureManager.CurrentValueChanged -= _featureManager_CurrentValueChanged;
-				_isActive = false;
-			}
-		}
-
-		private void _featureManager_CurrentValueChanged(object sender, EventArgs e)
+		protected override void ReadCurrentValue()
 		{
 			_currentValue = _featureManager.GetCurrentValue() ?? new List<string>();
-			OnPropertyChanged("CurrentValue");
-		}
-
-		public override bool IsSupported()
-		{
-			if (_featureManager == null)
-				return false;
-
-			return _featureManager.IsSupported();
-		}
-
-		public override bool IsRequired()
-		{
-			if (_featureManager == null)
-				return false;
-
-			return _featureManager.IsRequired();
 		}
 
 		public ListOfStringsFeatureDataBinding(FeatureIdentifierClr oFeatureIdentifierClr, FeatureIdentifierClr oContext, IUIServices uiServices)
-			: base(oFeatureIdentifierClr, uiServices)
+			: base(oFeatureIdentifierClr, oContext, uiServices, (provider, identifier) => provider.GetListOfStringsFeatureManager(identifier))
 		{
-			if (oContext != null)
+			if (_featureManager != null)
 			{
-				_featureManager = _uiServices.GetFeatureManagerProvider().GetListOfStringsFeatureManager(new FeatureIdentifierClr(oContext, oFeatureIdentifierClr));
+				ReadCurrentValue();
 			}
-			else
-			{
-				_featureManager = _uiServices.GetFeatureManagerProvider().GetListOfStringsFeatureManager(oFeatureIdentifierClr);
-			}
-
-			if (_featureManager == null)
-				return;
-
-			_currentValue = _featureManager.GetCurrentValue() ?? new List<string>();
 		}
 
 		private List<string> _currentValue = new List<string>();
-		private IListOfStringsFeatureManager _featureManager;
-		private bool _isActive;
 	}
 }
