@@ -6,8 +6,6 @@ using System.Text;
 using System.Xml.Linq;
 using CoreInterop;
 using Obrefen.Printers.Extensions.Common;
-using Obrefen.Printers.Extensions.Common.Data;
-using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;
@@ -52,7 +50,7 @@ namespace Tests.UI010
         private static readonly FeatureIdentifierClr Staple = new FeatureIdentifierClr(FeatureEnum.FEAT_STAPLE);
 
         private readonly TestDataModelManager _model = new TestDataModelManager();
-        private readonly RecordingPresentationProvider _presentation = new RecordingPresentationProvider();
+        private readonly RecordingPresentationProvider _presentation = new RecordingPresentationProvider { TakesTiles = true };
         private readonly UIServices _uiServices;
         private readonly VoyagerStateManager _stateManager;
 
@@ -137,7 +135,7 @@ namespace Tests.UI010
             }
             _stateManager.InitializeState();
             BuildMainWindow();
-            RecordingTile tile = _presentation.Tiles.Single();
+            RecordingPresentationProvider.Tile tile = _presentation.SummaryTiles.Single();
             Assert.True(tile.IsEnabled);
 
             SetOption(Staple, ValueEnum.VAL_STAPLE_ON);
@@ -193,56 +191,5 @@ namespace Tests.UI010
         public override StringOverrideUtility GetStringOverrideUtility() { return null; }
         public override bool OnOk() { return true; }
         public override void OnCancel() { }
-    }
-
-    /// <summary>
-    /// Stands where VDPresentationProvider makes the WPF tiles: keeps the bindings a summary
-    /// molecule hands over and gives it a tile that only holds its enabled and hidden state. The
-    /// container builder asks each molecule for its tiles, as VDContainerPresentationBuilder does.
-    /// </summary>
-    internal class RecordingPresentationProvider : IPresentationProvider, IContainerPresentationBuilder, IContainerPresentation
-    {
-        public readonly List<Dictionary<FeatureIdentifierClr, DataBindingBase>> SummaryBindings = new List<Dictionary<FeatureIdentifierClr, DataBindingBase>>();
-        public readonly List<RecordingTile> Tiles = new List<RecordingTile>();
-
-        public bool IsHidden { get; set; }
-        public bool IsEnabled { get; set; }
-
-        public IContainerPresentation CreateContainerPresentation(MoleculeContainerData data, IViewModelServices viewModelServices) { return this; }
-        public IContainerPresentationBuilder GetContainerPresentationBuilder() { return this; }
-
-        public void BuildPresentation(IContainerPresentation containerPresentation, List<List<ITileProvider>> tileProvidersByColumn)
-        {
-            tileProvidersByColumn.SelectMany(column => column).ToList().ForEach(provider => provider.GetTiles());
-        }
-
-        public ISummaryTile CreateSummaryTile(SummaryMoleculeData data, Dictionary<FeatureIdentifierClr, DataBindingBase> dataBindings, IViewModelServices viewModelServices)
-        {
-            SummaryBindings.Add(dataBindings);
-            RecordingTile tile = new RecordingTile();
-            Tiles.Add(tile);
-            return tile;
-        }
-
-        public string GetSpecialPageSuffix(SpecialPageContext context) { return ""; }
-        public IOptionTile CreateOptionTile(OptionMoleculeData data, DataBindingBase dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public ICheckBoxTile CreateCheckBoxTile(CheckBoxMoleculeData data, OptionFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public ITextTile CreateTextTile(TextMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public ISpinTile CreateSpinTile(SpinMoleculeData data, IntegerFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public IMultiFeatureObserverTile CreateMultiFeatureObserverTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public ITile CreateFeaturelessTile(FeaturelessMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public ITimeTile CreateTimeTile(TimeMoleculeData data, DataBindingBase timeDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public IChildContainerTile CreateChildContainer(string containerId, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public void RemoveChildContainer(string containerId) { }
-    }
-
-    internal class RecordingTile : ISummaryTile
-    {
-        public bool IsEnabled { get; set; } = true;
-        public bool IsHidden { get; set; }
-        public bool IsValid() { return true; }
-        public void Activate() { }
-        public void Deactivate() { }
-        public void ReEvaluate() { }
     }
 }

@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CoreInterop;
+using Obrefen.Printers.Extensions.Common.Data;
+using Obrefen.Printers.Extensions.Common.Interfaces;
+using Obrefen.Printers.Extensions.Common.Molecules;
+using Obrefen.Printers.Extensions.Common.ViewModel.Interfaces;
+using VoyagerDesktopUIServices.ViewModel.Data;
+using VoyagerDesktopUIServices.ViewModel.Interfaces;
+using static ObbeNo.DataModelIdsClr;
+
+namespace Tests.UI010
+{
+    /// <summary>
+    /// Stands where VDPresentationProvider makes the WPF containers and tiles: a container
+    /// presentation that remembers its data, the one the main window was given to show, the
+    /// bindings each summary molecule hands over (its tile only holds its enabled and hidden
+    /// state), and the tiles of tabs and observers; it takes the tiles from the molecules as WPF's
+    /// does if told to.
+    /// </summary>
+    internal sealed class RecordingPresentationProvider : IVDPresentationProvider, IContainerPresentationBuilder
+    {
+        internal sealed class Tile : ITabContainerTile, IMultiFeatureObserverTile, ITabItem, ISummaryTile
+        {
+            public string ContainerId;
+            public bool IsHidden { get; set; }
+            public bool IsEnabled { get; set; }
+            public bool IsValid() { return true; }
+            public void Activate() { }
+            public void Deactivate() { }
+            public void ReEvaluate() { }
+            public int GetSelectedTabIndex() { return 0; }
+            public void AddTab(ITabItem tabItem, bool isEnabled = true) { }
+            public void EnableTab(ITabItem tabItem, bool isEnabled = true) { }
+            public void SetSelectedTabIndex(int iIndex, bool isInitializing) { }
+            public event EventHandler TabSelectionChanged { add { } remove { } }
+            public event EventHandler ValidateTab { add { } remove { } }
+            public string GetLabelDisplayString() { return ContainerId; }
+            public string GetContainerId() { return ContainerId; }
+        }
+
+        internal sealed class ContainerPresentation : IContainerPresentation
+        {
+            public string ContainerId;
+            public bool IsHidden { get; set; }
+            public bool IsEnabled { get; set; }
+        }
+
+        public readonly List<ContainerPresentation> MainWindowContents = new List<ContainerPresentation>();
+        public readonly List<Dictionary<FeatureIdentifierClr, DataBindingBase>> SummaryBindings = new List<Dictionary<FeatureIdentifierClr, DataBindingBase>>();
+        public readonly List<Tile> SummaryTiles = new List<Tile>();
+
+        public IContainerPresentation CreateContainerPresentation(MoleculeContainerData data, IViewModelServices viewModelServices)
+        {
+            return new ContainerPresentation { ContainerId = data.ContainerId };
+        }
+
+        public void SetMainWindowContents(IContainerPresentation newContents)
+        {
+            MainWindowContents.Clear();
+            MainWindowContents.Add((ContainerPresentation)newContents);
+        }
+
+        public IContainerPresentationBuilder GetContainerPresentationBuilder() { return this; }
+        public bool TakesTiles;
+
+        public void BuildPresentation(IContainerPresentation containerPresentation, List<List<ITileProvider>> tileProvidersByColumn)
+        {
+            if (TakesTiles)
+            {
+                tileProvidersByColumn.SelectMany(column => column).ToList().ForEach(provider => provider.GetTiles());
+            }
+        }
+
+        public ISummaryTile CreateSummaryTile(SummaryMoleculeData data, Dictionary<FeatureIdentifierClr, DataBindingBase> dataBindings, IViewModelServices viewModelServices)
+        {
+            SummaryBindings.Add(dataBindings);
+            Tile tile = new Tile { IsEnabled = true };
+            SummaryTiles.Add(tile);
+            return tile;
+        }
+
+        public string GetSpecialPageSuffix(SpecialPageContext context) { return ""; }
+        public IMainWindow GetMainWindow() { return null; }
+
+        public IDialogPresenter CreateDialog(DialogData data) { throw new NotSupportedException(); }
+        public IOptionTile CreateOptionTile(OptionMoleculeData data, DataBindingBase dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ICheckBoxTile CreateCheckBoxTile(CheckBoxMoleculeData data, OptionFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITextTile CreateTextTile(TextMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ISpinTile CreateSpinTile(SpinMoleculeData data, IntegerFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IMultiFeatureObserverTile CreateMultiFeatureObserverTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { return new Tile(); }
+        public ITile CreateFeaturelessTile(FeaturelessMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITimeTile CreateTimeTile(TimeMoleculeData data, DataBindingBase timeDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IChildContainerTile CreateChildContainer(string containerId, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public void RemoveChildContainer(string containerId) { }
+        public ISummaryWithMenuTile CreateSummaryWithMenuTile(SummaryWithMenuMoleculeData data, Dictionary<FeatureEnum, DataBindingBase> dataBindings, IViewModelServices viewModelServices, DataBindingBase configBinding) { throw new NotSupportedException(); }
+        public ISummaryButtonTile CreateSummaryButtonTile(SummaryButtonMoleculeData data, Dictionary<FeatureEnum, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ISliderTile CreateSliderTile(SliderMoleculeData data, IntegerFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IPasscodeTile CreatePasscodeTile(PasscodeMoleculeData data, StringFeatureDataBinding passwordDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITabContainerTile CreateTabContainerTile(TabMoleculeData data, IViewModelServices viewModelServices) { return new Tile(); }
+        public IProductMimicTile CreateProductMimicTile(StringFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITextEditTile CreateTextEditTile(TextEditMoleculeData data, StringFeatureDataBinding editBoxDataBinding, StringFeatureDataBinding fontFamilyDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITextEditTile CreateOptionTextEditTile(TextEditMoleculeData data, OptionFeatureDataBinding editBoxDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITextEditTile CreateNumericTextEditTile(TextEditMoleculeData data, IntegerFeatureDataBinding editBoxDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IImageTile CreateImageTile(ImageMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IButtonTile CreateButtonTile(ButtonMoleculeData data, DataBindingBase dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IDimensionTile CreateDimensionTile(DimensionMoleculeData data, DimensionFeatureDataBinding valueBinding, OptionFeatureDataBinding unitsBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IMaskedTextEntryTile CreateMaskedTextEntryTile(MaskedTextEntryMoleculeData data, StringFeatureDataBinding contentFeatureDataBinding, OptionFeatureDataBinding maskFeatureDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITabItem CreateTabItem(TabData data, IViewModelServices viewModelServices) { return new Tile { ContainerId = data.ContainerId }; }
+        public IMultiFeatureObserverTile CreateColorByWordsTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+    }
+}
