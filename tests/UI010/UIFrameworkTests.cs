@@ -12,6 +12,7 @@ using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 using VoyagerDesktopUIServices.Model;
 using VoyagerDesktopUIServices.ViewModel;
+using Tests.Handlers;
 using Xunit;
 using static ObbeNo.DataModelIdsClr;
 
@@ -49,23 +50,23 @@ namespace Tests.UI010
         private static readonly FeatureIdentifierClr Copies = new FeatureIdentifierClr(FeatureEnum.FEAT_COPIES);
         private static readonly FeatureIdentifierClr Staple = new FeatureIdentifierClr(FeatureEnum.FEAT_STAPLE);
 
-        private readonly TestDataModelManager _model = new TestDataModelManager();
+        private readonly HandlerSession _session = new HandlerSession();
         private readonly RecordingPresentationProvider _presentation = new RecordingPresentationProvider { TakesTiles = true };
         private readonly UIServices _uiServices;
         private readonly VoyagerStateManager _stateManager;
 
         public UIFrameworkTests()
         {
-            DataModelManagerClr manager = _model.GetManagedDataModelManager();
+            DataModelManagerClr manager = _session.DataModel.GetManagedDataModelManager();
             manager.AddOptionFeatureAsSupported(Orientation, new List<ValueEnum> { ValueEnum.VAL_MS_ORIENTATION_PORTRAIT, ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE }, false);
             manager.AddFeatureAsSupported(Copies, false);
             manager.AddOptionFeatureAsSupported(Staple, new List<ValueEnum> { ValueEnum.VAL_STAPLE_OFF, ValueEnum.VAL_STAPLE_ON }, false);
-            SetOption(Orientation, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT);
-            SetOption(Staple, ValueEnum.VAL_STAPLE_OFF);
+            _session.SetOption(Orientation, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT);
+            _session.SetOption(Staple, ValueEnum.VAL_STAPLE_OFF);
 
-            IFeatureManagerProvider featureManagerProvider = _model.GetFeatureManagerProvider();
-            _uiServices = new UIServices(new MoleculeContainerManager(), _presentation, featureManagerProvider, _model.GetTransactionServices(), null, null);
-            _stateManager = new VoyagerStateManager(_model, featureManagerProvider);
+            IFeatureManagerProvider featureManagerProvider = _session.DataModel.GetFeatureManagerProvider();
+            _uiServices = new UIServices(new MoleculeContainerManager(), _presentation, featureManagerProvider, _session.DataModel.GetTransactionServices(), null, null);
+            _stateManager = new VoyagerStateManager(_session.DataModel, featureManagerProvider);
             _uiServices.SetStateManager(_stateManager);
             _uiServices.SetContextTracker(new ContextTracker());
         }
@@ -73,23 +74,7 @@ namespace Tests.UI010
         public void Dispose()
         {
             _stateManager.Dispose();
-            _model.Dispose();
-        }
-
-        private void SetOption(FeatureIdentifierClr feature, ValueEnum eValue)
-        {
-            using (OptionFeatureRefClr featureRef = (OptionFeatureRefClr)_model.GetManagedFeatureRef(feature))
-            {
-                featureRef.SetCurrentOptionValue(eValue);
-            }
-        }
-
-        private ValueEnum GetOption(FeatureIdentifierClr feature)
-        {
-            using (OptionFeatureRefClr featureRef = (OptionFeatureRefClr)_model.GetManagedFeatureRef(feature))
-            {
-                return featureRef.GetCurrentOptionValue(ValueEnum.NIL_VALUE);
-            }
+            _session.Dispose();
         }
 
         private MoleculeContainer BuildMainWindow()
@@ -115,12 +100,12 @@ namespace Tests.UI010
 
             // The user's choice reaches the model.
             orientation.SetCurrentValue(ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE);
-            Assert.Equal(ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE, GetOption(Orientation));
+            Assert.Equal(ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE, _session.GetOption(FeatureEnum.FEAT_MS_ORIENTATION));
 
             // A change made in the model reaches the binding, which tells its view.
             List<string> changes = new List<string>();
             orientation.PropertyChanged += (sender, e) => changes.Add(e.PropertyName);
-            SetOption(Orientation, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT);
+            _session.SetOption(Orientation, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT);
             Assert.Equal(ValueEnum.VAL_MS_ORIENTATION_PORTRAIT, orientation.CurrentValue);
             Assert.Contains("CurrentValue", changes);
         }
@@ -128,7 +113,7 @@ namespace Tests.UI010
         [Fact]
         public void AStateRuleDisablesTheMoleculeWhileItsTriggerValueIsSet()
         {
-            List<VoyagerCurrentValueStateRule> rules = VoyagerCurrentValueStateRule.Create(XElement.Parse(StapleRule), _model.GetFeatureManagerProvider());
+            List<VoyagerCurrentValueStateRule> rules = VoyagerCurrentValueStateRule.Create(XElement.Parse(StapleRule), _session.DataModel.GetFeatureManagerProvider());
             foreach (VoyagerCurrentValueStateRule rule in rules)
             {
                 _stateManager.AddStateRule(rule, rule.GetFeatureIdentifiers());
@@ -138,12 +123,12 @@ namespace Tests.UI010
             RecordingPresentationProvider.Tile tile = _presentation.SummaryTiles.Single();
             Assert.True(tile.IsEnabled);
 
-            SetOption(Staple, ValueEnum.VAL_STAPLE_ON);
+            _session.SetOption(Staple, ValueEnum.VAL_STAPLE_ON);
             Assert.Equal(StateEnum.DISABLED, _stateManager.GetStateForId("ui-orientation-summary"));
             Assert.False(tile.IsEnabled);
             Assert.False(tile.IsHidden);
 
-            SetOption(Staple, ValueEnum.VAL_STAPLE_OFF);
+            _session.SetOption(Staple, ValueEnum.VAL_STAPLE_OFF);
             Assert.True(tile.IsEnabled);
         }
 
@@ -155,41 +140,5 @@ namespace Tests.UI010
             Assert.Empty(builder.BuildUI("main-window").AllMolecules);
             Assert.Null(builder.BuildUI("no-such-window"));
         }
-    }
-
-    /// <summary>
-    /// The data model as the programs' managers make it, over the engine: a document model with the
-    /// environment source; the features are declared by the tests.
-    /// </summary>
-    internal class TestDataModelManager : DataModelManagerDesktopBase
-    {
-        public TestDataModelManager()
-        {
-            Initialize();
-            ReadyToUseDataModel();
-        }
-
-        public override void Initialize()
-        {
-            m_DataModelInstanceClr = new DataModelInstanceClr(BuiltInDataSourceSetEnumClr.BUILT_IN_DATASOURCE_SET_TYPICAL, DataModelModeEnumClr.DM_MODE_DOCUMENT, Path.GetTempPath());
-            m_EnvironmentDataSourceClr = new EnvironmentDataSourceClr();
-            m_DataModelInstanceClr.AddDataSourceClr(m_EnvironmentDataSourceClr);
-            m_DataModelManagerClr = m_DataModelInstanceClr.InstantiateDataModel();
-        }
-
-        public override void ReadyToUseDataModel()
-        {
-            m_DataModelInstanceClr.ReadyToUseDataModel();
-        }
-
-        public override ProductMimicUtility GetProductMimicUtility() { return null; }
-        public override ProductDataUtility GetProductDataUtility() { return null; }
-        public override ImageTransformUtility GetImageTransformUtility() { return null; }
-        public override JobNotesUtility GetJobNotesUtility() { return null; }
-        public override JobNotesUtility GetJobNotesUtility(IFeatureManagerProvider provider) { return null; }
-        public override ImageUtility GetImageUtility() { return null; }
-        public override StringOverrideUtility GetStringOverrideUtility() { return null; }
-        public override bool OnOk() { return true; }
-        public override void OnCancel() { }
     }
 }
