@@ -15,7 +15,7 @@ namespace Tests.CalvaRel
     {
         private const string DriverName = "Obrefen Model X";
         private const string PackageFolder = "ProgramData/Obrefen/PrinterDriver/V6.0/ObrefenPrinterConfiguration/ObrefenPrinterDriverV4";
-        private const string ColorTicket = "<psf:PrintTicket xmlns:psf=\"http://schemas.microsoft.com/windows/2003/08/printing/printschemaframework\" xmlns:psk=\"http://schemas.microsoft.com/windows/2003/08/printing/printschemakeywords\" version=\"1\"><psf:Feature name=\"psk:PageOutputColor\"><psf:Option name=\"psk:Color\" /></psf:Feature></psf:PrintTicket>";
+        public const string ColorTicket = "<psf:PrintTicket xmlns:psf=\"http://schemas.microsoft.com/windows/2003/08/printing/printschemaframework\" xmlns:psk=\"http://schemas.microsoft.com/windows/2003/08/printing/printschemakeywords\" version=\"1\"><psf:Feature name=\"psk:PageOutputColor\"><psf:Option name=\"psk:Color\" /></psf:Feature></psf:PrintTicket>";
         // A connection to \\Server\Shared.
         public const string Connection = ",,Server,Shared";
 
@@ -26,7 +26,7 @@ namespace Tests.CalvaRel
             Write("Drivers/" + DriverName + "/ProductData.xml", "<ProductData><capabilities><CBRLevel>3.0</CBRLevel></capabilities></ProductData>");
             AddQueue("Sales", "10.0.0.1");
             AddQueue("Office", "10.0.0.2");
-            Write("Config/CommonConfiguration.xml", File.ReadAllText(DataFile(configurationFile)));
+            SetConfiguration(configurationFile);
             SetRegistryValues(@"LocalMachine\SOFTWARE\Obrefen\PrinterDriver\V5.0\Configuration", "RepositoryUNCPath", Path.Combine(Root, "Config"));
             Directory.CreateDirectory(Path.Combine(Root, PackageFolder, "ChangeEvents"));
             Directory.CreateDirectory(Path.Combine(Root, "Home"));
@@ -58,6 +58,11 @@ namespace Tests.CalvaRel
             SetRegistryValues(userKey + @"\Printers\Connections\" + Connection, "DevMode", DevMode(ColorTicket));
         }
 
+        public void SetConfiguration(string configurationFile)
+        {
+            Write("Config/CommonConfiguration.xml", File.ReadAllText(DataFile(configurationFile)));
+        }
+
         public void AddSession(string sid, string user)
         {
             Write("Sessions.xml", "<Sessions><Session Sid=\"" + sid + "\" Domain=\"HOST\" User=\"" + user + "\" /></Sessions>");
@@ -79,10 +84,10 @@ namespace Tests.CalvaRel
             return File.Exists(path) ? File.ReadAllText(path) : "";
         }
 
-        // Every file of the print host's queues, with its bytes.
-        public string QueuesSnapshot()
+        // Every file of the print host's queues (or of another folder of the host), with its bytes.
+        public string QueuesSnapshot(string folder = "Queues")
         {
-            string queues = Path.Combine(Root, "Queues");
+            string queues = Path.Combine(Root, folder);
             return String.Join("\n", Directory.GetFiles(queues, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal)
                 .Select(f => f + "=" + Convert.ToBase64String(File.ReadAllBytes(f))));
         }

@@ -60,6 +60,33 @@ namespace Tests.CalvaRel
             }
         }
 
+        // A user's own default for a configured queue; the configuration file is then made
+        // unreadable and put back.
+        [Fact]
+        public void AConfigurationThatCantBeReadChangesNothingNorDoesPuttingItBack()
+        {
+            using (CalvaRelHost host = new CalvaRelHost())
+            {
+                string devModes = @"Users\S-1-5-21-1001\Printers\DevModePerUser";
+                Action run = () => { host.AddBiDiResponse("ChangeEvents", "Sales", "2-trays"); host.AddBiDiResponse("ChangeEvents", "Office", "2-trays"); host.Run("-c"); };
+                host.SetRegistryValues(devModes, "Sales", CalvaRelHost.DevMode(CalvaRelHost.ColorTicket));
+                run();
+                host.SetRegistryValues(devModes, "Sales", CalvaRelHost.DevMode(CalvaRelHost.ColorTicket));
+                string queues = host.QueuesSnapshot(), registry = host.QueuesSnapshot("Registry");
+
+                host.SetConfiguration("BadElementConfiguration.xml");
+                run();
+                Assert.Contains("Encountered <Printer> element when expecting a <Feature> element", host.Log);
+                Assert.Equal(queues, host.QueuesSnapshot());
+                Assert.Equal(registry, host.QueuesSnapshot("Registry"));
+
+                host.SetConfiguration("CommonConfiguration.xml");
+                run();
+                Assert.Equal(queues, host.QueuesSnapshot());
+                Assert.Equal(registry, host.QueuesSnapshot("Registry"));
+            }
+        }
+
         [Fact]
         public void WithoutASwitchEveryPrinterIsRefreshed()
         {

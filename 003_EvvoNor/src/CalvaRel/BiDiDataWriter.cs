@@ -2511,6 +2511,12 @@ namespace CalvaRel
                     (fIsGlobalPrintDriver == true) || trackedQueueConfigurationStatus.HasCommonConfigurationPrinterNameChangedForQueue())
                 {
                     QueueConfigurationData configurationDataNotAppliedToQueueProperties = onDemandQueueConfigurationDataBuilder.QueueConfigurationDataInstance;
+                    if (configurationDataNotAppliedToQueueProperties == null)
+                    {
+                        // It could not be read (the parser logged why): the queue is skipped, and its
+                        // stored configuration, hashes and trackers stay as they are.
+                        return null;
+                    }
 
                     XmlConfigurationStatus.XmlConfigurationStatusChangeEnum queueConfigurationChangeStatus = trackedQueueConfigurationStatus.GetStatusChangeEnum(configurationDataNotAppliedToQueueProperties);
 
