@@ -1,12 +1,17 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Resources;
 using System.Xml.Linq;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
+using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 using Microsoft.Samples.Printing.PrinterExtension;
+using QueueSettingsMgr;
 using Tests.Lib004;
+using Tests.UI010;
 using VoyagerDesktopUIServices.ViewModel;
 using VoyagerDesktopUtilities;
 using Xunit;
@@ -214,6 +219,47 @@ namespace Tests.QueueSettings
                     Assert.Equal("bidi-communication-manual", XElement.Parse(reopened.QueuePropertyBag.ObrefenQueuePropertiesReader.GetObrefenDeviceSettings()).Element("xdrv-device-bidi-communication").Value);
                     Assert.Equal(ValueEnum.VAL_BIDI_MANUAL, reopened.OptionFeature(FeatureEnum.FEATURE_DEV_BIDI).GetCurrentValue());
                 }
+            }
+        }
+
+        // The Accounting tab as QUIManager.Initialize builds the window on it (the tab App opens
+        // on, QUIData.xml as App loads it, its option molecules, WPF types, left out): its user id
+        // field gets the binding whose length range TextEditTile takes its longest code from, and
+        // OK stores the longest code and then an empty one in the queue's device settings.
+        [Fact]
+        public void TheAccountingTabsCodesKeepTheirLengthAndOkStoresACodeAndAnEmptyOne()
+        {
+            using (PrinterHostFolder host = new PrinterHostFolder())
+            using (DeviceSettings settings = new DeviceSettings("Office"))
+            {
+                RecordingPresentationProvider presentation = new RecordingPresentationProvider { TakesTiles = true };
+                UIServices uiServices = new UIServices(new MoleculeContainerManager(), presentation, settings.DataModelManager.GetFeatureManagerProvider(),
+                    settings.DataModelManager.GetTransactionServices(), settings.Context.DriverProperties, settings.Context.Queue);
+                ContextTracker contextTracker = new ContextTracker();
+                contextTracker.SetCurrentTabId("accounting-tab");
+                uiServices.SetContextTracker(contextTracker);
+                uiServices.SetProductDataUtility(settings.DataModelManager.GetProductDataUtility());
+                uiServices.SetStateManager(new VoyagerStateManager(settings.DataModelManager, settings.DataModelManager.GetFeatureManagerProvider()));
+                Assembly program = typeof(QDataModelManager).Assembly;
+                XDocument uiData = XDocument.Load(new ResourceManager(program.GetName().Name + ".g", program).GetStream("quidata.xml"));
+                uiData.Descendants("option-molecule-data").Select(data => data.Parent).Remove();
+                MemoryStream uiDataXml = new MemoryStream();
+                uiData.Save(uiDataXml);
+                uiDataXml.Position = 0;
+                XmlUIBuilder builder = new XmlUIBuilder(uiDataXml, uiServices);
+                uiServices.SetUIBuilder(builder);
+                builder.BuildUI("queue-settings-main-window");
+
+                Assert.All(presentation.TextEditBindings, binding => Assert.NotNull(binding.Range));
+                StringFeatureDataBinding userId = presentation.TextEditBindings.Single(binding => binding.FeatureEnum == FeatureEnum.F_AC_USR_ID_CLIENT);
+                string sLongest = new string('7', userId.Range.Item2);
+                userId.CurrentValue = sLongest;
+                Assert.True(settings.DataModelManager.OnOk());
+                Assert.Equal(sLongest, XElement.Parse(settings.QueuePropertyBag.ObrefenQueuePropertiesReader.GetObrefenDeviceSettings()).Element("xdrv-job-accounting-user-id").Value);
+
+                userId.CurrentValue = "";
+                Assert.True(settings.DataModelManager.OnOk());
+                Assert.Equal("", XElement.Parse(settings.QueuePropertyBag.ObrefenQueuePropertiesReader.GetObrefenDeviceSettings()).Element("xdrv-job-accounting-user-id").Value);
             }
         }
     }

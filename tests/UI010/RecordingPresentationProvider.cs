@@ -15,17 +15,19 @@ namespace Tests.UI010
     /// <summary>
     /// Stands where VDPresentationProvider makes the WPF containers and tiles: a container
     /// presentation that remembers its data, the one the main window was given to show, the
-    /// bindings each summary molecule hands over (its tile only holds its enabled and hidden
-    /// state), and the tiles of tabs and observers; it takes the tiles from the molecules as WPF's
-    /// does if told to.
+    /// bindings each summary and text-edit molecule hands over (its tile only holds its enabled and
+    /// hidden state), and the tiles of tabs and observers; it takes the tiles from the molecules as
+    /// WPF's does if told to.
     /// </summary>
     internal sealed class RecordingPresentationProvider : IVDPresentationProvider, IContainerPresentationBuilder
     {
-        internal sealed class Tile : ITabContainerTile, IMultiFeatureObserverTile, ITabItem, ISummaryTile
+        internal sealed class Tile : ITabContainerTile, IMultiFeatureObserverTile, ITabItem, ISummaryTile, ITextEditTile
         {
             public string ContainerId;
             public bool IsHidden { get; set; }
             public bool IsEnabled { get; set; }
+            public bool IsRequired { get; set; }
+            public bool IsContentValid { get { return true; } }
             public bool IsValid() { return true; }
             public void Activate() { }
             public void Deactivate() { }
@@ -50,6 +52,7 @@ namespace Tests.UI010
         public readonly List<ContainerPresentation> MainWindowContents = new List<ContainerPresentation>();
         public readonly List<Dictionary<FeatureIdentifierClr, DataBindingBase>> SummaryBindings = new List<Dictionary<FeatureIdentifierClr, DataBindingBase>>();
         public readonly List<Tile> SummaryTiles = new List<Tile>();
+        public readonly List<StringFeatureDataBinding> TextEditBindings = new List<StringFeatureDataBinding>();
 
         public IContainerPresentation CreateContainerPresentation(MoleculeContainerData data, IViewModelServices viewModelServices)
         {
@@ -100,7 +103,11 @@ namespace Tests.UI010
         public IPasscodeTile CreatePasscodeTile(PasscodeMoleculeData data, StringFeatureDataBinding passwordDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITabContainerTile CreateTabContainerTile(TabMoleculeData data, IViewModelServices viewModelServices) { return new Tile(); }
         public IProductMimicTile CreateProductMimicTile(StringFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public ITextEditTile CreateTextEditTile(TextEditMoleculeData data, StringFeatureDataBinding editBoxDataBinding, StringFeatureDataBinding fontFamilyDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITextEditTile CreateTextEditTile(TextEditMoleculeData data, StringFeatureDataBinding editBoxDataBinding, StringFeatureDataBinding fontFamilyDataBinding, IViewModelServices viewModelServices)
+        {
+            TextEditBindings.Add(editBoxDataBinding);
+            return new Tile { IsEnabled = true };
+        }
         public ITextEditTile CreateOptionTextEditTile(TextEditMoleculeData data, OptionFeatureDataBinding editBoxDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITextEditTile CreateNumericTextEditTile(TextEditMoleculeData data, IntegerFeatureDataBinding editBoxDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public IImageTile CreateImageTile(ImageMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }

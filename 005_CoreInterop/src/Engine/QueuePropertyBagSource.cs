@@ -44,12 +44,17 @@ namespace CoreInterop.Engine
             public FeatureEnum[] Features;
             public ValueEnum[] Values;      // null: a text setting
             public string[] Keywords;       // null: options stored by their value's name
+            public int MaxLength;           // a text setting's longest value; 0: no length range
         }
 
         private const string IpOrHostName = "IpOrHostName";
         private const string SnmpReadCommunityName = "SnmpReadCommunityName";
         private const string DeviceSettingsRoot = "ObrefenDeviceSettings";
         private const string Specified = "specified";
+
+        // The longest user or billing id the device takes, as long as the fields of 007's
+        // accounting tab and 008's accounting prompt; an empty id gives none.
+        private const int AccountingCodeMaxLength = 32;
 
         private static Setting Installable(FeatureEnum eFeature, params ValueEnum[] aeValues)
         {
@@ -72,8 +77,10 @@ namespace CoreInterop.Engine
                           Keywords = new[] { "bidi-communication-auto", "bidi-communication-manual", "bidi-communication-off" } },
             new Setting { Store = Store.DeviceSettings, Name = "xdrv-device-share-diagnostic-data", Features = new[] { FeatureEnum.FEATURE_DEV_SHARE_DIAGNOSTIC },
                           Values = new[] { ValueEnum.VALUE_TELEMETRY_CONSENT_FULL, ValueEnum.VALUE_TELEMETRY_CONSENT_REFUSED } },
-            new Setting { Store = Store.DeviceSettings, Name = "xdrv-job-accounting-user-id", Features = new[] { FeatureEnum.F_AC_USR_ID_CLIENT } },
-            new Setting { Store = Store.DeviceSettings, Name = "xdrv-job-billing-id", Features = new[] { FeatureEnum.F_AC_DEF_ACCT_ID } }
+            new Setting { Store = Store.DeviceSettings, Name = "xdrv-job-accounting-user-id", Features = new[] { FeatureEnum.F_AC_USR_ID_CLIENT },
+                          MaxLength = AccountingCodeMaxLength },
+            new Setting { Store = Store.DeviceSettings, Name = "xdrv-job-billing-id", Features = new[] { FeatureEnum.F_AC_DEF_ACCT_ID },
+                          MaxLength = AccountingCodeMaxLength }
         };
 
         // The sync status AutoConfigHandler shows, by the status number the printer query stores.
@@ -134,6 +141,10 @@ namespace CoreInterop.Engine
                 {
                     SettingPath oPath = SettingPath.Of(eFeature);
                     Model.AddFeatureAsSupported(oPath, false, oSetting.Values != null ? oSetting.Values.ToList() : null);
+                    if (oSetting.MaxLength > 0)
+                    {
+                        Model.ChangeDecl(oPath, ObbeNo.ObserverEnumsClr.FeatureChangeEnum.FEAT_CHANGE_VALUE_CHANGED, d => d.Range, (d, v) => d.Range = v, Tuple.Create(0, oSetting.MaxLength));
+                    }
                     Model.SetValue(SettingsLayer.FactoryDefault, oPath, oSetting.Values != null ? (object)oSetting.Values[0] : "");
                     oValue = oValue ?? ValueOf(oSetting, oPath, sStored);
                     Model.SetValue(SettingsLayer.Current, oPath, oValue);
