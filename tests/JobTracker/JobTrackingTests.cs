@@ -27,7 +27,7 @@ namespace Tests.JobTracker
     [Collection("Printer host")]
     public class JobTrackingTests
     {
-        private static readonly string Host = "127.1." + (Process.GetCurrentProcess().Id / 254 % 256) + "." + (Process.GetCurrentProcess().Id % 254 + 1);
+        internal static readonly string Host = "127.1." + (Process.GetCurrentProcess().Id / 254 % 256) + "." + (Process.GetCurrentProcess().Id % 254 + 1);
 
         private static string SourceFolder([CallerFilePath] string path = "")
         {
@@ -54,6 +54,21 @@ namespace Tests.JobTracker
             Assert.Equal(ValueEnum.V_DEVICE_STATUS_JOB_STATE_UNDETERMINED, jobs["419"].State);
             Assert.Equal(ValueEnum.V_DEVICE_STATUS_ABORTED, jobs["420"].State);
             Assert.Contains(ValueEnum.V_DEVICE_STATUS_JOB_CANCELED_DUE_TO_RESTRICTIONS, jobs["420"].Reasons);
+        }
+
+        [Fact]
+        public async Task AJobThePrinterStoppedForItsEmptyTonerAndJamIsTheTrackersPausedJob()
+        {
+            List<JobToTrack> jobsToTrack = new List<JobToTrack> { new JobToTrack("418"), new JobToTrack("421") };
+            Dictionary<string, TrackedJobState> jobs = await FirstUpdate(EventEnum.EE_DEVICE_STATUS_JOB_STATUS_UPDATE, model => ReadTrackedJobs(model, jobsToTrack));
+
+            // ProcessBidiUpdate's paused notice: a held job out of ink or toner, or jammed.
+            Assert.Equal(ValueEnum.V_DEVICE_STATUS_JOB_STATE_HELD, jobs["421"].State);
+            Assert.Contains(ValueEnum.V_DEVICE_STATUS_PRINT_OUT_OF_INK_OR_TONER, jobs["421"].Reasons);
+            Assert.Contains(ValueEnum.V_CPSS_DEVICE_STATUS_JAM_PAPER_12_02, jobs["421"].Reasons);
+            // The printer's full output tray holds the held job too, which spares it the
+            // resources notice.
+            Assert.Contains(ValueEnum.V_STATUS_DEVICE_PAPER_DELIVERY_TRAY_1_FULL, jobs["418"].Reasons);
         }
 
         [Fact]
@@ -91,9 +106,8 @@ namespace Tests.JobTracker
         private static async Task<T> FirstUpdate<T>(EventEnum eEvent, Func<JTDataModelManager, T> read)
         {
             using (PrinterHostFolder host = new PrinterHostFolder())
-            using (new IppPrinter(Path.Combine(SourceFolder(), "Data", "TrackedJobs.xml"), Host))
+            using (PrinterOfOffice())
             {
-                new QueuePropertyBag("Office").ObrefenQueuePropertiesReaderWriter.SetRawIpOrHostNameAndDoSimpleCleanupOfStaleData(Host);
                 TaskCompletionSource<T> seen = new TaskCompletionSource<T>();
                 using (JTDataModelManager model = NewModel(Office(host), 5000))
                 {
@@ -106,6 +120,17 @@ namespace Tests.JobTracker
                 }
                 return seen.Task.Result;
             }
+        }
+
+        /// <summary>
+        /// The IPP printer stand-in answering with Data/TrackedJobs.xml, at the address of the
+        /// queue Office.
+        /// </summary>
+        internal static IppPrinter PrinterOfOffice()
+        {
+            IppPrinter printer = new IppPrinter(Path.Combine(SourceFolder(), "Data", "TrackedJobs.xml"), Host);
+            new QueuePropertyBag("Office").ObrefenQueuePropertiesReaderWriter.SetRawIpOrHostNameAndDoSimpleCleanupOfStaleData(Host);
+            return printer;
         }
 
         /// <summary>

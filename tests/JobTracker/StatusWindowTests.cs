@@ -1,12 +1,14 @@
 using System.IO;
 using System.Linq;
 using System.Resources;
+using System.Threading.Tasks;
 using System.Xml.Linq;
 using JobTracker;
 using Microsoft.Samples.Printing.PrinterExtension;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
 using Tests.Lib004;
 using Tests.UI010;
+using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 using VoyagerDesktopUIServices.ViewModel;
 using VoyagerDesktopUIServices.ViewModel.Molecules;
@@ -41,6 +43,78 @@ namespace Tests.JobTracker
                     Assert.IsType<TabMolecule>(Assert.Single(builder.BuildUI("device-status-main-window").AllMolecules));
                 }
             }
+        }
+
+        [Fact]
+        public async Task OnTheWindowsOneAnswerTheJobQueueTabIsEnabledAndListsThePrintersJobs()
+        {
+            using (PrinterHostFolder host = new PrinterHostFolder())
+            using (JobTrackingTests.PrinterOfOffice())
+            {
+                IPrinterExtensionContext office = JobTrackingTests.Office(host);
+                RecordingPresentationProvider presentation = new RecordingPresentationProvider { TakesTiles = true };
+                using (JTDataModelManager model = JobTrackingTests.NewModel(office, -1))
+                {
+                    model.Initialize();
+                    using (BidiUtility bidi = OpenWindow(model, office, presentation, "status-job-queue-tab").GetBidiUtility())
+                    {
+                        TaskCompletionSource<bool> listed = new TaskCompletionSource<bool>();
+                        bidi.JobQueueDataChanged += (sender, e) => listed.TrySetResult(true);
+                        model.ReadyToUseDataModel();
+                        Assert.Same(listed.Task, await Task.WhenAny(listed.Task, Task.Delay(30000)));
+
+                        Assert.True(presentation.TabItems.Single(tab => tab.ContainerId == "status-job-queue-tab").IsEnabled);
+                        Assert.Equal(new[] { "Report.xlsx", "Someone else's job" }, bidi.GetJobQueue().Select(job => job.JobName).OrderBy(name => name));
+                        Assert.Equal(new[] { "Minutes.docx", "Photos.pdf", "Poster.pdf", "Slides.pptx" }, bidi.GetCompletedJobs().Select(job => job.JobName).OrderBy(name => name));
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void HelpOnEachTabIsThatTabsPage()
+        {
+            using (PrinterHostFolder host = new PrinterHostFolder())
+            {
+                IPrinterExtensionContext office = JobTrackingTests.Office(host);
+                using (JTDataModelManager model = JobTrackingTests.NewModel(office, -1))
+                {
+                    model.Initialize();
+                    foreach (string sTab in new[] { "status-device-tab", "status-job-queue-tab", "status-notifications-tab" })
+                    {
+                        UIServices uiServices = OpenWindow(model, office, new RecordingPresentationProvider { TakesTiles = true }, sTab);
+                        using (uiServices.GetBidiUtility())
+                        {
+                            // The window's Help (JTUIManager.OnHelp, LAUNCH_HELP): HelpLauncher opens
+                            // the help page of the current help context, which the shown tab set
+                            // (Mono's Process.Start opens no browser for its URL).
+                            Assert.Equal(sTab, uiServices.GetUIBuilder().GetDataForContainer(uiServices.GetContextTracker().GetCurrentHelpContext()).HelpId);
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The window of a launch opening on a tab, on the initialized model: the services, main
+        /// window and activation of JTUIManager.Initialize (a WPF class), the tiles taken as WPF
+        /// takes them.
+        /// </summary>
+        private static UIServices OpenWindow(JTDataModelManager model, IPrinterExtensionContext office, RecordingPresentationProvider presentation, string sTab)
+        {
+            UIServices uiServices = new UIServices(new MoleculeContainerManager(), presentation, model.GetFeatureManagerProvider(), model.GetTransactionServices(), office.DriverProperties, office.Queue);
+            uiServices.SetActionCenter(new ActionCenter(uiServices));
+            uiServices.SetStringRequestManager(new StringRequestManager(model.GetStringOverrideUtility(), model.GetFeatureManagerProvider()));
+            ContextTracker contextTracker = new ContextTracker();
+            contextTracker.SetCurrentTabId(sTab);
+            uiServices.SetContextTracker(contextTracker);
+            uiServices.SetProductDataUtility(model.GetProductDataUtility());
+            uiServices.SetBidiUtility(new BidiUtility(uiServices, model));
+            uiServices.SetUIBuilder(new XmlUIBuilder(ProgramUIDataWithoutOptions(), uiServices));
+            MoleculeContainer mainContainer = uiServices.GetUIBuilder().BuildUI("device-status-main-window");
+            mainContainer.Activate(false);
+            presentation.SetMainWindowContents(mainContainer.TileContainer);
+            return uiServices;
         }
 
         /// <summary>

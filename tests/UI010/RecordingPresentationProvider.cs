@@ -16,8 +16,8 @@ namespace Tests.UI010
     /// Stands where VDPresentationProvider makes the WPF containers and tiles: a container
     /// presentation that remembers its data, the one the main window was given to show, the
     /// bindings each summary molecule hands over (its tile only holds its enabled and hidden
-    /// state), and the tiles of tabs and observers; it takes the tiles from the molecules as WPF's
-    /// does if told to.
+    /// state), the tab items with whether their tab is enabled, and the tiles of tabs, observers
+    /// and featureless molecules; it takes the tiles from the molecules as WPF's does if told to.
     /// </summary>
     internal sealed class RecordingPresentationProvider : IVDPresentationProvider, IContainerPresentationBuilder
     {
@@ -31,8 +31,8 @@ namespace Tests.UI010
             public void Deactivate() { }
             public void ReEvaluate() { }
             public int GetSelectedTabIndex() { return 0; }
-            public void AddTab(ITabItem tabItem, bool isEnabled = true) { }
-            public void EnableTab(ITabItem tabItem, bool isEnabled = true) { }
+            public void AddTab(ITabItem tabItem, bool isEnabled = true) { ((Tile)tabItem).IsEnabled = isEnabled; }
+            public void EnableTab(ITabItem tabItem, bool isEnabled = true) { ((Tile)tabItem).IsEnabled = isEnabled; }
             public void SetSelectedTabIndex(int iIndex, bool isInitializing) { }
             public event EventHandler TabSelectionChanged { add { } remove { } }
             public event EventHandler ValidateTab { add { } remove { } }
@@ -50,6 +50,7 @@ namespace Tests.UI010
         public readonly List<ContainerPresentation> MainWindowContents = new List<ContainerPresentation>();
         public readonly List<Dictionary<FeatureIdentifierClr, DataBindingBase>> SummaryBindings = new List<Dictionary<FeatureIdentifierClr, DataBindingBase>>();
         public readonly List<Tile> SummaryTiles = new List<Tile>();
+        public readonly List<Tile> TabItems = new List<Tile>();
 
         public IContainerPresentation CreateContainerPresentation(MoleculeContainerData data, IViewModelServices viewModelServices)
         {
@@ -90,7 +91,7 @@ namespace Tests.UI010
         public ITextTile CreateTextTile(TextMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ISpinTile CreateSpinTile(SpinMoleculeData data, IntegerFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public IMultiFeatureObserverTile CreateMultiFeatureObserverTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { return new Tile(); }
-        public ITile CreateFeaturelessTile(FeaturelessMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITile CreateFeaturelessTile(FeaturelessMoleculeData data, IViewModelServices viewModelServices) { return new Tile(); }
         public ITimeTile CreateTimeTile(TimeMoleculeData data, DataBindingBase timeDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public IChildContainerTile CreateChildContainer(string containerId, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public void RemoveChildContainer(string containerId) { }
@@ -107,7 +108,11 @@ namespace Tests.UI010
         public IButtonTile CreateButtonTile(ButtonMoleculeData data, DataBindingBase dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public IDimensionTile CreateDimensionTile(DimensionMoleculeData data, DimensionFeatureDataBinding valueBinding, OptionFeatureDataBinding unitsBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public IMaskedTextEntryTile CreateMaskedTextEntryTile(MaskedTextEntryMoleculeData data, StringFeatureDataBinding contentFeatureDataBinding, OptionFeatureDataBinding maskFeatureDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public ITabItem CreateTabItem(TabData data, IViewModelServices viewModelServices) { return new Tile { ContainerId = data.ContainerId }; }
+        public ITabItem CreateTabItem(TabData data, IViewModelServices viewModelServices)
+        {
+            TabItems.Add(new Tile { ContainerId = data.ContainerId });
+            return TabItems.Last();
+        }
         public IMultiFeatureObserverTile CreateColorByWordsTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
     }
 }

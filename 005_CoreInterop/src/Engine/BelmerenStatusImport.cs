@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using static ObbeNo.DataModelIdsClr;
 using static ObbeNo.ObserverEnumsClr;
@@ -18,7 +19,8 @@ namespace CoreInterop.Engine
     /// its state), its input trays with the stock loaded in each and how full each is, and its
     /// supplies with their kind and level, as BidiUtility reads them: tray i is item i of
     /// F_TRAY_LIST and of PF_LOADEDSTOCKNEWASTEXT, the stock's size, type and colour as
-    /// BidiUtility hands them to LoadedStockData.
+    /// BidiUtility hands them to LoadedStockData. Its printer-state-reasons are kept as
+    /// FEAT_PRINTER_STATE_REASONS for the tracker's jobs not yet ended.
     /// </summary>
     internal static class BelmerenStatusImport
     {
@@ -54,14 +56,32 @@ namespace CoreInterop.Engine
         };
 
         /// <summary>
+        /// The IPP job and printer state reasons (without their -error, -warning or -report
+        /// suffix) that are values the tracker tests; IPP's media-jam names no place, so it is the
+        /// first of the tracker's jams.
+        /// </summary>
+        private static readonly Dictionary<string, ValueEnum> TrackerReasons = new Dictionary<string, ValueEnum>
+        {
+            { "marker-supply-empty", ValueEnum.V_DEVICE_STATUS_PRINT_OUT_OF_INK_OR_TONER },
+            { "toner-empty", ValueEnum.V_DEVICE_STATUS_PRINT_OUT_OF_INK_OR_TONER },
+            { "media-jam", ValueEnum.V_CPSS_DEVICE_STATUS_JAM_PAPER_12_02 },
+            { "output-area-full", ValueEnum.V_STATUS_DEVICE_PAPER_DELIVERY_TRAY_1_FULL },
+            { "spool-area-full", ValueEnum.V_DEVICE_STATUS_INSUFFICIENT_DISK_SPACE_TO_PRINT },
+            { "account-authorization-failed", ValueEnum.V_DEVICE_STATUS_JOB_CANCELED_BY_AUTHENTICATION_FAILED }
+        };
+
+        /// <summary>
         /// Replaces the job list with the jobs of a GetPrintJobsResponse payload and raises the
-        /// job status event.
+        /// job status event. A job not yet ended also has, for the tracker, the printer's state
+        /// reasons of the last device status (what stops or holds it).
         /// </summary>
         public static void ImportJobStatus(DataModel oModel, string sPayload)
         {
             XElement oResponse = XDocument.Parse(sPayload).Root;
             SettingPath oJobList = SettingPath.Of(FeatureEnum.BIDI_INPROGRESSJOBS);
             SettingPath oTrackedJobList = SettingPath.Of(FeatureEnum.F_STATUS_PRINT_QUEUE);
+            object oPrinterReasons;
+            oModel.TryGetValue(SettingsLayer.Current, SettingPath.Of(FeatureEnum.FEAT_PRINTER_STATE_REASONS), out oPrinterReasons);
             oModel.BeginMassSet();
             try
             {
@@ -87,7 +107,9 @@ namespace CoreInterop.Engine
                     Store(oModel, oTrackedItem, FeatureEnum.F_DEVICE_STATUS_DOCUMENT_NAME, (string)oJob.Element("job-name"));
                     Store(oModel, oTrackedItem, FeatureEnum.F_DEVICE_STATUS_USER_NAME, (string)oJob.Element("job-originating-user-name"));
                     Store(oModel, oTrackedItem, FeatureEnum.F_STATUS_JOB_STATE, TrackedJobState(iState));
-                    Store(oModel, oTrackedItem, FeatureEnum.F_STATUS_JOB_STATE_REASONS, Reasons(oJob.Element("job-state-reasons")));
+                    object oReasons = Reasons(oJob.Element("job-state-reasons"));
+                    Store(oModel, oTrackedItem, FeatureEnum.F_STATUS_JOB_STATE_REASONS, (iState < 7) && (oPrinterReasons is List<ValueEnum>)
+                        ? ((List<ValueEnum>)oReasons ?? new List<ValueEnum>()).Concat((List<ValueEnum>)oPrinterReasons).ToList() : oReasons);
                 }
             }
             finally
@@ -133,6 +155,9 @@ namespace CoreInterop.Engine
                 {
                     oModel.SetValue(SettingsLayer.Current, oConnection, ValueEnum.BID_DEVICE_STATUS_ONLINE);
                 }
+                SettingPath oPrinterReasons = SettingPath.Of(FeatureEnum.FEAT_PRINTER_STATE_REASONS);
+                oModel.AddFeatureAsSupported(oPrinterReasons, false, null);
+                oModel.SetValue(SettingsLayer.Current, oPrinterReasons, Reasons(oResponse.Element("printer-state-reasons")));
                 ImportTrays(oModel, oResponse);
                 SettingPath oSupplies = SettingPath.Of(FeatureEnum.BIDI_SUPPLIES);
                 DeclareList(oModel, oSupplies, new[] { FeatureEnum.BID_MARKERSUPPLIESTYPE, FeatureEnum.BID_MARKERSUPPLIESLEVEL });
@@ -197,12 +222,13 @@ namespace CoreInterop.Engine
         /// <summary>
         /// A job's state as the tracker reads it: a job still waiting or printing (pending,
         /// processing), or whose state the printer didn't give, has no outcome yet; the tracker
-        /// keeps following an undetermined job.
+        /// keeps following an undetermined job. A job the printer stopped (processing-stopped) is
+        /// the tracker's held job.
         /// </summary>
         private static ValueEnum TrackedJobState(int? iState)
         {
             ValueEnum eState;
-            return iState.HasValue && (iState.Value != 3) && (iState.Value != 5) && JobStates.TryGetValue(iState.Value, out eState) ? eState : ValueEnum.V_DEVICE_STATUS_JOB_STATE_UNDETERMINED;
+            return iState == 6 ? ValueEnum.V_DEVICE_STATUS_JOB_STATE_HELD : iState.HasValue && (iState.Value != 3) && (iState.Value != 5) && JobStates.TryGetValue(iState.Value, out eState) ? eState : ValueEnum.V_DEVICE_STATUS_JOB_STATE_UNDETERMINED;
         }
 
         /// <summary>
@@ -261,7 +287,8 @@ namespace CoreInterop.Engine
 
         /// <summary>
         /// The job-state-reasons keywords ("job-printing", "job-canceled-by-user") that name a
-        /// VAL_JOB_STATE_REASON_ value; other keywords are left out.
+        /// VAL_JOB_STATE_REASON_ value, and the job and printer state reasons the tracker tests;
+        /// other keywords are left out.
         /// </summary>
         private static object Reasons(XElement oElement)
         {
@@ -274,11 +301,16 @@ namespace CoreInterop.Engine
             foreach (string sKeyword in keywords)
             {
                 string sName = sKeyword.Trim();
+                ValueEnum eReason;
+                if (TrackerReasons.TryGetValue(Regex.Replace(sName, "-(error|warning|report)$", ""), out eReason))
+                {
+                    reasons.Add(eReason);
+                    continue;
+                }
                 if (sName.StartsWith("job-", StringComparison.Ordinal))
                 {
                     sName = sName.Substring(4);
                 }
-                ValueEnum eReason;
                 if (Enum.TryParse("VAL_JOB_STATE_REASON_" + sName.Replace('-', '_').ToUpperInvariant(), out eReason))
                 {
                     reasons.Add(eReason);

@@ -161,18 +161,20 @@ namespace JobTracker
             string sLastAlerts = null;
             do
             {
-                string sJobStatus = await new IppGetJobs(sIpOrHostName).BELMERENXmlDataFromIppResponse();
-                if ((m_DataModelManagerClr != null) && !String.IsNullOrEmpty(sJobStatus) && (sJobStatus != sLastJobStatus))
-                {
-                    sLastJobStatus = sJobStatus;
-                    ImportBELMERENJobStatus(sJobStatus);
-                }
+                // The device status comes first: it tells the model that the printer is
+                // connected, which the job list's event needs to fill the window's job queue.
                 string sDeviceStatus = await new IppGetPrinterAttributes(sIpOrHostName).BELMERENXmlDataFromIppResponse();
                 string sAlerts = String.IsNullOrEmpty(sDeviceStatus) ? null : String.Concat(XDocument.Parse(sDeviceStatus).Root.Descendants("alert-status-col"));
                 if ((m_DataModelManagerClr != null) && (sAlerts != null) && (sAlerts != sLastAlerts))
                 {
                     sLastAlerts = sAlerts;
                     ImportBELMERENDeviceStatus(sDeviceStatus);
+                }
+                string sJobStatus = await new IppGetJobs(sIpOrHostName).BELMERENXmlDataFromIppResponse();
+                if ((m_DataModelManagerClr != null) && !String.IsNullOrEmpty(sJobStatus) && (sJobStatus != sLastJobStatus))
+                {
+                    sLastJobStatus = sJobStatus;
+                    ImportBELMERENJobStatus(sJobStatus);
                 }
                 if (_iJobStatusPollingInterval > 0)
                 {
