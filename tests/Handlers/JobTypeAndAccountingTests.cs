@@ -129,35 +129,6 @@ namespace Tests.Handlers
             }
         }
         [Fact]
-        public void AccountingPopUp_PromptsWithTheRememberedCodeAndReturnsWhatTheUserEntered()
-        {
-            using (HandlerSession s = new HandlerSession()
-                .Option(FeatureEnum.FEATURE_LOCAL_ACCOUNTING_ENABLE, ValueEnum.VAL_UNSPECIFIED, ValueEnum.VALUE_LOCAL_ACCOUNTING_DISABLED)
-                .Option(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_ACCOUNTING_ACCT_SYSTEM, FeatureEnum.FEATURE_ACCOUNTING_SYSTEM_ACTUAL), ValueEnum.VAL_UNSPECIFIED, ValueEnum.VALUE_ACCOUNTING_OFF)
-                .Option(FeatureEnum.FEATURE_ENGINE_PROMPT_FOR_ACCOUNTING_CODE, ValueEnum.VALUE_ENABLED, ValueEnum.VALUE_DISABLED)
-                .Option(FeatureEnum.FEATURE_ENGINE_SAVE_ACCOUNTING_CODES, ValueEnum.VALUE_TRUE, ValueEnum.VAL_UNSPECIFIED)
-                .String(FeatureEnum.FEATURE_DEFAULT_USER_ID, "queue-user")
-                .String(FeatureEnum.FEATURE_USER_ID, "")
-                .String(FeatureEnum.FEATURE_DEFAULT_JOB_ACCOUNT_ID, "queue-account")
-                .String(FeatureEnum.FEATURE_JOB_ACCOUNT_ID, "")
-                .Start())
-            {
-                s.UserProperties.SetString("job-accounting-user-id", "remembered-user");
-                AccountingPopUpHandler popup = s.Add(new AccountingPopUpHandler(s.UIServices, s.UserProperties));
-                s.Integrate();
-
-                Assert.True(popup.NeedToDisplayPopup());
-                Assert.Equal("desktop-main-window", popup.GetMainWindowId());
-                List<Tuple<string, string>> returned = new List<Tuple<string, string>>();
-                Assert.True(popup.GetUserEnteredData(returned));
-                Assert.Contains(Tuple.Create("job-accounting-user-id", "remembered-user"), returned);
-                Assert.Contains(Tuple.Create("job-account-id", "queue-account"), returned);
-
-                s.SetOption(FeatureEnum.FEATURE_LOCAL_ACCOUNTING_ENABLE, ValueEnum.VALUE_LOCAL_ACCOUNTING_DISABLED);
-                Assert.False(popup.NeedToDisplayPopup());
-            }
-        }
-        [Fact]
         public void SavedJobPopUp_AStoreInFolderJobPromptsAndReturnsTheNameAndTheEncodedPasscode()
         {
             FeatureIdentifierClr saveName = new FeatureIdentifierClr(FeatureEnum.COMPLEX_FEATURE_JOB_SAVE, FeatureEnum.COMPLEX_FEATURE_JOB_SAVE_DETAILS, FeatureEnum.SIMPLE_FEATURE_SAVED_JOB_NAME);

@@ -12,6 +12,7 @@ using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.ViewModel;
+using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
 using Obrefen.Printers.Extensions.Common.ViewModel.Utility;
 using Tests.Lib004;
 using Tests.UI010;
@@ -218,6 +219,25 @@ namespace Tests.PrintPreferences
 
             Assert.Equal(ValueEnum.ImageOptions_MonochromeStandard, Option(FeatureEnum.FeatureJobImageOptionsType).GetCurrentValue());
             Assert.False(annotationHandler.GetAnnotation().IsAnnotationActive());
+        }
+
+        [Fact]
+        public void TheUsersJobNotificationsAllOffTurnTheSoundOffAndAnyOnTurnsItOn()
+        {
+            // As UIManager.Initialize adds the handler, on the notification settings the model
+            // takes from the user's property bag.
+            UIServices uiServices = new UIServices(new MoleculeContainerManager(), null, _dataModelManager.GetFeatureManagerProvider(),
+                _dataModelManager.GetTransactionServices(), _driverEvent.DriverProperties, _driverEvent.Queue);
+            UIHandlerManager handlerManager = new UIHandlerManager(uiServices);
+            handlerManager.AddHandler(new JobNotificationHandler(uiServices));
+            handlerManager.Initialize(_dataModelManager.GetSourceDataIntegrator(), _dataModelManager.GetFeatureManagerProvider());
+
+            Option(FeatureEnum.FEAT_JOB_COMPLETION_NOTIFICATION).SetCurrentValue(ValueEnum.NOT_NOTIFY_COMPLETION_CHANGE);
+            Option(FeatureEnum.FEAT_NOTIFY_WHEN_COMPLETED).SetCurrentValue(ValueEnum.NOT_NOTIFY_COMPLETED);
+            Option(FeatureEnum.FEAT_NOTIFY_WHEN_COMPLETED_WITH_ERROR).SetCurrentValue(ValueEnum.NOT_NOTIFY_ERROR);
+            Assert.Equal(ValueEnum.NOTIFY_WITHOUT_SOUND, Option(FeatureEnum.FEAT_NOTIFICATION_SOUND).GetCurrentValue());
+            Option(FeatureEnum.FEAT_NOTIFY_WHEN_COMPLETED_WITH_ERROR).SetCurrentValue(ValueEnum.NOTIFY_ERROR);
+            Assert.Equal(ValueEnum.NOTIFY_SOUND, Option(FeatureEnum.FEAT_NOTIFICATION_SOUND).GetCurrentValue());
         }
 
         [Fact]

@@ -8,6 +8,7 @@ using Obrefen.Printers.Extensions.Common.ViewModel;
 using Microsoft.Samples.Printing.PrinterExtension;
 using Tests.Lib004;
 using VoyagerDesktopUIServices.ViewModel;
+using VoyagerDesktopUIServices.ViewModel.Handlers;
 using VoyagerDesktopUtilities;
 using Xunit;
 using static ObbeNo.DataModelIdsClr;
@@ -213,6 +214,40 @@ namespace Tests.QueueSettings
                     Assert.Equal(ValueEnum.VAL_DUPLEX_UNIT_INSTALLED, Duplex(reopened));
                     Assert.Equal("bidi-communication-manual", XElement.Parse(reopened.QueuePropertyBag.ObrefenQueuePropertiesReader.GetObrefenDeviceSettings()).Element("xdrv-device-bidi-communication").Value);
                     Assert.Equal(ValueEnum.VAL_BIDI_MANUAL, reopened.OptionFeature(FeatureEnum.FEATURE_DEV_BIDI).GetCurrentValue());
+                }
+            }
+        }
+
+        // The accounting tab's handler as QUIManager adds it, on the model of a queue that the
+        // configuration CalvaRel stored with it (BiDiDataWriter) gives standard accounting with the
+        // print-time prompt off: the user id is required while every job is tracked, and may stay
+        // empty when no job is.
+        [Theory]
+        [InlineData("TrackingforAllJobs", AccountingCodesHandler.ErrorType.EMPTY_REQUIRED_FIELD)]
+        [InlineData("NoTracking", AccountingCodesHandler.ErrorType.NONE)]
+        public void TheQueuesAccountingConfigurationDecidesWhichCodesAreRequired(string sTracking, AccountingCodesHandler.ErrorType eEmptyUserId)
+        {
+            using (PrinterHostFolder host = new PrinterHostFolder())
+            {
+                using (QueuePropertyBag queuePropertyBag = new QueuePropertyBag("Office"))
+                {
+                    queuePropertyBag.ObrefenQueuePropertiesReaderWriter.SetObrefenQueuePrePostConfiguration(
+                        "<?xml version=\"1.0\" encoding=\"utf-8\"?><ConfigurationPolicy><ModelName>Voyager Global PCL6</ModelName>" +
+                        "<Feature Name=\"AccountingSystem\"><Setting Name=\"ObrefenStandardAccounting\" Behavior=\"EnforcedSetting\" /></Feature>" +
+                        "<Feature Name=\"AccountingCodesAccountType\"><Setting Name=\"Default-Group-Account\" Behavior=\"EnforcedSetting\" /></Feature>" +
+                        "<Feature Name=\"PrintTimePrompt\"><Setting Name=\"Disabled\" Behavior=\"EnforcedSetting\" /></Feature>" +
+                        "<Feature Name=\"TrackingOptions\"><Setting Name=\"" + sTracking + "\" Behavior=\"EnforcedSetting\" /></Feature></ConfigurationPolicy>");
+                }
+                using (DeviceSettings settings = new DeviceSettings("Office"))
+                {
+                    UIServices uiServices = new UIServices(new MoleculeContainerManager(), null, settings.DataModelManager.GetFeatureManagerProvider(), settings.DataModelManager.GetTransactionServices(), settings.Context.DriverProperties, settings.Context.Queue);
+                    uiServices.SetStringRequestManager(new StringRequestManager(settings.DataModelManager.GetStringOverrideUtility(), settings.DataModelManager.GetFeatureManagerProvider()));
+                    AccountingCodesHandler handler = new AccountingCodesHandler(uiServices);
+                    UIHandlerManager handlerManager = new UIHandlerManager(uiServices);
+                    handlerManager.AddHandler(handler);
+                    handlerManager.Initialize(settings.DataModelManager.GetSourceDataIntegrator(), settings.DataModelManager.GetFeatureManagerProvider());
+
+                    Assert.Equal(eEmptyUserId, handler.GetValidationError());
                 }
             }
         }

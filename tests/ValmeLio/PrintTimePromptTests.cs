@@ -27,8 +27,9 @@ namespace Tests.ValmeLio
     /// them: the request's queue found among its driver's queues, its data model
     /// (JMDataModelManager), and the prompt's pop-up handler, which decides whether the prompt is
     /// shown, names its window in JMUIData.xml and gives what App writes back under
-    /// CpssAttributesOut. The printer's features are declared in the model as its driver's data
-    /// would declare them. (App, a WPF Application, reads the request and writes the result.)
+    /// CpssAttributesOut. The queue's accounting comes from the configuration CalvaRel stores
+    /// with it; the job's code fields are declared as its driver's data would declare them. (App,
+    /// a WPF Application, reads the request and writes the result.)
     /// </summary>
     [Collection("Printer host")]
     public sealed class PrintTimePromptTests : IDisposable
@@ -109,11 +110,22 @@ namespace Tests.ValmeLio
             }
         }
 
+        // The queue's configuration as CalvaRel stores it (BiDiDataWriter, when the common
+        // configuration file configures the queue's model): standard accounting and the
+        // print-time prompt as given.
+        private void ConfigureAccounting(string sPrintTimePrompt, string sRememberLastEnteredCodes = "Disabled")
+        {
+            new QueuePropertyBag(_queueContext.Queue).ObrefenQueuePropertiesReaderWriter.SetObrefenQueuePrePostConfiguration(
+                "<?xml version=\"1.0\" encoding=\"utf-8\"?><ConfigurationPolicy><ModelName>Voyager Global PCL6</ModelName>" +
+                "<Feature Name=\"AccountingSystem\"><Setting Name=\"ObrefenStandardAccounting\" Behavior=\"EnforcedSetting\" /></Feature>" +
+                "<Feature Name=\"PrintTimePrompt\"><Setting Name=\"" + sPrintTimePrompt + "\" Behavior=\"EnforcedSetting\" /></Feature>" +
+                "<Feature Name=\"RememberLastEnteredCodes\"><Setting Name=\"" + sRememberLastEnteredCodes + "\" Behavior=\"EnforcedSetting\" /></Feature></ConfigurationPolicy>");
+            Open("", "");
+        }
+
         private void DeclareLocalAccountingWithPrompt()
         {
-            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_LOCAL_ACCOUNTING_ENABLE), ValueEnum.VALUE_ENABLED, ValueEnum.VALUE_LOCAL_ACCOUNTING_DISABLED);
-            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_ACCOUNTING_ACCT_SYSTEM, FeatureEnum.FEATURE_ACCOUNTING_SYSTEM_ACTUAL), ValueEnum.VALUE_XPX_ATOFMS, ValueEnum.VALUE_ACCOUNTING_OFF);
-            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_ENGINE_PROMPT_FOR_ACCOUNTING_CODE), ValueEnum.VALUE_ENABLED, ValueEnum.VALUE_DISABLED);
+            ConfigureAccounting("Enabled");
             Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_USER_ID));
             Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_ACCOUNT_ID));
         }
@@ -139,13 +151,15 @@ namespace Tests.ValmeLio
         }
 
         [Fact]
-        public void AccountingPrompt_OffersTheQueuesDefaultCodes()
+        public void AccountingPrompt_OffersTheRememberedCodesElseTheQueuesDefaultCodes()
         {
-            // The default codes 007 (or CalvaRel) keeps in the queue's device settings.
+            // The default codes 007 (or CalvaRel) keeps in the queue's device settings, and the
+            // user id the user entered last time, which the configuration says to remember.
             new QueuePropertyBag(_queueContext.Queue).ObrefenQueuePropertiesReaderWriter.SetObrefenDeviceSettings(
                 "<ObrefenDeviceSettings><xdrv-job-accounting-user-id>queue-user</xdrv-job-accounting-user-id><xdrv-job-billing-id>queue-billing</xdrv-job-billing-id></ObrefenDeviceSettings>");
-            Open("", "");
-            DeclareLocalAccountingWithPrompt();
+            _queueContext.UserProperties.SetString("job-accounting-user-id", "remembered-user");
+            ConfigureAccounting("Enabled", "Enabled");
+            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_USER_ID));
             Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_BILLING_ID));
             AccountingPopUpHandler handler = new AccountingPopUpHandler(_uiServices, _queueContext.UserProperties);
 
@@ -153,15 +167,14 @@ namespace Tests.ValmeLio
             List<Tuple<string, string>> cpssAttributes = new List<Tuple<string, string>>();
             handler.GetUserEnteredData(cpssAttributes);
 
-            Assert.Contains(Tuple.Create("job-accounting-user-id", "queue-user"), cpssAttributes);
+            Assert.Contains(Tuple.Create("job-accounting-user-id", "remembered-user"), cpssAttributes);
             Assert.Contains(Tuple.Create("job-billing-id", "queue-billing"), cpssAttributes);
         }
 
         [Fact]
-        public void AccountingPrompt_WhenTheQueueDisablesAccounting_NeedsNoAction()
+        public void AccountingPrompt_WhenTheQueuesConfigurationTurnsThePromptOff_NeedsNoAction()
         {
-            DeclareLocalAccountingWithPrompt();
-            _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_LOCAL_ACCOUNTING_ENABLE)).SetCurrentValue(ValueEnum.VALUE_LOCAL_ACCOUNTING_DISABLED);
+            ConfigureAccounting("Disabled");
 
             Assert.False(NeedToDisplay(new AccountingPopUpHandler(_uiServices, _queueContext.UserProperties)));
         }

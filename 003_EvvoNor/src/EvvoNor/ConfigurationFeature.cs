@@ -6,6 +6,12 @@ using ObbeNo;
 
 
 namespace EvvoNor {
+    internal class XMLConfigurationFileParseFailedException : Exception {
+        #region public methods
+        public XMLConfigurationFileParseFailedException(string sReason) : base(sReason) { }
+        #endregion
+    }
+
     /// <summary>
     /// One &lt;Feature&gt; element from the policy XML: its name, its single &lt;Setting&gt; value
     /// and an enforcement behaviour. The constructor throws

@@ -32,6 +32,8 @@ namespace EvvoNor {
             return null;
         }
 
+        public IEnumerable<ConfigurationFeature> Features => m_configurationFeatures.Values;
+
         public ConfigurationFeatureSet GetDocumentFeatures() {
             return GetFeaturesWithThisMode(XmlConfigFeatureEntry.ModeEnum.DOCUMENT);
         }

@@ -4,12 +4,6 @@ using Obrefen.Printers.Extensions.Common.Utility;
 using System.Text;
 
 namespace EvvoNor {
-    public class XMLConfigurationFileParseFailedException : Exception {
-        #region public methods
-        public XMLConfigurationFileParseFailedException(string sReason) : base(sReason) { }
-        #endregion
-    }
-
     /// <summary>
     /// Holds either the feature set or the XML bytes and derives the other lazily; one of the two
     /// must be non-null, or the accessor for the missing one throws.

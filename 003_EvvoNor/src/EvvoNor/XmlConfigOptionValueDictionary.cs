@@ -442,6 +442,22 @@ namespace EvvoNor
             return entry;
         }
         /// <summary>
+        /// The data model values listed for a feature, in the order they were added.
+        /// </summary>
+        public List<ValueEnum> GetValuesOfFeature(FeatureEnum eFeature)
+        {
+            List<ValueEnum> values = new List<ValueEnum>();
+            foreach (KeyValuePair<Tuple<FeatureEnum, string>, XmlConfigOptionValueEntry> kvp in m_dictionaryByFeatureAndXmlConfigName)
+            {
+                if (kvp.Key.Item1 == eFeature)
+                {
+                    values.Add(kvp.Value.Value);
+                }
+            }
+            return values;
+        }
+
+        /// <summary>
         /// Returns the entry whose print-ticket name matches under the given feature, or null. The
         /// name is used exactly as given, with no alias rewriting, and it is compared
         /// case-sensitively.

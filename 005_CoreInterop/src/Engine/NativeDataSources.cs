@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using CoreInterop;
 using CoreInterop.Engine;
+using static ObbeNo.DataModelIdsClr;
 
 /// <summary>
 /// Any data source added to a data model; the block holds the source's EngineDataSource. The
@@ -199,6 +201,73 @@ internal unsafe partial struct XmlConfigDataSource
             Mode = eMode;
             Context = eContext;
             QueuePropertyBag = oQueuePropertyBag;
+        }
+
+        /// <summary>
+        /// The queue's configuration as CalvaRel stores it in the queue property bag
+        /// (ObrefenQueuePrePostConfiguration, read with CalvaRel's own ConfigurationFeatureSet):
+        /// each configured feature is declared with its configured value, an option with the values
+        /// the configuration knows for it (added to those an earlier source declared).
+        /// </summary>
+        public override void IntegrateSourceData()
+        {
+            string sConfiguration = QueuePropertyBag.QueuePropertyBag.ObrefenQueuePropertiesReader.GetObrefenQueuePrePostConfiguration();
+            EvvoNor.ConfigurationFeatureSet oConfiguration;
+            try
+            {
+                oConfiguration = new EvvoNor.ConfigurationFeatureSet(System.Text.Encoding.UTF8.GetBytes(sConfiguration ?? ""));
+            }
+            catch (Exception)
+            {
+                return;
+            }
+            EvvoNor.XmlConfigOptionValueDictionary oValues = new EvvoNor.XmlConfigOptionValueDictionary();
+            foreach (EvvoNor.ConfigurationFeature oFeature in oConfiguration.Features)
+            {
+                List<FeatureEnum> path = oFeature.HasParentFeatures() ? new List<FeatureEnum>(oFeature.ParentFeatures) : new List<FeatureEnum>();
+                path.Add(oFeature.Feature);
+                SettingPath oPath = SettingPath.Of(path.ToArray());
+                EvvoNor.XmlConfigOptionValueEntry oOption = oValues.GetEntryByFeatureAndXmlConfigName(oFeature.Feature, oFeature.XmlConfigValue);
+                object oValue;
+                List<ValueEnum> values = null;
+                switch (Model.KindOf(oPath))
+                {
+                    case FeatureKind.Option:
+                        if (oOption == null)
+                        {
+                            continue;
+                        }
+                        oValue = oOption.Value;
+                        values = oValues.GetValuesOfFeature(oFeature.Feature);
+                        break;
+                    case FeatureKind.Boolean:
+                        oValue = oFeature.BooleanValue;
+                        break;
+                    case FeatureKind.String:
+                        oValue = oFeature.XmlConfigValue;
+                        break;
+                    case FeatureKind.Integer:
+                        int iValue;
+                        if (!int.TryParse(oFeature.XmlConfigValue, out iValue))
+                        {
+                            continue;
+                        }
+                        oValue = iValue;
+                        break;
+                    default:
+                        continue;
+                }
+                if (Model.IsSupported(oPath) && values != null)
+                {
+                    Model.SetSupportedValues(oPath, values, true);
+                }
+                else if (!Model.IsSupported(oPath))
+                {
+                    Model.AddFeatureAsSupported(oPath, false, values);
+                }
+                Model.SetValue(SettingsLayer.FactoryDefault, oPath, oValue);
+                Model.SetValue(SettingsLayer.Current, oPath, oValue);
+            }
         }
     }
 }
