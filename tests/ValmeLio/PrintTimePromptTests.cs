@@ -111,12 +111,12 @@ namespace Tests.ValmeLio
         }
 
         // The queue's configuration as CalvaRel stores it (BiDiDataWriter, when the common
-        // configuration file configures the queue's model): standard accounting and the
-        // print-time prompt as given.
+        // configuration file configures the queue's model; its model UID, empty when no model
+        // order names one): standard accounting, the print-time prompt and code saving as given.
         private void ConfigureAccounting(string sPrintTimePrompt, string sRememberLastEnteredCodes = "Disabled")
         {
             new QueuePropertyBag(_queueContext.Queue).ObrefenQueuePropertiesReaderWriter.SetObrefenQueuePrePostConfiguration(
-                "<?xml version=\"1.0\" encoding=\"utf-8\"?><ConfigurationPolicy><ModelName>Voyager Global PCL6</ModelName>" +
+                "<?xml version=\"1.0\" encoding=\"utf-8\"?><ConfigurationPolicy><ModelName>Voyager Global PCL6</ModelName><UID />" +
                 "<Feature Name=\"AccountingSystem\"><Setting Name=\"ObrefenStandardAccounting\" Behavior=\"EnforcedSetting\" /></Feature>" +
                 "<Feature Name=\"PrintTimePrompt\"><Setting Name=\"" + sPrintTimePrompt + "\" Behavior=\"EnforcedSetting\" /></Feature>" +
                 "<Feature Name=\"RememberLastEnteredCodes\"><Setting Name=\"" + sRememberLastEnteredCodes + "\" Behavior=\"EnforcedSetting\" /></Feature></ConfigurationPolicy>");

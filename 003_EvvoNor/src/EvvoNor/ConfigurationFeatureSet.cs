@@ -68,7 +68,7 @@ namespace EvvoNor {
                     } else {
                         throw new XMLConfigurationFileParseFailedException("Encountered a <Feature> element without a Name attribute in the configuration file");
                     }
-                } else if (featureElement.Name != Constants.ksModelNameKeyword) { // this is okay, but we don't need it here.
+                } else if (featureElement.Name != Constants.ksModelNameKeyword && featureElement.Name != Constants.ksModelUidKeyword) { // this is okay, but we don't need it here.
                     throw new XMLConfigurationFileParseFailedException("Encountered <" + featureElement.Name + "> element when expecting a <Feature> element in the configuration file");
                 }
             }

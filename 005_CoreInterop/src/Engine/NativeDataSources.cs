@@ -257,13 +257,13 @@ internal unsafe partial struct XmlConfigDataSource
                     default:
                         continue;
                 }
-                if (Model.IsSupported(oPath) && values != null)
-                {
-                    Model.SetSupportedValues(oPath, values, true);
-                }
-                else if (!Model.IsSupported(oPath))
+                if (!Model.IsSupported(oPath))
                 {
                     Model.AddFeatureAsSupported(oPath, false, values);
+                }
+                else if (values != null)
+                {
+                    Model.SetSupportedValues(oPath, values, true);
                 }
                 Model.SetValue(SettingsLayer.FactoryDefault, oPath, oValue);
                 Model.SetValue(SettingsLayer.Current, oPath, oValue);
