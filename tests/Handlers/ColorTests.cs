@@ -20,9 +20,7 @@ namespace Tests.Handlers
         [Fact]
         public void ColorEffects_TheUiChoiceSetsTheColourModeAndASpecifiedCustomColourShowsAsCustom()
         {
-            using (HandlerSession s = new HandlerSession()
-                .Option(FeatureEnum.COLOR_CORRECTION_CAPABILITIES, ValueEnum.COLOR_CORRECTION_CAPABILITY_COLOR_CONTROL)
-                .Option(FeatureEnum.COLOR_MODE, ValueEnum.COLOR_IMAGES, ValueEnum.BLACK_AND_WHITE_IMAGES, ValueEnum.AUTO_COLOR))
+            using (HandlerSession s = new HandlerSession())
             {
                 // The printer's custom colour adjustments, none of them set.
                 foreach (FeatureEnum adjustment in new[] { FeatureEnum.MONO_CYAN_SCALE, FeatureEnum.MONO_MAGENTA_SCALE, FeatureEnum.CUSTOM_COLOR, FeatureEnum.CYAN_SCALE,
@@ -58,7 +56,6 @@ namespace Tests.Handlers
         {
             using (HandlerSession s = new HandlerSession()
                 .Option(FeatureEnum.FEATURE_ENUM_INTENSITY, ValueEnum.VALUE_ENUM_AUTO, ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE)
-                .Option(FeatureEnum.FEATURE_ENUM_COLOR_CORRECTION, ValueEnum.VALUE_ENUM_AUTO, ValueEnum.VALUE_ENUM_SCHOOL)
                 .Start())
             {
                 s.Add(new AdvancedColorHandler(s.UIServices));
@@ -76,18 +73,9 @@ namespace Tests.Handlers
         [Fact]
         public void MultiPass_ThePassesOnSetTheRangeAndAManualWhiteMultiPassMakesThePrintMultiPassManual()
         {
-            HandlerSession session = new HandlerSession()
-                .Option(FeatureEnum.FEAT_PRINT_MULTIPASS, ValueEnum.VAL_PRINT_MULTIPASS_AUTO, ValueEnum.VAL_PRINT_MULTIPASS_MANUAL)
-                .Option(FeatureEnum.FEAT_UI_WHITE_PRINT_MULTIPASS, ValueEnum.VAL_UI_PRINT_MULTIPASS_AUTO, ValueEnum.VAL_UI_PRINT_MULTIPASS_MANUAL)
-                .Integer(FeatureEnum.FEAT_UI_WHITE_PASS_RANGE_LOW, 0)
-                .Integer(FeatureEnum.FEAT_UI_WHITE_PASS_RANGE_HIGH, 0);
             FeatureEnum[] passes = { FeatureEnum.FEAT_UI_MULTIPASS_WHITE_1, FeatureEnum.FEAT_UI_MULTIPASS_WHITE_2, FeatureEnum.FEAT_UI_MULTIPASS_WHITE_3,
                 FeatureEnum.FEAT_UI_MULTIPASS_WHITE_4, FeatureEnum.FEAT_UI_MULTIPASS_WHITE_5, FeatureEnum.FEAT_UI_MULTIPASS_WHITE_6 };
-            foreach (FeatureEnum pass in passes)
-            {
-                session.Option(pass, ValueEnum.VAL_UI_MULTIPASS_OFF, ValueEnum.VAL_UI_MULTIPASS_ON);
-            }
-            using (HandlerSession s = session.Start())
+            using (HandlerSession s = new HandlerSession().Start())
             {
                 MultiPassHandler handler = s.Add(new MultiPassHandler(s.UIServices, s.DataModel));
                 s.Integrate();
@@ -115,7 +103,7 @@ namespace Tests.Handlers
         [Fact]
         public void MultiPass_APrinterWithoutMultiPassPrintingLeavesTheHandlerOut()
         {
-            using (HandlerSession s = new HandlerSession().Start())
+            using (HandlerSession s = new HandlerSession(HandlerSession.AdvancedFinishingDriver).Start())
             {
                 Assert.False(new MultiPassHandler(s.UIServices, s.DataModel).IntegrateSourceData(s.DataModel.GetSourceDataIntegrator(), s.DataModel.GetFeatureManagerProvider()));
             }

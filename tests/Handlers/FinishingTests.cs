@@ -21,10 +21,7 @@ namespace Tests.Handlers
 
         private static HandlerSession BasicFinishingPrinter()
         {
-            return new HandlerSession()
-                .Option(FeatureEnum.FEAT_STAPLE, ValueEnum.FS_UNSPECIFIED, ValueEnum.FS_STAPLE_1, ValueEnum.FS_STAPLE_2)
-                .Option(FeatureEnum.FEAT_HOLE_PUNCH, ValueEnum.FS_UNSPECIFIED, ValueEnum.FS_DETENT_2H_LEFT, ValueEnum.FS_DETENT_3H_LEFT)
-                .Start();
+            return new HandlerSession().Start();
         }
 
         [Fact]
@@ -71,11 +68,7 @@ namespace Tests.Handlers
         [Fact]
         public void BasicFinishing_GettingReadyForAFoldClearsStapleAndPunchButKeepsTheFold()
         {
-            using (HandlerSession s = new HandlerSession()
-                .Option(FeatureEnum.FEAT_STAPLE, ValueEnum.FS_UNSPECIFIED, ValueEnum.FS_STAPLE_1)
-                .Option(FeatureEnum.FEAT_HOLE_PUNCH, ValueEnum.FS_UNSPECIFIED, ValueEnum.FS_DETENT_2H_LEFT)
-                .Option(FeatureEnum.FEAT_FOLDING, ValueEnum.FS_UNSPECIFIED, ValueEnum.FS_ZFOLD_HALFSHEET)
-                .Start())
+            using (HandlerSession s = new HandlerSession().Start())
             {
                 s.Add(new VDBasicFinishingHandler(s.UIServices));
                 s.Integrate();
@@ -94,12 +87,7 @@ namespace Tests.Handlers
         [Fact]
         public void AdvancedFinishing_AStapleSetOnThePrinterFeatureShowsAsOneStapleAndAPunchChoiceClearsIt()
         {
-            using (HandlerSession s = new HandlerSession()
-                .Option(FeatureEnum.FEAT_COLLECTION_OFFSET, ValueEnum.VAL_UNSPECIFIED, ValueEnum.OFF_ALL_OFFSET_OFFSET)
-                .Option(FeatureEnum.FEAT_FINISHING_1_STAPLE, ValueEnum.VAL_UNSPECIFIED, ValueEnum.OneStapleOnLeftEdgeVertically, ValueEnum.OneStapleOnRightEdgeVertically)
-                .Option(FeatureEnum.FEAT_FINISHING_2_STAPLES, ValueEnum.VAL_UNSPECIFIED, ValueEnum.SaddleStitchLeft, ValueEnum.SaddleStitchRight, ValueEnum.SaddleStitchTop, ValueEnum.SaddleStitchBottom)
-                .Option(FeatureEnum.FEAT_FINISHING_2_HOLE_PUNCH, ValueEnum.VAL_UNSPECIFIED, ValueEnum.LeftSideOption, ValueEnum.TopSideOption)
-                .Start())
+            using (HandlerSession s = new HandlerSession(HandlerSession.AdvancedFinishingDriver).Start())
             {
                 Assert.True(VDBasicFinishingHandlerIsAdvanced(s));
                 s.Add(new VDAdvancedFinishingHandler(s.UIServices));
@@ -120,11 +108,7 @@ namespace Tests.Handlers
         [Fact]
         public void MultipleFinishing_StaplesAndPunchPickedInTheDialogFollowTheBindingEdge()
         {
-            using (HandlerSession s = new HandlerSession()
-                .Option(FeatureEnum.FEAT_COLLECTION_OFFSET, ValueEnum.VAL_UNSPECIFIED, ValueEnum.OFF_ALL_OFFSET_OFFSET)
-                .Option(FeatureEnum.FEAT_FINISHING_2_STAPLES, ValueEnum.VAL_UNSPECIFIED, ValueEnum.SaddleStitchLeft, ValueEnum.SaddleStitchRight, ValueEnum.SaddleStitchTop, ValueEnum.SaddleStitchBottom)
-                .Option(FeatureEnum.FEAT_FINISHING_2_HOLE_PUNCH, ValueEnum.VAL_UNSPECIFIED, ValueEnum.LeftSideOption, ValueEnum.RightSideOption, ValueEnum.TopSideOption, ValueEnum.BottomSideOption)
-                .Start())
+            using (HandlerSession s = new HandlerSession(HandlerSession.AdvancedFinishingDriver).Start())
             {
                 VDAdvancedFinishingHandler handler = s.Add(new VDAdvancedFinishingHandler(s.UIServices));
                 s.Integrate();
@@ -148,11 +132,7 @@ namespace Tests.Handlers
         [Fact]
         public void BookletNup_TheUiChoiceSetsPagesPerSheetAndBookletAndFollowsThem()
         {
-            using (HandlerSession s = new HandlerSession()
-                .Option(FeatureEnum.FEAT_PAGE_LAYOUT, ValueEnum.VAL_PAGE_LAYOUT_NUP_1, ValueEnum.VAL_PAGE_LAYOUT_NUP_2, ValueEnum.VAL_PAGE_LAYOUT_NUP_2_LEFT_TO_RIGHT,
-                    ValueEnum.VAL_PAGE_LAYOUT_NUP_4, ValueEnum.VAL_PAGE_LAYOUT_NUP_6, ValueEnum.VAL_PAGE_LAYOUT_NUP_8, ValueEnum.VAL_PAGE_LAYOUT_NUP_9)
-                .Option(FeatureEnum.FEAT_BOOKLET, ValueEnum.BOOKLET_NO, ValueEnum.BOOKLET_YES)
-                .Start())
+            using (HandlerSession s = new HandlerSession().Start())
             {
                 s.Add(new VDBookletNupHandler(s.UIServices, s.DataModel));
                 s.Integrate();
@@ -175,9 +155,7 @@ namespace Tests.Handlers
         [Fact]
         public void Folding_TheUiChoiceIsTheFoldAndZFoldHalfSheetValuesShowAsOneEntry()
         {
-            using (HandlerSession s = new HandlerSession()
-                .Option(FeatureEnum.FEAT_FINISHING_FOLD, ValueEnum.VAL_UNSPECIFIED, ValueEnum.ZFold_1_3, ValueEnum.ZFoldHalfSheet_None, ValueEnum.ZFold_L_To_T)
-                .Start())
+            using (HandlerSession s = new HandlerSession(HandlerSession.AdvancedFinishingDriver).Start())
             {
                 s.Add(new VDAdvancedFoldingHandler(s.UIServices));
                 s.Integrate();
@@ -195,10 +173,7 @@ namespace Tests.Handlers
         [Fact]
         public void BookletFinishing_TheFinishingAndImpositionPairSetsTheCoreBookletPair()
         {
-            using (HandlerSession s = new HandlerSession()
-                .Option(FeatureEnum.FEAT_LRO5301_VALUES_EXT, ValueEnum.VAL_STAPLE, ValueEnum.VAL_FOLD_RS, ValueEnum.VAL_SADDLE)
-                .Option(FeatureEnum.FEAT_BOOKLET_FINISHING, ValueEnum.VAL_SADDLE_UNIT_SIMPLEX, ValueEnum.VAL_SADDLE_CREEPSHIFT)
-                .Start())
+            using (HandlerSession s = new HandlerSession(HandlerSession.AdvancedFinishingDriver).Start())
             {
                 s.Add(new VDBookletFinishingHandler(s.UIServices));
                 s.Integrate();

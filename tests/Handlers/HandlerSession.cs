@@ -49,8 +49,8 @@ namespace Tests.Handlers
         public IPrinterPropertyBag GetProperties() { return m_Properties; }
     }
 
-    // The model as a program's data model manager builds it, with the features a printer declares
-    // added by the test (the print capabilities' part).
+    // The model as 001's data model manager builds it: the printer's features from its driver's
+    // Product.xcp (the driver property bag source), the user's stores and the environment.
     internal sealed class TestDataModelManager : DataModelManagerDesktopBase
     {
         private readonly IPrinterPropertyBag m_DriverProperties;
@@ -78,6 +78,8 @@ namespace Tests.Handlers
             m_DataModelInstanceClr = new DataModelInstanceClr(BuiltInDataSourceSetEnumClr.PrintDialogExtensionBuiltInDataSourceSetClr,
                 DataModelModeEnumClr.ExtensionForDataManipulationAndValueModificationDataModelModeClr, Path.GetTempPath());
             m_DataModelInstanceClr.AddDataSourceClr(m_EnvironmentDataSourceClr);
+            m_DriverPropertyBagDataSourceClr = new DriverPropertyBagDataSourceClr(DriverPropertyBagDataSetEnumClr.VoyagerDriverPropertyBagDataSetClr, m_DriverProperties, null, ValueEnum.value_gpd_OBREFEN_INSTALLABLE_OPTIONS);
+            m_DataModelInstanceClr.AddDataSourceClr(m_DriverPropertyBagDataSourceClr);
             // The user's stores: presets (none shipped) and annotations.
             m_SavedSettingsDataSourceClr = new SavedSettingsDataSourceClr(m_UserProperties, m_DriverProperties, "<SavedSettingsStore/>");
             m_DataModelInstanceClr.AddDataSourceClr(m_SavedSettingsDataSourceClr);
@@ -94,8 +96,11 @@ namespace Tests.Handlers
 
     /// <summary>
     /// One settings session as 001's UIManager.Initialize joins it, below the window: the model,
-    /// UIServices with its managers, and the handlers it registers. The features the test declares
-    /// with Option/Integer/... before Start() are what the printer supports.
+    /// UIServices with its managers, and the handlers it registers. The printer is one of the stand-in
+    /// host's sample drivers (Lib004/Data/Host/Drivers): the Office queue's, whose Product.xcp offers
+    /// the handlers' features with the basic finishing model, or the C8000, which has the advanced
+    /// finishing model and nothing else. What the test declares with Option/Integer/... before
+    /// Start() is state the printer's data doesn't hold.
     /// </summary>
     internal sealed class HandlerSession : IDisposable
     {
@@ -107,8 +112,13 @@ namespace Tests.Handlers
         public UIHandlerManager HandlerManager;
         public readonly List<IUIHandler> Handlers = new List<IUIHandler>();
 
-        public HandlerSession()
+        public const string SampleDriver = "Voyager Global PCL6";
+        public const string AdvancedFinishingDriver = "Voyager C8000 PCL6";
+
+        public HandlerSession(string driver = SampleDriver)
         {
+            string xcap = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lib004", "Data", "Host", "Drivers", driver, "Product.xcp");
+            DriverProperties.SetBytes("Product.xcp", File.ReadAllBytes(xcap));
             // A model name of its own, so the user preferences kept for the model start empty.
             DriverProperties.SetString("ProductModelName", "Voyager " + Guid.NewGuid().ToString("N"));
             DataModel = new TestDataModelManager(DriverProperties, UserProperties);
@@ -139,21 +149,17 @@ namespace Tests.Handlers
             }
         }
 
-        public HandlerSession Feature(FeatureEnum feature)
+        public void SetString(FeatureEnum feature, string value)
         {
-            DataModel.AddFeatureAsSupported(new FeatureIdentifierClr(feature));
-            return this;
+            using (StringFeatureRefClr hoRef = (StringFeatureRefClr)Model.GetManagedFeatureRef(new FeatureIdentifierClr(feature)))
+            {
+                hoRef.SetCurrentStringValue(value);
+            }
         }
 
         public HandlerSession Integer(FeatureEnum feature, int value)
         {
             DataModel.AddIntegerFeatureAsSupported(new FeatureIdentifierClr(feature), value);
-            return this;
-        }
-
-        public HandlerSession Boolean(FeatureEnum feature, bool value)
-        {
-            DataModel.AddBooleanFeatureAsSupported(new FeatureIdentifierClr(feature), value);
             return this;
         }
 

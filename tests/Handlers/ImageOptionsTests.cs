@@ -20,12 +20,7 @@ namespace Tests.Handlers
         [Fact]
         public void ImageShift_YesSpecifiesTheFrontShiftsAndNoZeroesThemOnASimplexJob()
         {
-            using (HandlerSession s = new HandlerSession()
-                .Option(FeatureEnum.FeatureNCMValue, ValueEnum.ColorModeChannel_4, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT)
-                .Option(FeatureEnum.ImageShiftDirection, ValueEnum.ImageShiftDirection_A1, ValueEnum.ImageShiftDirection_C1)
-                .Feature(FeatureEnum.ImageShiftTopDim).Feature(FeatureEnum.ImageShiftLeftDim)
-                .Feature(FeatureEnum.SecondSideImageShiftBottomDim).Feature(FeatureEnum.SecondSideImageShiftRightDim)
-                .Start())
+            using (HandlerSession s = new HandlerSession().Start())
             {
                 s.Add(new ImageOptionsHandler(s.UIServices, s.DataModel));
                 s.Integrate();

@@ -18,10 +18,7 @@ namespace Tests.Handlers
         [Fact]
         public void SecurePrint_ThePopUpIsNeededInPasswordModeAndReturnsThePinEncoded()
         {
-            using (HandlerSession s = new HandlerSession()
-                .Option(FeatureEnum.FTR_ACCT_CODE_MODE, ValueEnum.VAL_UNSPECIFIED, ValueEnum.VAL_ACCT_CODE_MODE_PASSWORD)
-                .Feature(FeatureEnum.FTR_JOB_PASSWORD)
-                .Start())
+            using (HandlerSession s = new HandlerSession().Start())
             {
                 SecurePrintPopUpHandler popup = new SecurePrintPopUpHandler(s.UIServices, s.UserProperties);
                 Assert.True(popup.NeedToDisplayPopup());
@@ -46,33 +43,20 @@ namespace Tests.Handlers
         [Fact]
         public void SecurePrint_NoPopUpWithoutPasswordMode()
         {
-            using (HandlerSession s = new HandlerSession()
-                .Option(FeatureEnum.FTR_ACCT_CODE_MODE, ValueEnum.VAL_UNSPECIFIED, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT)
-                .Start())
+            using (HandlerSession s = new HandlerSession(HandlerSession.AdvancedFinishingDriver).Start())
             {
                 Assert.False(new SecurePrintPopUpHandler(s.UIServices, s.UserProperties).NeedToDisplayPopup());
             }
         }
-        private static readonly FeatureIdentifierClr AccountingSystem = new FeatureIdentifierClr(FeatureEnum.F_SM_CONSOLIDATED, FeatureEnum.F_SM_AC_METHOD);
 
-        // A printer with user-ID accounting (V_7621) tracking every job, the print-time prompt off.
+        // The sample printer: user-ID accounting (V_7621) tracking every job, the print-time prompt
+        // off, codes of up to 8 characters.
         private static HandlerSession AccountingPrinter()
         {
-            HandlerSession s = new HandlerSession()
-                .Option(AccountingSystem, ValueEnum.V_7621, ValueEnum.V_7620)
-                .Option(FeatureEnum.F_SS_ACCOUNTING, ValueEnum.V_7641, ValueEnum.V_7640)
+            return new HandlerSession()
                 .Option(FeatureEnum.F_DXADMIN_CONFIGURATION_MODE, ValueEnum.VAL_UNSPECIFIED, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT)
-                .Option(FeatureEnum.F_COMMON_UI_PROMPT_TOGGLE, ValueEnum.V_11419, ValueEnum.V_11420)
-                .Option(FeatureEnum.F_SEC_ADMIN_INTENT_RTCCX, ValueEnum.VAL_UNSPECIFIED, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT);
-            foreach (FeatureEnum code in new[] { FeatureEnum.F_AC_USR_ID_CLIENT, FeatureEnum.F_AC_USR_ACCT_ID_CLIENT, FeatureEnum.F_AC_USR_PIN, FeatureEnum.F_AC_DEF_ACCT_ID, FeatureEnum.F_AC_DEF_ACCT_PIN })
-            {
-                s.String(code, "");
-                using (StringFeatureRefClr codeRef = (StringFeatureRefClr)s.Model.GetManagedFeatureRef(new FeatureIdentifierClr(code)))
-                {
-                    codeRef.SetSupportedValueRangeForString(Tuple.Create(0, 8));
-                }
-            }
-            return s.Start();
+                .Option(FeatureEnum.F_SEC_ADMIN_INTENT_RTCCX, ValueEnum.VAL_UNSPECIFIED, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT)
+                .Start();
         }
 
         [Fact]
@@ -100,13 +84,8 @@ namespace Tests.Handlers
         public void JobType_DelayedPrintStartsAtMidnightAndTheSavedJobDialogRemembersToUseTheDocumentName()
         {
             FeatureIdentifierClr saveName = new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_SAVE_DISPOSITION, FeatureEnum.FEATURE_186, 0, FeatureEnum.FEAT_SAVE_NAME);
-            using (HandlerSession s = new HandlerSession()
-                .Option(FeatureEnum.FEAT_JOB_TYPE, ValueEnum.VAL_JOB_TYPE_NORMAL_PRINT, ValueEnum.VAL_JOB_TYPE_DELAYED_PRINT, ValueEnum.VAL_JOB_TYPE_SAVED_PRINT)
-                .Boolean(FeatureEnum.FEAT_SECURE_SAVED_JOB, false)
-                .Feature(FeatureEnum.FEAT_JOB_HOLD_UNTIL_TIME)
-                .Start())
+            using (HandlerSession s = new HandlerSession().Start())
             {
-                s.DataModel.AddStringFeatureAsSupported(saveName, "");
                 using (FeatureRefClr unset = s.Model.GetManagedFeatureRef(saveName))
                 {
                     unset.SetIsSpecified(false);
@@ -131,17 +110,13 @@ namespace Tests.Handlers
         [Fact]
         public void AccountingPopUp_PromptsWithTheRememberedCodeAndReturnsWhatTheUserEntered()
         {
-            using (HandlerSession s = new HandlerSession()
-                .Option(FeatureEnum.FEATURE_LOCAL_ACCOUNTING_ENABLE, ValueEnum.VAL_UNSPECIFIED, ValueEnum.VALUE_LOCAL_ACCOUNTING_DISABLED)
-                .Option(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_ACCOUNTING_ACCT_SYSTEM, FeatureEnum.FEATURE_ACCOUNTING_SYSTEM_ACTUAL), ValueEnum.VAL_UNSPECIFIED, ValueEnum.VALUE_ACCOUNTING_OFF)
-                .Option(FeatureEnum.FEATURE_ENGINE_PROMPT_FOR_ACCOUNTING_CODE, ValueEnum.VALUE_ENABLED, ValueEnum.VALUE_DISABLED)
-                .Option(FeatureEnum.FEATURE_ENGINE_SAVE_ACCOUNTING_CODES, ValueEnum.VALUE_TRUE, ValueEnum.VAL_UNSPECIFIED)
-                .String(FeatureEnum.FEATURE_DEFAULT_USER_ID, "queue-user")
-                .String(FeatureEnum.FEATURE_USER_ID, "")
-                .String(FeatureEnum.FEATURE_DEFAULT_JOB_ACCOUNT_ID, "queue-account")
-                .String(FeatureEnum.FEATURE_JOB_ACCOUNT_ID, "")
-                .Start())
+            using (HandlerSession s = new HandlerSession().Start())
             {
+                // The queue's configuration: the prompt on, codes remembered, default codes.
+                s.SetOption(FeatureEnum.FEATURE_ENGINE_PROMPT_FOR_ACCOUNTING_CODE, ValueEnum.VALUE_ENABLED);
+                s.SetOption(FeatureEnum.FEATURE_ENGINE_SAVE_ACCOUNTING_CODES, ValueEnum.VALUE_TRUE);
+                s.SetString(FeatureEnum.FEATURE_DEFAULT_USER_ID, "queue-user");
+                s.SetString(FeatureEnum.FEATURE_DEFAULT_JOB_ACCOUNT_ID, "queue-account");
                 s.UserProperties.SetString("job-accounting-user-id", "remembered-user");
                 AccountingPopUpHandler popup = s.Add(new AccountingPopUpHandler(s.UIServices, s.UserProperties));
                 s.Integrate();
@@ -162,12 +137,8 @@ namespace Tests.Handlers
         {
             FeatureIdentifierClr saveName = new FeatureIdentifierClr(FeatureEnum.COMPLEX_FEATURE_JOB_SAVE, FeatureEnum.COMPLEX_FEATURE_JOB_SAVE_DETAILS, FeatureEnum.SIMPLE_FEATURE_SAVED_JOB_NAME);
             FeatureIdentifierClr passcode = new FeatureIdentifierClr(FeatureEnum.COMPLEX_FEATURE_JOB_SAVE, FeatureEnum.COMPLEX_FEATURE_JOB_SAVE_DETAILS, FeatureEnum.SIMPLE_FEATURE_SAVED_JOB_PASSCODE);
-            using (HandlerSession s = new HandlerSession()
-                .Option(FeatureEnum.SIMPLE_FEATURE_JOB_TYPE, ValueEnum.VAL_UNSPECIFIED, ValueEnum.VALUE_JOB_TYPE_SAVED_FILE_IN_MAILBOX)
-                .Start())
+            using (HandlerSession s = new HandlerSession().Start())
             {
-                s.DataModel.AddStringFeatureAsSupported(saveName, "");
-                s.DataModel.AddFeatureAsSupported(passcode);
                 SavedJobPopUpHandler popup = s.Add(new SavedJobPopUpHandler(s.UIServices, s.UserProperties));
                 s.Integrate();
                 IOptionFeatureManager jobType = s.UIServices.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.SIMPLE_FEATURE_JOB_TYPE));

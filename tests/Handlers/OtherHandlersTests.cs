@@ -74,8 +74,6 @@ namespace Tests.Handlers
         {
             using (HandlerSession s = new HandlerSession()
                 .Option(FeatureEnum.COM_DUPLEX_SUPPLIES_D, ValueEnum.COM_DUPLEX_ON_BOOK_D, ValueEnum.COM_DUPLEX_OFF_D, ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE)
-                .Option(FeatureEnum.COM_JOB_TYPE_D, ValueEnum.COM_SAMPLE_PRINT_JOB_TYPE_SAMPLE_SET_D, ValueEnum.COM_SAMPLE_PRINT_JOB_TYPE_PROOF_PRINT_D, ValueEnum.COM_SAMPLE_PRINT_JOB_TYPE_SECURE_PRINT_D)
-                .Option(FeatureEnum.COM_SMART_SAMPLE_SET_D, ValueEnum.VAL_UNSPECIFIED, ValueEnum.COM_SMART_SAMPLE_SET_MODE_ON_D)
                 .Start())
             {
                 s.SetOption(FeatureEnum.COM_DUPLEX_SUPPLIES_D, ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE);
@@ -121,12 +119,7 @@ namespace Tests.Handlers
         [Fact]
         public void JobNotification_AnyNotificationTurnsTheSoundOnAndNoneTurnsItOff()
         {
-            using (HandlerSession s = new HandlerSession()
-                .Option(FeatureEnum.FEAT_JOB_COMPLETION_NOTIFICATION, ValueEnum.NOT_NOTIFY_COMPLETION_CHANGE, ValueEnum.NOTIFY_COMPLETION_CHANGE)
-                .Option(FeatureEnum.FEAT_NOTIFY_WHEN_COMPLETED, ValueEnum.NOT_NOTIFY_COMPLETED, ValueEnum.NOTIFY_COMPLETED)
-                .Option(FeatureEnum.FEAT_NOTIFY_WHEN_COMPLETED_WITH_ERROR, ValueEnum.NOT_NOTIFY_ERROR, ValueEnum.NOTIFY_ERROR)
-                .Option(FeatureEnum.FEAT_NOTIFICATION_SOUND, ValueEnum.NOTIFY_WITHOUT_SOUND, ValueEnum.NOTIFY_SOUND)
-                .Start())
+            using (HandlerSession s = new HandlerSession().Start())
             {
                 s.Add(new JobNotificationHandler(s.UIServices));
                 s.Integrate();

@@ -19,9 +19,7 @@ namespace Tests.Handlers
         [Fact]
         public void MediaType_ASequenceTypeSpecifiesTheBankCountAndAnotherTypeResetsIt()
         {
-            using (HandlerSession s = new HandlerSession()
-                .Option(MediaType, ValueEnum.PRODUCT_INPUT_CHOICES_CUSTOM_NAME, ValueEnum.PRODUCT_INPUT_CHOICES_BY_SEQUENCE_PLAIN)
-                .Start())
+            using (HandlerSession s = new HandlerSession().Start())
             {
                 s.DataModel.AddIntegerFeatureAsSupported(ExistingBank, 1, false);
                 s.Add(new VDPaperHandler(s.UIServices, s.DataModel));
@@ -41,9 +39,7 @@ namespace Tests.Handlers
         [Fact]
         public void Dialogs_ThePunchedPaperWarningNeedsPunchedMediaAndTheEnvelopeWarningCanBeTurnedOff()
         {
-            using (HandlerSession s = new HandlerSession()
-                .Option(FeatureEnum.EnvelopePaperSizeWarning, ValueEnum.None, ValueEnum.EnvelopePaperSizeWarning_DontShowAgain)
-                .Start())
+            using (HandlerSession s = new HandlerSession().Start())
             {
                 VDPaperHandler handler = s.Add(new VDPaperHandler(s.UIServices, s.DataModel));
                 s.Integrate();

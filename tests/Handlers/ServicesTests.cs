@@ -64,9 +64,7 @@ namespace Tests.Handlers
         [Fact]
         public void Units_TheRangeTextFollowsTheMeasurementUnitAndListenersHearTheChange()
         {
-            using (HandlerSession s = new HandlerSession()
-                .Option(FeatureEnum.FEAT_SYSTEM_MEASUREMENT_UNIT, ValueEnum.VAL_UNITS_INCHES, ValueEnum.VAL_UNITS_MILLIMETERS)
-                .Start())
+            using (HandlerSession s = new HandlerSession().Start())
             {
                 s.Add(new UnitsHandler(s.UIServices));
                 s.Integrate();
@@ -90,12 +88,12 @@ namespace Tests.Handlers
         public void JobNotes_TheFeatureSetIsSupportedOnlyWithTheJobNotesFeature()
         {
             FeatureSetItem jobNotes = new FeatureSetItem(FeatureSetEnum.FS_JOB_NOTES, new List<SavedAndChangedSettingsFeatureInfo>());
-            using (HandlerSession s = new HandlerSession().Start())
+            using (HandlerSession s = new HandlerSession(HandlerSession.AdvancedFinishingDriver).Start())
             {
                 s.Add(new JobNotesHandler(s.UIServices));
                 Assert.False(s.UIServices.GetFeatureSetSupportManager().IsFeatureSetSupported(jobNotes));
             }
-            using (HandlerSession s = new HandlerSession().String(FeatureEnum.FEATURE_74, "").Start())
+            using (HandlerSession s = new HandlerSession().Start())
             {
                 s.Add(new JobNotesHandler(s.UIServices));
                 Assert.True(s.UIServices.GetFeatureSetSupportManager().IsFeatureSetSupported(jobNotes));

@@ -15,10 +15,7 @@ namespace Tests.Handlers
         [Fact]
         public void Covers_AFrontCoverIsListedByTheHandlerAndRemovingItLeavesNoCover()
         {
-            using (HandlerSession s = new HandlerSession()
-                .Option(FeatureEnum.COVERS_OPTION, ValueEnum.E_COVERS_NONE, ValueEnum.E_COVERS_FRONT_ONLY, ValueEnum.E_COVERS_FRONT_AND_BACK_SAME)
-                .Feature(FeatureEnum.EXCEPTION_LIST)
-                .Start())
+            using (HandlerSession s = new HandlerSession().Start())
             {
                 SpecialPagesHandler handler = s.Add(new SpecialPagesHandler(s.UIServices, s.DataModel));
                 s.UIServices.SetSpecialPagesHandler(handler);
@@ -44,10 +41,7 @@ namespace Tests.Handlers
         [Fact]
         public void PageRanges_TheHandlerChecksTheInsertPagesTheUserTypes()
         {
-            using (HandlerSession s = new HandlerSession()
-                .Option(FeatureEnum.COVERS_OPTION, ValueEnum.E_COVERS_NONE, ValueEnum.E_COVERS_FRONT_ONLY)
-                .Feature(FeatureEnum.EXCEPTION_LIST)
-                .Start())
+            using (HandlerSession s = new HandlerSession().Start())
             {
                 SpecialPagesHandler handler = s.Add(new SpecialPagesHandler(s.UIServices, s.DataModel));
                 s.Integrate();

@@ -46,7 +46,8 @@ namespace CoreInterop
         {
             m_hInteropPrinterPropertyBagAccessClr = new InteropPrinterPropertyBagAccessClr(hDriverPropertyBag);
             m_poDriverPropertyBag = ObrefenDriverPropertyBag.Construct((ObrefenDriverPropertyBag*)NativeModule.New(208ul), m_hInteropPrinterPropertyBagAccessClr.GetIPrinterPropertyBagAccess());
-            m_poDriverPropertyBagDataSource = DataSource.Create<DriverPropertyBagDataSource>(new EngineDataSource());
+            m_poDriverPropertyBagDataSource = DataSource.Create<DriverPropertyBagDataSource>(new DriverPropertyBagSource(hDriverPropertyBag,
+                eDataSet != DriverPropertyBagDataSetEnumClr.IGNORE_XCAP_AND_CONSTRAINTS_IN_DRIVER_PROPERTY_BAG));
         }
     }
 
