@@ -50,7 +50,7 @@ namespace Tests.Handlers
         }
 
         // The sample printer: user-ID accounting (V_7621) tracking every job, the print-time prompt
-        // off, codes of up to 8 characters.
+        // off, codes of up to 32 characters.
         private static HandlerSession AccountingPrinter()
         {
             return new HandlerSession()

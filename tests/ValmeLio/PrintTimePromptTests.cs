@@ -27,8 +27,8 @@ namespace Tests.ValmeLio
     /// them: the request's queue found among its driver's queues, its data model
     /// (JMDataModelManager), and the prompt's pop-up handler, which decides whether the prompt is
     /// shown, names its window in JMUIData.xml and gives what App writes back under
-    /// CpssAttributesOut. The printer's features are declared in the model as its driver's data
-    /// would declare them. (App, a WPF Application, reads the request and writes the result.)
+    /// CpssAttributesOut. The printer's features are those its driver's Product.xcp offers. (App, a
+    /// WPF Application, reads the request and writes the result.)
     /// </summary>
     [Collection("Printer host")]
     public sealed class PrintTimePromptTests : IDisposable
@@ -66,15 +66,9 @@ namespace Tests.ValmeLio
             _host.Dispose();
         }
 
-        private void Declare(FeatureIdentifierClr feature, params ValueEnum[] values)
+        private void Set(FeatureIdentifierClr feature, ValueEnum value)
         {
-            if (values.Length == 0)
-            {
-                _dataModelManager.GetManagedDataModelManager().AddFeatureAsSupported(feature, false);
-                return;
-            }
-            _dataModelManager.GetManagedDataModelManager().AddOptionFeatureAsSupported(feature, values.ToList(), false);
-            _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(feature).SetCurrentValue(values[0]);
+            _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(feature).SetCurrentValue(value);
         }
 
         // What a text or passcode molecule does with what the user types.
@@ -109,19 +103,18 @@ namespace Tests.ValmeLio
             }
         }
 
-        private void DeclareLocalAccountingWithPrompt()
+        // The queue's configuration: local accounting with the print-time prompt on.
+        private void ConfigureLocalAccountingWithPrompt()
         {
-            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_LOCAL_ACCOUNTING_ENABLE), ValueEnum.VALUE_ENABLED, ValueEnum.VALUE_LOCAL_ACCOUNTING_DISABLED);
-            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_ACCOUNTING_ACCT_SYSTEM, FeatureEnum.FEATURE_ACCOUNTING_SYSTEM_ACTUAL), ValueEnum.VALUE_XPX_ATOFMS, ValueEnum.VALUE_ACCOUNTING_OFF);
-            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_ENGINE_PROMPT_FOR_ACCOUNTING_CODE), ValueEnum.VALUE_ENABLED, ValueEnum.VALUE_DISABLED);
-            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_USER_ID));
-            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_ACCOUNT_ID));
+            Set(new FeatureIdentifierClr(FeatureEnum.FEATURE_LOCAL_ACCOUNTING_ENABLE), ValueEnum.VALUE_ENABLED);
+            Set(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_ACCOUNTING_ACCT_SYSTEM, FeatureEnum.FEATURE_ACCOUNTING_SYSTEM_ACTUAL), ValueEnum.VALUE_XPX_ATOFMS);
+            Set(new FeatureIdentifierClr(FeatureEnum.FEATURE_ENGINE_PROMPT_FOR_ACCOUNTING_CODE), ValueEnum.VALUE_ENABLED);
         }
 
         [Fact]
         public void AccountingPrompt_OkWithCodes_GivesTheCodesUnderTheirCpssNames()
         {
-            DeclareLocalAccountingWithPrompt();
+            ConfigureLocalAccountingWithPrompt();
             AccountingPopUpHandler handler = new AccountingPopUpHandler(_uiServices, _queueContext.UserProperties);
 
             Assert.True(NeedToDisplay(handler));
@@ -134,7 +127,7 @@ namespace Tests.ValmeLio
             List<Tuple<string, string>> cpssAttributes = new List<Tuple<string, string>>();
 
             Assert.True(handler.GetUserEnteredData(cpssAttributes));
-            Assert.Equal(new[] { Tuple.Create("job-accounting-user-id", "jdoe"), Tuple.Create("job-account-id", "4711") }, cpssAttributes);
+            Assert.Equal(new[] { Tuple.Create("job-accounting-user-id", "jdoe"), Tuple.Create("job-billing-id", ""), Tuple.Create("job-account-id", "4711") }, cpssAttributes);
             Assert.False(handler.NeedToReturnPrintTicket());
         }
 
@@ -145,8 +138,7 @@ namespace Tests.ValmeLio
             new QueuePropertyBag(_queueContext.Queue).ObrefenQueuePropertiesReaderWriter.SetObrefenDeviceSettings(
                 "<ObrefenDeviceSettings><xdrv-job-accounting-user-id>queue-user</xdrv-job-accounting-user-id><xdrv-job-billing-id>queue-billing</xdrv-job-billing-id></ObrefenDeviceSettings>");
             Open("", "");
-            DeclareLocalAccountingWithPrompt();
-            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_BILLING_ID));
+            ConfigureLocalAccountingWithPrompt();
             AccountingPopUpHandler handler = new AccountingPopUpHandler(_uiServices, _queueContext.UserProperties);
 
             Assert.True(NeedToDisplay(handler));
@@ -160,7 +152,7 @@ namespace Tests.ValmeLio
         [Fact]
         public void AccountingPrompt_WhenTheQueueDisablesAccounting_NeedsNoAction()
         {
-            DeclareLocalAccountingWithPrompt();
+            ConfigureLocalAccountingWithPrompt();
             _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_LOCAL_ACCOUNTING_ENABLE)).SetCurrentValue(ValueEnum.VALUE_LOCAL_ACCOUNTING_DISABLED);
 
             Assert.False(NeedToDisplay(new AccountingPopUpHandler(_uiServices, _queueContext.UserProperties)));
@@ -169,8 +161,6 @@ namespace Tests.ValmeLio
         [Fact]
         public void SecurePrintPrompt_OkWithAPasscode_GivesItEncrypted()
         {
-            Declare(new FeatureIdentifierClr(FeatureEnum.FTR_ACCT_CODE_MODE), ValueEnum.VAL_ACCT_CODE_MODE_PASSWORD);
-            Declare(new FeatureIdentifierClr(FeatureEnum.FTR_JOB_PASSWORD));
             SecurePrintPopUpHandler handler = new SecurePrintPopUpHandler(_uiServices, _queueContext.UserProperties);
 
             Assert.True(NeedToDisplay(handler));
@@ -194,11 +184,8 @@ namespace Tests.ValmeLio
             // OK, App.UpdateTemporaryXmlFileWithResults returns the updated ticket.
             string sCapabilities = SystemPrintingPrintTicket.GetUserDefaultSystemPrintingPrintTicketForQueueAsAdmin("Office", false).GetPrintCapabilitiesAsXmlString(false);
             Open(File.ReadAllText(Path.Combine(sData, "PrintTicket.xml")), sCapabilities);
-            // The printer's fax recipient list, each recipient with a name and a fax number.
+            // The job's fax recipient list (the print ticket's), each recipient with a name and a fax number.
             FeatureIdentifierClr recipients = new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST);
-            Declare(recipients);
-            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST, FeatureEnum.FEATURE_NAME));
-            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST, FeatureEnum.FEATURE_FAX_ADDRESS_FAXNUMBER));
             FaxPopUpHandler handler = new FaxPopUpHandler(_dataModelManager, _uiServices, _queueContext.UserProperties);
 
             Assert.True(NeedToDisplay(handler));
