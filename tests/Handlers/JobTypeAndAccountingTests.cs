@@ -53,10 +53,7 @@ namespace Tests.Handlers
         // off, codes of up to 32 characters.
         private static HandlerSession AccountingPrinter()
         {
-            return new HandlerSession()
-                .Option(FeatureEnum.F_DXADMIN_CONFIGURATION_MODE, ValueEnum.VAL_UNSPECIFIED, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT)
-                .Option(FeatureEnum.F_SEC_ADMIN_INTENT_RTCCX, ValueEnum.VAL_UNSPECIFIED, ValueEnum.VAL_MS_ORIENTATION_PORTRAIT)
-                .Start();
+            return new HandlerSession().Start();
         }
 
         [Fact]
@@ -86,10 +83,6 @@ namespace Tests.Handlers
             FeatureIdentifierClr saveName = new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_SAVE_DISPOSITION, FeatureEnum.FEATURE_186, 0, FeatureEnum.FEAT_SAVE_NAME);
             using (HandlerSession s = new HandlerSession().Start())
             {
-                using (FeatureRefClr unset = s.Model.GetManagedFeatureRef(saveName))
-                {
-                    unset.SetIsSpecified(false);
-                }
                 JobTypeHandler handler = s.Add(new JobTypeHandler(s.UIServices, s.UserProperties));
                 s.Integrate();
 
