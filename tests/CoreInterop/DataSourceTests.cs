@@ -226,6 +226,56 @@ namespace Tests.CoreInterop
             }
         }
 
+        private static DriverPropertyBagDataSourceClr SampleDriver(DriverPropertyBagDataSetEnumClr eDataSet)
+        {
+            Tests.Handlers.MemoryPropertyBag oDriverProperties = new Tests.Handlers.MemoryPropertyBag();
+            oDriverProperties.SetBytes("Product.xcp", System.IO.File.ReadAllBytes(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lib004", "Data", "Host", "Drivers", "Voyager Global PCL6", "Product.xcp")));
+            return new DriverPropertyBagDataSourceClr(eDataSet, oDriverProperties, null, ValueEnum.value_id_enum_core_exchange_device_source_empty);
+        }
+
+        [Fact]
+        public void DriverXcap_TheDriversBoundsHoldTheJobsTicketValueIsKeptAndTheIgnoringDataSetDeclaresNothing()
+        {
+            // As 008 joins them: the job's ticket before the driver's data.
+            using (DataModelInstanceClr hoInstance = new DataModelInstanceClr(BuiltInDataSourceSetEnumClr.BUILT_IN_DATASOURCE_SET_TYPICAL, DataModelModeEnumClr.DM_MODE_DOCUMENT, System.IO.Path.GetTempPath()))
+            using (PrintTicketDataSourceClr hoPrintTicket = new PrintTicketDataSourceClr(Ticket("Portrait", 1, CompleteDocSettings(FeatureEnum.FEAT_STAPLE, ValueEnum.FS_STAPLE_2)), Capabilities))
+            using (DriverPropertyBagDataSourceClr hoDriver = SampleDriver(DriverPropertyBagDataSetEnumClr.PollerDataModelPlusProductMimicDataModel))
+            {
+                hoInstance.AddDataSourceClr(hoPrintTicket);
+                hoInstance.AddDataSourceClr(hoDriver);
+                DataModelManagerClr hoManager = hoInstance.InstantiateDataModel();
+                hoInstance.ReadyToUseDataModel();
+
+                using (OptionFeatureRefClr hoStaple = (OptionFeatureRefClr)hoManager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.FEAT_STAPLE)))
+                {
+                    Assert.Equal(new List<ValueEnum> { ValueEnum.FS_UNSPECIFIED, ValueEnum.FS_STAPLE_1, ValueEnum.FS_STAPLE_2 }, hoStaple.GetSupportedOptionValues());
+                    Assert.Equal(ValueEnum.FS_STAPLE_2, hoStaple.GetCurrentOptionValue(ValueEnum.NIL_VALUE));
+                }
+                using (StringFeatureRefClr hoUserId = (StringFeatureRefClr)hoManager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.F_AC_USR_ID_CLIENT)))
+                {
+                    hoUserId.SetCurrentStringValue(new string('1', 33));
+                    Assert.Equal("", hoUserId.GetCurrentStringValue("-"));
+                }
+                using (IntegerFeatureRefClr hoHigh = (IntegerFeatureRefClr)hoManager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.FEAT_UI_WHITE_PASS_RANGE_HIGH)))
+                {
+                    hoHigh.SetCurrentIntegerValue(7);
+                    Assert.Equal(0, hoHigh.GetCurrentIntegerValue(-1));
+                }
+                // A text the job holds in a collection starts unspecified.
+                using (StringFeatureRefClr hoSaveName = (StringFeatureRefClr)hoManager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.COMPLEX_FEATURE_JOB_SAVE, FeatureEnum.COMPLEX_FEATURE_JOB_SAVE_DETAILS, FeatureEnum.SIMPLE_FEATURE_SAVED_JOB_NAME)))
+                {
+                    Assert.True(hoSaveName.IsSupported());
+                    Assert.Equal("-", hoSaveName.GetCurrentStringValue("-"));
+                }
+            }
+            using (DataModelInstanceClr hoInstance = new DataModelInstanceClr(BuiltInDataSourceSetEnumClr.BUILT_IN_DATASOURCE_SET_TYPICAL, DataModelModeEnumClr.DM_MODE_DOCUMENT, System.IO.Path.GetTempPath()))
+            using (DriverPropertyBagDataSourceClr hoDriver = SampleDriver(DriverPropertyBagDataSetEnumClr.IGNORE_XCAP_AND_CONSTRAINTS_IN_DRIVER_PROPERTY_BAG))
+            {
+                hoInstance.AddDataSourceClr(hoDriver);
+                Assert.False(hoInstance.InstantiateDataModel().IsSupported(new FeatureIdentifierClr(FeatureEnum.FEAT_STAPLE)));
+            }
+        }
+
         [Fact]
         public void PrintTicket_TheFaxRecipientsTravelWithTheJob()
         {
