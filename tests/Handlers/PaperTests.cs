@@ -21,7 +21,6 @@ namespace Tests.Handlers
         {
             using (HandlerSession s = new HandlerSession().Start())
             {
-                s.DataModel.AddIntegerFeatureAsSupported(ExistingBank, 1, false);
                 s.Add(new VDPaperHandler(s.UIServices, s.DataModel));
                 s.Integrate();
                 IIntegerFeatureManager bank = s.UIServices.GetFeatureManagerProvider().GetIntegerFeatureManager(ExistingBank);
