@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Xml;
 using System.Xml.Linq;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
 using static ObbeNo.DataModelIdsClr;
@@ -27,12 +26,13 @@ namespace CoreInterop.Engine
     /// -supported elements.</item>
     /// </list>
     /// The value kind is the engine's (FeatureKinds.txt). A value another source put in the
-    /// current settings first (the job's print ticket) is kept. The installable options
+    /// current settings first (the job's print ticket) is kept. The data set that ignores the
+    /// driver's capabilities (IGNORE_XCAP_AND_CONSTRAINTS_IN_DRIVER_PROPERTY_BAG) declares nothing. The installable options
     /// (installable-options-actual-col-context) are the queue property bag source's.
     /// </summary>
     internal sealed class DriverPropertyBagSource : EngineDataSource
     {
-        public const string XcapFile = "Product.xcp";
+        private const string XcapFile = "Product.xcp";
         private const string Supported = "-supported";
 
         private readonly IPrinterPropertyBag m_oDriverPropertyBag;
@@ -65,9 +65,9 @@ namespace CoreInterop.Engine
                     return XDocument.Load(oStream);
                 }
             }
-            catch (Exception oException) when (oException is ArgumentException || oException is IOException || oException is XmlException
-                                               || oException is UnauthorizedAccessException || oException is NullReferenceException)
+            catch (Exception)
             {
+                // The bag has no such file (each host reports that its own way) or it is not XML.
                 return null;
             }
         }
