@@ -149,14 +149,6 @@ namespace Tests.Handlers
             }
         }
 
-        public void SetString(FeatureEnum feature, string value)
-        {
-            using (StringFeatureRefClr hoRef = (StringFeatureRefClr)Model.GetManagedFeatureRef(new FeatureIdentifierClr(feature)))
-            {
-                hoRef.SetCurrentStringValue(value);
-            }
-        }
-
         public HandlerSession Integer(FeatureEnum feature, int value)
         {
             DataModel.AddIntegerFeatureAsSupported(new FeatureIdentifierClr(feature), value);

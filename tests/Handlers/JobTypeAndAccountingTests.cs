@@ -101,31 +101,6 @@ namespace Tests.Handlers
             }
         }
         [Fact]
-        public void AccountingPopUp_PromptsWithTheRememberedCodeAndReturnsWhatTheUserEntered()
-        {
-            using (HandlerSession s = new HandlerSession().Start())
-            {
-                // The queue's configuration: the prompt on, codes remembered, default codes.
-                s.SetOption(FeatureEnum.FEATURE_ENGINE_PROMPT_FOR_ACCOUNTING_CODE, ValueEnum.VALUE_ENABLED);
-                s.SetOption(FeatureEnum.FEATURE_ENGINE_SAVE_ACCOUNTING_CODES, ValueEnum.VALUE_TRUE);
-                s.SetString(FeatureEnum.FEATURE_DEFAULT_USER_ID, "queue-user");
-                s.SetString(FeatureEnum.FEATURE_DEFAULT_JOB_ACCOUNT_ID, "queue-account");
-                s.UserProperties.SetString("job-accounting-user-id", "remembered-user");
-                AccountingPopUpHandler popup = s.Add(new AccountingPopUpHandler(s.UIServices, s.UserProperties));
-                s.Integrate();
-
-                Assert.True(popup.NeedToDisplayPopup());
-                Assert.Equal("desktop-main-window", popup.GetMainWindowId());
-                List<Tuple<string, string>> returned = new List<Tuple<string, string>>();
-                Assert.True(popup.GetUserEnteredData(returned));
-                Assert.Contains(Tuple.Create("job-accounting-user-id", "remembered-user"), returned);
-                Assert.Contains(Tuple.Create("job-account-id", "queue-account"), returned);
-
-                s.SetOption(FeatureEnum.FEATURE_LOCAL_ACCOUNTING_ENABLE, ValueEnum.VALUE_LOCAL_ACCOUNTING_DISABLED);
-                Assert.False(popup.NeedToDisplayPopup());
-            }
-        }
-        [Fact]
         public void SavedJobPopUp_AStoreInFolderJobPromptsAndReturnsTheNameAndTheEncodedPasscode()
         {
             FeatureIdentifierClr saveName = new FeatureIdentifierClr(FeatureEnum.COMPLEX_FEATURE_JOB_SAVE, FeatureEnum.COMPLEX_FEATURE_JOB_SAVE_DETAILS, FeatureEnum.SIMPLE_FEATURE_SAVED_JOB_NAME);

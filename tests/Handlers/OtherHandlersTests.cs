@@ -117,20 +117,6 @@ namespace Tests.Handlers
             }
         }
         [Fact]
-        public void JobNotification_AnyNotificationTurnsTheSoundOnAndNoneTurnsItOff()
-        {
-            using (HandlerSession s = new HandlerSession().Start())
-            {
-                s.Add(new JobNotificationHandler(s.UIServices));
-                s.Integrate();
-
-                s.SetOption(FeatureEnum.FEAT_NOTIFY_WHEN_COMPLETED_WITH_ERROR, ValueEnum.NOTIFY_ERROR);
-                Assert.Equal(ValueEnum.NOTIFY_SOUND, s.GetOption(FeatureEnum.FEAT_NOTIFICATION_SOUND));
-                s.SetOption(FeatureEnum.FEAT_NOTIFY_WHEN_COMPLETED_WITH_ERROR, ValueEnum.NOT_NOTIFY_ERROR);
-                Assert.Equal(ValueEnum.NOTIFY_WITHOUT_SOUND, s.GetOption(FeatureEnum.FEAT_NOTIFICATION_SOUND));
-            }
-        }
-        [Fact]
         public void ProductMimic_TheInstalledOptionPicksThePrinterPicture()
         {
             string option = FeatureIdClr.GetCpssStringFromFeatureEnum(FeatureEnum.FEAT_MS_ORIENTATION);

@@ -107,7 +107,6 @@ namespace Tests.ValmeLio
         private void ConfigureLocalAccountingWithPrompt()
         {
             Set(new FeatureIdentifierClr(FeatureEnum.FEATURE_LOCAL_ACCOUNTING_ENABLE), ValueEnum.VALUE_ENABLED);
-            Set(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_ACCOUNTING_ACCT_SYSTEM, FeatureEnum.FEATURE_ACCOUNTING_SYSTEM_ACTUAL), ValueEnum.VALUE_XPX_ATOFMS);
             Set(new FeatureIdentifierClr(FeatureEnum.FEATURE_ENGINE_PROMPT_FOR_ACCOUNTING_CODE), ValueEnum.VALUE_ENABLED);
         }
 
