@@ -105,6 +105,38 @@ namespace Tests.PrintPreferences
             Assert.Equal("Complete", DriverEventResult());
         }
 
+
+        [Fact]
+        public void TheDriversFeaturesReachTheHandlersAndAStaplePickedTravelsWithTheJob()
+        {
+            // The features the queue's driver offers (its Product.xcp), as the finishing, booklet
+            // and n-up handlers read them.
+            IFeatureManagerProvider features = _dataModelManager.GetFeatureManagerProvider();
+            foreach (FeatureEnum feature in new[] { FeatureEnum.FEAT_STAPLE, FeatureEnum.FEAT_HOLE_PUNCH, FeatureEnum.FEAT_BOOKLET, FeatureEnum.FEAT_PAGE_LAYOUT })
+            {
+                Assert.True(Option(feature).IsSupported());
+            }
+            UIServices uiServices = new UIServices(new MoleculeContainerManager(), null, features, _dataModelManager.GetTransactionServices(), _driverEvent.DriverProperties, _driverEvent.Queue);
+            uiServices.SetActionCenter(new ActionCenter(uiServices));
+            uiServices.SetFeatureSetSupportManager(new FeatureSetSupportManager(features));
+            uiServices.SetDialogManager(new DialogManager(uiServices));
+            uiServices.SetStringRequestManager(new StringRequestManager(_dataModelManager.GetStringOverrideUtility(), features));
+            VDBasicFinishingHandler finishing = new VDBasicFinishingHandler(uiServices);
+            Assert.True(finishing.IntegrateSourceData(_dataModelManager.GetSourceDataIntegrator(), features));
+
+            // The finishing control: staple top left; OK writes it into the ticket's driver block.
+            Option(FeatureEnum.FEAT_UI_BASIC_FINISHING).SetCurrentValue(ValueEnum.IW_IDS_BASIC_FINISHING_STAPLE_TOP_LEFT);
+            Assert.Equal(ValueEnum.FS_STAPLE_1, Option(FeatureEnum.FEAT_STAPLE).GetCurrentValue());
+            Assert.True(_dataModelManager.OnOk());
+            Assert.Contains("JobObrefenCompleteDocSettings", File.ReadAllText(_host.QueueFile(Queue, "PrintTicket.xml")));
+
+            // Opened again on the ticket, the job is stapled.
+            using (VDDataModelManager reopened = OpenPreferences())
+            {
+                Assert.Equal(ValueEnum.FS_STAPLE_1, reopened.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_STAPLE)).GetCurrentValue());
+            }
+        }
+
         [Fact]
         public void ThePaperSizesTheTicketOffersAreOfferedAndTheOneChosenReachesTheTicket()
         {
@@ -221,37 +253,6 @@ namespace Tests.PrintPreferences
         }
 
         [Fact]
-        public void TheDriversFeaturesReachTheHandlersAndAStaplePickedTravelsWithTheJob()
-        {
-            // The features the queue's driver offers (its Product.xcp), as the finishing, booklet
-            // and n-up handlers read them.
-            IFeatureManagerProvider features = _dataModelManager.GetFeatureManagerProvider();
-            foreach (FeatureEnum feature in new[] { FeatureEnum.FEAT_STAPLE, FeatureEnum.FEAT_HOLE_PUNCH, FeatureEnum.FEAT_BOOKLET, FeatureEnum.FEAT_PAGE_LAYOUT })
-            {
-                Assert.True(Option(feature).IsSupported());
-            }
-            UIServices uiServices = new UIServices(new MoleculeContainerManager(), null, features, _dataModelManager.GetTransactionServices(), _driverEvent.DriverProperties, _driverEvent.Queue);
-            uiServices.SetActionCenter(new ActionCenter(uiServices));
-            uiServices.SetFeatureSetSupportManager(new FeatureSetSupportManager(features));
-            uiServices.SetDialogManager(new DialogManager(uiServices));
-            uiServices.SetStringRequestManager(new StringRequestManager(_dataModelManager.GetStringOverrideUtility(), features));
-            VDBasicFinishingHandler finishing = new VDBasicFinishingHandler(uiServices);
-            Assert.True(finishing.IntegrateSourceData(_dataModelManager.GetSourceDataIntegrator(), features));
-
-            // The finishing control: staple top left; OK writes it into the ticket's driver block.
-            Option(FeatureEnum.FEAT_UI_BASIC_FINISHING).SetCurrentValue(ValueEnum.IW_IDS_BASIC_FINISHING_STAPLE_TOP_LEFT);
-            Assert.Equal(ValueEnum.FS_STAPLE_1, Option(FeatureEnum.FEAT_STAPLE).GetCurrentValue());
-            Assert.True(_dataModelManager.OnOk());
-            Assert.Contains("JobObrefenCompleteDocSettings", File.ReadAllText(_host.QueueFile(Queue, "PrintTicket.xml")));
-
-            // Opened again on the ticket, the job is stapled.
-            using (VDDataModelManager reopened = OpenPreferences())
-            {
-                Assert.Equal(ValueEnum.FS_STAPLE_1, reopened.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_STAPLE)).GetCurrentValue());
-            }
-        }
-
-        [Fact]
         public void TheJobNotesButtonShowsWhereThePrinterHasTheJobNotesTheDialogEdits()
         {
             // MainWindow shows Job Notes when JobNotesUtility finds them; the dialog edits the
@@ -274,5 +275,6 @@ namespace Tests.PrintPreferences
                     reopened.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.feature_ui_mode)).GetCurrentValue());
             }
         }
+
     }
 }
