@@ -74,8 +74,6 @@ namespace Tests.Handlers
         {
             using (HandlerSession s = new HandlerSession()
                 .Option(FeatureEnum.COM_DUPLEX_SUPPLIES_D, ValueEnum.COM_DUPLEX_ON_BOOK_D, ValueEnum.COM_DUPLEX_OFF_D, ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE)
-                .Option(FeatureEnum.COM_JOB_TYPE_D, ValueEnum.COM_SAMPLE_PRINT_JOB_TYPE_SAMPLE_SET_D, ValueEnum.COM_SAMPLE_PRINT_JOB_TYPE_PROOF_PRINT_D, ValueEnum.COM_SAMPLE_PRINT_JOB_TYPE_SECURE_PRINT_D)
-                .Option(FeatureEnum.COM_SMART_SAMPLE_SET_D, ValueEnum.VAL_UNSPECIFIED, ValueEnum.COM_SMART_SAMPLE_SET_MODE_ON_D)
                 .Start())
             {
                 s.SetOption(FeatureEnum.COM_DUPLEX_SUPPLIES_D, ValueEnum.VAL_MS_ORIENTATION_LANDSCAPE);

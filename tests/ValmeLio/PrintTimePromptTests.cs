@@ -28,8 +28,8 @@ namespace Tests.ValmeLio
     /// (JMDataModelManager), and the prompt's pop-up handler, which decides whether the prompt is
     /// shown, names its window in JMUIData.xml and gives what App writes back under
     /// CpssAttributesOut. The queue's accounting comes from the configuration CalvaRel stores
-    /// with it; the job's code fields are declared as its driver's data would declare them. (App,
-    /// a WPF Application, reads the request and writes the result.)
+    /// with it; the job's code fields are those its driver's Product.xcp offers. (App, a WPF
+    /// Application, reads the request and writes the result.)
     /// </summary>
     [Collection("Printer host")]
     public sealed class PrintTimePromptTests : IDisposable
@@ -65,17 +65,6 @@ namespace Tests.ValmeLio
         {
             _dataModelManager.Dispose();
             _host.Dispose();
-        }
-
-        private void Declare(FeatureIdentifierClr feature, params ValueEnum[] values)
-        {
-            if (values.Length == 0)
-            {
-                _dataModelManager.GetManagedDataModelManager().AddFeatureAsSupported(feature, false);
-                return;
-            }
-            _dataModelManager.GetManagedDataModelManager().AddOptionFeatureAsSupported(feature, values.ToList(), false);
-            _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(feature).SetCurrentValue(values[0]);
         }
 
         // What a text or passcode molecule does with what the user types.
@@ -123,17 +112,10 @@ namespace Tests.ValmeLio
             Open("", "");
         }
 
-        private void DeclareLocalAccountingWithPrompt()
-        {
-            ConfigureAccounting("Enabled");
-            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_USER_ID));
-            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_ACCOUNT_ID));
-        }
-
         [Fact]
         public void AccountingPrompt_OkWithCodes_GivesTheCodesUnderTheirCpssNames()
         {
-            DeclareLocalAccountingWithPrompt();
+            ConfigureAccounting("Enabled");
             AccountingPopUpHandler handler = new AccountingPopUpHandler(_uiServices, _queueContext.UserProperties);
 
             Assert.True(NeedToDisplay(handler));
@@ -146,7 +128,7 @@ namespace Tests.ValmeLio
             List<Tuple<string, string>> cpssAttributes = new List<Tuple<string, string>>();
 
             Assert.True(handler.GetUserEnteredData(cpssAttributes));
-            Assert.Equal(new[] { Tuple.Create("job-accounting-user-id", "jdoe"), Tuple.Create("job-account-id", "4711") }, cpssAttributes);
+            Assert.Equal(new[] { Tuple.Create("job-accounting-user-id", "jdoe"), Tuple.Create("job-billing-id", ""), Tuple.Create("job-account-id", "4711") }, cpssAttributes);
             Assert.False(handler.NeedToReturnPrintTicket());
         }
 
@@ -159,8 +141,6 @@ namespace Tests.ValmeLio
                 "<ObrefenDeviceSettings><xdrv-job-accounting-user-id>queue-user</xdrv-job-accounting-user-id><xdrv-job-billing-id>queue-billing</xdrv-job-billing-id></ObrefenDeviceSettings>");
             _queueContext.UserProperties.SetString("job-accounting-user-id", "remembered-user");
             ConfigureAccounting("Enabled", "Enabled");
-            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_USER_ID));
-            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_BILLING_ID));
             AccountingPopUpHandler handler = new AccountingPopUpHandler(_uiServices, _queueContext.UserProperties);
 
             Assert.True(NeedToDisplay(handler));
@@ -182,8 +162,6 @@ namespace Tests.ValmeLio
         [Fact]
         public void SecurePrintPrompt_OkWithAPasscode_GivesItEncrypted()
         {
-            Declare(new FeatureIdentifierClr(FeatureEnum.FTR_ACCT_CODE_MODE), ValueEnum.VAL_ACCT_CODE_MODE_PASSWORD);
-            Declare(new FeatureIdentifierClr(FeatureEnum.FTR_JOB_PASSWORD));
             SecurePrintPopUpHandler handler = new SecurePrintPopUpHandler(_uiServices, _queueContext.UserProperties);
 
             Assert.True(NeedToDisplay(handler));
@@ -207,11 +185,8 @@ namespace Tests.ValmeLio
             // OK, App.UpdateTemporaryXmlFileWithResults returns the updated ticket.
             string sCapabilities = SystemPrintingPrintTicket.GetUserDefaultSystemPrintingPrintTicketForQueueAsAdmin("Office", false).GetPrintCapabilitiesAsXmlString(false);
             Open(File.ReadAllText(Path.Combine(sData, "PrintTicket.xml")), sCapabilities);
-            // The printer's fax recipient list, each recipient with a name and a fax number.
+            // The job's fax recipient list (the print ticket's), each recipient with a name and a fax number.
             FeatureIdentifierClr recipients = new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST);
-            Declare(recipients);
-            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST, FeatureEnum.FEATURE_NAME));
-            Declare(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST, FeatureEnum.FEATURE_FAX_ADDRESS_FAXNUMBER));
             FaxPopUpHandler handler = new FaxPopUpHandler(_dataModelManager, _uiServices, _queueContext.UserProperties);
 
             Assert.True(NeedToDisplay(handler));
