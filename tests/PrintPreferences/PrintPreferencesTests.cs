@@ -251,6 +251,10 @@ namespace Tests.PrintPreferences
 
             Assert.Equal(ValueEnum.ImageOptions_ColorStandard, Option(FeatureEnum.FeatureJobImageOptionsType).GetCurrentValue());
             Assert.False(annotationHandler.GetAnnotation().IsAnnotationActive());
+            // The driver's adaptive learning, on unless the queue's configuration turns it off: the AL
+            // handler saves the settings on OK only while it is on. (The AL handler itself isn't built
+            // here: its changed-settings utility follows FaxHandler's fax services, which need WPF.)
+            Assert.Equal(ValueEnum.ALVal_Enabled, Option(FeatureEnum.FID_ADAPTIVE_LEARNING).GetCurrentValue());
         }
 
         [Fact]
