@@ -10,8 +10,8 @@ using static ObbeNo.DataModelIdsClr;
 namespace Tests.Handlers
 {
     /// <summary>
-    /// Job type and accounting: 008's print-time pop-ups as JMUIManager picks them, and 007's
-    /// accounting codes handler as QUIManager creates it.
+    /// Job type and accounting: 008's print-time pop-ups as JMUIManager picks them (007's
+    /// accounting codes handler is tested on 007's own model, in QueueSettings).
     /// </summary>
     public class JobTypeAndAccountingTests
     {
@@ -49,34 +49,6 @@ namespace Tests.Handlers
             }
         }
 
-        // The sample printer: user-ID accounting (V_7621) tracking every job, the print-time prompt
-        // off, codes of up to 32 characters.
-        private static HandlerSession AccountingPrinter()
-        {
-            return new HandlerSession().Start();
-        }
-
-        [Fact]
-        public void AccountingCodes_AnEmptyRequiredUserIdIsRefusedAndAValidOneAccepted()
-        {
-            using (HandlerSession s = AccountingPrinter())
-            {
-                AccountingCodesHandler handler = s.Add(new AccountingCodesHandler(s.UIServices));
-                s.UIServices.SetAccountingCodesHandler(handler);
-                s.Integrate();
-                IStringFeatureManager userId = s.UIServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.F_AC_USR_ID_CLIENT));
-
-                Assert.Equal(AccountingCodesHandler.ErrorType.EMPTY_REQUIRED_FIELD, handler.GetValidationError());
-                userId.SetCurrentValue("1234");
-                Assert.Equal(AccountingCodesHandler.ErrorType.NONE, handler.GetValidationError());
-                userId.SetCurrentValue("   ");
-                Assert.Equal(AccountingCodesHandler.ErrorType.INVALID_ID, handler.GetValidationError());
-
-                // 007 clears what is invalid when the user leaves the settings.
-                s.UIServices.GetAccountingCodesHandler().ClearAllInvalidCodes();
-                Assert.Equal("", userId.GetCurrentValue());
-            }
-        }
         [Fact]
         public void JobType_DelayedPrintStartsAtMidnightAndTheSavedJobDialogRemembersToUseTheDocumentName()
         {

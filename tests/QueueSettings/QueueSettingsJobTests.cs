@@ -267,7 +267,8 @@ namespace Tests.QueueSettings
         // The accounting tab's handler as QUIManager adds it, on the model of a queue that the
         // configuration CalvaRel stored with it (BiDiDataWriter) gives standard accounting with the
         // print-time prompt off: the user id is required while every job is tracked, and may stay
-        // empty when no job is.
+        // empty when no job is; a code given is checked either way, and what is invalid is cleared
+        // when the user leaves the settings (App).
         [Theory]
         [InlineData("TrackingforAllJobs", AccountingCodesHandler.ErrorType.EMPTY_REQUIRED_FIELD)]
         [InlineData("NoTracking", AccountingCodesHandler.ErrorType.NONE)]
@@ -294,6 +295,13 @@ namespace Tests.QueueSettings
                     handlerManager.Initialize(settings.DataModelManager.GetSourceDataIntegrator(), settings.DataModelManager.GetFeatureManagerProvider());
 
                     Assert.Equal(eEmptyUserId, handler.GetValidationError());
+                    IStringFeatureManager userId = settings.DataModelManager.GetFeatureManagerProvider().GetStringFeatureManager(new global::CoreInterop.FeatureIdentifierClr(FeatureEnum.F_AC_USR_ID_CLIENT));
+                    userId.SetCurrentValue("1234");
+                    Assert.Equal(AccountingCodesHandler.ErrorType.NONE, handler.GetValidationError());
+                    userId.SetCurrentValue("   ");
+                    Assert.Equal(AccountingCodesHandler.ErrorType.INVALID_ID, handler.GetValidationError());
+                    handler.ClearAllInvalidCodes();
+                    Assert.Equal("", userId.GetCurrentValue());
                 }
             }
         }
