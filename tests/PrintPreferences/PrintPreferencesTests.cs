@@ -258,6 +258,42 @@ namespace Tests.PrintPreferences
         }
 
         [Fact]
+        public void AJobSettingThatAdaptiveLearningWatchesIsCountedWhileItDiffersFromItsDefault()
+        {
+            // UIManager.Initialize: the special pages and annotation services, then the AL handler's
+            // changed-settings utility, which watches the job settings the program ships beside it
+            // (ALFeatureData.xml). It then listens to the fax services, FaxHandler, which needs WPF and
+            // isn't set here, so it is taken from the special pages' listeners.
+            UIServices uiServices = new UIServices(new MoleculeContainerManager(), null, _dataModelManager.GetFeatureManagerProvider(),
+                _dataModelManager.GetTransactionServices(), _driverEvent.DriverProperties, _driverEvent.Queue);
+            uiServices.SetActionCenter(new ActionCenter(uiServices));
+            uiServices.SetDialogManager(new DialogManager(uiServices));
+            uiServices.SetFeatureSetSupportManager(new FeatureSetSupportManager(_dataModelManager.GetFeatureManagerProvider()));
+            SpecialPagesHandler specialPages = new SpecialPagesHandler(uiServices, _dataModelManager);
+            uiServices.SetSpecialPagesHandler(specialPages);
+            uiServices.SetAnnotationService(new AnnotationHandler(_dataModelManager, uiServices, _driverEvent.UserProperties));
+            try
+            {
+                new ALChangedSettingsUtility(uiServices);
+            }
+            catch (NullReferenceException)
+            {
+            }
+            ALChangedSettingsUtility changedSettings = ((EventHandler)typeof(SpecialPagesHandlerBase).GetField("_SpecialPagesChanged", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(specialPages)).GetInvocationList().Select(listener => listener.Target).OfType<ALChangedSettingsUtility>().Single();
+            Assert.Empty(changedSettings.GetNonDefaultedFeatureList());
+
+            // 2-sided (from the ticket) and a staple (from the driver's Product.xcp) are picked; the
+            // 2-sided set back to its default no longer counts.
+            Option(FeatureEnum.FEAT_DUPLEX).SetCurrentValue(ValueEnum.VAL_SIDES_TWO_SIDED_FLIP_LONG_EDGE);
+            Option(FeatureEnum.FEAT_STAPLE).SetCurrentValue(ValueEnum.FS_STAPLE_1);
+            Assert.Equal(2, changedSettings.GetNonDefaultedFeatureList().Count);
+            Option(FeatureEnum.FEAT_DUPLEX).SetCurrentValue(ValueEnum.VAL_1_SIDED);
+            Assert.Equal(((int)ValueEnum.FS_STAPLE_1).ToString(), changedSettings.GetNonDefaultedFeatureList().Single(setting => setting.Key == (int)FeatureEnum.FEAT_STAPLE).Value);
+            Assert.Single(changedSettings.GetNonDefaultedFeatureList());
+        }
+
+        [Fact]
         public void TheUsersJobNotificationsAllOffTurnTheSoundOffAndAnyOnTurnsItOn()
         {
             // As UIManager.Initialize adds the handler, on the notification settings the model
