@@ -15,17 +15,19 @@ namespace Tests.UI010
     /// <summary>
     /// Stands where VDPresentationProvider makes the WPF containers and tiles: a container
     /// presentation that remembers its data, the one the main window was given to show, the
-    /// bindings each summary molecule hands over (its tile only holds its enabled and hidden
-    /// state), and the tiles of tabs and observers; it takes the tiles from the molecules as WPF's
-    /// does if told to.
+    /// bindings each summary and text-edit molecule hands over (its tile only holds its enabled and
+    /// hidden state), and the tiles of tabs and observers; it takes the tiles from the molecules as
+    /// WPF's does if told to.
     /// </summary>
     internal sealed class RecordingPresentationProvider : IVDPresentationProvider, IContainerPresentationBuilder
     {
-        internal sealed class Tile : ITabContainerTile, IMultiFeatureObserverTile, ITabItem, ISummaryTile
+        internal sealed class Tile : ITabContainerTile, IMultiFeatureObserverTile, ITabItem, ISummaryTile, ITextEditTile
         {
             public string ContainerId;
             public bool IsHidden { get; set; }
             public bool IsEnabled { get; set; }
+            public bool IsRequired { get; set; }
+            public bool IsContentValid { get { return true; } }
             public bool IsValid() { return true; }
             public void Activate() { }
             public void Deactivate() { }
@@ -40,6 +42,21 @@ namespace Tests.UI010
             public string GetContainerId() { return ContainerId; }
         }
 
+        // The tile of a passcode, spin or dimension molecule: the binding it was given is what the
+        // user types into.
+        internal sealed class EditTile : IPasscodeTile, ISpinTile, IDimensionTile
+        {
+            public DataBindingBase Binding;
+            public bool IsHidden { get; set; }
+            public bool IsEnabled { get; set; }
+            public bool IsRequired { get; set; }
+            public bool IsSynced { get; set; }
+            public bool GetIsValid() { return true; }
+            public bool IsValid() { return true; }
+            public void Activate() { }
+            public void Deactivate() { }
+        }
+
         internal sealed class ContainerPresentation : IContainerPresentation
         {
             public string ContainerId;
@@ -50,6 +67,21 @@ namespace Tests.UI010
         public readonly List<ContainerPresentation> MainWindowContents = new List<ContainerPresentation>();
         public readonly List<Dictionary<FeatureIdentifierClr, DataBindingBase>> SummaryBindings = new List<Dictionary<FeatureIdentifierClr, DataBindingBase>>();
         public readonly List<Tile> SummaryTiles = new List<Tile>();
+        public readonly List<StringFeatureDataBinding> TextEditBindings = new List<StringFeatureDataBinding>();
+        public readonly List<EditTile> EditTiles = new List<EditTile>();
+
+        // The binding of the last edit tile made for a feature.
+        public T EditBinding<T>(FeatureEnum feature) where T : DataBindingBase
+        {
+            return (T)TextEditBindings.Cast<DataBindingBase>().Concat(EditTiles.Select(tile => tile.Binding)).Last(binding => binding.FeatureEnum == feature);
+        }
+
+        private EditTile NewEditTile(DataBindingBase binding)
+        {
+            EditTile tile = new EditTile { Binding = binding, IsEnabled = true };
+            EditTiles.Add(tile);
+            return tile;
+        }
 
         public IContainerPresentation CreateContainerPresentation(MoleculeContainerData data, IViewModelServices viewModelServices)
         {
@@ -88,7 +120,7 @@ namespace Tests.UI010
         public IOptionTile CreateOptionTile(OptionMoleculeData data, DataBindingBase dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ICheckBoxTile CreateCheckBoxTile(CheckBoxMoleculeData data, OptionFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITextTile CreateTextTile(TextMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public ISpinTile CreateSpinTile(SpinMoleculeData data, IntegerFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ISpinTile CreateSpinTile(SpinMoleculeData data, IntegerFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { return NewEditTile(dataBinding); }
         public IMultiFeatureObserverTile CreateMultiFeatureObserverTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { return new Tile(); }
         public ITile CreateFeaturelessTile(FeaturelessMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITimeTile CreateTimeTile(TimeMoleculeData data, DataBindingBase timeDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
@@ -97,15 +129,19 @@ namespace Tests.UI010
         public ISummaryWithMenuTile CreateSummaryWithMenuTile(SummaryWithMenuMoleculeData data, Dictionary<FeatureEnum, DataBindingBase> dataBindings, IViewModelServices viewModelServices, DataBindingBase configBinding) { throw new NotSupportedException(); }
         public ISummaryButtonTile CreateSummaryButtonTile(SummaryButtonMoleculeData data, Dictionary<FeatureEnum, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ISliderTile CreateSliderTile(SliderMoleculeData data, IntegerFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public IPasscodeTile CreatePasscodeTile(PasscodeMoleculeData data, StringFeatureDataBinding passwordDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IPasscodeTile CreatePasscodeTile(PasscodeMoleculeData data, StringFeatureDataBinding passwordDataBinding, IViewModelServices viewModelServices) { return NewEditTile(passwordDataBinding); }
         public ITabContainerTile CreateTabContainerTile(TabMoleculeData data, IViewModelServices viewModelServices) { return new Tile(); }
         public IProductMimicTile CreateProductMimicTile(StringFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public ITextEditTile CreateTextEditTile(TextEditMoleculeData data, StringFeatureDataBinding editBoxDataBinding, StringFeatureDataBinding fontFamilyDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITextEditTile CreateTextEditTile(TextEditMoleculeData data, StringFeatureDataBinding editBoxDataBinding, StringFeatureDataBinding fontFamilyDataBinding, IViewModelServices viewModelServices)
+        {
+            TextEditBindings.Add(editBoxDataBinding);
+            return new Tile { IsEnabled = true };
+        }
         public ITextEditTile CreateOptionTextEditTile(TextEditMoleculeData data, OptionFeatureDataBinding editBoxDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITextEditTile CreateNumericTextEditTile(TextEditMoleculeData data, IntegerFeatureDataBinding editBoxDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public IImageTile CreateImageTile(ImageMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public IButtonTile CreateButtonTile(ButtonMoleculeData data, DataBindingBase dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public IDimensionTile CreateDimensionTile(DimensionMoleculeData data, DimensionFeatureDataBinding valueBinding, OptionFeatureDataBinding unitsBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IDimensionTile CreateDimensionTile(DimensionMoleculeData data, DimensionFeatureDataBinding valueBinding, OptionFeatureDataBinding unitsBinding, IViewModelServices viewModelServices) { return NewEditTile(valueBinding); }
         public IMaskedTextEntryTile CreateMaskedTextEntryTile(MaskedTextEntryMoleculeData data, StringFeatureDataBinding contentFeatureDataBinding, OptionFeatureDataBinding maskFeatureDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITabItem CreateTabItem(TabData data, IViewModelServices viewModelServices) { return new Tile { ContainerId = data.ContainerId }; }
         public IMultiFeatureObserverTile CreateColorByWordsTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { throw new NotSupportedException(); }

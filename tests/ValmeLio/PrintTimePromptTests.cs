@@ -10,8 +10,10 @@ using Microsoft.Samples.Printing.PrinterExtension;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
+using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 using Tests.Lib004;
+using Tests.UI010;
 using ValmeLio;
 using VoyagerDesktopPrintTicketUtilities = VoyagerDesktopUtilities.PrintTicketUtilities;
 using VoyagerDesktopUtilities.PrintTicketUtilities;
@@ -213,6 +215,36 @@ namespace Tests.ValmeLio
             Assert.True(handler.NeedToReturnPrintTicket());
             XmlOnlyPrintTicket returned = new XmlOnlyPrintTicket(_dataModelManager.GetXmlForUpdatedPrintTicket(), sCapabilities, AbstractPrintTicketForUseWithAppAndDriverType.E_PT_NOT_FOR_USE_WITH_PSA, false);
             Assert.Equal("OneSided", returned.GetCurrentValueOptionFeature("JobDuplexAllDocumentsContiguously"));
+        }
+
+        [Fact]
+        public void FaxPrompt_ARecipientAddedThroughTheRecipientDialogReachesTheReturnedTicket()
+        {
+            string sData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lib004", "Data");
+            File.Copy(Path.Combine(sData, "PrintCapabilities.xml"), _host.QueueFile("Office", "PrintCapabilities.xml"));
+            string sCapabilities = SystemPrintingPrintTicket.GetUserDefaultSystemPrintingPrintTicketForQueueAsAdmin("Office", false).GetPrintCapabilitiesAsXmlString(false);
+            Open(File.ReadAllText(Path.Combine(sData, "PrintTicket.xml")), sCapabilities);
+            // JMUIManager.Initialize: the services the fax window's dialogs use, over JMUIData.xml.
+            RecordingPresentationProvider presentation = new RecordingPresentationProvider { TakesTiles = true };
+            UIServices uiServices = new UIServices(new MoleculeContainerManager(), presentation, _dataModelManager.GetFeatureManagerProvider(), _dataModelManager.GetTransactionServices(), _queueContext.DriverProperties, _queueContext.Queue);
+            uiServices.SetContextTracker(new ContextTracker());
+            uiServices.SetUIBuilder(new XmlUIBuilder(DialogBelowTheWindow.ProgramUIDataWithoutOptions(typeof(JMUIManager).Assembly, "jmuidata.xml"), uiServices));
+
+            // FaxHandler.NewFaxRecipient opens the recipient dialog; the user types a name and a number.
+            DialogBelowTheWindow.Ok(uiServices, FaxHandler.FAX_RECIPIENT_DIALOG_ID, null, () =>
+            {
+                presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.FEAT_LANFAX_RECIPIENT_NAME).SetCurrentValue("Sales");
+                presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.FEAT_LANFAX_RECIPIENT_FAXNUMBER).SetCurrentValue("5550100");
+            });
+            // FaxHandler.TakeEnteredRecipient, on OK (its WPF-typed members don't load under Mono):
+            // the entry becomes the job's recipient (WriteJobRecipientsToModel).
+            IFeatureManagerProvider features = _dataModelManager.GetFeatureManagerProvider();
+            FeatureIdentifierClr recipients = new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST);
+            Enter(new FeatureIdentifierClr(recipients, 0, FeatureEnum.FEATURE_NAME), features.GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_LANFAX_RECIPIENT_NAME)).GetCurrentValue());
+            Enter(new FeatureIdentifierClr(recipients, 0, FeatureEnum.FEATURE_FAX_ADDRESS_FAXNUMBER), features.GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_LANFAX_RECIPIENT_FAXNUMBER)).GetCurrentValue());
+            Assert.True(_dataModelManager.OnOk());
+
+            Assert.Equal("5550100", features.GetStringFeatureManager(new FeatureIdentifierClr(recipients, 0, FeatureEnum.FEATURE_FAX_ADDRESS_FAXNUMBER)).GetCurrentValue());
         }
 
         [Fact]

@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
+using System.Xml.Linq;
+using CoreInterop;
+using Obrefen.Printers.Extensions.Common.Interfaces;
+using Obrefen.Printers.Extensions.Common.Molecules;
+using VoyagerDesktopUIServices.ViewModel;
+using VoyagerDesktopUIServices.ViewModel.Data;
+using VoyagerDesktopUIServices.ViewModel.Interfaces;
+using Xunit;
+
+namespace Tests.UI010
+{
+    /// <summary>
+    /// A dialog of a program's UI data, opened as DialogManager.LaunchDialog opens it, below its
+    /// window (WPF, and LaunchDialog with it, doesn't load under Mono): the listener is asked, the
+    /// dialog's container is built by XmlUIBuilder inside the group transaction, the user types
+    /// into the bindings its tiles are given, and OK asks the listener, commits and closes. Option
+    /// molecules (their data holds WPF types) are left out of the built container; the user's
+    /// choice goes through the binding OptionMolecule makes for the feature the dialog names.
+    /// </summary>
+    internal static class DialogBelowTheWindow
+    {
+        // The program's UI data as its UI manager loads it, its option molecules left out.
+        public static Stream ProgramUIDataWithoutOptions(Assembly program, string name)
+        {
+            XDocument uiData = XDocument.Load(new ResourceManager(program.GetName().Name + ".g", program).GetStream(name));
+            uiData.Descendants("option-molecule-data").Select(data => data.Parent).Remove();
+            MemoryStream stream = new MemoryStream();
+            uiData.Save(stream);
+            stream.Position = 0;
+            return stream;
+        }
+
+        // OptionMolecule.SetDataBinding: the feature the dialog's option molecule names, in the
+        // current non-job context.
+        public static OptionFeatureDataBinding OptionBinding(UIServices uiServices, Assembly program, string uiDataName, string dialogId, string feature)
+        {
+            XElement dialog = XDocument.Load(new ResourceManager(program.GetName().Name + ".g", program).GetStream(uiDataName)).Root.Element("containers")
+                .Elements("container").Single(container => (string)container.Attribute("id") == dialogId);
+            string named = dialog.Descendants("option-molecule-data").Elements("feature").Select(element => element.Value).Single(value => value == feature);
+            OptionFeatureDataBinding binding = new OptionFeatureDataBinding(FeatureIdentifierClr.ConstructFromXmlFeatureElement(named), uiServices.GetContextTracker().GetNonJobContext(), uiServices);
+            Assert.True(binding.IsSupported());
+            return binding;
+        }
+
+        public static void Ok(UIServices uiServices, string dialogId, IVDDialogListener listener, Action user)
+        {
+            Assert.True(listener == null || listener.DialogIsOpening(dialogId));
+            DialogData data = ((IVDUIBuilder)uiServices.GetUIBuilder()).GetDataForDialog(dialogId);
+            Assert.NotNull(data);
+            using (TransactionRefClr transaction = uiServices.GetTransactionServices().GetOpenGroupTransactionRef())
+            {
+                MoleculeContainer container = uiServices.GetUIBuilder().BuildUI(data.DialogId);
+                container.Activate(false);
+                user();
+                Assert.True(listener == null || listener.UserClickedOk(data.DialogId));
+                transaction.Close(true);
+                listener?.DialogIsClosing(data.DialogId, true);
+            }
+            uiServices.DeleteMoleculeContainer(data.DialogId);
+        }
+    }
+}
