@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Resources;
 using System.Xml.Linq;
 using CoreInterop;
+using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;
 using VoyagerDesktopUIServices.ViewModel;
@@ -21,9 +22,25 @@ namespace Tests.UI010
     /// into the bindings its tiles are given, and OK asks the listener, commits and closes. Option
     /// molecules (their data holds WPF types) are left out of the built container; the user's
     /// choice goes through the binding OptionMolecule makes for the feature the dialog names.
+    /// As the action center's dialog opener, it opens the dialogs a handler asks for this way.
     /// </summary>
-    internal static class DialogBelowTheWindow
+    internal sealed class DialogBelowTheWindow : IActionTaker
     {
+        private readonly UIServices _uiServices;
+        public IVDDialogListener Listener;
+        public Action User;
+
+        public DialogBelowTheWindow(UIServices uiServices)
+        {
+            _uiServices = uiServices;
+        }
+
+        public bool TakeAction(ActionData actionData)
+        {
+            Ok(_uiServices, actionData.Dialog, Listener, User);
+            return true;
+        }
+
         // The program's UI data as its UI manager loads it, its option molecules left out.
         public static Stream ProgramUIDataWithoutOptions(Assembly program, string name)
         {
