@@ -33,7 +33,7 @@ namespace Tests.PrintPreferences
     /// with it. The windows are WPF and don't open here.
     /// </summary>
     [Collection("Printer host")]
-    public sealed class PrintPreferencesTests : IDisposable
+    public sealed partial class PrintPreferencesTests : IDisposable
     {
         private const string Queue = "Office";
         private const string OpenCommand = "EC8F261F-267C-469F-B5D6-3933023C29CC";

@@ -1,0 +1,102 @@
+using System.Linq;
+using System.Reflection;
+using CoreInterop;
+using Obrefen.Printers.Extensions.Common.Data;
+using Obrefen.Printers.Extensions.Common.Interfaces;
+using Obrefen.Printers.Extensions.Common.Model.Interfaces;
+using Obrefen.Printers.Extensions.Common.Molecules;
+using Obrefen.Printers.Extensions.Common.ViewModel;
+using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
+using Obrefen.Printers.Extensions.Common.ViewModel.Utility;
+using Tests.UI010;
+using VoyagerDesktopApp;
+using VoyagerDesktopUIServices.ViewModel;
+using VoyagerDesktopUIServices.ViewModel.Handlers;
+using Xunit;
+using static ObbeNo.DataModelIdsClr;
+
+namespace Tests.PrintPreferences
+{
+    /// <summary>
+    /// Each handler group's settings as the user changes them through the molecules of UIData.xml,
+    /// on the preferences' own model of the stand-in queue: the handlers UIManager.Initialize
+    /// registers, the dialog they open (below its window), OK, and the job's ticket opened again.
+    /// </summary>
+    public sealed partial class PrintPreferencesTests
+    {
+        private static readonly Assembly Program = typeof(VDDataModelManager).Assembly;
+        private RecordingPresentationProvider _presentation;
+        private UIServices _uiServices;
+        private UIHandlerManager _handlerManager;
+        private DialogBelowTheWindow _dialogs;
+
+        // UIManager.Initialize: the services the handlers use, the program's UI data (its option
+        // molecules left out: WPF types), the dialogs opened below their windows.
+        private void StartUI()
+        {
+            IFeatureManagerProvider features = _dataModelManager.GetFeatureManagerProvider();
+            _presentation = new RecordingPresentationProvider { TakesTiles = true };
+            _uiServices = new UIServices(new MoleculeContainerManager(), _presentation, features, _dataModelManager.GetTransactionServices(), _driverEvent.DriverProperties, _driverEvent.Queue);
+            _uiServices.SetActionCenter(new ActionCenter(_uiServices));
+            _uiServices.SetDialogManager(new DialogManager(_uiServices));
+            // DialogManager.LaunchDialog holds WPF's Window: the dialogs open below it.
+            _dialogs = new DialogBelowTheWindow(_uiServices);
+            _uiServices.GetActionCenter().RegisterAndReplaceActionTaker(ActionRequest.OPEN_DIALOG, _dialogs);
+            _uiServices.SetContextTracker(new ContextTracker());
+            _uiServices.SetStringRequestManager(new StringRequestManager(_dataModelManager.GetStringOverrideUtility(), features));
+            _uiServices.SetImageRequestManager(new ImageRequestManager(_uiServices, features));
+            _uiServices.SetProductDataUtility(_dataModelManager.GetProductDataUtility());
+            _uiServices.SetStateManager(new VoyagerStateManager(_dataModelManager, features));
+            _uiServices.SetFeatureSetSupportManager(new FeatureSetSupportManager(features));
+            _uiServices.SetChangedSettingsUtility(new ChangedSettingsUtility(_uiServices, _dataModelManager));
+            _uiServices.SetUIBuilder(new XmlUIBuilder(DialogBelowTheWindow.ProgramUIDataWithoutOptions(Program, "uidata.xml"), _uiServices));
+            _handlerManager = new UIHandlerManager(_uiServices);
+        }
+
+        private T Handler<T>(T handler) where T : IUIHandler
+        {
+            _handlerManager.AddHandler(handler);
+            return handler;
+        }
+
+        private void Integrate()
+        {
+            _handlerManager.Initialize(_dataModelManager.GetSourceDataIntegrator(), _dataModelManager.GetFeatureManagerProvider());
+            _uiServices.UiInitialized = true;
+        }
+
+        // The user picks a value in an option molecule of a dialog.
+        private void Pick(string dialogId, string feature, ValueEnum value)
+        {
+            DialogBelowTheWindow.OptionBinding(_uiServices, Program, "uidata.xml", dialogId, feature).SetCurrentValue(value);
+        }
+
+        // OK, then the job's ticket opened again.
+        private ValueEnum AfterOkAndReopening(FeatureEnum feature)
+        {
+            Assert.True(_dataModelManager.OnOk());
+            using (VDDataModelManager reopened = OpenPreferences())
+            {
+                return reopened.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(feature)).GetCurrentValue();
+            }
+        }
+
+        [Fact]
+        public void Annotations_AWatermarkTypedInTheCommentDialogIsTheJobsAnnotation()
+        {
+            StartUI();
+            AnnotationHandler annotations = Handler(new AnnotationHandler(_dataModelManager, _uiServices, _driverEvent.UserProperties));
+            Integrate();
+
+            // The annotation tile's "add comment": the handler opens the element's dialog. (Its
+            // listener's OK, which for a comment only swaps a font that can't show the text, holds
+            // WPF's MessageBox.)
+            _dialogs.User = () => _presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.ANN_TEXT).SetCurrentValue("DRAFT");
+            annotations.NewAnnotationElement("annotation-comment-dialog");
+
+            Assert.True(annotations.GetAnnotation().IsAnnotationActive());
+            Assert.Equal("DRAFT", annotations.GetAnnotation().GetAnnotationElementCol().Single().Text);
+            Assert.True(_dataModelManager.OnOk());
+        }
+    }
+}
