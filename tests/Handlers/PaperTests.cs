@@ -19,11 +19,8 @@ namespace Tests.Handlers
         [Fact]
         public void MediaType_ASequenceTypeSpecifiesTheBankCountAndAnotherTypeResetsIt()
         {
-            using (HandlerSession s = new HandlerSession()
-                .Option(MediaType, ValueEnum.PRODUCT_INPUT_CHOICES_CUSTOM_NAME, ValueEnum.PRODUCT_INPUT_CHOICES_BY_SEQUENCE_PLAIN)
-                .Start())
+            using (HandlerSession s = new HandlerSession().Start())
             {
-                s.DataModel.AddIntegerFeatureAsSupported(ExistingBank, 1, false);
                 s.Add(new VDPaperHandler(s.UIServices, s.DataModel));
                 s.Integrate();
                 IIntegerFeatureManager bank = s.UIServices.GetFeatureManagerProvider().GetIntegerFeatureManager(ExistingBank);
@@ -41,9 +38,7 @@ namespace Tests.Handlers
         [Fact]
         public void Dialogs_ThePunchedPaperWarningNeedsPunchedMediaAndTheEnvelopeWarningCanBeTurnedOff()
         {
-            using (HandlerSession s = new HandlerSession()
-                .Option(FeatureEnum.EnvelopePaperSizeWarning, ValueEnum.None, ValueEnum.EnvelopePaperSizeWarning_DontShowAgain)
-                .Start())
+            using (HandlerSession s = new HandlerSession().Start())
             {
                 VDPaperHandler handler = s.Add(new VDPaperHandler(s.UIServices, s.DataModel));
                 s.Integrate();

@@ -1,13 +1,19 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Resources;
 using System.Xml.Linq;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
+using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.Utility;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 using Microsoft.Samples.Printing.PrinterExtension;
+using QueueSettingsMgr;
 using Tests.Lib004;
+using Tests.UI010;
 using VoyagerDesktopUIServices.ViewModel;
+using VoyagerDesktopUIServices.ViewModel.Handlers;
 using VoyagerDesktopUtilities;
 using Xunit;
 using static ObbeNo.DataModelIdsClr;
@@ -213,6 +219,89 @@ namespace Tests.QueueSettings
                     Assert.Equal(ValueEnum.VAL_DUPLEX_UNIT_INSTALLED, Duplex(reopened));
                     Assert.Equal("bidi-communication-manual", XElement.Parse(reopened.QueuePropertyBag.ObrefenQueuePropertiesReader.GetObrefenDeviceSettings()).Element("xdrv-device-bidi-communication").Value);
                     Assert.Equal(ValueEnum.VAL_BIDI_MANUAL, reopened.OptionFeature(FeatureEnum.FEATURE_DEV_BIDI).GetCurrentValue());
+                }
+            }
+        }
+
+        // The Accounting tab as QUIManager.Initialize builds the window on it (the tab App opens
+        // on, QUIData.xml as App loads it, its option molecules, WPF types, left out): its user id
+        // field gets the binding whose length range TextEditTile takes its longest code from, and
+        // OK stores the longest code and then an empty one in the queue's device settings.
+        [Fact]
+        public void TheAccountingTabsCodesKeepTheirLengthAndOkStoresACodeAndAnEmptyOne()
+        {
+            using (PrinterHostFolder host = new PrinterHostFolder())
+            using (DeviceSettings settings = new DeviceSettings("Office"))
+            {
+                RecordingPresentationProvider presentation = new RecordingPresentationProvider { TakesTiles = true };
+                UIServices uiServices = new UIServices(new MoleculeContainerManager(), presentation, settings.DataModelManager.GetFeatureManagerProvider(),
+                    settings.DataModelManager.GetTransactionServices(), settings.Context.DriverProperties, settings.Context.Queue);
+                ContextTracker contextTracker = new ContextTracker();
+                contextTracker.SetCurrentTabId("accounting-tab");
+                uiServices.SetContextTracker(contextTracker);
+                uiServices.SetProductDataUtility(settings.DataModelManager.GetProductDataUtility());
+                uiServices.SetStateManager(new VoyagerStateManager(settings.DataModelManager, settings.DataModelManager.GetFeatureManagerProvider()));
+                Assembly program = typeof(QDataModelManager).Assembly;
+                XDocument uiData = XDocument.Load(new ResourceManager(program.GetName().Name + ".g", program).GetStream("quidata.xml"));
+                uiData.Descendants("option-molecule-data").Select(data => data.Parent).Remove();
+                MemoryStream uiDataXml = new MemoryStream();
+                uiData.Save(uiDataXml);
+                uiDataXml.Position = 0;
+                XmlUIBuilder builder = new XmlUIBuilder(uiDataXml, uiServices);
+                uiServices.SetUIBuilder(builder);
+                builder.BuildUI("queue-settings-main-window");
+
+                Assert.All(presentation.TextEditBindings, binding => Assert.NotNull(binding.Range));
+                StringFeatureDataBinding userId = presentation.TextEditBindings.Single(binding => binding.FeatureEnum == FeatureEnum.F_AC_USR_ID_CLIENT);
+                string sLongest = new string('7', userId.Range.Item2);
+                userId.CurrentValue = sLongest;
+                Assert.True(settings.DataModelManager.OnOk());
+                Assert.Equal(sLongest, XElement.Parse(settings.QueuePropertyBag.ObrefenQueuePropertiesReader.GetObrefenDeviceSettings()).Element("xdrv-job-accounting-user-id").Value);
+
+                userId.CurrentValue = "";
+                Assert.True(settings.DataModelManager.OnOk());
+                Assert.Equal("", XElement.Parse(settings.QueuePropertyBag.ObrefenQueuePropertiesReader.GetObrefenDeviceSettings()).Element("xdrv-job-accounting-user-id").Value);
+            }
+        }
+
+        // The accounting tab's handler as QUIManager adds it, on the model of a queue that the
+        // configuration CalvaRel stored with it (BiDiDataWriter) gives standard accounting with the
+        // print-time prompt off: the user id is required while every job is tracked, and may stay
+        // empty when no job is; a code given is checked either way, and what is invalid is cleared
+        // when the user leaves the settings (App).
+        [Theory]
+        [InlineData("TrackingforAllJobs", AccountingCodesHandler.ErrorType.EMPTY_REQUIRED_FIELD)]
+        [InlineData("NoTracking", AccountingCodesHandler.ErrorType.NONE)]
+        public void TheQueuesAccountingConfigurationDecidesWhichCodesAreRequired(string sTracking, AccountingCodesHandler.ErrorType eEmptyUserId)
+        {
+            using (PrinterHostFolder host = new PrinterHostFolder())
+            {
+                using (QueuePropertyBag queuePropertyBag = new QueuePropertyBag("Office"))
+                {
+                    queuePropertyBag.ObrefenQueuePropertiesReaderWriter.SetObrefenQueuePrePostConfiguration(
+                        "<?xml version=\"1.0\" encoding=\"utf-8\"?><ConfigurationPolicy><ModelName>Voyager Global PCL6</ModelName>" +
+                        "<Feature Name=\"AccountingSystem\"><Setting Name=\"ObrefenStandardAccounting\" Behavior=\"EnforcedSetting\" /></Feature>" +
+                        "<Feature Name=\"AccountingCodesAccountType\"><Setting Name=\"Default-Group-Account\" Behavior=\"EnforcedSetting\" /></Feature>" +
+                        "<Feature Name=\"PrintTimePrompt\"><Setting Name=\"Disabled\" Behavior=\"EnforcedSetting\" /></Feature>" +
+                        "<Feature Name=\"TrackingOptions\"><Setting Name=\"" + sTracking + "\" Behavior=\"EnforcedSetting\" /></Feature></ConfigurationPolicy>");
+                }
+                using (DeviceSettings settings = new DeviceSettings("Office"))
+                {
+                    UIServices uiServices = new UIServices(new MoleculeContainerManager(), null, settings.DataModelManager.GetFeatureManagerProvider(), settings.DataModelManager.GetTransactionServices(), settings.Context.DriverProperties, settings.Context.Queue);
+                    uiServices.SetStringRequestManager(new StringRequestManager(settings.DataModelManager.GetStringOverrideUtility(), settings.DataModelManager.GetFeatureManagerProvider()));
+                    AccountingCodesHandler handler = new AccountingCodesHandler(uiServices);
+                    UIHandlerManager handlerManager = new UIHandlerManager(uiServices);
+                    handlerManager.AddHandler(handler);
+                    handlerManager.Initialize(settings.DataModelManager.GetSourceDataIntegrator(), settings.DataModelManager.GetFeatureManagerProvider());
+
+                    Assert.Equal(eEmptyUserId, handler.GetValidationError());
+                    IStringFeatureManager userId = settings.DataModelManager.GetFeatureManagerProvider().GetStringFeatureManager(new global::CoreInterop.FeatureIdentifierClr(FeatureEnum.F_AC_USR_ID_CLIENT));
+                    userId.SetCurrentValue("1234");
+                    Assert.Equal(AccountingCodesHandler.ErrorType.NONE, handler.GetValidationError());
+                    userId.SetCurrentValue("   ");
+                    Assert.Equal(AccountingCodesHandler.ErrorType.INVALID_ID, handler.GetValidationError());
+                    handler.ClearAllInvalidCodes();
+                    Assert.Equal("", userId.GetCurrentValue());
                 }
             }
         }
