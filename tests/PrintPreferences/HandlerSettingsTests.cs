@@ -82,6 +82,67 @@ namespace Tests.PrintPreferences
         }
 
         [Fact]
+        public void Booklet_ChosenInTheBookletDialogLaysTheJobOutAsABooklet()
+        {
+            StartUI();
+            VDBookletNupHandler booklet = Handler(new VDBookletNupHandler(_uiServices, _dataModelManager));
+            Integrate();
+
+            DialogBelowTheWindow.Ok(_uiServices, "booklet-creation-dialog", booklet,
+                () => Pick("booklet-creation-dialog", "FEAT_UI_BOOKLET_TYPE", ValueEnum.BOOKLET_LAYOUT));
+
+            Assert.Equal(ValueEnum.BOOKLET_YES, Option(FeatureEnum.FEAT_BOOKLET).GetCurrentValue());
+            Assert.Equal(ValueEnum.BOOKLET_YES, AfterOkAndReopening(FeatureEnum.FEAT_BOOKLET));
+        }
+
+        [Fact]
+        public void Finishing_AStapleChosenInTheMultiFinishingDialogIsTheJobsFinishing()
+        {
+            StartUI();
+            VDBasicFinishingHandler finishing = Handler(new VDBasicFinishingHandler(_uiServices));
+            Integrate();
+            ValueEnum before = Option(FeatureEnum.FEAT_UI_BASIC_FINISHING).GetCurrentValue();
+
+            DialogBelowTheWindow.Ok(_uiServices, "multi-finishing-dialog", finishing,
+                () => Pick("multi-finishing-dialog", "FEAT_STAPLE", ValueEnum.FS_STAPLE_2));
+
+            Assert.NotEqual(before, Option(FeatureEnum.FEAT_UI_BASIC_FINISHING).GetCurrentValue());
+            Assert.Equal(ValueEnum.FS_STAPLE_2, AfterOkAndReopening(FeatureEnum.FEAT_STAPLE));
+        }
+
+        [Fact]
+        public void SpecialPages_ACoverChosenInTheCoversDialogTravelsWithTheJob()
+        {
+            StartUI();
+            SpecialPagesHandler specialPages = Handler(new SpecialPagesHandler(_uiServices, _dataModelManager));
+            Integrate();
+
+            // (The handler's OK, which does nothing for covers, holds WPF's MessageBox.)
+            DialogBelowTheWindow.Ok(_uiServices, "covers-dialog", null,
+                () => Pick("covers-dialog", "COVERS_OPTION", ValueEnum.E_COVERS_FRONT_ONLY));
+
+            Assert.Equal(ValueEnum.E_COVERS_FRONT_ONLY, AfterOkAndReopening(FeatureEnum.COVERS_OPTION));
+        }
+
+        [Fact]
+        public void ImageOptions_AnImageShiftTypedInTheShiftDialogIsTheJobsShift()
+        {
+            StartUI();
+            ImageOptionsHandler imageOptions = Handler(new ImageOptionsHandler(_uiServices, _dataModelManager));
+            Integrate();
+            // The image tab's image shift turned on opens its dialog.
+            Option(FeatureEnum.ImageShiftOptions).SetCurrentValue(ValueEnum.Yes);
+
+            DialogBelowTheWindow.Ok(_uiServices, "image-shift-on-dialog", imageOptions,
+                () => _presentation.EditBinding<DimensionFeatureDataBinding>(FeatureEnum.ImageShiftTopDim).SetCurrentValue(5, DimensionClr.UnitsEnumClr.Millimeters));
+
+            IDimensionFeatureManager top = _dataModelManager.GetFeatureManagerProvider().GetDimensionFeatureManager(new FeatureIdentifierClr(FeatureEnum.ImageShiftTopDim));
+            Assert.True(top.IsSpecified());
+            Assert.Equal(ValueEnum.Yes, Option(FeatureEnum.ImageShiftOptions).GetCurrentValue());
+            Assert.True(_dataModelManager.OnOk());
+        }
+
+        [Fact]
         public void Annotations_AWatermarkTypedInTheCommentDialogIsTheJobsAnnotation()
         {
             StartUI();
