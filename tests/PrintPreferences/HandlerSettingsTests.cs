@@ -65,10 +65,10 @@ namespace Tests.PrintPreferences
             _uiServices.UiInitialized = true;
         }
 
-        // The user picks a value in an option molecule of a dialog.
+        // The user picks a value in an option molecule of a tab or dialog.
         private void Pick(string dialogId, string feature, ValueEnum value)
         {
-            DialogBelowTheWindow.OptionBinding(_uiServices, Program, "uidata.xml", dialogId, feature).SetCurrentValue(value);
+            DialogBelowTheWindow.OptionBinding<OptionFeatureDataBinding>(_uiServices, Program, "uidata.xml", dialogId, feature).SetCurrentValue(value);
         }
 
         // OK, then the job's ticket opened again.
@@ -139,6 +139,46 @@ namespace Tests.PrintPreferences
             IDimensionFeatureManager top = _dataModelManager.GetFeatureManagerProvider().GetDimensionFeatureManager(new FeatureIdentifierClr(FeatureEnum.ImageShiftTopDim));
             Assert.True(top.IsSpecified());
             Assert.Equal(ValueEnum.Yes, Option(FeatureEnum.ImageShiftOptions).GetCurrentValue());
+            Assert.True(_dataModelManager.OnOk());
+        }
+
+        [Fact]
+        public void EarthSmart_2SidedTurnedOffOnItsTabIsTheJobs2SidedSupplies()
+        {
+            StartUI();
+            Handler(new EarthSmartHandler(_uiServices));
+            Integrate();
+
+            DialogBelowTheWindow.OptionBinding<BooleanFeatureDataBinding>(_uiServices, Program, "uidata.xml", "print-earth-smart-tab", "UI_PRIVATE_DUPLEX_D").SetCurrentValue(false);
+
+            Assert.Equal(ValueEnum.COM_DUPLEX_OFF_D, Option(FeatureEnum.COM_DUPLEX_SUPPLIES_D).GetCurrentValue());
+            Assert.Equal(ValueEnum.COM_DUPLEX_OFF_D, AfterOkAndReopening(FeatureEnum.COM_DUPLEX_SUPPLIES_D));
+        }
+
+        [Fact]
+        public void JobNotification_ANoticeChosenOnTheCommunicationsTabTurnsTheAlertToneOnAndIsKept()
+        {
+            StartUI();
+            Handler(new JobNotificationHandler(_uiServices));
+            Integrate();
+
+            Pick("communications-tab", "FEAT_NOTIFY_WHEN_COMPLETED", ValueEnum.NOTIFY_COMPLETED);
+
+            Assert.Equal(ValueEnum.NOTIFY_SOUND, Option(FeatureEnum.FEAT_NOTIFICATION_SOUND).GetCurrentValue());
+            Assert.Equal(ValueEnum.NOTIFY_COMPLETED, AfterOkAndReopening(FeatureEnum.FEAT_NOTIFY_WHEN_COMPLETED));
+        }
+
+        [Fact]
+        public void JobType_ASecurePrintPasscodeTypedInItsDialogIsTheJobs()
+        {
+            StartUI();
+            JobTypeHandler jobType = Handler(new JobTypeHandler(_uiServices, _driverEvent.UserProperties));
+            Integrate();
+
+            DialogBelowTheWindow.Ok(_uiServices, "secure-print-dialog", jobType,
+                () => _presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.FEATURE_502).SetCurrentValue("2468"));
+
+            Assert.Equal("2468", _dataModelManager.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_502)).GetCurrentValue());
             Assert.True(_dataModelManager.OnOk());
         }
 

@@ -52,16 +52,18 @@ namespace Tests.UI010
             return stream;
         }
 
-        // OptionMolecule.SetDataBinding: the feature the dialog's option molecule names, in the
-        // current non-job context.
-        public static OptionFeatureDataBinding OptionBinding(UIServices uiServices, Assembly program, string uiDataName, string dialogId, string feature)
+        // OptionMolecule.SetDataBinding: the feature the container's option molecule names, in the
+        // current non-job context (an option feature gets an option binding, a boolean one a
+        // boolean binding).
+        public static T OptionBinding<T>(UIServices uiServices, Assembly program, string uiDataName, string containerId, string feature) where T : DataBindingBase
         {
-            XElement dialog = XDocument.Load(new ResourceManager(program.GetName().Name + ".g", program).GetStream(uiDataName)).Root.Element("containers")
-                .Elements("container").Single(container => (string)container.Attribute("id") == dialogId);
-            string named = dialog.Descendants("option-molecule-data").Elements("feature").Select(element => element.Value).Single(value => value == feature);
-            OptionFeatureDataBinding binding = new OptionFeatureDataBinding(FeatureIdentifierClr.ConstructFromXmlFeatureElement(named), uiServices.GetContextTracker().GetNonJobContext(), uiServices);
+            XElement container = XDocument.Load(new ResourceManager(program.GetName().Name + ".g", program).GetStream(uiDataName)).Root.Element("containers")
+                .Elements("container").Single(element => (string)element.Attribute("id") == containerId);
+            FeatureIdentifierClr named = FeatureIdentifierClr.ConstructFromXmlFeatureElement(container.Descendants("option-molecule-data").Elements("feature").Select(element => element.Value).Single(value => value == feature));
+            FeatureIdentifierClr context = uiServices.GetContextTracker().GetNonJobContext();
+            DataBindingBase binding = typeof(T) == typeof(BooleanFeatureDataBinding) ? (DataBindingBase)new BooleanFeatureDataBinding(named, context, uiServices) : new OptionFeatureDataBinding(named, context, uiServices);
             Assert.True(binding.IsSupported());
-            return binding;
+            return (T)binding;
         }
 
         public static void Ok(UIServices uiServices, string dialogId, IVDDialogListener listener, Action user)
