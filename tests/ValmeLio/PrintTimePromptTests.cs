@@ -232,7 +232,10 @@ namespace Tests.ValmeLio
             Enter(new FeatureIdentifierClr(recipients, 0, FeatureEnum.FEATURE_FAX_ADDRESS_FAXNUMBER), features.GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_LANFAX_RECIPIENT_FAXNUMBER)).GetCurrentValue());
             Assert.True(_dataModelManager.OnOk());
 
-            Assert.Equal("5550100", features.GetStringFeatureManager(new FeatureIdentifierClr(recipients, 0, FeatureEnum.FEATURE_FAX_ADDRESS_FAXNUMBER)).GetCurrentValue());
+            XmlOnlyPrintTicket returned = new XmlOnlyPrintTicket(_dataModelManager.GetXmlForUpdatedPrintTicket(), sCapabilities, AbstractPrintTicketForUseWithAppAndDriverType.E_PT_NOT_FOR_USE_WITH_PSA, false);
+            string jobData = returned.GetJobObrefenPublicDocSettingsXml();
+            Assert.Contains("\"Sales\"", jobData);
+            Assert.Contains("\"5550100\"", jobData);
         }
 
         [Fact]
