@@ -18,7 +18,8 @@ namespace Tests.UI010
     /// bindings each summary and text-edit molecule hands over (its tile only holds its enabled and
     /// hidden state), the tab items with whether their tab is enabled, and the tiles of tabs,
     /// observers and featureless molecules; it takes the tiles from the molecules as WPF's does if
-    /// told to.
+    /// told to. The bindings that passcode, spin and dimension tiles are given are what the user
+    /// types into.
     /// </summary>
     internal sealed class RecordingPresentationProvider : IVDPresentationProvider, IContainerPresentationBuilder
     {
@@ -43,6 +44,21 @@ namespace Tests.UI010
             public string GetContainerId() { return ContainerId; }
         }
 
+        // The tile of a passcode, spin or dimension molecule: the binding it was given is what the
+        // user types into.
+        internal sealed class EditTile : IPasscodeTile, ISpinTile, IDimensionTile
+        {
+            public DataBindingBase Binding;
+            public bool IsHidden { get; set; }
+            public bool IsEnabled { get; set; }
+            public bool IsRequired { get; set; }
+            public bool IsSynced { get; set; }
+            public bool GetIsValid() { return true; }
+            public bool IsValid() { return true; }
+            public void Activate() { }
+            public void Deactivate() { }
+        }
+
         internal sealed class ContainerPresentation : IContainerPresentation
         {
             public string ContainerId;
@@ -55,6 +71,20 @@ namespace Tests.UI010
         public readonly List<Tile> SummaryTiles = new List<Tile>();
         public readonly List<StringFeatureDataBinding> TextEditBindings = new List<StringFeatureDataBinding>();
         public readonly List<Tile> TabItems = new List<Tile>();
+        public readonly List<EditTile> EditTiles = new List<EditTile>();
+
+        // The binding of the last edit tile made for a feature.
+        public T EditBinding<T>(FeatureEnum feature) where T : DataBindingBase
+        {
+            return (T)TextEditBindings.Cast<DataBindingBase>().Concat(EditTiles.Select(tile => tile.Binding)).Last(binding => binding.FeatureEnum == feature);
+        }
+
+        private EditTile NewEditTile(DataBindingBase binding)
+        {
+            EditTile tile = new EditTile { Binding = binding, IsEnabled = true };
+            EditTiles.Add(tile);
+            return tile;
+        }
 
         public IContainerPresentation CreateContainerPresentation(MoleculeContainerData data, IViewModelServices viewModelServices)
         {
@@ -93,7 +123,7 @@ namespace Tests.UI010
         public IOptionTile CreateOptionTile(OptionMoleculeData data, DataBindingBase dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ICheckBoxTile CreateCheckBoxTile(CheckBoxMoleculeData data, OptionFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITextTile CreateTextTile(TextMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public ISpinTile CreateSpinTile(SpinMoleculeData data, IntegerFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ISpinTile CreateSpinTile(SpinMoleculeData data, IntegerFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { return NewEditTile(dataBinding); }
         public IMultiFeatureObserverTile CreateMultiFeatureObserverTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { return new Tile(); }
         public ITile CreateFeaturelessTile(FeaturelessMoleculeData data, IViewModelServices viewModelServices) { return new Tile(); }
         public ITimeTile CreateTimeTile(TimeMoleculeData data, DataBindingBase timeDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
@@ -102,7 +132,7 @@ namespace Tests.UI010
         public ISummaryWithMenuTile CreateSummaryWithMenuTile(SummaryWithMenuMoleculeData data, Dictionary<FeatureEnum, DataBindingBase> dataBindings, IViewModelServices viewModelServices, DataBindingBase configBinding) { throw new NotSupportedException(); }
         public ISummaryButtonTile CreateSummaryButtonTile(SummaryButtonMoleculeData data, Dictionary<FeatureEnum, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ISliderTile CreateSliderTile(SliderMoleculeData data, IntegerFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public IPasscodeTile CreatePasscodeTile(PasscodeMoleculeData data, StringFeatureDataBinding passwordDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IPasscodeTile CreatePasscodeTile(PasscodeMoleculeData data, StringFeatureDataBinding passwordDataBinding, IViewModelServices viewModelServices) { return NewEditTile(passwordDataBinding); }
         public ITabContainerTile CreateTabContainerTile(TabMoleculeData data, IViewModelServices viewModelServices) { return new Tile(); }
         public IProductMimicTile CreateProductMimicTile(StringFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITextEditTile CreateTextEditTile(TextEditMoleculeData data, StringFeatureDataBinding editBoxDataBinding, StringFeatureDataBinding fontFamilyDataBinding, IViewModelServices viewModelServices)
@@ -114,7 +144,7 @@ namespace Tests.UI010
         public ITextEditTile CreateNumericTextEditTile(TextEditMoleculeData data, IntegerFeatureDataBinding editBoxDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public IImageTile CreateImageTile(ImageMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public IButtonTile CreateButtonTile(ButtonMoleculeData data, DataBindingBase dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public IDimensionTile CreateDimensionTile(DimensionMoleculeData data, DimensionFeatureDataBinding valueBinding, OptionFeatureDataBinding unitsBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IDimensionTile CreateDimensionTile(DimensionMoleculeData data, DimensionFeatureDataBinding valueBinding, OptionFeatureDataBinding unitsBinding, IViewModelServices viewModelServices) { return NewEditTile(valueBinding); }
         public IMaskedTextEntryTile CreateMaskedTextEntryTile(MaskedTextEntryMoleculeData data, StringFeatureDataBinding contentFeatureDataBinding, OptionFeatureDataBinding maskFeatureDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITabItem CreateTabItem(TabData data, IViewModelServices viewModelServices)
         {

@@ -1,0 +1,86 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
+using System.Xml.Linq;
+using CoreInterop;
+using Obrefen.Printers.Extensions.Common.Data;
+using Obrefen.Printers.Extensions.Common.Interfaces;
+using Obrefen.Printers.Extensions.Common.Molecules;
+using VoyagerDesktopUIServices.ViewModel;
+using VoyagerDesktopUIServices.ViewModel.Data;
+using VoyagerDesktopUIServices.ViewModel.Interfaces;
+using Xunit;
+
+namespace Tests.UI010
+{
+    /// <summary>
+    /// A dialog of a program's UI data, opened as DialogManager.LaunchDialog opens it, below its
+    /// window (WPF, and LaunchDialog with it, doesn't load under Mono): the listener is asked, the
+    /// dialog's container is built by XmlUIBuilder inside the group transaction, the user types
+    /// into the bindings its tiles are given, and OK asks the listener, commits and closes. Option
+    /// molecules (their data holds WPF types) are left out of the built container; the user's
+    /// choice goes through the binding OptionMolecule makes for the feature the dialog names.
+    /// As the action center's dialog opener, it opens the dialogs a handler asks for this way.
+    /// </summary>
+    internal sealed class DialogBelowTheWindow : IActionTaker
+    {
+        private readonly UIServices _uiServices;
+        public IVDDialogListener Listener;
+        public Action User;
+
+        public DialogBelowTheWindow(UIServices uiServices)
+        {
+            _uiServices = uiServices;
+        }
+
+        public bool TakeAction(ActionData actionData)
+        {
+            Ok(_uiServices, actionData.Dialog, Listener, User);
+            return true;
+        }
+
+        // The program's UI data as its UI manager loads it, its option molecules left out.
+        public static Stream ProgramUIDataWithoutOptions(Assembly program, string name)
+        {
+            XDocument uiData = XDocument.Load(new ResourceManager(program.GetName().Name + ".g", program).GetStream(name));
+            uiData.Descendants("option-molecule-data").Select(data => data.Parent).Remove();
+            MemoryStream stream = new MemoryStream();
+            uiData.Save(stream);
+            stream.Position = 0;
+            return stream;
+        }
+
+        // OptionMolecule.SetDataBinding: the feature the container's option molecule names, in the
+        // current non-job context (an option feature gets an option binding, a boolean one a
+        // boolean binding).
+        public static T OptionBinding<T>(UIServices uiServices, Assembly program, string uiDataName, string containerId, string feature) where T : DataBindingBase
+        {
+            XElement container = XDocument.Load(new ResourceManager(program.GetName().Name + ".g", program).GetStream(uiDataName)).Root.Element("containers")
+                .Elements("container").Single(element => (string)element.Attribute("id") == containerId);
+            FeatureIdentifierClr named = FeatureIdentifierClr.ConstructFromXmlFeatureElement(container.Descendants("option-molecule-data").Elements("feature").Select(element => element.Value).Single(value => value == feature));
+            FeatureIdentifierClr context = uiServices.GetContextTracker().GetNonJobContext();
+            DataBindingBase binding = typeof(T) == typeof(BooleanFeatureDataBinding) ? (DataBindingBase)new BooleanFeatureDataBinding(named, context, uiServices) : new OptionFeatureDataBinding(named, context, uiServices);
+            Assert.True(binding.IsSupported());
+            return (T)binding;
+        }
+
+        public static void Ok(UIServices uiServices, string dialogId, IVDDialogListener listener, Action user)
+        {
+            Assert.True(listener == null || listener.DialogIsOpening(dialogId));
+            DialogData data = ((IVDUIBuilder)uiServices.GetUIBuilder()).GetDataForDialog(dialogId);
+            Assert.NotNull(data);
+            using (TransactionRefClr transaction = uiServices.GetTransactionServices().GetOpenGroupTransactionRef())
+            {
+                MoleculeContainer container = uiServices.GetUIBuilder().BuildUI(data.DialogId);
+                container.Activate(false);
+                user();
+                Assert.True(listener == null || listener.UserClickedOk(data.DialogId));
+                transaction.Close(true);
+                listener?.DialogIsClosing(data.DialogId, true);
+            }
+            uiServices.DeleteMoleculeContainer(data.DialogId);
+        }
+    }
+}
