@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Reflection;
 using CoreInterop;
@@ -74,10 +75,15 @@ namespace Tests.PrintPreferences
         // OK, then the job's ticket opened again.
         private ValueEnum AfterOkAndReopening(FeatureEnum feature)
         {
+            return AfterOkAndReopening(reopened => reopened.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(feature)).GetCurrentValue());
+        }
+
+        private T AfterOkAndReopening<T>(Func<VDDataModelManager, T> read)
+        {
             Assert.True(_dataModelManager.OnOk());
             using (VDDataModelManager reopened = OpenPreferences())
             {
-                return reopened.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(feature)).GetCurrentValue();
+                return read(reopened);
             }
         }
 
@@ -139,7 +145,8 @@ namespace Tests.PrintPreferences
             IDimensionFeatureManager top = _dataModelManager.GetFeatureManagerProvider().GetDimensionFeatureManager(new FeatureIdentifierClr(FeatureEnum.ImageShiftTopDim));
             Assert.True(top.IsSpecified());
             Assert.Equal(ValueEnum.Yes, Option(FeatureEnum.ImageShiftOptions).GetCurrentValue());
-            Assert.True(_dataModelManager.OnOk());
+            Assert.Equal(5.0, AfterOkAndReopening(reopened => reopened.GetFeatureManagerProvider().GetDimensionFeatureManager(new FeatureIdentifierClr(FeatureEnum.ImageShiftTopDim))
+                .GetCurrentValue().GetDoubleValue(DimensionClr.UnitsEnumClr.Millimeters, 1)));
         }
 
         [Fact]
@@ -179,7 +186,7 @@ namespace Tests.PrintPreferences
                 () => _presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.FEATURE_502).SetCurrentValue("2468"));
 
             Assert.Equal("2468", _dataModelManager.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_502)).GetCurrentValue());
-            Assert.True(_dataModelManager.OnOk());
+            Assert.Equal("2468", AfterOkAndReopening(reopened => reopened.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_502)).GetCurrentValue()));
         }
 
         [Fact]
@@ -197,7 +204,7 @@ namespace Tests.PrintPreferences
 
             Assert.True(annotations.GetAnnotation().IsAnnotationActive());
             Assert.Equal("DRAFT", annotations.GetAnnotation().GetAnnotationElementCol().Single().Text);
-            Assert.True(_dataModelManager.OnOk());
+            Assert.Equal("DRAFT", AfterOkAndReopening(reopened => new Annotation(_uiServices, reopened, FeatureEnum.anno_elements).GetAnnotationElementCol().Single().Text));
         }
     }
 }

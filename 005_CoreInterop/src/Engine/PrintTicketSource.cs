@@ -24,7 +24,9 @@ namespace CoreInterop.Engine
     /// those from the address book, which the cover sheet prints), the cover sheet and its
     /// sender; and the recipient the fax dialog is entering. The public settings carry each value
     /// of that data as &lt;Setting feature=".." kind=".." value=".."/&gt;, as the saved settings
-    /// store writes them.</para>
+    /// store writes them, and so the job's annotations and the values of the driver's features
+    /// that are not option features (its texts, integers, dimensions, ...), which the driver
+    /// block's pairs can't hold.</para>
     /// </summary>
     internal sealed class PrintTicketSource : EngineDataSource
     {
@@ -101,9 +103,9 @@ namespace CoreInterop.Engine
         };
 
         /// <summary>
-        /// The fax features that travel with the job: those under these.
+        /// The fax features and annotations that travel with the job: those under these.
         /// </summary>
-        private static readonly FeatureEnum[] s_FaxJobData = { FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FAXOUT_FAX_RECIPIENT_ADDRESS, FeatureEnum.fax_data };
+        private static readonly FeatureEnum[] s_FaxJobData = { FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FAXOUT_FAX_RECIPIENT_ADDRESS, FeatureEnum.fax_data, FeatureEnum.anno_elements, FeatureEnum.anno_elements_fax };
 
         /// <summary>
         /// The media size values (those with a size), in number order.
@@ -247,7 +249,7 @@ namespace CoreInterop.Engine
                 }
             }
             ImportMediaSize(oModel, oTicket, eLayer);
-            ImportFaxJobData(oModel, Try(() => oTicket.GetJobObrefenPublicDocSettingsXml(), ""), eLayer);
+            ImportJobData(oModel, Try(() => oTicket.GetJobObrefenPublicDocSettingsXml(), ""), eLayer);
         }
 
         /// <summary>
@@ -326,7 +328,10 @@ namespace CoreInterop.Engine
             }
         }
 
-        private static void ImportFaxJobData(DataModel oModel, string sPublicDocSettings, SettingsLayer eLayer)
+        /// <summary>
+        /// Each setting the public settings carry (what ExportJobData wrote).
+        /// </summary>
+        private static void ImportJobData(DataModel oModel, string sPublicDocSettings, SettingsLayer eLayer)
         {
             XDocument oDocument = ParsePublicDocSettings(sPublicDocSettings);
             foreach (XElement oSetting in oDocument == null ? Enumerable.Empty<XElement>() : oDocument.Root.Elements("Setting"))
@@ -334,7 +339,7 @@ namespace CoreInterop.Engine
                 object oValue = SavedSettingsStore.ParseValue(oSetting);
                 using (FeatureIdentifierClr hoFeature = FeatureIdentifierClr.ConstructFromXmlFeatureElement((string)oSetting.Attribute("feature")))
                 {
-                    if (hoFeature != null && oValue != null && s_FaxJobData.Contains(hoFeature.Path.TopContext))
+                    if (hoFeature != null && oValue != null)
                     {
                         oModel.SetValue(eLayer, hoFeature.Path, oValue);
                     }
@@ -390,7 +395,7 @@ namespace CoreInterop.Engine
             string sPublicDocSettings = oTicket.GetPrintTicketFeatureName(AbstractPrintTicketFeature.E_PT_JobObrefenPublicDocSettings);
             if (Try(() => oTicket.IsSupportedPrintTicketFeature(sPublicDocSettings), false))
             {
-                oTicket.SetJobObrefenPublicDocSettingsXml(ExportFaxJobData(oModel, Try(() => oTicket.GetJobObrefenPublicDocSettingsXml(), "")));
+                oTicket.SetJobObrefenPublicDocSettingsXml(ExportJobData(oModel, Try(() => oTicket.GetJobObrefenPublicDocSettingsXml(), "")));
             }
             if (Try(() => oTicket.IsSupportedPrintTicketFeature(oTicket.GetPrintTicketFeatureName(AbstractPrintTicketFeature.E_PT_JobObrefenCompleteDocSettings)), false))
             {
@@ -424,22 +429,21 @@ namespace CoreInterop.Engine
         }
 
         /// <summary>
-        /// The ticket's public settings with the fax job's data of the current settings in place
+        /// The ticket's public settings with the job's data of the current settings (the fax job's
+        /// data, the annotations, the driver's features that are not option features) in place
         /// of the data they held.
         /// </summary>
-        private static string ExportFaxJobData(DataModel oModel, string sPublicDocSettings)
+        private static string ExportJobData(DataModel oModel, string sPublicDocSettings)
         {
             XDocument oDocument = ParsePublicDocSettings(sPublicDocSettings) ?? new XDocument(new XElement("ObrefenPublicDocSettings"));
             oDocument.Root.Elements("Setting").Remove();
-            foreach (FeatureEnum eData in s_FaxJobData)
+            IEnumerable<SettingPath> data = s_FaxJobData.Select(e => SettingPath.Of(e)).Concat(oModel.DataSources.OfType<DriverPropertyBagSource>().SelectMany(s => s.NonOptionFeatures));
+            foreach (SettingPath oPath in data.SelectMany(d => oModel.PathsUnder(SettingsLayer.Current, d)).Distinct())
             {
-                foreach (SettingPath oPath in oModel.PathsUnder(SettingsLayer.Current, SettingPath.Of(eData)))
+                object oValue;
+                if (oModel.TryGetValue(SettingsLayer.Current, oPath, out oValue))
                 {
-                    object oValue;
-                    if (oModel.TryGetValue(SettingsLayer.Current, oPath, out oValue))
-                    {
-                        oDocument.Root.Add(SavedSettingsStore.ValueElement("Setting", oPath.ToString(), oValue));
-                    }
+                    oDocument.Root.Add(SavedSettingsStore.ValueElement("Setting", oPath.ToString(), oValue));
                 }
             }
             return oDocument.ToString(SaveOptions.DisableFormatting);
