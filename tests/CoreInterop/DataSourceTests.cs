@@ -251,7 +251,7 @@ namespace Tests.CoreInterop
                     Assert.Equal(new List<ValueEnum> { ValueEnum.FS_UNSPECIFIED, ValueEnum.FS_STAPLE_1, ValueEnum.FS_STAPLE_2 }, hoStaple.GetSupportedOptionValues());
                     Assert.Equal(ValueEnum.FS_STAPLE_2, hoStaple.GetCurrentOptionValue(ValueEnum.NIL_VALUE));
                 }
-                using (StringFeatureRefClr hoUserId = (StringFeatureRefClr)hoManager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.F_AC_USR_ID_CLIENT)))
+                using (StringFeatureRefClr hoUserId = (StringFeatureRefClr)hoManager.GetManagedFeatureRef(new FeatureIdentifierClr(FeatureEnum.FEATURE_USER_ID)))
                 {
                     hoUserId.SetCurrentStringValue(new string('1', 33));
                     Assert.Equal("", hoUserId.GetCurrentStringValue("-"));
