@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -6,8 +7,14 @@ using System.Reflection;
 using System.Resources;
 using System.Xml.Linq;
 using CoreInterop;
+using Microsoft.Samples.Printing.PrinterExtension;
+using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
+using Obrefen.Printers.Extensions.Common.Model;
+using Obrefen.Printers.Extensions.Common.Model.Interfaces;
+using Obrefen.Printers.Extensions.Common.ViewModel;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
+using Obrefen.Printers.Extensions.Common.ViewModel.Utility;
 using Tests.Handlers;
 using ValmeLio;
 using VoyagerDesktopApp;
@@ -15,17 +22,19 @@ using VoyagerDesktopUIServices.ViewModel;
 using VoyagerDesktopUIServices.ViewModel.Handlers;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
 using Xunit;
+using static ObbeNo.DataModelIdsClr;
 
 namespace Tests.PrintPreferences
 {
     /// <summary>
     /// The UI data the programs carry (001's UIData.xml, 008's JMUIData.xml), read by XmlUIBuilder
     /// as the UI managers load them: the dialogs the handlers open are found there, and each
-    /// molecule names a feature of the data model.
+    /// molecule names a feature that the program's own model supports on the stand-in host's
+    /// sample drivers.
     /// </summary>
     public class UIDataTests
     {
-        private static Stream ProgramUIData(Assembly program, string name)
+        internal static Stream ProgramUIData(Assembly program, string name)
         {
             return new ResourceManager(program.GetName().Name + ".g", program).GetStream(name);
         }
@@ -73,18 +82,161 @@ namespace Tests.PrintPreferences
                 Assert.NotNull((string)containers.Elements("container").Single(c => (string)c.Attribute("id") == id).Attribute("dialog-template"));
             }
         }
+    }
 
-        [Fact]
-        public void EachMoleculeOfTheProgramsUIDataNamesAFeatureOfTheModel()
+    public sealed partial class PrintPreferencesTests
+    {
+        // The action center's dialog opener: notes the non-job context each dialog opens in.
+        private sealed class DialogContexts : IActionTaker
         {
-            // A name that is no feature would leave its molecule out on every printer.
-            foreach (Stream uiData in new[] { ProgramUIData(typeof(VDDataModelManager).Assembly, "uidata.xml"), ProgramUIData(typeof(JMUIManager).Assembly, "jmuidata.xml") })
+            private readonly UIServices _uiServices;
+            public readonly List<FeatureIdentifierClr> Contexts = new List<FeatureIdentifierClr> { null };
+
+            public DialogContexts(UIServices uiServices)
             {
-                List<string> features = XDocument.Load(uiData).Descendants().Where(e => e.Name.LocalName.EndsWith("-molecule-data"))
-                    .Elements("feature").Select(f => f.Value).ToList();
-                Assert.NotEmpty(features);
-                Assert.Empty(features.Where(f => FeatureIdentifierClr.ConstructFromXmlFeatureElement(f) == null));
+                _uiServices = uiServices;
             }
+
+            public bool TakeAction(ActionData actionData)
+            {
+                Contexts.Add(_uiServices.GetContextTracker().GetNonJobContext());
+                return true;
+            }
+        }
+
+        // UIManager.Initialize below the window, on the preferences' own model of the queue's
+        // driver: the handlers it registers (FaxHandler holds WPF types; the AL handler follows
+        // it) integrate; then a new annotation element and a preset edited open their dialogs in
+        // their contexts. Returns the molecules of UIData.xml whose feature the model supports
+        // in none of the contexts, by container; advancedDialogs, the dialogs the advanced
+        // finishing handler listens to.
+        private List<string> MoleculesNotSupported(PrinterExtensionEventArgs driverEvent, VDDataModelManager model, out List<string> advancedDialogs)
+        {
+            IFeatureManagerProvider features = model.GetFeatureManagerProvider();
+            UIServices ui = new UIServices(new MoleculeContainerManager(), null, features, model.GetTransactionServices(), driverEvent.DriverProperties, driverEvent.Queue);
+            ui.SetSettingsManager(new SettingsManager(ui));
+            ui.SetActionCenter(new ActionCenter(ui));
+            ui.SetStringRequestManager(new StringRequestManager(model.GetStringOverrideUtility(), features));
+            ui.SetImageRequestManager(new ImageRequestManager(ui, features));
+            ui.SetDialogManager(new DialogManager(ui));
+            ui.SetContextTracker(new ContextTracker());
+            ui.SetProductMimicUtility(model.GetProductMimicUtility());
+            ui.SetProductDataUtility(model.GetProductDataUtility());
+            ui.SetStateManager(new VoyagerStateManager(model, features));
+            ui.SetJobNotesUtility(model.GetJobNotesUtility(features));
+            FeatureSetSupportManager featureSets = new FeatureSetSupportManager(features);
+            ui.SetFeatureSetSupportManager(featureSets);
+            ui.SetFeatureSetDictionary(new FeatureSetDictionary(featureSets));
+            ui.SetChangedSettingsUtility(new ChangedSettingsUtility(ui, model));
+            UIHandlerManager handlers = new UIHandlerManager(ui);
+            IUIHandler finishing = FinishingHandlerBase.UseAdvancedFinishingModel(ui, features) ? (IUIHandler)new VDAdvancedFinishingHandler(ui) : new VDBasicFinishingHandler(ui);
+            SpecialPagesHandler specialPages = new SpecialPagesHandler(ui, model);
+            ui.SetSpecialPagesHandler(specialPages);
+            SavedSettingsHandler savedSettings = new SavedSettingsHandler(ui, model, driverEvent.UserProperties);
+            AnnotationHandler annotations = new AnnotationHandler(model, ui, driverEvent.UserProperties);
+            ui.SetAnnotationService(annotations);
+            foreach (IUIHandler handler in new[] { new VDBookletNupHandler(ui, model), finishing, new VDAdvancedFoldingHandler(ui), new ProductMimicHandler(ui),
+                new VDPaperHandler(ui, model), new EarthSmartHandler(ui), new JobNotificationHandler(ui), new MultiPassHandler(ui, model), new ColorEffectsHandler(ui, model),
+                new CustomValueHandler(ui), new VDBookletFinishingHandler(ui), new UnitsHandler(ui), new JobTypeHandler(ui, driverEvent.UserProperties), new JobNotesHandler(ui),
+                new ImageOptionsHandler(ui, model), specialPages, savedSettings, new AdvancedColorHandler(ui), annotations, new ImportExportXpifHandler(ui, model),
+                new OutputDestinationHandler(ui), new CbrHandler(ui) })
+            {
+                handlers.AddHandler(handler);
+            }
+            handlers.Initialize(model.GetSourceDataIntegrator(), features);
+            ui.UiInitialized = true;
+
+            IDictionary listeners = (IDictionary)typeof(DialogManager).GetField("_dialogListeners", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ui.GetDialogManager());
+            advancedDialogs = listeners.Keys.Cast<string>().Where(id => ((IEnumerable)listeners[id]).OfType<VDAdvancedFinishingHandler>().Any()).ToList();
+            DialogContexts contexts = new DialogContexts(ui);
+            ui.GetActionCenter().RegisterAndReplaceActionTaker(ActionRequest.OPEN_DIALOG, contexts);
+            annotations.NewAnnotationElement("annotation-comment-dialog");
+            savedSettings.EditItem(savedSettings.GetSavedSettingsItems(null).First());
+
+            return XDocument.Load(UIDataTests.ProgramUIData(typeof(VDDataModelManager).Assembly, "uidata.xml")).Descendants()
+                .Where(e => e.Name.LocalName.EndsWith("-molecule-data")).Elements("feature")
+                .Where(f => !contexts.Contexts.Any(context => MoleculeSupported(features, f, context)))
+                .Select(f => (string)f.Ancestors("container").First().Attribute("id") + ": " + f.Value).ToList();
+        }
+
+        // As the molecule's binding finds its feature: in the non-job context, unless the
+        // molecule is the job's only.
+        private static bool MoleculeSupported(IFeatureManagerProvider features, XElement feature, FeatureIdentifierClr context)
+        {
+            FeatureIdentifierClr named = FeatureIdentifierClr.ConstructFromXmlFeatureElement(feature.Value);
+            if ((string)feature.Parent.Parent.Attribute("job-context-only") == "true")
+            {
+                context = null;
+            }
+            using (FeatureRefClr reference = features.GetFeatureRef(context != null ? new FeatureIdentifierClr(context, named) : named))
+            {
+                return reference != null && reference.IsSupported();
+            }
+        }
+
+        // JMUIManager.Initialize for each prompt, below the window, on 008's own model of the
+        // queue with the job's ticket: the prompt's handler (the fax prompt's hold WPF types)
+        // integrates. Returns the molecules of JMUIData.xml whose feature the model lacks.
+        private List<string> PromptMoleculesNotSupported()
+        {
+            using (JMDataModelManager model = new JMDataModelManager(_driverEvent.DriverProperties, _driverEvent.UserProperties, new QueuePropertyBag(_driverEvent.Queue), _driverEvent.Queue,
+                File.ReadAllText(_host.QueueFile(Queue, "PrintTicket.xml")), File.ReadAllText(_host.QueueFile(Queue, "PrintCapabilities.xml"))))
+            {
+                model.Initialize();
+                IFeatureManagerProvider features = model.GetFeatureManagerProvider();
+                // The queue's accounting type auxiliary (a type the driver offers, which the device's
+                // configuration picks), for the auxiliary window's accounting layer.
+                features.GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_ACCOUNTING_ACCT_SYSTEM, FeatureEnum.FEATURE_ACCOUNTING_ACTUAL_TYPE)).SetCurrentValue(ValueEnum.VALUE_AUXILIARY);
+                foreach (Func<UIServices, IUIHandler> prompt in new Func<UIServices, IUIHandler>[] { ui => new AccountingPopUpHandler(ui, _driverEvent.UserProperties),
+                    ui => new MessagePopUpHandler(ui, _driverEvent.UserProperties), ui => new SecurePrintPopUpHandler(ui, _driverEvent.UserProperties),
+                    ui => new SavedJobPopUpHandler(ui, _driverEvent.UserProperties) })
+                {
+                    UIServices ui = new UIServices(new MoleculeContainerManager(), null, features, model.GetTransactionServices(), _driverEvent.DriverProperties, _driverEvent.Queue);
+                    ui.SetSettingsManager(new SettingsManager(ui));
+                    ui.SetActionCenter(new ActionCenter(ui));
+                    ui.SetStringRequestManager(new StringRequestManager(model.GetStringOverrideUtility(), features));
+                    ui.SetDialogManager(new DialogManager(ui));
+                    ui.SetContextTracker(new ContextTracker());
+                    UIHandlerManager handlers = new UIHandlerManager(ui);
+                    handlers.AddHandler(prompt(ui));
+                    handlers.Initialize(model.GetSourceDataIntegrator(), features);
+                }
+                return XDocument.Load(UIDataTests.ProgramUIData(typeof(JMUIManager).Assembly, "jmuidata.xml")).Descendants()
+                    .Where(e => e.Name.LocalName.EndsWith("-molecule-data")).Elements("feature")
+                    .Where(f => !MoleculeSupported(features, f, null))
+                    .Select(f => (string)f.Ancestors("container").First().Attribute("id") + ": " + f.Value).ToList();
+            }
+        }
+
+        // A molecule whose feature the model lacks is left out (a name that is no feature, on
+        // every printer): on the sample drivers each molecule's feature is there.
+        [Fact]
+        public void EachMoleculeOfTheProgramsUIDataNamesAFeatureTheProgramsModelSupportsOnTheSampleDrivers()
+        {
+            Assert.Empty(PromptMoleculesNotSupported());
+
+            // The Office queue's driver (basic finishing): each molecule but those of the dialogs
+            // only the advanced finishing model opens.
+            List<string> advancedDialogs;
+            List<string> notOnOffice = MoleculesNotSupported(_driverEvent, _dataModelManager, out advancedDialogs);
+
+            // The queue switched to the production model (advanced finishing), as the device
+            // settings' model choice does, and the preferences opened again.
+            bool fSupported;
+            new GlobalPrintDriverModelManager(Queue, new QueuePropertyBag(Queue)).ManuallySetGlobalPrintDriverInfModel("ObrefenPrinterDriverV4", "Voyager C8000 PCL6", out fSupported);
+            File.WriteAllText(_host.QueueFile(Queue, "DriverEvent.txt"), "ReasonId=" + OpenCommand + "\n");
+            PrinterExtensionManager manager = new PrinterExtensionManager();
+            manager.OnDriverEvent += (sender, args) => _driverEvent = args;
+            manager.EnableEvents(new Guid(PrintSpoolerApi.GetV4PrinterDriverIDByReverseEngineering(Queue)));
+            List<string> notOnProduction;
+            using (VDDataModelManager production = OpenPreferences())
+            {
+                notOnProduction = MoleculesNotSupported(_driverEvent, production, out advancedDialogs);
+            }
+
+            Assert.NotEmpty(advancedDialogs);
+            List<string> notSupported = notOnOffice.Where(molecule => !advancedDialogs.Contains(molecule.Split(':')[0]) || notOnProduction.Contains(molecule)).ToList();
+            Assert.Empty(notSupported);
         }
     }
 }
