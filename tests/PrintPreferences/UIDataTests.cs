@@ -16,6 +16,7 @@ using Obrefen.Printers.Extensions.Common.ViewModel;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
 using Obrefen.Printers.Extensions.Common.ViewModel.Utility;
 using Tests.Handlers;
+using Tests.UI010;
 using ValmeLio;
 using VoyagerDesktopApp;
 using VoyagerDesktopUIServices.ViewModel;
@@ -37,50 +38,6 @@ namespace Tests.PrintPreferences
         internal static Stream ProgramUIData(Assembly program, string name)
         {
             return new ResourceManager(program.GetName().Name + ".g", program).GetStream(name);
-        }
-
-        // The dialogs that the handlers UIManager.Initialize creates listen to (the finishing
-        // handler is the one the printer's model picks) that the program's UI data lacks.
-        private static List<string> DialogsNotFound(bool advancedFinishing)
-        {
-            using (HandlerSession s = new HandlerSession().Start())
-            {
-                XmlUIBuilder builder = new XmlUIBuilder(ProgramUIData(typeof(VDDataModelManager).Assembly, "uidata.xml"), s.UIServices);
-                s.UIServices.SetUIBuilder(builder);
-                s.Add(new VDBookletNupHandler(s.UIServices, s.DataModel));
-                s.Add(advancedFinishing ? (IUIHandler)new VDAdvancedFinishingHandler(s.UIServices) : new VDBasicFinishingHandler(s.UIServices));
-                s.Add(new VDAdvancedFoldingHandler(s.UIServices));
-                s.Add(new VDPaperHandler(s.UIServices, s.DataModel));
-                s.Add(new EarthSmartHandler(s.UIServices));
-                s.Add(new ColorEffectsHandler(s.UIServices, s.DataModel));
-                s.Add(new CustomValueHandler(s.UIServices));
-                s.Add(new JobTypeHandler(s.UIServices, s.UserProperties));
-                s.Add(new ImageOptionsHandler(s.UIServices, s.DataModel));
-                s.Add(new SpecialPagesHandler(s.UIServices, s.DataModel));
-                s.Add(new AnnotationHandler(s.DataModel, s.UIServices, s.UserProperties));
-                s.Add(new ImportExportXpifHandler(s.UIServices, s.DataModel));
-                new StockLibraryUtility(s.DataModel, s.UIServices);
-
-                IDictionary listeners = (IDictionary)typeof(DialogManager).GetField("_dialogListeners", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(s.UIServices.GetDialogManager());
-                Assert.NotEmpty(listeners);
-                // The annotation picture's file browser is the system's (its listener opens it and
-                // answers that no dialog replaces it).
-                return listeners.Keys.Cast<string>().Where(id => id != "win32-file-browser" && ((IVDUIBuilder)builder).GetDataForDialog(id) == null).ToList();
-            }
-        }
-
-        [Fact]
-        public void EachDialogTheHandlersOpenIsFoundByTheDialogManager()
-        {
-            Assert.Empty(DialogsNotFound(false));
-            Assert.Empty(DialogsNotFound(true));
-
-            // 008's fax prompt opens FaxHandler's dialogs from JMUIData.xml.
-            XElement containers = XDocument.Load(ProgramUIData(typeof(JMUIManager).Assembly, "jmuidata.xml")).Root.Element("containers");
-            foreach (string id in new[] { FaxHandler.FAX_RECIPIENT_DIALOG_ID, FaxHandler.FAX_GROUP_DIALOG_ID, FaxHandler.FAX_PHONEBOOK_DIALOG_ID })
-            {
-                Assert.NotNull((string)containers.Elements("container").Single(c => (string)c.Attribute("id") == id).Attribute("dialog-template"));
-            }
         }
     }
 
@@ -104,16 +61,37 @@ namespace Tests.PrintPreferences
             }
         }
 
-        // UIManager.Initialize below the window, on the preferences' own model of the queue's
-        // driver: the handlers it registers (FaxHandler holds WPF types; the AL handler follows
-        // it) integrate; then a new annotation element and a preset edited open their dialogs in
-        // their contexts. Returns the molecules of UIData.xml whose feature the model supports
-        // in none of the contexts, by container; advancedDialogs, the dialogs the advanced
-        // finishing handler listens to.
+        // The preferences' UI below the window (PreferencesUI); a new annotation element and a
+        // preset edited open their dialogs in their contexts. Returns the molecules of UIData.xml
+        // whose feature the model supports in none of the contexts, by container; advancedDialogs,
+        // the dialogs the advanced finishing handler listens to.
         private List<string> MoleculesNotSupported(PrinterExtensionEventArgs driverEvent, VDDataModelManager model, out List<string> advancedDialogs)
         {
             IFeatureManagerProvider features = model.GetFeatureManagerProvider();
-            UIServices ui = new UIServices(new MoleculeContainerManager(), null, features, model.GetTransactionServices(), driverEvent.DriverProperties, driverEvent.Queue);
+            AnnotationHandler annotations;
+            SavedSettingsHandler savedSettings;
+            UIServices ui = PreferencesUI(driverEvent, model, null, out annotations, out savedSettings);
+
+            IDictionary listeners = (IDictionary)typeof(DialogManager).GetField("_dialogListeners", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ui.GetDialogManager());
+            advancedDialogs = listeners.Keys.Cast<string>().Where(id => ((IEnumerable)listeners[id]).OfType<VDAdvancedFinishingHandler>().Any()).ToList();
+            DialogContexts contexts = new DialogContexts(ui);
+            ui.GetActionCenter().RegisterAndReplaceActionTaker(ActionRequest.OPEN_DIALOG, contexts);
+            annotations.NewAnnotationElement("annotation-comment-dialog");
+            savedSettings.EditItem(savedSettings.GetSavedSettingsItems(null).First());
+
+            return XDocument.Load(UIDataTests.ProgramUIData(typeof(VDDataModelManager).Assembly, "uidata.xml")).Descendants()
+                .Where(e => e.Name.LocalName.EndsWith("-molecule-data")).Elements("feature")
+                .Where(f => !contexts.Contexts.Any(context => MoleculeSupported(features, f, context)))
+                .Select(f => (string)f.Ancestors("container").First().Attribute("id") + ": " + f.Value).ToList();
+        }
+
+        // UIManager.Initialize below the window, on the preferences' own model of the queue's
+        // driver: the services, and the handlers it registers (FaxHandler holds WPF types; the AL
+        // handler follows it), integrated.
+        private static UIServices PreferencesUI(PrinterExtensionEventArgs driverEvent, VDDataModelManager model, IVDPresentationProvider presentation, out AnnotationHandler annotations, out SavedSettingsHandler savedSettings)
+        {
+            IFeatureManagerProvider features = model.GetFeatureManagerProvider();
+            UIServices ui = new UIServices(new MoleculeContainerManager(), presentation, features, model.GetTransactionServices(), driverEvent.DriverProperties, driverEvent.Queue);
             ui.SetSettingsManager(new SettingsManager(ui));
             ui.SetActionCenter(new ActionCenter(ui));
             ui.SetStringRequestManager(new StringRequestManager(model.GetStringOverrideUtility(), features));
@@ -132,8 +110,8 @@ namespace Tests.PrintPreferences
             IUIHandler finishing = FinishingHandlerBase.UseAdvancedFinishingModel(ui, features) ? (IUIHandler)new VDAdvancedFinishingHandler(ui) : new VDBasicFinishingHandler(ui);
             SpecialPagesHandler specialPages = new SpecialPagesHandler(ui, model);
             ui.SetSpecialPagesHandler(specialPages);
-            SavedSettingsHandler savedSettings = new SavedSettingsHandler(ui, model, driverEvent.UserProperties);
-            AnnotationHandler annotations = new AnnotationHandler(model, ui, driverEvent.UserProperties);
+            savedSettings = new SavedSettingsHandler(ui, model, driverEvent.UserProperties);
+            annotations = new AnnotationHandler(model, ui, driverEvent.UserProperties);
             ui.SetAnnotationService(annotations);
             foreach (IUIHandler handler in new[] { new VDBookletNupHandler(ui, model), finishing, new VDAdvancedFoldingHandler(ui), new ProductMimicHandler(ui),
                 new VDPaperHandler(ui, model), new EarthSmartHandler(ui), new JobNotificationHandler(ui), new MultiPassHandler(ui, model), new ColorEffectsHandler(ui, model),
@@ -145,18 +123,7 @@ namespace Tests.PrintPreferences
             }
             handlers.Initialize(model.GetSourceDataIntegrator(), features);
             ui.UiInitialized = true;
-
-            IDictionary listeners = (IDictionary)typeof(DialogManager).GetField("_dialogListeners", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ui.GetDialogManager());
-            advancedDialogs = listeners.Keys.Cast<string>().Where(id => ((IEnumerable)listeners[id]).OfType<VDAdvancedFinishingHandler>().Any()).ToList();
-            DialogContexts contexts = new DialogContexts(ui);
-            ui.GetActionCenter().RegisterAndReplaceActionTaker(ActionRequest.OPEN_DIALOG, contexts);
-            annotations.NewAnnotationElement("annotation-comment-dialog");
-            savedSettings.EditItem(savedSettings.GetSavedSettingsItems(null).First());
-
-            return XDocument.Load(UIDataTests.ProgramUIData(typeof(VDDataModelManager).Assembly, "uidata.xml")).Descendants()
-                .Where(e => e.Name.LocalName.EndsWith("-molecule-data")).Elements("feature")
-                .Where(f => !contexts.Contexts.Any(context => MoleculeSupported(features, f, context)))
-                .Select(f => (string)f.Ancestors("container").First().Attribute("id") + ": " + f.Value).ToList();
+            return ui;
         }
 
         // As the molecule's binding finds its feature: in the non-job context, unless the
@@ -220,16 +187,8 @@ namespace Tests.PrintPreferences
             List<string> advancedDialogs;
             List<string> notOnOffice = MoleculesNotSupported(_driverEvent, _dataModelManager, out advancedDialogs);
 
-            // The queue switched to the production model (advanced finishing), as the device
-            // settings' model choice does, and the preferences opened again.
-            bool fSupported;
-            new GlobalPrintDriverModelManager(Queue, new QueuePropertyBag(Queue)).ManuallySetGlobalPrintDriverInfModel("ObrefenPrinterDriverV4", "Voyager C8000 PCL6", out fSupported);
-            File.WriteAllText(_host.QueueFile(Queue, "DriverEvent.txt"), "ReasonId=" + OpenCommand + "\n");
-            PrinterExtensionManager manager = new PrinterExtensionManager();
-            manager.OnDriverEvent += (sender, args) => _driverEvent = args;
-            manager.EnableEvents(new Guid(PrintSpoolerApi.GetV4PrinterDriverIDByReverseEngineering(Queue)));
             List<string> notOnProduction;
-            using (VDDataModelManager production = OpenPreferences())
+            using (VDDataModelManager production = OpenPreferencesOnTheProductionModel())
             {
                 notOnProduction = MoleculesNotSupported(_driverEvent, production, out advancedDialogs);
             }
@@ -237,6 +196,74 @@ namespace Tests.PrintPreferences
             Assert.NotEmpty(advancedDialogs);
             List<string> notSupported = notOnOffice.Where(molecule => !advancedDialogs.Contains(molecule.Split(':')[0]) || notOnProduction.Contains(molecule)).ToList();
             Assert.Empty(notSupported);
+        }
+
+        // The queue switched to the production model (advanced finishing), as the device
+        // settings' model choice does, and the preferences opened again.
+        private VDDataModelManager OpenPreferencesOnTheProductionModel()
+        {
+            bool fSupported;
+            new GlobalPrintDriverModelManager(Queue, new QueuePropertyBag(Queue)).ManuallySetGlobalPrintDriverInfModel("ObrefenPrinterDriverV4", "Voyager C8000 PCL6", out fSupported);
+            File.WriteAllText(_host.QueueFile(Queue, "DriverEvent.txt"), "ReasonId=" + OpenCommand + "\n");
+            PrinterExtensionManager manager = new PrinterExtensionManager();
+            manager.OnDriverEvent += (sender, args) => _driverEvent = args;
+            manager.EnableEvents(new Guid(PrintSpoolerApi.GetV4PrinterDriverIDByReverseEngineering(Queue)));
+            return OpenPreferences();
+        }
+
+        // The dialogs the handlers listen to, each opened on the preferences' own UI as
+        // DialogManager.LaunchDialog opens it (below its window: it holds WPF types) and
+        // cancelled; advanced, those the advanced finishing handler listens to (else the others).
+        // Each is found; the annotation picture's file browser is the system's (its listener opens
+        // it and answers that no dialog replaces it). Not opened: the dialogs with buttons
+        // (DialogData reads WPF's high-contrast setting for their images: under Mono they have
+        // none, and a listener that drops one walks a list that isn't there). A listener
+        // that holds WPF types (the annotation dialogs' fonts and colours, the job ticket's file
+        // dialogs) can't run here.
+        private static void OpenAndCancelEachDialog(PrinterExtensionEventArgs driverEvent, VDDataModelManager model, bool advanced)
+        {
+            AnnotationHandler annotations;
+            SavedSettingsHandler savedSettings;
+            UIServices ui = PreferencesUI(driverEvent, model, new RecordingPresentationProvider { TakesTiles = true }, out annotations, out savedSettings);
+            ui.SetUIBuilder(new XmlUIBuilder(DialogBelowTheWindow.ProgramUIDataWithoutOptions(typeof(VDDataModelManager).Assembly, "uidata.xml"), ui));
+            List<string> withButtons = XDocument.Load(UIDataTests.ProgramUIData(typeof(VDDataModelManager).Assembly, "uidata.xml")).Root.Element("containers").Elements("container")
+                .Where(container => container.Element("button") != null).Select(container => (string)container.Attribute("id")).ToList();
+            IDictionary listeners = (IDictionary)typeof(DialogManager).GetField("_dialogListeners", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ui.GetDialogManager());
+            List<string> dialogs = listeners.Keys.Cast<string>().Where(id => id != "win32-file-browser"
+                && ((IEnumerable)listeners[id]).OfType<VDAdvancedFinishingHandler>().Any() == advanced).ToList();
+            Assert.NotEmpty(dialogs);
+            foreach (string id in dialogs)
+            {
+                Assert.NotNull(((IVDUIBuilder)ui.GetUIBuilder()).GetDataForDialog(id));
+                if (withButtons.Contains(id))
+                {
+                    continue;
+                }
+                try
+                {
+                    DialogBelowTheWindow.Cancel(ui, id);
+                }
+                catch (FileNotFoundException e) when (e.FileName.StartsWith("Presentation"))
+                {
+                }
+            }
+        }
+
+        [Fact]
+        public void EachDialogTheHandlersOpenIsFoundByTheDialogManagerAndOpens()
+        {
+            OpenAndCancelEachDialog(_driverEvent, _dataModelManager, false);
+            using (VDDataModelManager production = OpenPreferencesOnTheProductionModel())
+            {
+                OpenAndCancelEachDialog(_driverEvent, production, true);
+            }
+
+            // 008's fax prompt opens FaxHandler's dialogs from JMUIData.xml.
+            XElement containers = XDocument.Load(UIDataTests.ProgramUIData(typeof(JMUIManager).Assembly, "jmuidata.xml")).Root.Element("containers");
+            foreach (string id in new[] { FaxHandler.FAX_RECIPIENT_DIALOG_ID, FaxHandler.FAX_GROUP_DIALOG_ID, FaxHandler.FAX_PHONEBOOK_DIALOG_ID })
+            {
+                Assert.NotNull((string)containers.Elements("container").Single(c => (string)c.Attribute("id") == id).Attribute("dialog-template"));
+            }
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -79,6 +80,31 @@ namespace Tests.UI010
                 Assert.True(listener == null || listener.UserClickedOk(data.DialogId));
                 transaction.Close(true);
                 listener?.DialogIsClosing(data.DialogId, true);
+            }
+            uiServices.DeleteMoleculeContainer(data.DialogId);
+        }
+
+        // Opened with the dialog manager's listeners, as LaunchDialog asks them (unless one keeps
+        // it from opening), and cancelled.
+        public static void Cancel(UIServices uiServices, string dialogId)
+        {
+            Dictionary<string, List<IVDDialogListener>> listeners = (Dictionary<string, List<IVDDialogListener>>)typeof(DialogManager)
+                .GetField("_dialogListeners", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(uiServices.GetDialogManager());
+            if (!listeners[dialogId].All(listener => listener.DialogIsOpening(dialogId)))
+            {
+                return;
+            }
+            DialogData data = ((IVDUIBuilder)uiServices.GetUIBuilder()).GetDataForDialog(dialogId);
+            Assert.NotNull(data);
+            List<IVDDialogListener> open;
+            listeners.TryGetValue(data.DialogId, out open);
+            open?.ForEach(listener => listener.AdjustDialogDataPriorToOpening(data.DialogId, data));
+            using (TransactionRefClr transaction = uiServices.GetTransactionServices().GetOpenGroupTransactionRef())
+            {
+                uiServices.GetUIBuilder().BuildUI(data.DialogId).Activate(false);
+                open?.ForEach(listener => listener.ProcessDialogCancelBeforeRollingBackTransaction(data.DialogId));
+                transaction.Close(false);
+                open?.ForEach(listener => listener.DialogIsClosing(data.DialogId, false));
             }
             uiServices.DeleteMoleculeContainer(data.DialogId);
         }

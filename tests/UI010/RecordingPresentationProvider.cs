@@ -17,13 +17,13 @@ namespace Tests.UI010
     /// presentation that remembers its data, the one the main window was given to show, the
     /// bindings each summary and text-edit molecule hands over (its tile only holds its enabled and
     /// hidden state), the tab items with whether their tab is enabled, and the tiles of tabs,
-    /// observers and featureless molecules; it takes the tiles from the molecules as WPF's does if
+    /// observers, texts, times and featureless molecules; it takes the tiles from the molecules as WPF's does if
     /// told to. The bindings that passcode, spin and dimension tiles are given are what the user
     /// types into.
     /// </summary>
     internal sealed class RecordingPresentationProvider : IVDPresentationProvider, IContainerPresentationBuilder
     {
-        internal sealed class Tile : ITabContainerTile, IMultiFeatureObserverTile, ITabItem, ISummaryTile, ITextEditTile
+        internal sealed class Tile : ITabContainerTile, IMultiFeatureObserverTile, ITabItem, ISummaryTile, ITextEditTile, ITextTile, ITimeTile
         {
             public string ContainerId;
             public bool IsHidden { get; set; }
@@ -122,11 +122,11 @@ namespace Tests.UI010
         public IDialogPresenter CreateDialog(DialogData data) { throw new NotSupportedException(); }
         public IOptionTile CreateOptionTile(OptionMoleculeData data, DataBindingBase dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ICheckBoxTile CreateCheckBoxTile(CheckBoxMoleculeData data, OptionFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public ITextTile CreateTextTile(TextMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITextTile CreateTextTile(TextMoleculeData data, IViewModelServices viewModelServices) { return new Tile(); }
         public ISpinTile CreateSpinTile(SpinMoleculeData data, IntegerFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { return NewEditTile(dataBinding); }
         public IMultiFeatureObserverTile CreateMultiFeatureObserverTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { return new Tile(); }
         public ITile CreateFeaturelessTile(FeaturelessMoleculeData data, IViewModelServices viewModelServices) { return new Tile(); }
-        public ITimeTile CreateTimeTile(TimeMoleculeData data, DataBindingBase timeDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public ITimeTile CreateTimeTile(TimeMoleculeData data, DataBindingBase timeDataBinding, IViewModelServices viewModelServices) { return new Tile(); }
         public IChildContainerTile CreateChildContainer(string containerId, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public void RemoveChildContainer(string containerId) { }
         public ISummaryWithMenuTile CreateSummaryWithMenuTile(SummaryWithMenuMoleculeData data, Dictionary<FeatureEnum, DataBindingBase> dataBindings, IViewModelServices viewModelServices, DataBindingBase configBinding) { throw new NotSupportedException(); }
