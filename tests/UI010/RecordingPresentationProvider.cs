@@ -17,9 +17,9 @@ namespace Tests.UI010
     /// presentation that remembers its data, the one the main window was given to show, the
     /// bindings each summary and text-edit molecule hands over (its tile only holds its enabled and
     /// hidden state), the tab items with whether their tab is enabled, and the tiles of tabs,
-    /// observers, texts, times and featureless molecules; it takes the tiles from the molecules as WPF's does if
-    /// told to. The bindings that passcode, spin and dimension tiles are given are what the user
-    /// types into.
+    /// observers, texts, times and featureless molecules; it takes the tiles from the molecules as
+    /// WPF's does if told to. The bindings that passcode, spin and dimension tiles are given are
+    /// what the user types into.
     /// </summary>
     internal sealed class RecordingPresentationProvider : IVDPresentationProvider, IContainerPresentationBuilder
     {
