@@ -19,11 +19,12 @@ namespace Tests.UI010
     /// hidden state), the tab items with whether their tab is enabled, and the tiles of tabs,
     /// observers, texts, times and featureless molecules; it takes the tiles from the molecules as
     /// WPF's does if told to. The bindings that passcode, spin and dimension tiles are given are
-    /// what the user types into.
+    /// what the user types into; the clicks of the buttons made (a button molecule's, and the
+    /// special pages tile's covers, inserts and exceptions buttons) do what the tiles' clicks do.
     /// </summary>
     internal sealed class RecordingPresentationProvider : IVDPresentationProvider, IContainerPresentationBuilder
     {
-        internal sealed class Tile : ITabContainerTile, IMultiFeatureObserverTile, ITabItem, ISummaryTile, ITextEditTile, ITextTile, ITimeTile
+        internal sealed class Tile : ITabContainerTile, IMultiFeatureObserverTile, ITabItem, ISummaryTile, ITextEditTile, ITextTile, ITimeTile, IButtonTile, IProductMimicTile, IChildContainerTile
         {
             public string ContainerId;
             public bool IsHidden { get; set; }
@@ -72,6 +73,7 @@ namespace Tests.UI010
         public readonly List<StringFeatureDataBinding> TextEditBindings = new List<StringFeatureDataBinding>();
         public readonly List<Tile> TabItems = new List<Tile>();
         public readonly List<EditTile> EditTiles = new List<EditTile>();
+        public readonly List<Tuple<string, Action>> Clicks = new List<Tuple<string, Action>>();
 
         // The binding of the last edit tile made for a feature.
         public T EditBinding<T>(FeatureEnum feature) where T : DataBindingBase
@@ -111,6 +113,13 @@ namespace Tests.UI010
         public ISummaryTile CreateSummaryTile(SummaryMoleculeData data, Dictionary<FeatureIdentifierClr, DataBindingBase> dataBindings, IViewModelServices viewModelServices)
         {
             SummaryBindings.Add(dataBindings);
+            if (data.PresentationType == SummaryData.SummaryPresentationType.SPECIAL_PAGES_SUMMARY)
+            {
+                // SpecialPagesListTile's buttons.
+                Clicks.Add(Tuple.Create<string, Action>("covers", () => viewModelServices.GetActionCenter().TakeAction(new ActionData { Request = ActionRequest.OPEN_DIALOG, Dialog = "covers-dialog" })));
+                Clicks.Add(Tuple.Create<string, Action>("inserts", () => viewModelServices.GetSpecialPagesServices().AddInsert()));
+                Clicks.Add(Tuple.Create<string, Action>("exceptions", () => viewModelServices.GetSpecialPagesServices().AddException()));
+            }
             Tile tile = new Tile { IsEnabled = true };
             SummaryTiles.Add(tile);
             return tile;
@@ -127,14 +136,14 @@ namespace Tests.UI010
         public IMultiFeatureObserverTile CreateMultiFeatureObserverTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { return new Tile(); }
         public ITile CreateFeaturelessTile(FeaturelessMoleculeData data, IViewModelServices viewModelServices) { return new Tile(); }
         public ITimeTile CreateTimeTile(TimeMoleculeData data, DataBindingBase timeDataBinding, IViewModelServices viewModelServices) { return new Tile(); }
-        public IChildContainerTile CreateChildContainer(string containerId, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IChildContainerTile CreateChildContainer(string containerId, IViewModelServices viewModelServices) { return new Tile { ContainerId = containerId }; }
         public void RemoveChildContainer(string containerId) { }
         public ISummaryWithMenuTile CreateSummaryWithMenuTile(SummaryWithMenuMoleculeData data, Dictionary<FeatureEnum, DataBindingBase> dataBindings, IViewModelServices viewModelServices, DataBindingBase configBinding) { throw new NotSupportedException(); }
         public ISummaryButtonTile CreateSummaryButtonTile(SummaryButtonMoleculeData data, Dictionary<FeatureEnum, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ISliderTile CreateSliderTile(SliderMoleculeData data, IntegerFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public IPasscodeTile CreatePasscodeTile(PasscodeMoleculeData data, StringFeatureDataBinding passwordDataBinding, IViewModelServices viewModelServices) { return NewEditTile(passwordDataBinding); }
         public ITabContainerTile CreateTabContainerTile(TabMoleculeData data, IViewModelServices viewModelServices) { return new Tile(); }
-        public IProductMimicTile CreateProductMimicTile(StringFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IProductMimicTile CreateProductMimicTile(StringFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { return new Tile(); }
         public ITextEditTile CreateTextEditTile(TextEditMoleculeData data, StringFeatureDataBinding editBoxDataBinding, StringFeatureDataBinding fontFamilyDataBinding, IViewModelServices viewModelServices)
         {
             TextEditBindings.Add(editBoxDataBinding);
@@ -143,7 +152,11 @@ namespace Tests.UI010
         public ITextEditTile CreateOptionTextEditTile(TextEditMoleculeData data, OptionFeatureDataBinding editBoxDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITextEditTile CreateNumericTextEditTile(TextEditMoleculeData data, IntegerFeatureDataBinding editBoxDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public IImageTile CreateImageTile(ImageMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public IButtonTile CreateButtonTile(ButtonMoleculeData data, DataBindingBase dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IButtonTile CreateButtonTile(ButtonMoleculeData data, DataBindingBase dataBinding, IViewModelServices viewModelServices)
+        {
+            Clicks.Add(Tuple.Create<string, Action>(data.Label.BaseString, () => viewModelServices.GetActionCenter().TakeAction(data.Action)));
+            return new Tile { IsEnabled = true };
+        }
         public IDimensionTile CreateDimensionTile(DimensionMoleculeData data, DimensionFeatureDataBinding valueBinding, OptionFeatureDataBinding unitsBinding, IViewModelServices viewModelServices) { return NewEditTile(valueBinding); }
         public IMaskedTextEntryTile CreateMaskedTextEntryTile(MaskedTextEntryMoleculeData data, StringFeatureDataBinding contentFeatureDataBinding, OptionFeatureDataBinding maskFeatureDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITabItem CreateTabItem(TabData data, IViewModelServices viewModelServices)
