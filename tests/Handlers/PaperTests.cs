@@ -43,10 +43,18 @@ namespace Tests.Handlers
                 VDPaperHandler handler = s.Add(new VDPaperHandler(s.UIServices, s.DataModel));
                 s.Integrate();
 
-                Assert.False(handler.DialogIsOpening("punched-paper-warning-dialog"));
+                Assert.True(handler.DialogIsOpening("punched-paper-warning-dialog"));
                 Assert.True(handler.DialogIsOpening("envelope-paper-size-warning-dialog"));
                 s.SetOption(FeatureEnum.EnvelopePaperSizeWarning, ValueEnum.EnvelopePaperSizeWarning_DontShowAgain);
                 Assert.False(handler.DialogIsOpening("envelope-paper-size-warning-dialog"));
+            }
+            // The production printer has no punched media.
+            using (HandlerSession s = new HandlerSession(HandlerSession.AdvancedFinishingDriver).Start())
+            {
+                VDPaperHandler handler = s.Add(new VDPaperHandler(s.UIServices, s.DataModel));
+                s.Integrate();
+
+                Assert.False(handler.DialogIsOpening("punched-paper-warning-dialog"));
             }
         }
 

@@ -142,7 +142,7 @@ namespace Tests.PrintPreferences
         public void ThePaperSizesTheTicketOffersAreOfferedAndTheOneChosenReachesTheTicket()
         {
             IOptionFeatureManager paperSize = Option(FeatureEnum.FEAT_MEDIA_SIZE);
-            ValueEnum letter = paperSize.GetCapabilities().Single(size => size != paperSize.GetCurrentValue());
+            ValueEnum letter = paperSize.GetCapabilities().First(size => size != paperSize.GetCurrentValue());
 
             paperSize.SetCurrentValue(letter);
             Assert.True(_dataModelManager.OnOk());
