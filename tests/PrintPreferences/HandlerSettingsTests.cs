@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Xml.Linq;
 using CoreInterop;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
@@ -21,7 +22,8 @@ namespace Tests.PrintPreferences
     /// <summary>
     /// Each handler group's settings as the user changes them through the molecules of UIData.xml,
     /// on the preferences' own model of the stand-in queue: the handlers UIManager.Initialize
-    /// registers, the dialog they open (below its window), OK, and the job's ticket opened again.
+    /// registers, the dialog a choice or a tile's button opens (below its window), OK, and the
+    /// job's ticket opened again.
     /// </summary>
     public sealed partial class PrintPreferencesTests
     {
@@ -42,7 +44,7 @@ namespace Tests.PrintPreferences
             _uiServices.SetDialogManager(new DialogManager(_uiServices));
             // DialogManager.LaunchDialog holds WPF's Window: the dialogs open below it.
             _dialogs = new DialogBelowTheWindow(_uiServices);
-            _uiServices.GetActionCenter().RegisterAndReplaceActionTaker(ActionRequest.OPEN_DIALOG, _dialogs);
+            DialogBelowTheWindow.OpenDialogsWith(_uiServices, _dialogs);
             _uiServices.SetContextTracker(new ContextTracker());
             _uiServices.SetStringRequestManager(new StringRequestManager(_dataModelManager.GetStringOverrideUtility(), features));
             _uiServices.SetImageRequestManager(new ImageRequestManager(_uiServices, features));
@@ -72,6 +74,15 @@ namespace Tests.PrintPreferences
             DialogBelowTheWindow.OptionBinding<OptionFeatureDataBinding>(_uiServices, Program, "uidata.xml", dialogId, feature).SetCurrentValue(value);
         }
 
+        // The user chooses, in an option list of a tab or dialog, a value that opens a dialog: as
+        // the list's combo takes it, the value and its action.
+        private void Choose(string containerId, ValueEnum value)
+        {
+            Tuple<OptionFeatureDataBinding, OptionData> opener = DialogBelowTheWindow.Openers(_uiServices, XDocument.Load(UIDataTests.ProgramUIData(Program, "uidata.xml")).Root, containerId)
+                .First(option => option.Item2.ValueEnum == value);
+            DialogBelowTheWindow.Choose(_uiServices, opener.Item1, opener.Item2);
+        }
+
         // OK, then the job's ticket opened again.
         private ValueEnum AfterOkAndReopening(FeatureEnum feature)
         {
@@ -88,17 +99,24 @@ namespace Tests.PrintPreferences
         }
 
         [Fact]
-        public void Booklet_ChosenInTheBookletDialogLaysTheJobOutAsABooklet()
+        public void Booklet_ChosenOnTheDocumentTabOpensTheBookletDialog_4UpAsThePagesPerSheetTakesItOff()
         {
             StartUI();
             VDBookletNupHandler booklet = Handler(new VDBookletNupHandler(_uiServices, _dataModelManager));
             Integrate();
+            FeatureIdentifierClr bookletMaker = FeatureIdentifierClr.ConstructFromXmlFeatureElement("FEAT_BOOKLET_CREATION/FEAT_BOOKLETMAKING/FEAT_BMGMTOPTION");
 
-            DialogBelowTheWindow.Ok(_uiServices, "booklet-creation-dialog", booklet,
-                () => Pick("booklet-creation-dialog", "FEAT_UI_BOOKLET_TYPE", ValueEnum.BOOKLET_LAYOUT));
+            _dialogs.Listener = booklet;
+            _dialogs.User = () => Pick("booklet-creation-dialog", "FEAT_BOOKLET_CREATION/FEAT_BOOKLETMAKING/FEAT_BMGMTOPTION", ValueEnum.VAL_FIN_BOOKLET_MAKER);
+            Choose("document-options-tab", ValueEnum.BOOKLET_YES);
 
             Assert.Equal(ValueEnum.BOOKLET_YES, Option(FeatureEnum.FEAT_BOOKLET).GetCurrentValue());
-            Assert.Equal(ValueEnum.BOOKLET_YES, AfterOkAndReopening(FeatureEnum.FEAT_BOOKLET));
+            Assert.Equal(ValueEnum.VAL_FIN_BOOKLET_MAKER, _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(bookletMaker).GetCurrentValue());
+
+            // The handler's rules: pages per sheet chosen after turns the booklet off.
+            Pick("document-options-tab", "FEAT_UI_BOOKLET_TYPE", ValueEnum.BOOKLET_4UP);
+            Assert.Equal(ValueEnum.BOOKLET_NO, Option(FeatureEnum.FEAT_BOOKLET).GetCurrentValue());
+            Assert.Equal(ValueEnum.BOOKLET_NO, AfterOkAndReopening(FeatureEnum.FEAT_BOOKLET));
         }
 
         [Fact]
@@ -109,8 +127,10 @@ namespace Tests.PrintPreferences
             Integrate();
             ValueEnum before = Option(FeatureEnum.FEAT_UI_BASIC_FINISHING).GetCurrentValue();
 
-            DialogBelowTheWindow.Ok(_uiServices, "multi-finishing-dialog", finishing,
-                () => Pick("multi-finishing-dialog", "FEAT_STAPLE", ValueEnum.FS_STAPLE_2));
+            // Multiple finishing chosen in the printing tab's finishing list opens the dialog.
+            _dialogs.Listener = finishing;
+            _dialogs.User = () => Pick("multi-finishing-dialog", "FEAT_STAPLE", ValueEnum.FS_STAPLE_2);
+            Choose("printing-options-tab", ValueEnum.IW_IDS_BASIC_FINISH_MULTIPLE_SELECTION);
 
             Assert.NotEqual(before, Option(FeatureEnum.FEAT_UI_BASIC_FINISHING).GetCurrentValue());
             Assert.Equal(ValueEnum.FS_STAPLE_2, AfterOkAndReopening(FeatureEnum.FEAT_STAPLE));
@@ -123,9 +143,11 @@ namespace Tests.PrintPreferences
             SpecialPagesHandler specialPages = Handler(new SpecialPagesHandler(_uiServices, _dataModelManager));
             Integrate();
 
-            // (The handler's OK, which does nothing for covers, holds WPF's MessageBox.)
-            DialogBelowTheWindow.Ok(_uiServices, "covers-dialog", null,
-                () => Pick("covers-dialog", "COVERS_OPTION", ValueEnum.E_COVERS_FRONT_ONLY));
+            // The covers button of the document tab's special pages tile. (The handler's OK, which
+            // does nothing for covers, holds WPF's MessageBox.)
+            _uiServices.GetUIBuilder().BuildUI("document-options-tab").Activate(false);
+            _dialogs.User = () => Pick("covers-dialog", "COVERS_OPTION", ValueEnum.E_COVERS_FRONT_ONLY);
+            _presentation.Clicks.Single(click => click.Item1 == "covers").Item2();
 
             Assert.Equal(ValueEnum.E_COVERS_FRONT_ONLY, AfterOkAndReopening(FeatureEnum.COVERS_OPTION));
         }
@@ -137,16 +159,46 @@ namespace Tests.PrintPreferences
             ImageOptionsHandler imageOptions = Handler(new ImageOptionsHandler(_uiServices, _dataModelManager));
             Integrate();
             // The image tab's image shift turned on opens its dialog.
-            Option(FeatureEnum.ImageShiftOptions).SetCurrentValue(ValueEnum.Yes);
-
-            DialogBelowTheWindow.Ok(_uiServices, "image-shift-on-dialog", imageOptions,
-                () => _presentation.EditBinding<DimensionFeatureDataBinding>(FeatureEnum.ImageShiftTopDim).SetCurrentValue(5, DimensionClr.UnitsEnumClr.Millimeters));
+            _dialogs.Listener = imageOptions;
+            _dialogs.User = () => _presentation.EditBinding<DimensionFeatureDataBinding>(FeatureEnum.ImageShiftTopDim).SetCurrentValue(5, DimensionClr.UnitsEnumClr.Millimeters);
+            Choose("image-options-tab", ValueEnum.Yes);
 
             IDimensionFeatureManager top = _dataModelManager.GetFeatureManagerProvider().GetDimensionFeatureManager(new FeatureIdentifierClr(FeatureEnum.ImageShiftTopDim));
             Assert.True(top.IsSpecified());
             Assert.Equal(ValueEnum.Yes, Option(FeatureEnum.ImageShiftOptions).GetCurrentValue());
             Assert.Equal(5.0, AfterOkAndReopening(reopened => reopened.GetFeatureManagerProvider().GetDimensionFeatureManager(new FeatureIdentifierClr(FeatureEnum.ImageShiftTopDim))
                 .GetCurrentValue().GetDoubleValue(DimensionClr.UnitsEnumClr.Millimeters, 1)));
+        }
+
+        [Fact]
+        public void Paper_ATrayChosenOnThePrintingTabPicksThePaperByTray()
+        {
+            StartUI();
+            VDPaperHandler paper = Handler(new VDPaperHandler(_uiServices, _dataModelManager));
+            Integrate();
+            Assert.False(paper.IsSelectByTray());
+
+            Pick("printing-options-tab", "PRODUCT_INPUT_CHOICES/PRODUCT_COMMON_SOURCE", ValueEnum.E_TRAY_TRAY_1);
+
+            Assert.True(paper.IsSelectByTray());
+        }
+
+        [Fact]
+        public void MultiPass_WhiteMultiPassManualOnTheImageTabKeepsTheJobsMultiPassManual()
+        {
+            StartUI();
+            Handler(new MultiPassHandler(_uiServices, _dataModelManager));
+            Integrate();
+
+            Pick("image-options-tab", "FEAT_UI_WHITE_PRINT_MULTIPASS", ValueEnum.VAL_UI_PRINT_MULTIPASS_MANUAL);
+
+            Assert.Equal(ValueEnum.VAL_PRINT_MULTIPASS_MANUAL, Option(FeatureEnum.FEAT_PRINT_MULTIPASS).GetCurrentValue());
+            // Opened again, the handler sets the job's multi-pass from the choice kept with the job.
+            Assert.Equal(ValueEnum.VAL_PRINT_MULTIPASS_MANUAL, AfterOkAndReopening(reopened =>
+            {
+                new MultiPassHandler(_uiServices, reopened).IntegrateSourceData(reopened.GetSourceDataIntegrator(), reopened.GetFeatureManagerProvider());
+                return reopened.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_PRINT_MULTIPASS)).GetCurrentValue();
+            }));
         }
 
         [Fact]
@@ -182,8 +234,10 @@ namespace Tests.PrintPreferences
             JobTypeHandler jobType = Handler(new JobTypeHandler(_uiServices, _driverEvent.UserProperties));
             Integrate();
 
-            DialogBelowTheWindow.Ok(_uiServices, "secure-print-dialog", jobType,
-                () => _presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.FEATURE_502).SetCurrentValue("2468"));
+            // Secure print chosen as the printing tab's job type opens its dialog.
+            _dialogs.Listener = jobType;
+            _dialogs.User = () => _presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.FEATURE_502).SetCurrentValue("2468");
+            Choose("printing-options-tab", ValueEnum.VAL_JOB_TYPE_SECURE_PRINT);
 
             Assert.Equal("2468", _dataModelManager.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_502)).GetCurrentValue());
             Assert.Equal("2468", AfterOkAndReopening(reopened => reopened.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_502)).GetCurrentValue()));

@@ -211,52 +211,103 @@ namespace Tests.PrintPreferences
             return OpenPreferences();
         }
 
-        // The dialogs the handlers listen to, each opened on the preferences' own UI as
-        // DialogManager.LaunchDialog opens it (below its window: it holds WPF types) and
-        // cancelled; advanced, those the advanced finishing handler listens to (else the others).
-        // Each is found; the annotation picture's file browser is the system's (its listener opens
-        // it and answers that no dialog replaces it). Not opened: the dialogs with buttons
-        // (DialogData reads WPF's high-contrast setting for their images: under Mono they have
-        // none, and a listener that drops one walks a list that isn't there). A listener
-        // that holds WPF types (the annotation dialogs' fonts and colours, the job ticket's file
-        // dialogs) can't run here.
-        private static void OpenAndCancelEachDialog(PrinterExtensionEventArgs driverEvent, VDDataModelManager model, bool advanced)
+        // The user's way to the dialogs, below the window: in the action center's place for the
+        // dialog requests (taken as DialogManager takes them), each dialog asked for is opened,
+        // walked and cancelled. Walking a container clicks the buttons of the tiles made for it
+        // and chooses each option of its option lists that carries an action (their molecules
+        // hold WPF types: their options are read as OptionMoleculeData reads them).
+        private sealed class WindowWalk : IActionTaker
         {
-            AnnotationHandler annotations;
-            SavedSettingsHandler savedSettings;
-            UIServices ui = PreferencesUI(driverEvent, model, new RecordingPresentationProvider { TakesTiles = true }, out annotations, out savedSettings);
-            ui.SetUIBuilder(new XmlUIBuilder(DialogBelowTheWindow.ProgramUIDataWithoutOptions(typeof(VDDataModelManager).Assembly, "uidata.xml"), ui));
-            List<string> withButtons = XDocument.Load(UIDataTests.ProgramUIData(typeof(VDDataModelManager).Assembly, "uidata.xml")).Root.Element("containers").Elements("container")
-                .Where(container => container.Element("button") != null).Select(container => (string)container.Attribute("id")).ToList();
-            IDictionary listeners = (IDictionary)typeof(DialogManager).GetField("_dialogListeners", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ui.GetDialogManager());
-            List<string> dialogs = listeners.Keys.Cast<string>().Where(id => id != "win32-file-browser"
-                && ((IEnumerable)listeners[id]).OfType<VDAdvancedFinishingHandler>().Any() == advanced).ToList();
-            Assert.NotEmpty(dialogs);
-            foreach (string id in dialogs)
+            private readonly UIServices _ui;
+            private readonly RecordingPresentationProvider _presentation;
+            private readonly XElement _uiData = XDocument.Load(UIDataTests.ProgramUIData(typeof(VDDataModelManager).Assembly, "uidata.xml")).Root;
+            private readonly HashSet<string> _opened = new HashSet<string>();
+            public readonly HashSet<string> Asked = new HashSet<string>();
+
+            public WindowWalk(UIServices ui, RecordingPresentationProvider presentation)
             {
-                Assert.NotNull(((IVDUIBuilder)ui.GetUIBuilder()).GetDataForDialog(id));
-                if (withButtons.Contains(id))
+                _ui = ui;
+                _presentation = presentation;
+            }
+
+            // The dialogs asked for that opened (themselves or the variant their listener chose).
+            public bool TakeAction(ActionData actionData)
+            {
+                string dialogId = DialogBelowTheWindow.DialogToOpen(_ui, actionData);
+                if (dialogId == null || ((IVDUIBuilder)_ui.GetUIBuilder()).GetDataForDialog(dialogId) == null)
                 {
-                    continue;
+                    return true;
                 }
-                try
+                Asked.Add(actionData.Dialog);
+                if (_opened.Add(dialogId))
                 {
-                    DialogBelowTheWindow.Cancel(ui, id);
+                    int clicks = _presentation.Clicks.Count;
+                    try
+                    {
+                        DialogBelowTheWindow.Cancel(_ui, dialogId, () => Walk(dialogId, clicks));
+                    }
+                    catch (FileNotFoundException e) when (e.FileName.StartsWith("Presentation"))
+                    {
+                    }
                 }
-                catch (FileNotFoundException e) when (e.FileName.StartsWith("Presentation"))
+                return true;
+            }
+
+            public void Walk(string containerId, int clicks)
+            {
+                _presentation.Clicks.Skip(clicks).ToList().ForEach(click => click.Item2());
+                foreach (var opener in DialogBelowTheWindow.Openers(_ui, _uiData, containerId).ToList())
                 {
+                    DialogBelowTheWindow.Choose(_ui, opener.Item1, opener.Item2);
                 }
             }
         }
 
-        [Fact]
-        public void EachDialogTheHandlersOpenIsFoundByTheDialogManagerAndOpens()
+        // The preferences' print window below its window (the handlers UIManager registers, the
+        // mode manager's window), each tab shown and walked, and a comment added from the
+        // annotation tile; returns the dialogs asked for that opened, and the handlers' listeners
+        // by dialog. (A listener holding WPF types, as the annotations' colours and the job
+        // ticket's file dialogs, can't run here.)
+        private static HashSet<string> WalkTheWindow(PrinterExtensionEventArgs driverEvent, VDDataModelManager model, out Dictionary<string, List<IVDDialogListener>> listeners)
         {
-            OpenAndCancelEachDialog(_driverEvent, _dataModelManager, false);
+            AnnotationHandler annotations;
+            SavedSettingsHandler savedSettings;
+            RecordingPresentationProvider presentation = new RecordingPresentationProvider { TakesTiles = true };
+            UIServices ui = PreferencesUI(driverEvent, model, presentation, out annotations, out savedSettings);
+            ui.SetUIBuilder(new XmlUIBuilder(DialogBelowTheWindow.ProgramUIDataWithoutOptions(typeof(VDDataModelManager).Assembly, "uidata.xml"), ui));
+            WindowWalk walk = new WindowWalk(ui, presentation);
+            DialogBelowTheWindow.OpenDialogsWith(ui, walk);
+            new UIModeManager(ui, presentation, model, null).Initialize();
+            int clicks = 0;
+            foreach (string tab in presentation.TabItems.Select(tab => tab.ContainerId).ToList())
+            {
+                ui.GetMoleculeContainer(tab).Activate(false);
+                walk.Walk(tab, clicks);
+                clicks = presentation.Clicks.Count;
+            }
+            annotations.NewAnnotationElement("annotation-comment-dialog");
+            listeners = DialogBelowTheWindow.Listeners(ui);
+            return walk.Asked;
+        }
+
+        [Fact]
+        public void EachDialogOpensFromTheWindowThroughTheMoleculeOrHandlerThatOpensIt()
+        {
+            // On the Office queue's driver (basic finishing; its special pages tile's dialogs) and
+            // on the production model (advanced finishing): each dialog a handler listens to that
+            // an action of UIData.xml names (the dialogs it holds).
+            Dictionary<string, List<IVDDialogListener>> listeners;
+            HashSet<string> asked = WalkTheWindow(_driverEvent, _dataModelManager, out listeners);
+            Assert.Empty(listeners.Keys.Where(id => listeners[id].OfType<SpecialPagesHandler>().Any()).Except(asked));
+            HashSet<string> listened = new HashSet<string>(listeners.Keys);
             using (VDDataModelManager production = OpenPreferencesOnTheProductionModel())
             {
-                OpenAndCancelEachDialog(_driverEvent, production, true);
+                asked.UnionWith(WalkTheWindow(_driverEvent, production, out listeners));
             }
+            listened.UnionWith(listeners.Keys);
+            XDocument uiData = XDocument.Load(UIDataTests.ProgramUIData(typeof(VDDataModelManager).Assembly, "uidata.xml"));
+            listened.IntersectWith(uiData.Root.Element("containers").Elements("container").Select(container => (string)container.Attribute("id")));
+            Assert.Empty(uiData.Descendants("action").Select(action => (string)action.Attribute("param")).Intersect(listened).Except(asked));
 
             // 008's fax prompt opens FaxHandler's dialogs from JMUIData.xml.
             XElement containers = XDocument.Load(UIDataTests.ProgramUIData(typeof(JMUIManager).Assembly, "jmuidata.xml")).Root.Element("containers");
