@@ -23,7 +23,7 @@ namespace Tests.QueueSettings
     // The device settings program's jobs on the queue Office of the printer host stand-in, whose
     // printer answers the printer-query program with Queues/Office/PrinterQuery.xml.
     [Collection("Printer host")]
-    public class QueueSettingsJobTests
+    public partial class QueueSettingsJobTests
     {
         private const string PackageName = "ObrefenPrinterDriverV4";
 

@@ -23,7 +23,8 @@ namespace Tests.UI010
     /// into the bindings its tiles are given, and OK asks the listener, commits and closes. Option
     /// molecules (their data holds WPF types) are left out of the built container; the user's
     /// choice goes through the binding OptionMolecule makes for the feature the dialog names.
-    /// As the action center's dialog opener, it opens the dialogs a handler asks for this way.
+    /// As the action center's dialog opener, it opens the dialogs a handler or a button asks for this
+    /// way (a dialog to calculate, as DialogManager takes it: the one its first listener names).
     /// </summary>
     internal sealed class DialogBelowTheWindow : IActionTaker
     {
@@ -38,8 +39,19 @@ namespace Tests.UI010
 
         public bool TakeAction(ActionData actionData)
         {
-            Ok(_uiServices, actionData.Dialog, Listener, User);
+            string dialogId = actionData.Dialog;
+            if (actionData.Request == ActionRequest.CALCULATE_AND_OPEN_DIALOG)
+            {
+                dialogId = Listeners(_uiServices)[dialogId][0].CalculateDialogToDisplay(dialogId);
+            }
+            Ok(_uiServices, dialogId, Listener, User);
             return true;
+        }
+
+        public static Dictionary<string, List<IVDDialogListener>> Listeners(UIServices uiServices)
+        {
+            return (Dictionary<string, List<IVDDialogListener>>)typeof(DialogManager)
+                .GetField("_dialogListeners", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(uiServices.GetDialogManager());
         }
 
         // The program's UI data as its UI manager loads it, its option molecules left out.

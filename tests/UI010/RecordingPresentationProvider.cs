@@ -16,14 +16,14 @@ namespace Tests.UI010
     /// Stands where VDPresentationProvider makes the WPF containers and tiles: a container
     /// presentation that remembers its data, the one the main window was given to show, the
     /// bindings each summary and text-edit molecule hands over (its tile only holds its enabled and
-    /// hidden state), the tab items with whether their tab is enabled, and the tiles of tabs,
-    /// observers, texts, times and featureless molecules; it takes the tiles from the molecules as
-    /// WPF's does if told to. The bindings that passcode, spin and dimension tiles are given are
-    /// what the user types into.
+    /// hidden state), the tab items with whether their tab is enabled, the data of each button (whose
+    /// action its click takes), and the tiles of tabs, observers, texts, times and featureless
+    /// molecules; it takes the tiles from the molecules as WPF's does if told to. The bindings that
+    /// passcode, spin and dimension tiles are given are what the user types into.
     /// </summary>
     internal sealed class RecordingPresentationProvider : IVDPresentationProvider, IContainerPresentationBuilder
     {
-        internal sealed class Tile : ITabContainerTile, IMultiFeatureObserverTile, ITabItem, ISummaryTile, ITextEditTile, ITextTile, ITimeTile
+        internal sealed class Tile : ITabContainerTile, IMultiFeatureObserverTile, ITabItem, ISummaryTile, ITextEditTile, ITextTile, ITimeTile, IButtonTile
         {
             public string ContainerId;
             public bool IsHidden { get; set; }
@@ -72,6 +72,7 @@ namespace Tests.UI010
         public readonly List<StringFeatureDataBinding> TextEditBindings = new List<StringFeatureDataBinding>();
         public readonly List<Tile> TabItems = new List<Tile>();
         public readonly List<EditTile> EditTiles = new List<EditTile>();
+        public readonly List<ButtonMoleculeData> Buttons = new List<ButtonMoleculeData>();
 
         // The binding of the last edit tile made for a feature.
         public T EditBinding<T>(FeatureEnum feature) where T : DataBindingBase
@@ -143,7 +144,11 @@ namespace Tests.UI010
         public ITextEditTile CreateOptionTextEditTile(TextEditMoleculeData data, OptionFeatureDataBinding editBoxDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITextEditTile CreateNumericTextEditTile(TextEditMoleculeData data, IntegerFeatureDataBinding editBoxDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public IImageTile CreateImageTile(ImageMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public IButtonTile CreateButtonTile(ButtonMoleculeData data, DataBindingBase dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IButtonTile CreateButtonTile(ButtonMoleculeData data, DataBindingBase dataBinding, IViewModelServices viewModelServices)
+        {
+            Buttons.Add(data);
+            return new Tile { IsEnabled = true };
+        }
         public IDimensionTile CreateDimensionTile(DimensionMoleculeData data, DimensionFeatureDataBinding valueBinding, OptionFeatureDataBinding unitsBinding, IViewModelServices viewModelServices) { return NewEditTile(valueBinding); }
         public IMaskedTextEntryTile CreateMaskedTextEntryTile(MaskedTextEntryMoleculeData data, StringFeatureDataBinding contentFeatureDataBinding, OptionFeatureDataBinding maskFeatureDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITabItem CreateTabItem(TabData data, IViewModelServices viewModelServices)
