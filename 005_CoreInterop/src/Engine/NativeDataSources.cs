@@ -204,10 +204,19 @@ internal unsafe partial struct XmlConfigDataSource
         }
 
         /// <summary>
+        /// The configuration-restriction message of a setting the administrator enforces.
+        /// </summary>
+        private const string EnforcedByAdmin = "IDS_ENFORCED_BY_ADMIN";
+
+        /// <summary>
         /// The queue's configuration as CalvaRel stores it in the queue property bag
         /// (ObrefenQueuePrePostConfiguration, read with CalvaRel's own ConfigurationFeatureSet):
-        /// each configured feature is declared with its configured value, an option with the values
-        /// the configuration knows for it (added to those an earlier source declared).
+        /// each configured feature is declared, an option with the values the configuration knows
+        /// for it (added to those an earlier source declared), and its configured value is its
+        /// default (the factory default and the active defaults). By its Behavior the value is
+        /// also the current one: a DEFAULT only where no earlier source gave one, an
+        /// ENFORCED_DEFAULT and an ENFORCED_SETTING always; an ENFORCED_SETTING is restricted
+        /// with the message EnforcedByAdmin (an option's other values, any other feature itself).
         /// </summary>
         public override void IntegrateSourceData()
         {
@@ -266,8 +275,37 @@ internal unsafe partial struct XmlConfigDataSource
                     Model.SetSupportedValues(oPath, values, true);
                 }
                 Model.SetValue(SettingsLayer.FactoryDefault, oPath, oValue);
-                Model.SetValue(SettingsLayer.Current, oPath, oValue);
+                Model.SetValue(Model.ActiveDefaultLayer, oPath, oValue);
+                object oCurrent;
+                if (oFeature.Behavior != EvvoNor.ConfigurationFeature.BehaviorEnum.DEFAULT || !Model.TryGetValue(SettingsLayer.Current, oPath, out oCurrent))
+                {
+                    Model.SetValue(SettingsLayer.Current, oPath, oValue);
+                }
+                if (oFeature.Behavior == EvvoNor.ConfigurationFeature.BehaviorEnum.ENFORCED_SETTING)
+                {
+                    Restrict(oPath, values != null ? (ValueEnum?)oValue : null);
+                }
             }
+        }
+
+        /// <summary>
+        /// Restricts an enforced setting: every value of an option but eEnforced, any other
+        /// feature itself; the feature carries the configuration-restriction message.
+        /// </summary>
+        private void Restrict(SettingPath oPath, ValueEnum? eEnforced)
+        {
+            Model.ChangeState(oPath, ObbeNo.ObserverEnumsClr.FeatureChangeEnum.FEAT_CHANGE_STATE_CHANGED, d => d.InfoBtnMsg, (d, v) => d.InfoBtnMsg = v, EnforcedByAdmin);
+            if (eEnforced == null)
+            {
+                Model.ChangeState(oPath, ObbeNo.ObserverEnumsClr.FeatureChangeEnum.FEAT_CHANGE_STATE_CHANGED, d => d.FeatureRestricted, (d, v) => d.FeatureRestricted = v, true);
+                return;
+            }
+            Dictionary<ValueEnum, ObbeNo.OptionWithStateCS> states = new Dictionary<ValueEnum, ObbeNo.OptionWithStateCS>();
+            foreach (ValueEnum eValue in Model.FindDecl(oPath).SupportedValues)
+            {
+                states[eValue] = eValue == eEnforced ? new ObbeNo.OptionWithStateCS(eValue, false, "", "") : new ObbeNo.OptionWithStateCS(eValue, true, EnforcedByAdmin, "");
+            }
+            Model.ChangeState(oPath, ObbeNo.ObserverEnumsClr.FeatureChangeEnum.FEAT_CHANGE_OPTIONS_STATE_CHANGED, d => d.OptionStates, (d, v) => d.OptionStates = v, states);
         }
     }
 }
