@@ -1,0 +1,93 @@
+using System.Linq;
+using System.Resources;
+using CoreInterop;
+using Microsoft.Samples.Printing.PrinterExtension;
+using Obrefen.Printers.Extensions.Common.Model.Interfaces;
+using Obrefen.Printers.Extensions.Common.ViewModel;
+using Obrefen.Printers.Extensions.Common.ViewModel.Utility;
+using VoyagerDesktopApp;
+using VoyagerDesktopUIServices.TextResources;
+using VoyagerDesktopUIServices.ViewModel;
+using Xunit;
+using static ObbeNo.DataModelIdsClr;
+
+namespace Tests.PrintPreferences
+{
+    /// <summary>
+    /// The colour the queue's configuration gives, as CalvaRel stores it with the queue
+    /// (BiDiDataWriter: ObrefenQueuePrePostConfiguration) and the preferences' XML configuration
+    /// source reads it each time they open, by the configuration's Behavior.
+    /// </summary>
+    public sealed partial class PrintPreferencesTests
+    {
+        private static void StoreConfiguredColour(string sBehavior)
+        {
+            using (QueuePropertyBag queuePropertyBag = new QueuePropertyBag(Queue))
+            {
+                queuePropertyBag.ObrefenQueuePropertiesReaderWriter.SetObrefenQueuePrePostConfiguration(
+                    "<?xml version=\"1.0\" encoding=\"utf-8\"?><ConfigurationPolicy><ModelName>Voyager Global PCL6</ModelName>" +
+                    "<Feature Name=\"Color\"><Setting Name=\"Monochrome\" Behavior=\"" + sBehavior + "\" /></Feature></ConfigurationPolicy>");
+            }
+        }
+
+        private static IOptionFeatureManager Colour(VDDataModelManager preferences)
+        {
+            return preferences.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_COLOR_EFFECTS));
+        }
+
+        // The preferences open in black and white and the user picks colour, which OK puts in the
+        // job's ticket: next time a configured default gives way to it, an enforced default is
+        // back; restoring the defaults gives the configured one.
+        [Theory]
+        [InlineData("Default", ValueEnum.VAL_COLOR_EFFECTS_COLOR)]
+        [InlineData("EnforcedDefault", ValueEnum.VAL_COLOR_EFFECTS_GRAYSCALE)]
+        public void AConfiguredDefaultColourGivesWayToTheUsersColourAndAnEnforcedOneComesBack(string sBehavior, ValueEnum eNextTime)
+        {
+            StoreConfiguredColour(sBehavior);
+            using (VDDataModelManager preferences = OpenPreferences())
+            {
+                Assert.Equal(ValueEnum.VAL_COLOR_EFFECTS_GRAYSCALE, Colour(preferences).GetCurrentValue());
+                Assert.False(Colour(preferences).IsRestricted());
+                Colour(preferences).SetCurrentValue(ValueEnum.VAL_COLOR_EFFECTS_COLOR);
+                Assert.True(preferences.OnOk());
+            }
+
+            using (VDDataModelManager reopened = OpenPreferences())
+            {
+                Assert.Equal(eNextTime, Colour(reopened).GetCurrentValue());
+                reopened.GetManagedDataModelManager().ResetToUserDefaultValues();
+                Assert.Equal(ValueEnum.VAL_COLOR_EFFECTS_GRAYSCALE, Colour(reopened).GetCurrentValue());
+            }
+        }
+
+        // An enforced black and white: colour is restricted, and the colour tile's info button and
+        // the restriction summary (as UIManager.Initialize makes it, on UIData.xml) say that the
+        // administrator enforces it.
+        [Fact]
+        public void AnEnforcedColourSettingIsRestrictedAndTheInfoButtonAndRestrictionSummarySaySo()
+        {
+            StoreConfiguredColour("EnforcedSetting");
+            using (VDDataModelManager preferences = OpenPreferences())
+            {
+                IOptionFeatureManager colour = Colour(preferences);
+                Assert.Equal(ValueEnum.VAL_COLOR_EFFECTS_GRAYSCALE, colour.GetCurrentValue());
+                Assert.True(colour.IsRestricted());
+                Assert.True(colour.GetOptionWithStateForValue(ValueEnum.VAL_COLOR_EFFECTS_COLOR).IsRestricted);
+                Assert.False(colour.GetOptionWithStateForValue(ValueEnum.VAL_COLOR_EFFECTS_GRAYSCALE).IsRestricted);
+
+                IFeatureManagerProvider features = preferences.GetFeatureManagerProvider();
+                UIServices uiServices = new UIServices(new MoleculeContainerManager(), null, features, preferences.GetTransactionServices(), _driverEvent.DriverProperties, _driverEvent.Queue);
+                uiServices.SetStringRequestManager(new StringRequestManager(preferences.GetStringOverrideUtility(), features));
+                uiServices.SetProductDataUtility(preferences.GetProductDataUtility());
+                uiServices.SetUIBuilder(new XmlUIBuilder(new ResourceManager(Program.GetName().Name + ".g", Program).GetStream("uidata.xml"), uiServices));
+                RestrictionSummaryUtility summary = new RestrictionSummaryUtility(uiServices, preferences);
+                uiServices.SetRestrictionSummaryUtility(summary);
+
+                Assert.Equal(TextResources.IDS_ENFORCED_BY_ADMIN, summary.GetLocalizedInfoButtonDisplayString(colour.GetFeature(), colour.GetConfigRestrictionMessage()));
+                Assert.Equal(TextResources.IDS_ENFORCED_BY_ADMIN, summary.GetLocalizedInfoButtonDisplayString(colour.GetFeature(),
+                    colour.GetOptionWithStateForValue(ValueEnum.VAL_COLOR_EFFECTS_COLOR).InfoBtnMsg));
+                Assert.Equal(TextResources.IDS_ENFORCED_BY_ADMINISTRATOR, summary.GetRestrictionSummaries().Single().Line1);
+            }
+        }
+    }
+}
