@@ -179,11 +179,13 @@ namespace CoreInterop
 		public virtual void AddFeatureAsSupported(FeatureIdentifierClr hoFeatureIdentifierClr, [MarshalAs(UnmanagedType.U1)] bool fIsRequired)
 		{
 			Model.AddFeatureAsSupported(hoFeatureIdentifierClr.Path, fIsRequired, null);
+			Model.JobFeatures.Add(hoFeatureIdentifierClr.Path.Template);
 		}
 
 		public virtual void AddOptionFeatureAsSupported(FeatureIdentifierClr hoFeatureIdentifierClr, List<ValueEnum> hoListOfSupportedValues, [MarshalAs(UnmanagedType.U1)] bool fIsRequired)
 		{
 			Model.AddFeatureAsSupported(hoFeatureIdentifierClr.Path, fIsRequired, hoListOfSupportedValues ?? new List<ValueEnum>());
+			Model.JobFeatures.Add(hoFeatureIdentifierClr.Path.Template);
 		}
 
 		public virtual void BeginFeatureClone(FeatureIdentifierClr hoCloneFeatureIdentifierClr, FeatureIdentifierClr hoMasterFeatureIdentifierClr)

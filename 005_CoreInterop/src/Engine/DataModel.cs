@@ -139,6 +139,15 @@ namespace CoreInterop.Engine
         private readonly HashSet<Tuple<SettingsEnum, int, FeatureChangeEnum>> m_PendingKeys = new HashSet<Tuple<SettingsEnum, int, FeatureChangeEnum>>();
 
         public readonly List<EngineDataSource> DataSources = new List<EngineDataSource>();
+
+        /// <summary>
+        /// The features whose values are the job's settings, which travel with it in the print
+        /// ticket (PrintTicketSource): those the driver's capabilities (DriverPropertyBagSource) and
+        /// the handlers (DataModelManagerClr's declarations) declare, without list indices. The
+        /// settings under them, at any depth, are the job's too.
+        /// </summary>
+        public readonly HashSet<SettingPath> JobFeatures = new HashSet<SettingPath>();
+
         public readonly int BuiltInDataSourceSet;
         public readonly int Mode;
         public readonly string DataRootDirectory;

@@ -29,8 +29,8 @@ namespace CoreInterop.Engine
     /// current settings first (the job's print ticket) is kept. The data set that ignores the
     /// driver's capabilities (IGNORE_XCAP_AND_CONSTRAINTS_IN_DRIVER_PROPERTY_BAG) declares nothing. The installable options
     /// (installable-options-actual-col-context) are the queue property bag source's. The job's
-    /// values of the features that are not option features (NonOptionFeatures) travel in the print
-    /// ticket's public settings (PrintTicketSource).
+    /// values of the features declared (the model's JobFeatures) travel in the print ticket
+    /// (PrintTicketSource).
     /// </summary>
     internal sealed class DriverPropertyBagSource : EngineDataSource
     {
@@ -40,11 +40,6 @@ namespace CoreInterop.Engine
         private readonly IPrinterPropertyBag m_oDriverPropertyBag;
         private readonly bool m_fImportXcap;
 
-        /// <summary>
-        /// The features declared that are not option features (texts, integers, dimensions, ...).
-        /// </summary>
-        public readonly List<SettingPath> NonOptionFeatures = new List<SettingPath>();
-
         public DriverPropertyBagSource(IPrinterPropertyBag oDriverPropertyBag, bool fImportXcap)
         {
             m_oDriverPropertyBag = oDriverPropertyBag;
@@ -53,7 +48,6 @@ namespace CoreInterop.Engine
 
         public override void IntegrateSourceData()
         {
-            NonOptionFeatures.Clear();
             XElement oAttributes = m_fImportXcap ? ReadXcap()?.Root?.Element("capabilities-attributes") : null;
             if (oAttributes != null)
             {
@@ -101,10 +95,7 @@ namespace CoreInterop.Engine
             FeatureKind eKind = FeatureCatalog.KindOf(oPath.Leaf);
             List<ValueEnum> values = oElement.Elements("value").Select(v => ValueId.FromCpssString(v.Value.Trim(), v.Value.Trim(), true)).Distinct().ToList();
             Model.AddFeatureAsSupported(oPath, false, eKind == FeatureKind.Option && values.Count > 0 ? values : null);
-            if (eKind != FeatureKind.Option)
-            {
-                NonOptionFeatures.Add(oPath);
-            }
+            Model.JobFeatures.Add(oPath);
             Tuple<int, int> oRange = Range(oElement);
             if (oRange != null && (eKind == FeatureKind.Integer || eKind == FeatureKind.String || eKind == FeatureKind.Bytes))
             {

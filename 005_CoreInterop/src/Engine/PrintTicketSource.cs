@@ -24,9 +24,10 @@ namespace CoreInterop.Engine
     /// those from the address book, which the cover sheet prints), the cover sheet and its
     /// sender; and the recipient the fax dialog is entering. The public settings carry each value
     /// of that data as &lt;Setting feature=".." kind=".." value=".."/&gt;, as the saved settings
-    /// store writes them, and so the job's annotations and the values of the driver's features
-    /// that are not option features (its texts, integers, dimensions, ...), which the driver
-    /// block's pairs can't hold.</para>
+    /// store writes them, and so the job's annotations and every other setting of the job (the
+    /// model's JobFeatures, which the driver's capabilities and the handlers declare) that the
+    /// driver block's pairs can't hold: a value that is not an option (a text, an integer, a
+    /// dimension, ...) and any value inside a collection or a list item.</para>
     /// </summary>
     internal sealed class PrintTicketSource : EngineDataSource
     {
@@ -430,18 +431,19 @@ namespace CoreInterop.Engine
 
         /// <summary>
         /// The ticket's public settings with the job's data of the current settings (the fax job's
-        /// data, the annotations, the driver's features that are not option features) in place
-        /// of the data they held.
+        /// data, the annotations, the settings of the job's features at any depth of a collection
+        /// or list, less those the driver block holds) in place of the data they held.
         /// </summary>
         private static string ExportJobData(DataModel oModel, string sPublicDocSettings)
         {
             XDocument oDocument = ParsePublicDocSettings(sPublicDocSettings) ?? new XDocument(new XElement("ObrefenPublicDocSettings"));
             oDocument.Root.Elements("Setting").Remove();
-            IEnumerable<SettingPath> data = s_FaxJobData.Select(e => SettingPath.Of(e)).Concat(oModel.DataSources.OfType<DriverPropertyBagSource>().SelectMany(s => s.NonOptionFeatures));
-            foreach (SettingPath oPath in data.SelectMany(d => oModel.PathsUnder(SettingsLayer.Current, d)).Distinct())
+            foreach (SettingPath oPath in oModel.PathsUnder(SettingsLayer.Current, SettingPath.Empty))
             {
                 object oValue;
-                if (oModel.TryGetValue(SettingsLayer.Current, oPath, out oValue))
+                SettingPath oTemplate = oPath.Template;
+                if ((s_FaxJobData.Contains(oPath.TopContext) || Enumerable.Range(1, oTemplate.Count).Any(i => oModel.JobFeatures.Contains(oTemplate.Prefix(i))))
+                    && oModel.TryGetValue(SettingsLayer.Current, oPath, out oValue) && !IsJobLevelOption(oModel, oPath, oValue))
                 {
                     oDocument.Root.Add(SavedSettingsStore.ValueElement("Setting", oPath.ToString(), oValue));
                 }
@@ -450,8 +452,8 @@ namespace CoreInterop.Engine
         }
 
         /// <summary>
-        /// The option settings of the job: every option value of a feature at the top of the
-        /// current settings (not inside a collection or list).
+        /// The option settings of the job that the driver block's pairs hold: every option value
+        /// of a feature at the top of the current settings (not inside a collection or list).
         /// </summary>
         private static SortedDictionary<FeatureEnum, ValueEnum> JobLevelOptionSettings(DataModel oModel)
         {
@@ -459,13 +461,17 @@ namespace CoreInterop.Engine
             foreach (SettingPath oPath in oModel.PathsUnder(SettingsLayer.Current, SettingPath.Empty))
             {
                 object oValue;
-                if (oPath.Count == 1 && !oPath.IsInListOfValues && oModel.TryGetValue(SettingsLayer.Current, oPath, out oValue) && oValue is ValueEnum
-                    && oModel.KindOf(oPath) == FeatureKind.Option)
+                if (oModel.TryGetValue(SettingsLayer.Current, oPath, out oValue) && IsJobLevelOption(oModel, oPath, oValue))
                 {
                     settings[oPath.Leaf] = (ValueEnum)oValue;
                 }
             }
             return settings;
+        }
+
+        private static bool IsJobLevelOption(DataModel oModel, SettingPath oPath, object oValue)
+        {
+            return oPath.Count == 1 && !oPath.IsInListOfValues && oValue is ValueEnum && oModel.KindOf(oPath) == FeatureKind.Option;
         }
 
         #endregion
