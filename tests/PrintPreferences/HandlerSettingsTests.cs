@@ -190,6 +190,37 @@ namespace Tests.PrintPreferences
         }
 
         [Fact]
+        public void PaperAndSavedJob_SettingsInsideACollectionOrAListComeBackFromTheJobsTicket()
+        {
+            StartUI();
+            Handler(new VDPaperHandler(_uiServices, _dataModelManager));
+            JobTypeHandler jobType = Handler(new JobTypeHandler(_uiServices, _driverEvent.UserProperties));
+            Integrate();
+            FeatureIdentifierClr tray = FeatureIdentifierClr.ConstructFromXmlFeatureElement("FEAT_MEDIA_COL/FEAT_INPUT_TRAY");
+            FeatureIdentifierClr name = FeatureIdentifierClr.ConstructFromXmlFeatureElement("FEATURE_185/FEATURE_186/0/FEATURE_55");
+            FeatureIdentifierClr folder = FeatureIdentifierClr.ConstructFromXmlFeatureElement("FEATURE_185/FEATURE_186/0/FEATURE_667");
+
+            Pick("printing-options-tab", "Media/MediaType", ValueEnum.VAL_MEDIA_TYPE_HEAVYWEIGHT);
+            Pick("printing-options-tab", "Media/MediaColor", ValueEnum.VAL_MEDIA_COLOR_YELLOW);
+            // (No control of UIData.xml binds the tray: it is set as a tray list would set it.)
+            _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(tray).SetCurrentValue(ValueEnum.E_TRAY_TRAY_2);
+            DialogBelowTheWindow.Ok(_uiServices, "saved-job-dialog", jobType,
+                () => _presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.FEATURE_55).SetCurrentValue("Quarterly report"));
+            DialogBelowTheWindow.Ok(_uiServices, "store-file-in-folder-dialog", jobType,
+                () => _presentation.EditBinding<IntegerFeatureDataBinding>(FeatureEnum.FEATURE_985).SetCurrentValue(7));
+
+            Assert.Equal(7, _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(folder).GetCurrentValue());
+            Assert.Equal(Tuple.Create(ValueEnum.VAL_MEDIA_TYPE_HEAVYWEIGHT, ValueEnum.VAL_MEDIA_COLOR_YELLOW, ValueEnum.E_TRAY_TRAY_2, "Quarterly report", 7), AfterOkAndReopening(reopened =>
+            {
+                IFeatureManagerProvider features = reopened.GetFeatureManagerProvider();
+                return Tuple.Create(features.GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.Media, FeatureEnum.MediaType)).GetCurrentValue(),
+                    features.GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.Media, FeatureEnum.MediaColor)).GetCurrentValue(),
+                    features.GetOptionFeatureManager(tray).GetCurrentValue(), features.GetStringFeatureManager(name).GetCurrentValue(),
+                    features.GetIntegerFeatureManager(folder).GetCurrentValue());
+            }));
+        }
+
+        [Fact]
         public void Annotations_AWatermarkTypedInTheCommentDialogIsTheJobsAnnotation()
         {
             StartUI();
