@@ -27,7 +27,7 @@ namespace CoreInterop.Engine
         private static readonly FeatureEnum[] JobFeatures =
         {
             FeatureEnum.BIDI_JOBID, FeatureEnum.BIDI_JOBNAME, FeatureEnum.BIDI_JOBOWNER, FeatureEnum.BIDI_JOBSTATUS,
-            FeatureEnum.BIDI_JOBSTATEREASONS, FeatureEnum.BIDI_STARTTIME, FeatureEnum.BIDI_ELAPSEDTIME
+            FeatureEnum.BIDI_JOBSTATEREASONS, FeatureEnum.BIDI_STARTTIME, FeatureEnum.BIDI_ELAPSEDTIME, FeatureEnum.BIDI_JOBIMPRESSIONSCOMPLETED
         };
 
         private static readonly FeatureEnum[] TrackedJobFeatures =
@@ -101,6 +101,8 @@ namespace CoreInterop.Engine
                     Store(oModel, oItem, FeatureEnum.BIDI_JOBSTATEREASONS, Reasons(oJob.Element("job-state-reasons")));
                     Store(oModel, oItem, FeatureEnum.BIDI_STARTTIME, Time(oJob.Element("date-time-at-creation")));
                     Store(oModel, oItem, FeatureEnum.BIDI_ELAPSEDTIME, Time(oJob.Element("date-time-at-completed")));
+                    // BidiUtility reads it as the job row's copies.
+                    Store(oModel, oItem, FeatureEnum.BIDI_JOBIMPRESSIONSCOMPLETED, Integer(oJob.Element("job-copies")));
 
                     SettingPath oTrackedItem = oTrackedJobList.WithLeafIndex(iJob - 1);
                     Store(oModel, oTrackedItem, FeatureEnum.F_DEVICE_STATUS_JOB_ID, ((string)oJob.Element("job-id") ?? "").Trim());

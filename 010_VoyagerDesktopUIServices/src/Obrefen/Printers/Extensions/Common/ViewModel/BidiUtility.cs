@@ -1078,7 +1078,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel
                                 }
                         }
                     }
-                    JobData job = new JobData(name, owner, status, reasons, jobId, arrivalTime, displayElapsedTime, elapsedTime, impressions, canCancel);
+                    JobData job = new JobData(name, owner, status, reasons, impressions, arrivalTime, displayElapsedTime, elapsedTime, jobId, canCancel);
                     // Pending, processing and service-stopped jobs form the queue. Every other
                     // status, including INVALID, goes to the completed list.
                     if (status == ValueEnum.JOB_STATUS_PROCESSING_STOPPED_SERVICE_REQUESTED || status == ValueEnum.JOB_STATUS_PROCESSING || status == ValueEnum.JOB_STATUS_PENDING)
