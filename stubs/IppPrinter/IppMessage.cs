@@ -41,7 +41,8 @@ namespace Stubs.IppPrinter
         }
 
         /// <summary>
-        /// Keeps the first value of each operation attribute, as text.
+        /// Keeps the first value of each operation attribute, as text (an integer or enum value
+        /// in decimal).
         /// </summary>
         internal static Request ReadRequest(byte[] message)
         {
@@ -59,7 +60,12 @@ namespace Stubs.IppPrinter
                     continue;
                 }
                 string name = ReadString(message, ref position);
+                int start = position + 2;
                 string value = ReadString(message, ref position);
+                if (tag == syntaxTags["integer"] || tag == syntaxTags["enum"])
+                {
+                    value = ((message[start] << 24) | (message[start + 1] << 16) | (message[start + 2] << 8) | message[start + 3]).ToString();
+                }
                 if (group == OPERATION_ATTRIBUTES_TAG && name.Length > 0 && !request.OperationAttributes.ContainsKey(name))
                 {
                     request.OperationAttributes.Add(name, value);
