@@ -7,6 +7,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Microsoft.Samples.Printing.PrinterExtension;
 using static ObbeNo.DataModelIdsClr;
+using static ObbeNo.ObserverEnumsClr;
 
 namespace CoreInterop.Engine
 {
@@ -97,7 +98,8 @@ namespace CoreInterop.Engine
 
         /// <summary>
         /// Cancels a job on the printer (IPP Cancel-Job, RFC 8011, to the printer of the queue at
-        /// its IPP address) and, when the printer did, takes it off the job list. False when the
+        /// its IPP address) and, when the printer did, takes it off the job list and raises the job
+        /// status event, so the window's job list is read again. False when the
         /// id is not a job number, the queue has no printer address or the printer refused.
         /// </summary>
         public bool DeleteJob(string sJobId)
@@ -120,6 +122,7 @@ namespace CoreInterop.Engine
             if (Model != null)
             {
                 RemoveFromJobList(Model, iJobId);
+                Model.ProcessEvent(EventEnum.EVENT_DATA_MODEL_UPDATED_WITH_JOB_STATUS_BIDI_DATA);
             }
             return true;
         }
