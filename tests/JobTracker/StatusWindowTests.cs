@@ -8,8 +8,11 @@ using Microsoft.Samples.Printing.PrinterExtension;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
 using Tests.Lib004;
 using Tests.UI010;
+using Obrefen.Printers.Extensions.Common.Data;
+using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.ViewModel;
+using VoyagerDesktopUIServices.Ipp;
 using VoyagerDesktopUIServices.ViewModel;
 using VoyagerDesktopUIServices.ViewModel.Molecules;
 using Xunit;
@@ -46,7 +49,55 @@ namespace Tests.JobTracker
         }
 
         [Fact]
-        public async Task OnTheWindowsOneAnswerTheJobQueueTabIsEnabledAndListsThePrintersJobs()
+        public async Task TheDeviceTabShowsThePrintersStatusAndItsDetailsTheExtendedStatusUntilClosed()
+        {
+            using (PrinterHostFolder host = new PrinterHostFolder())
+            using (JobTrackingTests.PrinterOfOffice())
+            {
+                IPrinterExtensionContext office = JobTrackingTests.Office(host);
+                RecordingPresentationProvider presentation = new RecordingPresentationProvider { TakesTiles = true };
+                using (JTDataModelManager model = JobTrackingTests.NewModel(office, -1))
+                {
+                    model.Initialize();
+                    UIServices uiServices = OpenWindow(model, office, presentation, "status-device-tab");
+                    using (BidiUtility bidi = uiServices.GetBidiUtility())
+                    {
+                        TaskCompletionSource<bool> shown = new TaskCompletionSource<bool>();
+                        bidi.DeviceStatusDataChanged += (sender, e) => shown.TrySetResult(true);
+                        model.ReadyToUseDataModel();
+                        Assert.Same(shown.Task, await Task.WhenAny(shown.Task, Task.Delay(30000)));
+
+                        // The tiles VDPresentationProvider makes a StatusTile and an
+                        // ExtendedStatusTile of; both show the printer's alerts as BidiUtility gives them.
+                        RecordingPresentationProvider.Tile status = presentation.FeaturelessTiles.Single(tile => tile.Presentation == FeaturelessMoleculeData.PresentationType.SIMPLE_STATUS || tile.Presentation == FeaturelessMoleculeData.PresentationType.SIMPLE_STATUS_WITH_MESSAGES);
+                        RecordingPresentationProvider.Tile details = presentation.FeaturelessTiles.Single(tile => tile.Presentation == FeaturelessMoleculeData.PresentationType.EXTENDED_STATUS || tile.Presentation == FeaturelessMoleculeData.PresentationType.EXTENDED_DEVICE_STATUS);
+                        PrinterStatusData printerStatus = bidi.GetPrinterStatus();
+                        Assert.Equal(PrinterStatusData.AlertStatus.FAULT, printerStatus.eOverallStatus);
+                        Assert.Equal(new[] { "Paper jam in tray 1", "Tray 2 is low on paper" }, printerStatus.StatusList.Where(item => !item.IsJobData).Select(item => item.Status));
+
+                        // The states those WPF tiles set: the extended status hides itself when
+                        // made, the status's details request shows it, its close button goes back.
+                        IStateManager states = uiServices.GetStateManager();
+                        states.SetStateForId("ui-extended-status", StateEnum.HIDDEN);
+                        Assert.False(status.IsHidden);
+                        Assert.True(details.IsHidden);
+                        states.SetStateForId("ui-device-status", StateEnum.HIDDEN);
+                        states.SetStateForId("ui-product-mimic", StateEnum.HIDDEN);
+                        states.SetStateForId("ui-extended-status", StateEnum.UNRESTRICTED);
+                        Assert.True(status.IsHidden);
+                        Assert.False(details.IsHidden);
+                        states.SetStateForId("ui-extended-status", StateEnum.HIDDEN);
+                        states.SetStateForId("ui-device-status", StateEnum.UNRESTRICTED);
+                        states.SetStateForId("ui-product-mimic", StateEnum.UNRESTRICTED);
+                        Assert.False(status.IsHidden);
+                        Assert.True(details.IsHidden);
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public async Task OnTheWindowsOneAnswerTheJobQueueTabListsThePrintersJobsAndARowsDeleteCancelsThatJobOnThePrinter()
         {
             using (PrinterHostFolder host = new PrinterHostFolder())
             using (JobTrackingTests.PrinterOfOffice())
@@ -66,6 +117,16 @@ namespace Tests.JobTracker
                         Assert.True(presentation.TabItems.Single(tab => tab.ContainerId == "status-job-queue-tab").IsEnabled);
                         Assert.Equal(new[] { "Report.xlsx", "Someone else's job" }, bidi.GetJobQueue().Select(job => job.JobName).OrderBy(name => name));
                         Assert.Equal(new[] { "Minutes.docx", "Photos.pdf", "Poster.pdf", "Slides.pptx" }, bidi.GetCompletedJobs().Select(job => job.JobName).OrderBy(name => name));
+
+                        // A row is its own job, with its copies; its Delete (JobQueueTile.DeleteJob,
+                        // WPF) cancels that job on the printer and the list is read again.
+                        JobData report = bidi.GetJobQueue().Single(job => job.JobName == "Report.xlsx");
+                        Assert.Equal(419, report.JobId);
+                        Assert.Equal(3, report.Copies);
+                        Assert.True(bidi.DeleteJob(report.JobId.ToString()));
+                        Assert.Equal(new[] { "Someone else's job" }, bidi.GetJobQueue().Select(job => job.JobName));
+                        XElement jobs = XDocument.Parse(await new IppGetJobs(JobTrackingTests.Host).BELMERENXmlDataFromIppResponse()).Root.Element("job-object-attributes");
+                        Assert.Equal("7", jobs.Elements("value").Single(job => job.Element("job-id").Value == "419").Element("job-state").Value);
                     }
                 }
             }
@@ -109,6 +170,7 @@ namespace Tests.JobTracker
             contextTracker.SetCurrentTabId(sTab);
             uiServices.SetContextTracker(contextTracker);
             uiServices.SetProductDataUtility(model.GetProductDataUtility());
+            uiServices.SetStateManager(new VoyagerStateManager(model, model.GetFeatureManagerProvider()));
             uiServices.SetBidiUtility(new BidiUtility(uiServices, model));
             uiServices.SetUIBuilder(new XmlUIBuilder(ProgramUIDataWithoutOptions(), uiServices));
             MoleculeContainer mainContainer = uiServices.GetUIBuilder().BuildUI("device-status-main-window");

@@ -17,15 +17,16 @@ namespace Tests.UI010
     /// presentation that remembers its data, the one the main window was given to show, the
     /// bindings each summary and text-edit molecule hands over (its tile only holds its enabled and
     /// hidden state), the tab items with whether their tab is enabled, and the tiles of tabs,
-    /// observers, texts, times and featureless molecules; it takes the tiles from the molecules as
-    /// WPF's does if told to. The bindings that passcode, spin and dimension tiles are given are
-    /// what the user types into.
+    /// observers, texts, times and featureless molecules (these kept with their presentation); it
+    /// takes the tiles from the molecules as WPF's does if told to. The bindings that passcode,
+    /// spin and dimension tiles are given are what the user types into.
     /// </summary>
     internal sealed class RecordingPresentationProvider : IVDPresentationProvider, IContainerPresentationBuilder
     {
         internal sealed class Tile : ITabContainerTile, IMultiFeatureObserverTile, ITabItem, ISummaryTile, ITextEditTile, ITextTile, ITimeTile
         {
             public string ContainerId;
+            public FeaturelessMoleculeData.PresentationType Presentation;
             public bool IsHidden { get; set; }
             public bool IsEnabled { get; set; }
             public bool IsRequired { get; set; }
@@ -72,6 +73,7 @@ namespace Tests.UI010
         public readonly List<StringFeatureDataBinding> TextEditBindings = new List<StringFeatureDataBinding>();
         public readonly List<Tile> TabItems = new List<Tile>();
         public readonly List<EditTile> EditTiles = new List<EditTile>();
+        public readonly List<Tile> FeaturelessTiles = new List<Tile>();
 
         // The binding of the last edit tile made for a feature.
         public T EditBinding<T>(FeatureEnum feature) where T : DataBindingBase
@@ -125,7 +127,11 @@ namespace Tests.UI010
         public ITextTile CreateTextTile(TextMoleculeData data, IViewModelServices viewModelServices) { return new Tile(); }
         public ISpinTile CreateSpinTile(SpinMoleculeData data, IntegerFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { return NewEditTile(dataBinding); }
         public IMultiFeatureObserverTile CreateMultiFeatureObserverTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { return new Tile(); }
-        public ITile CreateFeaturelessTile(FeaturelessMoleculeData data, IViewModelServices viewModelServices) { return new Tile(); }
+        public ITile CreateFeaturelessTile(FeaturelessMoleculeData data, IViewModelServices viewModelServices)
+        {
+            FeaturelessTiles.Add(new Tile { Presentation = data.Presentation });
+            return FeaturelessTiles.Last();
+        }
         public ITimeTile CreateTimeTile(TimeMoleculeData data, DataBindingBase timeDataBinding, IViewModelServices viewModelServices) { return new Tile(); }
         public IChildContainerTile CreateChildContainer(string containerId, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public void RemoveChildContainer(string containerId) { }
