@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using CoreInterop;
 using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
@@ -205,6 +208,106 @@ namespace Tests.PrintPreferences
             Assert.True(annotations.GetAnnotation().IsAnnotationActive());
             Assert.Equal("DRAFT", annotations.GetAnnotation().GetAnnotationElementCol().Single().Text);
             Assert.Equal("DRAFT", AfterOkAndReopening(reopened => new Annotation(_uiServices, reopened, FeatureEnum.anno_elements).GetAnnotationElementCol().Single().Text));
+        }
+
+        // Adaptive learning: the suggestion the AL handler opens on OK of a repeated or complex job.
+
+        // The main window's dialogs (WPF windows: not here) as the action center opens and closes
+        // them; Opening runs as one opens.
+        private sealed class WindowDialogs : IActionTaker
+        {
+            public readonly List<string> Taken = new List<string>();
+            public Action<string> Opening = dialog => { };
+
+            public bool TakeAction(ActionData actionData)
+            {
+                bool open = actionData.Request == ActionRequest.OPEN_DIALOG;
+                Taken.Add((open ? "open " : "ok ") + actionData.Dialog);
+                if (open)
+                {
+                    Opening(actionData.Dialog);
+                }
+                return true;
+            }
+        }
+
+        // UIManager.Initialize's AL handler, after the special pages, presets and annotation
+        // services. Its constructor stops at its changed-settings utility, which then listens to
+        // FaxHandler's fax services (WPF types: not here); the utility (found among the special
+        // pages' listeners) and the dialog listeners the constructor adds after it are joined here
+        // as it joins them.
+        private ALHandler ALHandlerBelowTheFaxServices(SpecialPagesHandler specialPages)
+        {
+            ALHandler alHandler = (ALHandler)FormatterServices.GetUninitializedObject(typeof(ALHandler));
+            try
+            {
+                typeof(ALHandler).GetConstructors().Single().Invoke(alHandler, new object[] { _uiServices, _driverEvent.UserProperties });
+            }
+            catch (TargetInvocationException e) when (e.InnerException is NullReferenceException)
+            {
+            }
+            typeof(ALHandler).GetField("_changedSettingsUtil", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(alHandler,
+                ((EventHandler)typeof(SpecialPagesHandlerBase).GetField("_SpecialPagesChanged", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(specialPages))
+                .GetInvocationList().Select(listener => listener.Target).OfType<ALChangedSettingsUtility>().Single());
+            foreach (string dialog in new[] { "alsave-these-settings-dialog", "almanage-suggestions-dialog", DialogManager.SS_SAVE_AS_DIALOG_ID })
+            {
+                _uiServices.GetDialogManager().AddDialogListener(dialog, alHandler);
+            }
+            return alHandler;
+        }
+
+        [Fact]
+        public void AdaptiveLearning_TheSuggestionsControlsOpenTheNewPresetAndTheSuggestionsSettingsAndSkipIt()
+        {
+            // The handler's record of the user's jobs (the user's local application data).
+            string record = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Obrefen", "AdaptiveLearning.xml");
+            File.Delete(record);
+            try
+            {
+                StartUI();
+                // (The changed-settings utility the presets read follows the fax services too.)
+                _uiServices.SetChangedSettingsUtility(null);
+                SpecialPagesHandler specialPages = Handler(new SpecialPagesHandler(_uiServices, _dataModelManager));
+                _uiServices.SetSpecialPagesHandler(specialPages);
+                _uiServices.SetSavedSettingsHandler(Handler(new SavedSettingsHandler(_uiServices, _dataModelManager, _driverEvent.UserProperties)));
+                _uiServices.SetAnnotationService(Handler(new AnnotationHandler(_dataModelManager, _uiServices, _driverEvent.UserProperties)));
+                ALHandler alHandler = Handler(ALHandlerBelowTheFaxServices(specialPages));
+                Integrate();
+                WindowDialogs window = new WindowDialogs();
+                _uiServices.GetActionCenter().RegisterAndReplaceActionTaker(ActionRequest.OPEN_DIALOG, window);
+                _uiServices.GetActionCenter().RegisterAndReplaceActionTaker(ActionRequest.OK_OUT_OF_PARENT_DIALOG, window);
+                // A complex job: six of the settings adaptive learning watches are changed.
+                Option(FeatureEnum.FEAT_DUPLEX).SetCurrentValue(ValueEnum.VAL_SIDES_TWO_SIDED_FLIP_LONG_EDGE);
+                Option(FeatureEnum.FEAT_STAPLE).SetCurrentValue(ValueEnum.FS_STAPLE_1);
+                Option(FeatureEnum.FEAT_HOLE_PUNCH).SetCurrentValue(ValueEnum.FS_DETENT_2H_LEFT);
+                Option(FeatureEnum.FEAT_FOLDING).SetCurrentValue(ValueEnum.FS_ZFOLD_HALFSHEET);
+                _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_COPIES)).SetCurrentValue(3);
+                _dataModelManager.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_BANNER_MESSAGE)).SetCurrentValue("Proofs");
+
+                // OK (UIManager.OnOk): the suggestion opens below its window, and the user clicks
+                // each of its buttons (TextButtonTile.Button_Click takes the molecule's action); the
+                // dialogs they open are noted.
+                window.Opening = suggestion =>
+                {
+                    window.Opening = dialog => { };
+                    DialogBelowTheWindow.Ok(_uiServices, suggestion, alHandler,
+                        () => _presentation.ButtonTiles.ToList().ForEach(button => _uiServices.GetActionCenter().TakeAction(button.Data.Action)));
+                };
+                alHandler.SaveTheseSettings();
+
+                // Saved as a new preset, the suggestions managed, or skipped (the handler closes the
+                // suggestion with OK).
+                Assert.Equal(new[] { "ok alsave-these-settings-dialog", "open almanage-suggestions-dialog", "open alsave-these-settings-dialog",
+                    "open " + DialogManager.SS_SAVE_AS_DIALOG_ID }, window.Taken.OrderBy(action => action));
+                // Skipped, the same job is not suggested again.
+                window.Taken.Clear();
+                alHandler.SaveTheseSettings();
+                Assert.Empty(window.Taken);
+            }
+            finally
+            {
+                File.Delete(record);
+            }
         }
     }
 }

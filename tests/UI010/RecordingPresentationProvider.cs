@@ -59,6 +59,17 @@ namespace Tests.UI010
             public void Deactivate() { }
         }
 
+        // The tile of a button molecule: its click takes the action of the data it was given.
+        internal sealed class ButtonTile : IButtonTile
+        {
+            public ButtonMoleculeData Data;
+            public bool IsHidden { get; set; }
+            public bool IsEnabled { get; set; }
+            public bool IsValid() { return true; }
+            public void Activate() { }
+            public void Deactivate() { }
+        }
+
         internal sealed class ContainerPresentation : IContainerPresentation
         {
             public string ContainerId;
@@ -143,7 +154,12 @@ namespace Tests.UI010
         public ITextEditTile CreateOptionTextEditTile(TextEditMoleculeData data, OptionFeatureDataBinding editBoxDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITextEditTile CreateNumericTextEditTile(TextEditMoleculeData data, IntegerFeatureDataBinding editBoxDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public IImageTile CreateImageTile(ImageMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
-        public IButtonTile CreateButtonTile(ButtonMoleculeData data, DataBindingBase dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public readonly List<ButtonTile> ButtonTiles = new List<ButtonTile>();
+        public IButtonTile CreateButtonTile(ButtonMoleculeData data, DataBindingBase dataBinding, IViewModelServices viewModelServices)
+        {
+            ButtonTiles.Add(new ButtonTile { Data = data, IsEnabled = true });
+            return ButtonTiles.Last();
+        }
         public IDimensionTile CreateDimensionTile(DimensionMoleculeData data, DimensionFeatureDataBinding valueBinding, OptionFeatureDataBinding unitsBinding, IViewModelServices viewModelServices) { return NewEditTile(valueBinding); }
         public IMaskedTextEntryTile CreateMaskedTextEntryTile(MaskedTextEntryMoleculeData data, StringFeatureDataBinding contentFeatureDataBinding, OptionFeatureDataBinding maskFeatureDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITabItem CreateTabItem(TabData data, IViewModelServices viewModelServices)
