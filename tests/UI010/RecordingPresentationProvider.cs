@@ -135,7 +135,12 @@ namespace Tests.UI010
         public ICheckBoxTile CreateCheckBoxTile(CheckBoxMoleculeData data, OptionFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITextTile CreateTextTile(TextMoleculeData data, IViewModelServices viewModelServices) { return new Tile(); }
         public ISpinTile CreateSpinTile(SpinMoleculeData data, IntegerFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { return NewEditTile(dataBinding); }
-        public IMultiFeatureObserverTile CreateMultiFeatureObserverTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { return new Tile(); }
+        public readonly List<ObserverMoleculeData> Observers = new List<ObserverMoleculeData>();
+        public IMultiFeatureObserverTile CreateMultiFeatureObserverTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices)
+        {
+            Observers.Add(data);
+            return new Tile();
+        }
         public ITile CreateFeaturelessTile(FeaturelessMoleculeData data, IViewModelServices viewModelServices) { return new Tile(); }
         public ITimeTile CreateTimeTile(TimeMoleculeData data, DataBindingBase timeDataBinding, IViewModelServices viewModelServices) { return new Tile(); }
         public IChildContainerTile CreateChildContainer(string containerId, IViewModelServices viewModelServices) { throw new NotSupportedException(); }

@@ -8,6 +8,7 @@ using System.Xml.Linq;
 using CoreInterop;
 using Microsoft.Samples.Printing.PrinterExtension;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
+using Obrefen.Printers.Extensions.Common.Data;
 using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;
@@ -17,6 +18,7 @@ using Tests.UI010;
 using ValmeLio;
 using VoyagerDesktopPrintTicketUtilities = VoyagerDesktopUtilities.PrintTicketUtilities;
 using VoyagerDesktopUtilities.PrintTicketUtilities;
+using VoyagerDesktopUIServices.Model;
 using VoyagerDesktopUIServices.ViewModel;
 using VoyagerDesktopUIServices.ViewModel.Handlers;
 using Xunit;
@@ -236,6 +238,44 @@ namespace Tests.ValmeLio
             string jobData = returned.GetJobObrefenPublicDocSettingsXml();
             Assert.Contains("\"Sales\"", jobData);
             Assert.Contains("\"5550100\"", jobData);
+        }
+
+        [Fact]
+        public void FaxPrompt_AnEntryPickedInThePhonebookDialogReachesTheReturnedTicket()
+        {
+            string sData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lib004", "Data");
+            File.Copy(Path.Combine(sData, "PrintCapabilities.xml"), _host.QueueFile("Office", "PrintCapabilities.xml"));
+            string sCapabilities = SystemPrintingPrintTicket.GetUserDefaultSystemPrintingPrintTicketForQueueAsAdmin("Office", false).GetPrintCapabilitiesAsXmlString(false);
+            Open(File.ReadAllText(Path.Combine(sData, "PrintTicket.xml")), sCapabilities);
+            RecordingPresentationProvider presentation = new RecordingPresentationProvider { TakesTiles = true };
+            UIServices uiServices = new UIServices(new MoleculeContainerManager(), presentation, _dataModelManager.GetFeatureManagerProvider(), _dataModelManager.GetTransactionServices(), _queueContext.DriverProperties, _queueContext.Queue);
+            uiServices.SetContextTracker(new ContextTracker());
+            uiServices.SetUIBuilder(new XmlUIBuilder(DialogBelowTheWindow.ProgramUIDataWithoutOptions(typeof(JMUIManager).Assembly, "jmuidata.xml"), uiServices));
+            // The user's personal phonebook (FaxHandler.GetPhonebook; here in the host folder).
+            string sPhonebook = Path.Combine(_host.Root, "FaxPhonebook.xml");
+            new FaxPhonebook(sPhonebook).AddRecipient("Sales", "5550100", "", "", "", "");
+            new FaxPhonebook(sPhonebook).AddRecipient("Support", "5550199", "", "", "", "");
+
+            // The recipients list's phonebook button (FaxHandler.AddRecipientFromPhonebook): the fax
+            // services' recipients are the phonebook's entries (ShowPhonebook) and the phonebook
+            // dialog opens; in its recipients list, which shows them, the user picks Support.
+            List<RecipientElement> shown = new FaxPhonebook(sPhonebook).GetRecipients().Select(entry => new RecipientElement { Name = entry.Name, FaxNumber = entry.FaxNumber }).ToList();
+            DialogBelowTheWindow.Ok(uiServices, FaxHandler.FAX_PHONEBOOK_DIALOG_ID, null, () =>
+            {
+                Assert.Contains(presentation.Observers, data => data.Presentation == ObserverMoleculeData.PresentationType.FAX_RECIPIENTS_SUMMARY);
+                shown.Single(recipient => recipient.Name == "Support").IsSelected = true;
+            });
+            // FaxHandler.AddSelectedPhonebookEntriesToJob, on OK (its WPF-typed members don't load
+            // under Mono): the entries picked become the job's recipients (WriteJobRecipientsToModel).
+            FeatureIdentifierClr recipients = new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST);
+            RecipientElement picked = shown.Single(recipient => recipient.IsSelected);
+            Enter(new FeatureIdentifierClr(recipients, 0, FeatureEnum.FEATURE_NAME), picked.Name);
+            Enter(new FeatureIdentifierClr(recipients, 0, FeatureEnum.FEATURE_FAX_ADDRESS_FAXNUMBER), picked.FaxNumber);
+            Assert.True(_dataModelManager.OnOk());
+
+            string jobData = new XmlOnlyPrintTicket(_dataModelManager.GetXmlForUpdatedPrintTicket(), sCapabilities, AbstractPrintTicketForUseWithAppAndDriverType.E_PT_NOT_FOR_USE_WITH_PSA, false).GetJobObrefenPublicDocSettingsXml();
+            Assert.Contains("\"5550199\"", jobData);
+            Assert.DoesNotContain("\"5550100\"", jobData);
         }
 
         [Fact]
