@@ -53,7 +53,7 @@ namespace Tests.QueueSettings
                         .SetCurrentValue(ValueEnum.ALComplexSettingVal_Disabled);
                     uiServices.GetActionCenter().RegisterAndReplaceActionTaker(ActionRequest.OPEN_DIALOG, dialogs);
                     uiServices.GetActionCenter().RegisterAndReplaceActionTaker(ActionRequest.CALCULATE_AND_OPEN_DIALOG, dialogs);
-                    Assert.True(uiServices.GetActionCenter().TakeAction(presentation.Buttons.Single(button => button.Action.Dialog == dialogId).Action));
+                    Assert.True(uiServices.GetActionCenter().TakeAction(presentation.ButtonTiles.Single(button => button.Data.Action.Dialog == dialogId).Data.Action));
                 }
                 using (DeviceSettings reopened = new DeviceSettings("Office"))
                 {

@@ -24,7 +24,7 @@ namespace Tests.UI010
     /// </summary>
     internal sealed class RecordingPresentationProvider : IVDPresentationProvider, IContainerPresentationBuilder
     {
-        internal sealed class Tile : ITabContainerTile, IMultiFeatureObserverTile, ITabItem, ISummaryTile, ITextEditTile, ITextTile, ITimeTile, IButtonTile
+        internal sealed class Tile : ITabContainerTile, IMultiFeatureObserverTile, ITabItem, ISummaryTile, ITextEditTile, ITextTile, ITimeTile
         {
             public string ContainerId;
             public FeaturelessMoleculeData.PresentationType Presentation;
@@ -61,6 +61,17 @@ namespace Tests.UI010
             public void Deactivate() { }
         }
 
+        // The tile of a button molecule: its click takes the action of the data it was given.
+        internal sealed class ButtonTile : IButtonTile
+        {
+            public ButtonMoleculeData Data;
+            public bool IsHidden { get; set; }
+            public bool IsEnabled { get; set; }
+            public bool IsValid() { return true; }
+            public void Activate() { }
+            public void Deactivate() { }
+        }
+
         internal sealed class ContainerPresentation : IContainerPresentation
         {
             public string ContainerId;
@@ -74,7 +85,6 @@ namespace Tests.UI010
         public readonly List<StringFeatureDataBinding> TextEditBindings = new List<StringFeatureDataBinding>();
         public readonly List<Tile> TabItems = new List<Tile>();
         public readonly List<EditTile> EditTiles = new List<EditTile>();
-        public readonly List<ButtonMoleculeData> Buttons = new List<ButtonMoleculeData>();
         public readonly List<Tile> FeaturelessTiles = new List<Tile>();
 
         // The binding of the last edit tile made for a feature.
@@ -128,7 +138,12 @@ namespace Tests.UI010
         public ICheckBoxTile CreateCheckBoxTile(CheckBoxMoleculeData data, OptionFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITextTile CreateTextTile(TextMoleculeData data, IViewModelServices viewModelServices) { return new Tile(); }
         public ISpinTile CreateSpinTile(SpinMoleculeData data, IntegerFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { return NewEditTile(dataBinding); }
-        public IMultiFeatureObserverTile CreateMultiFeatureObserverTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { return new Tile(); }
+        public readonly List<ObserverMoleculeData> Observers = new List<ObserverMoleculeData>();
+        public IMultiFeatureObserverTile CreateMultiFeatureObserverTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices)
+        {
+            Observers.Add(data);
+            return new Tile();
+        }
         public ITile CreateFeaturelessTile(FeaturelessMoleculeData data, IViewModelServices viewModelServices)
         {
             FeaturelessTiles.Add(new Tile { Presentation = data.Presentation });
@@ -151,10 +166,11 @@ namespace Tests.UI010
         public ITextEditTile CreateOptionTextEditTile(TextEditMoleculeData data, OptionFeatureDataBinding editBoxDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITextEditTile CreateNumericTextEditTile(TextEditMoleculeData data, IntegerFeatureDataBinding editBoxDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public IImageTile CreateImageTile(ImageMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public readonly List<ButtonTile> ButtonTiles = new List<ButtonTile>();
         public IButtonTile CreateButtonTile(ButtonMoleculeData data, DataBindingBase dataBinding, IViewModelServices viewModelServices)
         {
-            Buttons.Add(data);
-            return new Tile { IsEnabled = true };
+            ButtonTiles.Add(new ButtonTile { Data = data, IsEnabled = true });
+            return ButtonTiles.Last();
         }
         public IDimensionTile CreateDimensionTile(DimensionMoleculeData data, DimensionFeatureDataBinding valueBinding, OptionFeatureDataBinding unitsBinding, IViewModelServices viewModelServices) { return NewEditTile(valueBinding); }
         public IMaskedTextEntryTile CreateMaskedTextEntryTile(MaskedTextEntryMoleculeData data, StringFeatureDataBinding contentFeatureDataBinding, OptionFeatureDataBinding maskFeatureDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
