@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using CoreInterop;
@@ -187,6 +188,54 @@ namespace Tests.PrintPreferences
 
             Assert.Equal("2468", _dataModelManager.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_502)).GetCurrentValue());
             Assert.Equal("2468", AfterOkAndReopening(reopened => reopened.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_502)).GetCurrentValue()));
+        }
+
+        // OK as VoyagerDesktopApplication.OnOk presses it: UIManager.OnOk (the job type handler's
+        // check), then the data model's OK. A job whose details are missing is held back by the
+        // required message, opened through DialogManager.LaunchDialog, which holds WPF's Window
+        // (under Mono it doesn't load).
+        private bool PressOk(JobTypeHandler jobType)
+        {
+            return jobType.ValidateJobType() && _dataModelManager.OnOk();
+        }
+
+        private void AssertOkOpensTheRequiredMessage(JobTypeHandler jobType)
+        {
+            Assert.StartsWith("PresentationFramework", Assert.Throws<FileNotFoundException>(() => PressOk(jobType)).FileName);
+        }
+
+        [Fact]
+        public void JobType_OkOnASavedJobWithoutANameShowsTheRequiredMessageAndWithANameGoesThrough()
+        {
+            StartUI();
+            JobTypeHandler jobType = Handler(new JobTypeHandler(_uiServices, _driverEvent.UserProperties));
+            Integrate();
+            Pick("printing-options-tab", "FEATURE_36", ValueEnum.VAL_JOB_TYPE_SAVED_PRINT);
+
+            AssertOkOpensTheRequiredMessage(jobType);
+
+            DialogBelowTheWindow.Ok(_uiServices, "saved-job-dialog", jobType,
+                () => _presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.FEAT_SAVE_NAME).SetCurrentValue("Quarterly"));
+            Assert.True(PressOk(jobType));
+        }
+
+        [Fact]
+        public void JobType_OkOnAStoreInFolderJobWithoutAFolderShowsTheRequiredMessageAndWithAFolderGoesThrough()
+        {
+            StartUI();
+            JobTypeHandler jobType = Handler(new JobTypeHandler(_uiServices, _driverEvent.UserProperties));
+            Integrate();
+            // The job type whose folder number the handler offers (store in folder).
+            Pick("printing-options-tab", "FEATURE_36", ValueEnum.VAL_JOB_TYPE_SAVE);
+
+            AssertOkOpensTheRequiredMessage(jobType);
+
+            DialogBelowTheWindow.Ok(_uiServices, "store-file-in-folder-dialog", jobType, () =>
+            {
+                _presentation.EditBinding<IntegerFeatureDataBinding>(FeatureEnum.FEAT_UI_SAVE_LOCATION_MAILBOX_NUMBER).SetCurrentValue(7);
+                _presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.FEAT_SAVE_NAME).SetCurrentValue("Minutes");
+            });
+            Assert.True(PressOk(jobType));
         }
 
         [Fact]
