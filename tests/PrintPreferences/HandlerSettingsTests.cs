@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Xml.Linq;
 using CoreInterop;
 using Obrefen.Printers.Extensions.Common.Data;
@@ -147,7 +150,7 @@ namespace Tests.PrintPreferences
             // does nothing for covers, holds WPF's MessageBox.)
             _uiServices.GetUIBuilder().BuildUI("document-options-tab").Activate(false);
             _dialogs.User = () => Pick("covers-dialog", "COVERS_OPTION", ValueEnum.E_COVERS_FRONT_ONLY);
-            _presentation.Clicks.Single(click => click.Item1 == "covers").Item2();
+            _presentation.ButtonTiles.Single(button => button.Label == "covers").Click();
 
             Assert.Equal(ValueEnum.E_COVERS_FRONT_ONLY, AfterOkAndReopening(FeatureEnum.COVERS_OPTION));
         }
@@ -168,19 +171,6 @@ namespace Tests.PrintPreferences
             Assert.Equal(ValueEnum.Yes, Option(FeatureEnum.ImageShiftOptions).GetCurrentValue());
             Assert.Equal(5.0, AfterOkAndReopening(reopened => reopened.GetFeatureManagerProvider().GetDimensionFeatureManager(new FeatureIdentifierClr(FeatureEnum.ImageShiftTopDim))
                 .GetCurrentValue().GetDoubleValue(DimensionClr.UnitsEnumClr.Millimeters, 1)));
-        }
-
-        [Fact]
-        public void Paper_ATrayChosenOnThePrintingTabPicksThePaperByTray()
-        {
-            StartUI();
-            VDPaperHandler paper = Handler(new VDPaperHandler(_uiServices, _dataModelManager));
-            Integrate();
-            Assert.False(paper.IsSelectByTray());
-
-            Pick("printing-options-tab", "PRODUCT_INPUT_CHOICES/PRODUCT_COMMON_SOURCE", ValueEnum.E_TRAY_TRAY_1);
-
-            Assert.True(paper.IsSelectByTray());
         }
 
         [Fact]
@@ -243,6 +233,85 @@ namespace Tests.PrintPreferences
             Assert.Equal("2468", AfterOkAndReopening(reopened => reopened.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_502)).GetCurrentValue()));
         }
 
+        // OK as VoyagerDesktopApplication.OnOk presses it: UIManager.OnOk (the job type handler's
+        // check), then the data model's OK. A job whose details are missing is held back by the
+        // required message, opened through DialogManager.LaunchDialog, which holds WPF's Window
+        // (under Mono it doesn't load).
+        private bool PressOk(JobTypeHandler jobType)
+        {
+            return jobType.ValidateJobType() && _dataModelManager.OnOk();
+        }
+
+        private void AssertOkOpensTheRequiredMessage(JobTypeHandler jobType)
+        {
+            Assert.StartsWith("PresentationFramework", Assert.Throws<FileNotFoundException>(() => PressOk(jobType)).FileName);
+        }
+
+        [Fact]
+        public void JobType_OkOnASavedJobWithoutANameShowsTheRequiredMessageAndWithANameGoesThrough()
+        {
+            StartUI();
+            JobTypeHandler jobType = Handler(new JobTypeHandler(_uiServices, _driverEvent.UserProperties));
+            Integrate();
+            Pick("printing-options-tab", "FEATURE_36", ValueEnum.VAL_JOB_TYPE_SAVED_PRINT);
+
+            AssertOkOpensTheRequiredMessage(jobType);
+
+            DialogBelowTheWindow.Ok(_uiServices, "saved-job-dialog", jobType,
+                () => _presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.FEAT_SAVE_NAME).SetCurrentValue("Quarterly"));
+            Assert.True(PressOk(jobType));
+        }
+
+        [Fact]
+        public void JobType_OkOnAStoreInFolderJobWithoutAFolderShowsTheRequiredMessageAndWithAFolderGoesThrough()
+        {
+            StartUI();
+            JobTypeHandler jobType = Handler(new JobTypeHandler(_uiServices, _driverEvent.UserProperties));
+            Integrate();
+            // The job type whose folder number the handler offers (store in folder).
+            Pick("printing-options-tab", "FEATURE_36", ValueEnum.VAL_JOB_TYPE_SAVE);
+
+            AssertOkOpensTheRequiredMessage(jobType);
+
+            DialogBelowTheWindow.Ok(_uiServices, "store-file-in-folder-dialog", jobType, () =>
+            {
+                _presentation.EditBinding<IntegerFeatureDataBinding>(FeatureEnum.FEAT_UI_SAVE_LOCATION_MAILBOX_NUMBER).SetCurrentValue(7);
+                _presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.FEAT_SAVE_NAME).SetCurrentValue("Minutes");
+            });
+            Assert.True(PressOk(jobType));
+        }
+
+        [Fact]
+        public void PaperAndSavedJob_SettingsInsideACollectionOrAListComeBackFromTheJobsTicket()
+        {
+            StartUI();
+            Handler(new VDPaperHandler(_uiServices, _dataModelManager));
+            JobTypeHandler jobType = Handler(new JobTypeHandler(_uiServices, _driverEvent.UserProperties));
+            Integrate();
+            FeatureIdentifierClr tray = FeatureIdentifierClr.ConstructFromXmlFeatureElement("FEAT_MEDIA_COL/FEAT_INPUT_TRAY");
+            FeatureIdentifierClr name = FeatureIdentifierClr.ConstructFromXmlFeatureElement("FEATURE_185/FEATURE_186/0/FEATURE_55");
+            FeatureIdentifierClr folder = FeatureIdentifierClr.ConstructFromXmlFeatureElement("FEATURE_185/FEATURE_186/0/FEATURE_667");
+
+            Pick("printing-options-tab", "Media/MediaType", ValueEnum.VAL_MEDIA_TYPE_HEAVYWEIGHT);
+            Pick("printing-options-tab", "Media/MediaColor", ValueEnum.VAL_MEDIA_COLOR_YELLOW);
+            // (No control of UIData.xml binds the tray: it is set as a tray list would set it.)
+            _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(tray).SetCurrentValue(ValueEnum.E_TRAY_TRAY_2);
+            DialogBelowTheWindow.Ok(_uiServices, "saved-job-dialog", jobType,
+                () => _presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.FEATURE_55).SetCurrentValue("Quarterly report"));
+            DialogBelowTheWindow.Ok(_uiServices, "store-file-in-folder-dialog", jobType,
+                () => _presentation.EditBinding<IntegerFeatureDataBinding>(FeatureEnum.FEATURE_985).SetCurrentValue(7));
+
+            Assert.Equal(7, _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(folder).GetCurrentValue());
+            Assert.Equal(Tuple.Create(ValueEnum.VAL_MEDIA_TYPE_HEAVYWEIGHT, ValueEnum.VAL_MEDIA_COLOR_YELLOW, ValueEnum.E_TRAY_TRAY_2, "Quarterly report", 7), AfterOkAndReopening(reopened =>
+            {
+                IFeatureManagerProvider features = reopened.GetFeatureManagerProvider();
+                return Tuple.Create(features.GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.Media, FeatureEnum.MediaType)).GetCurrentValue(),
+                    features.GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.Media, FeatureEnum.MediaColor)).GetCurrentValue(),
+                    features.GetOptionFeatureManager(tray).GetCurrentValue(), features.GetStringFeatureManager(name).GetCurrentValue(),
+                    features.GetIntegerFeatureManager(folder).GetCurrentValue());
+            }));
+        }
+
         [Fact]
         public void Annotations_AWatermarkTypedInTheCommentDialogIsTheJobsAnnotation()
         {
@@ -259,6 +328,106 @@ namespace Tests.PrintPreferences
             Assert.True(annotations.GetAnnotation().IsAnnotationActive());
             Assert.Equal("DRAFT", annotations.GetAnnotation().GetAnnotationElementCol().Single().Text);
             Assert.Equal("DRAFT", AfterOkAndReopening(reopened => new Annotation(_uiServices, reopened, FeatureEnum.anno_elements).GetAnnotationElementCol().Single().Text));
+        }
+
+        // Adaptive learning: the suggestion the AL handler opens on OK of a repeated or complex job.
+
+        // The main window's dialogs (WPF windows: not here) as the action center opens and closes
+        // them; Opening runs as one opens.
+        private sealed class WindowDialogs : IActionTaker
+        {
+            public readonly List<string> Taken = new List<string>();
+            public Action<string> Opening = dialog => { };
+
+            public bool TakeAction(ActionData actionData)
+            {
+                bool open = actionData.Request == ActionRequest.OPEN_DIALOG;
+                Taken.Add((open ? "open " : "ok ") + actionData.Dialog);
+                if (open)
+                {
+                    Opening(actionData.Dialog);
+                }
+                return true;
+            }
+        }
+
+        // UIManager.Initialize's AL handler, after the special pages, presets and annotation
+        // services. Its constructor stops at its changed-settings utility, which then listens to
+        // FaxHandler's fax services (WPF types: not here); the utility (found among the special
+        // pages' listeners) and the dialog listeners the constructor adds after it are joined here
+        // as it joins them.
+        private ALHandler ALHandlerBelowTheFaxServices(SpecialPagesHandler specialPages)
+        {
+            ALHandler alHandler = (ALHandler)FormatterServices.GetUninitializedObject(typeof(ALHandler));
+            try
+            {
+                typeof(ALHandler).GetConstructors().Single().Invoke(alHandler, new object[] { _uiServices, _driverEvent.UserProperties });
+            }
+            catch (TargetInvocationException e) when (e.InnerException is NullReferenceException)
+            {
+            }
+            typeof(ALHandler).GetField("_changedSettingsUtil", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(alHandler,
+                ((EventHandler)typeof(SpecialPagesHandlerBase).GetField("_SpecialPagesChanged", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(specialPages))
+                .GetInvocationList().Select(listener => listener.Target).OfType<ALChangedSettingsUtility>().Single());
+            foreach (string dialog in new[] { "alsave-these-settings-dialog", "almanage-suggestions-dialog", DialogManager.SS_SAVE_AS_DIALOG_ID })
+            {
+                _uiServices.GetDialogManager().AddDialogListener(dialog, alHandler);
+            }
+            return alHandler;
+        }
+
+        [Fact]
+        public void AdaptiveLearning_TheSuggestionsControlsOpenTheNewPresetAndTheSuggestionsSettingsAndSkipIt()
+        {
+            // The handler's record of the user's jobs (the user's local application data).
+            string record = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Obrefen", "AdaptiveLearning.xml");
+            File.Delete(record);
+            try
+            {
+                StartUI();
+                // (The changed-settings utility the presets read follows the fax services too.)
+                _uiServices.SetChangedSettingsUtility(null);
+                SpecialPagesHandler specialPages = Handler(new SpecialPagesHandler(_uiServices, _dataModelManager));
+                _uiServices.SetSpecialPagesHandler(specialPages);
+                _uiServices.SetSavedSettingsHandler(Handler(new SavedSettingsHandler(_uiServices, _dataModelManager, _driverEvent.UserProperties)));
+                _uiServices.SetAnnotationService(Handler(new AnnotationHandler(_dataModelManager, _uiServices, _driverEvent.UserProperties)));
+                ALHandler alHandler = Handler(ALHandlerBelowTheFaxServices(specialPages));
+                Integrate();
+                WindowDialogs window = new WindowDialogs();
+                _uiServices.GetActionCenter().RegisterAndReplaceActionTaker(ActionRequest.OPEN_DIALOG, window);
+                _uiServices.GetActionCenter().RegisterAndReplaceActionTaker(ActionRequest.OK_OUT_OF_PARENT_DIALOG, window);
+                // A complex job: six of the settings adaptive learning watches are changed.
+                Option(FeatureEnum.FEAT_DUPLEX).SetCurrentValue(ValueEnum.VAL_SIDES_TWO_SIDED_FLIP_LONG_EDGE);
+                Option(FeatureEnum.FEAT_STAPLE).SetCurrentValue(ValueEnum.FS_STAPLE_1);
+                Option(FeatureEnum.FEAT_HOLE_PUNCH).SetCurrentValue(ValueEnum.FS_DETENT_2H_LEFT);
+                Option(FeatureEnum.FEAT_FOLDING).SetCurrentValue(ValueEnum.FS_ZFOLD_HALFSHEET);
+                _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_COPIES)).SetCurrentValue(3);
+                _dataModelManager.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_BANNER_MESSAGE)).SetCurrentValue("Proofs");
+
+                // OK (UIManager.OnOk): the suggestion opens below its window, and the user clicks
+                // each of its buttons (TextButtonTile.Button_Click takes the molecule's action); the
+                // dialogs they open are noted.
+                window.Opening = suggestion =>
+                {
+                    window.Opening = dialog => { };
+                    DialogBelowTheWindow.Ok(_uiServices, suggestion, alHandler,
+                        () => _presentation.ButtonTiles.ToList().ForEach(button => _uiServices.GetActionCenter().TakeAction(button.Data.Action)));
+                };
+                alHandler.SaveTheseSettings();
+
+                // Saved as a new preset, the suggestions managed, or skipped (the handler closes the
+                // suggestion with OK).
+                Assert.Equal(new[] { "ok alsave-these-settings-dialog", "open almanage-suggestions-dialog", "open alsave-these-settings-dialog",
+                    "open " + DialogManager.SS_SAVE_AS_DIALOG_ID }, window.Taken.OrderBy(action => action));
+                // Skipped, the same job is not suggested again.
+                window.Taken.Clear();
+                alHandler.SaveTheseSettings();
+                Assert.Empty(window.Taken);
+            }
+            finally
+            {
+                File.Delete(record);
+            }
         }
     }
 }

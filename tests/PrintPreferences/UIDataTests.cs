@@ -241,7 +241,7 @@ namespace Tests.PrintPreferences
                 Asked.Add(actionData.Dialog);
                 if (_opened.Add(dialogId))
                 {
-                    int clicks = _presentation.Clicks.Count;
+                    int clicks = _presentation.ButtonTiles.Count;
                     try
                     {
                         DialogBelowTheWindow.Cancel(_ui, dialogId, () => Walk(dialogId, clicks));
@@ -255,7 +255,7 @@ namespace Tests.PrintPreferences
 
             public void Walk(string containerId, int clicks)
             {
-                _presentation.Clicks.Skip(clicks).ToList().ForEach(click => click.Item2());
+                _presentation.ButtonTiles.Skip(clicks).ToList().ForEach(button => button.Click());
                 foreach (var opener in DialogBelowTheWindow.Openers(_ui, _uiData, containerId).ToList())
                 {
                     DialogBelowTheWindow.Choose(_ui, opener.Item1, opener.Item2);
@@ -283,7 +283,7 @@ namespace Tests.PrintPreferences
             {
                 ui.GetMoleculeContainer(tab).Activate(false);
                 walk.Walk(tab, clicks);
-                clicks = presentation.Clicks.Count;
+                clicks = presentation.ButtonTiles.Count;
             }
             annotations.NewAnnotationElement("annotation-comment-dialog");
             listeners = DialogBelowTheWindow.Listeners(ui);

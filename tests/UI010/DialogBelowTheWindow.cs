@@ -25,7 +25,8 @@ namespace Tests.UI010
     /// molecules (their data holds WPF types) are left out of the built container; the user's
     /// choice goes through the binding OptionMolecule makes for the feature the dialog names.
     /// As the action center's dialog opener (for the requests DialogManager takes), it opens the
-    /// dialogs a handler or a molecule's action asks for this way.
+    /// dialogs a handler or a molecule's action asks for this way (a dialog to calculate: the one
+    /// its first listener names).
     /// </summary>
     internal sealed class DialogBelowTheWindow : IActionTaker
     {

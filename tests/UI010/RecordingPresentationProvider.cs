@@ -16,17 +16,19 @@ namespace Tests.UI010
     /// Stands where VDPresentationProvider makes the WPF containers and tiles: a container
     /// presentation that remembers its data, the one the main window was given to show, the
     /// bindings each summary and text-edit molecule hands over (its tile only holds its enabled and
-    /// hidden state), the tab items with whether their tab is enabled, and the tiles of tabs,
-    /// observers, texts, times and featureless molecules; it takes the tiles from the molecules as
-    /// WPF's does if told to. The bindings that passcode, spin and dimension tiles are given are
-    /// what the user types into; the clicks of the buttons made (a button molecule's, and the
-    /// special pages tile's covers, inserts and exceptions buttons) do what the tiles' clicks do.
+    /// hidden state), the tab items with whether their tab is enabled, the buttons made (a button
+    /// molecule's with its data, and the special pages tile's covers, inserts and exceptions
+    /// buttons), whose clicks do what the tiles' clicks do, and the tiles of tabs, observers, texts,
+    /// times and featureless molecules (these kept with their presentation); it takes the tiles
+    /// from the molecules as WPF's does if told to. The bindings that passcode, spin and dimension
+    /// tiles are given are what the user types into.
     /// </summary>
     internal sealed class RecordingPresentationProvider : IVDPresentationProvider, IContainerPresentationBuilder
     {
-        internal sealed class Tile : ITabContainerTile, IMultiFeatureObserverTile, ITabItem, ISummaryTile, ITextEditTile, ITextTile, ITimeTile, IButtonTile, IProductMimicTile, IChildContainerTile
+        internal sealed class Tile : ITabContainerTile, IMultiFeatureObserverTile, ITabItem, ISummaryTile, ITextEditTile, ITextTile, ITimeTile, IProductMimicTile, IChildContainerTile
         {
             public string ContainerId;
+            public FeaturelessMoleculeData.PresentationType Presentation;
             public bool IsHidden { get; set; }
             public bool IsEnabled { get; set; }
             public bool IsRequired { get; set; }
@@ -60,6 +62,20 @@ namespace Tests.UI010
             public void Deactivate() { }
         }
 
+        // The tile of a button: a button molecule's (its click takes the action of the data it was
+        // given) or one of the special pages tile's buttons (no data; its click does what theirs does).
+        internal sealed class ButtonTile : IButtonTile
+        {
+            public ButtonMoleculeData Data;
+            public string Label;
+            public Action Click;
+            public bool IsHidden { get; set; }
+            public bool IsEnabled { get; set; }
+            public bool IsValid() { return true; }
+            public void Activate() { }
+            public void Deactivate() { }
+        }
+
         internal sealed class ContainerPresentation : IContainerPresentation
         {
             public string ContainerId;
@@ -73,7 +89,7 @@ namespace Tests.UI010
         public readonly List<StringFeatureDataBinding> TextEditBindings = new List<StringFeatureDataBinding>();
         public readonly List<Tile> TabItems = new List<Tile>();
         public readonly List<EditTile> EditTiles = new List<EditTile>();
-        public readonly List<Tuple<string, Action>> Clicks = new List<Tuple<string, Action>>();
+        public readonly List<Tile> FeaturelessTiles = new List<Tile>();
 
         // The binding of the last edit tile made for a feature.
         public T EditBinding<T>(FeatureEnum feature) where T : DataBindingBase
@@ -116,9 +132,9 @@ namespace Tests.UI010
             if (data.PresentationType == SummaryData.SummaryPresentationType.SPECIAL_PAGES_SUMMARY)
             {
                 // SpecialPagesListTile's buttons.
-                Clicks.Add(Tuple.Create<string, Action>("covers", () => viewModelServices.GetActionCenter().TakeAction(new ActionData { Request = ActionRequest.OPEN_DIALOG, Dialog = "covers-dialog" })));
-                Clicks.Add(Tuple.Create<string, Action>("inserts", () => viewModelServices.GetSpecialPagesServices().AddInsert()));
-                Clicks.Add(Tuple.Create<string, Action>("exceptions", () => viewModelServices.GetSpecialPagesServices().AddException()));
+                ButtonTiles.Add(new ButtonTile { Label = "covers", Click = () => viewModelServices.GetActionCenter().TakeAction(new ActionData { Request = ActionRequest.OPEN_DIALOG, Dialog = "covers-dialog" }) });
+                ButtonTiles.Add(new ButtonTile { Label = "inserts", Click = () => viewModelServices.GetSpecialPagesServices().AddInsert() });
+                ButtonTiles.Add(new ButtonTile { Label = "exceptions", Click = () => viewModelServices.GetSpecialPagesServices().AddException() });
             }
             Tile tile = new Tile { IsEnabled = true };
             SummaryTiles.Add(tile);
@@ -133,8 +149,17 @@ namespace Tests.UI010
         public ICheckBoxTile CreateCheckBoxTile(CheckBoxMoleculeData data, OptionFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITextTile CreateTextTile(TextMoleculeData data, IViewModelServices viewModelServices) { return new Tile(); }
         public ISpinTile CreateSpinTile(SpinMoleculeData data, IntegerFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { return NewEditTile(dataBinding); }
-        public IMultiFeatureObserverTile CreateMultiFeatureObserverTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { return new Tile(); }
-        public ITile CreateFeaturelessTile(FeaturelessMoleculeData data, IViewModelServices viewModelServices) { return new Tile(); }
+        public readonly List<ObserverMoleculeData> Observers = new List<ObserverMoleculeData>();
+        public IMultiFeatureObserverTile CreateMultiFeatureObserverTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices)
+        {
+            Observers.Add(data);
+            return new Tile();
+        }
+        public ITile CreateFeaturelessTile(FeaturelessMoleculeData data, IViewModelServices viewModelServices)
+        {
+            FeaturelessTiles.Add(new Tile { Presentation = data.Presentation });
+            return FeaturelessTiles.Last();
+        }
         public ITimeTile CreateTimeTile(TimeMoleculeData data, DataBindingBase timeDataBinding, IViewModelServices viewModelServices) { return new Tile(); }
         public IChildContainerTile CreateChildContainer(string containerId, IViewModelServices viewModelServices) { return new Tile { ContainerId = containerId }; }
         public void RemoveChildContainer(string containerId) { }
@@ -152,10 +177,11 @@ namespace Tests.UI010
         public ITextEditTile CreateOptionTextEditTile(TextEditMoleculeData data, OptionFeatureDataBinding editBoxDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ITextEditTile CreateNumericTextEditTile(TextEditMoleculeData data, IntegerFeatureDataBinding editBoxDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public IImageTile CreateImageTile(ImageMoleculeData data, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public readonly List<ButtonTile> ButtonTiles = new List<ButtonTile>();
         public IButtonTile CreateButtonTile(ButtonMoleculeData data, DataBindingBase dataBinding, IViewModelServices viewModelServices)
         {
-            Clicks.Add(Tuple.Create<string, Action>(data.Label.BaseString, () => viewModelServices.GetActionCenter().TakeAction(data.Action)));
-            return new Tile { IsEnabled = true };
+            ButtonTiles.Add(new ButtonTile { Data = data, Label = data.Label?.BaseString, Click = () => viewModelServices.GetActionCenter().TakeAction(data.Action), IsEnabled = true });
+            return ButtonTiles.Last();
         }
         public IDimensionTile CreateDimensionTile(DimensionMoleculeData data, DimensionFeatureDataBinding valueBinding, OptionFeatureDataBinding unitsBinding, IViewModelServices viewModelServices) { return NewEditTile(valueBinding); }
         public IMaskedTextEntryTile CreateMaskedTextEntryTile(MaskedTextEntryMoleculeData data, StringFeatureDataBinding contentFeatureDataBinding, OptionFeatureDataBinding maskFeatureDataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
