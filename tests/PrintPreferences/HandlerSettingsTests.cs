@@ -294,8 +294,7 @@ namespace Tests.PrintPreferences
 
             Pick("printing-options-tab", "Media/MediaType", ValueEnum.VAL_MEDIA_TYPE_HEAVYWEIGHT);
             Pick("printing-options-tab", "Media/MediaColor", ValueEnum.VAL_MEDIA_COLOR_YELLOW);
-            // (No control of UIData.xml binds the tray: it is set as a tray list would set it.)
-            _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(tray).SetCurrentValue(ValueEnum.E_TRAY_TRAY_2);
+            Pick("printing-options-tab", "FEAT_MEDIA_COL/FEAT_INPUT_TRAY", ValueEnum.E_TRAY_TRAY_2);
             DialogBelowTheWindow.Ok(_uiServices, "saved-job-dialog", jobType,
                 () => _presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.FEATURE_55).SetCurrentValue("Quarterly report"));
             DialogBelowTheWindow.Ok(_uiServices, "store-file-in-folder-dialog", jobType,
