@@ -253,10 +253,13 @@ namespace Tests.PrintPreferences
             StartUI();
             JobTypeHandler jobType = Handler(new JobTypeHandler(_uiServices, _driverEvent.UserProperties));
             Integrate();
-            Pick("printing-options-tab", "FEATURE_36", ValueEnum.VAL_JOB_TYPE_SAVED_PRINT);
+            // Saved job chosen as the printing tab's job type opens its dialog, which the user cancels.
+            _dialogs.Cancels = true;
+            Choose("printing-options-tab", ValueEnum.VAL_JOB_TYPE_SAVED_PRINT);
 
             AssertOkOpensTheRequiredMessage(jobType);
 
+            // The dialog the handler opens again after its message.
             DialogBelowTheWindow.Ok(_uiServices, "saved-job-dialog", jobType,
                 () => _presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.FEAT_SAVE_NAME).SetCurrentValue("Quarterly"));
             Assert.True(PressOk(jobType));
@@ -268,11 +271,14 @@ namespace Tests.PrintPreferences
             StartUI();
             JobTypeHandler jobType = Handler(new JobTypeHandler(_uiServices, _driverEvent.UserProperties));
             Integrate();
-            // The job type whose folder number the handler offers (store in folder).
-            Pick("printing-options-tab", "FEATURE_36", ValueEnum.VAL_JOB_TYPE_SAVE);
+            // The job type whose folder number the handler offers (store in folder), chosen on the
+            // printing tab: its dialog opens, and the user cancels it.
+            _dialogs.Cancels = true;
+            Choose("printing-options-tab", ValueEnum.VAL_JOB_TYPE_SAVE);
 
             AssertOkOpensTheRequiredMessage(jobType);
 
+            // The dialog the handler opens again after its message.
             DialogBelowTheWindow.Ok(_uiServices, "store-file-in-folder-dialog", jobType, () =>
             {
                 _presentation.EditBinding<IntegerFeatureDataBinding>(FeatureEnum.FEAT_UI_SAVE_LOCATION_MAILBOX_NUMBER).SetCurrentValue(7);
@@ -295,10 +301,12 @@ namespace Tests.PrintPreferences
             Pick("printing-options-tab", "Media/MediaType", ValueEnum.VAL_MEDIA_TYPE_HEAVYWEIGHT);
             Pick("printing-options-tab", "Media/MediaColor", ValueEnum.VAL_MEDIA_COLOR_YELLOW);
             Pick("printing-options-tab", "FEAT_MEDIA_COL/FEAT_INPUT_TRAY", ValueEnum.E_TRAY_TRAY_2);
-            DialogBelowTheWindow.Ok(_uiServices, "saved-job-dialog", jobType,
-                () => _presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.FEATURE_55).SetCurrentValue("Quarterly report"));
-            DialogBelowTheWindow.Ok(_uiServices, "store-file-in-folder-dialog", jobType,
-                () => _presentation.EditBinding<IntegerFeatureDataBinding>(FeatureEnum.FEATURE_985).SetCurrentValue(7));
+            // The dialogs the job types open: a saved job's name, then a store-in-folder number.
+            _dialogs.Listener = jobType;
+            _dialogs.User = () => _presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.FEATURE_55).SetCurrentValue("Quarterly report");
+            Choose("printing-options-tab", ValueEnum.VAL_JOB_TYPE_SAVED_PRINT);
+            _dialogs.User = () => _presentation.EditBinding<IntegerFeatureDataBinding>(FeatureEnum.FEATURE_985).SetCurrentValue(7);
+            Choose("printing-options-tab", ValueEnum.VAL_JOB_TYPE_SAVE);
 
             Assert.Equal(7, _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(folder).GetCurrentValue());
             Assert.Equal(Tuple.Create(ValueEnum.VAL_MEDIA_TYPE_HEAVYWEIGHT, ValueEnum.VAL_MEDIA_COLOR_YELLOW, ValueEnum.E_TRAY_TRAY_2, "Quarterly report", 7), AfterOkAndReopening(reopened =>

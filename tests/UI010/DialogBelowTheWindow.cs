@@ -33,6 +33,8 @@ namespace Tests.UI010
         private readonly UIServices _uiServices;
         public IVDDialogListener Listener;
         public Action User;
+        // The user cancels the dialogs it opens.
+        public bool Cancels;
 
         public DialogBelowTheWindow(UIServices uiServices)
         {
@@ -42,7 +44,11 @@ namespace Tests.UI010
         public bool TakeAction(ActionData actionData)
         {
             string dialogId = DialogToOpen(_uiServices, actionData);
-            if (dialogId != null)
+            if (dialogId != null && Cancels)
+            {
+                Cancel(_uiServices, dialogId, User);
+            }
+            else if (dialogId != null)
             {
                 Ok(_uiServices, dialogId, Listener, User);
             }
