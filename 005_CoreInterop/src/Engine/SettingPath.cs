@@ -218,7 +218,8 @@ namespace CoreInterop.Engine
 
         /// <summary>
         /// True when this path equals oOther or is one of its ancestors (a list is an ancestor of
-        /// its items).
+        /// its items). A step of any_feature stands for any feature, and any item of it: a
+        /// collection's path followed by any_feature is an ancestor of each of its members.
         /// </summary>
         public bool IsPrefixOf(SettingPath oOther)
         {
@@ -230,6 +231,10 @@ namespace CoreInterop.Engine
             {
                 SettingElement oMine = m_aElements[i];
                 SettingElement oTheirs = oOther.m_aElements[i];
+                if (oMine.Feature == FeatureEnum.any_feature)
+                {
+                    continue;
+                }
                 if (oMine.Feature != oTheirs.Feature)
                 {
                     return false;
