@@ -196,12 +196,18 @@ namespace Tests.PrintPreferences
             AnnotationHandler annotations = Handler(new AnnotationHandler(_dataModelManager, _uiServices, _driverEvent.UserProperties));
             Integrate();
 
-            // The annotation tile's "add comment": the handler opens the element's dialog. (Its
-            // listener's OK, which for a comment only swaps a font that can't show the text, holds
-            // WPF's MessageBox.)
-            _dialogs.User = () => _presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.ANN_TEXT).SetCurrentValue("DRAFT");
+            // The annotation tile's "add comment": the handler opens the element's dialog. Its
+            // listener's OK (which holds WPF's MessageBox) reads the element it edits from the
+            // handler's list: the list has it when OK is pressed.
+            AnnotationElement atOk = null;
+            _dialogs.User = () =>
+            {
+                _presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.ANN_TEXT).SetCurrentValue("DRAFT");
+                atOk = annotations.GetAnnotation().GetAnnotationElementCol().ElementAtOrDefault((int)annotations.GetSelectedAnnotationElement());
+            };
             annotations.NewAnnotationElement("annotation-comment-dialog");
 
+            Assert.Equal("DRAFT", atOk?.Text);
             Assert.True(annotations.GetAnnotation().IsAnnotationActive());
             Assert.Equal("DRAFT", annotations.GetAnnotation().GetAnnotationElementCol().Single().Text);
             Assert.Equal("DRAFT", AfterOkAndReopening(reopened => new Annotation(_uiServices, reopened, FeatureEnum.anno_elements).GetAnnotationElementCol().Single().Text));

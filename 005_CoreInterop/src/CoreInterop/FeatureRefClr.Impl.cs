@@ -179,11 +179,12 @@ namespace CoreInterop
 
 		/// <summary>
 		/// Writes a value into the ref's settings inside a transaction of its own, which is aborted
-		/// when the data model refuses the value, so a refused value leaves nothing behind.
+		/// when the data model refuses the value, so a refused value leaves nothing behind. It is a
+		/// plain one: a group transaction would deliver what an enclosing transaction holds back.
 		/// </summary>
 		internal unsafe void Write(object oValue)
 		{
-			Transaction* poTransaction = Transaction.Open(Ref.Model, true);
+			Transaction* poTransaction = Transaction.Open(Ref.Model, false);
 			try
 			{
 				if (m_poFeatureRef->SetValue(oValue))

@@ -100,14 +100,16 @@ namespace CoreInterop.Engine
     }
 
     /// <summary>
-    /// The undo records of one open transaction. A group transaction lets notifications through
-    /// as changes happen; a plain transaction holds them until it is closed.
+    /// The undo records of one open transaction. A group transaction (a dialog's) lets
+    /// notifications through as changes happen, also inside a plain transaction, whose held
+    /// notifications it delivers when it opens; a plain transaction holds them until it is closed.
     /// </summary>
     internal sealed class TransactionLog
     {
         public readonly bool Group;
         public readonly List<Action> Undo = new List<Action>();
         public bool Closed;
+        public int HeldDepth;
 
         public TransactionLog(bool fGroup)
         {
@@ -603,6 +605,12 @@ namespace CoreInterop.Engine
             {
                 m_iDeferDepth++;
             }
+            else
+            {
+                oTransaction.HeldDepth = m_iDeferDepth;
+                m_iDeferDepth = 0;
+                Flush();
+            }
             return oTransaction;
         }
 
@@ -650,6 +658,10 @@ namespace CoreInterop.Engine
             {
                 m_iDeferDepth--;
                 Flush();
+            }
+            else
+            {
+                m_iDeferDepth += oTransaction.HeldDepth;
             }
         }
 
