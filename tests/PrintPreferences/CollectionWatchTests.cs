@@ -1,4 +1,7 @@
+using System.Collections.Generic;
 using CoreInterop;
+using Obrefen.Printers.Extensions.Common.Model;
+using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;
 using VoyagerDesktopUIServices.ViewModel;
 using Xunit;
@@ -8,7 +11,8 @@ namespace Tests.PrintPreferences
 {
     /// <summary>
     /// What the handlers watch and ask the model for beyond single features, on the preferences'
-    /// own model: the members of the job's annotation list.
+    /// own model: the members of the job's annotation list and a preset's list of feature set
+    /// names.
     /// </summary>
     public sealed partial class PrintPreferencesTests
     {
@@ -26,6 +30,25 @@ namespace Tests.PrintPreferences
 
             Assert.Empty(annotations.GetAnnotation().GetAnnotationElementCol());
             Assert.False(annotations.GetAnnotation().IsAnnotationActive());
+        }
+
+        [Fact]
+        public void Presets_APresetSavedThenThePreferencesClosedRaisesNothing()
+        {
+            // What "save as" and its dialog's OK do with the model (the handler's OK holds WPF's
+            // MessageBox; its request asks the changed-settings utility, which listens to the fax
+            // services, WPF): a new preset, its name and feature sets, then the preset stored.
+            ISavedSettingsServicesClr savedSettings = _dataModelManager.GetSavedSettingsServicesClr();
+            IFeatureManagerProvider features = _dataModelManager.GetFeatureManagerProvider();
+            FeatureIdentifierClr preset = savedSettings.InitializeSavedSettingForAdd();
+            features.GetStringFeatureManager(new FeatureIdentifierClr(preset, new FeatureIdentifierClr(FeatureEnum.FEATURE_ID_CURRENT_USER_SPECIFIED_SETTING_NAME))).SetCurrentValue("Weekly");
+            features.GetListOfStringsFeatureManager(new FeatureIdentifierClr(preset, new FeatureIdentifierClr(FeatureEnum.FEATURE_ID_SAVED_SETTING_PARTICIPATING_FEATURE_SETS)))
+                .SetCurrentValue(new List<string> { FeatureSetEnum.FS_SIDES_IMAGED.ToString() });
+            Assert.True(savedSettings.SaveSavedSettingsInStore(preset, new List<FeatureIdentifierClr> { new FeatureIdentifierClr(FeatureEnum.FEAT_DUPLEX) }));
+            Assert.True(_dataModelManager.OnOk());
+
+            // The preferences closed.
+            _dataModelManager.Dispose();
         }
     }
 }

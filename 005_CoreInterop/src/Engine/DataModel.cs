@@ -168,7 +168,9 @@ namespace CoreInterop.Engine
 
         /// <summary>
         /// The declaration a path uses: its own, else its template's, else (in a context) its bare
-        /// leaf feature's; null when the feature was never declared.
+        /// leaf feature's; null when the feature was never declared. An item of a list of strings
+        /// is a string feature with the list's support, length and characters, whether or not the
+        /// list holds that item.
         /// </summary>
         public FeatureDecl FindDecl(SettingPath oPath)
         {
@@ -177,16 +179,15 @@ namespace CoreInterop.Engine
             {
                 return oDecl;
             }
-            SettingPath oTemplate = oPath.Template;
-            if (m_Decls.TryGetValue(oTemplate.Id, out oDecl))
+            if (!m_Decls.TryGetValue(oPath.Template.Id, out oDecl) && !(oPath.HasParentContext && m_Decls.TryGetValue(oPath.LeafOnly.Id, out oDecl)))
             {
-                return oDecl;
+                return null;
             }
-            if (oPath.HasParentContext && m_Decls.TryGetValue(oPath.LeafOnly.Id, out oDecl))
+            if (oDecl.Kind == FeatureKind.ListOfStrings && oPath[oPath.Count - 1].Index >= 0)
             {
-                return oDecl;
+                return new FeatureDecl(FeatureKind.String) { Supported = oDecl.Supported, Range = oDecl.Range, SupportedCharacters = oDecl.SupportedCharacters };
             }
-            return null;
+            return oDecl;
         }
 
         /// <summary>
