@@ -11,8 +11,8 @@ namespace Tests.PrintPreferences
 {
     /// <summary>
     /// What the handlers watch and ask the model for beyond single features, on the preferences'
-    /// own model: the members of the job's annotation list and a preset's list of feature set
-    /// names.
+    /// own model: the members of the job's annotation list, a preset's list of feature set
+    /// names, and the fax annotations' preview paper.
     /// </summary>
     public sealed partial class PrintPreferencesTests
     {
@@ -49,6 +49,20 @@ namespace Tests.PrintPreferences
 
             // The preferences closed.
             _dataModelManager.Dispose();
+        }
+
+        [Fact]
+        public void Modes_FaxModeChosenThenPrintModeAgainRaisesNothing()
+        {
+            StartUI();
+            AnnotationHandler annotations = Handler(new AnnotationHandler(_dataModelManager, _uiServices, _driverEvent.UserProperties));
+            Integrate();
+
+            // The mode buttons: Fax, then Print again.
+            Option(FeatureEnum.ui_mode).SetCurrentValue(ValueEnum.value_ui_objects_fax_multi_mode);
+            Option(FeatureEnum.ui_mode).SetCurrentValue(ValueEnum.value_ui_objects_print_multi_mode);
+
+            Assert.Equal(FeatureEnum.anno_elements, annotations.GetAnnotation().GetAnnotationCollectionEnum());
         }
     }
 }

@@ -6,9 +6,10 @@ namespace CoreInterop.Engine
     /// <summary>
     /// The built-in data source of the application's own features, which the handlers keep
     /// themselves: the labels of the fax cover sheet's text (ui_anno_elements_text), the paper of
-    /// the document preview (preview_context_placeholder/preview, which offers the job's output
-    /// sizes) and the adaptive-learning suggestions the user allows (the manage suggestions
-    /// dialog keeps the choice in the user's TrackUserData). The built-in sets of the print dialog
+    /// the document preview (preview_context_placeholder/preview) and of the fax annotations'
+    /// preview (ui_anno_elements_fax_paper), which offer the job's output sizes, and the
+    /// adaptive-learning suggestions the user allows (the manage suggestions dialog keeps the
+    /// choice in the user's TrackUserData). The built-in sets of the print dialog
     /// extension (001) and of the application layers (007) have it.
     /// </summary>
     internal sealed class ApplicationFeaturesSource : EngineDataSource
@@ -27,6 +28,9 @@ namespace CoreInterop.Engine
             SettingPath oPreview = SettingPath.Of(FeatureEnum.preview_context_placeholder, FeatureEnum.preview);
             Model.AddFeatureAsSupported(oPreview, false, null);
             Model.BeginFeatureClone(oPreview, SettingPath.Of(MediaSizes.JobLevelOutputSizeFeatures[0]));
+            SettingPath oFaxPreview = SettingPath.Of(FeatureEnum.ui_anno_elements_fax_paper);
+            Model.AddFeatureAsSupported(oFaxPreview, false, null);
+            Model.BeginFeatureClone(oFaxPreview, SettingPath.Of(MediaSizes.JobLevelOutputSizeFeatures[0]));
             Declare(FeatureEnum.FID_ALREPEATEDSETTING, ValueEnum.ALRepetitiveSettingVal_Enabled, ValueEnum.ALRepetitiveSettingVal_Disabled);
             Declare(FeatureEnum.FID_ALCOMPLEXSETTING, ValueEnum.ALComplexSettingVal_Enabled, ValueEnum.ALComplexSettingVal_Disabled);
         }
