@@ -100,14 +100,16 @@ namespace CoreInterop.Engine
     }
 
     /// <summary>
-    /// The undo records of one open transaction. A group transaction lets notifications through
-    /// as changes happen; a plain transaction holds them until it is closed.
+    /// The undo records of one open transaction. A group transaction (a dialog's) lets
+    /// notifications through as changes happen, also inside a plain transaction, whose held
+    /// notifications it delivers when it opens; a plain transaction holds them until it is closed.
     /// </summary>
     internal sealed class TransactionLog
     {
         public readonly bool Group;
         public readonly List<Action> Undo = new List<Action>();
         public bool Closed;
+        public int HeldDepth;
 
         public TransactionLog(bool fGroup)
         {
@@ -175,7 +177,9 @@ namespace CoreInterop.Engine
 
         /// <summary>
         /// The declaration a path uses: its own, else its template's, else (in a context) its bare
-        /// leaf feature's; null when the feature was never declared.
+        /// leaf feature's; null when the feature was never declared. An item of a list of strings
+        /// is a string feature with the list's support, length and characters, whether or not the
+        /// list holds that item.
         /// </summary>
         public FeatureDecl FindDecl(SettingPath oPath)
         {
@@ -184,16 +188,15 @@ namespace CoreInterop.Engine
             {
                 return oDecl;
             }
-            SettingPath oTemplate = oPath.Template;
-            if (m_Decls.TryGetValue(oTemplate.Id, out oDecl))
+            if (!m_Decls.TryGetValue(oPath.Template.Id, out oDecl) && !(oPath.HasParentContext && m_Decls.TryGetValue(oPath.LeafOnly.Id, out oDecl)))
             {
-                return oDecl;
+                return null;
             }
-            if (oPath.HasParentContext && m_Decls.TryGetValue(oPath.LeafOnly.Id, out oDecl))
+            if (oDecl.Kind == FeatureKind.ListOfStrings && oPath[oPath.Count - 1].Index >= 0)
             {
-                return oDecl;
+                return new FeatureDecl(FeatureKind.String) { Supported = oDecl.Supported, Range = oDecl.Range, SupportedCharacters = oDecl.SupportedCharacters };
             }
-            return null;
+            return oDecl;
         }
 
         /// <summary>
@@ -612,6 +615,12 @@ namespace CoreInterop.Engine
             {
                 m_iDeferDepth++;
             }
+            else
+            {
+                oTransaction.HeldDepth = m_iDeferDepth;
+                m_iDeferDepth = 0;
+                Flush();
+            }
             return oTransaction;
         }
 
@@ -659,6 +668,10 @@ namespace CoreInterop.Engine
             {
                 m_iDeferDepth--;
                 Flush();
+            }
+            else
+            {
+                m_iDeferDepth += oTransaction.HeldDepth;
             }
         }
 
