@@ -16,15 +16,16 @@ namespace Tests.UI010
     /// Stands where VDPresentationProvider makes the WPF containers and tiles: a container
     /// presentation that remembers its data, the one the main window was given to show, the
     /// bindings each summary and text-edit molecule hands over (its tile only holds its enabled and
-    /// hidden state), the tab items with whether their tab is enabled, the data of each button (whose
-    /// action its click takes), and the tiles of tabs, observers, texts, times and featureless
-    /// molecules (these kept with their presentation); it takes the tiles from the molecules as
-    /// WPF's does if told to. The bindings that passcode, spin and dimension tiles are given are
-    /// what the user types into.
+    /// hidden state), the tab items with whether their tab is enabled, the buttons made (a button
+    /// molecule's with its data, and the special pages tile's covers, inserts and exceptions
+    /// buttons), whose clicks do what the tiles' clicks do, and the tiles of tabs, observers, texts,
+    /// times and featureless molecules (these kept with their presentation); it takes the tiles
+    /// from the molecules as WPF's does if told to. The bindings that passcode, spin and dimension
+    /// tiles are given are what the user types into.
     /// </summary>
     internal sealed class RecordingPresentationProvider : IVDPresentationProvider, IContainerPresentationBuilder
     {
-        internal sealed class Tile : ITabContainerTile, IMultiFeatureObserverTile, ITabItem, ISummaryTile, ITextEditTile, ITextTile, ITimeTile
+        internal sealed class Tile : ITabContainerTile, IMultiFeatureObserverTile, ITabItem, ISummaryTile, ITextEditTile, ITextTile, ITimeTile, IProductMimicTile, IChildContainerTile
         {
             public string ContainerId;
             public FeaturelessMoleculeData.PresentationType Presentation;
@@ -61,10 +62,13 @@ namespace Tests.UI010
             public void Deactivate() { }
         }
 
-        // The tile of a button molecule: its click takes the action of the data it was given.
+        // The tile of a button: a button molecule's (its click takes the action of the data it was
+        // given) or one of the special pages tile's buttons (no data; its click does what theirs does).
         internal sealed class ButtonTile : IButtonTile
         {
             public ButtonMoleculeData Data;
+            public string Label;
+            public Action Click;
             public bool IsHidden { get; set; }
             public bool IsEnabled { get; set; }
             public bool IsValid() { return true; }
@@ -125,6 +129,13 @@ namespace Tests.UI010
         public ISummaryTile CreateSummaryTile(SummaryMoleculeData data, Dictionary<FeatureIdentifierClr, DataBindingBase> dataBindings, IViewModelServices viewModelServices)
         {
             SummaryBindings.Add(dataBindings);
+            if (data.PresentationType == SummaryData.SummaryPresentationType.SPECIAL_PAGES_SUMMARY)
+            {
+                // SpecialPagesListTile's buttons.
+                ButtonTiles.Add(new ButtonTile { Label = "covers", Click = () => viewModelServices.GetActionCenter().TakeAction(new ActionData { Request = ActionRequest.OPEN_DIALOG, Dialog = "covers-dialog" }) });
+                ButtonTiles.Add(new ButtonTile { Label = "inserts", Click = () => viewModelServices.GetSpecialPagesServices().AddInsert() });
+                ButtonTiles.Add(new ButtonTile { Label = "exceptions", Click = () => viewModelServices.GetSpecialPagesServices().AddException() });
+            }
             Tile tile = new Tile { IsEnabled = true };
             SummaryTiles.Add(tile);
             return tile;
@@ -150,14 +161,14 @@ namespace Tests.UI010
             return FeaturelessTiles.Last();
         }
         public ITimeTile CreateTimeTile(TimeMoleculeData data, DataBindingBase timeDataBinding, IViewModelServices viewModelServices) { return new Tile(); }
-        public IChildContainerTile CreateChildContainer(string containerId, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IChildContainerTile CreateChildContainer(string containerId, IViewModelServices viewModelServices) { return new Tile { ContainerId = containerId }; }
         public void RemoveChildContainer(string containerId) { }
         public ISummaryWithMenuTile CreateSummaryWithMenuTile(SummaryWithMenuMoleculeData data, Dictionary<FeatureEnum, DataBindingBase> dataBindings, IViewModelServices viewModelServices, DataBindingBase configBinding) { throw new NotSupportedException(); }
         public ISummaryButtonTile CreateSummaryButtonTile(SummaryButtonMoleculeData data, Dictionary<FeatureEnum, DataBindingBase> dataBindings, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public ISliderTile CreateSliderTile(SliderMoleculeData data, IntegerFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
         public IPasscodeTile CreatePasscodeTile(PasscodeMoleculeData data, StringFeatureDataBinding passwordDataBinding, IViewModelServices viewModelServices) { return NewEditTile(passwordDataBinding); }
         public ITabContainerTile CreateTabContainerTile(TabMoleculeData data, IViewModelServices viewModelServices) { return new Tile(); }
-        public IProductMimicTile CreateProductMimicTile(StringFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { throw new NotSupportedException(); }
+        public IProductMimicTile CreateProductMimicTile(StringFeatureDataBinding dataBinding, IViewModelServices viewModelServices) { return new Tile(); }
         public ITextEditTile CreateTextEditTile(TextEditMoleculeData data, StringFeatureDataBinding editBoxDataBinding, StringFeatureDataBinding fontFamilyDataBinding, IViewModelServices viewModelServices)
         {
             TextEditBindings.Add(editBoxDataBinding);
@@ -169,7 +180,7 @@ namespace Tests.UI010
         public readonly List<ButtonTile> ButtonTiles = new List<ButtonTile>();
         public IButtonTile CreateButtonTile(ButtonMoleculeData data, DataBindingBase dataBinding, IViewModelServices viewModelServices)
         {
-            ButtonTiles.Add(new ButtonTile { Data = data, IsEnabled = true });
+            ButtonTiles.Add(new ButtonTile { Data = data, Label = data.Label?.BaseString, Click = () => viewModelServices.GetActionCenter().TakeAction(data.Action), IsEnabled = true });
             return ButtonTiles.Last();
         }
         public IDimensionTile CreateDimensionTile(DimensionMoleculeData data, DimensionFeatureDataBinding valueBinding, OptionFeatureDataBinding unitsBinding, IViewModelServices viewModelServices) { return NewEditTile(valueBinding); }
