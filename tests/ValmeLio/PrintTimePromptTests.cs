@@ -207,18 +207,26 @@ namespace Tests.ValmeLio
             Assert.Equal("OneSided", returned.GetCurrentValueOptionFeature("JobDuplexAllDocumentsContiguously"));
         }
 
-        [Fact]
-        public void FaxPrompt_ARecipientAddedThroughTheRecipientDialogReachesTheReturnedTicket()
+        // The fax prompt on the Office queue's job, and, as JMUIManager.Initialize makes them, the
+        // services the fax window's dialogs use, over JMUIData.xml.
+        private UIServices OpenFaxPrompt(RecordingPresentationProvider presentation, out string sCapabilities)
         {
             string sData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lib004", "Data");
             File.Copy(Path.Combine(sData, "PrintCapabilities.xml"), _host.QueueFile("Office", "PrintCapabilities.xml"));
-            string sCapabilities = SystemPrintingPrintTicket.GetUserDefaultSystemPrintingPrintTicketForQueueAsAdmin("Office", false).GetPrintCapabilitiesAsXmlString(false);
+            sCapabilities = SystemPrintingPrintTicket.GetUserDefaultSystemPrintingPrintTicketForQueueAsAdmin("Office", false).GetPrintCapabilitiesAsXmlString(false);
             Open(File.ReadAllText(Path.Combine(sData, "PrintTicket.xml")), sCapabilities);
-            // JMUIManager.Initialize: the services the fax window's dialogs use, over JMUIData.xml.
-            RecordingPresentationProvider presentation = new RecordingPresentationProvider { TakesTiles = true };
             UIServices uiServices = new UIServices(new MoleculeContainerManager(), presentation, _dataModelManager.GetFeatureManagerProvider(), _dataModelManager.GetTransactionServices(), _queueContext.DriverProperties, _queueContext.Queue);
             uiServices.SetContextTracker(new ContextTracker());
             uiServices.SetUIBuilder(new XmlUIBuilder(DialogBelowTheWindow.ProgramUIDataWithoutOptions(typeof(JMUIManager).Assembly, "jmuidata.xml"), uiServices));
+            return uiServices;
+        }
+
+        [Fact]
+        public void FaxPrompt_ARecipientAddedThroughTheRecipientDialogReachesTheReturnedTicket()
+        {
+            string sCapabilities;
+            RecordingPresentationProvider presentation = new RecordingPresentationProvider { TakesTiles = true };
+            UIServices uiServices = OpenFaxPrompt(presentation, out sCapabilities);
 
             // FaxHandler.NewFaxRecipient opens the recipient dialog; the user types a name and a number.
             DialogBelowTheWindow.Ok(uiServices, FaxHandler.FAX_RECIPIENT_DIALOG_ID, null, () =>
@@ -243,14 +251,9 @@ namespace Tests.ValmeLio
         [Fact]
         public void FaxPrompt_AnEntryPickedInThePhonebookDialogReachesTheReturnedTicket()
         {
-            string sData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lib004", "Data");
-            File.Copy(Path.Combine(sData, "PrintCapabilities.xml"), _host.QueueFile("Office", "PrintCapabilities.xml"));
-            string sCapabilities = SystemPrintingPrintTicket.GetUserDefaultSystemPrintingPrintTicketForQueueAsAdmin("Office", false).GetPrintCapabilitiesAsXmlString(false);
-            Open(File.ReadAllText(Path.Combine(sData, "PrintTicket.xml")), sCapabilities);
+            string sCapabilities;
             RecordingPresentationProvider presentation = new RecordingPresentationProvider { TakesTiles = true };
-            UIServices uiServices = new UIServices(new MoleculeContainerManager(), presentation, _dataModelManager.GetFeatureManagerProvider(), _dataModelManager.GetTransactionServices(), _queueContext.DriverProperties, _queueContext.Queue);
-            uiServices.SetContextTracker(new ContextTracker());
-            uiServices.SetUIBuilder(new XmlUIBuilder(DialogBelowTheWindow.ProgramUIDataWithoutOptions(typeof(JMUIManager).Assembly, "jmuidata.xml"), uiServices));
+            UIServices uiServices = OpenFaxPrompt(presentation, out sCapabilities);
             // The user's personal phonebook (FaxHandler.GetPhonebook; here in the host folder).
             string sPhonebook = Path.Combine(_host.Root, "FaxPhonebook.xml");
             new FaxPhonebook(sPhonebook).AddRecipient("Sales", "5550100", "", "", "", "");
