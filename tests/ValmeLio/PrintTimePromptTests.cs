@@ -282,6 +282,50 @@ namespace Tests.ValmeLio
         }
 
         [Fact]
+        public void FaxPrompt_AGroupPickedInThePhonebookDialogAddsTheMembersThePhonebookHolds()
+        {
+            string sCapabilities;
+            RecordingPresentationProvider presentation = new RecordingPresentationProvider { TakesTiles = true };
+            UIServices uiServices = OpenFaxPrompt(presentation, out sCapabilities);
+            // The user's own phonebook (FaxHandler.GetPhonebook, in the user's local application
+            // data): a group, added as the phonebook's import adds it, names Sales and a recipient
+            // the phonebook doesn't hold.
+            string sPhonebook = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Obrefen", "FaxPhonebook.xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(sPhonebook));
+            File.Delete(sPhonebook);
+            try
+            {
+                FaxPhonebook phonebook = new FaxPhonebook(sPhonebook);
+                phonebook.AddGroup(Guid.NewGuid().ToString(), "Branch", new List<string> { phonebook.AddRecipient("Sales", "5550100", "", "", "", ""), Guid.NewGuid().ToString() }, true, false);
+
+                // The phonebook dialog lists the phonebook's recipients, then its groups
+                // (FaxHandler.ShowPhonebook); the user picks the group.
+                phonebook = new FaxPhonebook(sPhonebook);
+                List<RecipientElement> shown = phonebook.GetRecipients().Select(entry => new RecipientElement { Name = entry.Name, FaxNumber = entry.FaxNumber })
+                    .Concat(phonebook.GetGroups().Select(group => new RecipientElement { Name = group.Name, FaxNumber = "" })).ToList();
+                DialogBelowTheWindow.Ok(uiServices, FaxHandler.FAX_PHONEBOOK_DIALOG_ID, null, () => shown.Single(recipient => recipient.Name == "Branch").IsSelected = true);
+                // FaxHandler.AddSelectedPhonebookEntriesToJob, on OK (its WPF-typed members don't
+                // load under Mono): the picked group's members, as the phonebook finds them by id.
+                PhonebookGroupEntry picked = phonebook.GetGroups().Single(group => shown.Single(recipient => recipient.IsSelected).Name == group.Name);
+                List<PhonebookRecipientEntry> members = picked.RecipientMembers.Select(id => phonebook.GetRecipients().FirstOrDefault(r => r.Id == id)).Where(r => r != null).ToList();
+                FeatureIdentifierClr recipients = new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST);
+                for (int i = 0; i < members.Count; i++)
+                {
+                    Enter(new FeatureIdentifierClr(recipients, (uint)i, FeatureEnum.FEATURE_NAME), members[i].Name);
+                    Enter(new FeatureIdentifierClr(recipients, (uint)i, FeatureEnum.FEATURE_FAX_ADDRESS_FAXNUMBER), members[i].FaxNumber);
+                }
+                Assert.True(_dataModelManager.OnOk());
+
+                string jobData = new XmlOnlyPrintTicket(_dataModelManager.GetXmlForUpdatedPrintTicket(), sCapabilities, AbstractPrintTicketForUseWithAppAndDriverType.E_PT_NOT_FOR_USE_WITH_PSA, false).GetJobObrefenPublicDocSettingsXml();
+                Assert.Contains("\"5550100\"", jobData);
+            }
+            finally
+            {
+                File.Delete(sPhonebook);
+            }
+        }
+
+        [Fact]
         public void EveryPrompt_TheModelHoldsWhatAutoConfigHandlerFollows()
         {
             // JMUIManager adds AutoConfigHandler (007's) to every prompt; integrated with the

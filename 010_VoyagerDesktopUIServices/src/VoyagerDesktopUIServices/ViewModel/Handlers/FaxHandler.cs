@@ -445,7 +445,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
         }
 
         /// <summary>
-        /// A selected group adds each of its recipients.
+        /// A selected group adds each of its recipients that the phonebook holds.
         /// </summary>
         private void AddSelectedPhonebookEntriesToJob()
         {
@@ -453,7 +453,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
             {
                 PhonebookGroupEntry group = string.IsNullOrEmpty(entry.FaxNumber) ? GetPhonebook().GetGroups().FirstOrDefault(g => g.Name == entry.Name) : null;
                 IEnumerable<RecipientElement> recipients = group == null ? new[] { entry } :
-                    group.RecipientMembers.Select(id => GetPhonebook().GetRecipient(id)).Where(r => r != null).Select(r => new RecipientElement { Name = r.Name, FaxNumber = r.FaxNumber });
+                    group.RecipientMembers.Select(id => GetPhonebook().GetRecipients().FirstOrDefault(r => r.Id == id)).Where(r => r != null).Select(r => new RecipientElement { Name = r.Name, FaxNumber = r.FaxNumber });
                 foreach (RecipientElement recipient in recipients)
                 {
                     if (!_jobRecipients.Any(r => r.Name == recipient.Name && r.FaxNumber == recipient.FaxNumber) && _jobRecipients.Count < GetMaxFaxRecipients())
