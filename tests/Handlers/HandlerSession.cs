@@ -105,7 +105,7 @@ namespace Tests.Handlers
     internal sealed class HandlerSession : IDisposable
     {
         public readonly MemoryPropertyBag DriverProperties = new MemoryPropertyBag();
-        public readonly MemoryPropertyBag UserProperties = new MemoryPropertyBag();
+        public readonly MemoryPropertyBag UserProperties;
         public readonly MemoryQueue Queue = new MemoryQueue();
         public readonly TestDataModelManager DataModel;
         public UIServices UIServices;
@@ -115,8 +115,10 @@ namespace Tests.Handlers
         public const string SampleDriver = "Voyager Global PCL6";
         public const string AdvancedFinishingDriver = "Voyager C8000 PCL6";
 
-        public HandlerSession(string driver = SampleDriver)
+        // userProperties: the user's of an earlier session, as when the preferences open again.
+        public HandlerSession(string driver = SampleDriver, MemoryPropertyBag userProperties = null)
         {
+            UserProperties = userProperties ?? new MemoryPropertyBag();
             string xcap = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lib004", "Data", "Host", "Drivers", driver, "Product.xcp");
             DriverProperties.SetBytes("Product.xcp", File.ReadAllBytes(xcap));
             // A model name of its own, so the user preferences kept for the model start empty.
