@@ -14,25 +14,30 @@ using static ObbeNo.DataModelIdsClr;
 namespace Tests.PrintPreferences
 {
     /// <summary>
-    /// The colour the queue's configuration gives, as CalvaRel stores it with the queue
+    /// The settings the queue's configuration gives, as CalvaRel stores it with the queue
     /// (BiDiDataWriter: ObrefenQueuePrePostConfiguration) and the preferences' XML configuration
     /// source reads it each time they open, by the configuration's Behavior.
     /// </summary>
     public sealed partial class PrintPreferencesTests
     {
-        private static void StoreConfiguredColour(string sBehavior)
+        private static void StoreConfiguration(string sFeature, string sSetting, string sBehavior)
         {
             using (QueuePropertyBag queuePropertyBag = new QueuePropertyBag(Queue))
             {
                 queuePropertyBag.ObrefenQueuePropertiesReaderWriter.SetObrefenQueuePrePostConfiguration(
                     "<?xml version=\"1.0\" encoding=\"utf-8\"?><ConfigurationPolicy><ModelName>Voyager Global PCL6</ModelName>" +
-                    "<Feature Name=\"Color\"><Setting Name=\"Monochrome\" Behavior=\"" + sBehavior + "\" /></Feature></ConfigurationPolicy>");
+                    "<Feature Name=\"" + sFeature + "\"><Setting Name=\"" + sSetting + "\" Behavior=\"" + sBehavior + "\" /></Feature></ConfigurationPolicy>");
             }
         }
 
         private static IOptionFeatureManager Colour(VDDataModelManager preferences)
         {
             return preferences.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_COLOR_EFFECTS));
+        }
+
+        private static IOptionFeatureManager Option(VDDataModelManager preferences, FeatureEnum feature)
+        {
+            return preferences.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(feature));
         }
 
         // The preferences open in black and white and the user picks colour, which OK puts in the
@@ -43,7 +48,7 @@ namespace Tests.PrintPreferences
         [InlineData("EnforcedDefault", ValueEnum.VAL_COLOR_EFFECTS_GRAYSCALE)]
         public void AConfiguredDefaultColourGivesWayToTheUsersColourAndAnEnforcedOneComesBack(string sBehavior, ValueEnum eNextTime)
         {
-            StoreConfiguredColour(sBehavior);
+            StoreConfiguration("Color", "Monochrome", sBehavior);
             using (VDDataModelManager preferences = OpenPreferences())
             {
                 Assert.Equal(ValueEnum.VAL_COLOR_EFFECTS_GRAYSCALE, Colour(preferences).GetCurrentValue());
@@ -60,13 +65,33 @@ namespace Tests.PrintPreferences
             }
         }
 
+        // A configured default of a feature the driver declares (pages per sheet, the driver's first
+        // value 1-up) is current while neither the job's ticket nor the user gives one, and gives
+        // way to the pages per sheet the user OK'd.
+        [Fact]
+        public void AConfiguredDefaultOfADriversFeatureIsCurrentUntilTheUserOksAnother()
+        {
+            StoreConfiguration("ImagesPerPage", "6", "Default");
+            using (VDDataModelManager preferences = OpenPreferences())
+            {
+                Assert.Equal(ValueEnum.VAL_PAGE_LAYOUT_NUP_6, Option(preferences, FeatureEnum.FEAT_NUP).GetCurrentValue());
+                Option(preferences, FeatureEnum.FEAT_NUP).SetCurrentValue(ValueEnum.VAL_PAGE_LAYOUT_NUP_2);
+                Assert.True(preferences.OnOk());
+            }
+
+            using (VDDataModelManager reopened = OpenPreferences())
+            {
+                Assert.Equal(ValueEnum.VAL_PAGE_LAYOUT_NUP_2, Option(reopened, FeatureEnum.FEAT_NUP).GetCurrentValue());
+            }
+        }
+
         // An enforced black and white: colour is restricted, and the colour tile's info button and
         // the restriction summary (as UIManager.Initialize makes it, on UIData.xml) say that the
         // administrator enforces it.
         [Fact]
         public void AnEnforcedColourSettingIsRestrictedAndTheInfoButtonAndRestrictionSummarySaySo()
         {
-            StoreConfiguredColour("EnforcedSetting");
+            StoreConfiguration("Color", "Monochrome", "EnforcedSetting");
             using (VDDataModelManager preferences = OpenPreferences())
             {
                 IOptionFeatureManager colour = Colour(preferences);

@@ -25,9 +25,10 @@ namespace CoreInterop.Engine
     /// <item>a feature that holds others (a collection, a list's items) holds their
     /// -supported elements.</item>
     /// </list>
-    /// The value kind is the engine's (FeatureKinds.txt). A value another source put in the
-    /// current settings first (the job's print ticket) is kept. The data set that ignores the
-    /// driver's capabilities (IGNORE_XCAP_AND_CONSTRAINTS_IN_DRIVER_PROPERTY_BAG) declares nothing. The installable options
+    /// The value kind is the engine's (FeatureKinds.txt). These starting values are defaults, not
+    /// current values: a feature that no source gives a current value (the job's ticket, the
+    /// user, the queue's configuration) has its default once the model is made (Instantiate).
+    /// The data set that ignores the driver's capabilities (IGNORE_XCAP_AND_CONSTRAINTS_IN_DRIVER_PROPERTY_BAG) declares nothing. The installable options
     /// (installable-options-actual-col-context) are the queue property bag source's. The job's
     /// values of the features declared (the model's JobFeatures) travel in the print ticket
     /// (PrintTicketSource).
@@ -110,16 +111,11 @@ namespace CoreInterop.Engine
                 case FeatureKind.Boolean: oDefault = false; break;
                 default: oDefault = null; break;
             }
-            object oCurrent;
             if (oDefault == null || (eKind != FeatureKind.Option && oPath.HasParentContext))
             {
                 return;
             }
             Model.SetValue(SettingsLayer.FactoryDefault, oPath, oDefault);
-            if (!Model.TryGetValue(SettingsLayer.Current, oPath, out oCurrent) || oCurrent == null)
-            {
-                Model.SetValue(SettingsLayer.Current, oPath, oDefault);
-            }
         }
 
         private static Tuple<int, int> Range(XElement oElement)

@@ -89,7 +89,8 @@ public unsafe struct DataModelInstance
     }
 
     /// <summary>
-    /// Makes the model: every source, in the order added, integrates its data into it.
+    /// Makes the model: every source, in the order added, integrates its data into it; then a
+    /// feature with a default and no current value takes its default.
     /// </summary>
     public void Instantiate()
     {
@@ -110,6 +111,16 @@ public unsafe struct DataModelInstance
             foreach (EngineDataSource oSource in oInstance.Sources)
             {
                 oSource.IntegrateSourceData();
+            }
+            // A feature given a default (as the driver's features are) but no current value by
+            // the job's ticket, the user or the configuration has its default as current value.
+            foreach (SettingPath oPath in oInstance.Model.PathsUnder(SettingsLayer.FactoryDefault, SettingPath.Empty))
+            {
+                object oValue;
+                if (!oInstance.Model.TryGetValue(SettingsLayer.Current, oPath, out oValue) && oInstance.Model.TryGetEffectiveDefault(oPath, out oValue))
+                {
+                    oInstance.Model.SetValue(SettingsLayer.Current, oPath, oValue);
+                }
             }
         }
         finally
