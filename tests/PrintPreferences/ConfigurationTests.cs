@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Resources;
 using CoreInterop;
@@ -83,6 +84,31 @@ namespace Tests.PrintPreferences
             {
                 Assert.Equal(ValueEnum.VAL_PAGE_LAYOUT_NUP_2, Option(reopened, FeatureEnum.FEAT_NUP).GetCurrentValue());
             }
+        }
+
+        // A configured 2-sided is the window's 2-sided list's value and the job's duplex each time
+        // the preferences open, though the user OK'd 1-sided; an enforced setting restricts the list.
+        [Theory]
+        [InlineData("EnforcedDefault")]
+        [InlineData("EnforcedSetting")]
+        public void AConfigured2SidedIsThe2SidedListsValueEachTimeAndTheTicketsDuplex(string sBehavior)
+        {
+            StoreConfiguration("2-SidedPrinting", "TwoSidedLongEdge", sBehavior);
+            using (VDDataModelManager preferences = OpenPreferences())
+            {
+                IOptionFeatureManager sides = Option(preferences, FeatureEnum.FEAT_DUPLEX);
+                Assert.Equal(ValueEnum.VAL_SIDES_TWO_SIDED_FLIP_LONG_EDGE, sides.GetCurrentValue());
+                Assert.Equal(sBehavior == "EnforcedSetting", sides.GetOptionWithStateForValue(ValueEnum.VAL_1_SIDED).IsRestricted);
+                sides.SetCurrentValue(ValueEnum.VAL_1_SIDED);
+                Assert.True(preferences.OnOk());
+            }
+
+            using (VDDataModelManager reopened = OpenPreferences())
+            {
+                Assert.Equal(ValueEnum.VAL_SIDES_TWO_SIDED_FLIP_LONG_EDGE, Option(reopened, FeatureEnum.FEAT_DUPLEX).GetCurrentValue());
+                Assert.True(reopened.OnOk());
+            }
+            Assert.Contains("psk:TwoSidedLongEdge", File.ReadAllText(_host.QueueFile(Queue, "PrintTicket.xml")));
         }
 
         // An enforced black and white: colour is restricted, and the colour tile's info button and

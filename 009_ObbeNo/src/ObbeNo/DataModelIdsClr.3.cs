@@ -2002,7 +2002,7 @@ namespace ObbeNo
             FEAT_CUSTOM_SIZE_UNITS = 1419,
             FEAT_DF_PADDING_COPIES = 1420,
             FEAT_DF_PADDING_LINES = 1421,
-            FEAT_DUPLEX = 1422,
+            FEAT_DUPLEX = FEAT_SIDES_IMAGED,
             FEAT_DocumentProcesing = 1423,
             FEAT_EXTROUTE = 1424,
             FEAT_EXTROUTEDNSNAMEHOST = 1425,

@@ -4473,7 +4473,7 @@ namespace ObbeNo
             VALUE_XPX_PROCESS_ORG = 5268,
             VALUE_XPX_UNIX_ACCOUNTING = 5269,
             VALUE_XPX_URF = 5270,
-            VAL_1_SIDED = 5271,
+            VAL_1_SIDED = VAL_SIDES_ONE_SIDED,
             VAL_ACCT_CODE_MODE_PASSWORD = 5272,
             VAL_ADVANCED_PAD = 5273,
             VAL_BEGINNING_INSERT = 5274,
