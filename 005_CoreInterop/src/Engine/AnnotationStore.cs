@@ -117,7 +117,9 @@ namespace CoreInterop.Engine
         public int IndexOf(string sName) => Annotations.FindIndex(a => a.Key == sName);
 
         /// <summary>
-        /// Stores the current annotation under a name, replacing one of that name.
+        /// Stores the current annotation under a name, replacing one of that name; the current
+        /// annotation is then the stored one of that name, as after a load (so the annotation's
+        /// watchers hear of the store's new names).
         /// </summary>
         public void Save(string sName)
         {
@@ -141,6 +143,7 @@ namespace CoreInterop.Engine
                 Annotations.Add(oAnnotation);
             }
             Commit();
+            Model.SetValue(SettingsLayer.Current, StoreNames, NameValue(sName));
         }
 
         /// <summary>

@@ -510,10 +510,18 @@ namespace CoreInterop.Engine
         }
 
         /// <summary>
-        /// Removes one item of a list and moves the items after it down by one.
+        /// Removes one item of a list and moves the items after it down by one; from the current
+        /// settings, from the defaults below them first, whose items would else show through.
         /// </summary>
         public void DeleteListItem(SettingsLayer eLayer, SettingPath oList, uint uiIndex)
         {
+            if (eLayer == SettingsLayer.Current)
+            {
+                foreach (SettingsLayer eDefault in new[] { SettingsLayer.FactoryDefault, SettingsLayer.OverriddenDefault, SettingsLayer.SupplementalDefault })
+                {
+                    DeleteListItem(eDefault, oList, uiIndex);
+                }
+            }
             int iPosition = oList.Count - 1;
             uint uiCount = CountListItems(eLayer, oList);
             List<SettingPath> paths = PathsUnder(eLayer, oList);
