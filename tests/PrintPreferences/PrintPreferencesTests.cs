@@ -41,7 +41,7 @@ namespace Tests.PrintPreferences
 
         private readonly PrinterHostFolder _host = new PrinterHostFolder();
         private PrinterExtensionEventArgs _driverEvent;
-        private readonly VDDataModelManager _dataModelManager;
+        private VDDataModelManager _dataModelManager;
         private readonly string _originalTicket;
 
         public PrintPreferencesTests()

@@ -17,9 +17,9 @@ namespace Tests.UI010
     /// presentation that remembers its data, the one the main window was given to show, the
     /// bindings each summary and text-edit molecule hands over (its tile only holds its enabled and
     /// hidden state), the tab items with whether their tab is enabled, the buttons made (a button
-    /// molecule's with its data, and the special pages tile's covers, inserts and exceptions
-    /// buttons), whose clicks do what the tiles' clicks do, and the tiles of tabs, observers, texts,
-    /// times and featureless molecules (these kept with their presentation); it takes the tiles
+    /// molecule's with its data, the special pages tile's covers, inserts and exceptions buttons,
+    /// and the annotation list's), whose clicks do what the tiles' clicks do, and the tiles of
+    /// tabs, observers, texts, times and featureless molecules (these kept with their presentation); it takes the tiles
     /// from the molecules as WPF's does if told to. The bindings that passcode, spin and dimension
     /// tiles are given are what the user types into.
     /// </summary>
@@ -153,6 +153,14 @@ namespace Tests.UI010
         public IMultiFeatureObserverTile CreateMultiFeatureObserverTile(ObserverMoleculeData data, Dictionary<string, DataBindingBase> dataBindings, IViewModelServices viewModelServices)
         {
             Observers.Add(data);
+            if (data.Presentation == ObserverMoleculeData.PresentationType.ANNOTATION_SUMMERY)
+            {
+                // AnnotationSummeryTile's buttons: Comment, the selected row's delete, Save and Load.
+                ButtonTiles.Add(new ButtonTile { Label = "comment", Click = () => viewModelServices.GetAnnotationService().NewAnnotationElement("annotation-comment-dialog") });
+                ButtonTiles.Add(new ButtonTile { Label = "delete", Click = () => viewModelServices.GetAnnotationService().DeleteAnnotationElement() });
+                ButtonTiles.Add(new ButtonTile { Label = "save", Click = () => viewModelServices.GetAnnotationService().SaveAnnotationElementCollection() });
+                ButtonTiles.Add(new ButtonTile { Label = "load", Click = () => viewModelServices.GetAnnotationService().LoadAnnotationCollection() });
+            }
             return new Tile();
         }
         public ITile CreateFeaturelessTile(FeaturelessMoleculeData data, IViewModelServices viewModelServices)
