@@ -33,7 +33,7 @@ namespace Tests.PrintPreferences
 
         private static IOptionFeatureManager Colour(VDDataModelManager preferences)
         {
-            return preferences.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_COLOR_EFFECTS));
+            return Option(preferences, FeatureEnum.FEAT_COLOR_EFFECTS);
         }
 
         private static IOptionFeatureManager Option(VDDataModelManager preferences, FeatureEnum feature)

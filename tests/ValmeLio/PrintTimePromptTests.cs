@@ -82,6 +82,26 @@ namespace Tests.ValmeLio
             _dataModelManager.GetFeatureManagerProvider().GetStringFeatureManager(feature).SetCurrentValue(text);
         }
 
+        // FaxHandler.WriteJobRecipientsToModel (its WPF-typed members don't load under Mono): the
+        // job's fax recipient list (the print ticket's), each recipient with a name and a fax number.
+        private void EnterRecipients(IEnumerable<RecipientElement> entered)
+        {
+            FeatureIdentifierClr recipients = new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST);
+            uint i = 0;
+            foreach (RecipientElement recipient in entered)
+            {
+                Enter(new FeatureIdentifierClr(recipients, i, FeatureEnum.FEATURE_NAME), recipient.Name);
+                Enter(new FeatureIdentifierClr(recipients, i++, FeatureEnum.FEATURE_FAX_ADDRESS_FAXNUMBER), recipient.FaxNumber);
+            }
+        }
+
+        // OK, and the job's settings in the ticket App.UpdateTemporaryXmlFileWithResults returns.
+        private string OkAndReturnedJobData(string sCapabilities)
+        {
+            Assert.True(_dataModelManager.OnOk());
+            return new XmlOnlyPrintTicket(_dataModelManager.GetXmlForUpdatedPrintTicket(), sCapabilities, AbstractPrintTicketForUseWithAppAndDriverType.E_PT_NOT_FOR_USE_WITH_PSA, false).GetJobObrefenPublicDocSettingsXml();
+        }
+
         // JMUIManager.Initialize: the handler joins the handler manager, which integrates it with
         // the data model before it is asked whether its prompt is needed.
         private bool NeedToDisplay(IEventManagerHandler handler)
@@ -189,16 +209,13 @@ namespace Tests.ValmeLio
             // OK, App.UpdateTemporaryXmlFileWithResults returns the updated ticket.
             string sCapabilities = SystemPrintingPrintTicket.GetUserDefaultSystemPrintingPrintTicketForQueueAsAdmin("Office", false).GetPrintCapabilitiesAsXmlString(false);
             Open(File.ReadAllText(Path.Combine(sData, "PrintTicket.xml")), sCapabilities);
-            // The job's fax recipient list (the print ticket's), each recipient with a name and a fax number.
-            FeatureIdentifierClr recipients = new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST);
             FaxPopUpHandler handler = new FaxPopUpHandler(_dataModelManager, _uiServices, _queueContext.UserProperties);
 
             Assert.True(NeedToDisplay(handler));
             Assert.NotNull(WindowInJMUIData(handler.GetMainWindowId()));
 
-            // FaxHandler.WriteJobRecipientsToModel: the recipient entered in the recipient dialog.
-            Enter(new FeatureIdentifierClr(recipients, 0, FeatureEnum.FEATURE_NAME), "Sales");
-            Enter(new FeatureIdentifierClr(recipients, 0, FeatureEnum.FEATURE_FAX_ADDRESS_FAXNUMBER), "5550100");
+            // The recipient entered in the recipient dialog.
+            EnterRecipients(new[] { new RecipientElement { Name = "Sales", FaxNumber = "5550100" } });
             Assert.True(_dataModelManager.OnOk());
 
             Assert.True(handler.GetUserEnteredData(new List<Tuple<string, string>>()));
@@ -237,13 +254,13 @@ namespace Tests.ValmeLio
             // FaxHandler.TakeEnteredRecipient, on OK (its WPF-typed members don't load under Mono):
             // the entry becomes the job's recipient (WriteJobRecipientsToModel).
             IFeatureManagerProvider features = _dataModelManager.GetFeatureManagerProvider();
-            FeatureIdentifierClr recipients = new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST);
-            Enter(new FeatureIdentifierClr(recipients, 0, FeatureEnum.FEATURE_NAME), features.GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_LANFAX_RECIPIENT_NAME)).GetCurrentValue());
-            Enter(new FeatureIdentifierClr(recipients, 0, FeatureEnum.FEATURE_FAX_ADDRESS_FAXNUMBER), features.GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_LANFAX_RECIPIENT_FAXNUMBER)).GetCurrentValue());
-            Assert.True(_dataModelManager.OnOk());
+            EnterRecipients(new[] { new RecipientElement
+            {
+                Name = features.GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_LANFAX_RECIPIENT_NAME)).GetCurrentValue(),
+                FaxNumber = features.GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_LANFAX_RECIPIENT_FAXNUMBER)).GetCurrentValue()
+            } });
 
-            XmlOnlyPrintTicket returned = new XmlOnlyPrintTicket(_dataModelManager.GetXmlForUpdatedPrintTicket(), sCapabilities, AbstractPrintTicketForUseWithAppAndDriverType.E_PT_NOT_FOR_USE_WITH_PSA, false);
-            string jobData = returned.GetJobObrefenPublicDocSettingsXml();
+            string jobData = OkAndReturnedJobData(sCapabilities);
             Assert.Contains("\"Sales\"", jobData);
             Assert.Contains("\"5550100\"", jobData);
         }
@@ -270,13 +287,9 @@ namespace Tests.ValmeLio
             });
             // FaxHandler.AddSelectedPhonebookEntriesToJob, on OK (its WPF-typed members don't load
             // under Mono): the entries picked become the job's recipients (WriteJobRecipientsToModel).
-            FeatureIdentifierClr recipients = new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST);
-            RecipientElement picked = shown.Single(recipient => recipient.IsSelected);
-            Enter(new FeatureIdentifierClr(recipients, 0, FeatureEnum.FEATURE_NAME), picked.Name);
-            Enter(new FeatureIdentifierClr(recipients, 0, FeatureEnum.FEATURE_FAX_ADDRESS_FAXNUMBER), picked.FaxNumber);
-            Assert.True(_dataModelManager.OnOk());
+            EnterRecipients(shown.Where(recipient => recipient.IsSelected));
 
-            string jobData = new XmlOnlyPrintTicket(_dataModelManager.GetXmlForUpdatedPrintTicket(), sCapabilities, AbstractPrintTicketForUseWithAppAndDriverType.E_PT_NOT_FOR_USE_WITH_PSA, false).GetJobObrefenPublicDocSettingsXml();
+            string jobData = OkAndReturnedJobData(sCapabilities);
             Assert.Contains("\"5550199\"", jobData);
             Assert.DoesNotContain("\"5550100\"", jobData);
         }
@@ -307,16 +320,10 @@ namespace Tests.ValmeLio
                 // FaxHandler.AddSelectedPhonebookEntriesToJob, on OK (its WPF-typed members don't
                 // load under Mono): the picked group's members, as the phonebook finds them by id.
                 PhonebookGroupEntry picked = phonebook.GetGroups().Single(group => shown.Single(recipient => recipient.IsSelected).Name == group.Name);
-                List<PhonebookRecipientEntry> members = picked.RecipientMembers.Select(id => phonebook.GetRecipients().FirstOrDefault(r => r.Id == id)).Where(r => r != null).ToList();
-                FeatureIdentifierClr recipients = new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_INFO, FeatureEnum.FEATURE_RECIPIENTLIST);
-                for (int i = 0; i < members.Count; i++)
-                {
-                    Enter(new FeatureIdentifierClr(recipients, (uint)i, FeatureEnum.FEATURE_NAME), members[i].Name);
-                    Enter(new FeatureIdentifierClr(recipients, (uint)i, FeatureEnum.FEATURE_FAX_ADDRESS_FAXNUMBER), members[i].FaxNumber);
-                }
-                Assert.True(_dataModelManager.OnOk());
+                EnterRecipients(picked.RecipientMembers.Select(id => phonebook.GetRecipients().FirstOrDefault(r => r.Id == id)).Where(r => r != null)
+                    .Select(member => new RecipientElement { Name = member.Name, FaxNumber = member.FaxNumber }));
 
-                string jobData = new XmlOnlyPrintTicket(_dataModelManager.GetXmlForUpdatedPrintTicket(), sCapabilities, AbstractPrintTicketForUseWithAppAndDriverType.E_PT_NOT_FOR_USE_WITH_PSA, false).GetJobObrefenPublicDocSettingsXml();
+                string jobData = OkAndReturnedJobData(sCapabilities);
                 Assert.Contains("\"5550100\"", jobData);
             }
             finally
