@@ -1,6 +1,7 @@
 using System.Linq;
 using CoreInterop;
 using Obrefen.Printers.Extensions.Common.Data;
+using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;
 using VoyagerDesktopUIServices.ViewModel;
 using Xunit;
@@ -37,6 +38,24 @@ namespace Tests.PrintPreferences
         {
             _dialogs.User = () => _presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.ANN_TEXT).SetCurrentValue(text);
             Click("comment");
+        }
+
+        // The document tab's fork on the annotations list shows the list tile (its child container)
+        // for "use annotation" and hides it for "no annotation", as the user picks them in the list.
+        [Fact]
+        public void Annotations_TheListTileIsShownWhileAnnotationsAreInUse()
+        {
+            StartUI();
+            _uiServices.SetAnnotationService(Handler(new AnnotationHandler(_dataModelManager, _uiServices, _driverEvent.UserProperties)));
+            Integrate();
+            _uiServices.GetUIBuilder().BuildUI("document-options-tab").Activate(false);
+            IContainerPresentation listTile = _uiServices.GetMoleculeContainer("annotation-container").TileContainer;
+            Assert.True(listTile.IsHidden);
+
+            Pick("document-options-tab", "ui_annotations_in_use", ValueEnum.use_annotation);
+            Assert.False(listTile.IsHidden);
+            Pick("document-options-tab", "ui_annotations_in_use", ValueEnum.no_annotation);
+            Assert.True(listTile.IsHidden);
         }
 
         [Fact]
