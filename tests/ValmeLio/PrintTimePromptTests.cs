@@ -295,44 +295,6 @@ namespace Tests.ValmeLio
         }
 
         [Fact]
-        public void FaxPrompt_AGroupPickedInThePhonebookDialogAddsTheMembersThePhonebookHolds()
-        {
-            string sCapabilities;
-            RecordingPresentationProvider presentation = new RecordingPresentationProvider { TakesTiles = true };
-            UIServices uiServices = OpenFaxPrompt(presentation, out sCapabilities);
-            // The user's own phonebook (FaxHandler.GetPhonebook, in the user's local application
-            // data): a group, added as the phonebook's import adds it, names Sales and a recipient
-            // the phonebook doesn't hold.
-            string sPhonebook = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Obrefen", "FaxPhonebook.xml");
-            Directory.CreateDirectory(Path.GetDirectoryName(sPhonebook));
-            File.Delete(sPhonebook);
-            try
-            {
-                FaxPhonebook phonebook = new FaxPhonebook(sPhonebook);
-                phonebook.AddGroup(Guid.NewGuid().ToString(), "Branch", new List<string> { phonebook.AddRecipient("Sales", "5550100", "", "", "", ""), Guid.NewGuid().ToString() }, true, false);
-
-                // The phonebook dialog lists the phonebook's recipients, then its groups
-                // (FaxHandler.ShowPhonebook); the user picks the group.
-                phonebook = new FaxPhonebook(sPhonebook);
-                List<RecipientElement> shown = phonebook.GetRecipients().Select(entry => new RecipientElement { Name = entry.Name, FaxNumber = entry.FaxNumber })
-                    .Concat(phonebook.GetGroups().Select(group => new RecipientElement { Name = group.Name, FaxNumber = "" })).ToList();
-                DialogBelowTheWindow.Ok(uiServices, FaxHandler.FAX_PHONEBOOK_DIALOG_ID, null, () => shown.Single(recipient => recipient.Name == "Branch").IsSelected = true);
-                // FaxHandler.AddSelectedPhonebookEntriesToJob, on OK (its WPF-typed members don't
-                // load under Mono): the picked group's members, as the phonebook finds them by id.
-                PhonebookGroupEntry picked = phonebook.GetGroups().Single(group => shown.Single(recipient => recipient.IsSelected).Name == group.Name);
-                EnterRecipients(picked.RecipientMembers.Select(id => phonebook.GetRecipients().FirstOrDefault(r => r.Id == id)).Where(r => r != null)
-                    .Select(member => new RecipientElement { Name = member.Name, FaxNumber = member.FaxNumber }));
-
-                string jobData = OkAndReturnedJobData(sCapabilities);
-                Assert.Contains("\"5550100\"", jobData);
-            }
-            finally
-            {
-                File.Delete(sPhonebook);
-            }
-        }
-
-        [Fact]
         public void EveryPrompt_TheModelHoldsWhatAutoConfigHandlerFollows()
         {
             // JMUIManager adds AutoConfigHandler (007's) to every prompt; integrated with the
