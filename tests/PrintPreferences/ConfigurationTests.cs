@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Resources;
@@ -109,6 +110,33 @@ namespace Tests.PrintPreferences
                 Assert.True(reopened.OnOk());
             }
             Assert.Contains("psk:TwoSidedLongEdge", File.ReadAllText(_host.QueueFile(Queue, "PrintTicket.xml")));
+        }
+
+        // A preset saved before the queue's configuration enforced 2-sided short edge (long edge,
+        // 3 copies), applied from the presets list: its copies apply, the enforced short edge stays
+        // the 2-sided list's value, and the job's ticket gets the copies but not the long edge (the
+        // sample printer's capabilities offer no short edge, so the ticket keeps its 1-sided).
+        [Fact]
+        public void APresetLeavesThe2SidedTheConfigurationEnforcesAndAppliesItsCopies()
+        {
+            ISavedSettingsServicesClr savedSettings = _dataModelManager.GetManagedDataModelManager();
+            Option(FeatureEnum.FEAT_DUPLEX).SetCurrentValue(ValueEnum.VAL_SIDES_TWO_SIDED_FLIP_LONG_EDGE);
+            _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_COPIES)).SetCurrentValue(3);
+            FeatureIdentifierClr preset = savedSettings.InitializeSavedSettingForAdd();
+            Assert.True(savedSettings.SaveSavedSettingsInStore(preset, new List<FeatureIdentifierClr> { new FeatureIdentifierClr(FeatureEnum.FEAT_DUPLEX), new FeatureIdentifierClr(FeatureEnum.FEAT_COPIES) }));
+            savedSettings.CommitSavedSettingsChanges();
+
+            StoreConfiguration("2-SidedPrinting", "TwoSidedShortEdge", "EnforcedSetting");
+            using (VDDataModelManager preferences = OpenPreferences())
+            {
+                Assert.True(preferences.GetManagedDataModelManager().LoadSavedSettingsFromStore(preset));
+                Assert.Equal(ValueEnum.VAL_SIDES_TWO_SIDED_FLIP_SHORT_EDGE, Option(preferences, FeatureEnum.FEAT_DUPLEX).GetCurrentValue());
+                Assert.Equal(3, preferences.GetFeatureManagerProvider().GetIntegerFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_COPIES)).GetCurrentValue());
+                Assert.True(preferences.OnOk());
+            }
+            string ticket = File.ReadAllText(_host.QueueFile(Queue, "PrintTicket.xml"));
+            Assert.DoesNotContain("psk:TwoSidedLongEdge", ticket);
+            Assert.Contains("<psf:Value xsi:type=\"xsd:integer\">3</psf:Value>", ticket);
         }
 
         // An enforced black and white: colour is restricted, and the colour tile's info button and

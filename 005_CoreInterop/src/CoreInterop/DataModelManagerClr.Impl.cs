@@ -597,7 +597,7 @@ namespace CoreInterop
 
 		/// <summary>
 		/// Applies a stored preset: its settings become current values (a value the feature no
-		/// longer supports is left out).
+		/// longer supports is left out, and so is one of a feature the queue's configuration enforces).
 		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
 		public virtual bool LoadSavedSettingsFromStore(FeatureIdentifierClr fwcSavedSettings)
@@ -607,7 +607,7 @@ namespace CoreInterop
 			{
 				return false;
 			}
-			foreach (KeyValuePair<SettingPath, object> oSetting in oPreset.Settings)
+			foreach (KeyValuePair<SettingPath, object> oSetting in oPreset.Settings.Where(s => Model.FindDecl(s.Key)?.InfoBtnMsg != XmlConfigDataSource.Impl.EnforcedByAdmin))
 			{
 				Model.SetValue(SettingsLayer.Current, oSetting.Key, oSetting.Value);
 			}

@@ -206,7 +206,7 @@ internal unsafe partial struct XmlConfigDataSource
         /// <summary>
         /// The configuration-restriction message of a setting the administrator enforces.
         /// </summary>
-        private const string EnforcedByAdmin = "IDS_ENFORCED_BY_ADMIN";
+        internal const string EnforcedByAdmin = "IDS_ENFORCED_BY_ADMIN";
 
         /// <summary>
         /// The queue's configuration as CalvaRel stores it in the queue property bag
