@@ -151,6 +151,30 @@ namespace Tests.PrintPreferences
         }
 
         [Fact]
+        public void OpenedAgainOnTheTicketOkReturnedTheTwoSidedAndPaperSizeListsKeepThePrintersValues()
+        {
+            // The queue's driver declares neither: the lists come from the ticket's capabilities.
+            IOptionFeatureManager duplex = Option(FeatureEnum.FEAT_DUPLEX);
+            IOptionFeatureManager paperSize = Option(FeatureEnum.FEAT_MEDIA_SIZE);
+            ValueEnum[] sides = duplex.GetCapabilities().ToArray();
+            ValueEnum[] sizes = paperSize.GetCapabilities().ToArray();
+            ValueEnum size = paperSize.GetCurrentValue();
+            Assert.True(sides.Length > 1 && sizes.Length > 1);
+            duplex.SetCurrentValue(ValueEnum.VAL_1_SIDED);
+            Assert.True(_dataModelManager.OnOk());
+
+            using (VDDataModelManager reopened = OpenPreferences())
+            {
+                duplex = reopened.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_DUPLEX));
+                paperSize = reopened.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_MEDIA_SIZE));
+                Assert.Equal(sides, duplex.GetCapabilities().ToArray());
+                Assert.Equal(ValueEnum.VAL_1_SIDED, duplex.GetCurrentValue());
+                Assert.Equal(sizes, paperSize.GetCapabilities().ToArray());
+                Assert.Equal(size, paperSize.GetCurrentValue());
+            }
+        }
+
+        [Fact]
         public void CancelLeavesThePrintTicketUnchangedAndCancelsTheRequest()
         {
             Option(FeatureEnum.FEAT_DUPLEX).SetCurrentValue(ValueEnum.VAL_SIDES_TWO_SIDED_FLIP_LONG_EDGE);

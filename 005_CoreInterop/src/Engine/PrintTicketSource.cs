@@ -208,7 +208,9 @@ namespace CoreInterop.Engine
             foreach (KeyValuePair<FeatureEnum, ValueEnum> oSetting in ReadCompleteDocSettings(Try(() => oTicket.GetCurrentValueBase64EncodedCompleteDocSettings(), "")))
             {
                 SettingPath oPath = SettingPath.Of(oSetting.Key);
-                if (oModel.FindDecl(oPath) == null && oModel.KindOf(oPath) == FeatureKind.Option)
+                // A standard feature the ticket maps is declared below, from the ticket's capabilities.
+                if (oModel.FindDecl(oPath) == null && oModel.KindOf(oPath) == FeatureKind.Option
+                    && !s_OptionMappings.Any(m => m.Features.Contains(oSetting.Key)) && !MediaSizes.JobLevelOutputSizeFeatures.Contains(oSetting.Key))
                 {
                     oModel.AddFeatureAsSupported(oPath, false, null);
                 }
