@@ -113,9 +113,8 @@ namespace Tests.PrintPreferences
         }
 
         // A preset saved before the queue's configuration enforced 2-sided short edge (long edge,
-        // 3 copies), applied from the presets list: its copies apply, the enforced short edge stays
-        // the 2-sided list's value, and the job's ticket gets the copies but not the long edge (the
-        // sample printer's capabilities offer no short edge, so the ticket keeps its 1-sided).
+        // 3 copies), applied from the presets list: its copies apply, and the enforced short edge
+        // stays the 2-sided list's value and the job's ticket's.
         [Fact]
         public void APresetLeavesThe2SidedTheConfigurationEnforcesAndAppliesItsCopies()
         {
@@ -126,6 +125,9 @@ namespace Tests.PrintPreferences
             Assert.True(savedSettings.SaveSavedSettingsInStore(preset, new List<FeatureIdentifierClr> { new FeatureIdentifierClr(FeatureEnum.FEAT_DUPLEX), new FeatureIdentifierClr(FeatureEnum.FEAT_COPIES) }));
             savedSettings.CommitSavedSettingsChanges();
 
+            // A printer that also offers short edge.
+            string capabilities = _host.QueueFile(Queue, "PrintCapabilities.xml");
+            File.WriteAllText(capabilities, File.ReadAllText(capabilities).Replace("<psf:Option name=\"psk:TwoSidedLongEdge\"", "<psf:Option name=\"psk:TwoSidedShortEdge\" /><psf:Option name=\"psk:TwoSidedLongEdge\""));
             StoreConfiguration("2-SidedPrinting", "TwoSidedShortEdge", "EnforcedSetting");
             using (VDDataModelManager preferences = OpenPreferences())
             {
@@ -135,7 +137,7 @@ namespace Tests.PrintPreferences
                 Assert.True(preferences.OnOk());
             }
             string ticket = File.ReadAllText(_host.QueueFile(Queue, "PrintTicket.xml"));
-            Assert.DoesNotContain("psk:TwoSidedLongEdge", ticket);
+            Assert.Contains("psk:TwoSidedShortEdge", ticket);
             Assert.Contains("<psf:Value xsi:type=\"xsd:integer\">3</psf:Value>", ticket);
         }
 
