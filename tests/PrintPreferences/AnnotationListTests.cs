@@ -16,16 +16,22 @@ namespace Tests.PrintPreferences
     /// </summary>
     public sealed partial class PrintPreferencesTests
     {
-        // The annotation handler as UIManager registers it, and the document tab with annotations
-        // turned on in its annotations list.
-        private AnnotationHandler AnnotationList()
+        // The annotation handler as UIManager registers it, and the document tab.
+        private AnnotationHandler DocumentTab()
         {
             StartUI();
             AnnotationHandler annotations = Handler(new AnnotationHandler(_dataModelManager, _uiServices, _driverEvent.UserProperties));
             _uiServices.SetAnnotationService(annotations);
             Integrate();
-            Pick("document-options-tab", "ui_annotations_in_use", ValueEnum.use_annotation);
             _uiServices.GetUIBuilder().BuildUI("document-options-tab").Activate(false);
+            return annotations;
+        }
+
+        // The document tab with annotations turned on in its annotations list.
+        private AnnotationHandler AnnotationList()
+        {
+            AnnotationHandler annotations = DocumentTab();
+            Pick("document-options-tab", "ui_annotations_in_use", ValueEnum.use_annotation);
             return annotations;
         }
 
@@ -45,10 +51,7 @@ namespace Tests.PrintPreferences
         [Fact]
         public void Annotations_TheListTileIsShownWhileAnnotationsAreInUse()
         {
-            StartUI();
-            _uiServices.SetAnnotationService(Handler(new AnnotationHandler(_dataModelManager, _uiServices, _driverEvent.UserProperties)));
-            Integrate();
-            _uiServices.GetUIBuilder().BuildUI("document-options-tab").Activate(false);
+            DocumentTab();
             IContainerPresentation listTile = _uiServices.GetMoleculeContainer("annotation-container").TileContainer;
             Assert.True(listTile.IsHidden);
 

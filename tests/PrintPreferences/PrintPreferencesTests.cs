@@ -81,7 +81,7 @@ namespace Tests.PrintPreferences
 
         private IOptionFeatureManager Option(FeatureEnum feature)
         {
-            return _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(feature));
+            return Option(_dataModelManager, feature);
         }
 
         private string DriverEventResult()
@@ -165,8 +165,8 @@ namespace Tests.PrintPreferences
 
             using (VDDataModelManager reopened = OpenPreferences())
             {
-                duplex = reopened.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_DUPLEX));
-                paperSize = reopened.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_MEDIA_SIZE));
+                duplex = Option(reopened, FeatureEnum.FEAT_DUPLEX);
+                paperSize = Option(reopened, FeatureEnum.FEAT_MEDIA_SIZE);
                 Assert.Equal(sides, duplex.GetCapabilities().ToArray());
                 Assert.Equal(ValueEnum.VAL_1_SIDED, duplex.GetCurrentValue());
                 Assert.Equal(sizes, paperSize.GetCapabilities().ToArray());
