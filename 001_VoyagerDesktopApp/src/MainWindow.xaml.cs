@@ -333,6 +333,12 @@ namespace VoyagerDesktopApp
         {
             UIMode initialMode = GetCurrentMode();
 
+            // One Touch is hidden in a modal dialog, so Print is selected instead.
+            if (isModalDialog && initialMode == UIMode.ONE_TOUCH)
+            {
+                initialMode = UIMode.PRINT;
+            }
+
             switch (initialMode)
             {
                 case UIMode.FAX:
