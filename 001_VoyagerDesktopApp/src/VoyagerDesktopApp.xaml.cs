@@ -129,8 +129,14 @@ namespace VoyagerDesktopApp
         {
             using (new ObrefenExecutionContext(ExecutionContextEnum.UserClickedCancel))
             {
-                _uiManager.HideMainWindow();
-                _dataModelManager.OnCancel();
+                if (_uiManager != null)
+                {
+                    _uiManager.HideMainWindow();
+                }
+                if (_dataModelManager != null)
+                {
+                    _dataModelManager.OnCancel();
+                }
                 _strButtonPressedToCloseApp = "Cancel";						// what button caused us to exit the app
                 _userClickedOkOrCancel = true;
             }
