@@ -197,7 +197,7 @@ namespace Microsoft.Samples.Printing.PrinterExtension
             // models for the same queue waits on the same named kernel object, while different
             // queues never block each other. For example, a queue named "Office\1" maps to the
             // name suffix "Office,BS1".
-            String sPrinterMapBehaviorMutexName = "XgpdModelSwithMutex_4E07C84A-" + "77CB-4EE0-A3F4-B10FDA374063" + sSafeMutexFileName;
+            String sPrinterMapBehaviorMutexName = "Global\\XgpdModelSwithMutex_4E07C84A-" + "77CB-4EE0-A3F4-B10FDA374063" + sSafeMutexFileName;
             try
             {
                 // A mutex created with default security can run into problems when multiple distinctly named
