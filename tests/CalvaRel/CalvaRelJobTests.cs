@@ -29,6 +29,22 @@ namespace Tests.CalvaRel
             }
         }
 
+        // A configured user id with an accented letter is stored with the queue as written.
+        [Fact]
+        public void AnAccentedUserIdIsStoredAsConfigured()
+        {
+            using (CalvaRelHost host = new CalvaRelHost())
+            {
+                string configuration = Path.Combine(host.Root, "Config", "CommonConfiguration.xml");
+                File.WriteAllText(configuration, File.ReadAllText(configuration).Replace("jdoe", "Zo\u00eb"));
+                host.AddBiDiResponse("ChangeEvents", "Sales", "4-trays");
+
+                host.Run("-c");
+
+                Assert.Contains("syntax=\"text\">Zo\u00eb<", host.QueueText("Sales", "QueueProperties", "ObrefenQueueProperties"));
+            }
+        }
+
         [Fact]
         public void ASecondRunWithTheSameDataChangesNothing()
         {

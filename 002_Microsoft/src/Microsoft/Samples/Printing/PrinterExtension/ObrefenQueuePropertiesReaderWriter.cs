@@ -121,9 +121,8 @@ namespace Microsoft.Samples.Printing.PrinterExtension
                     xw.Flush();
                 }
 
-                // Each byte becomes one char, so multi-byte UTF-8 sequences become several Latin-1
-                // range chars and are not decoded.
-                char[] charArrayWithBom = memoryStream.ToArray().Select(Convert.ToChar).ToArray();
+                // The raw UTF-8 bytes are kept here and decoded as UTF-8 once the BOM is skipped.
+                byte[] charArrayWithBom = memoryStream.ToArray();
 
                 // strip any incoming BOM before SaveToString() is called.  Just to be safe we check for its existence.
 
@@ -134,19 +133,18 @@ namespace Microsoft.Samples.Printing.PrinterExtension
                 byte[] bomMarkerCharArray = { 0xEF, 0xBB, 0xBF };
 
                 // An element always writes at least a few bytes, so indexes 0 to 2 exist; the
-                // bytes are compared only as char values, for example 0xEF against the char with
-                // code 239.
+                // bytes are compared directly, for example 0xEF against the byte with value 239.
                 if (charArrayWithBom[0] == bomMarkerCharArray[0] &&
                     charArrayWithBom[1] == bomMarkerCharArray[1] &&
                     charArrayWithBom[2] == bomMarkerCharArray[2])
                 {
                     iStartingUnicodeCharacter = 3;
-                    // With a BOM, a 40-byte buffer gives a 37-char string that starts at index 3.
+                    // With a BOM, a 40-byte buffer gives a 37-byte span that starts at index 3.
                     iLength = iLength - 3;
                 }
                 
                 // Return the rest of the string so the BOM is not etched into the .xml file on disk.
-                return new string(charArrayWithBom, iStartingUnicodeCharacter, iLength);
+                return Encoding.UTF8.GetString(charArrayWithBom, iStartingUnicodeCharacter, iLength);
 
             }
 
