@@ -339,7 +339,7 @@ namespace Microsoft.Samples.Printing.PrinterExtension
             }
         }
 
-        public void SetBytes(string propertyName, [WriteOnlyArray] byte[] value)
+        public void SetBytes(string propertyName, [ReadOnlyArray] byte[] value)
         { 
             if (_ePropertyBagType == PropertyBagTypeEnum.UserPropertyBag && UserPropertyBagSyncWriter.UpbSyncWriter.IsSyncableProperty(propertyName))
             {
@@ -386,7 +386,7 @@ namespace Microsoft.Samples.Printing.PrinterExtension
             WritePropertyToXmlFile(propertyName, "bool", value.ToString());
         }
 
-        public void SyncBytes(string propertyName, [WriteOnlyArray] byte[] value)
+        public void SyncBytes(string propertyName, [ReadOnlyArray] byte[] value)
         {
             ThrowExceptionIfReadOnly(propertyName);
             var encodedBytes = Convert.ToBase64String(value);

@@ -7,10 +7,9 @@ namespace Obrefen.Printers.Extensions.Common.Utility
         void SyncBool(string propertyName, bool value);
 
         /// <summary>
-        /// WriteOnlyArray: the callee fills the caller's buffer, so its contents on entry aren't
-        /// passed in.
+        /// ReadOnlyArray: the caller's bytes are passed in only; changes are not copied back.
         /// </summary>
-        void SyncBytes(string propertyName, [WriteOnlyArray] byte[] value);
+        void SyncBytes(string propertyName, [ReadOnlyArray] byte[] value);
 
         void SyncInt(string propertyName, int value);
 

@@ -117,7 +117,7 @@ namespace Obrefen.Printers.Extensions.Common.Utility
             }
         }
 
-        public void SyncBytes(string propertyName, [WriteOnlyArray] byte[] value)
+        public void SyncBytes(string propertyName, [ReadOnlyArray] byte[] value)
         {
             ObrefenDebug.Assert(IsSyncableProperty(propertyName), "Should not be syncing this property: " + propertyName);
 
