@@ -1357,7 +1357,7 @@ namespace CalvaRel
                     string appName = currentProcess.MainModule.FileName;
 
                     // Spawn a new instance of the application running as the user
-                    uint UTSResult = UTSManager.SpawnProcessAsUser(userSession.Item1, appName + @" -u -i ""CalvaRel(" + currentProcess.Id + ")|" + userRootKeyName + @"""");
+                    uint UTSResult = UTSManager.SpawnProcessAsUser(userSession.Item1, @"""" + appName + @""" -u -i ""CalvaRel(" + currentProcess.Id + ")|" + userRootKeyName + @"""");
                     if (UTSResult != 0)
                     {
                         _AutoConfigLogger.Instance.LogMessage("==== Error! (last error = {0}) Failed to spawn a new instance of this application for the user, '{1}', using the application name, '{2}'", (int)UTSResult, userRootKeyName, appName);

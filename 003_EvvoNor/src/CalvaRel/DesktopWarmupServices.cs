@@ -142,7 +142,7 @@ namespace CalvaRel
                 // The printer name is wrapped in quotes so a name with spaces reaches the spawned
                 // process as one argument. A return value of 0 means the spawn succeeded; any
                 // other value is the last error and is logged.
-                uint lastError = UTSManager.SpawnProcessAsUser(_userSessionToken, fileNameOfWarmupExecutable + " \"" + nameOfPrinterToWarmup + "\" -warmup");
+                uint lastError = UTSManager.SpawnProcessAsUser(_userSessionToken, "\"" + fileNameOfWarmupExecutable + "\" \"" + nameOfPrinterToWarmup + "\" -warmup");
                 if (0 == lastError)
                 {
                     _logger.LogMessage("Warmup Desktop App with printer {0}, completed for the user, '{1}'. Spawned an instance of the application, '{2}', in warmup mode.", nameOfPrinterToWarmup, _userRootKeyName, fileNameOfWarmupExecutable);
