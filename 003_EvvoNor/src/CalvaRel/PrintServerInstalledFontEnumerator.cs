@@ -28,7 +28,11 @@ namespace CalvaRel
             {
                 // A 10-point Font is created only to read the GDI character set the family maps
                 // to; the size does not affect the output.
-                Font font = new Font( fontFamily.Name, 10 );
+                FontStyle fontStyle = fontFamily.IsStyleAvailable( FontStyle.Regular ) ? FontStyle.Regular
+                    : fontFamily.IsStyleAvailable( FontStyle.Bold ) ? FontStyle.Bold
+                    : fontFamily.IsStyleAvailable( FontStyle.Italic ) ? FontStyle.Italic
+                    : FontStyle.Bold | FontStyle.Italic;
+                Font font = new Font( fontFamily.Name, 10, fontStyle );
                 sbBuiltinFontFileList.AppendFormat("\"{0}\",{1};", fontFamily.Name, font.GdiCharSet);
             }
 
