@@ -96,11 +96,11 @@ namespace CalvaRel
                         }
                         catch (System.Threading.AbandonedMutexException e)
                         {
-                            // In this branch an abandoned mutex leaves the flag false, so the
-                            // request is queued rather than processed. The mutex is owned anyway,
-                            // and it is released when this process exits.
+                            // An abandoned mutex is still acquired by this thread, so it is
+                            // treated as owned, and the finally block releases it.
                             System.Console.WriteLine(e.Message);
                             oAutoConfigLogger.Instance.LogMessage(e.Message);
+                            lGrabbedThisUserMutex = true;
                         }
 
                         if (!lGrabbedThisUserMutex)
@@ -408,15 +408,15 @@ namespace CalvaRel
                         bool lGrabbedMutex = false;
                         try
                         {
-                            // Unlike the other two scan modes, an abandoned mutex here leaves the
-                            // flag false, so the request is queued and this instance exits while
-                            // still holding the mutex.
+                            // As in the other two scan modes, an abandoned mutex is owned by the
+                            // caller, so processing goes ahead and the finally block releases it.
                             lGrabbedMutex = hOnlyOneAtATimeMutexBitDoor.WaitOne(0, false);
                         }
                         catch (System.Threading.AbandonedMutexException e)
                         {
                             System.Console.WriteLine(e.Message);
                             oAutoConfigLogger.Instance.LogMessage(e.Message);
+                            lGrabbedMutex = true;
                         }
 
                         if (!lGrabbedMutex)
