@@ -340,7 +340,7 @@ namespace EvvoNor
                 AddEntry(new XmlConfigOptionValueEntry("Disabled", "_Disabled_", FeatureEnum.FEATURE_REGISTRATION_IMAGE_SHIFT, ValueEnum.VALUE_REGISTRATION_IMAGE_SHIFT_OFF));
 
                 // FEATURE_JOB_ACCOUNTING
-                AddEntry(new XmlConfigOptionValueEntry("None", "_None_", FeatureEnum.FEATURE_JOB_ACCOUNTING, ValueEnum.VALUE_CUSTOM_SIZE_NONE));
+                AddEntry(new XmlConfigOptionValueEntry("None", "_None_", FeatureEnum.FEATURE_JOB_ACCOUNTING, ValueEnum.VAL_JOB_ACCT_SYSTEM_NONE));
                 AddEntry(new XmlConfigOptionValueEntry("LocalAccounting", "_LocalAccounting_", FeatureEnum.FEATURE_JOB_ACCOUNTING, ValueEnum.VALUE_JOB_ACCOUNTING_LOCAL));
                 AddEntry(new XmlConfigOptionValueEntry("ObrefenStandardAccounting", "_ObrefenStandardAccounting_", FeatureEnum.FEATURE_JOB_ACCOUNTING, ValueEnum.VALUE_JOB_ACCOUNTING_XES));
                 AddEntry(new XmlConfigOptionValueEntry("ObrefenNetworkAccounting", "_ObrefenNetworkAccounting_", FeatureEnum.FEATURE_JOB_ACCOUNTING, ValueEnum.VALUE_JOB_ACCOUNTING_XNA));
