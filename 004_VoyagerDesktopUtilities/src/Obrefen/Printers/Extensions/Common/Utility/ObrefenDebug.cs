@@ -393,6 +393,7 @@ namespace Obrefen.Printers.Extensions.Common.Utility
 
         const UInt32 FORMAT_MESSAGE_IGNORE_INSERTS = 512;// = &H200
         const UInt32 FORMAT_MESSAGE_FROM_SYSTEM = 4096;// = &H1000
+        const UInt32 FORMAT_MESSAGE_ALLOCATE_BUFFER = 256;// = &H100
 
         /// <summary>
         /// 1033 is the Windows language ID for English (United States).
@@ -402,9 +403,9 @@ namespace Obrefen.Printers.Extensions.Common.Utility
 
         public static string GetWindowsErrorMessageFromErrorCode(int errorCode)
         {
-            // The combined flags are 0x1000 | 0x200 = 0x1200, so FormatMessage uses system
-            // messages and leaves insert markers unexpanded.
-            const UInt32 FORMAT_MESSAGE_FROM_OS_100_AND_ABOVE = FORMAT_MESSAGE_FROM_SYSTEM | FORMAT_MESSAGE_IGNORE_INSERTS;
+            // The combined flags are 0x1000 | 0x200 | 0x100 = 0x1300, so FormatMessage uses system
+            // messages, leaves insert markers unexpanded and allocates the output buffer itself.
+            const UInt32 FORMAT_MESSAGE_FROM_OS_100_AND_ABOVE = FORMAT_MESSAGE_FROM_SYSTEM | FORMAT_MESSAGE_IGNORE_INSERTS | FORMAT_MESSAGE_ALLOCATE_BUFFER;
             const UInt32 FORMAT_MESSAGE_DEFAULT = FORMAT_MESSAGE_FROM_OS_100_AND_ABOVE;
 
             string lpBuffer = null;    // Is "out" of the function, not an input that we should be newing.
