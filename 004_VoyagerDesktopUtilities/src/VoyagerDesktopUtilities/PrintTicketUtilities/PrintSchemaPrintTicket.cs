@@ -291,10 +291,9 @@ namespace VoyagerDesktopUtilities.PrintTicketUtilities
                 // returning an empty range.
                 string pskPrefix = GetPrintCapabilitiesAsXmlDocument().Root.GetPrefixOfNamespace(nsPSK001);
 
-                // Only the direct children of the document are searched here, which is the root
-                // element itself, not the features and parameters beneath it as in the
-                // JobPasscodeString branch.
-                foreach (XElement element in GetPrintCapabilitiesAsXmlDocument().Elements().Select(caps => caps))
+                // The root's children are searched here, which are the features and parameters
+                // directly beneath it, as in the JobPasscodeString branch.
+                foreach (XElement element in GetPrintCapabilitiesAsXmlDocument().Root.Elements().Select(caps => caps))
                 {
                     if ((string)element.Attribute("name") == pskPrefix + ":JobSimpleSecurePrint")
                     {
@@ -336,7 +335,7 @@ namespace VoyagerDesktopUtilities.PrintTicketUtilities
                 XNamespace nsPSKV11 = PrintTicketFeatureDescription.GetNamespace(PrintTicketNamespace.PSKV11);
                 string pskPrefix = GetPrintCapabilitiesAsXmlDocument().Root.GetPrefixOfNamespace(nsPSKV11);
 
-                // Unlike the JobSimpleSecurePrint branch, this walks the root's children, so it
+                // Like the JobSimpleSecurePrint branch, this walks the root's children, so it
                 // finds a parameter definition only when it sits directly under the capabilities
                 // root.
                 foreach (XElement element in GetPrintCapabilitiesAsXmlDocument().Root.Elements())
