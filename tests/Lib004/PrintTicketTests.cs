@@ -43,6 +43,17 @@ namespace Tests.Lib004
         }
 
         [Fact]
+        public void AnOptionFeatureTheCapabilitiesLackLeavesTheTicketAsItWas()
+        {
+            XmlOnlyPrintTicket ticket = NewTicket(DataFile("PrintTicket.xml"));
+            string sBefore = ticket.GetPrintTicketAsXmlString(false);
+
+            ticket.SetCurrentValueOptionFeature("JobStapleAllDocuments", "StapleTopLeft");
+
+            Assert.Equal(sBefore, ticket.GetPrintTicketAsXmlString(false));
+        }
+
+        [Fact]
         public void ATicketThatIsNotXmlIsRejectedOnFirstUse()
         {
             XmlOnlyPrintTicket ticket = NewTicket("<psf:PrintTicket");

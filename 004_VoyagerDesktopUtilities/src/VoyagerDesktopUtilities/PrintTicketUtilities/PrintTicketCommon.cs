@@ -796,6 +796,10 @@ namespace VoyagerDesktopUtilities.PrintTicketUtilities
 
             // Use the value of the option, which may or may not have the prefix in it. But, we know the namespace from the known capability list
             var capabilitiesList = GetCapabilitiesOptionFeatureFromXml(printCapabilitiesAsXDocument, printTicketAsXElement, sPrintTicketFeatureName, eForUseWithAppAndDriverType);
+            if (capabilitiesList == null)
+                {
+                return resultTicketRootElement;
+                }
             PrintTicketNamespace capabilitiesNamespace = PrintTicketNamespace.Unknown;
             string capabilitiesNamespaceUri = "";
             bool fFoundMatch = false;
