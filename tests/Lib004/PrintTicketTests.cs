@@ -61,4 +61,17 @@ namespace Tests.Lib004
             Assert.ThrowsAny<XmlException>(() => ticket.GetCurrentValueOptionFeature("JobDuplexAllDocumentsContiguously"));
         }
     }
+
+    [Collection("Printer host")]
+    public class QueuePrintTicketTests
+    {
+        [Fact]
+        public void AQueueThatIsGoneHasNoTicket()
+        {
+            using (new PrinterHostFolder())
+            {
+                Assert.Null(SystemPrintingPrintTicket.GetUserDefaultSystemPrintingPrintTicketForQueueAsUser("Gone", false));
+            }
+        }
+    }
 }

@@ -262,7 +262,8 @@ namespace VoyagerDesktopUtilities.PrintTicketUtilities
 
                 case AbstractPrintTicketFeature.E_PT_Resolution:
                 {
-                    return GetCapabilitiesOptionFeature(sPrintTicketFeatureName).Count() > 0;
+                    IList<OptionValueCapability> lres = GetCapabilitiesOptionFeature(sPrintTicketFeatureName);
+                    return lres != null && lres.Count() > 0;
                 }
 
                 case AbstractPrintTicketFeature.E_PT_PasscodeString:
@@ -353,7 +354,7 @@ namespace VoyagerDesktopUtilities.PrintTicketUtilities
             // Known features that the typed properties report as "Unknown" (or that were not
             // handled in the switch above) are read again from the raw ticket XML. If the XML also
             // has no value, an empty string is returned instead of null.
-            if (sReturn.Equals("Unknown", StringComparison.InvariantCultureIgnoreCase))
+            if (sReturn == null || sReturn.Equals("Unknown", StringComparison.InvariantCultureIgnoreCase))
             {
                 sReturn = PrintTicketCommon.GetCurrentValueAsString(this.GetPrintTicketAsXmlXElement(), PrintTicketFeatureDesc.FeatureName, PrintTicketFeatureDesc.Namespace, PrintTicketFeatureDesc.CurrentValueNodeType);
                 if (sReturn == null)
@@ -681,8 +682,15 @@ namespace VoyagerDesktopUtilities.PrintTicketUtilities
                 catch (PrintQueueException e)
                 {
                     string sMessage = e.Message;
-                    theRetPrintQueue = new PrintQueue(aLocalPrintServer, sActualPrintQueueName, PrintSystemDesiredAccess.UsePrinter);
-                    fQueueChangesAllowed = false;
+                    try
+                    {
+                        theRetPrintQueue = new PrintQueue(aLocalPrintServer, sActualPrintQueueName, PrintSystemDesiredAccess.UsePrinter);
+                        fQueueChangesAllowed = false;
+                    }
+                    catch (Exception)
+                    {
+                        // Ignore this exception
+                    }
                 }
                 catch (Exception)
                 {
