@@ -242,10 +242,8 @@ namespace VoyagerDesktopUtilities.PrintTicketUtilities
 
         public void SetCurrentValueMediaSizeFeature(string sPrintTicketFeatureName, string sPrintTicketOptionName, int iWidthInMicrons, int iHeightInMicrons)
         {
-            // Both implementations receive the same fixed width and height rather than the
-            // passed-in sizes. Only the feature and option names come from the caller.
-            _primary.SetCurrentValueMediaSizeFeature(sPrintTicketFeatureName, sPrintTicketOptionName, 215900, 279400);
-            _comparison.SetCurrentValueMediaSizeFeature(sPrintTicketFeatureName, sPrintTicketOptionName, 215900, 279400);
+            _primary.SetCurrentValueMediaSizeFeature(sPrintTicketFeatureName, sPrintTicketOptionName, iWidthInMicrons, iHeightInMicrons);
+            _comparison.SetCurrentValueMediaSizeFeature(sPrintTicketFeatureName, sPrintTicketOptionName, iWidthInMicrons, iHeightInMicrons);
 
             var x1 = _primary.GetCurrentValueMediaSizeFeature(sPrintTicketFeatureName);
             var x2 = _comparison.GetCurrentValueMediaSizeFeature(sPrintTicketFeatureName);
