@@ -237,8 +237,8 @@ namespace VoyagerDesktopUtilities.PrintTicketUtilities
                     break;
             }
             // A value of "Unknown" in any casing triggers a second plain read; a null result there
-            // becomes an empty string. A null from the first read would throw here.
-            if (sReturn.Equals("Unknown", StringComparison.InvariantCultureIgnoreCase))
+            // becomes an empty string. A null from the first read is returned as it is.
+            if (string.Equals(sReturn, "Unknown", StringComparison.InvariantCultureIgnoreCase))
             {
                 sReturn = PrintTicketCommon.GetCurrentValueAsString(
                         GetPrintTicketAsXmlXElement(),
