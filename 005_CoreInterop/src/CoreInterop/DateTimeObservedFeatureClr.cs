@@ -75,9 +75,9 @@ namespace CoreInterop
                 {
                     if (IsCurrentValueCacheDirty || m_currentValue != value || m_fIsSpecified == false)
                     {
-                        // The passed instance itself is cached, not a copy, so FinalizeMembers
-                        // later disposes it along with this object.
-                        m_currentValue = value;
+                        // A copy of the passed instance is cached, so the caller keeps ownership of
+                        // its own instance and FinalizeMembers disposes only the copy.
+                        m_currentValue = new UtcTimeClr(value);
                         m_fIsSpecified = true;
                         m_hoDateTimeFeatureRefClr.SetCurrentDateTimeValue(value);
                         OnSetCurrentValueInDataModel();
