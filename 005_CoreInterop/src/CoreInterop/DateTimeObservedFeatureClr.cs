@@ -116,7 +116,9 @@ namespace CoreInterop
         {
             var hoDateTimeFeatureRefClr = m_hoDateTimeFeatureRefClr;
 
-            m_currentValue = hoDateTimeFeatureRefClr.GetCurrentDateTimeValue(ref m_fIsSpecified);
+            var aNewCurrentValue = hoDateTimeFeatureRefClr.GetCurrentDateTimeValue(ref m_fIsSpecified);
+            if (null != m_currentValue) m_currentValue.Dispose();
+            m_currentValue = aNewCurrentValue;
 
             GC.KeepAlive(this);
         }
@@ -124,18 +126,24 @@ namespace CoreInterop
         {
             var hoDateTimeFeatureRefClr = m_hoDateTimeFeatureRefClr;
 
-            m_defaultValue = hoDateTimeFeatureRefClr.GetDefaultDateTimeValue(ref m_fIsSpecifiedDefaultValue);
+            var aNewDefaultValue = hoDateTimeFeatureRefClr.GetDefaultDateTimeValue(ref m_fIsSpecifiedDefaultValue);
+            if (null != m_defaultValue) m_defaultValue.Dispose();
+            m_defaultValue = aNewDefaultValue;
             if (m_hoDateTimeFeatureRefClr.AreFactoryDefaultsActive())
             {
                 // A separate copy, because FinalizeMembers disposes the default and factory
                 // default fields independently. One shared instance would be disposed twice.
-                m_factoryDefaultValue = new UtcTimeClr(m_defaultValue);
+                var aNewFactoryDefaultValue = new UtcTimeClr(m_defaultValue);
+                if (null != m_factoryDefaultValue) m_factoryDefaultValue.Dispose();
+                m_factoryDefaultValue = aNewFactoryDefaultValue;
                 m_fIsSpecifiedFactoryDefaultValue = m_fIsSpecifiedDefaultValue;
             }
             else
             {
                 var h1oDateTimeFeatureRefClr = m_hoDateTimeFeatureRefClr;
-                m_factoryDefaultValue = h1oDateTimeFeatureRefClr.GetFactoryDefaultDateTimeValue(ref m_fIsSpecifiedFactoryDefaultValue);
+                var aNewFactoryDefaultValue = h1oDateTimeFeatureRefClr.GetFactoryDefaultDateTimeValue(ref m_fIsSpecifiedFactoryDefaultValue);
+                if (null != m_factoryDefaultValue) m_factoryDefaultValue.Dispose();
+                m_factoryDefaultValue = aNewFactoryDefaultValue;
             }
 
             GC.KeepAlive(this);

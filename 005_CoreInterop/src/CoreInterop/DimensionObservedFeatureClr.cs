@@ -184,7 +184,9 @@ namespace CoreInterop
         {
             var hoDimensionFeatureRefClr = m_hoDimensionFeatureRefClr;
 
-            m_currentValue = hoDimensionFeatureRefClr.GetCurrentDimensionValue(ref m_fIsSpecified);
+            var aNewCurrentValue = hoDimensionFeatureRefClr.GetCurrentDimensionValue(ref m_fIsSpecified);
+            if (null != m_currentValue) m_currentValue.Dispose();
+            m_currentValue = aNewCurrentValue;
 
             GC.KeepAlive(this);
         }
@@ -192,18 +194,24 @@ namespace CoreInterop
         {
             var hoDimensionFeatureRefClr = m_hoDimensionFeatureRefClr;
 
-            m_defaultValue = hoDimensionFeatureRefClr.GetDefaultDimensionValue(ref m_fIsSpecifiedDefaultValue);
+            var aNewDefaultValue = hoDimensionFeatureRefClr.GetDefaultDimensionValue(ref m_fIsSpecifiedDefaultValue);
+            if (null != m_defaultValue) m_defaultValue.Dispose();
+            m_defaultValue = aNewDefaultValue;
             if (m_hoDimensionFeatureRefClr.AreFactoryDefaultsActive())
             {
                 // Copied rather than shared, so disposing the default and factory default fields
                 // never disposes one object twice.
-                m_factoryDefaultValue = new DimensionClr(m_defaultValue);
+                var aNewFactoryDefaultValue = new DimensionClr(m_defaultValue);
+                if (null != m_factoryDefaultValue) m_factoryDefaultValue.Dispose();
+                m_factoryDefaultValue = aNewFactoryDefaultValue;
                 m_fIsSpecifiedFactoryDefaultValue = m_fIsSpecifiedDefaultValue;
             }
             else
             {
                 var h1oDimensionFeatureRefClr = m_hoDimensionFeatureRefClr;
-                m_factoryDefaultValue = h1oDimensionFeatureRefClr.GetFactoryDefaultDimensionValue(ref m_fIsSpecifiedFactoryDefaultValue);
+                var aNewFactoryDefaultValue = h1oDimensionFeatureRefClr.GetFactoryDefaultDimensionValue(ref m_fIsSpecifiedFactoryDefaultValue);
+                if (null != m_factoryDefaultValue) m_factoryDefaultValue.Dispose();
+                m_factoryDefaultValue = aNewFactoryDefaultValue;
             }
 
             GC.KeepAlive(this);
@@ -221,7 +229,16 @@ namespace CoreInterop
 
         protected override void GetSupportedValuesFromDataModel()
         {
-            m_supportedValuesCapabilities = m_hoDimensionFeatureRefClr.GetSupportedValueRangeForDimension();
+            var aNewRange = m_hoDimensionFeatureRefClr.GetSupportedValueRangeForDimension();
+            var tuple = m_supportedValuesCapabilities;
+            if (tuple != null)
+            {
+                var item = tuple.Item1;
+                if (item != null) item.Dispose();
+                item = tuple.Item2;
+                if (item != null) item.Dispose();
+            }
+            m_supportedValuesCapabilities = aNewRange;
 
             GC.KeepAlive(this);
         }
