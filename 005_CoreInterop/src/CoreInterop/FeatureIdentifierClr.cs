@@ -146,7 +146,7 @@ namespace CoreInterop
 			}
 			else
 			{
-				flag = (!this.m_poFeatureIdWithContext->LeafIsTopLevelListOfValues() || !this.m_poFeatureIdWithContext->LeafIsInListOfValues());
+				flag = (this.m_poFeatureIdWithContext->LeafIsTopLevelListOfValues() || this.m_poFeatureIdWithContext->LeafIsInListOfValues());
 			}
 			GC.KeepAlive(this);
 			return flag;
