@@ -973,7 +973,7 @@ namespace CoreInterop
 		public void RemoveSupportedFeatureChangedHandlerProxy(EventHandler hoHandlerToNotify, object senderToUseWhenEventRaised)
 		{
 			RemoveHandlerProxyToSpecificHandlerProxyList(hoHandlerToNotify, senderToUseWhenEventRaised,
-				ref m_hoSupportedFeatureHandlerProxies, UnregisterWithDataModelForChangesToDetailedCapabilitiesAndPolicies);
+				ref m_hoSupportedFeatureHandlerProxies, UnregisterWithDataModelForChangesToSupportedFeatureCapability);
 		}
 
 		public void RemoveUserDefinableCapabilityChangedHandlerProxy(EventHandler hoHandlerToNotify,
