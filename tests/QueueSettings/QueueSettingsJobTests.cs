@@ -132,10 +132,10 @@ namespace Tests.QueueSettings
         }
 
         // App.OnOk without a pending model switch, after a sync in the window: after the save, a
-        // queue the model doesn't see as configured automatically gets its stored status reverted
-        // to unconfigured; one the sync configured keeps it.
+        // queue the model sees as connected or configured automatically gets its stored status
+        // reverted to unconfigured; one whose sync failed keeps its status.
         [Fact]
-        public void OkRevertsTheAutoConfigStatusUnlessTheQueueIsConfiguredAutomatically()
+        public void OkRevertsTheAutoConfigStatusOfAQueueConfiguredAutomatically()
         {
             using (PrinterHostFolder host = new PrinterHostFolder())
             {
@@ -148,12 +148,12 @@ namespace Tests.QueueSettings
                         Sync(settings);
                         Assert.True(settings.DataModelManager.OnOk());
                         ValueEnum eStatus = settings.OptionFeature(FeatureEnum.FEATURE_DEV_AUTO_CONFIG_STATUS).GetCurrentValue();
-                        if (eStatus != ValueEnum.VALUE_CONFIGURED_AUTO && eStatus != ValueEnum.VALUE_CONFIGURED_AUTO_PENDING &&
-                            eStatus != ValueEnum.VALUE_CONNECTED_AUTO && eStatus != ValueEnum.VALUE_CONNECTED_AUTO_PENDING)
+                        if (eStatus == ValueEnum.VALUE_CONFIGURED_AUTO || eStatus == ValueEnum.VALUE_CONFIGURED_AUTO_PENDING ||
+                            eStatus == ValueEnum.VALUE_CONNECTED_AUTO || eStatus == ValueEnum.VALUE_CONNECTED_AUTO_PENDING)
                         {
                             bidi.RevertAutoConfigStatusToUnconfigured(settings.QueuePropertyBag);
                         }
-                        Assert.Equal(sAnswer == NoAnswer ? 0 : 3, bidi.GetAutoConfigStatus(settings.QueuePropertyBag));
+                        Assert.Equal(sAnswer == NoAnswer ? 7 : 0, bidi.GetAutoConfigStatus(settings.QueuePropertyBag));
                     }
                 }
             }

@@ -142,9 +142,12 @@ namespace QueueSettingsMgr
 					// The consent value is read before closing because the feature manager is
 					// disposed in CloseApplication, and OnExit compares this value with the
 					// initial one.
-					_sCurrentDiagnosticMode = _oDevShareDiagnosticFeatureManager.GetCurrentValue();
-					//Update telemetry def should be part of QM
-					_Telemetry.SetTelemetryAllowedAtAll = (_sCurrentDiagnosticMode == DataModelIdsClr.ValueEnum.VALUE_TELEMETRY_CONSENT_FULL);
+					if (_oDevShareDiagnosticFeatureManager != null)
+					{
+						_sCurrentDiagnosticMode = _oDevShareDiagnosticFeatureManager.GetCurrentValue();
+						//Update telemetry def should be part of QM
+						_Telemetry.SetTelemetryAllowedAtAll = (_sCurrentDiagnosticMode == DataModelIdsClr.ValueEnum.VALUE_TELEMETRY_CONSENT_FULL);
+					}
 
 					//Prevent this from being called twice (such as with manual click on Apply then OK)
 					_userClickedOkOrCancel = true;
@@ -187,10 +190,10 @@ namespace QueueSettingsMgr
                             DataModelIdsClr.ValueEnum eDataModelAutoConfigStatus = dataModelAutoConfigStatusFeature.GetCurrentValue();
 
                             //Only run this code if, when user clicks OK, the user was in an "auto assigned" connected or configured state.
-                            if (eDataModelAutoConfigStatus != DataModelIdsClr.ValueEnum.VALUE_CONFIGURED_AUTO &&
-                                eDataModelAutoConfigStatus != DataModelIdsClr.ValueEnum.VALUE_CONFIGURED_AUTO_PENDING &&
-                                eDataModelAutoConfigStatus != DataModelIdsClr.ValueEnum.VALUE_CONNECTED_AUTO &&
-                                eDataModelAutoConfigStatus != DataModelIdsClr.ValueEnum.VALUE_CONNECTED_AUTO_PENDING)
+                            if (eDataModelAutoConfigStatus == DataModelIdsClr.ValueEnum.VALUE_CONFIGURED_AUTO ||
+                                eDataModelAutoConfigStatus == DataModelIdsClr.ValueEnum.VALUE_CONFIGURED_AUTO_PENDING ||
+                                eDataModelAutoConfigStatus == DataModelIdsClr.ValueEnum.VALUE_CONNECTED_AUTO ||
+                                eDataModelAutoConfigStatus == DataModelIdsClr.ValueEnum.VALUE_CONNECTED_AUTO_PENDING)
                             {
                                 ObrefenBiDi bidi = new ObrefenBiDi(_sPackageName);
 
@@ -232,7 +235,9 @@ namespace QueueSettingsMgr
 
                     _dataModelManager.OnCancel();
                     _strButtonPressedToCloseApp = "Close";
-                    _sCurrentDiagnosticMode = _oDevShareDiagnosticFeatureManager.GetCurrentValue();
+                    if (_oDevShareDiagnosticFeatureManager != null) {
+                        _sCurrentDiagnosticMode = _oDevShareDiagnosticFeatureManager.GetCurrentValue();
+                    }
                 }
 
                 CloseApplication();
@@ -261,7 +266,9 @@ namespace QueueSettingsMgr
                 // must not depend on a successful save.
                 _dataModelManager.OnCancel();
                 _strButtonPressedToCloseApp = "Cancel";
-                _sCurrentDiagnosticMode = _oDevShareDiagnosticFeatureManager.GetCurrentValue();
+                if (_oDevShareDiagnosticFeatureManager != null) {
+                    _sCurrentDiagnosticMode = _oDevShareDiagnosticFeatureManager.GetCurrentValue();
+                }
 
                 //Prevent this from being called twice (such as with manual click on Apply then Cancel)
                 _userClickedOkOrCancel = true;
