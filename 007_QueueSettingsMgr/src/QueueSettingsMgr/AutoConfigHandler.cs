@@ -228,18 +228,24 @@ namespace QueueSettingsMgr
                 // With no XML the status stays 0, which maps to "no sync has been run yet".
                 if (autoConfigXml != null)
                 {
-                    xmlDoc = XDocument.Parse(autoConfigXml);
-                    XElement driverPrivateAdditions = xmlDoc.Root.Element("_DriverPrivateAdditions_");
-                    if (driverPrivateAdditions != null)
+                    try
                     {
-                        XElement status = driverPrivateAdditions.Element("AutoConfigStatus");
-                        if (status != null)
+                        xmlDoc = XDocument.Parse(autoConfigXml);
+                        XElement driverPrivateAdditions = xmlDoc.Root.Element("_DriverPrivateAdditions_");
+                        if (driverPrivateAdditions != null)
                         {
-                            // Int32.Parse throws on a non-numeric value. The calls in
-                            // SyncAutoConfiguration are outside any try, so such a value
-                            // propagates to the caller.
-                            autoConfigStatus = Int32.Parse(status.Value);
+                            XElement status = driverPrivateAdditions.Element("AutoConfigStatus");
+                            if (status != null)
+                            {
+                                // A malformed document or a non-numeric value leaves the
+                                // status at 0.
+                                autoConfigStatus = Int32.Parse(status.Value);
+                            }
                         }
+                    }
+                    catch (Exception)
+                    {
+                        autoConfigStatus = 0;
                     }
                 }
             }
