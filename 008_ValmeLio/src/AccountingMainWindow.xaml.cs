@@ -72,6 +72,7 @@ namespace ValmeLio
             _timer.Interval = 2000;
             _timer.Elapsed += Timer_Tick;
             _timer.Start();
+            this.Closed += (s, e) => _timer.Dispose();
         }
         public double ScreenWidth { get; set; }
         #endregion
@@ -195,15 +196,15 @@ namespace ValmeLio
 
         /// <summary>
         /// A new server and queue are opened on every tick, so the job state is read fresh each
-        /// time. Any exception from opening them or reading the job is swallowed, and the next tick
-        /// tries again.
+        /// time. A job that can no longer be read counts as deleted; any other exception is
+        /// swallowed, and the next tick tries again.
         /// </summary>
         private void Timer_Tick(object sender, System.EventArgs e)
         {
+            PrintServer printServer = null;
+            PrintQueue printQueue = null;
             try
             {
-                PrintServer printServer; 
-
                 // An empty server name means the local print server. Any other name is opened as a
                 // remote print server.
                 if (_PrintServerName == "")
@@ -215,7 +216,7 @@ namespace ValmeLio
                     printServer = new PrintServer(_PrintServerName);
                 }
 
-                PrintQueue printQueue = new PrintQueue(printServer, _PrintQueueName);
+                printQueue = new PrintQueue(printServer, _PrintQueueName);
                 PrintSystemJobInfo jobinfo = printQueue.GetJob(_jobId);
 
                 // A job that is still being deleted also counts, so the dialog closes as soon as
@@ -230,9 +231,22 @@ namespace ValmeLio
                     }));
                 }
             }
+            catch (PrintJobException)
+            {
+                // The job is gone from the queue, so treat it as deleted.
+                Dispatcher.BeginInvoke(new System.Action(() =>
+                {
+                    CancelApp();
+                }));
+            }
             catch
             {
                 // Ignore failures to query the job; the next tick checks again.
+            }
+            finally
+            {
+                if (printQueue != null) printQueue.Dispose();
+                if (printServer != null) printServer.Dispose();
             }
         }
 
