@@ -111,7 +111,16 @@ namespace ValmeLio
             }
             else
             {
-                _featureManager.SetCurrentValue(GetCurrentValue(true, autoConfigXml));
+                ValueEnum currentValue;
+                try
+                {
+                    currentValue = GetCurrentValue(true, autoConfigXml);
+                }
+                catch (Exception)
+                {
+                    currentValue = GetAutoConfigStatusAsValueEnum(0);
+                }
+                _featureManager.SetCurrentValue(currentValue);
                 _stringRequestManager.NotifyListeners(StringRequest.AUTO_CONFIG_LAST_SYNC_MSG, GetAutoConfigLastSyncMsg(true));
             }
         }
@@ -241,7 +250,7 @@ namespace ValmeLio
             {
                 return syncWithDevice.DisplayString;
             }
-            else if (!refreshButtonClicked && autoConfigLastSyncTime != null)
+            else if (autoConfigLastSyncTime != null)
             {
                 DateTime validLastSyncTime = (DateTime)autoConfigLastSyncTime;
                 autoConfigLastSyncMsg = lastSyncOn.DisplayString + " " + validLastSyncTime.ToString(CultureInfo.InvariantCulture);

@@ -199,8 +199,7 @@ namespace QueueSettingsMgr
                 // The status is still read from the XML. For a "successfully synchronized" status,
                 // GetAutoConfigLastSyncMsg with true downgrades it to "not successfully
                 // synchronized" and yields the failure message. A "data found" status with a
-                // stored success time matches none of its return branches, so the message is
-                // empty.
+                // stored success time yields that time.
                 _uiAutoConfigStatusfeatureManager.SetCurrentValue(GetCurrentAutoConfigStatusValue(true, rawAutoConfigData));
                 // A silent call passes false, which reports the stored last-success time or the
                 // "sync with device" prompt instead of the failure text and dialog.
@@ -360,7 +359,7 @@ namespace QueueSettingsMgr
 
             }
 
-            if (!fInvokedBySyncbutton && fTimeStamp != null)
+            if (fTimeStamp != null)
             {
                 DateTime syncDate = fTimeStamp.Value;
                 // InvariantCulture gives the same month/day/year 24-hour layout regardless of the
