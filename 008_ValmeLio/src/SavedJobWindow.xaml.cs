@@ -167,6 +167,7 @@ namespace ValmeLio
             _timer.Interval = 2000;
             _timer.Elapsed += Timer_Tick;
             _timer.Start();
+            this.Closed += (s, e) => _timer.Dispose();
         }
 
         public override Panel GetContentPanel()
@@ -194,10 +195,10 @@ namespace ValmeLio
         /// </summary>
         private void Timer_Tick(object sender, EventArgs e)
         {
+            PrintServer _server = null;
+            PrintQueue _queue = null;
             try
             {
-                PrintServer _server;
-
                 // An empty server name means the queue is on this machine; any other value is
                 // treated as the name of a remote print server.
                 if (_PrintServerName == "")
@@ -211,7 +212,7 @@ namespace ValmeLio
 
                 // A new server and queue are opened on every tick, so each poll sees the current
                 // spooler state rather than a cached snapshot.
-                PrintQueue _queue = new PrintQueue(_server, _PrintQueueName);
+                _queue = new PrintQueue(_server, _PrintQueueName);
                 PrintSystemJobInfo job = _queue.GetJob(_jobId);
 
                 // if the print job is deleted or being deleted, shut down the popup.
@@ -226,8 +227,21 @@ namespace ValmeLio
                     }));
                 }
             }
+            catch (PrintJobException)
+            {
+                // The job is no longer in the queue, so the popup is shut down as well.
+                base.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    CancelApp();
+                }));
+            }
             catch
             {
+            }
+            finally
+            {
+                if (_queue != null) _queue.Dispose();
+                if (_server != null) _server.Dispose();
             }
         }
 
