@@ -76,6 +76,7 @@ namespace ValmeLio
             // marshalled through the Dispatcher.
             _timer.Interval = 2000;
             _timer.Elapsed += new System.Timers.ElapsedEventHandler(Timer_Tick);
+            this.Closed += (s, args) => { _timer.Stop(); _timer.Dispose(); };
             _timer.Start();
         }
         public override RelayCommand HelpCommand
@@ -186,21 +187,22 @@ namespace ValmeLio
         /// </summary>
         private void Timer_Tick(object sender, EventArgs e)
         {
+            PrintServer printServer = null;
+            System.Printing.PrintQueue queue = null;
             try
             {
-                PrintServer printServer;
                 if (_PrintServerName == "")
                     printServer = new LocalPrintServer();
                 else
                     printServer = new PrintServer(_PrintServerName);
 
-                System.Printing.PrintQueue queue = new System.Printing.PrintQueue(printServer, _PrintQueueName);
-                // GetJob throws when the job no longer exists. The empty catch swallows that, so a
-                // job that is already gone does not trigger CancelApp on this path.
-                PrintSystemJobInfo job = queue.GetJob(_jobId);
-                // Either deleted or deleting counts as gone. CancelApp is posted to the UI thread
+                queue = new System.Printing.PrintQueue(printServer, _PrintQueueName);
+                // GetJob throws when the job no longer exists, which is treated as the job being gone.
+                PrintSystemJobInfo job = null;
+                try { job = queue.GetJob(_jobId); } catch (PrintJobException) { }
+                // Missing, deleted or deleting counts as gone. CancelApp is posted to the UI thread
                 // because this handler runs off it, and the timer keeps running afterwards.
-                if (job.IsDeleted || job.IsDeleting)
+                if (job == null || job.IsDeleted || job.IsDeleting)
                 {
                     Dispatcher.BeginInvoke(
                       System.Windows.Threading.DispatcherPriority.Normal,
@@ -215,6 +217,11 @@ namespace ValmeLio
             }
             catch
             {
+            }
+            finally
+            {
+                if (queue != null) queue.Dispose();
+                if (printServer != null) printServer.Dispose();
             }
         }
 
