@@ -162,6 +162,7 @@ namespace ValmeLio
             _timer.Interval = 2000;
             _timer.Elapsed += Timer_Tick;
             _timer.Start();
+            this.Closed += (s, e) => _timer.Dispose();
         }
 
         public override Panel GetContentPanel()
@@ -189,10 +190,10 @@ namespace ValmeLio
         /// </summary>
         private void Timer_Tick(object sender, EventArgs e)
         {
+            PrintServer _server = null;
+            PrintQueue _queue = null;
             try
             {
-                PrintServer _server;
-
                 // An empty server name means the local print server; any other value names a
                 // remote print server.
                 if (_PrintServerName == "")
@@ -206,7 +207,7 @@ namespace ValmeLio
 
                 // Server and queue are opened fresh on every tick so the job state is current on
                 // each poll.
-                PrintQueue _queue = new PrintQueue(_server, _PrintQueueName);
+                _queue = new PrintQueue(_server, _PrintQueueName);
                 PrintSystemJobInfo job = _queue.GetJob(_jobId);
 
                 // if the print job is deleted or being deleted, shut down the popup.
@@ -220,8 +221,21 @@ namespace ValmeLio
                     }));
                 }
             }
+            catch (PrintJobException)
+            {
+                // The job is no longer in the queue, so the popup is shut down as well.
+                base.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    CancelApp();
+                }));
+            }
             catch
             {
+            }
+            finally
+            {
+                if (_queue != null) _queue.Dispose();
+                if (_server != null) _server.Dispose();
             }
         }
 
