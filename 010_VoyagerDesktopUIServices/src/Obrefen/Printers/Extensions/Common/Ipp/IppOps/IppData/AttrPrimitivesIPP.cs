@@ -729,10 +729,9 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOps.IppData {
             iValueElement ve = getValueElement(IppSyntax.COLLECTION,
                                               attributeName,
                                               elementIndex);
-            // The returned wrapper is built from the group alone, so its CollectionValueAP is
-            // null; passing it back to setCollectionValue or addCollectionValue does not work
-            // without a wrapper built from the collection value.
-            return new AttrPrimitivesIPP(((iCollectionValue)ve).AttributeGroup);
+            // The returned wrapper is built from the collection value, so it can be passed back
+            // to setCollectionValue or addCollectionValue.
+            return new AttrPrimitivesIPP((iCollectionValue)ve);
 
         } /* getCollectionValue() */
 
