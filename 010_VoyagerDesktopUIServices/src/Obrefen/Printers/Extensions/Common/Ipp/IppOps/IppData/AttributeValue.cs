@@ -80,7 +80,7 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOps.IppData
             }
 
             // A single value is never mixed.
-            if (size() == 1)
+            if (size() <= 1)
             {
                 mixedStatus = false;
             }
