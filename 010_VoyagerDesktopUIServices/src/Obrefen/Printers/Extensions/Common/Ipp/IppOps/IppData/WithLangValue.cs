@@ -4,8 +4,7 @@ using Obrefen.Printers.Extensions.Common.Ipp.IppOps.IppOps;
 namespace Obrefen.Printers.Extensions.Common.Ipp.IppOps.IppData
 {
     /// <summary>
-    /// Adds a natural language to a text or name value; copy() is inherited, so a copy comes back
-    /// as a plain WithoutLangValue and the language is lost.
+    /// Adds a natural language to a text or name value; the inherited copy() keeps the language.
     /// </summary>
     public class WithLangValue : WithoutLangValue, iWithLangValue
     {

@@ -82,9 +82,8 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOps.IppData
         // copy (deep) the value element object
         public iValueElement copy()
         {
-            // Creates a new WithoutLangValue even when this instance is a subclass, so any extra
-            // state held by the subclass is dropped.
-            return new WithoutLangValue(ippSyntax, value, charSet);
+            // Clones the runtime type, so a subclass keeps its extra state such as the language.
+            return (iValueElement)MemberwiseClone();
 
         }
 
