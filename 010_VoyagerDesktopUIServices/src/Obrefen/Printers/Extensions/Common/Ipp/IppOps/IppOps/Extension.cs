@@ -22,7 +22,7 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOps.IppOps
 
         public static void println(this Stream stream, int input)
         {
-            byte[] bytesToSend = BitConverter.GetBytes(input);
+            byte[] bytesToSend = Encoding.UTF8.GetBytes(input.ToString(System.Globalization.CultureInfo.InvariantCulture));
             stream.Write(bytesToSend, 0, bytesToSend.Length);
             stream.WriteByte(0x0D);
             stream.WriteByte(0x0A);
@@ -36,7 +36,7 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOps.IppOps
 
         public static void print(this Stream stream, int input)
         {
-            byte[] bytesToSend = BitConverter.GetBytes(input);
+            byte[] bytesToSend = Encoding.UTF8.GetBytes(input.ToString(System.Globalization.CultureInfo.InvariantCulture));
             stream.Write(bytesToSend, 0, bytesToSend.Length);
         }
     }
