@@ -75,7 +75,7 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOps.IppOps
                 return;
             }
 
-            this.arrayList[index] = obj;
+            this.arrayList.Insert(index, obj);
             this.modCount += 1;
         }
 
