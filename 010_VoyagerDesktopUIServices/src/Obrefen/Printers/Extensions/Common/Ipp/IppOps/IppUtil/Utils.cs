@@ -1026,7 +1026,7 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOps.IppUtil {
         /// The timer is static, so all DelayTimer instances share one timer and its Interval.
         /// </summary>
         private static System.Timers.Timer sysTimer = new System.Timers.Timer();
-        private bool timeIsNotUp = true;
+        private volatile bool timeIsNotUp = true;
 
 
         /// <summary>
@@ -1044,6 +1044,8 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOps.IppUtil {
 
             //Wait for timer to timeout
             do {} while (timeIsNotUp);          
+            sysTimer.Stop();
+            sysTimer.Elapsed -= new System.Timers.ElapsedEventHandler (sysTimer_Elapsed);
         }
 
         private void sysTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e) {
