@@ -103,12 +103,7 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOpsStack.IppOpsStack
                 // file gets a fresh root holding this one certificate.
                 if (File.Exists(Path.GetFullPath(_xmlFilename)))
                 {
-                    if (document != null)
-                    {
-                        // Only reloads when the constructor load succeeded; if it failed, document
-                        // stays null and the Add below throws.
-                        document = XDocument.Load(Path.GetFullPath(_xmlFilename));
-                    }
+                    document = XDocument.Load(Path.GetFullPath(_xmlFilename));
                     document.Root.Add(
                         new XElement(XML_CERT,
                             new XAttribute(XML_CERT_ATTR_ISSUED_TO, cert2.GetNameInfo(X509NameType.DnsName, false)),
