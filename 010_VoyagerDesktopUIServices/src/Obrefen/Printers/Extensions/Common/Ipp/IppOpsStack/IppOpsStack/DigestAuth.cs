@@ -184,13 +184,13 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOpsStack.IppOpsStack
             }
 
             /// <summary>
-            /// Copies the shared count in and writes back the value before the increment, so the
-            /// header uses the old count.
+            /// Copies the shared count in, increments it and writes back the new value, which the
+            /// header uses.
             /// </summary>
             private void populate(AuthInfo auth)
             {
                 this.nonce_count = auth.Nonce_count;                
-                auth.Nonce_count = nonce_count++;
+                auth.Nonce_count = ++nonce_count;
             }
         } //// End class DigestAuth
 }
