@@ -193,8 +193,8 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOpsStack.IppOpsStack
             _so_timeout = (0 >= so_timedout) ? SOCKET_OPEN_POLL_TIME : so_timedout ;
             _io_timeout = (0 >= io_timeout) ? -1 : io_timeout;
 
-            // Sets the process-wide callback, so the last instance built decides certificate
-            // checks for every HttpWebRequest in the process.
+            // Sets the process-wide callback; each request built by this instance also carries
+            // its own callback, which takes precedence for that request.
             ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(ValidateServerCertificate);
             
             IPP_status = 0;
@@ -242,6 +242,7 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOpsStack.IppOpsStack
         private void CreateWebRequest(bool chunking, long contentLength)
         {
             _httpWebRequest = (HttpWebRequest) HttpWebRequest.Create(_url);
+            _httpWebRequest.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(ValidateServerCertificate);
 
             if (_proxyHost != null)
             {
@@ -283,7 +284,7 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOpsStack.IppOpsStack
             {
                 var myCred = new CredentialCache
                 {
-                    {new Uri(_url.Scheme + "://" + _url.Host), "Basic",
+                    {new Uri(_url.Scheme + "://" + _url.Host + ":" + _url.Port), "Basic",
                      new NetworkCredential(_logon.Username, _logon.Password)}
                 };
                 _httpWebRequest.Credentials = myCred;
@@ -653,8 +654,7 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOpsStack.IppOpsStack
                     // Always false, so the Digest branch never runs and _auth is only set to
                     // BasicAuth.
                     bool enableDigestAccess = false;
-                    // When no usable credentials exist, the 401 is swallowed and _httpWebResponse
-                    // keeps its earlier value, possibly null.
+                    // When no usable credentials exist, the 401 is rethrown to the caller.
                     if (_logon != null &&
                         (!string.IsNullOrEmpty(_logon.Username) && !string.IsNullOrEmpty(_logon.Password)) &&
                         authInfo != null && !String.IsNullOrEmpty(authInfo.AuthType))
@@ -680,6 +680,10 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOpsStack.IppOpsStack
                         // A second GetResponse on the same HttpWebRequest; any exception it throws
                         // is not caught and goes to the caller.
                         _httpWebResponse = (HttpWebResponse) _httpWebRequest.GetResponse();
+                    }
+                    else
+                    {
+                        throw ex;
                     }
                 }
                 else
