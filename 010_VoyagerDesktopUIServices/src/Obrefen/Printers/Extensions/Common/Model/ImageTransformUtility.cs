@@ -299,11 +299,16 @@ namespace Obrefen.Printers.Extensions.Common.Model
             // width for Rgb24.
             bitmap.WritePixels(new Int32Rect(0, 0, width, height), newPixels, stride, 0);
 
-            // Only the input allocations are freed here.
+            // The input, output and text allocations are freed here.
             for (int i = 0; i < _mimic_in.Length; i++)
             {
                 Marshal.FreeHGlobal(_mimic_in[i]);
             }
+            for (int i = 0; i < _mimic_out.Length; i++)
+            {
+                Marshal.FreeHGlobal(_mimic_out[i]);
+            }
+            Marshal.FreeHGlobal(_cbw);
 
             // A bitmap is returned only when the native call succeeded; on failure the caller gets
             // null.
