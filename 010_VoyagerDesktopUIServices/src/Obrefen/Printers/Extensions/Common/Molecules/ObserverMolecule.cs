@@ -486,6 +486,7 @@ namespace Obrefen.Printers.Extensions.Common.Molecules
                             // feature does not keep a stale value once the panel is hidden.
                             dataOptionBinding.SetCurrentValue("");
                             _dataBindings.Remove(data.Id);
+                            dataOptionBinding.Dispose();
                         }
                     }
                 }
@@ -500,6 +501,7 @@ namespace Obrefen.Printers.Extensions.Common.Molecules
                             // An empty list is the cleared value for the list binding.
                             dataOptionBinding.SetCurrentValue(new List<string>());
                             _dataBindings.Remove(data.Id);
+                            dataOptionBinding.Dispose();
                         }
                     }
                 }
@@ -516,6 +518,7 @@ namespace Obrefen.Printers.Extensions.Common.Molecules
                         {
                             dataOptionBinding.SetCurrentValue(ValueEnum.INVALID);
                             _dataBindings.Remove(data.Id);
+                            dataOptionBinding.Dispose();
                         }
                     }
                 }
