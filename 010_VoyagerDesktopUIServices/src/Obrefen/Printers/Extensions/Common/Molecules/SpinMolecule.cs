@@ -73,11 +73,11 @@ namespace Obrefen.Printers.Extensions.Common.Molecules
 			{
 				OnStateChanged(_data.StateId, _uiServices.GetStateManager().GetStateForId(_data.StateId));
 			}
-            else
+            // If there is no state use the IsReadOnly setting.
+            else if (IsReadOnly())
             {
-                // The result is discarded here; only the OnStateChanged path applies read-only
-                // state to the tile.
-                IsReadOnly();
+                _tile.IsEnabled = false;
+                _tile.IsHidden = false;
             }
 		}
 
