@@ -330,9 +330,11 @@ namespace Obrefen.Printers.Extensions.Common.Molecules
 
         protected override void OnDispose()
         {
-            // Assumes a binding was created; a molecule whose feature had no supported syntax has
-            // none here.
-            _dataBinding.Dispose();
+            // A molecule whose feature had no supported syntax has no binding here.
+            if (_dataBinding != null)
+            {
+                _dataBinding.Dispose();
+            }
 
             if (_dataBindingOptional != null)
             {
