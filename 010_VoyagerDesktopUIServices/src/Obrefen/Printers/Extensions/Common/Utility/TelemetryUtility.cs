@@ -642,12 +642,10 @@ namespace Obrefen.Printers.Extensions.Common.Utility
             string deviceId = "";
             string deviceLocationOrSerialNumber = "";
 
-            string xVar = System.Environment.GetEnvironmentVariable("xTelemetryMode"); ;
             bool bTelemetryExtraInfo = false; // Used when telemetry mode not Prod for debugging by... supportdev.
-            // Only the exact, case-sensitive value "Prod" suppresses the readable location. An
-            // unset variable enables it, which differs from GetInstrumentationKey's
-            // case-insensitive parsing.
-            if (xVar != "Prod")
+            // The readable location is added only when the key is not the production one, as
+            // chosen by GetInstrumentationKey.
+            if (InstrumentationKey != X_CPD_TELEMETRY_INSIGHTS_PROD)
             {
                 bTelemetryExtraInfo = true;
             }
