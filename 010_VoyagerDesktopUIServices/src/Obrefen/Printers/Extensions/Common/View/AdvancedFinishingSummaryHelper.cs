@@ -432,7 +432,7 @@ namespace Obrefen.Printers.Extensions.Common.View
 
                     // An unsupported staple/punch/fold feature is treated as Off, so the Booklet
                     // state alone decides the icon.
-                    if (val == ValueEnum.xrxOff)
+                    if (val == ValueEnum.xrxOff || val == ValueEnum.xrxStaplePunchFold_xrxNoSelection)
                     {
                         if (_dataSource.GetOptionValue(FeatureEnum.xrxBooklet) == ValueEnum.xrxOn)
                         {
