@@ -42,6 +42,13 @@ namespace Obrefen.Printers.Extensions.Common.View
             // Each keyword sentence becomes one summary line, and at most six rows are shown.
             IList<string> cbwStrings = _dataSource.GetListOfStringsValue(new FeatureIdentifierClr(FeatureEnum.REX, FeatureEnum.FAR_CBW_KEYWORD));
 
+            // Rows from a previous, longer list are hidden before the current rows are built.
+            Line2 = this.CreateHiddenSummaryLineItem();
+            Line3 = this.CreateHiddenSummaryLineItem();
+            Line4 = this.CreateHiddenSummaryLineItem();
+            Line5 = this.CreateHiddenSummaryLineItem();
+            Line6 = this.CreateHiddenSummaryLineItem();
+
             // The index starts at zero, and each line created below raises it by one, so it ends
             // equal to the number of rows shown.
             SummaryTemplateIndex = 0;
@@ -171,6 +178,19 @@ namespace Obrefen.Printers.Extensions.Common.View
 
             // Increment for the next summary item
             SummaryTemplateIndex++;
+
+            return lineItem;
+        }
+
+        /// <summary>
+        /// Creates a hidden line item for an unused row
+        /// </summary>
+        /// <returns>Summary Line Item</returns>
+        private SummaryLineItem CreateHiddenSummaryLineItem()
+        {
+            SummaryLineItem lineItem = new SummaryLineItem(null);
+
+            lineItem.ItemVisibility = Visibility.Collapsed;
 
             return lineItem;
         }
