@@ -25,8 +25,8 @@ namespace Obrefen.Printers.Extensions.Common.View
 		}
 
 		/// <summary>
-		/// Rebuilds Line1..Line6 from scratch. Lines past the current recipient count are not
-		/// cleared, so a line set on an earlier call with more recipients keeps its old item.
+		/// Rebuilds Line1..Line6 from scratch. Lines past the current recipient count are
+		/// replaced by hidden, empty items.
 		/// </summary>
 		public void ResetSummaryLines()
 		{
@@ -76,6 +76,11 @@ namespace Obrefen.Printers.Extensions.Common.View
 			// the number of lines set, e.g. 3 recipients gives 3 and 0 recipients gives 1 for the
 			// "none" line.
 			SummaryTemplateIndex = 0;
+			Line2 = CreateHiddenSummaryLineItem();
+			Line3 = CreateHiddenSummaryLineItem();
+			Line4 = CreateHiddenSummaryLineItem();
+			Line5 = CreateHiddenSummaryLineItem();
+			Line6 = CreateHiddenSummaryLineItem();
 			if ( recipientList.Count == 0)
 				Line1 = CreateNoneSummaryLineItem();
 
@@ -144,6 +149,13 @@ namespace Obrefen.Printers.Extensions.Common.View
 			summaryLineItem.ItemVisibility = Visibility.Visible;
 			summaryLineItem.DisplayString = _viewModelServices.GetStringRequestManager().GetStringFromTextResources( "IDS_ELLIPSIS" );
 			SummaryTemplateIndex++;
+			return summaryLineItem;
+		}
+		private SummaryLineItem CreateHiddenSummaryLineItem()
+		{
+			SummaryLineItem summaryLineItem = new SummaryLineItem();
+			summaryLineItem.ItemVisibility = Visibility.Collapsed;
+			summaryLineItem.DisplayString = string.Empty;
 			return summaryLineItem;
 		}
 		private SummaryLineItem CreateNoneSummaryLineItem( )
