@@ -40,9 +40,13 @@ namespace Obrefen.Printers.Extensions.Common.View
 			if ( IsSenderFeatureSpecifiedAndNotEmpty( DataModel.FeatureEnum.FEATURE_COVER_SHEET_SENDER_COMPANY ) )
 				senderList.Add( _dataSource.GetStringValue( new FeatureIdentifierClr( DataModel.FeatureEnum.FEATURE_JOB_INFO, DataModel.FeatureEnum.FEATURE_FAX_COVERSHEET_SENDER, DataModel.FeatureEnum.FEATURE_COVER_SHEET_SENDER_COMPANY ) ) );
 			
-			// No sender field gives a single "off" line. Lines beyond the current field count keep
-			// whatever an earlier call assigned.
+			// No sender field gives a single "off" line. Lines beyond the current field count are
+			// collapsed.
 			SummaryTemplateIndex = 0;
+			Line2 = new SummaryLineItem { ItemVisibility = Visibility.Collapsed };
+			Line3 = new SummaryLineItem { ItemVisibility = Visibility.Collapsed };
+			Line4 = new SummaryLineItem { ItemVisibility = Visibility.Collapsed };
+			Line5 = new SummaryLineItem { ItemVisibility = Visibility.Collapsed };
 			if ( senderList.Count == 0 )
 				Line1 = CreateSummaryLineItem( _viewModelServices.GetStringRequestManager().GetStringFromTextResources( "IDS_OFF" ) );
 
