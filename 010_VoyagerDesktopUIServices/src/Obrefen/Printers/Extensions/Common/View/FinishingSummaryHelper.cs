@@ -158,7 +158,7 @@ namespace Obrefen.Printers.Extensions.Common.View
             // Only consider booklet / display shift mode, if the preset has no own value
             if ( finishingMode == DataModel.ValueEnum.VALUE_CLONE_PRESET_NAME_NONE )
             {
-                if ( _dataSource.IsFeatureSupported(DataModel.FeatureEnum.FEATURE_BOOKLET) && _dataSource.GetOptionValue( DataModel.FeatureEnum.FEATURE_BOOKLET ) != DataModel.ValueEnum.VALUE_NA)
+                if ( _dataSource.IsFeatureSupported(DataModel.FeatureEnum.FEATURE_BOOKLET) && _dataSource.GetOptionValue( DataModel.FeatureEnum.FEATURE_BOOKLET ) != DataModel.ValueEnum.VALUE_NA && _dataSource.GetOptionValue( DataModel.FeatureEnum.FEATURE_BOOKLET ) != DataModel.ValueEnum.VALUE_BOOKLET_OFF)
                     finishingMode = DataModel.ValueEnum.VALUE_CLONE_PRESET_NAME_SADDLE_FOLD_AND_INSERT;
                 else if ( _dataSource.IsFeatureSupported(DataModel.FeatureEnum.FEATURE_DISPLAY_SHIFT) && _dataSource.GetOptionValue( DataModel.FeatureEnum.FEATURE_DISPLAY_SHIFT ) != DataModel.ValueEnum.VALUE_NA)
                     finishingMode = DataModel.ValueEnum.VALUE_CLONE_PRESET_NAME_COIL_PUNCH;
