@@ -24,8 +24,8 @@ namespace Obrefen.Printers.Extensions.Common.View
     internal class JobNotesSummaryHelper : SummaryHelper
     {
         /// <summary>
-        /// Starts true and is only ever cleared, so one non-default feature switches the icon until
-        /// this helper is recreated.
+        /// Set to true each time the lines are rebuilt and cleared by any non-default feature, so the
+        /// icon reflects the latest values.
         /// </summary>
         private bool _allFeaturesHaveDefaultValues = true;
 
@@ -37,6 +37,7 @@ namespace Obrefen.Printers.Extensions.Common.View
 
         public void ResetSummaryLines()
         {
+            _allFeaturesHaveDefaultValues = true;
             // Selects the six-line template that matches Line1 to Line6 below.
             SummaryTemplateIndex = 6;
             Line1 = AddSummaryLineItemForFeature(FeatureEnum.V2_FEA_JOB_NAME, _viewModelServices.GetStringRequestManager().GetStringFromTextResources("IDS_JOB_NAME"), _viewModelServices.GetStringRequestManager().GetStringFromTextResources("IDS_USE_DOCUMENT_NAME"));
