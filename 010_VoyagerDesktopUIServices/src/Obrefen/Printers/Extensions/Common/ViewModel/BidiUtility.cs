@@ -1043,8 +1043,8 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel
                         }
                     }
                     // Cancel is only ever allowed for the current user's jobs on devices with the
-                    // product-data job capability. Among those, only a processing job that has the
-                    // JOBCANCELLEDBYUSER reason qualifies. Every other status leaves it false.
+                    // product-data job capability. Among those, a pending or processing job qualifies
+                    // unless it has the JOBCANCELLEDBYUSER reason. Every other status leaves it false.
                     bool canCancel = false;
                     if ((owner == currentusername || owner == currentUserNameWithDomain || owner == ipp_currentUserNameWithDomain) && isBelmerenSupported)
                     {
@@ -1055,15 +1055,15 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel
                             case ValueEnum.JOB_STATUS_PROCESSING_STOPPED:
                                 break;
                             case ValueEnum.JOB_STATUS_PROCESSING:
+                            case ValueEnum.JOB_STATUS_PENDING:
+                            case ValueEnum.JOB_STATUS_PENDING_HELD:
                                 {
-                                    if (reasons.Contains(ValueEnum.JOBSTATUSREASONS_JOBCANCELLEDBYUSER))
+                                    if (!reasons.Contains(ValueEnum.JOBSTATUSREASONS_JOBCANCELLEDBYUSER))
                                     {
                                         canCancel = true;
                                     }
                                     break;
                                 }
-                            case ValueEnum.JOB_STATUS_PENDING:
-                            case ValueEnum.JOB_STATUS_PENDING_HELD:
                             case ValueEnum.JOB_STATUS_CANCELLED:
                                 break;
                             default:
