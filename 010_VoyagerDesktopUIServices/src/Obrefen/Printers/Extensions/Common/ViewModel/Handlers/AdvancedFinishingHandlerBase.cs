@@ -658,7 +658,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
                     // Note: This will prevent "All features on" or "Exit only" from lighting up the booklet making option, since those override the UI feature state.
                     if (uiOptionWithState.InfoBtnMsg.Length == 0)
                     {
-                        bookletMakingState.IsRestricted = AreAllNonUnspecifiedValuesRestricted(_bookletFinishingFeatureManager) && _bookletFeatureManager.IsRestricted();
+                        bookletMakingState.IsRestricted = AreAllNonUnspecifiedValuesRestricted(_bookletFinishingFeatureManager) && (_bookletFeatureManager == null || _bookletFeatureManager.IsRestricted());
                     }
                     _uiFeatureOptionsWithState.Add(bookletMakingState);
                 }

@@ -452,9 +452,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
                     // if there is not specific restriction support for ID_FS_BOOKLET_FINISHING - restrict if all underlying controls are restricted
                     if (coreOwS.InfoBtnMsg.Length == 0)
                     {
-                        // _bookletFeatureManager is dereferenced without a null check, but it is
-                        // only assigned when booklet finishing is supported.
-                        uiOwS.IsRestricted = (AreAllNonUnspecifiedValuesRestricted(_bookletFinishingFeatureManager) && _bookletFeatureManager.IsRestricted());
+                        uiOwS.IsRestricted = (AreAllNonUnspecifiedValuesRestricted(_bookletFinishingFeatureManager) && (_bookletFeatureManager == null || _bookletFeatureManager.IsRestricted()));
                     }
 
                     _uiFeatureOptionsWithState.Add(uiOwS);
@@ -702,8 +700,10 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
 
                         featureIdentifier = new FeatureIdentifierClr(FeatureEnum.FEAT_BOOKLET_SHEETS); // 199
                         _bookletFeatureManager = _uiServices.GetFeatureManagerProvider().GetOptionFeatureManager(featureIdentifier);
-                        // The result is passed on without a null check.
-                        AddStateChangeEventHandlers(_bookletFeatureManager);
+                        if (_bookletFeatureManager != null)
+                        {
+                            AddStateChangeEventHandlers(_bookletFeatureManager);
+                        }
                     }
                     else
                     {
