@@ -750,9 +750,9 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
             // We're monitoring CurrentUICulture here because that is what Voyager uses elsewhere for its own localized strings
             System.Globalization.CultureInfo ci = System.Globalization.CultureInfo.CurrentUICulture;
 
-            // Matches the full culture name in lower case. Chinese is mapped by region, while the
-            // other languages match only neutral names, so "ja-JP" falls to the default.
-            switch (ci.Name.ToLowerInvariant())
+            // Matches in lower case. Chinese is mapped by full culture name and region, while the
+            // other languages match by language code, so "ja-JP" maps like "ja".
+            switch ((ci.TwoLetterISOLanguageName == "zh" ? ci.Name : ci.TwoLetterISOLanguageName).ToLowerInvariant())
             {
                 case "am":
                     return "Ebrima";
