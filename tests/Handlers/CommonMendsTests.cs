@@ -16,6 +16,26 @@ namespace Tests.Handlers
     public class CommonMendsTests
     {
         [Fact]
+        public void BiDiRefresh_InManualModeTheChosenRateStaysAndBiDiStaysManual()
+        {
+            using (HandlerSession s = new HandlerSession()
+                .Integer(FeatureEnum.COMMON_PS_REFRESH_INTERVAL, 50)
+                .Option(FeatureEnum.COMMON_DV_ENABLE_BIDI, ValueEnum.COMMON_BE_MANUALLY_ONLY, ValueEnum.COMMON_BE_SMARTPOLLING, ValueEnum.COMMON_BE_AUTOMATIC)
+                .Option(FeatureEnum.CLIENT_BI_IS_BIDI, ValueEnum.CLIENT_BE_SYNCHRONOUS, ValueEnum.CLIENT_BE_ASYNCHRONOUS)
+                .Start())
+            {
+                s.Add(new BiDiRefreshHandler(s.UIServices));
+                s.Integrate();
+                IOptionFeatureManager refresh = s.UIServices.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.CLIENT_PS_DRIVER_REFRESH_INTERVAL));
+
+                refresh.SetCurrentValue(ValueEnum.CLIENT_BR_FAST);
+
+                Assert.Equal(ValueEnum.CLIENT_BR_FAST, refresh.GetCurrentValue());
+                Assert.Equal(ValueEnum.COMMON_BE_MANUALLY_ONLY, s.GetOption(FeatureEnum.COMMON_DV_ENABLE_BIDI));
+            }
+        }
+
+        [Fact]
         public void JobQueue_TheUsersPendingJobCanBeCancelledAndAJobCancelledAlreadyCannot()
         {
             using (HandlerSession s = new HandlerSession()

@@ -62,15 +62,15 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
         }
 
         /// <summary>
-        /// In manual mode the refresh option is forced to system managed. Otherwise only intervals
+        /// In automatic mode the refresh option is forced to system managed. Otherwise only intervals
         /// of exactly 5, 10 or 50 update it; any other interval leaves it unchanged.
         /// </summary>
         private void BiDi_Refresh_CurrentValueChanged(Object sender, EventArgs e)
         {
             if (_uiPrivateRefreshRateFM != null && _uiPrivateRefreshRateFM.IsSupported())
             {
-                bool bManual = _bidiCommunicationFM.GetCurrentValue() == ValueEnum.COMMON_BE_MANUALLY_ONLY;
-                if (bManual)
+                bool bAutomatic = _bidiCommunicationFM.GetCurrentValue() == ValueEnum.COMMON_BE_AUTOMATIC;
+                if (bAutomatic)
                 {
                     _uiPrivateRefreshRateFM.SetCurrentValue(ValueEnum.CLIENT_BR_SYSTEM_MANAGED);
                 }
