@@ -36,6 +36,24 @@ namespace Tests.Handlers
         }
 
         [Fact]
+        public void JobNotification_AllOffTurnsTheSoundOffOnAPrinterWithoutTheAlteredJobsNotification()
+        {
+            using (HandlerSession s = new HandlerSession()
+                .Option(FeatureEnum.FEAT_NOTIFY_WHEN_COMPLETED, ValueEnum.NOTIFY_COMPLETED, ValueEnum.NOT_NOTIFY_COMPLETED)
+                .Option(FeatureEnum.FEAT_NOTIFY_WHEN_COMPLETED_WITH_ERROR, ValueEnum.NOT_NOTIFY_ERROR, ValueEnum.NOTIFY_ERROR)
+                .Option(FeatureEnum.FEAT_NOTIFICATION_SOUND, ValueEnum.NOTIFY_SOUND, ValueEnum.NOTIFY_WITHOUT_SOUND)
+                .Start())
+            {
+                s.Add(new JobNotificationHandler(s.UIServices));
+                s.Integrate();
+
+                s.SetOption(FeatureEnum.FEAT_NOTIFY_WHEN_COMPLETED, ValueEnum.NOT_NOTIFY_COMPLETED);
+
+                Assert.Equal(ValueEnum.NOTIFY_WITHOUT_SOUND, s.GetOption(FeatureEnum.FEAT_NOTIFICATION_SOUND));
+            }
+        }
+
+        [Fact]
         public void JobQueue_TheUsersPendingJobCanBeCancelledAndAJobCancelledAlreadyCannot()
         {
             using (HandlerSession s = new HandlerSession()

@@ -106,9 +106,9 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
                 }
             }
             //Otherwise, set the value of notification sound to none, if the feature is supported.
-            else if ((_notifyCompletedButAlteredJobsFeatureManager.GetCurrentValue() == ValueEnum.NOT_NOTIFY_COMPLETION_CHANGE) &&
-                     (_notifyCompletedJobsFeatureManager.GetCurrentValue() == ValueEnum.NOT_NOTIFY_COMPLETED) &&
-                     (_notifyFailedOrCancelledJobsFeatureManager.GetCurrentValue() == ValueEnum.NOT_NOTIFY_ERROR) &&
+            else if (((_notifyCompletedButAlteredJobsFeatureManager == null) || (_notifyCompletedButAlteredJobsFeatureManager.GetCurrentValue() == ValueEnum.NOT_NOTIFY_COMPLETION_CHANGE)) &&
+                     ((_notifyCompletedJobsFeatureManager == null) || (_notifyCompletedJobsFeatureManager.GetCurrentValue() == ValueEnum.NOT_NOTIFY_COMPLETED)) &&
+                     ((_notifyFailedOrCancelledJobsFeatureManager == null) || (_notifyFailedOrCancelledJobsFeatureManager.GetCurrentValue() == ValueEnum.NOT_NOTIFY_ERROR)) &&
                      (_notifyAlertToneFeatureManager != null) && (_notifyAlertToneFeatureManager.IsSupported()))
                 {
                     _notifyAlertToneFeatureManager.SetCurrentValue(ValueEnum.NOTIFY_WITHOUT_SOUND);
