@@ -469,7 +469,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
                     dimensionManager.SetCurrentValue(new DimensionClr(0.0, DimensionClr.UnitsEnumClr.MEASUREMENT_UNITS_INCHES));
                     break;
                 case ObbeNo.DataModelIdsClr.ValueEnum.WORKFLOW_COVER_MEDIA_LOCATION_OF_PRECUT_TABS_LEFT_EDGE:
-                    dimensionManager.SetCurrentValue(new DimensionClr(5.0, DimensionClr.UnitsEnumClr.MEASUREMENT_UNITS_INCHES));
+                    dimensionManager.SetCurrentValue(new DimensionClr(1270.0, DimensionClr.UnitsEnumClr.MEASUREMENT_UNITS_MICRO_INCH));
                     break;
                 case ObbeNo.DataModelIdsClr.ValueEnum.WORKFLOW_COVER_MEDIA_LOCATION_OF_PRECUT_TABS_SPECIFY_VALUE_:
                     dimensionManager.SetIsSpecified(true);
