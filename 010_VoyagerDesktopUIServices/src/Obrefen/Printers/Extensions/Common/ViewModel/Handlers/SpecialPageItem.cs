@@ -57,8 +57,16 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
 			else if (_specialPageSummaryItemClr.IsFrontCoverItem())
 			{
 				_type = SPType.FRONT_COVER;
-				// Front covers always read the GBC covers feature, whatever finisher is selected.
-				IOptionFeatureManager coverType = _uiServices.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.GBC_COVERS,FeatureEnum.COVERS));
+				// The cover type comes from the GBC covers feature when a GBC finisher is selected,
+				// otherwise from the front cover feature.
+				IOptionFeatureManager coverType;
+				IOptionFeatureManager finisher = _uiServices.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.ADV_FINISHER));
+				IOptionFeatureManager coverFinisher = _uiServices.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.COVER_FINISHER));
+				if ((finisher != null && finisher.IsSupported() && (ValueEnum)finisher.GetCurrentValue() == ValueEnum.FIN_GBC) ||
+					(coverFinisher != null && coverFinisher.IsSupported() && ((ValueEnum)coverFinisher.GetCurrentValue() == ValueEnum.COVR_FINISH_GBC_3_9 || (ValueEnum)coverFinisher.GetCurrentValue() == ValueEnum.COVR_FINISH_GBC_2_7)))
+					coverType = _uiServices.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.GBC_COVERS,FeatureEnum.COVERS));
+				else
+					coverType = _uiServices.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.VOYAGER_FEATURE_FRONT_COVER, FeatureEnum.COVERS));
 				
 				if (coverType != null)
 				{
