@@ -121,13 +121,16 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
          // the current value. The option can only ever report what this device supports.
          sourceDataIntegrator.AddOptionFeatureAsSupported(new FeatureIdentifierClr(FeatureEnum.SPECIAL_PAGES_TYPE), supportedValuesList, supportedValuesList[0], supportedValuesList[0], true, true);
 
-         // The observer and the extra features are registered only when exceptions are supported.
-         // On covers-only devices OnSpecialPagesChanged is never wired here, so the cached list is
-         // not refreshed by the services.
-         if (isExceptionListSupported)
+         // The observer is registered whenever covers or exceptions are supported, so the cached
+         // list is refreshed by the services. The extra features are registered only when
+         // exceptions are supported.
+         if (specialPagesOption != ValueEnum.E_SPECIAL_PAGES_MACHINE_NOT_SUPPORTED)
          {
             // Register the function for delegation when the specialPages features change.
             _specialPagesServices.RegisterForAnySpecialPagesFeatureChanges(this.OnSpecialPagesChanged, ObserverPriorityEnum.P_LOW);
+         }
+         if (isExceptionListSupported)
+         {
 
             // Also set up and add the Be a single sheet new page feature.  UI uses; handlers manage.
             supportedValuesList.Clear();
