@@ -185,6 +185,11 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Utility
         /// <returns>List of feature enums with non-default values.</returns>
         public List<FeatureIdentifierClr> GetNonDefaultedFeatures()
         {
+            if (!_isInitialized)
+            {
+                Initialize();
+            }
+
             return GetNonDefaultedFeaturesFromFeatureManagers();
         }
 
