@@ -26,7 +26,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Utility
             // jobOrientation
             IOptionFeatureManager oJobOrientOptionFeatureManager = uiServices.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_ORIENTATION_FID3, FeatureEnum.FEAT_ORIENTATION));
             // The autosense orientation always counts as not oversized.
-            if (oJobOrientOptionFeatureManager.GetCurrentValue() == ValueEnum.VALUE_AUTOSENSE_JOB_ORIENTATION_FID3)
+            if (oJobOrientOptionFeatureManager != null && oJobOrientOptionFeatureManager.GetCurrentValue() == ValueEnum.VALUE_AUTOSENSE_JOB_ORIENTATION_FID3)
             {
                 // ignore oversized case for this orientation
                 return false;
@@ -44,8 +44,11 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Utility
             // folding
             IOptionFeatureManager foldingFeatureManager = uiServices.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_FOLDING));
             ObrefenDebug.Assert(foldingFeatureManager != null && foldingFeatureManager.IsSupported());
-            // Has no null guard like the orientation check has. Without a folding manager this
-            // throws in release builds.
+            // Without a folding manager the media counts as not oversized.
+            if (foldingFeatureManager == null)
+            {
+                return false;
+            }
             List<OptionWithStateCS> foldingOptionsWithState = foldingFeatureManager.GetOptionsWithState();
             foreach (OptionWithStateCS option in foldingOptionsWithState)
             {
