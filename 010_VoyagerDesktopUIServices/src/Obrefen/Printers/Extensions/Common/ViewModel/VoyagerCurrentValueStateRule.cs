@@ -584,12 +584,6 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel
                 {
                     return conditionOptionsAttribute.Value == "evaluate-as-true";
                 }
-
-                XAttribute absentPageLevelAttributeResolution = conditionOptionElement.Attribute("absent-page-level-attribute-resolution");
-                if (absentPageLevelAttributeResolution != null)
-                {
-                    return absentPageLevelAttributeResolution.Value == "do-not-resolve-to-job-level";
-                }
             }
 
             return false;
