@@ -306,9 +306,8 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel
             //multiple context support
             var contextElements = ruleElement.Elements("context").ToList();
 
-            // Fewer than two context elements are treated as a single empty context, so one lone
-            // context element is ignored.
-            if (contextElements == null || contextElements.Count() < 2)
+            // With no context elements the rule gets a single empty context.
+            if (contextElements == null || contextElements.Count() < 1)
             {
                 contexts.Add("");
             }
