@@ -99,8 +99,8 @@ namespace VoyagerDesktopUIServices.Ipp
                     //Requesting for completed jobs 
                     status = requestGetJobsAttributes("completed");
 
-                    // opResponse is only cleared by construction, so after a failed second request
-                    // it may still hold the first response.
+                    // opResponse is cleared before each request, so it is null when that request
+                    // fails.
                     if (opResponse == null)
                     {
                         return string.Empty;
@@ -162,6 +162,7 @@ namespace VoyagerDesktopUIServices.Ipp
 
             IppObject ippObj = new IppObject(ippObjectConfig);
 
+            opResponse = null;
             try
             {
                 opResponse = ippObj.getJobs(opRequest);
