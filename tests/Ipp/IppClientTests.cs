@@ -87,6 +87,20 @@ namespace Tests.Ipp
         }
 
         [Fact]
+        public async Task APrinterGivenByHostNameIsAsked()
+        {
+            string printerXml, jobsXml;
+            using (new IppPrinter(PrinterData, "localhost"))
+            {
+                printerXml = await new IppGetPrinterAttributes("localhost").BELMERENXmlDataFromIppResponse();
+                jobsXml = await new IppGetJobs("localhost").BELMERENXmlDataFromIppResponse();
+            }
+
+            Assert.Equal("4", XDocument.Parse(printerXml).Root.Element("printer-state").Value);
+            Assert.Equal(2, XDocument.Parse(jobsXml).Root.Element("job-object-attributes").Elements("value").Count());
+        }
+
+        [Fact]
         public async Task AnErrorStatusGivesTheBarePayloads()
         {
             string printerXml, jobsXml;

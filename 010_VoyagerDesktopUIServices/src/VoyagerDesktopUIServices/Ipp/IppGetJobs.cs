@@ -36,8 +36,7 @@ namespace VoyagerDesktopUIServices.Ipp
         }
 
         /// <summary>
-        /// Builds the IPP URI on port 631; a host name that is not an IP address leaves printerUri
-        /// empty, so the request is skipped.
+        /// Builds the IPP URI on port 631 from an IP address or a host name.
         /// </summary>
         private void constructPrinterUri()
         {
@@ -68,6 +67,10 @@ namespace VoyagerDesktopUIServices.Ipp
                             Logging.LogErr("Priner URI construction failed : " + message);
                             return;
                     }
+                }
+                else
+                {
+                    printerUri = string.Format("http://{0}:631/ipp/print", ipAddrOrHostName);
                 }
                 Logging.Log1("Printer uri : " + printerUri);
             }

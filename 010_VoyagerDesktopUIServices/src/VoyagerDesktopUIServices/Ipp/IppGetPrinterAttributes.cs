@@ -49,8 +49,8 @@ namespace VoyagerDesktopUIServices.Ipp
                 string str = string.Empty;
                 IPAddress ipAddr;
 
-                // A host name fails TryParse and falls through with printerUri left empty; only
-                // literal IPv4 and IPv6 addresses produce a URI.
+                // A host name fails TryParse and is used as given in the URI; literal IPv4 and
+                // IPv6 addresses are formatted by address family.
                 if (IPAddress.TryParse(this.ipAddrOrHostName, out ipAddr))
                 {
                     switch (ipAddr.AddressFamily)
@@ -75,8 +75,13 @@ namespace VoyagerDesktopUIServices.Ipp
                         }
                     }
                 }
+                else
+                {
+                    // Use host name
+                    this.printerUri = string.Format("http://{0}:631/ipp/print", this.ipAddrOrHostName);
+                }
 
-                // This also runs for a host name, logging the still-empty URI.
+                // This also runs for a host name, logging its URI.
                 Logging.Log1(string.Format("Printer uri : {0}", this.printerUri));
             }
             catch (Exception ex)
@@ -104,9 +109,8 @@ namespace VoyagerDesktopUIServices.Ipp
                         //  create Xml data
                         this.constructPrinterUri();
 
-                        // printerUri stays empty when the input is null or empty, is a host name
-                        // (TryParse fails and no case sets it), or parses to another address
-                        // family; no request is sent then.
+                        // printerUri stays empty when the input is null or empty, or parses to
+                        // another address family; no request is sent then.
                         if (string.IsNullOrEmpty(this.printerUri))
                             return string.Empty;
 
