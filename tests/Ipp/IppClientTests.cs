@@ -20,6 +20,7 @@ namespace Tests.Ipp
         private static readonly string Host = "127.0." + (Process.GetCurrentProcess().Id / 254 % 256) + "." + (Process.GetCurrentProcess().Id % 254 + 1);
         private static readonly string PrinterData = Path.Combine(SourceFolder(), "..", "..", "stubs", "IppPrinter", "IppPrinter.xml");
         private static readonly string NoAttributesData = Path.Combine(SourceFolder(), "IppPrinterNoAttributes.xml");
+        private static readonly string TrayWithoutCapacityData = Path.Combine(SourceFolder(), "IppPrinterTrayWithoutCapacity.xml");
 
         private static string SourceFolder([CallerFilePath] string path = "")
         {
@@ -98,6 +99,20 @@ namespace Tests.Ipp
 
             Assert.Equal("4", XDocument.Parse(printerXml).Root.Element("printer-state").Value);
             Assert.Equal(2, XDocument.Parse(jobsXml).Root.Element("job-object-attributes").Elements("value").Count());
+        }
+
+        [Fact]
+        public async Task ATrayWithoutCapacityHasLevelZero()
+        {
+            string xml;
+            using (new IppPrinter(TrayWithoutCapacityData, Host))
+            {
+                xml = await new IppGetPrinterAttributes(Host).BELMERENXmlDataFromIppResponse();
+            }
+
+            XElement root = XDocument.Parse(xml).Root;
+            Assert.Equal("3", root.Element("printer-state").Value);
+            Assert.Equal(new[] { "0" }, Values(root.Element("input-trays-col"), "tray-level"));
         }
 
         [Fact]

@@ -364,18 +364,18 @@ namespace VoyagerDesktopUIServices.Ipp
                         {
                             string mediaSrcAttr = string.Format("<{0} syntax=\"integer\">{1}</{0}>", "tray-capacity", value);
                             trayCapList.Add(mediaSrcAttr);
-                            // maxcapacity must come before level in the report. Otherwise level is
-                            // divided by 0, which throws DivideByZeroException.
+                            // maxcapacity must come before level in the report. Otherwise the
+                            // level is reported as 0.
                             maxcapacity = int.Parse(value);
                         }
                         if (key.Equals("level"))
                         {
                             string mediaSrcAttr = string.Empty;
-                            // A negative level is reported as 0. Otherwise the value is a
-                            // percentage of capacity: level 25 with maxcapacity 100 gives 0.25 *
-                            // 100 = 25.
+                            // A negative level, or one with no capacity known, is reported as 0.
+                            // Otherwise the value is a percentage of capacity: level 25 with
+                            // maxcapacity 100 gives 0.25 * 100 = 25.
                             level = int.Parse(value);
-                            if (level < 0)
+                            if (level < 0 || maxcapacity == 0)
                             {
                                 mediaSrcAttr = string.Format("<{0} syntax=\"integer\">{1}</{0}>", "tray-level", 0);
                             }
