@@ -20,6 +20,7 @@ namespace VoyagerDesktopUIServices.Model
         private Dictionary<string, PhonebookGroupEntry> _Groups;
         private Dictionary<string, PhonebookRecipientEntry> _Recipients;
         private string _sPhonebookFilenameWithPath;
+        private bool _fReadFailed;
         #endregion
 
         #region Constructor
@@ -486,6 +487,7 @@ namespace VoyagerDesktopUIServices.Model
             catch (Exception ex)
             {
                 ObrefenDebug.Assert(false, "Error reading from the fax phonebook: " + this._sPhonebookFilenameWithPath + "\n\n" + ex.Message);
+                this._fReadFailed = true;
             }
         }
         //
@@ -496,6 +498,12 @@ namespace VoyagerDesktopUIServices.Model
         //
         private void WriteRecipientsAndGroupsToPhonebook()
         {
+            // A file that couldn't be read whole isn't overwritten with the part that was read.
+            if (this._fReadFailed)
+            {
+                return;
+            }
+
             XmlWriterSettings xmlWriteSettings = new XmlWriterSettings();
             xmlWriteSettings.Indent = true;
             xmlWriteSettings.IndentChars = "\t";
