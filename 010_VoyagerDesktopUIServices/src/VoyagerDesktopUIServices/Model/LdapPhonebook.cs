@@ -29,6 +29,7 @@ namespace VoyagerDesktopUIServices.Model
         /// tried last (main or backup) and is what SearchForRecipients searches through.
         /// </summary>
         private DirectoryEntry _ldapConnection;
+        private Task<bool> _connectionCheck;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="LdapPhonebook" /> class.
@@ -182,6 +183,7 @@ namespace VoyagerDesktopUIServices.Model
 
             // The task is created cold and started only after its continuation is attached.
             connectionTask.Start();
+            _connectionCheck = connectionTask;
 
             // True is returned before the connection check finishes. The real result arrives
             // later, through the status update in the continuation.
@@ -241,6 +243,11 @@ namespace VoyagerDesktopUIServices.Model
                         emailAttributeName = fmAttributeName_e.GetCurrentValue();
                     }
 
+                    if (_connectionCheck != null)
+                    {
+                        _connectionCheck.Wait();
+                    }
+
                     DirectorySearcher directorySearcher = new DirectorySearcher(_ldapConnection);
                     directorySearcher.PropertiesToLoad.Add(emailAttributeName); // add email here
                     directorySearcher.PropertiesToLoad.Add(nameAttributeName); // add name here
@@ -274,7 +281,7 @@ namespace VoyagerDesktopUIServices.Model
                     }
                     else
                     {
-                        directorySearcher.Filter = string.Format("(&(objectClass=user)(objectCategory=person)({0}={1}*)(({2}=*)(!{2}=' ')))", nameAttributeName, sFilter, faxNumberAttributeName);
+                        directorySearcher.Filter = string.Format("(&(objectClass=user)(objectCategory=person)({0}={1}*)({2}=*)(!{2}=' '))", nameAttributeName, sFilter, faxNumberAttributeName);
                     }
 
                     // The search is tried up to three times, 500 ms apart, when nothing is found.
