@@ -211,7 +211,10 @@ namespace VoyagerDesktopUIServices.Model
         protected override void OnDispose()
         {
             // Destroy the mirrors object
-            _booleanFeature.Dispose();
+            if (_booleanFeature != null)
+            {
+                _booleanFeature.Dispose();
+            }
             // Cleared so any later use after dispose fails at once instead of reaching a released
             // mirror.
             _booleanFeature = null;

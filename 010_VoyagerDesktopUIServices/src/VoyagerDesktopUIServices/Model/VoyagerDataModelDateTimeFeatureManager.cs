@@ -178,7 +178,10 @@ namespace VoyagerDesktopUIServices.Model
         /// </summary>
         protected override void OnDispose()
         {
-            _dateTimeFeature.Dispose();
+            if (_dateTimeFeature != null)
+            {
+                _dateTimeFeature.Dispose();
+            }
             _dateTimeFeature = null;
 
             base.OnDispose();
