@@ -1,6 +1,7 @@
 namespace VoyagerDesktopUIServices.Model
 {
     using System;
+    using System.Collections;
     using CoreInterop;
     using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 
@@ -237,8 +238,8 @@ namespace VoyagerDesktopUIServices.Model
                 return true;
             }
 
-            // The arrays are compared by reference, not by content.
-            if (IsSpecified() && _bytesFeature.CurrentValue != _bytesFeature.DefaultValue)
+            // The arrays are compared by content.
+            if (IsSpecified() && !StructuralComparisons.StructuralEqualityComparer.Equals(_bytesFeature.CurrentValue, _bytesFeature.DefaultValue))
             {
                 return true;
             }
@@ -267,8 +268,8 @@ namespace VoyagerDesktopUIServices.Model
                 return true;
             }
 
-            // Reference comparison of the two arrays, as in the default comparison.
-            if (IsSpecified() && _bytesFeature.CurrentValue != _bytesFeature.FactoryDefaultValue)
+            // Content comparison of the two arrays, as in the default comparison.
+            if (IsSpecified() && !StructuralComparisons.StructuralEqualityComparer.Equals(_bytesFeature.CurrentValue, _bytesFeature.FactoryDefaultValue))
             {
                 return true;
             }
@@ -282,7 +283,10 @@ namespace VoyagerDesktopUIServices.Model
         protected override void OnDispose()
         {
             // Destroy the mirrors object
-            _bytesFeature.Dispose();
+            if (_bytesFeature != null)
+            {
+                _bytesFeature.Dispose();
+            }
             // Cleared so any later use after dispose fails at once.
             _bytesFeature = null;
 
