@@ -129,7 +129,7 @@ namespace VoyagerDesktopUIServices.Model
         {
             // Equal values are written only when the feature is unspecified, so setting the same
             // value still makes the feature specified.
-            if (!_dimensionFeature.CurrentValue.Equals(value) || !IsSpecified())
+            if (!IsSpecified() || !_dimensionFeature.CurrentValue.Equals(value))
             {
                 _dimensionFeature.CurrentValue = value;
             }
@@ -240,7 +240,10 @@ namespace VoyagerDesktopUIServices.Model
         protected override void OnDispose()
         {
             // Destroy the mirrors object
-            _dimensionFeature.Dispose();
+            if (_dimensionFeature != null)
+            {
+                _dimensionFeature.Dispose();
+            }
         }
     }
 }
