@@ -145,7 +145,10 @@ namespace VoyagerDesktopUIServices.Model
         /// </summary>
         protected override void OnDispose()
         {
-            _integerFeature.Dispose();
+            if (_integerFeature != null)
+            {
+                _integerFeature.Dispose();
+            }
             _integerFeature = null;
             base.OnDispose();
         }
