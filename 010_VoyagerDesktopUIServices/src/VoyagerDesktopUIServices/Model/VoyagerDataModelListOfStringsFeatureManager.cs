@@ -213,13 +213,19 @@ namespace VoyagerDesktopUIServices.Model
 
         /// <summary>
         /// Both the list feature and the capability child feature are owned here and released
-        /// together; both must be non-null or this throws.
+        /// together; either may be null.
         /// </summary>
         protected override void OnDispose()
         {
-            _listOfStringsFeature.Dispose();
+            if (_listOfStringsFeature != null)
+            {
+                _listOfStringsFeature.Dispose();
+            }
             _listOfStringsFeature = null;
-            _childStringFeatureForCapabilities.Dispose();
+            if (_childStringFeatureForCapabilities != null)
+            {
+                _childStringFeatureForCapabilities.Dispose();
+            }
             _childStringFeatureForCapabilities = null;
             base.OnDispose();
         }
