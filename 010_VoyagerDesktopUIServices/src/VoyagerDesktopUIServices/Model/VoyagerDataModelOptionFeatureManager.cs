@@ -416,7 +416,10 @@ namespace VoyagerDesktopUIServices.Model
 
         protected override void OnDispose()
         {
-            _optionFeature.Dispose();
+            if (_optionFeature != null)
+            {
+                _optionFeature.Dispose();
+            }
             _optionFeature = null;
             base.OnDispose();
         }
