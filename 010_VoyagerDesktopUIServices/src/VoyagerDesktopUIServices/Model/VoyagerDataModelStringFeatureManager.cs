@@ -147,7 +147,10 @@ namespace VoyagerDesktopUIServices.Model
         /// </summary>
         protected override void OnDispose()
         {
-            _stringFeature.Dispose();
+            if (_stringFeature != null)
+            {
+                _stringFeature.Dispose();
+            }
             _stringFeature = null;
             base.OnDispose();
         }
