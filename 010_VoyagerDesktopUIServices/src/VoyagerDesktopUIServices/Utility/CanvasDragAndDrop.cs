@@ -90,10 +90,12 @@ namespace VoyagerDesktopUIServices.Utility
             Image image = source as Image;
             if (textBlock != null)
             {
-                // A stamp that is not movable returns here without releasing capture, so the click
-                // reaches the element.
+                // A stamp that is not movable releases capture and returns here without saving, so
+                // the click reaches the element.
                 if (!((PositionData)textBlock.Tag).allowMove)
                 {
+                    Mouse.Capture(null);
+                    captured = false;
                     return;         //allow click to go through
                 }
 
@@ -107,6 +109,8 @@ namespace VoyagerDesktopUIServices.Utility
             {
                 if (!((PositionData)image.Tag).allowMove)
                 {
+                    Mouse.Capture(null);
+                    captured = false;
                     return;         //allow click to go through
                 }
 
