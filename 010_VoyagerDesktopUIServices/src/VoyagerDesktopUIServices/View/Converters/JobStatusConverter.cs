@@ -111,14 +111,14 @@ namespace VoyagerDesktopUIServices.View.Converters
                     Color c = SystemColors.WindowColor;
                     if (c.R != 255 || c.G != 255 || c.B != 255)
                     {
-                        colorString = "White";
+                        colorString = "Black"; // accent backgrounds stay light, so their text stays black
                         waitingString = "White";
                     }
                 }
 
-                // Accent rows keep colorString, while neutral rows use waitingString; both strings
-                // currently hold the same value, so keeping them separate lets neutral-row text
-                // change independently.
+                // Accent rows keep colorString, while neutral rows use waitingString; outside high
+                // contrast both strings hold the same value, and keeping them separate lets neutral-row
+                // text change independently.
                 switch (data.Status)
                 {
                     case (ObbeNo.DataModelIdsClr.ValueEnum)ObbeNo.DataModelIdsClr.IdsClrEnum.IDS_CLR_IDLE: // IDLE
