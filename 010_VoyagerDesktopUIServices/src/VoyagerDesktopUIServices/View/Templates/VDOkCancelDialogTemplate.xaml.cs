@@ -362,7 +362,11 @@ namespace VoyagerDesktopUIServices.View.Templates
             }
 
             // Special case:  if there is only one button we should hide the second.
-            if (_data.Buttons.Count == 1)
+            if (_data.Buttons.Count == 0)
+            {
+                DialogButton1.Visibility = Visibility.Hidden;
+            }
+            if (_data.Buttons.Count <= 1)
             {
                 DialogButton2.Visibility = Visibility.Hidden;
             }
@@ -373,8 +377,8 @@ namespace VoyagerDesktopUIServices.View.Templates
 
         /// <summary>
         /// Acts only in high contrast with a non-white window background and only on
-        /// "UI_Buttons_16_" paths. A path containing "000000" gets it replaced by "FFFFFF". Paths
-        /// outside high contrast come back unchanged.
+        /// "UI_Buttons_16_" paths. A path containing "000000", or else "00000", gets it replaced by
+        /// "FFFFFF". Paths outside high contrast come back unchanged.
         /// </summary>
         private string HighContrastConversion(string buttonDataImage)
         {
@@ -395,7 +399,7 @@ namespace VoyagerDesktopUIServices.View.Templates
 
                     if (windowColor.R != 255 || windowColor.G != 255 || windowColor.B != 255)
                     {
-                        return buttonDataImage.Replace("000000", "FFFFF");
+                        return buttonDataImage.Replace("00000", "FFFFFF");
                     }
                 }
             }
