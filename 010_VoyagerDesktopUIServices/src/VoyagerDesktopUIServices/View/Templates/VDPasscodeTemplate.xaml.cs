@@ -14,7 +14,7 @@ namespace VoyagerDesktopUIServices.View.Templates
     {
         /// <summary>
         /// Shared by every instance and both password boxes, because the field is static; it is set
-        /// when either Alt key goes down and cleared only when an Alt key comes up.
+        /// when either Alt key goes down and cleared when an Alt key comes up or is no longer held.
         /// </summary>
         static private bool AltGrIsPressed { get; set; }
 
@@ -53,6 +53,9 @@ namespace VoyagerDesktopUIServices.View.Templates
         /// </summary>
         private void Passcode_PreviewKeyDown(object sender, KeyEventArgs e)
         {
+            if (AltGrIsPressed && !Keyboard.IsKeyDown(Key.LeftAlt) && !Keyboard.IsKeyDown(Key.RightAlt))
+                AltGrIsPressed = false;
+
             if (((e.Key == Key.LeftAlt) || (e.Key == Key.RightAlt)))
                 AltGrIsPressed = true;
 
