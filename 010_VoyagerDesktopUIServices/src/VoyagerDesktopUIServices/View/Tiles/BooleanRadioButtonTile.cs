@@ -385,7 +385,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
         {
             // The image changes only when the tile uses option-based images and the chosen option
             // has its own image.
-            if (this._data.Image != null && this._data.Image.Request == ImageRequest.OPTION_BASED && selection.Data.Image != null)
+            if (this._image != null && this._data.Image != null && this._data.Image.Request == ImageRequest.OPTION_BASED && selection.Data.Image != null)
             {
                 string imagePath = Obrefen.Printers.Extensions.Common.Data.ImageData.GetImagePath(selection.Data.Image.Source);
                 BitmapImage image = new BitmapImage(new Uri(imagePath, UriKind.Relative));
