@@ -196,10 +196,10 @@ namespace VoyagerDesktopUIServices.View.Tiles
                     SelectedImage = selectedImage;
                 }
             }
-            else if (_unspecifiedOptionData != null)
+            else if (_unspecifiedOptionData != null && _unspecifiedOptionData.Image != null)
             {
-                // Assumes the unspecified option has an image; this branch only runs if that
-                // option passed through IsSupported.
+                // This branch only runs if the unspecified option passed through IsSupported and
+                // has an image.
                 string selectedImagePath = ImageData.GetImagePath(_unspecifiedOptionData.Image.Source);
                 BitmapImage selectedImage = new BitmapImage(new Uri(selectedImagePath, UriKind.Relative));
                 SelectedImage = selectedImage;
