@@ -61,8 +61,8 @@ namespace VoyagerDesktopUIServices.View.Tiles
                 return false;
             }
 
-            // When menuItemData is not an OptionsMenuItemData, helper stays null and the Add and
-            // RegisterPropertyChangedEventHandler calls below receive null.
+            // When menuItemData is not an OptionsMenuItemData, helper stays null and nothing is
+            // registered.
             helper = null;
             // Null when the binding for this feature is not an OptionFeatureDataBinding; that null
             // is passed on to the helper.
@@ -84,6 +84,11 @@ namespace VoyagerDesktopUIServices.View.Tiles
                     helper = new ColorByWordsOptionSubMenuHelper(optionBinding, optionsMenuItemData.Options,
                     optionsMenuItemData.AllowDynamicValues, optionsMenuItemData.Label, optionsMenuItemData.Action, _viewModelServices, optionsMenuItemData.StateId, updateDisplayStrings);
                 }
+            }
+
+            if (helper == null)
+            {
+                return false;
             }
 
             // Dictionary.Add throws if the same leaf feature is registered twice, so each feature
