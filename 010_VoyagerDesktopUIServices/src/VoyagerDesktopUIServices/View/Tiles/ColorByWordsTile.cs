@@ -437,13 +437,13 @@ namespace VoyagerDesktopUIServices.View.Tiles
             }
             else // Word has only a color specified
             {
-                ValueEnum colorValueEnum = getValueEnum(_colorBinding, sentenceParts[0]);
+                ValueEnum colorValueEnum = getValueEnum(_colorBinding, sentenceParts.Length > 1 ? sentenceParts[1] : "");
                 _colorBinding.SetCurrentValue(colorValueEnum);
 
-                ValueEnum magnitudeValueEnum = getValueEnum(_magnitudeBinding, sentenceParts[1]);
+                ValueEnum magnitudeValueEnum = getValueEnum(_magnitudeBinding, sentenceParts.Length > 2 ? sentenceParts[2] : "");
                 _magnitudeBinding.SetCurrentValue(magnitudeValueEnum);
 
-                ValueEnum adjustmentValueEnum = getValueEnum(_adjustmentBinding, sentenceParts[2]);
+                ValueEnum adjustmentValueEnum = getValueEnum(_adjustmentBinding, sentenceParts.Length > 3 ? sentenceParts[3] : "");
                 _adjustmentBinding.SetCurrentValue(adjustmentValueEnum);
             }
             this.processNotifications = true;
@@ -624,7 +624,9 @@ namespace VoyagerDesktopUIServices.View.Tiles
             this.initializeItems();
 
             // Re-entering edit state reloads the words from the row at its new index.
+            string previousOriginal = this.originalSentence;
             this.enterEditState();
+            if (previousOriginal.Length > 0) { this.originalSentence = previousOriginal; }
         }
 
         private void moveItemDown()
@@ -648,7 +650,9 @@ namespace VoyagerDesktopUIServices.View.Tiles
             this.editedItemIndex++;
             this.initializeItems();
 
+            string previousOriginal = this.originalSentence;
             this.enterEditState();
+            if (previousOriginal.Length > 0) { this.originalSentence = previousOriginal; }
         }
 
         private void deleteItem()
