@@ -580,10 +580,11 @@ namespace VoyagerDesktopUIServices.View.Tiles
                             
             // Empty text or a lone "-" cannot be parsed, so the value from the binding is shown
             // instead.
-            if (readValueFromSpinIfPresent && this.spin != null && this.spin.Text != "" && this.spin.Text != "-" && this._isProcessingSpinTextChange)
+            double typedValue;
+            if (readValueFromSpinIfPresent && this.spin != null && this.spin.Text != "" && this.spin.Text != "-" && this._isProcessingSpinTextChange && double.TryParse(this.spin.Text, out typedValue))
             {
                 // user had entered some value and the change came from user. just keep that value instead of resetting.
-                this.DisplayValue = double.Parse(this.spin.Text);
+                this.DisplayValue = typedValue;
             }
             else
             {
