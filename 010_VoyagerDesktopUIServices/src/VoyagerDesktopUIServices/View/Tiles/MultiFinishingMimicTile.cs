@@ -358,7 +358,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
 
 					if (_stapleDataBinding != null)
 					{
-						if (_stapleDataBinding.CurrentValue == ValueEnum.StapleOne)
+						if (_stapleDataBinding.CurrentValue == ValueEnum.StapleOne && _1StapleDataBinding != null)
 						{
 							// Only the two corners on the left edge have an image. Any other
 							// single-staple position leaves slot 1 empty, so it is collapsed.
@@ -439,7 +439,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
 
 					if (_stapleDataBinding != null)
 					{
-						if (_stapleDataBinding.CurrentValue == ValueEnum.StapleOne)
+						if (_stapleDataBinding.CurrentValue == ValueEnum.StapleOne && _1StapleDataBinding != null)
 						{
 							// Only the two right-edge corners have an image here. Other positions
 							// collapse slot 1.
@@ -516,7 +516,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
 
 					if (_stapleDataBinding != null)
 					{
-						if (_stapleDataBinding.CurrentValue == ValueEnum.StapleOne)
+						if (_stapleDataBinding.CurrentValue == ValueEnum.StapleOne && _1StapleDataBinding != null)
 						{
 							// Along the top edge the single staple is described as left or right
 							// of the upper edge.
@@ -593,7 +593,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
 
 					if (_stapleDataBinding != null)
 					{
-						if (_stapleDataBinding.CurrentValue == ValueEnum.StapleOne)
+						if (_stapleDataBinding.CurrentValue == ValueEnum.StapleOne && _1StapleDataBinding != null)
 						{
 							// Along the bottom edge only the two lower corners map to an image.
 							switch (_1StapleDataBinding.CurrentValue)
