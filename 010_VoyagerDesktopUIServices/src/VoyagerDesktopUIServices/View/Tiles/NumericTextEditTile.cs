@@ -450,8 +450,8 @@ namespace VoyagerDesktopUIServices.View.Tiles
                     // and the edit content is not empty and
                     // either there's no default value,
                     // or the edit content is not the same as the Default Value.
-                    return EditContent.Length   >= _dataBinding.Range.Item1
-                            && !string.IsNullOrWhiteSpace(EditContent)
+                    return !string.IsNullOrWhiteSpace(EditContent)
+                            && EditContent.Length   >= _dataBinding.Range.Item1
                             && !(_data.DefaultValue != null && EditContent.Equals(_data.DefaultValue.DisplayData.DisplayString));
                 }
                 else if (_data.Validation == TextEditMoleculeData.ValidationType.USE_FEATURE_RANGE)
