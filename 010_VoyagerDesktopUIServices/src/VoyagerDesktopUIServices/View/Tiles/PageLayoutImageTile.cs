@@ -180,7 +180,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
                 if (nUpValue == ValueEnum.PrintedtorealAttr_BookletMode || nUpValue == ValueEnum.PrintedtorealAttr_BookletMode2)
                 {
                     // Booklet n-up scenarios
-                    ValueEnum bordersValue = _bordersBinding.CurrentValue;
+                    ValueEnum? bordersValue = _bordersBinding == null ? (ValueEnum?)null : _bordersBinding.CurrentValue;
 
                     if (bordersValue == ValueEnum.Finishingtemplate_Diecutjob)
                     {
@@ -234,7 +234,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
                 else
                 {
                     // Default n-up
-                    ValueEnum bordersValue = _bordersBinding.CurrentValue;
+                    ValueEnum? bordersValue = _bordersBinding == null ? (ValueEnum?)null : _bordersBinding.CurrentValue;
 
                     // The existing comment ties this raw value to Finishingtemplate_Diecutjob, the
                     // member tested by name in the booklet branch. If the two ever stop being
