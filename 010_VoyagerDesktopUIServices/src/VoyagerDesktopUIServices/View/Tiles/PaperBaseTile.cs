@@ -61,7 +61,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
                 // the mid-feed tray value is summarized as inserter tray, otherwise as media by
                 // name.
                 OptionFeatureDataBinding b = binding as OptionFeatureDataBinding;
-                if (b.IsValueSupported(ValueEnum.XCLValueMidFeedTray))
+                if (b != null && b.IsValueSupported(ValueEnum.XCLValueMidFeedTray))
                 {
                     // Returning false keeps this feature out of the summary without calling the
                     // base registration.
@@ -72,7 +72,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
             else if (type == SummaryItemData.SummaryItemType.INSERTER_TRAY) 
             {
                 OptionFeatureDataBinding b = binding as OptionFeatureDataBinding;
-                if (!b.IsValueSupported(ValueEnum.XCLValueMidFeedTray))
+                if (b == null || !b.IsValueSupported(ValueEnum.XCLValueMidFeedTray))
                 {
                     return false;
                 }
