@@ -179,8 +179,8 @@ namespace VoyagerDesktopUIServices.View.Tiles
                     menuItem.Click += loadedStock_Click;
                     menuItem.IsCheckable = false;
 
-                    // Size, type and colour are still unset at this point, so this name is built
-                    // from whatever the item holds now.
+                    // Size, type and colour are still unset at this point, so
+                    // CompleteMenuInitialization sets this name again once they are filled in.
                     string displayString = item.ToString();
                     menuItem.SetValue(AutomationProperties.NameProperty, displayString);
 
@@ -264,6 +264,16 @@ namespace VoyagerDesktopUIServices.View.Tiles
                     }
 
                     this.SetImageDataForLoadedStock(loadedStockMenuItem);
+                }
+
+                foreach (object menuEntry in this._contextMenu.Items)
+                {
+                    MenuItem stockMenuItem = menuEntry as MenuItem;
+                    LoadedStockMenuItem stockItem = stockMenuItem != null ? stockMenuItem.DataContext as LoadedStockMenuItem : null;
+                    if (stockItem != null)
+                    {
+                        stockMenuItem.SetValue(AutomationProperties.NameProperty, stockItem.ToString());
+                    }
                 }
 
                 // Runs last so that every item's selected state reflects the current settings.
