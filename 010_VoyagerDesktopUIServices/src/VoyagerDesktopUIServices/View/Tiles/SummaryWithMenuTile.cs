@@ -94,6 +94,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
                 if ((_data.NeedsToExistFlag == null) ||
                     (_data.NeedsToExistFlag != MoleculeBase.NeedsToExistEnum.YES))
                 {
+                    _isFirstInitialization = false;
                     return;
                 }
             }
@@ -105,8 +106,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
                 VerticalSpacing = _data.VerticalSpacing;
             }
             // From this point on, BuildMenu treats each build as a rebuild and stops registering
-            // state listeners. The early return above leaves this flag true, so later rebuilds of
-            // a tile without a menu register the listeners again.
+            // state listeners. The early return above clears this flag as well.
             _isFirstInitialization = false;
 
             // Set automation info here now.
