@@ -143,7 +143,8 @@ namespace VoyagerDesktopUIServices.View.Tiles
         private void OnTimeChanged(TimeSpan value)
         {
             UtcTimeClr utcTime = new UtcTimeClr();
-            utcTime.SetUtcHoursAndMinutes(value.Hours, value.Minutes);
+            DateTime utcValue = DateTime.Today.Add(new TimeSpan(value.Hours, value.Minutes, 0)).ToUniversalTime();
+            utcTime.SetUtcHoursAndMinutes(utcValue.Hour, utcValue.Minute);
             _timeFeatureDataBinding.CurrentValue = utcTime;
         }
 
