@@ -25,6 +25,8 @@ namespace VoyagerDesktopUIServices.View
         private ToggleMenuItemData _toggleMenuItemData;
 
         private OptionItem _falseOptionItem;
+
+        private OptionItem _trueOptionItem;
         /// <summary>
         /// True means the current value is the on option, so the next selection chooses off.
         /// </summary>
@@ -52,10 +54,14 @@ namespace VoyagerDesktopUIServices.View
         public override void ProcessMenuItemSelection(OptionItem selection)
         {
             // The selection passed in is ignored when the toggle is on and replaced by the off
-            // row. When off, the passed row is used, so it should be the on row.
+            // row. When off, it is replaced by the on row.
             if (_isToggleOn)
             {
                 selection = _falseOptionItem;
+            }
+            else
+            {
+                selection = _trueOptionItem;
             }
 
             _isToggleOn = !_isToggleOn;
@@ -81,7 +87,7 @@ namespace VoyagerDesktopUIServices.View
                 {
                     ValueEnum dataModelValue = _dataBinding.CurrentValue;
 
-                    AddOptionAsSupported(_toggleMenuItemData.TrueOptionData, dataModelValue);
+                    _trueOptionItem = AddOptionAsSupported(_toggleMenuItemData.TrueOptionData, dataModelValue);
                     // The off row is kept so selection and state checks can compare against it.
                     _falseOptionItem = AddOptionAsSupported(_toggleMenuItemData.FalseOptionData, dataModelValue);
 
