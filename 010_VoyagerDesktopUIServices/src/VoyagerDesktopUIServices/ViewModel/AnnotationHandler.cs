@@ -52,6 +52,9 @@ namespace VoyagerDesktopUIServices.ViewModel
         [DllImport("gdi32.dll", ExactSpelling = true, SetLastError = true)]
         static extern bool DeleteDC(IntPtr hdc);
 
+        [DllImport("gdi32.dll", ExactSpelling = true, SetLastError = true)]
+        static extern bool DeleteObject(IntPtr hObject);
+
         [DllImport("Gdi32.dll")]
         static extern IntPtr SelectObject([In] IntPtr hdc, [In] IntPtr hgdiobj);
 
@@ -229,13 +232,14 @@ namespace VoyagerDesktopUIServices.ViewModel
 
                         // discard the DC
                         DeleteDC(hdc);
+                        DeleteObject(fontHandle);
 
-                        // If any indices are zero, the font does not support the characters
+                        // If any indices are zero or marked missing (0xFFFF), the font does not support the characters
                         foreach (short index in glyphIndices)
                         {
-                            // A zero glyph index is treated as a missing character, and the first
+                            // A zero or 0xFFFF glyph index is treated as a missing character, and the first
                             // one found ends the check.
-                            if (index == 0)
+                            if (index == 0 || index == -1)
                                 return false;
                         }
                     }
