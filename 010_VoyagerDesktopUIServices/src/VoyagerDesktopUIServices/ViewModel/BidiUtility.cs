@@ -439,7 +439,7 @@ namespace VoyagerDesktopUIServices.ViewModel
             // Only proccess job queue data if the capability tells us to AND the full job list has arrived from the printer.
             // Since the event is delivered to all instances of BidiUtility, we want any overriden instance to ignore the event
             // so that its dependent events like JobQueueDataChanged arent fired.
-            if (_jobQueueStatus == JobQueueStatus.HAS_JOB_QUEUE_DATA || eEvent == ObserverEnumsClr.EventEnum.EVENT_DEVICE_BIDI_JOB_LIST)
+            if (_jobQueueStatus == JobQueueStatus.HAS_JOB_QUEUE_DATA || (eEvent == ObserverEnumsClr.EventEnum.EVENT_DEVICE_BIDI_JOB_LIST && _jobQueueStatus != JobQueueStatus.JOB_QUEUE_DATA_UNSUPPORTED))
             {
                 _jobQueueStatus = JobQueueStatus.HAS_JOB_QUEUE_DATA;
 
@@ -517,9 +517,9 @@ namespace VoyagerDesktopUIServices.ViewModel
             int index = actionData.Index;
 
             // Index must point into the list last returned by GetLoadedStocks. A status update
-            // nulls _loadedStocks, and an empty or missing list or an out-of-range index throws
-            // here.
-            LoadedStockData data = _loadedStocks[index];
+            // nulls _loadedStocks, which GetLoadedStocks rebuilds here. A missing list or an
+            // out-of-range index throws here.
+            LoadedStockData data = GetLoadedStocks()[index];
 
             // Size, type and colour are written inside one open transaction between BeginMassSet
             // and EndMassSet. Close(true) runs only after the mass set has ended.
