@@ -98,6 +98,8 @@ namespace VoyagerDesktopUIServices.ViewModel
 
                 if (dialog == null) // no dialog is needed
                 {
+                    _uiServices.GetContextTracker().PopHelpContext();
+
                     if (ctx != null)
                     {
                         _uiServices.GetContextTracker().ExitNonJobContext();
