@@ -122,7 +122,10 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                 _accountingSystemActualManager.ValueStatesChanged += AccountingSystemActualManager_ValueStatesChanged;
 
                 _trackingOptionsFeatureManager = featureManagerProvider.GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.F_SS_ACCOUNTING));
-                _trackingOptionsFeatureManager.CurrentValueChanged += TrackingOptionsFeatureManager_CurrentValueChanged;
+                if (_trackingOptionsFeatureManager != null)
+                {
+                    _trackingOptionsFeatureManager.CurrentValueChanged += TrackingOptionsFeatureManager_CurrentValueChanged;
+                }
 
                 _deviceConfigFeatManager = featureManagerProvider.GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.F_DXADMIN_CONFIGURATION_MODE));
                 _deviceConfigFeatManager.CurrentValueChanged += DeviceConfigFeatManager_CurrentValueChanged;
@@ -326,7 +329,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                 
 
                 // Tracking V_7640 cannot stay selected with accounting on, so it moves to V_7641.
-                if (_trackingOptionsFeatureManager.GetCurrentValue() == ValueEnum.V_7640) //print at the device
+                if (_trackingOptionsFeatureManager?.GetCurrentValue() == ValueEnum.V_7640) //print at the device
                 {
                     _trackingOptionsFeatureManager?.SetCurrentValue(ValueEnum.V_7641);
                 }
@@ -429,7 +432,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                 // The remember value is saved before it is forced to V_7651, so turning the prompt
                 // back on can restore it. NONE means nothing is restored.
                 _prevSelectedRememberLastEnteredCodes = rememberLastCodesToggle != null ? rememberLastCodesToggle.GetCurrentValue() : ValueEnum.NONE;
-                rememberLastCodesToggle.SetCurrentValue(ValueEnum.V_7651);
+                rememberLastCodesToggle?.SetCurrentValue(ValueEnum.V_7651);
 
             }
             // Supported values are replaced before the selection is re-derived, so the selected
