@@ -239,8 +239,8 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
             ValueEnum idEnablementValue = ValueEnum.ATTRIBUTE_CURRENT; // Treated as a plain account ID unless we find otherwise.
             using (OptionFeatureRefClr idTypeSupport = _uiServices.GetFeatureManagerProvider().GetFeatureRef(new FeatureIdentifierClr(FeatureEnum.FEATURE_JOB_ACCOUNT_ID_TYPE)) as OptionFeatureRefClr)
             {
-                // The type is read only when it is both supported and specified. This differs from
-                // the prefill path, which needs only IsSupported.
+                // The type is read only when it is both supported and specified. The prefill path
+                // uses the same check.
                 if (idTypeSupport != null && idTypeSupport.IsSupported() && idTypeSupport.IsSpecified())
                 {
                     idEnablementValue = idTypeSupport.GetCurrentOptionValue(ValueEnum.ATTRIBUTE_CURRENT);
@@ -371,7 +371,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                 // The name chosen here must match the one AddDataForAccountId picks when saving.
                 // Otherwise a saved ID would be read back under a different name.
                 string propertyBagRequestedAccountingIdString = "job-account-id";  // default unless the proper ID type was specified.
-                if (jobAccountIdTypeFeature != null && jobAccountIdTypeFeature.IsSupported())
+                if (jobAccountIdTypeFeature != null && jobAccountIdTypeFeature.IsSupported() && jobAccountIdTypeFeature.IsSpecified())
                 {
                     if (jobAccountIdTypeFeature.GetCurrentOptionValue(ValueEnum.ATTRIBUTE_CURRENT) == ValueEnum.VALUE_ACCOUNT_GENERAL_ID)
                     {
