@@ -303,16 +303,16 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                 (cpssMagentaLevel != null && cpssMagentaLevel.IsSpecified()) ||
                 (cpssFlatFieldCorrection != null && cpssFlatFieldCorrection.IsSpecified()))
             {
-                cpssMonoCyanScale.SetIsSpecified(false);
-                cpssMonoMagentaScale.SetIsSpecified(false);
-                cpssCustomColor.SetIsSpecified(false);
-                cpssCyanScale.SetIsSpecified(false);
-                cpssMonoColorLevel.SetIsSpecified(false);
-                cpssColorLevel.SetIsSpecified(false);
-                cpssYellowMagentaLevel.SetIsSpecified(false);
-                cpssGreenCyanLevel.SetIsSpecified(false);
-                cpssYellowLevel.SetIsSpecified(false);
-                cpssMagentaLevel.SetIsSpecified(false);
+                if (cpssMonoCyanScale != null) cpssMonoCyanScale.SetIsSpecified(false);
+                if (cpssMonoMagentaScale != null) cpssMonoMagentaScale.SetIsSpecified(false);
+                if (cpssCustomColor != null) cpssCustomColor.SetIsSpecified(false);
+                if (cpssCyanScale != null) cpssCyanScale.SetIsSpecified(false);
+                if (cpssMonoColorLevel != null) cpssMonoColorLevel.SetIsSpecified(false);
+                if (cpssColorLevel != null) cpssColorLevel.SetIsSpecified(false);
+                if (cpssYellowMagentaLevel != null) cpssYellowMagentaLevel.SetIsSpecified(false);
+                if (cpssGreenCyanLevel != null) cpssGreenCyanLevel.SetIsSpecified(false);
+                if (cpssYellowLevel != null) cpssYellowLevel.SetIsSpecified(false);
+                if (cpssMagentaLevel != null) cpssMagentaLevel.SetIsSpecified(false);
                 if ((cpssFlatFieldCorrection != null) && (cpssFlatFieldCorrection.IsSupported()))
                     cpssFlatFieldCorrection.SetCurrentValue(ValueEnum.FLAT_FIELD_CORRECTION_OFF);
             }
