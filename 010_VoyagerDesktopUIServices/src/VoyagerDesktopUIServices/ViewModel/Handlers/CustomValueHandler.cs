@@ -138,6 +138,8 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 
                 using (OptionFeatureRefClr optionFeature = _uiServices.GetFeatureManagerProvider().GetFeatureRef(featureIdentifier) as OptionFeatureRefClr)
                 {
+                    if (optionFeature == null)
+                        return;
                     // The option is added in every context and then made current. An empty entry
                     // still becomes an option.
                     ValueEnum customValueEnum = optionFeature.AddUserDefinedOptionInAllContexts(_customValueFeatureRef.GetCurrentStringValue(""));
