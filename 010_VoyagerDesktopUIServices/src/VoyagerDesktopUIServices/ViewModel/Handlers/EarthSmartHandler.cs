@@ -399,7 +399,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                     // The confirmation dialog is shown only when the smart 2-up setting is
                     // COM_SMART_2UP_SELECTED_OPTION2_D. With any other value, switching on goes
                     // straight to the mailbox check.
-                    if (_Smart2UpFeatureManager.GetCurrentValue() == ValueEnum.COM_SMART_2UP_SELECTED_OPTION2_D)
+                    if (_Smart2UpFeatureManager != null && _Smart2UpFeatureManager.IsSupported() && _Smart2UpFeatureManager.GetCurrentValue() == ValueEnum.COM_SMART_2UP_SELECTED_OPTION2_D)
                     {
                         _uiServices.GetActionCenter().TakeAction(actionData);
 
