@@ -109,8 +109,9 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 
                     IStringFeatureManager sfm = _uiServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_ENUM_BANNER_MESSAGE));
                     // The banner and start messages are saved only when specified; otherwise the
-                    // field keeps whatever an earlier import left in it, and that value is what
-                    // gets restored on OK.
+                    // field is cleared, so nothing from an earlier import is restored on OK.
+                    _sSaveBannerMsg = null;
+                    _sSaveStartMsg = null;
                     if (sfm != null && sfm.IsSpecified() == true)
                     {
                         _sSaveBannerMsg = sfm.GetCurrentValue();
@@ -229,8 +230,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                     
                     if (sfm != null)
                     {
-                        // This may write null if no banner message has been saved in the handler's
-                        // lifetime.
+                        // This may write null if no banner message was saved for this import.
                         sfm.SetCurrentValue(_sSaveBannerMsg);
                     }
                 }
