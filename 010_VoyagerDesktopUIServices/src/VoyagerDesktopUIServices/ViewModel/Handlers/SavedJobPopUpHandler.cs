@@ -95,10 +95,9 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                             break;
                         case ValueEnum.VALUE_JOB_TYPE_SAVED_JOB:
                         case ValueEnum.VALUE_JOB_TYPE_TEST_PRINT:
-                            // Both SAVED_JOB and TEST_PRINT entries compare the job type with the
-                            // TEST_PRINT display string. A job type that matches only the
-                            // SAVED_JOB display string does not open this window.
-                            if (_jobTypeFeatureManager.GetDisplayStringForValue(ValueEnum.VALUE_JOB_TYPE_TEST_PRINT) == jobType)
+                            // SAVED_JOB and TEST_PRINT entries each compare the job type with
+                            // their own display string. Either match opens this window.
+                            if (jobTypeDisplayString == jobType)
                             {
                                 MoleculeContainerNameForMainWindow = "desktop-saved-job-main-window";
                                 shouldAppearInTicket = true;
@@ -398,7 +397,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                         savedJobTypeCapabilities[i] == ValueEnum.VALUE_JOB_TYPE_TEST_PRINT)
                     {
                         _saveNameFeature = _uiServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.COMPLEX_FEATURE_JOB_SAVE, FeatureEnum.COMPLEX_FEATURE_JOB_SAVE_DETAILS, FeatureEnum.SIMPLE_FEATURE_SAVED_JOB_NAME));
-                        String savedJobName = _saveNameFeature.GetCurrentValue();
+                        String savedJobName = _saveNameFeature != null ? _saveNameFeature.GetCurrentValue() : "";
 
                         _secureSavedJobFeature = _uiServices.GetFeatureManagerProvider().GetBooleanFeatureManager(new FeatureIdentifierClr(FeatureEnum.SIMPLE_FEATURE_SECURE_SAVED_JOB));
                         _saveContextFeature = _uiServices.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.COMPLEX_FEATURE_JOB_SAVE, FeatureEnum.COMPLEX_FEATURE_JOB_SAVE_DETAILS, FeatureEnum.SIMPLE_FEATURE_SAVED_JOB_CONTEXT));
