@@ -62,10 +62,10 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                 FeatureIdentifierClr ftrIdcodeMode = new FeatureIdentifierClr(FeatureEnum.FTR_ACCT_CODE_MODE);
 
                 // The cast yields null if the feature is not an option feature, and the following
-                // IsValueSupported call assumes it is one.
+                // check treats that as password mode not being supported.
                 using (OptionFeatureRefClr acctCodeMode = fm.GetFeatureRef(ftrIdcodeMode) as OptionFeatureRefClr)
                 {
-                    if (!acctCodeMode.IsValueSupported(ValueEnum.VAL_ACCT_CODE_MODE_PASSWORD))
+                    if (acctCodeMode == null || !acctCodeMode.IsValueSupported(ValueEnum.VAL_ACCT_CODE_MODE_PASSWORD))
                     {
                         return false;
                     }
