@@ -757,6 +757,11 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 
 		private void BindLocation_CurrentValueChanged(object sender, EventArgs e)
 		{
+			if (!_isMultipleFinishingDialogOpen)
+			{
+				return;
+			}
+
 			// Runs on bind edge or orientation changes. It moves every finishing option that is on
 			// to its position for the new edge.
 			ValueEnum selectedBindEdge = _uiBindEdgeFeatureManager.GetCurrentValue();
