@@ -20,7 +20,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Molecules
 
         /// <summary>
         /// Any YES child wins at once. Otherwise BIDI beats JOB_STATUS, which beats CONDITIONAL. No
-        /// children, or all NO, gives NO. A child's NeedsToExist can run up to four times per pass.
+        /// children, or all NO, gives NO. A child's NeedsToExist runs once per pass.
         /// </summary>
         public override NeedsToExistEnum NeedsToExist()
         {
@@ -29,19 +29,20 @@ namespace VoyagerDesktopUIServices.ViewModel.Molecules
             bool bJobStatus = false;
             foreach (IMolecule molecule in GetChildMolecules())
             {
-                if (molecule.NeedsToExist() == NeedsToExistEnum.YES)
+                NeedsToExistEnum needsToExist = molecule.NeedsToExist();
+                if (needsToExist == NeedsToExistEnum.YES)
                 {
                     return NeedsToExistEnum.YES;
                 }
-                else if (molecule.NeedsToExist() == NeedsToExistEnum.CONDITIONAL)
+                else if (needsToExist == NeedsToExistEnum.CONDITIONAL)
                 {
                     bConditional = true;
                 }
-                else if (molecule.NeedsToExist() == NeedsToExistEnum.BIDI)
+                else if (needsToExist == NeedsToExistEnum.BIDI)
                 {
                     bBidi = true;
                 }
-                else if (molecule.NeedsToExist() == NeedsToExistEnum.JOB_STATUS)
+                else if (needsToExist == NeedsToExistEnum.JOB_STATUS)
                 {
                     bJobStatus = true;
                 }
