@@ -48,9 +48,12 @@ namespace VoyagerDesktopUIServices.ViewModel.Molecules
         /// <returns>List of tiles</returns>
         public override List<ITile> GetTiles()
         {
-            // Tiles are rebuilt on every call, since BuildUI pairs each key with a fresh tile from
+            // Tiles are built on the first call only, since BuildUI pairs each key with a fresh tile from
             // the presentation provider.
-            BuildUI();
+            if (!_isInitialized)
+            {
+                BuildUI();
+            }
             List<ITile> listOfTiles = new List<ITile>();
             foreach (var childContainerTileAndMoleculeContainer in _childTilesAndContainers)
             {
