@@ -29,6 +29,11 @@ namespace VoyagerDesktopUIServices.ViewModel.Molecules
         private IntegerFeatureDataBinding _dataBinding;
 
         /// <summary>
+        /// State id used by this molecule, adjusted with the context index when needed
+        /// </summary>
+        private string _stateId;
+
+        /// <summary>
         /// Constructor for this class
         /// </summary>
         /// <param name="data">Molecule data from the metadata that needs to be populated for this molecule</param>
@@ -37,6 +42,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Molecules
             : base(uiServices)
         {
             _data = data;
+            _stateId = _data.StateId;
             FeatureIdentifierClr nonJobFeature = null;
             // Outside job-only context the binding targets the current non-job context feature
             // instead of the job.
@@ -45,10 +51,10 @@ namespace VoyagerDesktopUIServices.ViewModel.Molecules
                 nonJobFeature = (uiServices as IVDUIServices).GetContextTracker().GetNonJobContext() as FeatureIdentifierClr;
 
                 // The state id gets the context index so each context's slider listens under its
-                // own state id; it is changed in the shared metadata object.
-                if (nonJobFeature != null && _data.StateId != null)      // Add the index to the stateid in order for it to be unique
+                // own state id; it is kept in this molecule only.
+                if (nonJobFeature != null && _stateId != null)      // Add the index to the stateid in order for it to be unique
                 {
-                    _data.StateId = AdjustStateIdWithContext(nonJobFeature.GetLeafFeatureEnumClr(), _data.StateId, (uiServices as IVDUIServices).GetContextTracker().GetNonJobContextIndex());
+                    _stateId = AdjustStateIdWithContext(nonJobFeature.GetLeafFeatureEnumClr(), _stateId, (uiServices as IVDUIServices).GetContextTracker().GetNonJobContextIndex());
                 }
             }
             // nonJobFeature stays null for job-only sliders, binding the feature in the job
@@ -81,9 +87,9 @@ namespace VoyagerDesktopUIServices.ViewModel.Molecules
             }
 
             // This listener is added on every BuildUI call, and GetTiles calls BuildUI each time.
-            if (_data.StateId != null)
+            if (_stateId != null)
             {
-                _uiServices.GetStateManager().AddListener(_data.StateId, this);       // Listen for state changes
+                _uiServices.GetStateManager().AddListener(_stateId, this);       // Listen for state changes
             }
         }
 
@@ -94,11 +100,11 @@ namespace VoyagerDesktopUIServices.ViewModel.Molecules
         {
             _dataBinding.Activate();
 
-            if (_data.StateId != null)
+            if (_stateId != null)
             {
                 // The current state is applied at once, since no change notification arrives for a
                 // state that was already set.
-                OnStateChanged(_data.StateId, _uiServices.GetStateManager().GetStateForId(_data.StateId));
+                OnStateChanged(_stateId, _uiServices.GetStateManager().GetStateForId(_stateId));
             }
             else
             {
