@@ -199,11 +199,11 @@ namespace VoyagerDesktopUIServices.ViewModel.Molecules
         public void SwitchTab(string sTabName)
         {
             int nIndex = 0;
-            // Indexes into _data.TabData, not _childMolecules. When tabs were removed, the two can
-            // differ. An unknown name gives nIndex equal to the TabData count.
-            foreach (TabData tabData in _data.TabData)
+            // Indexes into _childMolecules, which matches the order of the tabs on the tile.
+            foreach (IMolecule child in _childMolecules)
             {
-                if (tabData.ContainerId == sTabName)
+                TabItemMolecule childTabItem = child as TabItemMolecule;
+                if (childTabItem.GetTabItem().GetContainerId() == sTabName)
                 {
                     break;
                 }
@@ -212,7 +212,10 @@ namespace VoyagerDesktopUIServices.ViewModel.Molecules
                     nIndex ++;
                 }
             }
-            _tile.SetSelectedTabIndex(nIndex, false);
+            if (nIndex < _childMolecules.Count)
+            {
+                _tile.SetSelectedTabIndex(nIndex, false);
+            }
         }
 
         /// <summary>
