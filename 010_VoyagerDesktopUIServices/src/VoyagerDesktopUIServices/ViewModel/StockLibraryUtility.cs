@@ -289,12 +289,12 @@ namespace VoyagerDesktopUIServices.ViewModel
             // then we can just stop here.
             // Order of operation: Load the "unselected" stock because it's essentially free to do so.
             StockDefinition liveStock = GetStockDefinitionFromContext(_uiServices.GetContextTracker().GetNonJobContext());
-            // A null result from either lookup makes AreEquivalent throw.
+            // A null result from either lookup is treated as a mismatch.
             StockDefinition viewedStock = GetStockDefinitionFromContext(new FeatureIdentifierClr(FeatureEnum.DATAPLAN_STOCK_LIBRARY, GetSelectedStockIndexForCurrentContext()));
 
             // If the selected stock matches the live media, the selection is kept; otherwise it is
             // reset below.
-            if (StockDefinition.AreEquivalent(liveStock, viewedStock))
+            if (liveStock != null && viewedStock != null && StockDefinition.AreEquivalent(liveStock, viewedStock))
                 return;
 
             // resetting to 'Live Stock' means selecting <737373> "no" stock.
