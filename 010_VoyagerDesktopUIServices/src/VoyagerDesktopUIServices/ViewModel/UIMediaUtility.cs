@@ -111,8 +111,13 @@ namespace VoyagerDesktopUIServices.ViewModel
 
             int micronsRemainder = xSizeInMicrons % 25400;
 
+            // next whole inch bucket
+            if (micronsRemainder >= 25400 - oneHundredthInchInMicrons)
+            {
+                xSizeString = (wholeNumberInInches + 1).ToString();
+            }
             // 7/8 bucket
-            if (micronsRemainder > 21971)
+            else if (micronsRemainder > 21971)
             {
                 decimalInEnglish = "875";
             }

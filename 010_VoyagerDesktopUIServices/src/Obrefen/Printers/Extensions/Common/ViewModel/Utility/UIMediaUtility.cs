@@ -136,7 +136,11 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Utility
             int fractionalPart = xSizeInMicrons % microMetersPerInch;
             // Strict comparisons are used, so a remainder of 2921 or less (under about 0.115 in)
             // adds no fraction.
-            if (fractionalPart > sevenEightsOfAnInchInMicrons)
+            if (fractionalPart >= microMetersPerInch - oneHundredthInchInMicrons)
+            {
+                retVal = (wholePart + 1).ToString();
+            }
+            else if (fractionalPart > sevenEightsOfAnInchInMicrons)
             {
                 stringFractionalPart = "875";
             }
