@@ -94,12 +94,11 @@ namespace VoyagerDesktopUIServices.ViewModel
 
         /// <summary>
         /// Needs the cover feature manager. If the feature is unsupported the field is null and
-        /// this throws, so it depends on COVER_SETTINGS being requested only when the feature
-        /// exists.
+        /// this returns the plain settings label.
         /// </summary>
         private string GetCoverSettingsString()
         {
-            if (_coverOptionsFeatureManager.GetCurrentValue() == ValueEnum.EiCoverOptions_None)
+            if (_coverOptionsFeatureManager == null || _coverOptionsFeatureManager.GetCurrentValue() == ValueEnum.EiCoverOptions_None)
             {
                 return _stringRequestManager.LoadString("IDS_SETTINGS", true);
             }
