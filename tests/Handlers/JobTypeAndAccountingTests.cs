@@ -52,7 +52,7 @@ namespace Tests.Handlers
         [Fact]
         public void JobType_DelayedPrintStartsAtMidnightAndTheSavedJobDialogRemembersToUseTheDocumentName()
         {
-            FeatureIdentifierClr saveName = new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_SAVE_DISPOSITION, FeatureEnum.FEATURE_186, 0, FeatureEnum.FEAT_SAVE_NAME);
+            FeatureIdentifierClr saveName = new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_SAVE_DISPOSITION, FeatureEnum.FEAT_SAVE_INFO, 0, FeatureEnum.FEAT_SAVE_NAME);
             using (HandlerSession s = new HandlerSession().Start())
             {
                 JobTypeHandler handler = s.Add(new JobTypeHandler(s.UIServices, s.UserProperties));

@@ -226,11 +226,11 @@ namespace Tests.PrintPreferences
 
             // Secure print chosen as the printing tab's job type opens its dialog.
             _dialogs.Listener = jobType;
-            _dialogs.User = () => _presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.FEATURE_502).SetCurrentValue("2468");
+            _dialogs.User = () => _presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.FEAT_JOB_PASSWORD).SetCurrentValue("2468");
             Choose("printing-options-tab", ValueEnum.VAL_JOB_TYPE_SECURE_PRINT);
 
-            Assert.Equal("2468", _dataModelManager.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_502)).GetCurrentValue());
-            Assert.Equal("2468", AfterOkAndReopening(reopened => reopened.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_502)).GetCurrentValue()));
+            Assert.Equal("2468", _dataModelManager.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_PASSWORD)).GetCurrentValue());
+            Assert.Equal("2468", AfterOkAndReopening(reopened => reopened.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_PASSWORD)).GetCurrentValue()));
         }
 
         // OK as VoyagerDesktopApplication.OnOk presses it: UIManager.OnOk (the job type handler's
@@ -295,17 +295,17 @@ namespace Tests.PrintPreferences
             JobTypeHandler jobType = Handler(new JobTypeHandler(_uiServices, _driverEvent.UserProperties));
             Integrate();
             FeatureIdentifierClr tray = FeatureIdentifierClr.ConstructFromXmlFeatureElement("FEAT_MEDIA_COL/FEAT_INPUT_TRAY");
-            FeatureIdentifierClr name = FeatureIdentifierClr.ConstructFromXmlFeatureElement("FEATURE_185/FEATURE_186/0/FEATURE_55");
-            FeatureIdentifierClr folder = FeatureIdentifierClr.ConstructFromXmlFeatureElement("FEATURE_185/FEATURE_186/0/FEATURE_667");
+            FeatureIdentifierClr name = FeatureIdentifierClr.ConstructFromXmlFeatureElement("FEAT_JOB_SAVE_DISPOSITION/FEAT_SAVE_INFO/0/FEAT_SAVE_NAME");
+            FeatureIdentifierClr folder = FeatureIdentifierClr.ConstructFromXmlFeatureElement("FEAT_JOB_SAVE_DISPOSITION/FEAT_SAVE_INFO/0/FEAT_SAVE_LOCATION_MAILBOX_NUMBER");
 
             Pick("printing-options-tab", "Media/MediaType", ValueEnum.VAL_MEDIA_TYPE_HEAVYWEIGHT);
             Pick("printing-options-tab", "Media/MediaColor", ValueEnum.VAL_MEDIA_COLOR_YELLOW);
             Pick("printing-options-tab", "FEAT_MEDIA_COL/FEAT_INPUT_TRAY", ValueEnum.E_TRAY_TRAY_2);
             // The dialogs the job types open: a saved job's name, then a store-in-folder number.
             _dialogs.Listener = jobType;
-            _dialogs.User = () => _presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.FEATURE_55).SetCurrentValue("Quarterly report");
+            _dialogs.User = () => _presentation.EditBinding<StringFeatureDataBinding>(FeatureEnum.FEAT_SAVE_NAME).SetCurrentValue("Quarterly report");
             Choose("printing-options-tab", ValueEnum.VAL_JOB_TYPE_SAVED_PRINT);
-            _dialogs.User = () => _presentation.EditBinding<IntegerFeatureDataBinding>(FeatureEnum.FEATURE_985).SetCurrentValue(7);
+            _dialogs.User = () => _presentation.EditBinding<IntegerFeatureDataBinding>(FeatureEnum.FEAT_UI_SAVE_LOCATION_MAILBOX_NUMBER).SetCurrentValue(7);
             Choose("printing-options-tab", ValueEnum.VAL_JOB_TYPE_SAVE);
 
             Assert.Equal(7, _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(folder).GetCurrentValue());

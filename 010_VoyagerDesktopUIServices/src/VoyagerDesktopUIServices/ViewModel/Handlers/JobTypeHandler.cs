@@ -196,7 +196,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                     else if ((jobTypeFeatureRef.IsValueSupported(ValueEnum.PrintJobMedia_JobType_Personal) && jobTypeFeatureRef.GetCurrentOptionValue(ValueEnum.PrintJobMedia_JobType_StoredJob) == ValueEnum.PrintJobMedia_JobType_Personal)
                             || (jobTypeFeatureRef.IsValueSupported(ValueEnum.PrintJobMedia_JobType_Saved) && jobTypeFeatureRef.GetCurrentOptionValue(ValueEnum.PrintJobMedia_JobType_StoredJob) == ValueEnum.PrintJobMedia_JobType_Saved))
                     {
-                        IOptionFeatureManager typeOfJob = _uiServices.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_185, FeatureEnum.JobAssembly_FN_OutputDestination));
+                        IOptionFeatureManager typeOfJob = _uiServices.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_SAVE_DISPOSITION, FeatureEnum.JobAssembly_FN_OutputDestination));
                         ValueEnum outputDestination = typeOfJob.GetCurrentValue();
                         //// this is checking saved job
                         //// this is checking save location 

@@ -33,7 +33,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
         {
             if (featureSet == FeatureSetEnum.FS_JOB_NOTES)
             {
-                IStringFeatureManager jobNotesFeatureManager = _uiServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_74));
+                IStringFeatureManager jobNotesFeatureManager = _uiServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_BANNER_MESSAGE));
                 // Job notes count as supported only when the feature manager exists and reports
                 // the feature as supported.
                 return ((jobNotesFeatureManager != null) && (jobNotesFeatureManager.IsSupported()));

@@ -59,7 +59,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
             if (_jobTypeFeatureManager.GetCurrentValue() == ValueEnum.VALUE_7893 && !_isDelayPrintTimeSetByUser)
             {
                 var dateTimeMgr = _uiServices.GetFeatureManagerProvider().GetDateTimeFeatureManager(
-                    new FeatureIdentifierClr(FeatureEnum.FEATURE_655));
+                    new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_HOLD_UNTIL_TIME));
 
                 if (dateTimeMgr != null)
                 {
@@ -82,7 +82,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
             IFeatureManagerProvider featureManagerProvider)
         {
             _jobTypeFeatureManager = _uiServices.GetFeatureManagerProvider().GetOptionFeatureManager(
-                new FeatureIdentifierClr(FeatureEnum.FEATURE_36));
+                new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_TYPE));
 
             if (_jobTypeFeatureManager != null && _jobTypeFeatureManager.IsSupported())
             {
@@ -96,29 +96,29 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
                     if (jobTypes[i] == ValueEnum.VALUE_7895)
                     {
                         _saveNameFeature = _uiServices.GetFeatureManagerProvider().GetStringFeatureManager(
-                            new FeatureIdentifierClr(FeatureEnum.FEATURE_185, FeatureEnum.FEATURE_186, 0,
-                                FeatureEnum.FEATURE_55));
+                            new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_SAVE_DISPOSITION, FeatureEnum.FEAT_SAVE_INFO, 0,
+                                FeatureEnum.FEAT_SAVE_NAME));
 
                         _secureSavedJobFeature = _uiServices.GetFeatureManagerProvider().GetBooleanFeatureManager(
-                                 new FeatureIdentifierClr(FeatureEnum.FEATURE_37));
+                                 new FeatureIdentifierClr(FeatureEnum.FEAT_SECURE_SAVED_JOB));
 
                         _mailboxFeature = _uiServices.GetFeatureManagerProvider().GetIntegerFeatureManager(
-                            new FeatureIdentifierClr(FeatureEnum.FEATURE_185, FeatureEnum.FEATURE_186, 0,
-                                FeatureEnum.FEATURE_667));
+                            new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_SAVE_DISPOSITION, FeatureEnum.FEAT_SAVE_INFO, 0,
+                                FeatureEnum.FEAT_SAVE_LOCATION_MAILBOX_NUMBER));
                         if (_mailboxFeature != null && _mailboxFeature.IsSupported())
                         {
                             Tuple<Int32, Int32> capabilities = _mailboxFeature.GetCapabilities();
                             // The UI mailbox feature takes the device mailbox range, with the
                             // range's lower bound as its default value.
                             sourceDataIntegrator.AddIntegerFeatureAsSupported(
-                                new FeatureIdentifierClr(FeatureEnum.FEATURE_985),
+                                new FeatureIdentifierClr(FeatureEnum.FEAT_UI_SAVE_LOCATION_MAILBOX_NUMBER),
                                 capabilities.Item1,
                                 capabilities);
 
                             //The default  mailbox is the one selected in the Service UI, hence we need to check if the mailbox is specified.
                             _uiMailboxFeature =
                                 _uiServices.GetFeatureManagerProvider().GetIntegerFeatureManager(
-                                    new FeatureIdentifierClr(FeatureEnum.FEATURE_985));
+                                    new FeatureIdentifierClr(FeatureEnum.FEAT_UI_SAVE_LOCATION_MAILBOX_NUMBER));
 
                             // When the device mailbox is not specified, the UI copy is marked
                             // unspecified too, so the default picked in the Service UI is not
@@ -138,18 +138,18 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
                     else if (jobTypes[i] == ValueEnum.VALUE_7900 || jobTypes[i] == ValueEnum.VALUE_7898)
                     {
                         _saveNameFeature = _uiServices.GetFeatureManagerProvider().GetStringFeatureManager(
-                            new FeatureIdentifierClr(FeatureEnum.FEATURE_185, FeatureEnum.FEATURE_186, 0,
-                                FeatureEnum.FEATURE_55));
+                            new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_SAVE_DISPOSITION, FeatureEnum.FEAT_SAVE_INFO, 0,
+                                FeatureEnum.FEAT_SAVE_NAME));
 
                         _secureSavedJobFeature = _uiServices.GetFeatureManagerProvider().GetBooleanFeatureManager(
-                                 new FeatureIdentifierClr(FeatureEnum.FEATURE_37));
+                                 new FeatureIdentifierClr(FeatureEnum.FEAT_SECURE_SAVED_JOB));
 
                         _saveLocationFeature = _uiServices.GetFeatureManagerProvider().GetOptionFeatureManager(
-                            new FeatureIdentifierClr(FeatureEnum.FEATURE_185, FeatureEnum.FEATURE_186, 0,
-                                FeatureEnum.FEATURE_56));
+                            new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_SAVE_DISPOSITION, FeatureEnum.FEAT_SAVE_INFO, 0,
+                                FeatureEnum.FEAT_SAVE_LOCATION));
 
                         _saveDisposition = _uiServices.GetFeatureManagerProvider().GetOptionFeatureManager(
-                            new FeatureIdentifierClr(FeatureEnum.FEATURE_185, FeatureEnum.FEATURE_53));
+                            new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_SAVE_DISPOSITION, FeatureEnum.FEAT_SAVE_DISPOSITION));
                     }
                 }
             }
@@ -172,11 +172,11 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
             IStringFeatureManager featureManager;
             if (stringData.Request == StringRequest.SECURE_PRINT_PASSCODE_RANGE)
             {
-                featureManager = _uiServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_502));
+                featureManager = _uiServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_PASSWORD));
             }
             else if (stringData.Request == StringRequest.SAVED_JOB_PASSCODE_RANGE)
             {
-                featureManager = _uiServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_185, FeatureEnum.FEATURE_186, FeatureEnum.FEATURE_504));
+                featureManager = _uiServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_SAVE_DISPOSITION, FeatureEnum.FEAT_SAVE_INFO, FeatureEnum.FEAT_SAVE_PASSWORD));
             }
             else
             {
@@ -221,7 +221,7 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel.Handlers
             {
                 if (context == DisplayContext.SUMMARY)
                 {
-                    IStringFeatureManager manager = _uiServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEATURE_855));
+                    IStringFeatureManager manager = _uiServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(FeatureEnum.FEAT_CURRENT_USER_NAME));
                     if (manager != null && manager.IsSupported())
                     {
                         // The summary reads as the loaded base string, then ": ", then the current
