@@ -140,9 +140,9 @@ namespace CoreInterop
         /// only methods that carry this attribute.
         /// </summary>
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
-        protected override void Dispose(Boolean A_0)
+        protected override void Dispose(Boolean disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 try
                 {

@@ -49,11 +49,11 @@ namespace CoreInterop
 		/// w/ a using clause to manage struct-based class
 		/// Finalize is called by Garbage Collector before cleaning up memory
 		/// </summary>
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// Managed cleanup runs only on an explicit Dispose. The finalizer path passes false
 			// and touches nothing here.
-			if (A_0)
+			if (disposing)
 			{
 				DisposeManagedFunction();
 			}

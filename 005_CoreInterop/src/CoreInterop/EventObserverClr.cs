@@ -92,10 +92,10 @@ namespace CoreInterop
             GC.KeepAlive(this);
         }
 
-        protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]Boolean A_0)
+        protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]Boolean disposing)
         {
             // Members are released only on the explicit Dispose path.
-            if (A_0)
+            if (disposing)
             {
                 FinalizeMembers();
             }

@@ -33,9 +33,9 @@ namespace CoreInterop
 		//---------------------------------------------------------------
 		
 		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if (A_0)	// If destructor due to explicit delete call
+			if (disposing)	// If destructor due to explicit delete call
 			{
 				try
 				{

@@ -40,12 +40,12 @@ namespace CoreInterop
 		//---------------------------------------------------------------
 
 		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// True means an explicit Dispose. The finally block ensures the base class is still
 			// disposed if local cleanup throws. False comes from finalization, where only base
 			// cleanup runs.
-			if (A_0)	// If destructor due to explicit delete call
+			if (disposing)	// If destructor due to explicit delete call
 			{
 				try
 				{
