@@ -73,12 +73,11 @@ namespace CoreInterop
             bool result;
             try
             {
-                string text;
                 // The first field of the CXString is read as a pointer to a zero-terminated UTF-16
                 // buffer and copied into a managed string, so the native buffer only has to live
                 // for the duration of this call.
-                text = new string(*(char**)krcsPrinterPropertyName);
-                result = this.m_hPrinterPropertyBag.GetBool(text);
+                string propertyName = new string(*(char**)krcsPrinterPropertyName);
+                result = this.m_hPrinterPropertyBag.GetBool(propertyName);
             }
             finally
             {
@@ -94,9 +93,8 @@ namespace CoreInterop
             int result;
             try
             {
-                string text;
-                text = new string(*(char**)krcsPrinterPropertyName);
-                result = this.m_hPrinterPropertyBag.GetInt(text);
+                string propertyName = new string(*(char**)krcsPrinterPropertyName);
+                result = this.m_hPrinterPropertyBag.GetInt(propertyName);
             }
             finally
             {
@@ -109,9 +107,8 @@ namespace CoreInterop
         {
             try
             {
-                string text;
-                text = new string(*(char**)krcsPrinterPropertyName);
-                this.m_hPrinterPropertyBag.SetBool(text, value);
+                string propertyName = new string(*(char**)krcsPrinterPropertyName);
+                this.m_hPrinterPropertyBag.SetBool(propertyName, value);
             }
             finally
             {
@@ -123,9 +120,8 @@ namespace CoreInterop
         {
             try
             {
-                string text;
-                text = new string(*(char**)krcsPrinterPropertyName);
-                this.m_hPrinterPropertyBag.SetInt(text, value);
+                string propertyName = new string(*(char**)krcsPrinterPropertyName);
+                this.m_hPrinterPropertyBag.SetInt(propertyName, value);
             }
             finally
             {
@@ -137,13 +133,11 @@ namespace CoreInterop
         {
             try
             {
-                string text;
-                string text2;
-                text = new string(*(char**)krcsPrinterPropertyName);
+                string propertyName = new string(*(char**)krcsPrinterPropertyName);
                 // The value is copied the same way as the name, so both pointers must refer to
                 // valid zero-terminated text.
-                text2 = new string(*(char**)value);
-                this.m_hPrinterPropertyBag.SetString(text, text2);
+                string propertyValue = new string(*(char**)value);
+                this.m_hPrinterPropertyBag.SetString(propertyName, propertyValue);
             }
             finally
             {
@@ -155,13 +149,11 @@ namespace CoreInterop
         {
             try
             {
-                string text;
-                byte[] array;
-                text = new string(*(char**)krcsPrinterPropertyName);
+                string propertyName = new string(*(char**)krcsPrinterPropertyName);
                 // The native byte buffer is copied into a managed array before the property bag
                 // sees it, so the bag never holds native memory.
-                array = ConverterClr.ToByteArray(value);
-                this.m_hPrinterPropertyBag.SetBytes(text, array);
+                byte[] bytes = ConverterClr.ToByteArray(value);
+                this.m_hPrinterPropertyBag.SetBytes(propertyName, bytes);
             }
             finally
             {
