@@ -199,12 +199,12 @@ internal class JMDataModelManager: VoyagerDesktopUIServices.Model.DataModelManag
         m_AnnotationDataSourceClr = new CoreInterop.AnnotationDataSourceClr(m_userProperties, m_driverProperties);
 
 
-        m_DataModelInstanceClr = new CoreInterop.DataModelInstanceClr((CoreInterop.BuiltInDataSourceSetEnumClr)CoreInterop.BuiltInDataSourceSetEnumClr.SecurePrintDesktopPlusCbrPlusMimic, DataModelModeEnumClr.InitializeEditableModel, ProgramData.VoyagerDesktopDataRootDirectory());
+        m_DataModelInstanceClr = new CoreInterop.DataModelInstanceClr(CoreInterop.BuiltInDataSourceSetEnumClr.SecurePrintDesktopPlusCbrPlusMimic, DataModelModeEnumClr.InitializeEditableModel, ProgramData.VoyagerDesktopDataRootDirectory());
 
 
         m_DeviceStatusDataSourceClr = new CoreInterop.DeviceStatusDataSourceClr(m_driverProperties, m_queue.Name, false);
 
-        m_XmlConfigDataSourceClr = new XmlConfigDataSourceClr((DataModelModeEnumClr)DataModelModeEnumClr.InitializeEditableModel, context, m_queue.Name, m_queuePropertyBag);
+        m_XmlConfigDataSourceClr = new XmlConfigDataSourceClr(DataModelModeEnumClr.InitializeEditableModel, context, m_queue.Name, m_queuePropertyBag);
 
         // Sources are attached in this order. The print-ticket source is included only when it was
         // built above.

@@ -54,7 +54,7 @@ namespace Obrefen.Printers.Extensions.Common.Utility
         
         private UserPropertyBagSyncWriter()
         {
-            _ippUpb = (PrinterPropertyBagUsingLocalSettings_Desktop)PrinterPropertyBagUsingLocalSettings_Desktop.GetVirtualUserPropertyBagForIppQueues();
+            _ippUpb = PrinterPropertyBagUsingLocalSettings_Desktop.GetVirtualUserPropertyBagForIppQueues();
         }
 
         public static UserPropertyBagSyncWriter UpbSyncWriter
