@@ -246,8 +246,7 @@ namespace CoreInterop.Engine
             switch ((string)oElement.Attribute("kind"))
             {
                 case "Option":
-                    ValueEnum eValue = ValueId.FromCpssString(sValue, null, true);
-                    return eValue;
+                    return ValueId.FromCpssString(sValue, null, true);
                 case "ListOfOptions": return oElement.Elements("Item").Select(i => ValueId.FromCpssString(i.Value, null, true)).ToList();
                 case "ListOfStrings": return oElement.Elements("Item").Select(i => i.Value).ToList();
                 case "Bytes": return Convert.FromBase64String(sValue ?? "");
