@@ -139,9 +139,9 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                     if (untrackedFeaturesManager == null)
                     {
                         var trackingOptions = _trackingOptionsFeatureManager.GetCapabilities();
-                        trackingOptions.Remove(ValueEnum.V_10330);
-                        trackingOptions.Remove(ValueEnum.V_7645);
-                        trackingOptions.Remove(ValueEnum.V_7647);
+                        trackingOptions.Remove(ValueEnum.VAL_ACCT_PROMPT_FOR_FAX_BELMEREN);
+                        trackingOptions.Remove(ValueEnum.VAL_ACCT_PROMPT_FOR_FAX);
+                        trackingOptions.Remove(ValueEnum.VAL_ACCT_PROMPT_FOR_COLOR_AND_FAX);
                         _trackingOptionsFeatureManager.SetSupportedOptionValues( trackingOptions.Select(x => x).ToList());
                     }
 
@@ -150,9 +150,9 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 
                 var jobEntitlementSupportFeatureMan = featureManagerProvider.GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.F_DXADMIN_JOB_ENTITLEMENT_SUPPORT));
                 var jobEntitlementSupport = jobEntitlementSupportFeatureMan?.GetCurrentValue();
-                // greenController is set only when job entitlement reports V_8433. Without that
+                // greenController is set only when job entitlement reports VAL_CONTROLLER_FAMILY_GREEN. Without that
                 // manager the value is null and the flag stays false.
-                if (jobEntitlementSupport == ValueEnum.V_8433)
+                if (jobEntitlementSupport == ValueEnum.VAL_CONTROLLER_FAMILY_GREEN)
                 {
                     greenController = true;
                 }
@@ -160,8 +160,8 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                 if (greenController)
                 {
                     // A modern green device needs both green job entitlement and support for
-                    // V_7628.
-                    if (_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7628))
+                    // VAL_JOB_ACCT_SYSTEM_STANDARD_BELMEREN.
+                    if (_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_STANDARD_BELMEREN))
                     {
                         modernGreenDevice = true;
                     }
@@ -173,7 +173,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                     _uiPrintTimePromptToggleFeatureManager.CurrentValueChanged += PrintTimePromptToggleFeature_CurrentValueChanged;
                     // PromptOn keeps its initial true value when the prompt toggle feature is
                     // absent.
-                    PromptOn = _uiPrintTimePromptToggleFeatureManager.GetCurrentValue() == ValueEnum.V_11420;
+                    PromptOn = _uiPrintTimePromptToggleFeatureManager.GetCurrentValue() == ValueEnum.VAL_UI_ACCOUNTING_PRINT_TIME_PROMPT_TOGGLE_ENABLED;
                     
                 }
 
@@ -202,9 +202,9 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 
                 // focus issue with opting status.  StatusWindow show when G7P is backedup from EA remove.  
                 // This is workaround to resolve.  
-                if (_uiAccountingEnabledToggleManager.GetCurrentValue() == ValueEnum.V_11407 && PromptOn == false)
+                if (_uiAccountingEnabledToggleManager.GetCurrentValue() == ValueEnum.VAL_UI_ACCOUNTING_DISABLED && PromptOn == false)
                 {
-                    _uiPrintTimePromptToggleFeatureManager.SetCurrentValue(ValueEnum.V_11420);
+                    _uiPrintTimePromptToggleFeatureManager.SetCurrentValue(ValueEnum.VAL_UI_ACCOUNTING_PRINT_TIME_PROMPT_TOGGLE_ENABLED);
                 }
 
             } 
@@ -228,7 +228,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 
         
         /// <summary>
-        /// Returns an empty string when tracking is absent or unsupported. Otherwise prompt V_11419
+        /// Returns an empty string when tracking is absent or unsupported. Otherwise prompt VAL_UI_ACCOUNTING_PRINT_TIME_PROMPT_TOGGLE_DISABLED
         /// gives the required tag, and any other prompt value, or a missing prompt feature, gives
         /// the optional tag.
         /// </summary>
@@ -237,7 +237,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 
             if(_trackingOptionsFeatureManager != null && _trackingOptionsFeatureManager.IsSupported())
             {
-                string srt = _uiPrintTimePromptToggleFeatureManager?.GetCurrentValue() == ValueEnum.V_11419 ? _stringRequestManager.LoadString("IDS_REQUIRED_PARENS", true) : _stringRequestManager.LoadString("IDS_OPTIONAL_PARENS", true);
+                string srt = _uiPrintTimePromptToggleFeatureManager?.GetCurrentValue() == ValueEnum.VAL_UI_ACCOUNTING_PRINT_TIME_PROMPT_TOGGLE_DISABLED ? _stringRequestManager.LoadString("IDS_REQUIRED_PARENS", true) : _stringRequestManager.LoadString("IDS_OPTIONAL_PARENS", true);
 
                 return srt;
             }
@@ -251,12 +251,12 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
             var featureIdedentifier = new FeatureIdentifierClr(FeatureEnum.F_AT_UI_ENABLE);
             var uiAccountingEnabledValues = new List<ValueEnum>();
 
-            uiAccountingEnabledValues.Add(ValueEnum.V_11405);
-            uiAccountingEnabledValues.Add(ValueEnum.V_11407);
+            uiAccountingEnabledValues.Add(ValueEnum.VAL_UI_ACCOUNTING_ENABLED);
+            uiAccountingEnabledValues.Add(ValueEnum.VAL_UI_ACCOUNTING_DISABLED);
 
-            // The toggle starts at V_11407 only when the system is V_7620. A null status manager
-            // yields V_11405.
-            ValueEnum uiAccountingEnabledCurrentValue = _accountingSystemActualManager?.GetCurrentValue() != ValueEnum.V_7620? ValueEnum.V_11405 : ValueEnum.V_11407;
+            // The toggle starts at VAL_UI_ACCOUNTING_DISABLED only when the system is VAL_JOB_ACCT_SYSTEM_NONE. A null status manager
+            // yields VAL_UI_ACCOUNTING_ENABLED.
+            ValueEnum uiAccountingEnabledCurrentValue = _accountingSystemActualManager?.GetCurrentValue() != ValueEnum.VAL_JOB_ACCT_SYSTEM_NONE? ValueEnum.VAL_UI_ACCOUNTING_ENABLED : ValueEnum.VAL_UI_ACCOUNTING_DISABLED;
             
             sourceDataIntegrator.AddOptionFeatureAsSupported(
                       featureIdedentifier,
@@ -276,15 +276,15 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 
 
 
-            // The list holds only V_11413 until UpdateAccountingMethodsUI below clears and
+            // The list holds only VAL_UI_ACCT_METHOD_NONE until UpdateAccountingMethodsUI below clears and
             // rebuilds it.
-            accountingMethodsValues.Add(ValueEnum.V_11413);
+            accountingMethodsValues.Add(ValueEnum.VAL_UI_ACCT_METHOD_NONE);
 
             sourceDataIntegrator.AddOptionFeatureAsSupported(
                       uiAccountingMethodsFeatIden,
                       accountingMethodsValues,
-                      ValueEnum.V_11413,
-                      ValueEnum.V_11413,
+                      ValueEnum.VAL_UI_ACCT_METHOD_NONE,
+                      ValueEnum.VAL_UI_ACCT_METHOD_NONE,
                       false,
                       true);
 
@@ -303,16 +303,16 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
         /// </summary> 
         private void AccountingEnabledToggleFeature_CurrentValueChanged(object sender, EventArgs e)
         {
-            // V_11405 enables accounting, and any other toggle value disables it.
-            if (_uiAccountingEnabledToggleManager?.GetCurrentValue() == ValueEnum.V_11405) // AC_METHOD_ENABLED
+            // VAL_UI_ACCOUNTING_ENABLED enables accounting, and any other toggle value disables it.
+            if (_uiAccountingEnabledToggleManager?.GetCurrentValue() == ValueEnum.VAL_UI_ACCOUNTING_ENABLED) // AC_METHOD_ENABLED
             { 
                 // get the value of current status
                 var accountingEnabledValue = _accountingSystemActualManager.GetCurrentValue();
 
-                if (accountingEnabledValue == ValueEnum.V_7620)
+                if (accountingEnabledValue == ValueEnum.VAL_JOB_ACCT_SYSTEM_NONE)
                 {
                     // set to true (Local restores prev accounting type).
-                    ValueEnum accountingTypeNewValue = (_prevSelectedAccounting != ValueEnum.NONE && _prevSelectedAccounting != ValueEnum.V_7620) ? _prevSelectedAccounting : DetermineAccountingSystemIfNotAlreadyDefined();
+                    ValueEnum accountingTypeNewValue = (_prevSelectedAccounting != ValueEnum.NONE && _prevSelectedAccounting != ValueEnum.VAL_JOB_ACCT_SYSTEM_NONE) ? _prevSelectedAccounting : DetermineAccountingSystemIfNotAlreadyDefined();
                     
                     // test to determine if the value differs
                     if (accountingEnabledValue != accountingTypeNewValue)
@@ -328,10 +328,10 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                 }
                 
 
-                // Tracking V_7640 cannot stay selected with accounting on, so it moves to V_7641.
-                if (_trackingOptionsFeatureManager?.GetCurrentValue() == ValueEnum.V_7640) //print at the device
+                // Tracking VAL_ACCT_PROMPT_NEVER cannot stay selected with accounting on, so it moves to VAL_ACCT_PROMPT_EVERY_JOB.
+                if (_trackingOptionsFeatureManager?.GetCurrentValue() == ValueEnum.VAL_ACCT_PROMPT_NEVER) //print at the device
                 {
-                    _trackingOptionsFeatureManager?.SetCurrentValue(ValueEnum.V_7641);
+                    _trackingOptionsFeatureManager?.SetCurrentValue(ValueEnum.VAL_ACCT_PROMPT_EVERY_JOB);
                 }
 
 
@@ -339,7 +339,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                 // earlier disable.
                 if (_prevSelectedPromptToggle == ValueEnum.NONE)
                 {
-                    _uiPrintTimePromptToggleFeatureManager?.SetCurrentValue(ValueEnum.V_11420);
+                    _uiPrintTimePromptToggleFeatureManager?.SetCurrentValue(ValueEnum.VAL_UI_ACCOUNTING_PRINT_TIME_PROMPT_TOGGLE_ENABLED);
                 }
 
 
@@ -365,10 +365,10 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                 _prevSelectedAccountingType = _accountingTypeFeatureManager != null ? _accountingTypeFeatureManager.GetCurrentValue() : ValueEnum.NONE;
 
 
-                if (_accountingSystemActualManager.GetCurrentValue() != ValueEnum.V_7620)
+                if (_accountingSystemActualManager.GetCurrentValue() != ValueEnum.VAL_JOB_ACCT_SYSTEM_NONE)
                 {
                     internalChange = true;
-                    _accountingSystemActualManager.SetCurrentValue(ValueEnum.V_7620);
+                    _accountingSystemActualManager.SetCurrentValue(ValueEnum.VAL_JOB_ACCT_SYSTEM_NONE);
                  
                 }
                 else
@@ -377,9 +377,9 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                 }
 
                 // set to disable
-                if (_uiAccountingMethodsManager.GetCurrentValue() != ValueEnum.V_11413 && _uiAccountingMethodsManager.GetCurrentValue() != ValueEnum.V_11406)
+                if (_uiAccountingMethodsManager.GetCurrentValue() != ValueEnum.VAL_UI_ACCT_METHOD_NONE && _uiAccountingMethodsManager.GetCurrentValue() != ValueEnum.VAL_UI_ACCT_METHOD_DISABLED)
                 {
-                    _uiAccountingMethodsManager.SetCurrentValue(ValueEnum.V_11413);
+                    _uiAccountingMethodsManager.SetCurrentValue(ValueEnum.VAL_UI_ACCT_METHOD_NONE);
 
                 }
             }
@@ -390,7 +390,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
         private void PrintTimePromptToggleFeature_CurrentValueChanged(object sender, EventArgs e)
         {
             //need to check on toggle value
-            if (_uiPrintTimePromptToggleFeatureManager.GetCurrentValue() == ValueEnum.V_11420)
+            if (_uiPrintTimePromptToggleFeatureManager.GetCurrentValue() == ValueEnum.VAL_UI_ACCOUNTING_PRINT_TIME_PROMPT_TOGGLE_ENABLED)
             {
                 PromptOn = true;
 
@@ -400,20 +400,20 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                     _uiServices.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.F_SEC_ADMIN_INTENT_RTCCX)).SetCurrentValue(_prevSelectedRememberLastEnteredCodes);
                 }
 
-                // V_11410 is offered only when DetermineAccountingMethodOptions found both user
+                // VAL_UI_ACCT_METHOD_PROMPT_ME is offered only when DetermineAccountingMethodOptions found both user
                 // methods and set PromptMeToChooseRequired. The Contains check keeps it from being
                 // added twice.
-                if (!accountingMethodsValues.Contains(ValueEnum.V_11410) && PromptMeToChooseRequired)
+                if (!accountingMethodsValues.Contains(ValueEnum.VAL_UI_ACCT_METHOD_PROMPT_ME) && PromptMeToChooseRequired)
                 {
-                    // With the usual layout [V_11408, V_11409, V_11413], inserting at index 2
-                    // gives [V_11408, V_11409, V_11410, V_11413], which keeps V_11413 last. A list
-                    // of two or fewer entries gets V_11410 appended instead.
+                    // With the usual layout [VAL_UI_ACCT_METHOD_CHARGE_ME, VAL_UI_ACCT_METHOD_CHARGE_ACCOUNT, VAL_UI_ACCT_METHOD_NONE], inserting at index 2
+                    // gives [VAL_UI_ACCT_METHOD_CHARGE_ME, VAL_UI_ACCT_METHOD_CHARGE_ACCOUNT, VAL_UI_ACCT_METHOD_PROMPT_ME, VAL_UI_ACCT_METHOD_NONE], which keeps VAL_UI_ACCT_METHOD_NONE last. A list
+                    // of two or fewer entries gets VAL_UI_ACCT_METHOD_PROMPT_ME appended instead.
                     if (accountingMethodsValues.Count > 2) // insert in middle
                     {
-                        accountingMethodsValues.Insert(2, ValueEnum.V_11410);
+                        accountingMethodsValues.Insert(2, ValueEnum.VAL_UI_ACCT_METHOD_PROMPT_ME);
                     } else
                     {
-                        accountingMethodsValues.Add(ValueEnum.V_11410);
+                        accountingMethodsValues.Add(ValueEnum.VAL_UI_ACCT_METHOD_PROMPT_ME);
                     }
 
                 }
@@ -422,17 +422,17 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
             else
             {
                 PromptOn = false;
-                // With the prompt off, V_11410 cannot be chosen, so it is removed and prompt-me is
-                // forced to V_11415.
-                accountingMethodsValues.Remove(ValueEnum.V_11410);
-                _promptMeToChooseFeatureManager?.SetCurrentValue(ValueEnum.V_11415);
+                // With the prompt off, VAL_UI_ACCT_METHOD_PROMPT_ME cannot be chosen, so it is removed and prompt-me is
+                // forced to VAL_ACCT_PROMPT_TO_CHOOSE_DISABLED.
+                accountingMethodsValues.Remove(ValueEnum.VAL_UI_ACCT_METHOD_PROMPT_ME);
+                _promptMeToChooseFeatureManager?.SetCurrentValue(ValueEnum.VAL_ACCT_PROMPT_TO_CHOOSE_DISABLED);
 
                 //auth issues - set remember value to on anyway
                 var rememberLastCodesToggle = _uiServices.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.F_SEC_ADMIN_INTENT_RTCCX));
-                // The remember value is saved before it is forced to V_7651, so turning the prompt
+                // The remember value is saved before it is forced to VAL_ACCT_SAVE_IDS_OFF, so turning the prompt
                 // back on can restore it. NONE means nothing is restored.
                 _prevSelectedRememberLastEnteredCodes = rememberLastCodesToggle != null ? rememberLastCodesToggle.GetCurrentValue() : ValueEnum.NONE;
-                rememberLastCodesToggle?.SetCurrentValue(ValueEnum.V_7651);
+                rememberLastCodesToggle?.SetCurrentValue(ValueEnum.VAL_ACCT_SAVE_IDS_OFF);
 
             }
             // Supported values are replaced before the selection is re-derived, so the selected
@@ -454,68 +454,68 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 
             if (ui != null)
             {
-                // Choosing V_11406 turns the accounting toggle to V_11407.
-                if (ui == ValueEnum.V_11406)
+                // Choosing VAL_UI_ACCT_METHOD_DISABLED turns the accounting toggle to VAL_UI_ACCOUNTING_DISABLED.
+                if (ui == ValueEnum.VAL_UI_ACCT_METHOD_DISABLED)
                 {
-                    _uiAccountingEnabledToggleManager?.SetCurrentValue(ValueEnum.V_11407);
+                    _uiAccountingEnabledToggleManager?.SetCurrentValue(ValueEnum.VAL_UI_ACCOUNTING_DISABLED);
                 }
 
 
                 if (!greenController) //B16
                 {
-                    // When V_7621 is unsupported, the first capability is used. Capabilities are
+                    // When VAL_JOB_ACCT_SYSTEM_STANDARD is unsupported, the first capability is used. Capabilities are
                     // non-empty because AccountingSupported has already passed.
-                    ValueEnum generalLocalValue = _accountingSystemActualManager.IsValueSupported(ValueEnum.V_7621) ? ValueEnum.V_7621 : _accountingSystemActualManager.GetCapabilities()[0]; //Is local supported on this device
+                    ValueEnum generalLocalValue = _accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_STANDARD) ? ValueEnum.VAL_JOB_ACCT_SYSTEM_STANDARD : _accountingSystemActualManager.GetCapabilities()[0]; //Is local supported on this device
 
-                    // A method not listed in this switch, such as V_11411 or V_11413, leaves the
+                    // A method not listed in this switch, such as VAL_UI_ACCT_METHOD_CHARGE_PRINT or VAL_UI_ACCT_METHOD_NONE, leaves the
                     // status and prompt-me values unchanged.
                     switch (ui)
                     {
-                        case ValueEnum.V_11408: //AC_METHOD_USERID_ONLY
-                            _accountingTypeFeatureManager.SetCurrentValue(ValueEnum.V_7680);
-                            promptMeNew = ValueEnum.V_11415; // potential change  to be in method setter Jira defect # 319485
+                        case ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_ME: //AC_METHOD_USERID_ONLY
+                            _accountingTypeFeatureManager.SetCurrentValue(ValueEnum.VAL_ACCT_DEFAULT_GROUP_ACCOUNT);
+                            promptMeNew = ValueEnum.VAL_ACCT_PROMPT_TO_CHOOSE_DISABLED; // potential change  to be in method setter Jira defect # 319485
                             statusNew = generalLocalValue;
                             break;
-                        case ValueEnum.V_11409: //AC_METHOD_USERID_PASSWORD
-                            _accountingTypeFeatureManager.SetCurrentValue(ValueEnum.V_7681);
-                            promptMeNew = ValueEnum.V_11415; // potential change  to be in method setter  Jira defect # 319485
+                        case ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_ACCOUNT: //AC_METHOD_USERID_PASSWORD
+                            _accountingTypeFeatureManager.SetCurrentValue(ValueEnum.VAL_ACCT_GENERAL_ACCOUNT);
+                            promptMeNew = ValueEnum.VAL_ACCT_PROMPT_TO_CHOOSE_DISABLED; // potential change  to be in method setter  Jira defect # 319485
                             statusNew = generalLocalValue;
                             break;
-                        case ValueEnum.V_11410: //AC_METHOD_PROMPT_ME_TO_CHOOSE_MODE_RED
-                            promptMeNew = ValueEnum.V_11414;
-                            _accountingTypeFeatureManager.SetCurrentValue(ValueEnum.V_7681);
+                        case ValueEnum.VAL_UI_ACCT_METHOD_PROMPT_ME: //AC_METHOD_PROMPT_ME_TO_CHOOSE_MODE_RED
+                            promptMeNew = ValueEnum.VAL_ACCT_PROMPT_TO_CHOOSE_ENABLED;
+                            _accountingTypeFeatureManager.SetCurrentValue(ValueEnum.VAL_ACCT_GENERAL_ACCOUNT);
                             statusNew = generalLocalValue;
                             break;
-                        case ValueEnum.V_11412: //AC_METHOD_COST_CENTER_MODE
-                            promptMeNew = ValueEnum.V_11415;  // potential change  to be in method setter Jira defect # 319485
-                            statusNew = ValueEnum.V_7622;
+                        case ValueEnum.VAL_UI_ACCT_METHOD_NETWORK: //AC_METHOD_COST_CENTER_MODE
+                            promptMeNew = ValueEnum.VAL_ACCT_PROMPT_TO_CHOOSE_DISABLED;  // potential change  to be in method setter Jira defect # 319485
+                            statusNew = ValueEnum.VAL_JOB_ACCT_SYSTEM_NETWORK;
                             break;
                     }
                 } else
                 {
                     switch (ui)
                     {
-                        case ValueEnum.V_11408: //AC_METHOD_USERID_ONLY
-                            statusNew = _accountingSystemActualManager.IsValueSupported(ValueEnum.V_7623) ? ValueEnum.V_7623 : ValueEnum.V_7630;
-                            promptMeNew = ValueEnum.V_11415;  // potential change  to be in method setter Jira defect # 319485
+                        case ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_ME: //AC_METHOD_USERID_ONLY
+                            statusNew = _accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_USER_ONLY) ? ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_USER_ONLY : ValueEnum.VAL_JOB_ACCT_SYSTEM_LOCAL_BELMEREN;
+                            promptMeNew = ValueEnum.VAL_ACCT_PROMPT_TO_CHOOSE_DISABLED;  // potential change  to be in method setter Jira defect # 319485
                             break;
-                        case ValueEnum.V_11409: //AC_METHOD_USERID_PASSWORD
-                            // Precedence is V_7626, then V_7628, then V_7624, and otherwise V_7627
+                        case ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_ACCOUNT: //AC_METHOD_USERID_PASSWORD
+                            // Precedence is VAL_JOB_ACCT_SYSTEM_GREEN_USER_AND_ACCOUNT, then VAL_JOB_ACCT_SYSTEM_STANDARD_BELMEREN, then VAL_JOB_ACCT_SYSTEM_GREEN_ACCOUNT_ONLY, and otherwise VAL_JOB_ACCT_SYSTEM_GREEN_ALL
                             // whether or not it is supported.
-                            statusNew = _accountingSystemActualManager.IsValueSupported(ValueEnum.V_7626) ? ValueEnum.V_7626 : ((_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7628) ? ValueEnum.V_7628 : (_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7624) ? ValueEnum.V_7624 : ValueEnum.V_7627)));
-                            promptMeNew = ValueEnum.V_11415; // potential change  to be in method setter Jira defect # 319485
+                            statusNew = _accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_USER_AND_ACCOUNT) ? ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_USER_AND_ACCOUNT : ((_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_STANDARD_BELMEREN) ? ValueEnum.VAL_JOB_ACCT_SYSTEM_STANDARD_BELMEREN : (_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_ACCOUNT_ONLY) ? ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_ACCOUNT_ONLY : ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_ALL)));
+                            promptMeNew = ValueEnum.VAL_ACCT_PROMPT_TO_CHOOSE_DISABLED; // potential change  to be in method setter Jira defect # 319485
                             break;
-                        case ValueEnum.V_11410: //AC_METHOD_PROMPT_ME_TO_CHOOSE_MODE_RED
-                            promptMeNew = ValueEnum.V_11414;
-                            statusNew = _accountingSystemActualManager.IsValueSupported(ValueEnum.V_7626) ? ValueEnum.V_7626 : ((_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7628) ? ValueEnum.V_7628 : (_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7624) ? ValueEnum.V_7624 : ValueEnum.V_7627)));
+                        case ValueEnum.VAL_UI_ACCT_METHOD_PROMPT_ME: //AC_METHOD_PROMPT_ME_TO_CHOOSE_MODE_RED
+                            promptMeNew = ValueEnum.VAL_ACCT_PROMPT_TO_CHOOSE_ENABLED;
+                            statusNew = _accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_USER_AND_ACCOUNT) ? ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_USER_AND_ACCOUNT : ((_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_STANDARD_BELMEREN) ? ValueEnum.VAL_JOB_ACCT_SYSTEM_STANDARD_BELMEREN : (_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_ACCOUNT_ONLY) ? ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_ACCOUNT_ONLY : ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_ALL)));
                             break;
-                        case ValueEnum.V_11411: //AC_METHOD_ACCOUNT_ID_ONLY
-                            statusNew = _accountingSystemActualManager.IsValueSupported(ValueEnum.V_7625) ? ValueEnum.V_7625 : ValueEnum.V_7631;
-                            promptMeNew = ValueEnum.V_11415; // potential change  to be in method setter Jira defect # 319485
+                        case ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_PRINT: //AC_METHOD_ACCOUNT_ID_ONLY
+                            statusNew = _accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_BILLING_ONLY) ? ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_BILLING_ONLY : ValueEnum.VAL_JOB_ACCT_SYSTEM_CHARGE_PRINT_BELMEREN;
+                            promptMeNew = ValueEnum.VAL_ACCT_PROMPT_TO_CHOOSE_DISABLED; // potential change  to be in method setter Jira defect # 319485
                             break;
-                        case ValueEnum.V_11412: //AC_METHOD_COST_CENTER_MODE
-                            statusNew = ValueEnum.V_7629;
-                            promptMeNew = ValueEnum.V_11415; // potential change  to be in method setter Jira defect # 319485
+                        case ValueEnum.VAL_UI_ACCT_METHOD_NETWORK: //AC_METHOD_COST_CENTER_MODE
+                            statusNew = ValueEnum.VAL_JOB_ACCT_SYSTEM_NETWORK_BELMEREN;
+                            promptMeNew = ValueEnum.VAL_ACCT_PROMPT_TO_CHOOSE_DISABLED; // potential change  to be in method setter Jira defect # 319485
                             break;
                     }
 
@@ -548,24 +548,24 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 
 
         /// <summary>
-        /// Mask V_7661 sets the two related masks to V_7671 and V_10326, and any other value sets
-        /// them to V_7670 and V_10325. Absent features are skipped.
+        /// Mask VAL_ACCT_MASK_USER_ID_OFF sets the two related masks to VAL_ACCT_MASK_ACCOUNT_ID_OFF and VAL_ACCT_MASK_BILLING_ID_OFF, and any other value sets
+        /// them to VAL_ACCT_MASK_ACCOUNT_ID_ON and VAL_ACCT_MASK_BILLING_ID_ON. Absent features are skipped.
         /// </summary>
         private void MaskAccountingFields_CurrentValueChanged(object sender, EventArgs e)
         {
             var xcejaAccountingMaskManager = _uiServices.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.F_COMMON_UI_ACCT_NETWORK_SERV_MASK_ID));
             var smartCardManager = _uiServices.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.F_COMMON_UI_SMART_CARD_MASK_ID));
 
-            if (_accountingMaskEnabled.GetCurrentValue() == ValueEnum.V_7661)
+            if (_accountingMaskEnabled.GetCurrentValue() == ValueEnum.VAL_ACCT_MASK_USER_ID_OFF)
             {
                 if (xcejaAccountingMaskManager != null)
                 {
-                    xcejaAccountingMaskManager.SetCurrentValue(ValueEnum.V_7671);
+                    xcejaAccountingMaskManager.SetCurrentValue(ValueEnum.VAL_ACCT_MASK_ACCOUNT_ID_OFF);
                 }
 
                 if (smartCardManager != null)
                 {
-                    smartCardManager.SetCurrentValue(ValueEnum.V_10326);
+                    smartCardManager.SetCurrentValue(ValueEnum.VAL_ACCT_MASK_BILLING_ID_OFF);
                 }
 
 
@@ -574,12 +574,12 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
             {
                 if (xcejaAccountingMaskManager != null)
                 {
-                    xcejaAccountingMaskManager.SetCurrentValue(ValueEnum.V_7670);
+                    xcejaAccountingMaskManager.SetCurrentValue(ValueEnum.VAL_ACCT_MASK_ACCOUNT_ID_ON);
                 }
 
                 if (smartCardManager != null)
                 {
-                    smartCardManager.SetCurrentValue(ValueEnum.V_10325);
+                    smartCardManager.SetCurrentValue(ValueEnum.VAL_ACCT_MASK_BILLING_ID_ON);
                 }
             }
         }
@@ -589,8 +589,8 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
         {
             var devConfigValue = _deviceConfigFeatManager?.GetCurrentValue();
 
-            // Only V_10831 triggers a rebuild.
-            if (devConfigValue == ValueEnum.V_10831) //Preconfigure
+            // Only VAL_UI_CONFIG_MANUAL triggers a rebuild.
+            if (devConfigValue == ValueEnum.VAL_UI_CONFIG_MANUAL) //Preconfigure
             {
                 UpdateAccountingMethodsUI();
             }
@@ -630,10 +630,10 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 
         private void TrackingOptionsFeatureManager_CurrentValueChanged(object sender, EventArgs e)
         {
-            // Entering V_7640 saves every code and blanks the non-empty ones. Leaving it restores
+            // Entering VAL_ACCT_PROMPT_NEVER saves every code and blanks the non-empty ones. Leaving it restores
             // only the saved values that were non-empty, and fields that were empty before stay as
             // they are.
-            if (_trackingOptionsFeatureManager.GetCurrentValue() == ValueEnum.V_7640)  //Print at Device
+            if (_trackingOptionsFeatureManager.GetCurrentValue() == ValueEnum.VAL_ACCT_PROMPT_NEVER)  //Print at Device
             {
                 // already in scenario where printed at device previously and doing get status won't wipe these out
                
@@ -726,64 +726,64 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 
 
         /// <summary>
-        /// The first supported system is taken in the order V_7621, V_7623, V_7630, V_7628, V_7626,
-        /// V_7624, V_7627, V_7622, V_7629, V_7631. When none is supported, V_7625 is returned
+        /// The first supported system is taken in the order VAL_JOB_ACCT_SYSTEM_STANDARD, VAL_JOB_ACCT_SYSTEM_GREEN_USER_ONLY, VAL_JOB_ACCT_SYSTEM_LOCAL_BELMEREN, VAL_JOB_ACCT_SYSTEM_STANDARD_BELMEREN, VAL_JOB_ACCT_SYSTEM_GREEN_USER_AND_ACCOUNT,
+        /// VAL_JOB_ACCT_SYSTEM_GREEN_ACCOUNT_ONLY, VAL_JOB_ACCT_SYSTEM_GREEN_ALL, VAL_JOB_ACCT_SYSTEM_NETWORK, VAL_JOB_ACCT_SYSTEM_NETWORK_BELMEREN, VAL_JOB_ACCT_SYSTEM_CHARGE_PRINT_BELMEREN. When none is supported, VAL_JOB_ACCT_SYSTEM_GREEN_BILLING_ONLY is returned
         /// without checking support.
         /// </summary>
         private ValueEnum DetermineAccountingSystemIfNotAlreadyDefined()
         {
             //order of precedence:
-            // "V_7621" = "AC_LOCAL"
-            if (!_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7621)) {
-                // "V_7623" = "AC_NETWORK"
-                if (!_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7623))
+            // "VAL_JOB_ACCT_SYSTEM_STANDARD" = "AC_LOCAL"
+            if (!_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_STANDARD)) {
+                // "VAL_JOB_ACCT_SYSTEM_GREEN_USER_ONLY" = "AC_NETWORK"
+                if (!_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_USER_ONLY))
                 {
-                    // "V_7630" = "AC_NETWORK_SVR_USR_ID_ONLY"
-                    if (!_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7630))
+                    // "VAL_JOB_ACCT_SYSTEM_LOCAL_BELMEREN" = "AC_NETWORK_SVR_USR_ID_ONLY"
+                    if (!_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_LOCAL_BELMEREN))
                     {
-                        // "V_7628" = "AC_NETWORK_SVR_USR_ID_PWD"
-                        if (!_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7628))
+                        // "VAL_JOB_ACCT_SYSTEM_STANDARD_BELMEREN" = "AC_NETWORK_SVR_USR_ID_PWD"
+                        if (!_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_STANDARD_BELMEREN))
                         {
-                            // "V_7626" = "AC_NETWORK_INT_USR_ID_PWD"
-                            if (!_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7626))
+                            // "VAL_JOB_ACCT_SYSTEM_GREEN_USER_AND_ACCOUNT" = "AC_NETWORK_INT_USR_ID_PWD"
+                            if (!_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_USER_AND_ACCOUNT))
                             {
-                                // "V_7624" = "AC_NETWORK_INT_USR_ID_ONLY"
-                                if (!_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7624))
+                                // "VAL_JOB_ACCT_SYSTEM_GREEN_ACCOUNT_ONLY" = "AC_NETWORK_INT_USR_ID_ONLY"
+                                if (!_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_ACCOUNT_ONLY))
                                 {
-                                    // "V_7627" = "AC_NETWORK_SVR_USR_NO_LOGON"
-                                    if (!_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7627))
+                                    // "VAL_JOB_ACCT_SYSTEM_GREEN_ALL" = "AC_NETWORK_SVR_USR_NO_LOGON"
+                                    if (!_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_ALL))
                                     {
-                                        // "V_7622" = "Cost Center Accounting"
-                                        if (!_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7622))
+                                        // "VAL_JOB_ACCT_SYSTEM_NETWORK" = "Cost Center Accounting"
+                                        if (!_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_NETWORK))
                                         {
-                                            // "V_7629" = "AC_NETWORK_SA_COST_CTR_ONLY"
-                                            if (!_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7629))
+                                            // "VAL_JOB_ACCT_SYSTEM_NETWORK_BELMEREN" = "AC_NETWORK_SA_COST_CTR_ONLY"
+                                            if (!_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_NETWORK_BELMEREN))
                                             {
-                                                // "V_7631" = "AC_NETWORK_SA_ACCT_ID_ONLY"
-                                                if (!_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7631))
+                                                // "VAL_JOB_ACCT_SYSTEM_CHARGE_PRINT_BELMEREN" = "AC_NETWORK_SA_ACCT_ID_ONLY"
+                                                if (!_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_CHARGE_PRINT_BELMEREN))
                                                 {
                                                     // AC_NETWORK_INTERNAL
-                                                    return ValueEnum.V_7625;
+                                                    return ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_BILLING_ONLY;
                                                 }
-                                                return ValueEnum.V_7631;
+                                                return ValueEnum.VAL_JOB_ACCT_SYSTEM_CHARGE_PRINT_BELMEREN;
                                             }
-                                            return ValueEnum.V_7629;
+                                            return ValueEnum.VAL_JOB_ACCT_SYSTEM_NETWORK_BELMEREN;
                                         }
-                                        return ValueEnum.V_7622;
+                                        return ValueEnum.VAL_JOB_ACCT_SYSTEM_NETWORK;
                                     }
-                                    return ValueEnum.V_7627;
+                                    return ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_ALL;
                                 }
-                                return ValueEnum.V_7624;
+                                return ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_ACCOUNT_ONLY;
                             }
-                            return ValueEnum.V_7626;
+                            return ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_USER_AND_ACCOUNT;
                         }
-                        return ValueEnum.V_7628;
+                        return ValueEnum.VAL_JOB_ACCT_SYSTEM_STANDARD_BELMEREN;
                     }
-                    return ValueEnum.V_7630;
+                    return ValueEnum.VAL_JOB_ACCT_SYSTEM_LOCAL_BELMEREN;
                 }
-                return ValueEnum.V_7623;
+                return ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_USER_ONLY;
             }
-            return ValueEnum.V_7621;
+            return ValueEnum.VAL_JOB_ACCT_SYSTEM_STANDARD;
         }
 
         /// <summary>
@@ -796,24 +796,24 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
             if (greenController)
             {
                 // On a green controller the user methods come from the network system values.
-                // Elsewhere they need an unrestricted V_7621 plus the matching accounting type.
-                if (!accountingMethodsValues.Contains(ValueEnum.V_11408))
+                // Elsewhere they need an unrestricted VAL_JOB_ACCT_SYSTEM_STANDARD plus the matching accounting type.
+                if (!accountingMethodsValues.Contains(ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_ME))
                 {
-                    if ((_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7630) && !IsValueRestricted(_accountingSystemActualManager, ValueEnum.V_7630)) ||
-                    (_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7623) && !IsValueRestricted(_accountingSystemActualManager, ValueEnum.V_7623))  )
+                    if ((_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_LOCAL_BELMEREN) && !IsValueRestricted(_accountingSystemActualManager, ValueEnum.VAL_JOB_ACCT_SYSTEM_LOCAL_BELMEREN)) ||
+                    (_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_USER_ONLY) && !IsValueRestricted(_accountingSystemActualManager, ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_USER_ONLY))  )
                     {
-                        accountingMethodsValues.Add(ValueEnum.V_11408);
+                        accountingMethodsValues.Add(ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_ME);
                     }
                 }
 
-                if (!accountingMethodsValues.Contains(ValueEnum.V_11409))
+                if (!accountingMethodsValues.Contains(ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_ACCOUNT))
                 {
-                    if ((_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7628) && !IsValueRestricted(_accountingSystemActualManager, ValueEnum.V_7628)) ||
-                      (_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7626) && !IsValueRestricted(_accountingSystemActualManager, ValueEnum.V_7626)) ||
-                      (_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7624) && !IsValueRestricted(_accountingSystemActualManager, ValueEnum.V_7624)) ||
-                      (_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7627) && !IsValueRestricted(_accountingSystemActualManager, ValueEnum.V_7627)))
+                    if ((_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_STANDARD_BELMEREN) && !IsValueRestricted(_accountingSystemActualManager, ValueEnum.VAL_JOB_ACCT_SYSTEM_STANDARD_BELMEREN)) ||
+                      (_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_USER_AND_ACCOUNT) && !IsValueRestricted(_accountingSystemActualManager, ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_USER_AND_ACCOUNT)) ||
+                      (_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_ACCOUNT_ONLY) && !IsValueRestricted(_accountingSystemActualManager, ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_ACCOUNT_ONLY)) ||
+                      (_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_ALL) && !IsValueRestricted(_accountingSystemActualManager, ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_ALL)))
                     {
-                        accountingMethodsValues.Add(ValueEnum.V_11409);
+                        accountingMethodsValues.Add(ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_ACCOUNT);
                     }
                 
                 
@@ -827,36 +827,36 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
             }
             else
             {
-                if (_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7621) && !IsValueRestricted(_accountingSystemActualManager, ValueEnum.V_7621))
+                if (_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_STANDARD) && !IsValueRestricted(_accountingSystemActualManager, ValueEnum.VAL_JOB_ACCT_SYSTEM_STANDARD))
                 {
-                    if (_accountingTypeFeatureManager.IsValueSupported(ValueEnum.V_7680) && !accountingMethodsValues.Contains(ValueEnum.V_11408))
+                    if (_accountingTypeFeatureManager.IsValueSupported(ValueEnum.VAL_ACCT_DEFAULT_GROUP_ACCOUNT) && !accountingMethodsValues.Contains(ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_ME))
                     {
-                        accountingMethodsValues.Add(ValueEnum.V_11408);
+                        accountingMethodsValues.Add(ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_ME);
                     }
 
-                    if (_accountingTypeFeatureManager.IsValueSupported(ValueEnum.V_7681) && !accountingMethodsValues.Contains(ValueEnum.V_11409))
+                    if (_accountingTypeFeatureManager.IsValueSupported(ValueEnum.VAL_ACCT_GENERAL_ACCOUNT) && !accountingMethodsValues.Contains(ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_ACCOUNT))
                     {
-                        accountingMethodsValues.Add(ValueEnum.V_11409);
+                        accountingMethodsValues.Add(ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_ACCOUNT);
                     }
                 }
 
             }
 
-            if (!accountingMethodsValues.Contains(ValueEnum.V_11412))
+            if (!accountingMethodsValues.Contains(ValueEnum.VAL_UI_ACCT_METHOD_NETWORK))
             {
-                if (_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7629) && !IsValueRestricted(_accountingSystemActualManager, ValueEnum.V_7629) ||
-                _accountingSystemActualManager.IsValueSupported(ValueEnum.V_7622) && !IsValueRestricted(_accountingSystemActualManager, ValueEnum.V_7622))
+                if (_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_NETWORK_BELMEREN) && !IsValueRestricted(_accountingSystemActualManager, ValueEnum.VAL_JOB_ACCT_SYSTEM_NETWORK_BELMEREN) ||
+                _accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_NETWORK) && !IsValueRestricted(_accountingSystemActualManager, ValueEnum.VAL_JOB_ACCT_SYSTEM_NETWORK))
                 {
-                    accountingMethodsValues.Add(ValueEnum.V_11412);
+                    accountingMethodsValues.Add(ValueEnum.VAL_UI_ACCT_METHOD_NETWORK);
                 }
             }
 
-            if (!accountingMethodsValues.Contains(ValueEnum.V_11411))
+            if (!accountingMethodsValues.Contains(ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_PRINT))
             {
-                if (_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7631) && !IsValueRestricted(_accountingSystemActualManager, ValueEnum.V_7631) ||
-                   _accountingSystemActualManager.IsValueSupported(ValueEnum.V_7625) && !IsValueRestricted(_accountingSystemActualManager, ValueEnum.V_7625))
+                if (_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_CHARGE_PRINT_BELMEREN) && !IsValueRestricted(_accountingSystemActualManager, ValueEnum.VAL_JOB_ACCT_SYSTEM_CHARGE_PRINT_BELMEREN) ||
+                   _accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_BILLING_ONLY) && !IsValueRestricted(_accountingSystemActualManager, ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_BILLING_ONLY))
                 {
-                    accountingMethodsValues.Add(ValueEnum.V_11411);
+                    accountingMethodsValues.Add(ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_PRINT);
                 }
             }
 
@@ -864,35 +864,35 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
             var xerProSecMan = _uiServices.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.F_SEC_MANAGER_ID));
 
             // figure out if we need to remove offline pin/userid credentials for PIN/Badge or PIN only in Free DA
-            if ((xerProSecMan != null && (xerProSecMan.GetCurrentValue() == ValueEnum.V_10684)) ||
-                (xerProSecMan != null && (xerProSecMan.GetCurrentValue() == ValueEnum.V_10682)))
+            if ((xerProSecMan != null && (xerProSecMan.GetCurrentValue() == ValueEnum.VAL_AUTO_CONFIG_STATUS_CONFIGURED_BELMEREN)) ||
+                (xerProSecMan != null && (xerProSecMan.GetCurrentValue() == ValueEnum.VAL_AUTO_CONFIG_STATUS_CONFIGURED_BUT_EXPIRED_BELMEREN)))
             {
 
-                if(_deviceConfigFeatManager?.GetCurrentValue() == ValueEnum.V_10830)  // Confgiured 10830
+                if(_deviceConfigFeatManager?.GetCurrentValue() == ValueEnum.VAL_UI_CONFIG_AUTOMATIC)  // Confgiured 10830
                 {
 
                   
                     var currentStatus = _accountingSystemActualManager.GetCurrentValue();
-                    // Under any system outside this set, methods V_11411 and V_11412 are dropped.
-                    if (currentStatus != ValueEnum.V_7622  && //Cost Center
-                        currentStatus != ValueEnum.V_7629  && //Scan authentication
-                        currentStatus != ValueEnum.V_7631  && //Scan and fax Accounting ID Only
-                        currentStatus != ValueEnum.V_7625 && //Printing account ID
-                        currentStatus != ValueEnum.V_7620)    //Disabled
+                    // Under any system outside this set, methods VAL_UI_ACCT_METHOD_CHARGE_PRINT and VAL_UI_ACCT_METHOD_NETWORK are dropped.
+                    if (currentStatus != ValueEnum.VAL_JOB_ACCT_SYSTEM_NETWORK  && //Cost Center
+                        currentStatus != ValueEnum.VAL_JOB_ACCT_SYSTEM_NETWORK_BELMEREN  && //Scan authentication
+                        currentStatus != ValueEnum.VAL_JOB_ACCT_SYSTEM_CHARGE_PRINT_BELMEREN  && //Scan and fax Accounting ID Only
+                        currentStatus != ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_BILLING_ONLY && //Printing account ID
+                        currentStatus != ValueEnum.VAL_JOB_ACCT_SYSTEM_NONE)    //Disabled
                     {
-                        accountingMethodsValues.Remove(ValueEnum.V_11411);  //Userid (Offline Auth)
+                        accountingMethodsValues.Remove(ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_PRINT);  //Userid (Offline Auth)
 
-                        accountingMethodsValues.Remove(ValueEnum.V_11412);   //Userid/Account ID (Offline Auth)
+                        accountingMethodsValues.Remove(ValueEnum.VAL_UI_ACCT_METHOD_NETWORK);   //Userid/Account ID (Offline Auth)
                     }
 
-                    if (currentStatus == ValueEnum.V_7630)
+                    if (currentStatus == ValueEnum.VAL_JOB_ACCT_SYSTEM_LOCAL_BELMEREN)
                     {
-                        accountingMethodsValues.Remove(ValueEnum.V_11409);  //Userid/Password (Offline Auth)
+                        accountingMethodsValues.Remove(ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_ACCOUNT);  //Userid/Password (Offline Auth)
                     }
 
-                    if (currentStatus == ValueEnum.V_7628)
+                    if (currentStatus == ValueEnum.VAL_JOB_ACCT_SYSTEM_STANDARD_BELMEREN)
                     {
-                        accountingMethodsValues.Remove(ValueEnum.V_7630); //Userid/Password (Offline Auth)
+                        accountingMethodsValues.Remove(ValueEnum.VAL_JOB_ACCT_SYSTEM_LOCAL_BELMEREN); //Userid/Password (Offline Auth)
                     }
 
                     
@@ -902,22 +902,22 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
             }
 
             // Prompt-me-to-choose applies only when both user methods exist and the device is not
-            // a modern green device. It is not offered while the prompt toggle is V_11419.
-            if (accountingMethodsValues.Contains(ValueEnum.V_11408) &&
-             accountingMethodsValues.Contains(ValueEnum.V_11409) && !modernGreenDevice)
+            // a modern green device. It is not offered while the prompt toggle is VAL_UI_ACCOUNTING_PRINT_TIME_PROMPT_TOGGLE_DISABLED.
+            if (accountingMethodsValues.Contains(ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_ME) &&
+             accountingMethodsValues.Contains(ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_ACCOUNT) && !modernGreenDevice)
             {
                 PromptMeToChooseRequired = true;
-                if (!accountingMethodsValues.Contains(ValueEnum.V_11410) && _uiPrintTimePromptToggleFeatureManager.GetCurrentValue() != ValueEnum.V_11419)
-                    accountingMethodsValues.Add(ValueEnum.V_11410);
+                if (!accountingMethodsValues.Contains(ValueEnum.VAL_UI_ACCT_METHOD_PROMPT_ME) && _uiPrintTimePromptToggleFeatureManager.GetCurrentValue() != ValueEnum.VAL_UI_ACCOUNTING_PRINT_TIME_PROMPT_TOGGLE_DISABLED)
+                    accountingMethodsValues.Add(ValueEnum.VAL_UI_ACCT_METHOD_PROMPT_ME);
             }
             else
             {
                 PromptMeToChooseRequired = false;
-                // When the mode does not apply, prompt-me is forced to V_11415 so that no stale
+                // When the mode does not apply, prompt-me is forced to VAL_ACCT_PROMPT_TO_CHOOSE_DISABLED so that no stale
                 // choice stays active.
-                if (_promptMeToChooseFeatureManager.GetCurrentValue() != ValueEnum.V_11415)
+                if (_promptMeToChooseFeatureManager.GetCurrentValue() != ValueEnum.VAL_ACCT_PROMPT_TO_CHOOSE_DISABLED)
                 {
-                    _promptMeToChooseFeatureManager.SetCurrentValue(ValueEnum.V_11415);
+                    _promptMeToChooseFeatureManager.SetCurrentValue(ValueEnum.VAL_ACCT_PROMPT_TO_CHOOSE_DISABLED);
 
                 }
 
@@ -928,7 +928,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 
         /// <summary>
         /// Maps the current system, and the prompt-me and type values, to one method. Check order
-        /// matters: V_11406 in the list wins over everything, then V_7620, cost-center,
+        /// matters: VAL_UI_ACCT_METHOD_DISABLED in the list wins over everything, then VAL_JOB_ACCT_SYSTEM_NONE, cost-center,
         /// account-only and prompt-me. A green controller may also rewrite the system status as a
         /// side effect.
         /// </summary>
@@ -937,47 +937,47 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
             var systemStatusCurrentValue = _accountingSystemActualManager?.GetCurrentValue();
             if (systemStatusCurrentValue != null)
             {
-                if (accountingMethodsValues.Contains(ValueEnum.V_11406))  //Not Configured
+                if (accountingMethodsValues.Contains(ValueEnum.VAL_UI_ACCT_METHOD_DISABLED))  //Not Configured
                 {
-                    return ValueEnum.V_11406;
+                    return ValueEnum.VAL_UI_ACCT_METHOD_DISABLED;
                 }
-                if (systemStatusCurrentValue == ValueEnum.V_7620) //Disabled
+                if (systemStatusCurrentValue == ValueEnum.VAL_JOB_ACCT_SYSTEM_NONE) //Disabled
                 {
-                    return ValueEnum.V_11413; //None
+                    return ValueEnum.VAL_UI_ACCT_METHOD_NONE; //None
                 }
-                if ((systemStatusCurrentValue == ValueEnum.V_7622) || (systemStatusCurrentValue == ValueEnum.V_7629))
+                if ((systemStatusCurrentValue == ValueEnum.VAL_JOB_ACCT_SYSTEM_NETWORK) || (systemStatusCurrentValue == ValueEnum.VAL_JOB_ACCT_SYSTEM_NETWORK_BELMEREN))
                 {
-                    return ValueEnum.V_11412; //UserID, Account ID or Cost center
+                    return ValueEnum.VAL_UI_ACCT_METHOD_NETWORK; //UserID, Account ID or Cost center
                 }
-                if (systemStatusCurrentValue == ValueEnum.V_7631 || systemStatusCurrentValue == ValueEnum.V_7625)
+                if (systemStatusCurrentValue == ValueEnum.VAL_JOB_ACCT_SYSTEM_CHARGE_PRINT_BELMEREN || systemStatusCurrentValue == ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_BILLING_ONLY)
                 {
-                    return ValueEnum.V_11411; //Account ID Only
+                    return ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_PRINT; //Account ID Only
                 }
-                if (_promptMeToChooseFeatureManager?.GetCurrentValue() == ValueEnum.V_11414)
+                if (_promptMeToChooseFeatureManager?.GetCurrentValue() == ValueEnum.VAL_ACCT_PROMPT_TO_CHOOSE_ENABLED)
                 {
-                    // Prompt-me is not reported while tracking is V_7640.
-                    if (_trackingOptionsFeatureManager?.GetCurrentValue() != ValueEnum.V_7640)  //Print at device
+                    // Prompt-me is not reported while tracking is VAL_ACCT_PROMPT_NEVER.
+                    if (_trackingOptionsFeatureManager?.GetCurrentValue() != ValueEnum.VAL_ACCT_PROMPT_NEVER)  //Print at device
                     {
-                        return ValueEnum.V_11410; //Prompt me to choose
+                        return ValueEnum.VAL_UI_ACCT_METHOD_PROMPT_ME; //Prompt me to choose
                     }
                 }
 
 
                 if (greenController)
                 {
-                    if ((systemStatusCurrentValue == ValueEnum.V_7623) || (systemStatusCurrentValue == ValueEnum.V_7630))
+                    if ((systemStatusCurrentValue == ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_USER_ONLY) || (systemStatusCurrentValue == ValueEnum.VAL_JOB_ACCT_SYSTEM_LOCAL_BELMEREN))
                     {
-                        return ValueEnum.V_11408; //User ID only
+                        return ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_ME; //User ID only
                     }
-                    if (systemStatusCurrentValue == ValueEnum.V_7626)
+                    if (systemStatusCurrentValue == ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_USER_AND_ACCOUNT)
                     {
-                        return ValueEnum.V_11409;  // User/Password
+                        return ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_ACCOUNT;  // User/Password
                     }
-                    if (systemStatusCurrentValue == ValueEnum.V_7627 ||
-                        systemStatusCurrentValue == ValueEnum.V_7624 || systemStatusCurrentValue == ValueEnum.V_7628)
+                    if (systemStatusCurrentValue == ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_ALL ||
+                        systemStatusCurrentValue == ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_ACCOUNT_ONLY || systemStatusCurrentValue == ValueEnum.VAL_JOB_ACCT_SYSTEM_STANDARD_BELMEREN)
                     {
                         // default to the most restrictive
-                        var lastNVMSetting = _accountingSystemActualManager.IsValueSupported(ValueEnum.V_7626) ? ValueEnum.V_7626 : ValueEnum.V_7628;
+                        var lastNVMSetting = _accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_USER_AND_ACCOUNT) ? ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_USER_AND_ACCOUNT : ValueEnum.VAL_JOB_ACCT_SYSTEM_STANDARD_BELMEREN;
                         if (lastNVMSetting != _accountingSystemActualManager.GetCurrentValue())
                         {
                             // Flagged as internal, so writing the status from inside the method
@@ -985,30 +985,30 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                             internalChange = true;
                             _accountingSystemActualManager.SetCurrentValue(lastNVMSetting);
                         }
-                        return ValueEnum.V_11409;  // User/Password
+                        return ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_ACCOUNT;  // User/Password
                     }
 
                 }
             }
 
             // The fallback is reached for a non-green device, or for a green device whose status
-            // did not match above. Type V_7680 or a missing type gives V_11408, and any other type
-            // gives V_11409.
-            if (_accountingSystemActualManager.IsValueSupported(ValueEnum.V_7621))
+            // did not match above. Type VAL_ACCT_DEFAULT_GROUP_ACCOUNT or a missing type gives VAL_UI_ACCT_METHOD_CHARGE_ME, and any other type
+            // gives VAL_UI_ACCT_METHOD_CHARGE_ACCOUNT.
+            if (_accountingSystemActualManager.IsValueSupported(ValueEnum.VAL_JOB_ACCT_SYSTEM_STANDARD))
             {
                 var accountingTypeStatusCurrentValue = _accountingTypeFeatureManager?.GetCurrentValue();
                 if (accountingTypeStatusCurrentValue != null)
                 {
-                    if (accountingTypeStatusCurrentValue != ValueEnum.V_7680)
-                        return ValueEnum.V_11409;  // User/Password
+                    if (accountingTypeStatusCurrentValue != ValueEnum.VAL_ACCT_DEFAULT_GROUP_ACCOUNT)
+                        return ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_ACCOUNT;  // User/Password
                     
                 }
-                return ValueEnum.V_11408; // otherwise default to userid only
+                return ValueEnum.VAL_UI_ACCT_METHOD_CHARGE_ME; // otherwise default to userid only
             }
 
 
-            // Used when V_7621 is unsupported and nothing above matched.
-            return ValueEnum.V_11412;  // userid account id
+            // Used when VAL_JOB_ACCT_SYSTEM_STANDARD is unsupported and nothing above matched.
+            return ValueEnum.VAL_UI_ACCT_METHOD_NETWORK;  // userid account id
 
         }
 
@@ -1020,13 +1020,13 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 
             var smartCardManager = _uiServices.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(FeatureEnum.F_COMMON_UI_SMART_CARD_MASK_ID));
 
-            // Masking is forced to V_7660 when either related mask is already in its off state.
+            // Masking is forced to VAL_ACCT_MASK_USER_ID_ON when either related mask is already in its off state.
             // Otherwise the current mask value is kept.
-            if ((smartCardManager != null && smartCardManager.GetCurrentValue() == ValueEnum.V_10325) ||
-            (xcejaAccountingMaskManager != null && xcejaAccountingMaskManager.GetCurrentValue() == ValueEnum.V_7670) ||
-            _accountingMaskEnabled?.GetCurrentValue() == ValueEnum.V_7660)
+            if ((smartCardManager != null && smartCardManager.GetCurrentValue() == ValueEnum.VAL_ACCT_MASK_BILLING_ID_ON) ||
+            (xcejaAccountingMaskManager != null && xcejaAccountingMaskManager.GetCurrentValue() == ValueEnum.VAL_ACCT_MASK_ACCOUNT_ID_ON) ||
+            _accountingMaskEnabled?.GetCurrentValue() == ValueEnum.VAL_ACCT_MASK_USER_ID_ON)
             {
-                _accountingMaskEnabled.SetCurrentValue(ValueEnum.V_7660);
+                _accountingMaskEnabled.SetCurrentValue(ValueEnum.VAL_ACCT_MASK_USER_ID_ON);
             }
         }
 
@@ -1043,9 +1043,9 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                 return false;
             }
 
-            // A device whose only capability is V_7620 is treated as having no accounting.
+            // A device whose only capability is VAL_JOB_ACCT_SYSTEM_NONE is treated as having no accounting.
             if (_accountingSystemActualManager.GetCapabilities()?.Count == 1 && 
-                _accountingSystemActualManager.GetCapabilities()[0] == ValueEnum.V_7620) //Disabled
+                _accountingSystemActualManager.GetCapabilities()[0] == ValueEnum.VAL_JOB_ACCT_SYSTEM_NONE) //Disabled
             {
                 return false;
             }
@@ -1065,22 +1065,22 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
             accountingMethodsValues.Clear();
             DetermineAccountingMethodOptions();
 
-            // When no method qualifies, the list is exactly [V_11406] and that value is selected.
+            // When no method qualifies, the list is exactly [VAL_UI_ACCT_METHOD_DISABLED] and that value is selected.
             // The toggle is not synced on this path.
             if (accountingMethodsValues.Count == 0)
             {
-                accountingMethodsValues.Add(ValueEnum.V_11406);
+                accountingMethodsValues.Add(ValueEnum.VAL_UI_ACCT_METHOD_DISABLED);
                 _uiAccountingMethodsManager.SetSupportedOptionValues(accountingMethodsValues);
-                _uiAccountingMethodsManager.SetCurrentValue(ValueEnum.V_11406);
+                _uiAccountingMethodsManager.SetCurrentValue(ValueEnum.VAL_UI_ACCT_METHOD_DISABLED);
                 externalChange = false;
                 return;
             }
             else
             {
-                // Whenever at least one method is found, V_11413 is appended last. The list
+                // Whenever at least one method is found, VAL_UI_ACCT_METHOD_NONE is appended last. The list
                 // therefore always ends with it, and the insert at index 2 in the prompt handler
                 // relies on that layout.
-                accountingMethodsValues.Add(ValueEnum.V_11413);
+                accountingMethodsValues.Add(ValueEnum.VAL_UI_ACCT_METHOD_NONE);
                 // Supported values are pushed only when the rebuilt list differs in content or
                 // order, so an unchanged list causes no extra change notification.
                 if (!accountingMethodsValues.SequenceEqual(currentAccountingMethodsValues))
@@ -1093,25 +1093,25 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
             var newValue = DetermineAccountingMethodsSelectedValue();
             var toggleValue = _uiAccountingEnabledToggleManager.GetCurrentValue();
 
-            // The toggle is kept in step with the derived method. A non-V_11413 method turns the
-            // toggle to V_11405 and V_11413 turns it to V_11407. Changing the toggle re-enters its
+            // The toggle is kept in step with the derived method. A non-VAL_UI_ACCT_METHOD_NONE method turns the
+            // toggle to VAL_UI_ACCOUNTING_ENABLED and VAL_UI_ACCT_METHOD_NONE turns it to VAL_UI_ACCOUNTING_DISABLED. Changing the toggle re-enters its
             // own handler, which sets the method itself, so the method is set directly only when
             // the toggle already agrees.
-            if (toggleValue == ValueEnum.V_11407 && newValue != ValueEnum.V_11413)
+            if (toggleValue == ValueEnum.VAL_UI_ACCOUNTING_DISABLED && newValue != ValueEnum.VAL_UI_ACCT_METHOD_NONE)
             {
-                _uiAccountingEnabledToggleManager.SetCurrentValue(ValueEnum.V_11405);
+                _uiAccountingEnabledToggleManager.SetCurrentValue(ValueEnum.VAL_UI_ACCOUNTING_ENABLED);
             }
-            else if (toggleValue == ValueEnum.V_11405 && newValue == ValueEnum.V_11413)
+            else if (toggleValue == ValueEnum.VAL_UI_ACCOUNTING_ENABLED && newValue == ValueEnum.VAL_UI_ACCT_METHOD_NONE)
             {
-                _uiAccountingEnabledToggleManager.SetCurrentValue(ValueEnum.V_11407);
+                _uiAccountingEnabledToggleManager.SetCurrentValue(ValueEnum.VAL_UI_ACCOUNTING_DISABLED);
             }
             else if (oldValue != newValue)
             {
                 _uiAccountingMethodsManager.SetCurrentValue(newValue);
 
-                // An outside change that ends in V_11413 is treated as settled, so the flag is
+                // An outside change that ends in VAL_UI_ACCT_METHOD_NONE is treated as settled, so the flag is
                 // cleared here.
-                if (externalChange && newValue == ValueEnum.V_11413)
+                if (externalChange && newValue == ValueEnum.VAL_UI_ACCT_METHOD_NONE)
                 {
                     externalChange = false;
                 }
@@ -1123,7 +1123,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
         /// <summary>
         /// Returns (required list, optional list). Each entry is (string manager, must be
         /// non-empty, is an ID rather than a passcode). Which fields fall in which list depends
-        /// only on the current accounting-system value and, for V_7621, on the accounting type. Any
+        /// only on the current accounting-system value and, for VAL_JOB_ACCT_SYSTEM_STANDARD, on the accounting type. Any
         /// other system value gives two empty lists.
         /// </summary>
         private Tuple<List<Tuple<IStringFeatureManager, bool, bool>>, List<Tuple<IStringFeatureManager, bool, bool>>> GetCodes()
@@ -1133,48 +1133,48 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 
             var trackingOptions = _trackingOptionsFeatureManager?.GetCurrentValue();
             var promptToggle = _uiPrintTimePromptToggleFeatureManager?.GetCurrentValue();
-            // Fields are forced non-empty only when the prompt toggle is not V_11420 and tracking
-            // is not V_7640. For example, prompt V_11419 with tracking V_7641 makes them required,
-            // while prompt V_11420 with any tracking does not.
-            bool isRequiredCode = (promptToggle != ValueEnum.V_11420 && trackingOptions != ValueEnum.V_7640);
+            // Fields are forced non-empty only when the prompt toggle is not VAL_UI_ACCOUNTING_PRINT_TIME_PROMPT_TOGGLE_ENABLED and tracking
+            // is not VAL_ACCT_PROMPT_NEVER. For example, prompt VAL_UI_ACCOUNTING_PRINT_TIME_PROMPT_TOGGLE_DISABLED with tracking VAL_ACCT_PROMPT_EVERY_JOB makes them required,
+            // while prompt VAL_UI_ACCOUNTING_PRINT_TIME_PROMPT_TOGGLE_ENABLED with any tracking does not.
+            bool isRequiredCode = (promptToggle != ValueEnum.VAL_UI_ACCOUNTING_PRINT_TIME_PROMPT_TOGGLE_ENABLED && trackingOptions != ValueEnum.VAL_ACCT_PROMPT_NEVER);
 
             var accountingType = _accountingSystemActualManager?.GetCurrentValue();
             if (accountingType != null)
             {
                 switch ((int)accountingType)
                 {
-                    case (int)ValueEnum.V_7620:
+                    case (int)ValueEnum.VAL_JOB_ACCT_SYSTEM_NONE:
                         optionalCodes.Add(Tuple.Create(_userIDFeatureManager, false, true));
                         optionalCodes.Add(Tuple.Create(_accountIDFeatureManager, false, true));
                         optionalCodes.Add(Tuple.Create(_billingIDFeatureManager, false, true));
                         optionalCodes.Add(Tuple.Create(_billingPasscodeFeatManager, false, false));
                         optionalCodes.Add(Tuple.Create(_userPasscodeFeatureManager, false, false));
                         break;
-                    case (int)ValueEnum.V_7622:
-                    case (int)ValueEnum.V_7629:
+                    case (int)ValueEnum.VAL_JOB_ACCT_SYSTEM_NETWORK:
+                    case (int)ValueEnum.VAL_JOB_ACCT_SYSTEM_NETWORK_BELMEREN:
                         requiredCodes.Add(Tuple.Create(_userIDFeatureManager, false, true));
                         requiredCodes.Add(Tuple.Create(_accountIDFeatureManager, false, true));
                         optionalCodes.Add(Tuple.Create(_billingIDFeatureManager, false, true));
                         optionalCodes.Add(Tuple.Create(_billingPasscodeFeatManager, false, false));
                         optionalCodes.Add(Tuple.Create(_userPasscodeFeatureManager, false, false));
                         break;
-                    case (int)ValueEnum.V_7625:
-                    case (int)ValueEnum.V_7631:
+                    case (int)ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_BILLING_ONLY:
+                    case (int)ValueEnum.VAL_JOB_ACCT_SYSTEM_CHARGE_PRINT_BELMEREN:
                         requiredCodes.Add(Tuple.Create(_billingIDFeatureManager, isRequiredCode, true));
                         requiredCodes.Add(Tuple.Create(_billingPasscodeFeatManager, false, false));
                         optionalCodes.Add(Tuple.Create(_userIDFeatureManager, false, true));
                         optionalCodes.Add(Tuple.Create(_accountIDFeatureManager, false, true));
                         optionalCodes.Add(Tuple.Create(_userPasscodeFeatureManager, false, false));
                         break;
-                    case (int)ValueEnum.V_7621:
+                    case (int)ValueEnum.VAL_JOB_ACCT_SYSTEM_STANDARD:
                         requiredCodes.Add(Tuple.Create(_userIDFeatureManager, isRequiredCode, true));
                         requiredCodes.Add(Tuple.Create(_userPasscodeFeatureManager, false, false));
 
                         var type = _accountingTypeFeatureManager?.GetCurrentValue();
 
-                        // Under V_7621 the account ID is required only for type V_7681. Any other
+                        // Under VAL_JOB_ACCT_SYSTEM_STANDARD the account ID is required only for type VAL_ACCT_GENERAL_ACCOUNT. Any other
                         // type, or none, leaves it optional.
-                        if (type != null && type == ValueEnum.V_7681)
+                        if (type != null && type == ValueEnum.VAL_ACCT_GENERAL_ACCOUNT)
                         {
                             requiredCodes.Add(Tuple.Create(_accountIDFeatureManager, isRequiredCode, true));
                         }
@@ -1186,24 +1186,24 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                         optionalCodes.Add(Tuple.Create(_billingIDFeatureManager, false, true));
                         optionalCodes.Add(Tuple.Create(_billingPasscodeFeatManager, false, false));
                         break;
-                    case (int)ValueEnum.V_7628:
+                    case (int)ValueEnum.VAL_JOB_ACCT_SYSTEM_STANDARD_BELMEREN:
                         requiredCodes.Add(Tuple.Create(_userIDFeatureManager, isRequiredCode, true));
                         requiredCodes.Add(Tuple.Create(_userPasscodeFeatureManager, false, false));
                         requiredCodes.Add(Tuple.Create(_accountIDFeatureManager, false, true));
                         optionalCodes.Add(Tuple.Create(_billingIDFeatureManager, false, true));
                         optionalCodes.Add(Tuple.Create(_billingPasscodeFeatManager, false, false));
                         break;
-                    case (int)ValueEnum.V_7623:
-                    case (int)ValueEnum.V_7630:
+                    case (int)ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_USER_ONLY:
+                    case (int)ValueEnum.VAL_JOB_ACCT_SYSTEM_LOCAL_BELMEREN:
                         requiredCodes.Add(Tuple.Create(_userIDFeatureManager, isRequiredCode, true));
                         requiredCodes.Add(Tuple.Create(_userPasscodeFeatureManager, false, false));
                         optionalCodes.Add(Tuple.Create(_accountIDFeatureManager, false, true));
                         optionalCodes.Add(Tuple.Create(_billingIDFeatureManager, false, true));
                         optionalCodes.Add(Tuple.Create(_billingPasscodeFeatManager, false, false));
                         break;
-                    case (int)ValueEnum.V_7624:
-                    case (int)ValueEnum.V_7626:
-                    case (int)ValueEnum.V_7627:
+                    case (int)ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_ACCOUNT_ONLY:
+                    case (int)ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_USER_AND_ACCOUNT:
+                    case (int)ValueEnum.VAL_JOB_ACCT_SYSTEM_GREEN_ALL:
                         requiredCodes.Add(Tuple.Create(_userIDFeatureManager, isRequiredCode, true));
                         requiredCodes.Add(Tuple.Create(_userPasscodeFeatureManager, false, false));
                         requiredCodes.Add(Tuple.Create(_accountIDFeatureManager, isRequiredCode, true));
@@ -1240,7 +1240,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                         // the prompt on, so the code can still be asked for at print time.
                         if (code.Item2 && !PromptOn)
                         {
-                            _uiPrintTimePromptToggleFeatureManager.SetCurrentValue(ValueEnum.V_11420);
+                            _uiPrintTimePromptToggleFeatureManager.SetCurrentValue(ValueEnum.VAL_UI_ACCOUNTING_PRINT_TIME_PROMPT_TOGGLE_ENABLED);
                         }
 
                         continue;
@@ -1256,7 +1256,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                         code.Item1.SetCurrentValue("");
                         if (code.Item2 && !PromptOn)
                         {
-                            _uiPrintTimePromptToggleFeatureManager.SetCurrentValue(ValueEnum.V_11420);
+                            _uiPrintTimePromptToggleFeatureManager.SetCurrentValue(ValueEnum.VAL_UI_ACCOUNTING_PRINT_TIME_PROMPT_TOGGLE_ENABLED);
                         }
 
                         continue;
@@ -1275,7 +1275,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                             code.Item1.SetCurrentValue("");
                             if (code.Item2 && !PromptOn)
                             {
-                                _uiPrintTimePromptToggleFeatureManager.SetCurrentValue(ValueEnum.V_11420);
+                                _uiPrintTimePromptToggleFeatureManager.SetCurrentValue(ValueEnum.VAL_UI_ACCOUNTING_PRINT_TIME_PROMPT_TOGGLE_ENABLED);
                             }
 
 
