@@ -103,14 +103,14 @@ namespace VoyagerDesktopUIServices.ViewModel
             ValueEnum val = _privateFontListFeatureManager.GetCurrentValue();
             string fontFamily;
 
-            IStringFeatureManager fontFamilyFeature = _uiServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex, (FeatureEnum)FeatureEnum.ANN_FONTFAMILY));
+            IStringFeatureManager fontFamilyFeature = _uiServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex, FeatureEnum.ANN_FONTFAMILY));
             if (fontFamilyFeature != null && fontFamilyFeature.IsSupported())
             {
                 // The selected list entry's display string becomes the element's font family.
                 fontFamily = _privateFontListFeatureManager.GetDisplayStringForValue(val);
                 fontFamilyFeature.SetCurrentValue(fontFamily);
 
-                IIntegerFeatureManager fontCharsetFeature = _uiServices.GetFeatureManagerProvider().GetIntegerFeatureManager(new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex, (FeatureEnum)FeatureEnum.ANN_FONTCHARSET));
+                IIntegerFeatureManager fontCharsetFeature = _uiServices.GetFeatureManagerProvider().GetIntegerFeatureManager(new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex, FeatureEnum.ANN_FONTCHARSET));
                 if (fontCharsetFeature != null && fontCharsetFeature.IsSupported())
                 {
                     // The character set is taken from a GDI+ LOGFONT of a 72-point font in that
@@ -156,7 +156,7 @@ namespace VoyagerDesktopUIServices.ViewModel
 
         private void SetRgbStringInAnnotation()
         {
-            IStringFeatureManager annotationRgbStringFeature = _uiServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex, (FeatureEnum)FeatureEnum.ANN_RGB));
+            IStringFeatureManager annotationRgbStringFeature = _uiServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex, FeatureEnum.ANN_RGB));
             if (annotationRgbStringFeature != null && annotationRgbStringFeature.IsSupported())
             {
                 // Each channel is formatted as two upper-case hex digits. Red 255, green 128 and
@@ -288,7 +288,7 @@ namespace VoyagerDesktopUIServices.ViewModel
             {
                 // set to available features
                 List<ValueEnum> fontFamilyList = _privateFontListFeatureManager.GetCapabilities();
-                IStringFeatureManager fontFamilyFeature = _uiServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex, (FeatureEnum)FeatureEnum.ANN_FONTFAMILY));
+                IStringFeatureManager fontFamilyFeature = _uiServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex, FeatureEnum.ANN_FONTFAMILY));
                 if (fontFamilyFeature != null && fontFamilyFeature.IsSupported())
                 {
                     string sCurrentFont = fontFamilyFeature.GetCurrentValue();
@@ -440,7 +440,7 @@ namespace VoyagerDesktopUIServices.ViewModel
                             {
                                 if (CanDisplayString(fontName, GetAnnotation().GetAnnotationElementCol()[(int)_annotationElementCurrentIndex].Text))
                                 {
-                                    _dataModelManager.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex, (FeatureEnum)FeatureEnum.ANN_FONTFAMILY)).SetCurrentValue(fontName);
+                                    _dataModelManager.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex, FeatureEnum.ANN_FONTFAMILY)).SetCurrentValue(fontName);
                                     return true;
                                 }
                             }
@@ -506,8 +506,8 @@ namespace VoyagerDesktopUIServices.ViewModel
                 bool? kResult = saveDialog.ShowDialog();
                 if (kResult == true)
                 {
-                    IStringFeatureManager annotationPictureFileFeature = _uiServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION,
-                                                                                          _annotationElementCurrentIndex, (FeatureEnum)FeatureEnum.ANN_TEXT));
+                    IStringFeatureManager annotationPictureFileFeature = _uiServices.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION,
+                                                                                          _annotationElementCurrentIndex, FeatureEnum.ANN_TEXT));
                     if (annotationPictureFileFeature != null && annotationPictureFileFeature.IsSupported())
                     {
                         annotationPictureFileFeature.SetCurrentValue(saveDialog.FileName);
@@ -572,7 +572,7 @@ namespace VoyagerDesktopUIServices.ViewModel
         {
             string sElementDetailSummary = "";
             AnnotationElement selectedElement = GetAnnotation().GetAnnotationElementCol()[(int)_annotationElementCurrentIndex];
-            if (selectedElement.AnnotationType != (ValueEnum)ValueEnum.ANN_PICTURE)
+            if (selectedElement.AnnotationType != ValueEnum.ANN_PICTURE)
             {
                 sElementDetailSummary += selectedElement.FontFamily;
                 sElementDetailSummary += "\r\n" + selectedElement.FontSize.ToString() + " " + TextResources.TextResources.IDS_POINTS;
@@ -715,7 +715,7 @@ namespace VoyagerDesktopUIServices.ViewModel
             if (isFaxCoverSheetEnabled())
             {
                 ValueEnum enumValue = _privatePreviewFaxPaperFeatureManager.GetCurrentValue();
-                if (enumValue == (ValueEnum)ValueEnum.AUTOSELECT)
+                if (enumValue == ValueEnum.AUTOSELECT)
                 {
                     enumValue = _documentPaperSize;
                 }
@@ -768,7 +768,7 @@ namespace VoyagerDesktopUIServices.ViewModel
             if (dataSource is PresetsSettingsUtility)
             {
                 ObservableCollection<AnnotationElement> AnnotationElementCol = new ObservableCollection<AnnotationElement>();
-                FeatureIdentifierClr fid = new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION);
+                FeatureIdentifierClr fid = new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION);
                 uint uiNumberOfElements = dataSource.GetNumberOfListOfValuesItems(fid);
                 for (uint i = 0; i < uiNumberOfElements; ++i)
                 {
@@ -848,17 +848,17 @@ namespace VoyagerDesktopUIServices.ViewModel
                 // element.
                 UpdateOneOrMoreAnnotationFeature();
 
-                _uiServices.GetContextTracker().EnterNonJobContext(new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, uiMaxAnnotationIndex), 0);
+                _uiServices.GetContextTracker().EnterNonJobContext(new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, uiMaxAnnotationIndex), 0);
 
-                _dataModelManager.GetDataModelFeatureServices().SetIsSpecified(new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION),
+                _dataModelManager.GetDataModelFeatureServices().SetIsSpecified(new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION),
                     true);
 
                 switch (dialogId)
                 {
                     case "annotation-comment-dialog":
-                        _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                            (FeatureEnum)FeatureEnum.ANN_TYPE)).SetCurrentValue((ValueEnum)ValueEnum.ANN_COMMENT);
-                        SetFeaturesSpecifiedStateByAnnotationType((ValueEnum)ValueEnum.ANN_COMMENT);
+                        _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                            FeatureEnum.ANN_TYPE)).SetCurrentValue(ValueEnum.ANN_COMMENT);
+                        SetFeaturesSpecifiedStateByAnnotationType(ValueEnum.ANN_COMMENT);
                         // Version 6.2 and above selects the Windows 8 default-font path. Lower
                         // versions use the culture table below.
                         if (System.Environment.OSVersion.Version >= new Version(6, 2)) // window 8
@@ -872,9 +872,9 @@ namespace VoyagerDesktopUIServices.ViewModel
                         break;
 
                     case "annotation-time-stamp-dialog":
-                        _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                            (FeatureEnum)FeatureEnum.ANN_TYPE)).SetCurrentValue((ValueEnum)ValueEnum.ANN_TIMESTAMP);
-                        SetFeaturesSpecifiedStateByAnnotationType((ValueEnum)ValueEnum.ANN_TIMESTAMP);
+                        _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                            FeatureEnum.ANN_TYPE)).SetCurrentValue(ValueEnum.ANN_TIMESTAMP);
+                        SetFeaturesSpecifiedStateByAnnotationType(ValueEnum.ANN_TIMESTAMP);
                         if (System.Environment.OSVersion.Version >= new Version(6, 2)) // window 8
                         {
                             SetDefaultFontByLocaleOnWindows8();
@@ -886,34 +886,34 @@ namespace VoyagerDesktopUIServices.ViewModel
                         break;
 
                     case "annotation-bates-stamp-dialog":
-                        _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                            (FeatureEnum)FeatureEnum.ANN_TYPE)).SetCurrentValue((ValueEnum)ValueEnum.ANN_BATES_STAMP);
-                        SetFeaturesSpecifiedStateByAnnotationType((ValueEnum)ValueEnum.ANN_BATES_STAMP);
+                        _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                            FeatureEnum.ANN_TYPE)).SetCurrentValue(ValueEnum.ANN_BATES_STAMP);
+                        SetFeaturesSpecifiedStateByAnnotationType(ValueEnum.ANN_BATES_STAMP);
                         break;
 
                     case "annotation-picture-dialog":
-                        _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                            (FeatureEnum)FeatureEnum.ANN_TYPE)).SetCurrentValue((ValueEnum)ValueEnum.ANN_PICTURE);
-                        SetFeaturesSpecifiedStateByAnnotationType((ValueEnum)ValueEnum.ANN_PICTURE);
+                        _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                            FeatureEnum.ANN_TYPE)).SetCurrentValue(ValueEnum.ANN_PICTURE);
+                        SetFeaturesSpecifiedStateByAnnotationType(ValueEnum.ANN_PICTURE);
 
                         // A new picture starts with scale and extended angle at 0.
-                        _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                            (FeatureEnum)FeatureEnum.ANN_IMAGE_SCALE)).SetCurrentValue(0);
+                        _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                            FeatureEnum.ANN_IMAGE_SCALE)).SetCurrentValue(0);
 
-                        _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                            (FeatureEnum)FeatureEnum.ANN_EXTENDED_IMAGE_ANGLE)).SetCurrentValue(0);
+                        _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                            FeatureEnum.ANN_EXTENDED_IMAGE_ANGLE)).SetCurrentValue(0);
 
                         break;
 
                     case "annotation-line-numbers-dialog":
-                        _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                            (FeatureEnum)FeatureEnum.ANN_TYPE)).SetCurrentValue((ValueEnum)ValueEnum.ANN_LINE_NO);
-                        SetFeaturesSpecifiedStateByAnnotationType((ValueEnum)ValueEnum.ANN_LINE_NO);
+                        _dataModelManager.GetFeatureManagerProvider().GetOptionFeatureManager(new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                            FeatureEnum.ANN_TYPE)).SetCurrentValue(ValueEnum.ANN_LINE_NO);
+                        SetFeaturesSpecifiedStateByAnnotationType(ValueEnum.ANN_LINE_NO);
                         break;
                 }
                 // Every new element starts with no justification flags set.
-                _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                    (FeatureEnum)FeatureEnum.ANN_JUSTIFICATION)).SetCurrentValue((int)0);
+                _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                    FeatureEnum.ANN_JUSTIFICATION)).SetCurrentValue((int)0);
 
                 AnnotationControlDialog(dialogId);
 
@@ -932,7 +932,7 @@ namespace VoyagerDesktopUIServices.ViewModel
                     index = (int)_annotationElementCurrentIndex;
                 }
                 _bNewAnnotationElement = false;
-                _uiServices.GetContextTracker().EnterNonJobContext(new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, (uint)index), 0);
+                _uiServices.GetContextTracker().EnterNonJobContext(new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, (uint)index), 0);
 
                 string annotationControlDialogId = "annotation-comment-dialog";
 
@@ -941,23 +941,23 @@ namespace VoyagerDesktopUIServices.ViewModel
                 {
                     default:
                         annotationControlDialogId = "annotation-comment-dialog";
-                        SetFeaturesSpecifiedStateByAnnotationType((ValueEnum)ValueEnum.ANN_COMMENT);
+                        SetFeaturesSpecifiedStateByAnnotationType(ValueEnum.ANN_COMMENT);
                         break;
-                    case (ValueEnum)ValueEnum.ANN_TIMESTAMP:
+                    case ValueEnum.ANN_TIMESTAMP:
                         annotationControlDialogId = "annotation-time-stamp-dialog";
-                        SetFeaturesSpecifiedStateByAnnotationType((ValueEnum)ValueEnum.ANN_TIMESTAMP);
+                        SetFeaturesSpecifiedStateByAnnotationType(ValueEnum.ANN_TIMESTAMP);
                         break;
-                    case (ValueEnum)ValueEnum.ANN_BATES_STAMP:
+                    case ValueEnum.ANN_BATES_STAMP:
                         annotationControlDialogId = "annotation-bates-stamp-dialog";
-                        SetFeaturesSpecifiedStateByAnnotationType((ValueEnum)ValueEnum.ANN_BATES_STAMP);
+                        SetFeaturesSpecifiedStateByAnnotationType(ValueEnum.ANN_BATES_STAMP);
                         break;
-                    case (ValueEnum)ValueEnum.ANN_PICTURE:
+                    case ValueEnum.ANN_PICTURE:
                         annotationControlDialogId = "annotation-picture-dialog";
-                        SetFeaturesSpecifiedStateByAnnotationType((ValueEnum)ValueEnum.ANN_PICTURE);
+                        SetFeaturesSpecifiedStateByAnnotationType(ValueEnum.ANN_PICTURE);
                         break;
-                    case (ValueEnum)ValueEnum.ANN_LINE_NO:
+                    case ValueEnum.ANN_LINE_NO:
                         annotationControlDialogId = "annotation-line-numbers-dialog";
-                        SetFeaturesSpecifiedStateByAnnotationType((ValueEnum)ValueEnum.ANN_LINE_NO);
+                        SetFeaturesSpecifiedStateByAnnotationType(ValueEnum.ANN_LINE_NO);
                         break;
                 }
 
@@ -971,8 +971,8 @@ namespace VoyagerDesktopUIServices.ViewModel
         private void SetDefaultFontByLocaleOnWindows7()
         {
             string fontName = GetDefaultFontByLocaleOnWindows7();
-            _dataModelManager.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                (FeatureEnum)FeatureEnum.ANN_FONTFAMILY)).SetCurrentValue(fontName);
+            _dataModelManager.GetFeatureManagerProvider().GetStringFeatureManager(new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                FeatureEnum.ANN_FONTFAMILY)).SetCurrentValue(fontName);
         }
 
         /// <summary>
@@ -1087,15 +1087,15 @@ namespace VoyagerDesktopUIServices.ViewModel
         public int GetJustification()
         {
             return _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(
-                        new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                        (FeatureEnum)FeatureEnum.ANN_JUSTIFICATION)).GetCurrentValue();
+                        new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                        FeatureEnum.ANN_JUSTIFICATION)).GetCurrentValue();
         }
 
         public void SetJustification(int justification)
         {
             _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(
-                new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                (FeatureEnum)FeatureEnum.ANN_JUSTIFICATION)).SetCurrentValue(justification);
+                new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                FeatureEnum.ANN_JUSTIFICATION)).SetCurrentValue(justification);
         }
 
         public double ConvertXRelUnitsToInches(double relUnits)
@@ -1137,8 +1137,8 @@ namespace VoyagerDesktopUIServices.ViewModel
             if ((justification & VDConstants.ANNOTATION_TOP_JUSTIFY) == VDConstants.ANNOTATION_TOP_JUSTIFY)
             {
                 _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(
-                            new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                            (FeatureEnum)FeatureEnum.ANN_RELATIVE_POSITION_Y)).SetCurrentValue(VDConstants.ANNOTATION_NO_JUSTIFY);
+                            new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                            FeatureEnum.ANN_RELATIVE_POSITION_Y)).SetCurrentValue(VDConstants.ANNOTATION_NO_JUSTIFY);
                 justification &= ~VDConstants.ANNOTATION_TOP_JUSTIFY;
             }
             else
@@ -1150,15 +1150,15 @@ namespace VoyagerDesktopUIServices.ViewModel
                 // 40) = -460.
                 reletivePos.Y = -((int)VDConstants.ANNOTATION_HALF_RELATIVE_UNITS - roundedReletivePosMargY);
                 _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(
-                            new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                            (FeatureEnum)FeatureEnum.ANN_RELATIVE_POSITION_Y)).SetCurrentValue((int)reletivePos.Y);
+                            new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                            FeatureEnum.ANN_RELATIVE_POSITION_Y)).SetCurrentValue((int)reletivePos.Y);
 
                 // The integer relative position is stored first, then converted to inches and
                 // stored separately. Both features must describe the same point.
                 reletivePos = _previewConversions.ReletiveUnitsToInches(reletivePos, false, false, true, false);
                 _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(
-                            new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                            (FeatureEnum)FeatureEnum.ANN_RELATIVE_POSITION_Y_INCH)).SetCurrentValue((int)reletivePos.Y);
+                            new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                            FeatureEnum.ANN_RELATIVE_POSITION_Y_INCH)).SetCurrentValue((int)reletivePos.Y);
 
                 // Setting top clears bottom, so the summary and the buttons see only one vertical
                 // edge.
@@ -1177,8 +1177,8 @@ namespace VoyagerDesktopUIServices.ViewModel
             if ((justification & VDConstants.ANNOTATION_BOTTOM_JUSTIFY) == VDConstants.ANNOTATION_BOTTOM_JUSTIFY)
             {
                 _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(
-                            new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                            (FeatureEnum)FeatureEnum.ANN_RELATIVE_POSITION_Y)).SetCurrentValue(VDConstants.ANNOTATION_NO_JUSTIFY);
+                            new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                            FeatureEnum.ANN_RELATIVE_POSITION_Y)).SetCurrentValue(VDConstants.ANNOTATION_NO_JUSTIFY);
                 justification &= ~VDConstants.ANNOTATION_BOTTOM_JUSTIFY;
             }
             else
@@ -1189,13 +1189,13 @@ namespace VoyagerDesktopUIServices.ViewModel
                 // 500 and a margin of 40, Y becomes 460.
                 reletivePos.Y = (int)VDConstants.ANNOTATION_HALF_RELATIVE_UNITS - roundedReletivePosMargY;
                 _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(
-                    new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                    (FeatureEnum)FeatureEnum.ANN_RELATIVE_POSITION_Y)).SetCurrentValue((int)reletivePos.Y);
+                    new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                    FeatureEnum.ANN_RELATIVE_POSITION_Y)).SetCurrentValue((int)reletivePos.Y);
 
                 reletivePos = _previewConversions.ReletiveUnitsToInches(reletivePos, false, false, false, true);
                 _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(
-                            new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                            (FeatureEnum)FeatureEnum.ANN_RELATIVE_POSITION_Y_INCH)).SetCurrentValue((int)reletivePos.Y);
+                            new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                            FeatureEnum.ANN_RELATIVE_POSITION_Y_INCH)).SetCurrentValue((int)reletivePos.Y);
 
                 justification |= VDConstants.ANNOTATION_BOTTOM_JUSTIFY;
                 justification &= ~VDConstants.ANNOTATION_TOP_JUSTIFY;
@@ -1211,8 +1211,8 @@ namespace VoyagerDesktopUIServices.ViewModel
             if ((justification & VDConstants.ANNOTATION_LEFT_JUSTIFY) == VDConstants.ANNOTATION_LEFT_JUSTIFY)
             {
                 _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(
-                            new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                            (FeatureEnum)FeatureEnum.ANN_RELATIVE_POSITION_X)).SetCurrentValue(VDConstants.ANNOTATION_NO_JUSTIFY);
+                            new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                            FeatureEnum.ANN_RELATIVE_POSITION_X)).SetCurrentValue(VDConstants.ANNOTATION_NO_JUSTIFY);
                 justification &= ~VDConstants.ANNOTATION_LEFT_JUSTIFY;
             }
             else
@@ -1223,13 +1223,13 @@ namespace VoyagerDesktopUIServices.ViewModel
                 // half-range of 500 and a margin of 40, X becomes -460.
                 reletivePos.X = -((int)VDConstants.ANNOTATION_HALF_RELATIVE_UNITS - roundedReletivePosMargX);
                 _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(
-                            new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                            (FeatureEnum)FeatureEnum.ANN_RELATIVE_POSITION_X)).SetCurrentValue((int)reletivePos.X);
+                            new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                            FeatureEnum.ANN_RELATIVE_POSITION_X)).SetCurrentValue((int)reletivePos.X);
 
                 reletivePos = _previewConversions.ReletiveUnitsToInches(reletivePos, true, false, false, false);
                 _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(
-                            new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                            (FeatureEnum)FeatureEnum.ANN_RELATIVE_POSITION_X_INCH)).SetCurrentValue((int)reletivePos.X);
+                            new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                            FeatureEnum.ANN_RELATIVE_POSITION_X_INCH)).SetCurrentValue((int)reletivePos.X);
 
                 justification |= VDConstants.ANNOTATION_LEFT_JUSTIFY;
                 justification &= ~VDConstants.ANNOTATION_RIGHT_JUSTIFY;
@@ -1248,8 +1248,8 @@ namespace VoyagerDesktopUIServices.ViewModel
             if ((justification & VDConstants.ANNOTATION_RIGHT_JUSTIFY) == VDConstants.ANNOTATION_RIGHT_JUSTIFY)
             {
                 _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(
-                            new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                            (FeatureEnum)FeatureEnum.ANN_RELATIVE_POSITION_X)).SetCurrentValue(VDConstants.ANNOTATION_NO_JUSTIFY);
+                            new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                            FeatureEnum.ANN_RELATIVE_POSITION_X)).SetCurrentValue(VDConstants.ANNOTATION_NO_JUSTIFY);
                 justification &= ~VDConstants.ANNOTATION_RIGHT_JUSTIFY;
             }
             else
@@ -1260,13 +1260,13 @@ namespace VoyagerDesktopUIServices.ViewModel
                 // 40, X becomes 460.
                 reletivePos.X = (int)VDConstants.ANNOTATION_HALF_RELATIVE_UNITS - roundedReletivePosMargX;
                 _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(
-                    new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                    (FeatureEnum)FeatureEnum.ANN_RELATIVE_POSITION_X)).SetCurrentValue((int)reletivePos.X);
+                    new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                    FeatureEnum.ANN_RELATIVE_POSITION_X)).SetCurrentValue((int)reletivePos.X);
 
                 reletivePos = _previewConversions.ReletiveUnitsToInches(reletivePos, false, true, false, false);
                 _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(
-                    new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
-                    (FeatureEnum)FeatureEnum.ANN_RELATIVE_POSITION_X_INCH)).SetCurrentValue((int)reletivePos.X);
+                    new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, _annotationElementCurrentIndex,
+                    FeatureEnum.ANN_RELATIVE_POSITION_X_INCH)).SetCurrentValue((int)reletivePos.X);
 
                 justification |= VDConstants.ANNOTATION_RIGHT_JUSTIFY;
                 justification &= ~VDConstants.ANNOTATION_LEFT_JUSTIFY;
@@ -1279,23 +1279,23 @@ namespace VoyagerDesktopUIServices.ViewModel
         public void SetReletivePosition(int index, System.Windows.Point relPos)
         {
             _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(
-                new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, (uint)index,
-                (FeatureEnum)FeatureEnum.ANN_RELATIVE_POSITION_X)).SetCurrentValue((int)relPos.X);
+                new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, (uint)index,
+                FeatureEnum.ANN_RELATIVE_POSITION_X)).SetCurrentValue((int)relPos.X);
 
             _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(
-                new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, (uint)index,
-                (FeatureEnum)FeatureEnum.ANN_RELATIVE_POSITION_Y)).SetCurrentValue((int)relPos.Y);
+                new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, (uint)index,
+                FeatureEnum.ANN_RELATIVE_POSITION_Y)).SetCurrentValue((int)relPos.Y);
         }
 
         public void SetReletivePositionInches(int index, System.Windows.Point relPos)
         {
             _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(
-             new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, (uint)index,
-             (FeatureEnum)FeatureEnum.ANN_RELATIVE_POSITION_X_INCH)).SetCurrentValue((int)relPos.X);
+             new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, (uint)index,
+             FeatureEnum.ANN_RELATIVE_POSITION_X_INCH)).SetCurrentValue((int)relPos.X);
 
             _dataModelManager.GetFeatureManagerProvider().GetIntegerFeatureManager(
-                new FeatureIdentifierClr(_annotationCollection, (FeatureEnum)FeatureEnum.ANN_ANNOTATION, (uint)index,
-                (FeatureEnum)FeatureEnum.ANN_RELATIVE_POSITION_Y_INCH)).SetCurrentValue((int)relPos.Y);
+                new FeatureIdentifierClr(_annotationCollection, FeatureEnum.ANN_ANNOTATION, (uint)index,
+                FeatureEnum.ANN_RELATIVE_POSITION_Y_INCH)).SetCurrentValue((int)relPos.Y);
         }
 
         public AnnotationPreviewConversions GetPreviewConversions(ValueEnum previewOrientation, System.Windows.Size paperSize, System.Windows.Size previewSquareSize,
@@ -1356,9 +1356,9 @@ namespace VoyagerDesktopUIServices.ViewModel
                 // Address-book recipients list one number per line after the "To:" label. Custom
                 // recipients are appended as one block. A blank line always follows any non-empty
                 // recipient text.
-                if (faxRecipientInfoValueEnum != (ValueEnum)ValueEnum.FAX_RECIPIENTS_NOT_SPECIFIED)
+                if (faxRecipientInfoValueEnum != ValueEnum.FAX_RECIPIENTS_NOT_SPECIFIED)
                 {
-                    if (faxRecipientInfoValueEnum == (ValueEnum)ValueEnum.FAX_RECIPIENTS_ADDRESSBOOK)
+                    if (faxRecipientInfoValueEnum == ValueEnum.FAX_RECIPIENTS_ADDRESSBOOK)
                     {
                         int recipientCount = _uiServices.GetFaxServices().GetFaxRecipientsCol().Count;
                         if (recipientCount > 0)
@@ -1367,10 +1367,10 @@ namespace VoyagerDesktopUIServices.ViewModel
                             for (uint i = 0; i < recipientCount; i++)
                             {
                                 using (FeatureIdentifierClr featureIdentifier = new FeatureIdentifierClr(
-                                                                          (FeatureEnum)FeatureEnum.FAXOUT_FAX_RECIPIENT_ADDRESS,
-                                                                          (FeatureEnum)FeatureEnum.FAXOUT_FAX_RECIPIENT_ADDRESSBOOKINFO,
+                                                                          FeatureEnum.FAXOUT_FAX_RECIPIENT_ADDRESS,
+                                                                          FeatureEnum.FAXOUT_FAX_RECIPIENT_ADDRESSBOOKINFO,
                                                                           i,
-                                                                          (FeatureEnum)FeatureEnum.FAXOUT_FAX_RECIPIENT_NUMBER))
+                                                                          FeatureEnum.FAXOUT_FAX_RECIPIENT_NUMBER))
                                 {
                                     if (featureIdentifier != null)
                                     {
