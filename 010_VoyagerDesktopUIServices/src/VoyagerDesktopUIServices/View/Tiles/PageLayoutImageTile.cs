@@ -242,50 +242,49 @@ namespace VoyagerDesktopUIServices.View.Tiles
                     if (bordersValue == (ValueEnum)7610) // Finishingtemplate_Diecutjob - Borders = Yes
                     {
                         // With no duplex binding the value falls back to Duplexopts_Default. That
-                        // value matches neither 5421 nor 5422, so the one-sided pictures are used.
+                        // value is neither two-sided value, so the one-sided pictures are used.
                         ValueEnum duplexValue = _duplexBinding == null ? ValueEnum.Duplexopts_Default : _duplexBinding.CurrentValue;
 
-                        if (duplexValue == (ValueEnum)5421) // Duplexopts_Duplex - Duplex = Yes
+                        if (duplexValue == ValueEnum.VAL_SIDES_TWO_SIDED_FLIP_LONG_EDGE)
                         {
                             // This reads the same binding as nUpValue above, so it holds the same
                             // value.
                             ValueEnum nUpValue2 = _nUpBinding.CurrentValue;
 
-                            // Each layout has two values that map to the same picture: one from
-                            // the 1066x range and one from the 724x range. An n-up value not
+                            // Each layout has two values that map to the same picture: one
+                            // VAL_UI_BNUP_* and one VAL_PAGE_LAYOUT_NUP_*. An n-up value not
                             // listed here leaves the switch without returning, so control falls
                             // through to the one-sided switch below.
                             switch (nUpValue2)
                             {
-                                case (ValueEnum)10662: // OneUp
-                                case (ValueEnum)7240:
+                                case ValueEnum.VAL_UI_BNUP_1:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_1:
                                     return IMAGENAME_1_2SIDED_BORDER;
 
-                                case (ValueEnum)10663: // TwoUp
-                                case (ValueEnum)7241:
+                                case ValueEnum.VAL_UI_BNUP_2:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_2:
                                     return IMAGENAME_2_2SIDED_BORDER;
 
-                                case (ValueEnum)10664: // FourUp
-                                case (ValueEnum)7242:
+                                case ValueEnum.VAL_UI_BNUP_4:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_4:
                                     return IMAGENAME_4_2SIDED_BORDER;
 
-                                case (ValueEnum)10665: // SixUp
-                                case (ValueEnum)7243:
+                                case ValueEnum.VAL_UI_BNUP_6:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_6:
                                     return IMAGENAME_6_2SIDED_BORDER;
 
-                                case (ValueEnum)10666: // NineUp
-                                case (ValueEnum)7244:
+                                case ValueEnum.VAL_UI_BNUP_9:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_9:
                                     return IMAGENAME_9_2SIDED_BORDER;
 
-                                // The value labelled SixLUp selects the 16-up pictures. All three
-                                // border branches keep this same mapping.
-                                case (ValueEnum)10667: // SixLUp
-                                case (ValueEnum)7245:
+                                // All three border branches map the 16-up values to the 16-up pictures.
+                                case ValueEnum.VAL_UI_BNUP_16:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_16:
                                     return IMAGENAME_16_2SIDED_BORDER;
                             }
                         }
 
-                        if (duplexValue == (ValueEnum)5422) // Duplexopts_Flip_Short 
+                        if (duplexValue == ValueEnum.VAL_SIDES_TWO_SIDED_FLIP_SHORT_EDGE)
                         {
                             ValueEnum nUpValue2 = _nUpBinding.CurrentValue;
 
@@ -293,28 +292,28 @@ namespace VoyagerDesktopUIServices.View.Tiles
                             // unmatched value falls through to the one-sided switch below.
                             switch (nUpValue2)
                             {
-                                case (ValueEnum)10662: // OneUp
-                                case (ValueEnum)7240:
+                                case ValueEnum.VAL_UI_BNUP_1:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_1:
                                     return IMAGENAME_1_2SIDED_BORDER_FLIPSHORT;
 
-                                case (ValueEnum)10663: // TwoUp
-                                case (ValueEnum)7241:
+                                case ValueEnum.VAL_UI_BNUP_2:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_2:
                                     return IMAGENAME_2_2SIDED_BORDER_FLIPSHORT;
 
-                                case (ValueEnum)10664: // FourUp
-                                case (ValueEnum)7242:
+                                case ValueEnum.VAL_UI_BNUP_4:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_4:
                                     return IMAGENAME_4_2SIDED_BORDER_FLIPSHORT;
 
-                                case (ValueEnum)10665: // SixUp
-                                case (ValueEnum)7243:
+                                case ValueEnum.VAL_UI_BNUP_6:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_6:
                                     return IMAGENAME_6_2SIDED_BORDER_FLIPSHORT;
 
-                                case (ValueEnum)10666: // NineUp
-                                case (ValueEnum)7244:
+                                case ValueEnum.VAL_UI_BNUP_9:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_9:
                                     return IMAGENAME_9_2SIDED_BORDER_FLIPSHORT;
 
-                                case (ValueEnum)10667: // SixLUp
-                                case (ValueEnum)7245:
+                                case ValueEnum.VAL_UI_BNUP_16:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_16:
                                     return IMAGENAME_16_2SIDED_BORDER_FLIPSHORT;
                             }
                         }
@@ -322,111 +321,105 @@ namespace VoyagerDesktopUIServices.View.Tiles
                         // Default
                         switch (_nUpBinding.CurrentValue)
                         {
-                            case (ValueEnum)10662: // OneUp
+                            case ValueEnum.VAL_UI_BNUP_1:
                                 return IMAGENAME_1_1SIDED_BORDER;
 
-                            case (ValueEnum)10663: // TwoUp
+                            case ValueEnum.VAL_UI_BNUP_2:
                                 return IMAGENAME_2_1SIDED_BORDER;
 
-                            case (ValueEnum)10664: // FourUp
+                            case ValueEnum.VAL_UI_BNUP_4:
                                 return IMAGENAME_4_1SIDED_BORDER;
 
-                            case (ValueEnum)10665: // SixUp
+                            case ValueEnum.VAL_UI_BNUP_6:
                                 return IMAGENAME_6_1SIDED_BORDER;
 
-                            case (ValueEnum)10666: // NineUp
+                            case ValueEnum.VAL_UI_BNUP_9:
                                 return IMAGENAME_9_1SIDED_BORDER;
 
-                            case (ValueEnum)10667: // SixLUp
+                            case ValueEnum.VAL_UI_BNUP_16:
                                 return IMAGENAME_16_1SIDED_BORDER;
 
-                            // OneUp == 7240
-                            // TwoUp == 7241
-                            // FourUp == 7242
-                            // SixUp == 7243
-                            // NineUp == 7244
-                            // SixLUp == 7245
-                            case (ValueEnum)7240: // OneUp
+                            case ValueEnum.VAL_PAGE_LAYOUT_NUP_1:
                                 return IMAGENAME_1_1SIDED_BORDER;
 
-                            case (ValueEnum)7241: // TwoUp
+                            case ValueEnum.VAL_PAGE_LAYOUT_NUP_2:
                                 return IMAGENAME_2_1SIDED_BORDER;
 
-                            case (ValueEnum)7242: // FourUp
+                            case ValueEnum.VAL_PAGE_LAYOUT_NUP_4:
                                 return IMAGENAME_4_1SIDED_BORDER;
 
-                            case (ValueEnum)7243: // SixUp
+                            case ValueEnum.VAL_PAGE_LAYOUT_NUP_6:
                                 return IMAGENAME_6_1SIDED_BORDER;
 
-                            case (ValueEnum)7244: // NineUp
+                            case ValueEnum.VAL_PAGE_LAYOUT_NUP_9:
                                 return IMAGENAME_9_1SIDED_BORDER;
 
-                            case (ValueEnum)7245: // SixLUp
+                            case ValueEnum.VAL_PAGE_LAYOUT_NUP_16:
                                 return IMAGENAME_16_1SIDED_BORDER;
                         }
                     }
                     else
                     {
                         // With no duplex binding the value falls back to Duplexopts_Default. That
-                        // value matches neither 5421 nor 5422, so the one-sided pictures are used.
+                        // value is neither two-sided value, so the one-sided pictures are used.
                         ValueEnum duplexValue = _duplexBinding == null ? ValueEnum.Duplexopts_Default : _duplexBinding.CurrentValue;
 
-                        if (duplexValue == (ValueEnum)5421) // Duplexopts_Duplex - Duplex = Yes
+                        if (duplexValue == ValueEnum.VAL_SIDES_TWO_SIDED_FLIP_LONG_EDGE)
                         {
                             switch (_nUpBinding.CurrentValue)
                             {
-                                case (ValueEnum)10662: // OneUp
-                                case (ValueEnum)7240:
+                                case ValueEnum.VAL_UI_BNUP_1:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_1:
                                     return IMAGENAME_1_2SIDED_NOBORDER;
 
-                                case (ValueEnum)10663: // TwoUp
-                                case (ValueEnum)7241:
+                                case ValueEnum.VAL_UI_BNUP_2:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_2:
                                     return IMAGENAME_2_2SIDED_NOBORDER;
 
-                                case (ValueEnum)10664: // FourUp
-                                case (ValueEnum)7242:
+                                case ValueEnum.VAL_UI_BNUP_4:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_4:
                                     return IMAGENAME_4_2SIDED_NOBORDER;
 
-                                case (ValueEnum)10665: // SixUp
-                                case (ValueEnum)7243:
+                                case ValueEnum.VAL_UI_BNUP_6:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_6:
                                     return IMAGENAME_6_2SIDED_NOBORDER;
 
-                                case (ValueEnum)10666: // NineUp
-                                case (ValueEnum)7244:
+                                case ValueEnum.VAL_UI_BNUP_9:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_9:
                                     return IMAGENAME_9_2SIDED_NOBORDER;
 
-                                case (ValueEnum)10667: // SixLUp
-                                case (ValueEnum)7245:
+                                case ValueEnum.VAL_UI_BNUP_16:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_16:
                                     return IMAGENAME_16_2SIDED_NOBORDER;
                             }
                         }
 
-                        if (duplexValue == (ValueEnum)5422) // Duplexopts_Flip_Short 
+                        if (duplexValue == ValueEnum.VAL_SIDES_TWO_SIDED_FLIP_SHORT_EDGE)
                         {
                             switch (_nUpBinding.CurrentValue)
                             {
-                                case (ValueEnum)10662: // OneUp
-                                case (ValueEnum)7240:
+                                case ValueEnum.VAL_UI_BNUP_1:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_1:
                                     return IMAGENAME_1_2SIDED_NOBORDER_FLIPSHORT;
 
-                                case (ValueEnum)10663: // TwoUp
-                                case (ValueEnum)7241:
+                                case ValueEnum.VAL_UI_BNUP_2:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_2:
                                     return IMAGENAME_2_2SIDED_NOBORDER_FLIPSHORT;
 
-                                case (ValueEnum)10664: // FourUp
-                                case (ValueEnum)7242:
+                                case ValueEnum.VAL_UI_BNUP_4:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_4:
                                     return IMAGENAME_4_2SIDED_NOBORDER_FLIPSHORT;
 
-                                case (ValueEnum)10665: // SixUp
-                                case (ValueEnum)7243:
+                                case ValueEnum.VAL_UI_BNUP_6:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_6:
                                     return IMAGENAME_6_2SIDED_NOBORDER_FLIPSHORT;
 
-                                case (ValueEnum)10666: // NineUp
-                                case (ValueEnum)7244:
+                                case ValueEnum.VAL_UI_BNUP_9:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_9:
                                     return IMAGENAME_9_2SIDED_NOBORDER_FLIPSHORT;
 
-                                case (ValueEnum)10667: // SixLUp
-                                case (ValueEnum)7245:
+                                case ValueEnum.VAL_UI_BNUP_16:
+                                case ValueEnum.VAL_PAGE_LAYOUT_NUP_16:
                                     return IMAGENAME_16_2SIDED_NOBORDER_FLIPSHORT;
                             }
                         }
@@ -434,46 +427,40 @@ namespace VoyagerDesktopUIServices.View.Tiles
                         // Default
                         switch (_nUpBinding.CurrentValue)
                         {
-                            case (ValueEnum)10662: // OneUp
+                            case ValueEnum.VAL_UI_BNUP_1:
                                 return IMAGENAME_1_1SIDED_NOBORDER;
 
-                            case (ValueEnum)10663: // TwoUp
+                            case ValueEnum.VAL_UI_BNUP_2:
                                 return IMAGENAME_2_1SIDED_NOBORDER;
 
-                            case (ValueEnum)10664: // FourUp
+                            case ValueEnum.VAL_UI_BNUP_4:
                                 return IMAGENAME_4_1SIDED_NOBORDER;
 
-                            case (ValueEnum)10665: // SixUp
+                            case ValueEnum.VAL_UI_BNUP_6:
                                 return IMAGENAME_6_1SIDED_NOBORDER;
 
-                            case (ValueEnum)10666: // NineUp
+                            case ValueEnum.VAL_UI_BNUP_9:
                                 return IMAGENAME_9_1SIDED_NOBORDER;
 
-                            case (ValueEnum)10667: // SixLUp
+                            case ValueEnum.VAL_UI_BNUP_16:
                                 return IMAGENAME_16_1SIDED_NOBORDER;
 
-                            // OneUp == 7240
-                            // TwoUp == 7241
-                            // FourUp == 7242
-                            // SixUp == 7243
-                            // NineUp == 7244
-                            // SixLUp == 7245
-                            case (ValueEnum)7240: // OneUp
+                            case ValueEnum.VAL_PAGE_LAYOUT_NUP_1:
                                 return IMAGENAME_1_1SIDED_NOBORDER;
 
-                            case (ValueEnum)7241: // TwoUp
+                            case ValueEnum.VAL_PAGE_LAYOUT_NUP_2:
                                 return IMAGENAME_2_1SIDED_NOBORDER;
 
-                            case (ValueEnum)7242: // FourUp
+                            case ValueEnum.VAL_PAGE_LAYOUT_NUP_4:
                                 return IMAGENAME_4_1SIDED_NOBORDER;
 
-                            case (ValueEnum)7243: // SixUp
+                            case ValueEnum.VAL_PAGE_LAYOUT_NUP_6:
                                 return IMAGENAME_6_1SIDED_NOBORDER;
 
-                            case (ValueEnum)7244: // NineUp
+                            case ValueEnum.VAL_PAGE_LAYOUT_NUP_9:
                                 return IMAGENAME_9_1SIDED_NOBORDER;
 
-                            case (ValueEnum)7245: // SixLUp
+                            case ValueEnum.VAL_PAGE_LAYOUT_NUP_16:
                                 return IMAGENAME_16_1SIDED_NOBORDER;
                         }
                     }
