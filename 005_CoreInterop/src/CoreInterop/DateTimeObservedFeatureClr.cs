@@ -169,9 +169,9 @@ namespace CoreInterop
         /// base always runs.
         /// </summary>
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
-        protected override void Dispose(Boolean A_0)
+        protected override void Dispose(Boolean disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
