@@ -139,17 +139,17 @@ namespace CoreInterop
 		[return: MarshalAs(UnmanagedType.U1)]
 		public unsafe bool IsDescendantOfListOfValues()
 		{
-			bool flag;
+			bool isDescendant;
 			if (!this.m_poFeatureIdWithContext->HasParentContext())
 			{
-				flag = false;
+				isDescendant = false;
 			}
 			else
 			{
-				flag = (this.m_poFeatureIdWithContext->LeafIsTopLevelListOfValues() || this.m_poFeatureIdWithContext->LeafIsInListOfValues());
+				isDescendant = (this.m_poFeatureIdWithContext->LeafIsTopLevelListOfValues() || this.m_poFeatureIdWithContext->LeafIsInListOfValues());
 			}
 			GC.KeepAlive(this);
-			return flag;
+			return isDescendant;
 		}
 
 		//--------------------------------------------------------------------------------
@@ -159,9 +159,9 @@ namespace CoreInterop
 		[return: MarshalAs(UnmanagedType.U1)]
 		public unsafe bool op_Equality(FeatureIdentifierClr kroRightHandSide)
 		{
-			bool flag = (*this.m_poFeatureIdWithContext) == (*kroRightHandSide.m_poFeatureIdWithContext);
+			bool isEqual = (*this.m_poFeatureIdWithContext) == (*kroRightHandSide.m_poFeatureIdWithContext);
 			GC.KeepAlive(this);
-			return flag;
+			return isEqual;
 		}
 
 		//--------------------------------------------------------------------------------
@@ -171,9 +171,9 @@ namespace CoreInterop
 		[return: MarshalAs(UnmanagedType.U1)]
 		public unsafe bool op_LessThan(FeatureIdentifierClr kroRightHandSide)
 		{
-			bool Z = (*this.m_poFeatureIdWithContext) < (*kroRightHandSide.m_poFeatureIdWithContext);
+			bool isLess = (*this.m_poFeatureIdWithContext) < (*kroRightHandSide.m_poFeatureIdWithContext);
 			GC.KeepAlive(this);
-			return Z;
+			return isLess;
 		}
 
 
@@ -218,9 +218,9 @@ namespace CoreInterop
 				// instance.
 				if (base.GetType() == type)
 				{
-					bool flag = (*this.m_poFeatureIdWithContext) == (*((FeatureIdentifierClr)o).m_poFeatureIdWithContext);
+					bool isEqual = (*this.m_poFeatureIdWithContext) == (*((FeatureIdentifierClr)o).m_poFeatureIdWithContext);
 					GC.KeepAlive(this);
-					return flag;
+					return isEqual;
 				}
 			}
 			GC.KeepAlive(this);
@@ -235,9 +235,9 @@ namespace CoreInterop
 		public virtual unsafe bool Equals(FeatureIdentifierClr left, FeatureIdentifierClr right)
 		{
 			// Neither argument is checked for null; both are dereferenced directly.
-			bool flag = (*left.m_poFeatureIdWithContext) == (*right.m_poFeatureIdWithContext);
+			bool isEqual = (*left.m_poFeatureIdWithContext) == (*right.m_poFeatureIdWithContext);
 			GC.KeepAlive(this);
-			return flag;
+			return isEqual;
 		}
 
 
