@@ -94,7 +94,7 @@ namespace Tests.CalvaRel
 
         public int Run(params string[] args)
         {
-            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "003_EvvoNor", "bin", Path.GetFileName(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\')), "CalvaRel.exe");
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "EvvoNor", "bin", Path.GetFileName(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\')), "CalvaRel.exe");
             bool mono = Type.GetType("Mono.Runtime") != null;
             ProcessStartInfo start = new ProcessStartInfo(mono ? Process.GetCurrentProcess().MainModule.FileName : exe, (mono ? "\"" + exe + "\" " : "") + String.Join(" ", args));
             start.UseShellExecute = false;
