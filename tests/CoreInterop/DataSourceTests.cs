@@ -229,7 +229,7 @@ namespace Tests.CoreInterop
         private static DriverPropertyBagDataSourceClr SampleDriver(DriverPropertyBagDataSetEnumClr eDataSet)
         {
             Tests.Handlers.MemoryPropertyBag oDriverProperties = new Tests.Handlers.MemoryPropertyBag();
-            oDriverProperties.SetBytes("Product.xcp", System.IO.File.ReadAllBytes(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lib004", "Data", "Host", "Drivers", "Voyager Global PCL6", "Product.xcp")));
+            oDriverProperties.SetBytes("Product.xcp", System.IO.File.ReadAllBytes(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Utilities", "Data", "Host", "Drivers", "Voyager Global PCL6", "Product.xcp")));
             return new DriverPropertyBagDataSourceClr(eDataSet, oDriverProperties, null, ValueEnum.value_id_enum_core_exchange_device_source_empty);
         }
 

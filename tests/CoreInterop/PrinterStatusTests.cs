@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using CoreInterop;
-using Tests.Lib004;
+using Tests.Utilities;
 using Xunit;
 using static ObbeNo.DataModelIdsClr;
 

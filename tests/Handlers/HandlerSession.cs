@@ -97,7 +97,7 @@ namespace Tests.Handlers
     /// <summary>
     /// One settings session as 001's UIManager.Initialize joins it, below the window: the model,
     /// UIServices with its managers, and the handlers it registers. The printer is one of the stand-in
-    /// host's sample drivers (Lib004/Data/Host/Drivers): the Office queue's, whose Product.xcp offers
+    /// host's sample drivers (Utilities/Data/Host/Drivers): the Office queue's, whose Product.xcp offers
     /// the handlers' features with the basic finishing model, or the C8000, which has the advanced
     /// finishing model and nothing else. What the test declares with Option/Integer/... before
     /// Start() is state the printer's data doesn't hold.
@@ -119,7 +119,7 @@ namespace Tests.Handlers
         public HandlerSession(string driver = SampleDriver, MemoryPropertyBag userProperties = null)
         {
             UserProperties = userProperties ?? new MemoryPropertyBag();
-            string xcap = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lib004", "Data", "Host", "Drivers", driver, "Product.xcp");
+            string xcap = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Utilities", "Data", "Host", "Drivers", driver, "Product.xcp");
             DriverProperties.SetBytes("Product.xcp", File.ReadAllBytes(xcap));
             // A model name of its own, so the user preferences kept for the model start empty.
             DriverProperties.SetString("ProductModelName", "Voyager " + Guid.NewGuid().ToString("N"));

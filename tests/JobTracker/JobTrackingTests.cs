@@ -10,7 +10,7 @@ using JobTracker;
 using Microsoft.Samples.Printing.PrinterExtension;
 using Microsoft.Samples.Printing.PrinterExtension.Types;
 using Stubs.IppPrinter;
-using Tests.Lib004;
+using Tests.Utilities;
 using Xunit;
 using static ObbeNo.DataModelIdsClr;
 using static ObbeNo.ObserverEnumsClr;

@@ -13,7 +13,7 @@ using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
 using Obrefen.Printers.Extensions.Common.ViewModel.Utility;
-using Tests.UI010;
+using Tests.UI;
 using VoyagerDesktopApp;
 using VoyagerDesktopUIServices.ViewModel;
 using VoyagerDesktopUIServices.ViewModel.Handlers;

@@ -14,8 +14,8 @@ using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.ViewModel;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
 using Obrefen.Printers.Extensions.Common.ViewModel.Utility;
-using Tests.Lib004;
-using Tests.UI010;
+using Tests.Utilities;
+using Tests.UI;
 using VoyagerDesktopApp;
 using VoyagerDesktopUIServices.ViewModel;
 using VoyagerDesktopUIServices.ViewModel.Handlers;
@@ -46,7 +46,7 @@ namespace Tests.PrintPreferences
 
         public PrintPreferencesTests()
         {
-            string data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lib004", "Data");
+            string data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Utilities", "Data");
             File.Copy(Path.Combine(data, "PrintTicket.xml"), _host.QueueFile(Queue, "PrintTicket.xml"));
             File.Copy(Path.Combine(data, "PrintCapabilities.xml"), _host.QueueFile(Queue, "PrintCapabilities.xml"));
             _originalTicket = File.ReadAllText(_host.QueueFile(Queue, "PrintTicket.xml"));

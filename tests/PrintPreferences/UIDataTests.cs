@@ -16,7 +16,7 @@ using Obrefen.Printers.Extensions.Common.ViewModel;
 using Obrefen.Printers.Extensions.Common.ViewModel.Handlers;
 using Obrefen.Printers.Extensions.Common.ViewModel.Utility;
 using Tests.Handlers;
-using Tests.UI010;
+using Tests.UI;
 using ValmeLio;
 using VoyagerDesktopApp;
 using VoyagerDesktopUIServices.ViewModel;

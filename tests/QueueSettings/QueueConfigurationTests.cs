@@ -1,5 +1,5 @@
 using Microsoft.Samples.Printing.PrinterExtension;
-using Tests.Lib004;
+using Tests.Utilities;
 using Xunit;
 using static ObbeNo.DataModelIdsClr;
 

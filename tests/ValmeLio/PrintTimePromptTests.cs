@@ -13,8 +13,8 @@ using Obrefen.Printers.Extensions.Common.Interfaces;
 using Obrefen.Printers.Extensions.Common.Model.Interfaces;
 using Obrefen.Printers.Extensions.Common.Molecules;
 using Obrefen.Printers.Extensions.Common.ViewModel;
-using Tests.Lib004;
-using Tests.UI010;
+using Tests.Utilities;
+using Tests.UI;
 using ValmeLio;
 using VoyagerDesktopPrintTicketUtilities = VoyagerDesktopUtilities.PrintTicketUtilities;
 using VoyagerDesktopUtilities.PrintTicketUtilities;
@@ -203,7 +203,7 @@ namespace Tests.ValmeLio
         [Fact]
         public void FaxPrompt_RecipientsAddedReturnTheUpdatedPrintTicket()
         {
-            string sData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lib004", "Data");
+            string sData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Utilities", "Data");
             File.Copy(Path.Combine(sData, "PrintCapabilities.xml"), _host.QueueFile("Office", "PrintCapabilities.xml"));
             // App.ShowDialog: the request's ticket, and the capabilities of the queue's ticket. On
             // OK, App.UpdateTemporaryXmlFileWithResults returns the updated ticket.
@@ -228,7 +228,7 @@ namespace Tests.ValmeLio
         // services the fax window's dialogs use, over JMUIData.xml.
         private UIServices OpenFaxPrompt(RecordingPresentationProvider presentation, out string sCapabilities)
         {
-            string sData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lib004", "Data");
+            string sData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Utilities", "Data");
             File.Copy(Path.Combine(sData, "PrintCapabilities.xml"), _host.QueueFile("Office", "PrintCapabilities.xml"));
             sCapabilities = SystemPrintingPrintTicket.GetUserDefaultSystemPrintingPrintTicketForQueueAsAdmin("Office", false).GetPrintCapabilitiesAsXmlString(false);
             Open(File.ReadAllText(Path.Combine(sData, "PrintTicket.xml")), sCapabilities);

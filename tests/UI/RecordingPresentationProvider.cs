@@ -10,7 +10,7 @@ using VoyagerDesktopUIServices.ViewModel.Data;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
 using static ObbeNo.DataModelIdsClr;
 
-namespace Tests.UI010
+namespace Tests.UI
 {
     /// <summary>
     /// Stands where VDPresentationProvider makes the WPF containers and tiles: a container

@@ -4,13 +4,13 @@ using System.Xml;
 using VoyagerDesktopUtilities.PrintTicketUtilities;
 using Xunit;
 
-namespace Tests.Lib004
+namespace Tests.Utilities
 {
     public class PrintTicketTests
     {
         private static string DataFile(string name)
         {
-            return File.ReadAllText(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Lib004", "Data", name));
+            return File.ReadAllText(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Utilities", "Data", name));
         }
 
         private static XmlOnlyPrintTicket NewTicket(string ticketXml)

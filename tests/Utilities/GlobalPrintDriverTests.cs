@@ -2,7 +2,7 @@ using Microsoft.Samples.Printing.PrinterExtension;
 using Xunit;
 using BidiDataFlag = Microsoft.Samples.Printing.PrinterExtension.GlobalPrintDriverModelManager.BidiDataFlag;
 
-namespace Tests.Lib004
+namespace Tests.Utilities
 {
     [Collection("Printer host")]
     public class GlobalPrintDriverTests

@@ -2,7 +2,7 @@ using System.IO;
 using Microsoft.Samples.Printing.PrinterExtension;
 using Xunit;
 
-namespace Tests.Lib004
+namespace Tests.Utilities
 {
     [Collection("Printer host")]
     public class QueuePropertiesTests

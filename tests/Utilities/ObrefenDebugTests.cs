@@ -3,7 +3,7 @@ using Obrefen.Printers.Extensions.Common.Utility;
 using VoyagerDesktopUtilities;
 using Xunit;
 
-namespace Tests.Lib004
+namespace Tests.Utilities
 {
     [Collection("Low-level facilities")]
     public class ObrefenDebugTests

@@ -16,7 +16,7 @@ using Tests.Handlers;
 using Xunit;
 using static ObbeNo.DataModelIdsClr;
 
-namespace Tests.UI010
+namespace Tests.UI
 {
     /// <summary>
     /// The UI framework of 010 as the programs' UI managers join it: the data model of

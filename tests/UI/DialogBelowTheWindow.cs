@@ -15,7 +15,7 @@ using VoyagerDesktopUIServices.ViewModel.Data;
 using VoyagerDesktopUIServices.ViewModel.Interfaces;
 using Xunit;
 
-namespace Tests.UI010
+namespace Tests.UI
 {
     /// <summary>
     /// A dialog of a program's UI data, opened as DialogManager.LaunchDialog opens it, below its

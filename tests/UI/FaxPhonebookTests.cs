@@ -2,7 +2,7 @@ using System.IO;
 using VoyagerDesktopUIServices.Model;
 using Xunit;
 
-namespace Tests.UI010
+namespace Tests.UI
 {
     /// <summary>
     /// The personal fax phonebook file (FaxPhonebook).

@@ -2,7 +2,7 @@ using System.Xml.Linq;
 using VoyagerDesktopUtilities;
 using Xunit;
 
-namespace Tests.Lib004
+namespace Tests.Utilities
 {
     [Collection("Printer host")]
     public class AutoConfigHelperTests

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Xunit;
 
-namespace Tests.Lib004
+namespace Tests.Utilities
 {
     // Tests that use the printer host stand-in share one host folder setting, so they run one at
     // a time.
@@ -17,7 +17,7 @@ namespace Tests.Lib004
         public PrinterHostFolder()
         {
             Root = Path.Combine(Path.GetTempPath(), "VoyagerHostTest-" + Guid.NewGuid().ToString("N"));
-            string source = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lib004", "Data", "Host");
+            string source = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Utilities", "Data", "Host");
             foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
             {
                 string target = Path.Combine(Root, file.Substring(source.Length + 1));
