@@ -20,6 +20,7 @@ namespace Tests.Ipp
         private static readonly string Host = "127.0." + (Process.GetCurrentProcess().Id / 254 % 256) + "." + (Process.GetCurrentProcess().Id % 254 + 1);
         private static readonly string PrinterData = Path.Combine(SourceFolder(), "..", "..", "stubs", "IppPrinter", "IppPrinter.xml");
         private static readonly string NoAttributesData = Path.Combine(SourceFolder(), "IppPrinterNoAttributes.xml");
+        private static readonly string TrayWithoutCapacityData = Path.Combine(SourceFolder(), "IppPrinterTrayWithoutCapacity.xml");
 
         private static string SourceFolder([CallerFilePath] string path = "")
         {
@@ -84,6 +85,34 @@ namespace Tests.Ipp
             Assert.Equal("alice", jobs[1].Element("job-originating-user-name").Value);
             Assert.Equal("2", jobs[1].Element("job-copies").Value);
             Assert.Equal("2024-05-01T10:16:30+02:00", jobs[1].Element("date-time-at-completed").Value);
+        }
+
+        [Fact]
+        public async Task APrinterGivenByHostNameIsAsked()
+        {
+            string printerXml, jobsXml;
+            using (new IppPrinter(PrinterData, "localhost"))
+            {
+                printerXml = await new IppGetPrinterAttributes("localhost").BELMERENXmlDataFromIppResponse();
+                jobsXml = await new IppGetJobs("localhost").BELMERENXmlDataFromIppResponse();
+            }
+
+            Assert.Equal("4", XDocument.Parse(printerXml).Root.Element("printer-state").Value);
+            Assert.Equal(2, XDocument.Parse(jobsXml).Root.Element("job-object-attributes").Elements("value").Count());
+        }
+
+        [Fact]
+        public async Task ATrayWithoutCapacityHasLevelZero()
+        {
+            string xml;
+            using (new IppPrinter(TrayWithoutCapacityData, Host))
+            {
+                xml = await new IppGetPrinterAttributes(Host).BELMERENXmlDataFromIppResponse();
+            }
+
+            XElement root = XDocument.Parse(xml).Root;
+            Assert.Equal("3", root.Element("printer-state").Value);
+            Assert.Equal(new[] { "0" }, Values(root.Element("input-trays-col"), "tray-level"));
         }
 
         [Fact]
