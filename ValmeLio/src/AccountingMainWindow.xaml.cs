@@ -217,11 +217,13 @@ namespace ValmeLio
                 }
 
                 printQueue = new PrintQueue(printServer, _PrintQueueName);
-                PrintSystemJobInfo jobinfo = printQueue.GetJob(_jobId);
+                // GetJob throws when the job no longer exists, which counts as deleted.
+                PrintSystemJobInfo jobinfo = null;
+                try { jobinfo = printQueue.GetJob(_jobId); } catch (PrintJobException) { }
 
                 // A job that is still being deleted also counts, so the dialog closes as soon as
                 // deletion starts.
-                if (jobinfo.IsDeleted || jobinfo.IsDeleting)
+                if (jobinfo == null || jobinfo.IsDeleted || jobinfo.IsDeleting)
                 {
                     // CancelApp touches the window and must run on the UI thread. BeginInvoke
                     // queues it there without blocking the timer thread.
@@ -230,14 +232,6 @@ namespace ValmeLio
                         CancelApp();
                     }));
                 }
-            }
-            catch (PrintJobException)
-            {
-                // The job is gone from the queue, so treat it as deleted.
-                Dispatcher.BeginInvoke(new System.Action(() =>
-                {
-                    CancelApp();
-                }));
             }
             catch
             {

@@ -213,10 +213,12 @@ namespace ValmeLio
                 // A new server and queue are opened on every tick, so each poll sees the current
                 // spooler state rather than a cached snapshot.
                 _queue = new PrintQueue(_server, _PrintQueueName);
-                PrintSystemJobInfo job = _queue.GetJob(_jobId);
+                // GetJob throws when the job no longer exists, which counts as deleted.
+                PrintSystemJobInfo job = null;
+                try { job = _queue.GetJob(_jobId); } catch (PrintJobException) { }
 
-                // if the print job is deleted or being deleted, shut down the popup.
-                if (job.IsDeleted || job.IsDeleting)
+                // if the print job is gone, deleted or being deleted, shut down the popup.
+                if (job == null || job.IsDeleted || job.IsDeleting)
                 {
                     // BeginInvoke marshals the cancel onto the UI thread without blocking the
                     // timer thread. A later tick can queue it again if the job still reads as
@@ -226,14 +228,6 @@ namespace ValmeLio
                         CancelApp();
                     }));
                 }
-            }
-            catch (PrintJobException)
-            {
-                // The job is no longer in the queue, so the popup is shut down as well.
-                base.Dispatcher.BeginInvoke(new Action(() =>
-                {
-                    CancelApp();
-                }));
             }
             catch
             {

@@ -76,7 +76,7 @@ namespace ValmeLio
             // marshalled through the Dispatcher.
             _timer.Interval = 2000;
             _timer.Elapsed += new System.Timers.ElapsedEventHandler(Timer_Tick);
-            this.Closed += (s, args) => { _timer.Stop(); _timer.Dispose(); };
+            this.Closed += (s, args) => _timer.Dispose();
             _timer.Start();
         }
         public override RelayCommand HelpCommand

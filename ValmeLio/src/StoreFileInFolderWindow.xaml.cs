@@ -208,10 +208,12 @@ namespace ValmeLio
                 // Server and queue are opened fresh on every tick so the job state is current on
                 // each poll.
                 _queue = new PrintQueue(_server, _PrintQueueName);
-                PrintSystemJobInfo job = _queue.GetJob(_jobId);
+                // GetJob throws when the job no longer exists, which counts as deleted.
+                PrintSystemJobInfo job = null;
+                try { job = _queue.GetJob(_jobId); } catch (PrintJobException) { }
 
-                // if the print job is deleted or being deleted, shut down the popup.
-                if (job.IsDeleted || job.IsDeleting)
+                // if the print job is gone, deleted or being deleted, shut down the popup.
+                if (job == null || job.IsDeleted || job.IsDeleting)
                 {
                     // Queues the cancel onto the UI thread without blocking the timer; repeated
                     // ticks can queue it again while the job still reads as deleted.
@@ -220,14 +222,6 @@ namespace ValmeLio
                         CancelApp();
                     }));
                 }
-            }
-            catch (PrintJobException)
-            {
-                // The job is no longer in the queue, so the popup is shut down as well.
-                base.Dispatcher.BeginInvoke(new Action(() =>
-                {
-                    CancelApp();
-                }));
             }
             catch
             {
