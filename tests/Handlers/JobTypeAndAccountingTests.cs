@@ -73,7 +73,7 @@ namespace Tests.Handlers
             }
         }
         [Fact]
-        public void SavedJobPopUp_AStoreInFolderJobPromptsAndReturnsTheNameAndTheEncodedPasscode()
+        public void SavedJobPopUp_AStoreInFolderJobPromptsAndReturnsTheNameTheTicketsMailboxAndTheEncodedPasscode()
         {
             FeatureIdentifierClr saveName = new FeatureIdentifierClr(FeatureEnum.COMPLEX_FEATURE_JOB_SAVE, FeatureEnum.COMPLEX_FEATURE_JOB_SAVE_DETAILS, FeatureEnum.SIMPLE_FEATURE_SAVED_JOB_NAME);
             FeatureIdentifierClr passcode = new FeatureIdentifierClr(FeatureEnum.COMPLEX_FEATURE_JOB_SAVE, FeatureEnum.COMPLEX_FEATURE_JOB_SAVE_DETAILS, FeatureEnum.SIMPLE_FEATURE_SAVED_JOB_PASSCODE);
@@ -88,6 +88,8 @@ namespace Tests.Handlers
                 Assert.False(popup.NeedToDisplayPopup());
                 Assert.False(s.UserProperties.GetBool("DisplaySavedJobPrintTimePopup"));
 
+                // The ticket's mailbox, of the printer's 1 to 100.
+                s.UIServices.GetFeatureManagerProvider().GetIntegerFeatureManager(new FeatureIdentifierClr(FeatureEnum.COMPLEX_FEATURE_JOB_SAVE, FeatureEnum.COMPLEX_FEATURE_JOB_SAVE_DETAILS, 0u, FeatureEnum.SIMPLE_FEATURE_MAILBOX_CREATE_MAILBOX_NUM)).SetCurrentValue(42);
                 s.UserProperties.SetBool("DisplaySavedJobPrintTimePopup", true);
                 s.UserProperties.SetString("JobType", jobType.GetDisplayStringForValue(ValueEnum.VALUE_JOB_TYPE_SAVED_FILE_IN_MAILBOX));
                 Assert.True(popup.NeedToDisplayPopup());
@@ -100,6 +102,7 @@ namespace Tests.Handlers
                 }
                 popup.OnOk();
                 Assert.Equal("Minutes", s.UserProperties.GetString("save-name"));
+                Assert.Equal("42", s.UserProperties.GetString("save-location-mailbox-number"));
                 Assert.Equal("1357", DataEncrypter.Base64DecodeUnicodeString(s.UserProperties.GetString("save-password")));
             }
         }

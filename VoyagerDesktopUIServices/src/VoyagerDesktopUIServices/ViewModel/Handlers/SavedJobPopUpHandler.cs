@@ -143,9 +143,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                     {
                         Tuple<int, int> mailboxCapabilities = _mailboxFeature.GetCapabilities();
                         // When the ticket does not specify a mailbox, the UI mailbox is left
-                        // unspecified. Otherwise it is reset to the lowest value of the range
-                        // (Item1). For a range of (0, 99) that gives 0, and the ticket's own
-                        // number is not carried over.
+                        // unspecified. Otherwise it takes the ticket's own mailbox number.
                         if (!_mailboxFeature.IsSpecified())
                         {
                             // _uiMailboxFeature is only assigned in IntegrateSourceData when
@@ -155,7 +153,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                         }
                         else
                         {
-                            int mailboxFolderDefault = mailboxCapabilities.Item1;
+                            int mailboxFolderDefault = _mailboxFeature.GetCurrentValue();
                             _uiMailboxFeature.SetCurrentValue(mailboxFolderDefault);
                         }
                     }//end if            
