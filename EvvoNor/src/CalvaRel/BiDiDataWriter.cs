@@ -2082,11 +2082,15 @@ namespace CalvaRel
                             }
                             else
                             {
-                                // The converted devmode is copied over the original bytes inside
-                                // the same buffer, and pDevMode still points there.
-                                Marshal.Copy(updatedDevModeData, 0, prtInfo8.pDevMode, updatedDevModeData.Length);
+                                // The converted devmode may be larger than the original, so it is
+                                // copied into a buffer of its own size that pDevMode then points to.
+                                IntPtr updatedDevMode = Marshal.AllocHGlobal(updatedDevModeData.Length);
+                                Marshal.Copy(updatedDevModeData, 0, updatedDevMode, updatedDevModeData.Length);
+                                prtInfo8.pDevMode = updatedDevMode;
+                                Marshal.StructureToPtr(prtInfo8, preferenceBlock, false);
 
                                 PrintSpoolerApi.SetPrinter(hPrinterAllAccessHandle, dwPiLevel, preferenceBlock, 0);
+                                Marshal.FreeHGlobal(updatedDevMode);
                                 _AutoConfigLogger.Instance.LogMessage(String.Format("Modified [{0}] in Printer Default DevMode for printer: {1}", sChangedFields, sPrinterName));
                             }
                         }
