@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Xunit;
+using static global::ObbeNo.DataModelIdsClr;
 
 namespace Tests.CalvaRel
 {
@@ -188,6 +189,15 @@ namespace Tests.CalvaRel
                 Assert.Equal(new[] { "ObrefenPrintExperience.exe", "ObrefenDeviceSettings.exe", "ObrefenDeviceStatus.exe", "ValmeLio.exe" },
                     WaitForLines(host, 4).Select(r => Path.GetFileName(r.Substring("uninstall ".Length))));
             }
+        }
+
+        // The option names of the device settings, as the payloads hold them.
+        [Fact]
+        public void TheBookletOutputHoldTrayOffNameIsAnOffValue()
+        {
+            EvvoNor.XmlConfigCpssOptionValueDictionary dictionary = new EvvoNor.XmlConfigCpssOptionValueDictionary();
+
+            Assert.Equal(ValueEnum.VAL_OFF, dictionary.GetEntryByFeatureAndCpssName(FeatureEnum.booklettingOutputHoldTray, "off").Value);
         }
 
         // The install requests after the first are made in the background: wait for whole lines.

@@ -128,9 +128,7 @@ namespace EvvoNor
                 AddEntry(new XmlConfigCpssOptionValueEntry("sync-bw-off", ManagedFeatureEnum.ns0788_Sync_BW_Job, ManagedValueEnum.ns0788_Sync_BW_OFF));
                 AddEntry(new XmlConfigCpssOptionValueEntry("sync-bw-not-forced", ManagedFeatureEnum.ns0788_Sync_BW_Job, ManagedValueEnum.ns0788_Sync_BW_Not_Forced));
                 AddEntry(new XmlConfigCpssOptionValueEntry("on", ManagedFeatureEnum.booklettingOutputHoldTray, ManagedValueEnum.BM_on));
-                // The name "off" maps to BM_richOn here. Lookups in both directions return this
-                // pairing exactly as listed.
-                AddEntry(new XmlConfigCpssOptionValueEntry("off", ManagedFeatureEnum.booklettingOutputHoldTray, ManagedValueEnum.BM_richOn));
+                AddEntry(new XmlConfigCpssOptionValueEntry("off", ManagedFeatureEnum.booklettingOutputHoldTray, ManagedValueEnum.VAL_OFF));
                 AddEntry(new XmlConfigCpssOptionValueEntry("enabled", ManagedFeatureEnum.doNotDetect, ManagedValueEnum.ns0231_Enabled));
                 AddEntry(new XmlConfigCpssOptionValueEntry("disabled", ManagedFeatureEnum.doNotDetect, ManagedValueEnum.ns0231_Disabled));
                 AddEntry(new XmlConfigCpssOptionValueEntry("none", ManagedFeatureEnum.userBilling, ManagedValueEnum.UserBilling_None));
