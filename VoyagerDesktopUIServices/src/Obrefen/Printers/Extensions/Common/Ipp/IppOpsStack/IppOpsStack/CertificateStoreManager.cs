@@ -144,8 +144,8 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOpsStack.IppOpsStack
         }
 
         /// <summary>
-        /// Uses the local machine trusted root store, so adding needs rights to change machine-wide
-        /// roots.
+        /// Uses the local machine trusted people store, which keeps the accepted printer certificates
+        /// without making them root authorities; adding needs rights to change machine stores.
         /// </summary>
         public class WindowsCertStoreManager : iCertStoreManager
         {
@@ -153,7 +153,7 @@ namespace Obrefen.Printers.Extensions.Common.Ipp.IppOpsStack.IppOpsStack
 
             public WindowsCertStoreManager()
             {
-                keyStore = new X509Store(StoreName.Root, StoreLocation.LocalMachine);
+                keyStore = new X509Store(StoreName.TrustedPeople, StoreLocation.LocalMachine);
                 // MaxAllowed opens read-write where the process is allowed and read-only
                 // otherwise, so Add can fail later.
                 keyStore.Open(OpenFlags.MaxAllowed);
