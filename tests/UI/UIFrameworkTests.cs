@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Xml.Linq;
 using CoreInterop;
@@ -130,6 +131,32 @@ namespace Tests.UI
 
             _session.SetOption(Staple, ValueEnum.VAL_STAPLE_OFF);
             Assert.True(tile.IsEnabled);
+        }
+
+        [Fact]
+        public void ARestrictedFeatureRuleInTheCoverContextsWatchesEachCoversFeature()
+        {
+            // The cover paper colour; a handler leaves the front cover only restricted colours.
+            FeatureIdentifierClr frontColour = new FeatureIdentifierClr(new FeatureIdentifierClr(FeatureEnum.VOYAGER_FEATURE_FRONT_COVER), new FeatureIdentifierClr(FeatureEnum.FEAT_MEDIA_COLOR));
+            FeatureIdentifierClr backColour = new FeatureIdentifierClr(new FeatureIdentifierClr(FeatureEnum.VOYAGER_FEATURE_BACK_COVER), new FeatureIdentifierClr(FeatureEnum.FEAT_MEDIA_COLOR));
+            List<ValueEnum> colours = new List<ValueEnum> { ValueEnum.VAL_MEDIA_COLOR_WHITE, ValueEnum.VAL_MEDIA_COLOR_BLUE };
+            _session.DataModel.GetManagedDataModelManager().AddOptionFeatureAsSupported(frontColour, colours, false);
+            _session.DataModel.GetManagedDataModelManager().AddOptionFeatureAsSupported(backColour, colours, false);
+            IFeatureManagerProvider features = _session.DataModel.GetFeatureManagerProvider();
+            features.GetOptionFeatureManager(frontColour).SetValueStateOverrides(colours.ConvertAll(colour => new global::ObbeNo.OptionWithStateCS(colour, true, "", "")));
+
+            // The reader's rules as StateRules.xml would give them (read through WPF's Application, not here).
+            VoyagerXmlStateRuleReader reader = new VoyagerXmlStateRuleReader("StateRules.xml");
+            typeof(VoyagerXmlStateRuleReader).GetField("_stateManager", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(reader, _stateManager);
+            typeof(VoyagerXmlStateRuleReader).GetField("_featureManagerProvider", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(reader, features);
+            typeof(VoyagerXmlStateRuleReader).GetField("_stateRuleDocument", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(reader, XDocument.Parse(
+                "<state-rules><rule state-id='ui-cover-colour'><context>cover-front</context><context>cover-back</context>" +
+                "<restricted-feature action='disable'>FEAT_MEDIA_COLOR</restricted-feature></rule></state-rules>"));
+            typeof(VoyagerXmlStateRuleReader).GetMethod("CreateStateRules", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(reader, null);
+            _stateManager.InitializeState();
+
+            Assert.Equal(StateEnum.DISABLED, _stateManager.GetStateForId("ui-cover-colour-cover-front"));
+            Assert.Equal(StateEnum.UNRESTRICTED, _stateManager.GetStateForId("ui-cover-colour-cover-back"));
         }
 
         [Fact]

@@ -278,11 +278,11 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel
             {
                 return new FeatureIdentifierClr(baseFeature);
             }
-            else if (context == "back-cover")
+            else if (context == "cover-back")
             {
                 return new FeatureIdentifierClr(new FeatureIdentifierClr(FeatureEnum.VOYAGER_FEATURE_BACK_COVER), baseFeature);
             }
-            else if (context == "front-cover")
+            else if (context == "cover-front")
             {
                 return new FeatureIdentifierClr(new FeatureIdentifierClr(FeatureEnum.VOYAGER_FEATURE_FRONT_COVER), baseFeature);
             }
@@ -321,9 +321,8 @@ namespace Obrefen.Printers.Extensions.Common.ViewModel
                     if (e.Value.Contains("cover-back-pad"))
                     {
                         ObrefenDebug.Assert(!contexts.Contains("cover-back-pad"));
-                        // These names ("cover-back", "cover-front", "cover-back-pad") are not
-                        // among the values BuildFeatureInContext accepts, which include
-                        // "back-cover" and "front-cover".
+                        // BuildFeatureInContext accepts "cover-back" and "cover-front", not
+                        // "cover-back-pad".
                         contexts.Add("cover-back-pad");
                     }
                     else if (e.Value.Contains("cover-back"))
