@@ -35,7 +35,7 @@ namespace VoyagerDesktopUIServices.View.Tiles
                 OptionFeatureDataBinding dataBinding = binding.Value as OptionFeatureDataBinding;
                 if (dataBinding != null)
                 {
-                    return (dataBinding.CurrentValue == ValueEnum.Color_Effects_BlackandWhite);
+                    return (dataBinding.CurrentValue == ValueEnum.Color_Correction_BlackandWhite);
                 }
             }
             return true;
