@@ -35,8 +35,7 @@ namespace VoyagerDesktopUIServices.View.Templates
         public void DisablePrinterMimicImages()
         {
             // Halves the opacity of the four printer layers; the branding image and the info
-            // button keep full opacity. No method here restores them, so the dimming lasts for the
-            // life of the control.
+            // button keep full opacity. ProductMimicTile restores them when the restriction ends.
             this.Printer_Mimic.Opacity = 0.5;
             this.Printer_Overlay_Mimic.Opacity = 0.5;
             this.Printer_Tray_Mimic.Opacity = 0.5;

@@ -214,6 +214,9 @@ namespace VoyagerDesktopUIServices.View.Tiles
             else
             {
                 _imageControl.GetCbrInfoButtonImage().Visibility = Visibility.Collapsed;
+                // Available again: the printer pictures take back the full opacity that
+                // DisablePrinterMimicImages halved.
+                _base_image.Opacity = _image_overlay.Opacity = _trayImage.Opacity = _outputBinImage.Opacity = 1.0;
             }
         }
 
