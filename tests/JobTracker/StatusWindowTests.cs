@@ -133,6 +133,33 @@ namespace Tests.JobTracker
         }
 
         [Fact]
+        public async Task AClosedWindowsJobQueueTabIsLeftAloneWhenTheJobsArrive()
+        {
+            using (PrinterHostFolder host = new PrinterHostFolder())
+            using (JobTrackingTests.PrinterOfOffice())
+            {
+                IPrinterExtensionContext office = JobTrackingTests.Office(host);
+                RecordingPresentationProvider presentation = new RecordingPresentationProvider { TakesTiles = true };
+                using (JTDataModelManager model = JobTrackingTests.NewModel(office, -1))
+                {
+                    model.Initialize();
+                    UIServices uiServices = OpenWindow(model, office, presentation, "status-job-queue-tab");
+                    using (BidiUtility bidi = uiServices.GetBidiUtility())
+                    {
+                        uiServices.DeleteMoleculeContainer("device-status-main-window");
+                        TaskCompletionSource<bool> listed = new TaskCompletionSource<bool>();
+                        bidi.JobQueueDataChanged += (sender, e) => listed.TrySetResult(true);
+                        model.ReadyToUseDataModel();
+                        Assert.Same(listed.Task, await Task.WhenAny(listed.Task, Task.Delay(30000)));
+
+                        // The disposed tab molecule no longer listens: its tab stays as it was left.
+                        Assert.False(presentation.TabItems.Single(tab => tab.ContainerId == "status-job-queue-tab").IsEnabled);
+                    }
+                }
+            }
+        }
+
+        [Fact]
         public void HelpOnEachTabIsThatTabsPage()
         {
             using (PrinterHostFolder host = new PrinterHostFolder())

@@ -133,6 +133,29 @@ namespace Tests.UI
         }
 
         [Fact]
+        public void ADisposedTabMoleculeNoLongerFollowsItsState()
+        {
+            const string TabsData = "<ui-data><containers>" +
+                "<container id='main-window' type='main-window'><column><molecule state-id='ui-tabs'><tab-molecule-data><params height='1' style='text-on-top'/>" +
+                "<tab container-id='a-tab'><label><display-string>IDS_X</display-string></label></tab></tab-molecule-data></molecule></column></container>" +
+                "<container id='a-tab' type='tab'><column><molecule><feature-summary-molecule-data><presentation>standard-summary</presentation><height>1</height><default-font-style>normal</default-font-style>" +
+                "<summary-line type='integer'><feature>FEAT_COPIES</feature></summary-line></feature-summary-molecule-data></molecule></column></container>" +
+                "</containers></ui-data>";
+            _uiServices.SetProductDataUtility(_session.DataModel.GetProductDataUtility());
+            XmlUIBuilder builder = new XmlUIBuilder(new MemoryStream(Encoding.UTF8.GetBytes(TabsData)), _uiServices);
+            _uiServices.SetUIBuilder(builder);
+            MoleculeContainer container = builder.BuildUI("main-window");
+            container.Activate();
+            RecordingPresentationProvider.Tile tile = (RecordingPresentationProvider.Tile)container.AllMolecules.Single().GetTiles().Single();
+            Assert.True(tile.IsEnabled);
+
+            // A closed window's tab molecule no longer listens to its state.
+            container.Dispose();
+            _stateManager.SetStateForId("ui-tabs", StateEnum.DISABLED);
+            Assert.True(tile.IsEnabled);
+        }
+
+        [Fact]
         public void AMoleculeWhoseFeaturesTheModelLacksIsLeftOut()
         {
             XmlUIBuilder builder = new XmlUIBuilder(new MemoryStream(Encoding.UTF8.GetBytes(UIData.Replace("FEAT_MS_ORIENTATION", "FEAT_DUPLEX").Replace("FEAT_COPIES", "FEAT_PADS"))), _uiServices);

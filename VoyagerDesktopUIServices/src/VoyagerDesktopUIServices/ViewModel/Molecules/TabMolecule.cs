@@ -570,6 +570,27 @@ namespace VoyagerDesktopUIServices.ViewModel.Molecules
 
         protected override void OnDispose()
         {
+            // The listeners ConstructTabs left waiting for data (its lists hold their tabs until
+            // the data arrives) and those BuildUI added with the tile.
+            if (_bidiTabs.Count > 0)
+            {
+                _uiServices.GetBidiUtility().DeviceStatusDataChanged -= TabMolecule_DeviceStatusDataChanged;
+            }
+            if (_jobStatusTabs.Count > 0)
+            {
+                _uiServices.GetBidiUtility().JobQueueDataChanged -= TabMolecule_JobStatusChanged;
+            }
+            if (_tile != null)
+            {
+                _tile.TabSelectionChanged -= TabSelectionChanged;
+                _tile.ValidateTab -= ValidateTab;
+
+                if (_data.StateId != null)
+                {
+                    _uiServices.GetStateManager().RemoveListener(_data.StateId, this);
+                }
+            }
+
             foreach (IMolecule child in _childMolecules)
             {
                 child.Dispose();
