@@ -254,5 +254,17 @@ namespace Tests.CoreInterop
                 Assert.False(m_Manager.GetDimensionsCorrespondingToMediaSizeOptionValue(new ValueIdClr(ValueEnum.VAL_MS_ORIENTATION_PORTRAIT), hoWidth, hoHeight));
             }
         }
+
+        [Fact]
+        public void Dimensions_EqualInOtherUnits_AreFoundInAHashSet()
+        {
+            using (DimensionClr hoDiu = new DimensionClr(3.39, DimensionClr.UnitsEnumClr.DeviceIndependentUnits))
+            using (DimensionClr hoInches = new DimensionClr(hoDiu))
+            {
+                hoInches.SetUnits(DimensionClr.UnitsEnumClr.Inches);
+                Assert.True(hoDiu.Equals(hoInches));
+                Assert.Contains(hoInches, new HashSet<DimensionClr> { hoDiu });
+            }
+        }
     }
 }

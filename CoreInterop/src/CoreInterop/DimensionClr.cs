@@ -236,7 +236,7 @@ namespace CoreInterop
         }
 
         /// <summary>
-        /// No GetHashCode override is shown next to this, so hash codes here do not follow
+        /// GetHashCode (ValuesClr.Impl.cs) gives all dimensions one hash code, so it follows
         /// op_Equality.
         /// </summary>
         unsafe public virtual System.Boolean Equals(DimensionClr left, DimensionClr right)

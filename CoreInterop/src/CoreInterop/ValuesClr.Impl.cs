@@ -71,11 +71,13 @@ namespace CoreInterop
             return GetDoubleValue(eUnits).ToString(CultureInfo.CurrentCulture);
         }
 
+        /// <summary>
+        /// Every dimension gives the same hash code: equality allows a tolerance
+        /// (Dimension.CompareTo), so two equal lengths can lie on either side of any rounding step.
+        /// </summary>
         public override unsafe int GetHashCode()
         {
-            int iHash = Math.Round(m_poDimension->Microns, 3).GetHashCode();
-            GC.KeepAlive(this);
-            return iHash;
+            return 0;
         }
 
         public virtual int GetHashCode(DimensionClr target)
