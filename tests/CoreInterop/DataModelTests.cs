@@ -256,6 +256,26 @@ namespace Tests.CoreInterop
         }
 
         [Fact]
+        public void ObservedFeatures_TakeANullListOrBytes()
+        {
+            FeatureIdentifierClr hoSets = new FeatureIdentifierClr(FeatureEnum.FEATURE_ID_SAVED_SETTING_PARTICIPATING_FEATURE_SETS);
+            FeatureIdentifierClr hoPasscode = new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_PASSWORD);
+            m_Manager.AddFeatureAsSupported(hoSets, false);
+            m_Manager.AddFeatureAsSupported(hoPasscode, false);
+            using (ListOfStringsObservedFeatureClr hoList = (ListOfStringsObservedFeatureClr)m_Manager.GetObservedFeatureClr(hoSets))
+            using (BytesObservedFeatureClr hoBytes = (BytesObservedFeatureClr)m_Manager.GetObservedFeatureClr(hoPasscode))
+            {
+                hoList.CurrentValue = new List<string> { "A" };
+                hoList.CurrentValue = null;
+                Assert.Empty(hoList.CurrentValue);
+                Assert.False(hoList.IsSpecified);
+                hoBytes.CurrentValue = new byte[] { 1 };
+                hoBytes.CurrentValue = null;
+                Assert.Empty(hoBytes.CurrentValue);
+            }
+        }
+
+        [Fact]
         public void Dimensions_EqualInOtherUnits_AreFoundInAHashSet()
         {
             using (DimensionClr hoDiu = new DimensionClr(3.39, DimensionClr.UnitsEnumClr.DeviceIndependentUnits))

@@ -60,9 +60,9 @@ namespace CoreInterop
                     var aByteArraysAreTheSame = !IsCurrentValueCacheDirty && m_currentValue != null && BytesFeatureRefClr.ByteArraysEqual(m_currentValue, value);
                     if (!aByteArraysAreTheSame || m_fIsSpecified == false)
                     {
-                        // value must not be null, because Clone throws here. The copy keeps later
-                        // changes to the caller's array out of the cache.
-                        m_currentValue = (Byte[])value.Clone();
+                        // A null value is cached as no bytes, as the data model stores it. The copy
+                        // keeps later changes to the caller's array out of the cache.
+                        m_currentValue = (Byte[])(value ?? new Byte[0]).Clone();
                         m_fIsSpecified = true;
                         m_hoBytesFeatureRefClr.SetCurrentBytesValue(value);
                         OnSetCurrentValueInDataModel();

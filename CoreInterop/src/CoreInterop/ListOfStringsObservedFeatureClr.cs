@@ -55,13 +55,14 @@ namespace CoreInterop
 					if (base.IsCurrentValueCacheDirty || this.m_currentValue == null || this.m_currentValue != value || !this.m_fIsSpecified && value != null && value.Count > 0)
 					{
 						// The value is copied, so later changes to the caller's list do not reach
-						// the data model.
+						// the data model. A null value leaves the cache empty and the feature
+						// unspecified.
 						this.m_currentValue = new List<string>();
-						foreach (string item in value)
+						foreach (string item in value ?? new List<string>())
 						{
 							this.m_currentValue.Add(item);
 						}
-						this.m_hoListOfStringsFeatureRefClr.SetCurrentListOfStringsValue(this.m_currentValue);
+						this.m_hoListOfStringsFeatureRefClr.SetCurrentListOfStringsValue(value == null ? null : this.m_currentValue);
 						// The specified state is re-read after the write, since the data model
 						// decides it.
 						this.m_fIsSpecified = this.m_hoListOfStringsFeatureRefClr.IsSpecified();
