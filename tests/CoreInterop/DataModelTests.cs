@@ -254,5 +254,37 @@ namespace Tests.CoreInterop
                 Assert.False(m_Manager.GetDimensionsCorrespondingToMediaSizeOptionValue(new ValueIdClr(ValueEnum.VAL_MS_ORIENTATION_PORTRAIT), hoWidth, hoHeight));
             }
         }
+
+        [Fact]
+        public void ObservedFeatures_TakeANullListOrBytes()
+        {
+            FeatureIdentifierClr hoSets = new FeatureIdentifierClr(FeatureEnum.FEATURE_ID_SAVED_SETTING_PARTICIPATING_FEATURE_SETS);
+            FeatureIdentifierClr hoPasscode = new FeatureIdentifierClr(FeatureEnum.FEAT_JOB_PASSWORD);
+            m_Manager.AddFeatureAsSupported(hoSets, false);
+            m_Manager.AddFeatureAsSupported(hoPasscode, false);
+            using (ListOfStringsObservedFeatureClr hoList = (ListOfStringsObservedFeatureClr)m_Manager.GetObservedFeatureClr(hoSets))
+            using (BytesObservedFeatureClr hoBytes = (BytesObservedFeatureClr)m_Manager.GetObservedFeatureClr(hoPasscode))
+            {
+                hoList.CurrentValue = new List<string> { "A" };
+                hoList.CurrentValue = null;
+                Assert.Empty(hoList.CurrentValue);
+                Assert.False(hoList.IsSpecified);
+                hoBytes.CurrentValue = new byte[] { 1 };
+                hoBytes.CurrentValue = null;
+                Assert.Empty(hoBytes.CurrentValue);
+            }
+        }
+
+        [Fact]
+        public void Dimensions_EqualInOtherUnits_AreFoundInAHashSet()
+        {
+            using (DimensionClr hoDiu = new DimensionClr(3.39, DimensionClr.UnitsEnumClr.DeviceIndependentUnits))
+            using (DimensionClr hoInches = new DimensionClr(hoDiu))
+            {
+                hoInches.SetUnits(DimensionClr.UnitsEnumClr.Inches);
+                Assert.True(hoDiu.Equals(hoInches));
+                Assert.Contains(hoInches, new HashSet<DimensionClr> { hoDiu });
+            }
+        }
     }
 }
