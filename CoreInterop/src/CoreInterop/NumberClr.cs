@@ -261,8 +261,8 @@ namespace CoreInterop
 
         unsafe public override int GetHashCode()
         {
-            // Hashes the unrounded double, so values that op_Equality treats as equal but that
-            // differ as doubles can get different hash codes.
+            // Hashes the double that op_Equality compares exactly, so equal numbers share a hash
+            // code.
             double value = xrCoreInteropClrCLRNumber.GetDoubleValue(m_poNumber);
             int r = value.GetHashCode();
             GC.KeepAlive(this);
