@@ -141,7 +141,6 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
 
                     if (_mailboxFeature != null && _mailboxFeature.IsSupported())
                     {
-                        Tuple<int, int> mailboxCapabilities = _mailboxFeature.GetCapabilities();
                         // When the ticket does not specify a mailbox, the UI mailbox is left
                         // unspecified. Otherwise it takes the ticket's own mailbox number.
                         if (!_mailboxFeature.IsSpecified())
@@ -153,8 +152,7 @@ namespace VoyagerDesktopUIServices.ViewModel.Handlers
                         }
                         else
                         {
-                            int mailboxFolderDefault = _mailboxFeature.GetCurrentValue();
-                            _uiMailboxFeature.SetCurrentValue(mailboxFolderDefault);
+                            _uiMailboxFeature.SetCurrentValue(_mailboxFeature.GetCurrentValue());
                         }
                     }//end if            
                 }//end if
